@@ -1,0 +1,6 @@
+namespace GalneLor.Lohn.ELM.V4
+{
+    public static partial class AOLOViewgen
+    {
+    }
+}

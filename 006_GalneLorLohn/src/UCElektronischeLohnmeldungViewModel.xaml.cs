@@ -1,0 +1,470 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Global.AOD;
+using GalneLor.Lohn.ELM.V4;
+using GalneLor.Lohn.Viewgen.Shared;
+using GalneLor.Model.AMAMOLOMitarbeiter;
+using GalneLor.Report.Lohn;
+using GalneLor.Report.Lohn.Transmitter;
+using GalneLor.Report.Utilities;
+using GalneLor.Resources.Resources;
+using GalneLor.Utilities;
+using GalneLor.Utilities.AOMessage;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging.Messages;
+using CommunityToolkit.Mvvm.Messaging.Subscriptions;
+using DevExpress.Xpf.Grid;
+using Microsoft.Win32;
+namespace GalneLor.Lohn
+{
+    public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, IAOCleanup
+    {
+        private QSTResultat LohnmeldungDruckResultatQST(Version_4.GetResultFromDeclareSalaryResponseType pGetResultFromDeclareSalaryResponse)
+        {
+            QSTResultat qstresultat = new QSTResultat();
+            try
+            {
+                // Only responses whose salary result is a tax-at-source result are processed.
+                // Anything else, including a null response, returns an empty QSTResultat rather
+                // than null.
+                if (pGetResultFromDeclareSalaryResponse != null && pGetResultFromDeclareSalaryResponse.SalaryResult != null && (pGetResultFromDeclareSalaryResponse.SalaryResult.Item.GetType() == typeof(Version_4.TaxAtSourceSalaryResultType) || pGetResultFromDeclareSalaryResponse.SalaryResult.Item.GetType() == typeof(Version_4.TaxAtSourceReducedSalaryResultType)))
+                {
+                    // Both accepted result types are handled through this single cast. An
+                    // exception raised here, or anywhere in the body, is caught below, and
+                    // whatever was filled in up to that point is returned.
+                    Version_4.TaxAtSourceSalaryResultType taxAtSourceSalaryResultType = (Version_4.TaxAtSourceSalaryResultType)pGetResultFromDeclareSalaryResponse.SalaryResult.Item;
+                    if (taxAtSourceSalaryResultType.Warning != null)
+                    {
+                        // Warnings and info at the result level go into two separate lists, unlike
+                        // per person. Each list stays null when the response has no element of
+                        // that kind.
+                        List<Version_4.NotificationType1> list = new List<Version_4.NotificationType1>(taxAtSourceSalaryResultType.Warning);
+                        qstresultat.ListWarnung = new List<Hinweis>();
+                        foreach (Version_4.NotificationType1 notificationType in list)
+                        {
+                            Hinweis hinweis = new Hinweis();
+                            hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Warnung;
+                            // The quality level is translated by the same converter for every kind
+                            // of notice, so all notices print their quality level the same way.
+                            hinweis.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType.QualityLevel);
+                            hinweis.Code = notificationType.DescriptionCode;
+                            hinweis.Beschreibung = notificationType.Description;
+                            qstresultat.ListWarnung.Add(hinweis);
+                            hinweis = null;
+                        }
+                    }
+                    if (taxAtSourceSalaryResultType.Info != null)
+                    {
+                        List<Version_4.NotificationType1> list2 = new List<Version_4.NotificationType1>(taxAtSourceSalaryResultType.Info);
+                        qstresultat.ListInfo = new List<Hinweis>();
+                        foreach (Version_4.NotificationType1 notificationType2 in list2)
+                        {
+                            Hinweis hinweis2 = new Hinweis();
+                            hinweis2.HinweisTyp = Hinweis.EnumHinweisTyp.Hinweis;
+                            hinweis2.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType2.QualityLevel);
+                            hinweis2.Code = notificationType2.DescriptionCode;
+                            hinweis2.Beschreibung = notificationType2.Description;
+                            qstresultat.ListInfo.Add(hinweis2);
+                            hinweis2 = null;
+                        }
+                    }
+                    if (taxAtSourceSalaryResultType.Item.GetType() == typeof(Version_4.TaxAtSourceResultSuccessType))
+                    {
+                        Version_4.TaxAtSourceResultSuccessType taxAtSourceResultSuccessType = (Version_4.TaxAtSourceResultSuccessType)taxAtSourceSalaryResultType.Item;
+                        if (taxAtSourceResultSuccessType.Institution != null)
+                        {
+                            // The institution fields are written into the QSTInstitution instance
+                            // already held by the result, so it is not replaced here.
+                            qstresultat.QSTInstitution.Kanton = taxAtSourceResultSuccessType.Institution.CantonID.ToString();
+                            qstresultat.QSTInstitution.KundenNummer = taxAtSourceResultSuccessType.Institution.CustomerIdentity;
+                            // The payroll unit is optional. When it is absent, Buchungskreis keeps
+                            // its prior value.
+                            if (taxAtSourceResultSuccessType.Institution.PayrollUnit != null)
+                            {
+                                qstresultat.QSTInstitution.Buchungskreis = taxAtSourceResultSuccessType.Institution.PayrollUnit;
+                            }
+                        }
+                        // Of the null and count checks, only "Items is non-null and holds exactly
+                        // three elements" can pass. Any other shape skips all person data while
+                        // the institution, warnings and info are still filled. The three positions
+                        // are read by index below: 0 the cut-off date, 1 the persons, 2 the
+                        // summary.
+                        if (taxAtSourceResultSuccessType.Items != null && taxAtSourceResultSuccessType.Items.Count<object>() != 0 && taxAtSourceResultSuccessType.Items != null && taxAtSourceResultSuccessType.Items.Count<object>() != 1 && (taxAtSourceResultSuccessType.Items == null || taxAtSourceResultSuccessType.Items.Count<object>() == 3))
+                        {
+                            qstresultat.QSTPersonen = new QSTResultatPerson();
+                            // Each position is type-checked before use, so a value of an
+                            // unexpected type leaves its field unset rather than failing.
+                            // Positions 0 and 2 are read before position 1 so the header values
+                            // are set even if the person list is empty.
+                            if (taxAtSourceResultSuccessType.Items[0].GetType() == typeof(DateTime))
+                            {
+                                // The cut-off date is set only when position 0 really holds a
+                                // DateTime. Otherwise it stays null.
+                                qstresultat.QSTPersonen.AenderungenBeruecksichtigBisDatum = new DateTime?(Convert.ToDateTime(taxAtSourceResultSuccessType.Items[0]));
+                            }
+                            if (taxAtSourceResultSuccessType.Items[2].GetType() == typeof(Version_4.TaxAtSourceSummaryType))
+                            {
+                                Version_4.TaxAtSourceSummaryType taxAtSourceSummaryType = (Version_4.TaxAtSourceSummaryType)taxAtSourceResultSuccessType.Items[2];
+                                // The tag count is converted to int. A value outside the int range
+                                // throws and ends in the catch below, which drops all the person
+                                // data.
+                                qstresultat.QSTPersonen.AnzahlQSTLohnTags = new int?(Convert.ToInt32(taxAtSourceSummaryType.NumberOfTaxAtSourceSalaryTags));
+                            }
+                            if (taxAtSourceResultSuccessType.Items[1].GetType() == typeof(Version_4.TaxAtSourcePersonsType))
+                            {
+                                Version_4.TaxAtSourcePersonsType taxAtSourcePersonsType = (Version_4.TaxAtSourcePersonsType)taxAtSourceResultSuccessType.Items[1];
+                                // Persons are read only when at least one is present. Otherwise
+                                // ListPerson stays null, while the date and tag count set above
+                                // remain.
+                                if (taxAtSourcePersonsType != null && taxAtSourcePersonsType.Person != null && taxAtSourcePersonsType.Person.Count<Version_4.TaxAtSourcePersonType>() > 0)
+                                {
+                                    List<Version_4.TaxAtSourcePersonType> list3 = taxAtSourcePersonsType.Person.ToList<Version_4.TaxAtSourcePersonType>();
+                                    if (list3 != null && list3.Count > 0)
+                                    {
+                                        qstresultat.QSTPersonen.ListPerson = new List<Person>();
+                                        foreach (Version_4.TaxAtSourcePersonType taxAtSourcePersonType in list3)
+                                        {
+                                            Person person = new Person();
+                                            // The personnel number is taken from the employee
+                                            // number string. A result of "0" means no usable
+                                            // number was found, and it is stored as null so that
+                                            // it is not printed as personnel number 0.
+                                            string text = AOLOViewgenShared.GetPersNrAusPersonalNrString(taxAtSourcePersonType.EmployeeNumber).ToString();
+                                            if (text != "0")
+                                            {
+                                                person.PersonalNr = new int?(Convert.ToInt32(text));
+                                            }
+                                            else
+                                            {
+                                                person.PersonalNr = null;
+                                            }
+                                            person.Nachname = taxAtSourcePersonType.Lastname;
+                                            person.Vorname = taxAtSourcePersonType.Firstname;
+                                            // An EmptyType in the social insurance choice means
+                                            // the authority has no number on record. The flag is
+                                            // set and a localized "unknown" text is shown in place
+                                            // of the number.
+                                            if (taxAtSourcePersonType.SocialInsuranceIdentification.Item.GetType() == typeof(Version_4.EmptyType1))
+                                            {
+                                                person.SozialVersNrUnbekannt = true;
+                                                person.SozialversicherungsNr = AOResource.TXT_Unbekannt;
+                                            }
+                                            else
+                                            {
+                                                // Any other choice value is shown through its
+                                                // ToString text as it stands.
+                                                person.SozialversicherungsNr = taxAtSourcePersonType.SocialInsuranceIdentification.Item.ToString();
+                                            }
+                                            // Sex is read only when its Specified flag is set,
+                                            // otherwise Geschlecht stays unset. The enum name is
+                                            // trimmed and compared with "F" and "M". Any other
+                                            // name maps to the localized "unknown" text.
+                                            if (taxAtSourcePersonType.SexSpecified)
+                                            {
+                                                string geschlecht;
+                                                Version_4.SexType sex = taxAtSourcePersonType.Sex;
+                                                geschlecht = sex.ToString().Trim();
+                                                if (geschlecht == "F")
+                                                {
+                                                    person.Geschlecht = AOResource.TXT_weiblich;
+                                                }
+                                                else if (geschlecht == "M")
+                                                {
+                                                    person.Geschlecht = AOResource.TXT_maennlich;
+                                                }
+                                                else
+                                                {
+                                                    person.Geschlecht = AOResource.TXT_Unbekannt;
+                                                }
+                                            }
+                                            if (taxAtSourcePersonType.CivilStatus != null)
+                                            {
+                                                // The marital status is first mapped to the internal
+                                                // enum and then turned into display text with the
+                                                // same converter the UI uses, under the current
+                                                // culture.
+                                                AMAMOEnumZivilstand amamoenumZivilstand = AOLOViewgen.GetZivilstand(taxAtSourcePersonType.CivilStatus.Status);
+                                                string text2 = Convert.ToString(new AOLOZivilstandCodeToStringConverter().Convert((int)amamoenumZivilstand, typeof(string), null, CultureInfo.CurrentCulture));
+                                                person.Zivilstand = text2;
+                                                // A validity date is carried over only for the
+                                                // divorced status, and only when the response
+                                                // supplies it. For every other status,
+                                                // ZivilstandGueltigAb stays null.
+                                                if (amamoenumZivilstand == AMAMOEnumZivilstand.geschieden && taxAtSourcePersonType.CivilStatus.ValidAsOfSpecified)
+                                                {
+                                                    person.ZivilstandGueltigAb = new DateTime?(taxAtSourcePersonType.CivilStatus.ValidAsOf);
+                                                }
+                                            }
+                                            if (taxAtSourcePersonType.DateOfBirthSpecified)
+                                            {
+                                                person.Geburtsdatum = new DateTime?(taxAtSourcePersonType.DateOfBirth);
+                                            }
+                                            // The canton list is created for every set of salaries
+                                            // present, even when it holds no entries. A person
+                                            // with no salaries has ListKanton null.
+                                            if (taxAtSourcePersonType.TaxAtSourceSalaries != null)
+                                            {
+                                                List<Version_4.TaxAtSourceSalaryConsumerType> list4 = taxAtSourcePersonType.TaxAtSourceSalaries.ToList<Version_4.TaxAtSourceSalaryConsumerType>();
+                                                person.ListKanton = new List<QSTResultatPersonenKanton>();
+                                                foreach (Version_4.TaxAtSourceSalaryConsumerType taxAtSourceSalaryConsumerType in list4)
+                                                {
+                                                    QSTResultatPersonenKanton qstresultatPersonenKanton = new QSTResultatPersonenKanton();
+                                                    // Canton and municipality are stored as their
+                                                    // ToString text. The month is copied as it stands.
+                                                    qstresultatPersonenKanton.Kanton = taxAtSourceSalaryConsumerType.TaxAtSourceCanton.ToString();
+                                                    qstresultatPersonenKanton.GemeindeNr = taxAtSourceSalaryConsumerType.TaxAtSourceMunicipalityID.ToString();
+                                                    qstresultatPersonenKanton.JahrMonat = taxAtSourceSalaryConsumerType.CurrentMonth;
+                                                    // The confirmation is signalled by the element being
+                                                    // present, not by its content. If it is absent, the
+                                                    // flag keeps its default.
+                                                    if (taxAtSourceSalaryConsumerType.CurrentConfirmed != null)
+                                                    {
+                                                        qstresultatPersonenKanton.AktuellerDeklarationsmonatBestaetigt = true;
+                                                    }
+                                                    // Each correction is split by the type of its item.
+                                                    // Reversals become retroactive corrections, and
+                                                    // AwaitCorrectionFromCompany items become rate
+                                                    // notices. An item of any other type is dropped
+                                                    // without notice.
+                                                    if (taxAtSourceSalaryConsumerType.Correction != null && taxAtSourceSalaryConsumerType.Correction.Count<Version_4.CorrectionResultType>() > 0)
+                                                    {
+                                                        List<Version_4.CorrectionResultType> list5 = taxAtSourceSalaryConsumerType.Correction.ToList<Version_4.CorrectionResultType>();
+                                                        List<Version_4.ReversalResultType> list6 = new List<Version_4.ReversalResultType>();
+                                                        List<Version_4.AwaitCorrectionFromCompanyType> list7 = new List<Version_4.AwaitCorrectionFromCompanyType>();
+                                                        using (List<Version_4.CorrectionResultType>.Enumerator enumerator4 = list5.GetEnumerator())
+                                                        {
+                                                            while (enumerator4.MoveNext())
+                                                            {
+                                                                Version_4.CorrectionResultType correctionResultType = enumerator4.Current;
+                                                                if (correctionResultType.Item.GetType() == typeof(Version_4.ReversalResultType))
+                                                                {
+                                                                    list6.Add((Version_4.ReversalResultType)correctionResultType.Item);
+                                                                }
+                                                                else if (correctionResultType.Item.GetType() == typeof(Version_4.AwaitCorrectionFromCompanyType))
+                                                                {
+                                                                    list7.Add((Version_4.AwaitCorrectionFromCompanyType)correctionResultType.Item);
+                                                                }
+                                                            }
+                                                        }
+                                                        // Each list is created only when at least one entry
+                                                        // of its kind exists, so a report with no entries
+                                                        // sees null rather than an empty list.
+                                                        if (list6 != null && list6.Count > 0)
+                                                        {
+                                                            qstresultatPersonenKanton.ListRueckwirkendeKorrektur = new List<QSTResultatRueckwirkendeKorrektur>();
+                                                            using (List<Version_4.ReversalResultType>.Enumerator enumerator5 = list6.GetEnumerator())
+                                                            {
+                                                                while (enumerator5.MoveNext())
+                                                                {
+                                                                    Version_4.ReversalResultType reversalResultType = enumerator5.Current;
+                                                                    QSTResultatRueckwirkendeKorrektur qstresultatRueckwirkendeKorrektur = new QSTResultatRueckwirkendeKorrektur();
+                                                                    qstresultatRueckwirkendeKorrektur.Monat = reversalResultType.Month;
+                                                                    if (reversalResultType.Old.TaxableEarningSpecified)
+                                                                    {
+                                                                        // Old values are stored negated so that adding them
+                                                                        // to the new values gives the net change. For
+                                                                        // example, an old taxable earning of 5000 and a new
+                                                                        // one of 5200 are stored as -5000 and 5200, which
+                                                                        // sum to 200. The three old amounts are each negated
+                                                                        // only when their Specified flag is set.
+                                                                        qstresultatRueckwirkendeKorrektur.Alt_QSTLohn = new decimal?(reversalResultType.Old.TaxableEarning * -1m);
+                                                                    }
+                                                                    if (reversalResultType.Old.AscertainedTaxableEarningSpecified)
+                                                                    {
+                                                                        qstresultatRueckwirkendeKorrektur.Alt_QSTSatzbestimmenderLohn = new decimal?(reversalResultType.Old.AscertainedTaxableEarning * -1m);
+                                                                    }
+                                                                    if (reversalResultType.Old.TaxAtSourceSpecified)
+                                                                    {
+                                                                        qstresultatRueckwirkendeKorrektur.Alt_QSTBetrag = new decimal?(reversalResultType.Old.TaxAtSource * -1m);
+                                                                    }
+                                                                    // New values keep their sign. A New amount whose
+                                                                    // Specified flag is false stays null rather than
+                                                                    // zero, so a missing value is not printed as 0.
+                                                                    if (reversalResultType.New.TaxableEarningSpecified)
+                                                                    {
+                                                                        qstresultatRueckwirkendeKorrektur.Neu_QSTLohn = new decimal?(reversalResultType.New.TaxableEarning);
+                                                                    }
+                                                                    if (reversalResultType.New.AscertainedTaxableEarningSpecified)
+                                                                    {
+                                                                        qstresultatRueckwirkendeKorrektur.Neu_QSTSatzbestimmenderLohn = new decimal?(reversalResultType.New.AscertainedTaxableEarning);
+                                                                    }
+                                                                    if (reversalResultType.New.TaxAtSourceSpecified)
+                                                                    {
+                                                                        qstresultatRueckwirkendeKorrektur.Neu_QSTBetrag = new decimal?(reversalResultType.New.TaxAtSource);
+                                                                    }
+                                                                    if (reversalResultType.Comment != null && reversalResultType.Comment.Count<Version_4.NotificationType>() > 0)
+                                                                    {
+                                                                        List<Version_4.NotificationType> list8 = reversalResultType.Comment.ToList<Version_4.NotificationType>();
+                                                                        qstresultatRueckwirkendeKorrektur.ListBemerkung = new List<Hinweis>();
+                                                                        foreach (Version_4.NotificationType notificationType3 in list8)
+                                                                        {
+                                                                            Hinweis hinweis3 = new Hinweis();
+                                                                            hinweis3.HinweisTyp = Hinweis.EnumHinweisTyp.Bemerkung;
+                                                                            hinweis3.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType3.QualityLevel);
+                                                                            hinweis3.Code = notificationType3.DescriptionCode;
+                                                                            // Comments on corrections and rate notices pass
+                                                                            // through FormatBemerkung, while the top-level and
+                                                                            // per-person warnings and info keep their
+                                                                            // description unchanged.
+                                                                            string beschreibung = AOUTools.FormatBemerkung(notificationType3.Description);
+                                                                            hinweis3.Beschreibung = beschreibung;
+                                                                            qstresultatRueckwirkendeKorrektur.ListBemerkung.Add(hinweis3);
+                                                                            hinweis3 = null;
+                                                                        }
+                                                                    }
+                                                                    qstresultatPersonenKanton.ListRueckwirkendeKorrektur.Add(qstresultatRueckwirkendeKorrektur);
+                                                                }
+                                                            }
+                                                        }
+                                                        if (list7 != null && list7.Count > 0)
+                                                        {
+                                                            qstresultatPersonenKanton.ListTarifmitteilung = new List<QSTResultatTarifmitteilung>();
+                                                            using (List<Version_4.AwaitCorrectionFromCompanyType>.Enumerator enumerator8 = list7.GetEnumerator())
+                                                            {
+                                                                while (enumerator8.MoveNext())
+                                                                {
+                                                                    Version_4.AwaitCorrectionFromCompanyType awaitCorrectionFromCompanyType = enumerator8.Current;
+                                                                    QSTResultatTarifmitteilung qstresultatTarifmitteilung = new QSTResultatTarifmitteilung();
+                                                                    // GueltigAb is copied without a Specified check, so
+                                                                    // it always carries whatever the response holds.
+                                                                    qstresultatTarifmitteilung.GueltigAb = awaitCorrectionFromCompanyType.ValidAsOf;
+                                                                    if (awaitCorrectionFromCompanyType.TaxAtSourceCategory != null)
+                                                                    {
+                                                                        Version_4.TaxAtSourceCategoryType taxAtSourceCategory = awaitCorrectionFromCompanyType.TaxAtSourceCategory;
+                                                                        // The category is a choice element, so
+                                                                        // ItemElementName decides how Item is read. Only the
+                                                                        // code and free-code branches use Item's text
+                                                                        // directly. The predefined branch casts it to the
+                                                                        // enum.
+                                                                        if (taxAtSourceCategory.ItemElementName == Version_4.ItemChoiceType1.TaxAtSourceCode)
+                                                                        {
+                                                                            qstresultatTarifmitteilung.QSTKategorieTyp = AOResource.TXT_QSTCode;
+                                                                            qstresultatTarifmitteilung.QSTKategorieWert = taxAtSourceCategory.Item.ToString();
+                                                                        }
+                                                                        else if (taxAtSourceCategory.ItemElementName == Version_4.ItemChoiceType1.CategoryPredefined)
+                                                                        {
+                                                                            Version_4.CategoryPredefinedType categoryPredefinedType = (Version_4.CategoryPredefinedType)taxAtSourceCategory.Item;
+                                                                            qstresultatTarifmitteilung.QSTKategorieTyp = AOResource.TXT_QST_Kategorie;
+                                                                            // Only three predefined categories have a display
+                                                                            // text. For any other enum value the type label is
+                                                                            // set but the value stays null.
+                                                                            if (categoryPredefinedType == Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad)
+                                                                            {
+                                                                                qstresultatTarifmitteilung.QSTKategorieWert = AOResource.COM_QSTKategorie_VRHonorarWohnsitzAusland;
+                                                                            }
+                                                                            else if (categoryPredefinedType == Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad)
+                                                                            {
+                                                                                qstresultatTarifmitteilung.QSTKategorieWert = AOResource.COM_QSTKategorie_GeldwertLeistungWohnsitzAusland;
+                                                                            }
+                                                                            else if (categoryPredefinedType == Version_4.CategoryPredefinedType.specialAgreement)
+                                                                            {
+                                                                                qstresultatTarifmitteilung.QSTKategorieWert = AOResource.COM_QSTKategorie_Sondervereinbarung;
+                                                                            }
+                                                                        }
+                                                                        else if (taxAtSourceCategory.ItemElementName == Version_4.ItemChoiceType1.TaxAtSourceFreeCode)
+                                                                        {
+                                                                            qstresultatTarifmitteilung.QSTKategorieTyp = AOResource.TXT_QSTKategorien_Offene;
+                                                                            qstresultatTarifmitteilung.QSTKategorieWert = taxAtSourceCategory.Item.ToString();
+                                                                        }
+                                                                    }
+                                                                    if (awaitCorrectionFromCompanyType.Comment != null && awaitCorrectionFromCompanyType.Comment.Count<Version_4.NotificationType>() > 0)
+                                                                    {
+                                                                        List<Version_4.NotificationType> list9 = awaitCorrectionFromCompanyType.Comment.ToList<Version_4.NotificationType>();
+                                                                        qstresultatTarifmitteilung.ListBemerkung = new List<Hinweis>();
+                                                                        foreach (Version_4.NotificationType notificationType4 in list9)
+                                                                        {
+                                                                            Hinweis hinweis4 = new Hinweis();
+                                                                            hinweis4.HinweisTyp = Hinweis.EnumHinweisTyp.Bemerkung;
+                                                                            hinweis4.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType4.QualityLevel);
+                                                                            hinweis4.Code = notificationType4.DescriptionCode;
+                                                                            string beschreibung2 = AOUTools.FormatBemerkung(notificationType4.Description);
+                                                                            hinweis4.Beschreibung = beschreibung2;
+                                                                            qstresultatTarifmitteilung.ListBemerkung.Add(hinweis4);
+                                                                            hinweis4 = null;
+                                                                        }
+                                                                    }
+                                                                    qstresultatPersonenKanton.ListTarifmitteilung.Add(qstresultatTarifmitteilung);
+                                                                }
+                                                            }
+                                                        }
+                                                    }
+                                                    person.ListKanton.Add(qstresultatPersonenKanton);
+                                                }
+                                            }
+                                            // Warnings and info for a person share one list, with
+                                            // all warnings placed before all info. They are told
+                                            // apart only by HinweisTyp.
+                                            if (taxAtSourcePersonType.Warning != null)
+                                            {
+                                                List<Version_4.NotificationType> list10 = new List<Version_4.NotificationType>(taxAtSourcePersonType.Warning);
+                                                person.ListWarnungUndInfo = new List<Hinweis>();
+                                                foreach (Version_4.NotificationType notificationType5 in list10)
+                                                {
+                                                    Hinweis hinweis5 = new Hinweis();
+                                                    hinweis5.HinweisTyp = Hinweis.EnumHinweisTyp.Warnung;
+                                                    hinweis5.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType5.QualityLevel);
+                                                    hinweis5.Code = notificationType5.DescriptionCode;
+                                                    hinweis5.Beschreibung = notificationType5.Description;
+                                                    person.ListWarnungUndInfo.Add(hinweis5);
+                                                    hinweis5 = null;
+                                                }
+                                            }
+                                            if (taxAtSourcePersonType.Info != null)
+                                            {
+                                                List<Version_4.NotificationType> list11 = new List<Version_4.NotificationType>(taxAtSourcePersonType.Info);
+                                                // The shared list may already exist from the
+                                                // warnings above, and it is only created here when
+                                                // there were no warnings. This keeps the entries
+                                                // from both sources in one list.
+                                                if (person.ListWarnungUndInfo == null)
+                                                {
+                                                    person.ListWarnungUndInfo = new List<Hinweis>();
+                                                }
+                                                foreach (Version_4.NotificationType notificationType6 in list11)
+                                                {
+                                                    Hinweis hinweis6 = new Hinweis();
+                                                    hinweis6.HinweisTyp = Hinweis.EnumHinweisTyp.Hinweis;
+                                                    hinweis6.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType6.QualityLevel);
+                                                    hinweis6.Code = notificationType6.DescriptionCode;
+                                                    hinweis6.Beschreibung = notificationType6.Description;
+                                                    person.ListWarnungUndInfo.Add(hinweis6);
+                                                    hinweis6 = null;
+                                                }
+                                            }
+                                            qstresultat.QSTPersonen.ListPerson.Add(person);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Every exception is only logged, using its innermost cause, and is never
+                // rethrown. The caller always receives a QSTResultat, which may be partially
+                // populated.
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+            }
+            return qstresultat;
+        }
+        /// <summary>
+        /// The row passed in is not read, and the same two messages are sent for every row.
+        /// </summary>
+        private void LohnmeldungWeiterverarbeitungExecute(AOTransStrukELMJobInstitution pRowData)
+        {
+            // The main screen is asked to run the follow-up decision first. The corrections list
+            // is then told to refresh. Both messages go through the default weak-reference
+            // messenger, so they reach only recipients registered at that moment.
+            WeakReferenceMessenger.Default.Send<AllExecuteFunctionUCMainModulContentViewMMessage>(new AllExecuteFunctionUCMainModulContentViewMMessage(AALGlobal.AALAlleFunktionen.LohnmeldungWeiterverarbeitungEntscheidung));
+            WeakReferenceMessenger.Default.Send<AktualisierenUCQuellensteuerKorrekturenELMViewModelMessage>(new AktualisierenUCQuellensteuerKorrekturenELMViewModelMessage());
+        }
+    }
+}

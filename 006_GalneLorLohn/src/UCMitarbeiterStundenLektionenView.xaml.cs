@@ -1,0 +1,42 @@
+using GalneLor.Datenbank.ObjectManager;
+using GalneLor.Datenbank.Repositories;
+using GalneLor.Datenbank.Repositories.Lohn;
+using GalneLor.Lohn.ViewModel.Mitarbeiter;
+using GalneLor.Model.Datenbank.Relational.Lohn;
+using GalneLor.Model.Lohn;
+using GalneLor.Utilities;
+using CommunityToolkit.Mvvm.Messaging;
+using DevExpress.Xpf.Grid;
+using System.Windows.Controls;
+
+namespace GalneLor.Lohn
+{
+    /// <summary>
+    /// Interaction logic for UCMitarbeiterStundenLektionenView.xaml
+    /// </summary>
+    public partial class UCMitarbeiterStundenLektionenView : UserControl, IAOCleanup
+    {
+        public UCMitarbeiterStundenLektionenView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Aufräumarbeiten
+        /// </summary>
+        public void AOCleanup()
+        {
+            // DataContext is the view model created in the XAML; the cast throws if it was
+            // replaced by an object that is not IAOCleanup. Setting it to null below makes a
+            // second call do nothing.
+            if (DataContext != null)
+            {
+                ((IAOCleanup)DataContext).AOCleanup();
+                WeakReferenceMessenger.Default.UnregisterAll(this);
+                // Clearing DataContext drops the grid's binding to StundenLektionenListe, so the
+                // view no longer holds the view model.
+                DataContext = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace GalneLor.Lohn.Version_4;
+[XmlInclude(typeof(AHVAVSSuccessType))]
+[XmlInclude(typeof(AHVAVSProcessingType))]
+[XmlType("AHV-AVS-MinimalResultStateType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")][GeneratedCode("System.Xml", "4.8.4161.0")]
+public class AHVAVSMinimalResultStateType:ResultStateBaseType{    
+    [XmlElement(Order=0)]
+    public AHVAVSCustomerIdentificationConsumerType Institution { get; set; }
+}

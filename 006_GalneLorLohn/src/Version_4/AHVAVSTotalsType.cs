@@ -1,0 +1,12 @@
+namespace GalneLor.Lohn.Version_4;
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4161.0")]
+[System.SerializableAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(TypeName="AHV-AVS-TotalsType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclaration")]
+public partial class AHVAVSTotalsType : AHVAVSTotalsConsumerType {
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string institutionIDRef { get; set; }
+}

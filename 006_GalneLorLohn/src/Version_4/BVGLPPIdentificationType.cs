@@ -1,0 +1,12 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace GalneLor.Lohn.Version_4;
+[XmlType("BVG-LPP-IdentificationType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")][GeneratedCode("System.Xml", "4.8.4161.0")]
+public class BVGLPPIdentificationType:RequestIdentificationBaseType{    
+    [XmlElement(Order=0)]
+    public BaseCustomerIdentificationMultiConsumerType Institution { get; set; }
+}

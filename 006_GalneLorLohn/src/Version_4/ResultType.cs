@@ -1,0 +1,13 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace GalneLor.Lohn.Version_4;
+[XmlInclude(typeof(CompletionAndResultType))]
+[XmlType(Namespace = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")][GeneratedCode("System.Xml", "4.8.4161.0")]
+public class ResultType:EntityBase<ResultType>{
+    [XmlElement(Order=0)]
+    public CredentialsType Credentials { get; set; }
+}

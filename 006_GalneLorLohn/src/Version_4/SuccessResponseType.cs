@@ -1,0 +1,18 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+namespace GalneLor.Lohn.Version_4;
+[XmlType(Namespace = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")][GeneratedCode("System.Xml", "4.8.4161.0")]
+public class SuccessResponseType:EntityBase<SuccessResponseType>{
+    [XmlElement(Order=0)]
+    public AddresseeContextType AddresseeContext { get; set; }
+    [XmlElement(Order=1)]
+    public ResponseStateType ResponseState { get; set; }
+    [XmlElement(Order=2)]
+    public CompletionAndResultType CompletionAndResult { get; set; }
+    [XmlElement(Order=3)]
+    public ResultType Result { get; set; }
+}

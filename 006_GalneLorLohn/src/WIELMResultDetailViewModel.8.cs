@@ -1,0 +1,606 @@
+#region Namespace
+
+using GalneLor.Global;
+using GalneLor.Global.ResourcenWrapper;
+using GalneLor.LIB;
+using GalneLor.Lohn.Version_4;
+using GalneLor.Model;
+using GalneLor.Report.Global.Reporting;
+using GalneLor.Utilities;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using static GalneLor.Lohn.Consts;
+using static GalneLor.Lohn.Enum;
+using LIBLOHN = GalneLor.Lohn.LIB.LIBLoehne;
+using Resources = GalneLor.Resources.Resources;
+#endregion
+
+namespace GalneLor.Lohn
+{
+    public partial class WIELMResultDetailViewModel : ObservableRecipient, IAOCleanup
+    {
+        #region Methoden
+
+        /// <summary>
+        /// Builds the tree node for a salary declaration that the receiver rejected with a
+        /// structured fault. The heading comes from the fault code, the children are the error,
+        /// warning and hint notifications plus the fault context, and the node starts expanded. It
+        /// returns null when no result or no SalaryDeclarationFault is given, or when building
+        /// fails; the exception is logged, not rethrown.
+        /// </summary>
+        private AOVWGlobal.NodeItem AufbauTreeViewSalaryDeclarationFault(AOLOStrukturen.AALTransStrukGetResultXML pTransStrukGetResultXML, string pVersicherungsName)
+        {
+            AOVWGlobal.NodeItem vNi = null;
+
+            try
+            {
+                // The window title is set before the null check, so it changes even when no node
+                // is returned.
+                SetTitel("SOAP-Fault: " + Resources.AOResource.TXT_Verarbeitung_nicht_erfolgreich);
+
+                if (pTransStrukGetResultXML != null && pTransStrukGetResultXML.SalaryDeclarationFault != null)
+                {
+                    vNi = new AOVWGlobal.NodeItem();
+
+                    AOVWGlobal.NodeItem vNiSalaryDeclarationFault = new AOVWGlobal.NodeItem();
+                    vNiSalaryDeclarationFault.NodeSort = 10;
+                    vNiSalaryDeclarationFault.NodeImage = Resources.AOUImgResources.ImgFehler;
+                    vNiSalaryDeclarationFault.NodeImageVisibility = System.Windows.Visibility.Visible;
+                    vNiSalaryDeclarationFault.IsExpanded = true;
+
+                    string vMeldung = string.Empty;
+                    if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState != null)
+                    {
+                        // The fault code picks the heading text. If FaultState is null, or its
+                        // code matches none of the three checked values, the heading stays empty
+                        // and only the institution name, if any, is shown after " - ".
+                        if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_valid)
+                        {
+                            vMeldung = Resources.AOResource.TXT_Validierungsfehler;
+                        }
+                        else if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_plausible)
+                        {
+                            vMeldung = Resources.AOResource.TXT_Plausibilisierungsfehler;
+                        }
+                        if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_subjectToCheck)
+                        {
+                            vMeldung = Resources.AOResource.TXT_Nicht_akzeptiert;
+                        }
+
+                    }
+
+                    // The institution name is appended only when one is given. Without it, the
+                    // node text is just the fault heading.
+                    if (!string.IsNullOrEmpty(pVersicherungsName))
+                    {
+                        vNiSalaryDeclarationFault.NodeText = vMeldung + " - " + pVersicherungsName;
+                    }
+                    else
+                    {
+                        vNiSalaryDeclarationFault.NodeText = vMeldung;
+                    }
+
+                    vNiSalaryDeclarationFault.IsExpanded = true;
+
+                    // The tooltip is set when either the SOAP fault code or the fault string is
+                    // present. Both values are trimmed and combined, e.g. code "Client" and string
+                    // "x" give Fault-Code: "Client" (x).
+                    if (!string.IsNullOrEmpty(pTransStrukGetResultXML.FaultCode) || !string.IsNullOrEmpty(pTransStrukGetResultXML.FaultString))
+                    {
+                        vNiSalaryDeclarationFault.NodeImageTooltipText = "Fault-Code: \"" + pTransStrukGetResultXML.FaultCode.ToString().Trim() + "\" (" + pTransStrukGetResultXML.FaultString.ToString().Trim() + ")";
+                        vNiSalaryDeclarationFault.NodeTextTooltipText = vNiSalaryDeclarationFault.NodeImageTooltipText;
+                    }
+
+
+                    if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState != null)
+                    {
+                        if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Error != null)
+                        {
+                            // The fault state's error array is copied into a list because
+                            // AufbauTreeViewNotification takes a List<NotificationType1>. A null
+                            // array skips the block, so no error group is built.
+                            List<NotificationType1> vNotificationError = new List<NotificationType1>(pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Error);
+                            AOVWGlobal.NodeItem vNiNotificationError = AufbauTreeViewNotification(vNotificationError, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypFehler);
+                            if (vNiNotificationError != null)
+                            {
+                                if (vNiNotificationError.Items != null)
+                                {
+                                    if (vNiNotificationError.Items.Count > 0)
+                                    {
+                                        // Sortierung aufheben
+                                        vNiNotificationError.Items.ToList<AOVWGlobal.NodeItem>().ForEach(a => a.NodeSort = 10);
+                                        // Items einfügen
+                                        vNiNotificationError.Items.ToList<AOVWGlobal.NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
+                                    }
+                                }
+                            }
+                        }
+
+                        if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Warning != null)
+                        {
+                            List<NotificationType1> vNotificationWarning = new List<NotificationType1>(pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Warning);
+                            AOVWGlobal.NodeItem vNiNotificationWarning = AufbauTreeViewNotification(vNotificationWarning, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypWarnung);
+                            if (vNiNotificationWarning != null)
+                            {
+                                if (vNiNotificationWarning.Items != null)
+                                {
+                                    if (vNiNotificationWarning.Items.Count > 0)
+                                    {
+                                        // Sortierung aufheben
+                                        vNiNotificationWarning.Items.ToList<AOVWGlobal.NodeItem>().ForEach(a => a.NodeSort = 20);
+                                        // Items einfügen
+                                        vNiNotificationWarning.Items.ToList<AOVWGlobal.NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
+                                    }
+                                }
+                            }
+                        }
+
+                        if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Info != null)
+                        {
+                            List<NotificationType1> vNotificationInformation = new List<NotificationType1>(pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Info);
+                            AOVWGlobal.NodeItem vNiNotificationInformation = AufbauTreeViewNotification(vNotificationInformation, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypHinweis);
+                            if (vNiNotificationInformation != null)
+                            {
+                                if (vNiNotificationInformation.Items != null)
+                                {
+                                    if (vNiNotificationInformation.Items.Count > 0)
+                                    {
+                                        // Sortierung aufheben
+                                        vNiNotificationInformation.Items.ToList<AOVWGlobal.NodeItem>().ForEach(a => a.NodeSort = 30);
+                                        // Items einfügen
+                                        vNiNotificationInformation.Items.ToList<AOVWGlobal.NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                    // The fault context is added as its own child node after the notification
+                    // groups. If AufbauTreeViewFaultContext returns null, it is left out and the
+                    // rest of the tree still shows.
+                    if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultContext != null)
+                    {
+                        AOVWGlobal.NodeItem vNiNotificationFaultContext = AufbauTreeViewFaultContext(pTransStrukGetResultXML.SalaryDeclarationFault.FaultContext);
+                        if (vNiNotificationFaultContext != null)
+                        {
+                            vNiSalaryDeclarationFault.Items.Add(vNiNotificationFaultContext);
+                        }
+                    }
+
+                    // The fault node becomes the return value only after all its children have
+                    // been added. An exception before this point leaves the method returning null.
+                    vNi = vNiSalaryDeclarationFault;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                // Errors are logged with the base exception and swallowed, so the caller gets null
+                // instead of a partial tree.
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vNi;
+        }
+
+        /// <summary>
+        /// Builds the node for a transport-level SOAP fault. It has two children, one for the fault
+        /// code and one for the fault string. It returns null unless the result is present and its
+        /// SOAPFault flag is true.
+        /// </summary>
+        private AOVWGlobal.NodeItem AufbauTreeViewSOAPFault(AOLOStrukturen.AALTransStrukGetResultXML pTransStrukGetResultXML, string pVersicherungsName)
+        {
+            AOVWGlobal.NodeItem vNi = null;
+
+            try
+            {
+                // Like the salary declaration fault, this sets the title to the failure text
+                // before anything is checked.
+                SetTitel("SOAP-Fault: " + Resources.AOResource.TXT_Verarbeitung_nicht_erfolgreich);
+
+                if (pTransStrukGetResultXML != null)
+                {
+                    if (pTransStrukGetResultXML.SOAPFault == true)
+                    {
+                        vNi = new AOVWGlobal.NodeItem();
+
+                        AOVWGlobal.NodeItem vNiSalaryDeclarationFault = new AOVWGlobal.NodeItem();
+                        vNiSalaryDeclarationFault.NodeSort = 10;
+                        vNiSalaryDeclarationFault.NodeImage = Resources.AOUImgResources.ImgFehler;
+                        vNiSalaryDeclarationFault.NodeImageVisibility = System.Windows.Visibility.Visible;
+                        vNiSalaryDeclarationFault.IsExpanded = true;
+
+                        var vMeldung = "SOAP-Fault";
+
+                        if (!string.IsNullOrEmpty(pVersicherungsName))
+                        {
+                            vNiSalaryDeclarationFault.NodeText = vMeldung + " - " + pVersicherungsName;
+                        }
+                        else
+                        {
+                            vNiSalaryDeclarationFault.NodeText = vMeldung;
+                        }
+
+                        vNiSalaryDeclarationFault.IsExpanded = true;
+
+
+                        // Fault code and fault string share sort value 10, so their display order
+                        // follows the order they are inserted.
+                        AOVWGlobal.NodeItem vNiFaultCode = new AOVWGlobal.NodeItem();
+                        vNiFaultCode.NodeSort = 10;
+                        vNiFaultCode.NodeImage = Resources.AOUImgResources.ImgSprache;
+                        vNiFaultCode.NodeImageVisibility = System.Windows.Visibility.Visible;
+                        vNiFaultCode.NodeText = "Fault-Code: " + pTransStrukGetResultXML.FaultCode.ToString().Trim();
+                        vNiSalaryDeclarationFault.Items.Add(vNiFaultCode);
+
+                        AOVWGlobal.NodeItem vNiFaultCodeString = new AOVWGlobal.NodeItem();
+                        vNiFaultCodeString.NodeSort = 10;
+                        vNiFaultCodeString.NodeImage = Resources.AOUImgResources.ImgSprache;
+                        vNiFaultCodeString.NodeImageVisibility = System.Windows.Visibility.Visible;
+                        vNiFaultCodeString.NodeText = "Fault-String: " + pTransStrukGetResultXML.FaultString.ToString().Trim();
+
+                        vNiSalaryDeclarationFault.Items.Add(vNiFaultCodeString);
+
+                        vNi = vNiSalaryDeclarationFault;
+                    }
+
+
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vNi;
+        }
+
+        /// <summary>
+        /// Returns the compensation fund identification as one line, "fund number: …, member
+        /// number: …" plus the sub number when present. It returns null for a null institution.
+        /// </summary>
+        private string AufbauTreeViewAHVInstitutionText(AHVAVSCustomerIdentificationConsumerType pInstitution)
+        {
+            string vInstitution = null;
+
+            try
+            {
+                if (pInstitution != null)
+                {
+                    string vAHVInstitution = null;
+
+                    vAHVInstitution = Resources.AOResource.TXT_AusgleichskassenNummer + ": " + pInstitution.AKCCBranchNumber;
+
+                    vAHVInstitution = vAHVInstitution + ", " + Resources.AOResource.TXT_MitgliederNummer + ": " + pInstitution.AKCCCustomerNumber;
+
+                    // The sub number is optional. When it is null the segment is left out
+                    // completely rather than shown empty.
+                    if (pInstitution.AKCCSubNumber != null)
+                    {
+                        vAHVInstitution = vAHVInstitution + ", " + Resources.AOResource.TXT_SubNummer + ": " + pInstitution.AKCCSubNumber;
+                    }
+
+                    vInstitution = vAHVInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vInstitution;
+        }
+
+        /// <summary>
+        /// Builds the insurer node for a compensation fund institution, with one child each for the
+        /// fund number and member number, and the sub number when present. Sort value 50 puts
+        /// institution nodes after the fault nodes, which use 10.
+        /// </summary>
+        private AOVWGlobal.NodeItem AufbauTreeViewAHVInstitution(AHVAVSCustomerIdentificationConsumerType pAHVInstitution)
+        {
+            AOVWGlobal.NodeItem vNi = null;
+
+            try
+            {
+                if (pAHVInstitution != null)
+                {
+                    vNi = new AOVWGlobal.NodeItem();
+
+                    AOVWGlobal.NodeItem vNiAHVInstitution = new AOVWGlobal.NodeItem();
+                    vNiAHVInstitution.NodeSort = 50;
+                    vNiAHVInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiAHVInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
+                    vNiAHVInstitution.NodeText = Resources.AOResource.TXT_Versicherer;
+
+                    AOVWGlobal.NodeItem vNiAKCBranchNumber = new AOVWGlobal.NodeItem();
+                    vNiAKCBranchNumber.NodeText = Resources.AOResource.TXT_AusgleichskassenNummer + ": " + pAHVInstitution.AKCCBranchNumber;
+                    vNiAHVInstitution.Items.Add(vNiAKCBranchNumber);
+
+                    AOVWGlobal.NodeItem vNiAKCCCustomerNumber = new AOVWGlobal.NodeItem();
+                    vNiAKCCCustomerNumber.NodeText = Resources.AOResource.TXT_MitgliederNummer + ": " + pAHVInstitution.AKCCCustomerNumber;
+                    vNiAHVInstitution.Items.Add(vNiAKCCCustomerNumber);
+
+                    if (pAHVInstitution.AKCCSubNumber != null)
+                    {
+                        AOVWGlobal.NodeItem vNiAKCCSubNumber = new AOVWGlobal.NodeItem();
+                        vNiAKCCSubNumber.NodeText = Resources.AOResource.TXT_SubNummer + ": " + pAHVInstitution.AKCCSubNumber;
+                        vNiAHVInstitution.Items.Add(vNiAKCCSubNumber);
+                    }
+
+                    vNi = vNiAHVInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vNi;
+        }
+
+        /// <summary>
+        /// Returns the insurer identification as one line: insurer number, name, customer number
+        /// (only when present), and then the contract number, which is always included.
+        /// </summary>
+        private string AufbauTreeViewBaseInstitutionText(CustomerIdentificationBaseType pInstitution)
+        {
+            string vInstitution = null;
+
+            try
+            {
+                if (pInstitution != null)
+                {
+                    string vBaseInstitution = null;
+
+                    vBaseInstitution = Resources.AOResource.TXT_VersichererNummer + ": " + pInstitution.InsuranceID;
+                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_Name + ": " + pInstitution.InsuranceCompanyName;
+
+                    // The customer number is the only optional part. The contract number is added
+                    // unconditionally after it.
+                    if (pInstitution.CustomerIdentity != null)
+                    {
+                        vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
+                    }
+
+                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_VertragsNummer + ": " + pInstitution.ContractIdentity;
+
+                    vInstitution = vBaseInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vInstitution;
+        }
+
+        /// <summary>
+        /// Builds the insurer node for a base insurer identification. Child order is insurer
+        /// number, name, optional customer number, then contract number. The children have no
+        /// NodeSort, so they appear in insertion order.
+        /// </summary>
+        private AOVWGlobal.NodeItem AufbauTreeViewBaseInstitution(CustomerIdentificationBaseType pInstitution)
+        {
+            AOVWGlobal.NodeItem vNi = null;
+
+            try
+            {
+                if (pInstitution != null)
+                {
+                    vNi = new AOVWGlobal.NodeItem();
+
+                    AOVWGlobal.NodeItem vNiBaseInstitution = new AOVWGlobal.NodeItem();
+                    vNiBaseInstitution.NodeSort = 50;
+                    vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
+                    vNiBaseInstitution.NodeText = Resources.AOResource.TXT_Versicherer;
+
+                    AOVWGlobal.NodeItem vNiInsuranceID = new AOVWGlobal.NodeItem();
+                    vNiInsuranceID.NodeText = Resources.AOResource.TXT_VersichererNummer + ": " + pInstitution.InsuranceID;
+                    vNiBaseInstitution.Items.Add(vNiInsuranceID);
+
+                    AOVWGlobal.NodeItem vNiInsuranceCompanyName = new AOVWGlobal.NodeItem();
+                    vNiInsuranceCompanyName.NodeText = Resources.AOResource.Name + ": " + pInstitution.InsuranceCompanyName;
+                    vNiBaseInstitution.Items.Add(vNiInsuranceCompanyName);
+
+                    if (pInstitution.CustomerIdentity != null)
+                    {
+                        AOVWGlobal.NodeItem vNiCustomerIdentity = new AOVWGlobal.NodeItem();
+                        vNiCustomerIdentity.NodeText = Resources.AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
+                        vNiBaseInstitution.Items.Add(vNiCustomerIdentity);
+                    }
+
+                    AOVWGlobal.NodeItem vNiContractIdentity = new AOVWGlobal.NodeItem();
+                    vNiContractIdentity.NodeText = Resources.AOResource.TXT_VertragsNummer + ": " + pInstitution.ContractIdentity;
+                    vNiBaseInstitution.Items.Add(vNiContractIdentity);
+
+                    vNi = vNiBaseInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vNi;
+        }
+
+        /// <summary>
+        /// Returns the family allowance fund identification as one line: fund number and member
+        /// number, plus the sub number when present. It returns null for a null institution.
+        /// </summary>
+        private string AufbauTreeViewFAKInstitutionText(FAKCAFCustomerIdentificationConsumerType pInstitution)
+        {
+            string vInstitution = null;
+
+            try
+            {
+                if (pInstitution != null)
+                {
+                    string vBaseInstitution = null;
+
+                    vBaseInstitution = Resources.AOResource.TXT_FAKNr + ": " + pInstitution.FAKCAFBranchNumber;
+
+                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_MitgliederNummer + ": " + pInstitution.FAKCAFCustomerNumber;
+
+                    if (pInstitution.FAKCAFSubNumber != null)
+                    {
+                        vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_SubNummer + ": " + pInstitution.FAKCAFSubNumber;
+                    }
+
+                    vInstitution = vBaseInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vInstitution;
+        }
+
+        /// <summary>
+        /// Builds the node for a family allowance fund. It has the same layout and sort value 50 as
+        /// the compensation fund node, with FAK number, member number and optional sub number as
+        /// children.
+        /// </summary>
+        private AOVWGlobal.NodeItem AufbauTreeViewFAKInstitution(FAKCAFCustomerIdentificationConsumerType pFAKInstitution)
+        {
+            AOVWGlobal.NodeItem vNi = null;
+
+            try
+            {
+                if (pFAKInstitution != null)
+                {
+                    vNi = new AOVWGlobal.NodeItem();
+
+                    AOVWGlobal.NodeItem vNiBaseInstitution = new AOVWGlobal.NodeItem();
+                    vNiBaseInstitution.NodeSort = 50;
+                    vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
+                    vNiBaseInstitution.NodeText = "Versicherer";
+
+                    AOVWGlobal.NodeItem vNiFAKCAFBranchNumber = new AOVWGlobal.NodeItem();
+                    vNiFAKCAFBranchNumber.NodeText = Resources.AOResource.TXT_FAKNr + ": " + pFAKInstitution.FAKCAFBranchNumber;
+                    vNiBaseInstitution.Items.Add(vNiFAKCAFBranchNumber);
+
+                    AOVWGlobal.NodeItem vNiFAKCAFCustomerNumber = new AOVWGlobal.NodeItem();
+                    vNiFAKCAFCustomerNumber.NodeText = Resources.AOResource.TXT_MitgliederNummer + ": " + pFAKInstitution.FAKCAFCustomerNumber;
+                    vNiBaseInstitution.Items.Add(vNiFAKCAFCustomerNumber);
+
+                    if (pFAKInstitution.FAKCAFSubNumber != null)
+                    {
+                        AOVWGlobal.NodeItem vNiFAKCAFSubNumber = new AOVWGlobal.NodeItem();
+                        vNiFAKCAFSubNumber.NodeText = Resources.AOResource.TXT_SubNummer + ": " + pFAKInstitution.FAKCAFSubNumber;
+                        vNiBaseInstitution.Items.Add(vNiFAKCAFSubNumber);
+                    }
+
+                    vNi = vNiBaseInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vNi;
+        }
+
+        /// <summary>
+        /// Returns the tax-at-source identification as one line: canton, customer number, and the
+        /// payroll unit when present. CantonID is turned into text with ToString.
+        /// </summary>
+        private string AufbauTreeViewQSTInstitutionText(TaxAtSourceCustomerIdentificationConsumerType pInstitution)
+        {
+            string vInstitution = null;
+
+            try
+            {
+                if (pInstitution != null)
+                {
+                    string vBaseInstitution = null;
+
+                    vBaseInstitution = Resources.AOResource.TXT_Kanton + ": " + pInstitution.CantonID.ToString();
+
+                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
+
+                    // The payroll unit is optional and appears only when it is not null.
+                    if (pInstitution.PayrollUnit != null)
+                    {
+                        vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_Buchungskreis + ": " + pInstitution.PayrollUnit;
+                    }
+
+                    vInstitution = vBaseInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vInstitution;
+        }
+
+        /// <summary>
+        /// Builds the cantonal tax office node with canton, customer number and an optional payroll
+        /// unit as children. Sort value 50 groups it with the other institution nodes.
+        /// </summary>
+        private AOVWGlobal.NodeItem AufbauTreeViewQSTInstitution(TaxAtSourceCustomerIdentificationConsumerType pQSTInstitution)
+        {
+            AOVWGlobal.NodeItem vNi = null;
+
+            try
+            {
+                if (pQSTInstitution != null)
+                {
+                    vNi = new AOVWGlobal.NodeItem();
+
+                    AOVWGlobal.NodeItem vNiBaseInstitution = new AOVWGlobal.NodeItem();
+                    vNiBaseInstitution.NodeSort = 50;
+                    vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
+                    vNiBaseInstitution.NodeText = Resources.AOResource.TXT_Kantonales_Steueramt;
+
+                    AOVWGlobal.NodeItem vNiCantonID = new AOVWGlobal.NodeItem();
+                    vNiCantonID.NodeText = Resources.AOResource.TXT_Kanton + ": " + pQSTInstitution.CantonID.ToString();
+                    vNiBaseInstitution.Items.Add(vNiCantonID);
+
+                    AOVWGlobal.NodeItem vNiCustomerIdentity = new AOVWGlobal.NodeItem();
+                    vNiCustomerIdentity.NodeText = Resources.AOResource.TXT_KundenNummer + ": " + pQSTInstitution.CustomerIdentity;
+                    vNiBaseInstitution.Items.Add(vNiCustomerIdentity);
+
+                    if (pQSTInstitution.PayrollUnit != null)
+                    {
+                        AOVWGlobal.NodeItem vNiPayrollUnit = new AOVWGlobal.NodeItem();
+                        vNiPayrollUnit.NodeText = Resources.AOResource.TXT_Buchungskreis + ": " + pQSTInstitution.PayrollUnit;
+                        vNiBaseInstitution.Items.Add(vNiPayrollUnit);
+                    }
+
+                    vNi = vNiBaseInstitution;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString(), true, "");
+            }
+
+            return vNi;
+        }
+        #endregion
+    }
+}

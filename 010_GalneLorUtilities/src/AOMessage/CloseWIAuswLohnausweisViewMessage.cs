@@ -1,0 +1,18 @@
+using System;
+
+namespace GalneLor.Utilities.AOMessage
+{
+    /// <summary>
+    /// Asks the receiver to close the view. Action carries the close outcome.
+    /// </summary>
+    public class CloseWIAuswLohnausweisViewMessage
+    {
+        public CloseWIAuswLohnausweisViewMessage(MessageEnumCloseAction pAction)
+        {
+            this.Action = pAction;
+        }
+
+        public MessageEnumCloseAction Action { get; set; }
+
+    }
+}

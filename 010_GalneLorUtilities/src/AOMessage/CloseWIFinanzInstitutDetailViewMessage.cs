@@ -1,0 +1,15 @@
+namespace GalneLor.Utilities.AOMessage
+{
+    /// <summary>
+    /// Asks the receiver to close the detail view. Action carries the close outcome.
+    /// </summary>
+    public class CloseWIFinanzInstitutDetailViewMessage
+    {
+        public CloseWIFinanzInstitutDetailViewMessage(MessageEnumCloseAction pAction)
+        {
+            this.Action = pAction;
+        }
+
+        public MessageEnumCloseAction Action { get; set; }
+    }
+}

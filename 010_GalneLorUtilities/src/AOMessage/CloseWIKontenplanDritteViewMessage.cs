@@ -1,0 +1,16 @@
+namespace GalneLor.Utilities.AOMessage
+{
+    /// <summary>
+    /// Asks the receiver to close the view. Action carries the close outcome.
+    /// </summary>
+    public class CloseWIKontenplanDritteViewMessage
+    {
+        public CloseWIKontenplanDritteViewMessage(MessageEnumCloseAction pAction)
+        {
+            this.Action = pAction;
+        }
+
+        public MessageEnumCloseAction Action { get; set; }
+
+    }
+}

@@ -1,0 +1,14 @@
+namespace GalneLor.Utilities.AOMessage
+{
+    /// <summary>
+    /// Asks the receiver to close the detail view. Action carries the close outcome.
+    /// </summary>
+    public class CloseWIQuellensteuerKantoneDetailViewMessage
+    {
+        public CloseWIQuellensteuerKantoneDetailViewMessage(MessageEnumCloseAction pAction)
+        {
+            Action = pAction;
+        }
+        public MessageEnumCloseAction Action { get; set; }
+    }
+}

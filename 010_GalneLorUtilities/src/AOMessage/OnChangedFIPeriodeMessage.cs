@@ -1,0 +1,13 @@
+namespace GalneLor.Utilities.AOMessage
+{
+    /// <summary>
+    /// Carries nothing; the type signals the change on its own.
+    /// </summary>
+    public class OnChangedFIPeriodeMessage
+    {
+        public OnChangedFIPeriodeMessage()
+        {
+            
+        }
+    }
+}

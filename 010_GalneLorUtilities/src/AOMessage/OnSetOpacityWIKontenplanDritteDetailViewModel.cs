@@ -1,0 +1,14 @@
+namespace GalneLor.Utilities.AOMessage;
+
+/// <summary>
+/// Opacity is an int with no range check.
+/// </summary>
+public class OnSetOpacityWIKontenplanDritteDetailViewModel
+{
+    public OnSetOpacityWIKontenplanDritteDetailViewModel(int pOpacity)
+    {
+        this.Opacity = pOpacity;
+    }
+
+    public int Opacity { get; set; }
+}

@@ -1,0 +1,15 @@
+namespace GalneLor.Utilities.AOMessage
+{
+    /// <summary>
+    /// Opacity is an int with no range check.
+    /// </summary>
+    public class OnSetOpacityWIReportAuswahlViewModelMessage
+    {
+        public OnSetOpacityWIReportAuswahlViewModelMessage(int pOpacity)
+        {
+            this.Opacity = pOpacity;
+        }
+
+        public int Opacity { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace GalneLor.Utilities.AOMessage
+{
+    /// <summary>
+    /// Empty message; a sibling type exists for the Mitarbeiter totals.
+    /// </summary>
+    public class SetUpdateTotalSummeryLohnartUCVorerfassungViewMessage
+    {
+        public SetUpdateTotalSummeryLohnartUCVorerfassungViewMessage()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.sd20200220;
+
+using Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.basis;
+
+public class UvgzReportFacade : Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.basis.UvgzReportFacade
+{
+
+    public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion() {
+        return Brirelio.Elm.Viewgen.Shared.Version.SD20200220;
+    }
+
+
+    /// <summary>
+    /// Returns this namespace's report so its version matches the facade's SD20200220.
+    /// </summary>
+    protected override Brirelio.Elm.Viewgen.Shared.AbstractReport GetReport() {
+        return new UvgzReport();
+    }
+}
