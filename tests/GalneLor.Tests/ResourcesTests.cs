@@ -1,0 +1,29 @@
+using System.Resources;
+using GalneLor.Resources.Resources;
+using Xunit;
+
+namespace GalneLor.Tests;
+
+public class ResourcesTests
+{
+    [Fact]
+    public void AOResource_ReturnsTextOfKey()
+    {
+        Assert.Equal("Erneute Statusabfrage", AOResource.BUT_Erneute_Statusabfrage);
+        Assert.Equal("Ferienentschädigung berechnen", AOResource.BUT_Ferienentschaedigung_berechnen);
+    }
+
+    [Fact]
+    public void ImagePackUri_ResolvesToPngInAssemblyResources()
+    {
+        // AOUImgResources' fallback picture: pack://application:,,,/GalneLor.Resources;component/Images/16x16/picture-help.png
+        const string name = "images/16x16/picture-help.png";
+        var asm = typeof(AOResource).Assembly;
+        using var stream = asm.GetManifestResourceStream("GalneLor.Resources.g.resources");
+        Assert.NotNull(stream);
+        using var reader = new ResourceReader(stream);
+        reader.GetResourceData(name, out _, out var data);
+        // Stream resources carry a 4-byte length before the file bytes.
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, data.Skip(4).Take(4).ToArray());
+    }
+}
