@@ -13,7 +13,7 @@ namespace GalneLor.Lohn
     /// contributions for joins and leaves. Every method logs and swallows exceptions, so callers
     /// get a default result rather than an error.
     /// </summary>
-    public static class AOLOLohndatenErstellen
+    public static partial class AOLOLohndatenErstellen
     {
         /// <summary>
         /// berechnen den BVG - Beitrag des AG

@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace GalneLor.Lohn
 {
-    public static class AOLOLohndatenErstellen
+    public static partial class AOLOLohndatenErstellen
     {
         /// <summary>
         /// Totals the withholding-tax corrections for one employee, tax code and canton. A null

@@ -10,7 +10,7 @@ namespace GalneLor.Lohn;
 /// <summary>
 /// Helpers for payroll bookkeeping that turn payroll data into voucher detail lines.
 /// </summary>
-public static class AOLOTools {
+public static partial class AOLOTools {
     //Erstellt die Details zum Beleg Lohndaten
     public static void BuchungsbelegLohndatenDetailErstellen(AOMandantLohnContextCore pContextMandantLohn
         , AMAMOLOBuchungsbeleg pBuchungsbeleg, AMAMOLOLohndatenKopf pLohndatenKopf) {

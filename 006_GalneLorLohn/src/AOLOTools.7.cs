@@ -11,7 +11,7 @@ namespace GalneLor.Lohn
     /// <summary>
     /// Diese Klasse enthaelt alle kleinen Hilfsfunktionen fuer die Lohn
     /// </summary>
-    public static class AOLOTools
+    public static partial class AOLOTools
     {
 
         #region BuchungsbelegAuszahlungDetail

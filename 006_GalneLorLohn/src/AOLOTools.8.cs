@@ -7,7 +7,7 @@ using System.Xml;
 
 namespace GalneLor.Lohn;
 
-public static class AOLOTools
+public static partial class AOLOTools
 {
 
     /// <summary>

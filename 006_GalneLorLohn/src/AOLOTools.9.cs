@@ -7,7 +7,7 @@ using System.Diagnostics;
 
 namespace GalneLor.Lohn
 {
-    public static class AOLOTools
+    public static partial class AOLOTools
     {
         // Ermitteln der QST-Deklarationkategorie mit Eintritt/Austritt-Grund
         // Wird certifiedemployee verwendet/benötigt kann er aktuell aber noch nicht geändert werden

@@ -8,7 +8,7 @@ namespace GalneLor.Lohn;
 /// Holds the fixed catalogue of payroll-run check messages. The class has no state, so every call
 /// builds its entries again from the resources and the parameter passed in.
 /// </summary>
-public static class AOLOTools
+public static partial class AOLOTools
 {
     /// <summary>
     /// Returns one entry per check number, in ascending number order, with every parameterised

@@ -19,10 +19,6 @@ namespace GalneLor.Lohn
 {
     public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, IAOCleanup
 	{
-		#region Properties
-		public AOTransStrukELMJobKopf AktuellerJobKopf { get; set; }
-		#endregion Properties
-
 		private void JahreslohnmeldungGetResultV4(AOTransStrukELMJobInstitution pRowData)
 		{
 			bool PingOK = false;

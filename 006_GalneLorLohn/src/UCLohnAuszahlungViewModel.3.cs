@@ -407,7 +407,6 @@ namespace GalneLor.Lohn
         }
 
         // "CellValueChanged" für Zahlungsauftrag (Grid) ListAuszahlung 
-        [RelayCommand]
         private void OnZahlungsauftragCellValueChanged(CellValueChangedEventArgs pParameter)
         {
             bool lUnterschiedlicheAuszahlungsdaten = false;

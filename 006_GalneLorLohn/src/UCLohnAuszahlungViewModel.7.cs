@@ -20,40 +20,10 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
     //**********   Erledigte Zahlungen / Ohne Zahlungsauftrag   **********
     #region "Erledigte Zahlungen / Ohne Zahlungsauftrag"
 
-    public bool NurAnzeigen { get; set; }
-
-    /// <summary>
-    /// Controls whether the tab of finished payouts without a payment order is visible. It is set
-    /// on every reload.
-    /// </summary>
-    public Visibility VisibilityErledigteAuszahlungenOhneZahlungsAuftrag { get; set; }
-
-    /// <summary>
-    /// Replaced with a new collection on every reload instead of being changed in place.
-    /// </summary>
-    public ObservableCollection<AALStrukAuszahlung> ListEAOhneZahlungsauftrag { get; set; }
-
-    /// <summary>
-    /// Cleared on every reload, because the previous entry may no longer be in the list.
-    /// </summary>
-    public AALStrukAuszahlung AktuellerEAOhneZahlungsauftrag { get; set; }
-
     #endregion
 
     //**********   Erledigte Zahlungen / Ohne Zahlweg   **********
     #region "Erledigte Zahlungen / Ohne Zahlweg"
-
-    public Visibility VisibilityErledigteAuszahlungenOhneZahlweg { get; set; }
-
-    /// <summary>
-    /// Replaced with a new collection on every reload, like the list without a payment order.
-    /// </summary>
-    public ObservableCollection<AALStrukAuszahlung> ListEAOhneZahlweg { get; set; }
-
-    /// <summary>
-    /// Cleared on every reload.
-    /// </summary>
-    public AALStrukAuszahlung AktuellerEAOhneZahlweg { get; set; }
 
     #endregion
 

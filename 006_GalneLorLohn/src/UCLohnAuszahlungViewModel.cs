@@ -356,6 +356,8 @@ namespace GalneLor.Lohn
                 OnPropertyChanged(nameof(ListAuszahlungPendentMultiSelected));
                 // Completing, creating a payment order and changing the payout date all depend on
                 // the pending multi-selection, so all three are re-evaluated together.
+                // Changes inside the same collection do not reach this setter; the grid's
+                // selection handler re-queries the commands instead.
                 AuszahlungPendentErledigtCommand.NotifyCanExecuteChanged();
                 AuszahlungPendentZahlungsauftragErstellenCommand.NotifyCanExecuteChanged();
                 AuszahlungPendentAuszahlungsDatumAendernCommand.NotifyCanExecuteChanged();
@@ -412,6 +414,8 @@ namespace GalneLor.Lohn
             get => _aktuellerZahlungsauftrag;
             set
             {
+                // Reference comparison, so selecting an order that is already current sends no
+                // notification and does not re-query the order commands.
                 if (_aktuellerZahlungsauftrag == value) { return; }
                 _aktuellerZahlungsauftrag = value;
                 OnPropertyChanged(nameof(AktuellerZahlungsauftrag));
@@ -483,26 +487,13 @@ namespace GalneLor.Lohn
                 if (_aktuelleAuszahlungPendentBar == value) { return; }
                 _aktuelleAuszahlungPendentBar = value;
                 OnPropertyChanged(nameof(AktuelleAuszahlungPendentBar));
+                // The cash adjust command reads both the current row and the multi-selection, so
+                // it is re-queried from both setters.
                 AuszahlungPendentBarAnpassenCommand.NotifyCanExecuteChanged();
             }
         }
         private AALStrukAuszahlung _aktuelleAuszahlungPendentBar;
         public const string ListAuszahlungPendentBarMultiSelectedPropertyName = "ListAuszahlungPendentBarMultiSelected";
-        public ObservableCollection<AALStrukAuszahlung> ListAuszahlungPendentBarMultiSelected
-        {
-            get => _listAuszahlungPendentBarMultiSelected;
-            set
-            {
-                if (_listAuszahlungPendentBarMultiSelected == value) { return; }
-                _listAuszahlungPendentBarMultiSelected = value;
-                OnPropertyChanged(nameof(ListAuszahlungPendentBarMultiSelected));
-                // Completing, printing a receipt and changing the date for pending cash payments
-                // all depend on this selection.
-                AuszahlungPendentBarErledigtCommand.NotifyCanExecuteChanged();
-                AuszahlungPendentBarQuittungCommand.NotifyCanExecuteChanged();
-                AuszahlungPendentBarAuszahlungsDatumAendernCommand.NotifyCanExecuteChanged();
-            }
-        }
         private ObservableCollection<AALStrukAuszahlung> _listAuszahlungPendentBarMultiSelected = new();
 
         public const string AuszahlungPendentBarAuszahlungsDatumPropertyName = "AuszahlungPendentBarAuszahlungsDatum";
@@ -556,6 +547,7 @@ namespace GalneLor.Lohn
                 OnPropertyChanged(nameof(AktuellerErledigterZahlungsauftrag));
                 // Reset and reversal for completed orders have no can-execute delegate, so they
                 // are not refreshed here and are always enabled.
+                // The print command for done orders depends only on whether one is selected.
                 ErledigteZahlungsauftragDruckenCommand.NotifyCanExecuteChanged();
             }
         }
@@ -582,6 +574,10 @@ namespace GalneLor.Lohn
         #region Reiter Erlegidte Auszahlungen ohne Zahlungsauftrag
 
         public const string VisibilityErledigteAuszahlungenOhneZahlungsAuftragPropertyName = "VisibilityErledigteAuszahlungenOhneZahlungsAuftrag";
+        /// <summary>
+        /// Controls whether the tab of finished payouts without a payment order is visible. It is set
+        /// on every reload.
+        /// </summary>
         public Visibility VisibilityErledigteAuszahlungenOhneZahlungsAuftrag
         {
             get => _visibilityErledigteAuszahlungenOhneZahlungsAuftrag;
@@ -598,6 +594,7 @@ namespace GalneLor.Lohn
         /// <summary>
         /// Completed payments that have no payment order. The list has no multi-selection and no
         /// command re-evaluation.
+        /// Replaced with a new collection on every reload instead of being changed in place.
         /// </summary>
         public ObservableCollection<AALStrukAuszahlung> ListEAOhneZahlungsauftrag
         {
@@ -612,6 +609,9 @@ namespace GalneLor.Lohn
         private ObservableCollection<AALStrukAuszahlung> _listEAOhneZahlungsauftrag;
 
         public const string AktuellerEAOhneZahlungsauftragPropertyName = "AktuellerEAOhneZahlungsauftrag";
+        /// <summary>
+        /// Cleared on every reload, because the previous entry may no longer be in the list.
+        /// </summary>
         public AALStrukAuszahlung AktuellerEAOhneZahlungsauftrag
         {
             get => _aktuellerEAOhneZahlungsauftrag;
@@ -644,6 +644,7 @@ namespace GalneLor.Lohn
         public const string ListEAOhneZahlwegPropertyName = "ListEAOhneZahlweg";
         /// <summary>
         /// Completed payments that had no payment method.
+        /// Replaced with a new collection on every reload, like the list without a payment order.
         /// </summary>
         public ObservableCollection<AALStrukAuszahlung> ListEAOhneZahlweg
         {
@@ -658,6 +659,9 @@ namespace GalneLor.Lohn
         private ObservableCollection<AALStrukAuszahlung> _listEAOhneZahlweg;
 
         public const string AktuellerEAOhneZahlwegPropertyName = "AktuellerEAOhneZahlweg";
+        /// <summary>
+        /// Cleared on every reload.
+        /// </summary>
         public AALStrukAuszahlung AktuellerEAOhneZahlweg
         {
             get => _aktuellerEAOhneZahlweg;
@@ -689,8 +693,7 @@ namespace GalneLor.Lohn
 
         public const string ListErledigteBarauszahlungenPropertyName = "ListErledigteBarauszahlungen";
         /// <summary>
-        /// Completed cash payments. Its receipt command has a can-execute delegate, but this
-        /// focused-row setter does not refresh it.
+        /// Completed cash payments. Its receipt command is refreshed by the focused-row setter.
         /// </summary>
         public ObservableCollection<AALStrukAuszahlung> ListErledigteBarauszahlungen
         {
@@ -705,16 +708,6 @@ namespace GalneLor.Lohn
         private ObservableCollection<AALStrukAuszahlung> _listErledigteBarauszahlungen;
 
         public const string AktuelleErledigteBarauszahlungPropertyName = "AktuelleErledigteBarauszahlung";
-        public AALStrukAuszahlung AktuelleErledigteBarauszahlung
-        {
-            get => _aktuelleErledigteBarauszahlung;
-            set
-            {
-                if (_aktuelleErledigteBarauszahlung == value) { return; }
-                _aktuelleErledigteBarauszahlung = value;
-                OnPropertyChanged(nameof(AktuelleErledigteBarauszahlung));
-            }
-        }
         private AALStrukAuszahlung _aktuelleErledigteBarauszahlung;
 
         #endregion

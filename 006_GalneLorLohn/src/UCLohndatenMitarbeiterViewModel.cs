@@ -154,9 +154,6 @@ namespace GalneLor.Lohn
         /// </summary>
         private decimal? _kurs;
 
-        public ObservableCollection<AMAMOLOLohnart> ListSelectionLA { get; set; } = new ObservableCollection<AMAMOLOLohnart>();
-
-
         public const string EingabeIstGesperrtPropertyName = "EingabeIstGesperrt";
         /// <summary>
         /// This flag is nullable, so it has three states. It starts as false, meaning input is

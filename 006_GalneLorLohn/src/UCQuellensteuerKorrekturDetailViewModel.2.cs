@@ -30,7 +30,6 @@ namespace GalneLor.Lohn
 
         #region QSTMeldungstypText
 
-        private string _qstMeldungstypText;
         /// <summary>
         /// QSTMeldungstypText
         /// </summary>
@@ -57,34 +56,10 @@ namespace GalneLor.Lohn
 
         #region SelectedMitarbeiter
 
-        private AMAMOLOMitarbeiter _selectedMitarbeiter;
-        /// <summary>
-        /// SelectedMitarbeiter
-        /// </summary>
-        public AMAMOLOMitarbeiter SelectedMitarbeiter
-        {
-            get
-            {
-                return _selectedMitarbeiter;
-            }
-            set
-            {
-                // The employee is compared by reference. Setting the same employee loaded anew
-                // still raises the change notice.
-                if (_selectedMitarbeiter == value)
-                {
-                    return;
-                }
-
-                _selectedMitarbeiter = value;
-                OnPropertyChanged(SelectedMitarbeiterPropertyName);
-            }
-        }
         #endregion //SelectedMitarbeiter
 
         #region MitarbeiterID
 
-        private int _mitarbeiterID;
         /// <summary>
         /// MitarbeiterID
         /// </summary>
@@ -112,7 +87,6 @@ namespace GalneLor.Lohn
 
         #region MitarbeiterText
 
-        private string _mitarbeiterText;
         /// <summary>
         /// MitarbeiterText
         /// </summary>
@@ -137,7 +111,6 @@ namespace GalneLor.Lohn
 
         #region SelectedAbrechnungsPeriode
 
-        private AMAMOLOAbrechnungsPeriode _selectedAbrechnungsPeriode;
         /// <summary>
         /// SelectedAbrechnungsPeriode
         /// </summary>
@@ -164,11 +137,6 @@ namespace GalneLor.Lohn
         #region QSTAbrechnungsPeriodeJahrMonatID
 
         /// <summary>
-        /// The value is nullable, so a period can stay unset. Setting it raises a change notice but
-        /// does not mark the entry as changed.
-        /// </summary>
-        private int? _qstAbrechnungsPeriodeJahrMonatID;
-        /// <summary>
         /// QSTAbrechnungsPeriodeJahrMonatID
         /// </summary>
         public int? QSTAbrechnungsPeriodeJahrMonatID
@@ -193,7 +161,6 @@ namespace GalneLor.Lohn
         #region ZuKorrigierendeAbrechnungsperiodeText
 
 
-        private string _zuKorrigierendeAbrechnungsperiodeText;
         /// <summary>
         /// ZuKorrigierendeAbrechnungsperiodeText
         /// </summary>
@@ -219,11 +186,6 @@ namespace GalneLor.Lohn
         #region QSTKorrekturJahr
 
         /// <summary>
-        /// Setting the correction year does not mark the entry as changed. Only the change notice
-        /// is raised.
-        /// </summary>
-        private int? _qstKorrekturJahr;
-        /// <summary>
         /// QSTKorrekturJahr
         /// </summary>
         public int? QSTKorrekturJahr
@@ -247,7 +209,6 @@ namespace GalneLor.Lohn
 
         #region QSTKorrekturPeriodeID
 
-        private int? _qstKorrekturPeriodeID;
         /// <summary>
         /// QSTKorrekturPeriodeID
         /// </summary>
@@ -273,11 +234,6 @@ namespace GalneLor.Lohn
         #region ListQSTKorrekturTyp
 
         /// <summary>
-        /// The list is a plain List, so the view sees a change only when a new list is assigned,
-        /// not when items are added.
-        /// </summary>
-        private List<AOLOQSTKorrekturTyp> _listQSTKorrekturTyp;
-        /// <summary>
         /// ListQSTKorrekturTyp
         /// </summary>
         public List<AOLOQSTKorrekturTyp> ListQSTKorrekturTyp
@@ -301,7 +257,6 @@ namespace GalneLor.Lohn
 
         #region QSTKorrekturTypSelectedItem
 
-        private AOLOQSTKorrekturTyp _qstKorrekturTypSelectedItem;
         /// <summary>
         /// QSTKorrekturTypSelectedItem
         /// </summary>
@@ -328,11 +283,6 @@ namespace GalneLor.Lohn
         #region ListKanton
 
         /// <summary>
-        /// This is an observable collection, so items added to or removed from it show up without
-        /// assigning it again.
-        /// </summary>
-        private ObservableCollection<ASYMOKantone> _listKanton;
-        /// <summary>
         /// ListKanton
         /// </summary>
         public ObservableCollection<ASYMOKantone> ListKanton
@@ -356,7 +306,6 @@ namespace GalneLor.Lohn
 
         #region QSTAnzahlEffArbeitstageAbgerechnert
 
-        private int? _qstAnzahlEffArbeitstageAbgerechnert;
         /// <summary>
         /// QSTAnzahlEffArbeitstageAbgerechnert
         /// </summary>
@@ -381,7 +330,6 @@ namespace GalneLor.Lohn
 
         #region ListQSTSteuersatzBestimmungAbgerechnet
 
-        private List<AOLOQSTSteuersatzBestimmungTyp> _listQSTSteuersatzBestimmungAbgerechnet;
         /// <summary>
         /// ListQSTSteuersatzBestimmungAbgerechnet
         /// </summary>
@@ -406,7 +354,6 @@ namespace GalneLor.Lohn
 
         #region SelectedQSTSteuersatzBestimmungAbgerechnet
 
-        private AOLOQSTSteuersatzBestimmungTyp _selectedQSTSteuersatzBestimmungAbgerechnet;
         /// <summary>
         /// SelectedQSTSteuersatzBestimmungAbgerechnet
         /// </summary>
@@ -590,7 +537,6 @@ namespace GalneLor.Lohn
 
         #region QSTSteuersatzBestimmungAbgerechnetID
 
-        private int? _qstSteuersatzBestimmungAbgerechnetID;
         /// <summary>
         /// QSTSteuersatzBestimmungAbgerechnetID
         /// </summary>
@@ -616,7 +562,6 @@ namespace GalneLor.Lohn
 
         #region QSTCodeAbgerechnet
 
-        private string _qstCodeAbgerechnet;
         /// <summary>
         /// QSTCodeAbgerechnet
         /// </summary>
@@ -649,7 +594,6 @@ namespace GalneLor.Lohn
 
         #region QSTCodeVordefiniertAbgerechnet
 
-        private string _qstCodeVordefiniertAbgerechnet;
         /// <summary>
         /// QSTCodeVordefiniertAbgerechnet
         /// </summary>
@@ -674,7 +618,6 @@ namespace GalneLor.Lohn
 
         #region QSTOffeneKategorieAbgerechnet
 
-        private string _qstOffeneKategorieAbgerechnet;
         /// <summary>
         /// QSTOffeneKategorieAbgerechnet
         /// </summary>
@@ -704,7 +647,6 @@ namespace GalneLor.Lohn
 
         #region QSTKantonCDAbgerechnet
 
-        private string? _qstKantonCDAbgerechnet;
         /// <summary>
         /// QSTKantonCDAbgerechnet;
         /// </summary>
@@ -734,7 +676,6 @@ namespace GalneLor.Lohn
 
         #region SelectedQSTKantonAbgerechnet;
 
-        private ASYMOKantone? _selectedQSTKantonAbgerechnet;
         /// <summary>
         /// SelectedQSTKantonAbgerechnet;
         /// </summary>
@@ -764,7 +705,6 @@ namespace GalneLor.Lohn
 
         #region QSTLohnAbgerechnet
 
-        private decimal? _qstLohnAbgerechnet;
         /// <summary>
         /// QSTLohnAbgerechnet
         /// </summary>
@@ -889,7 +829,6 @@ namespace GalneLor.Lohn
 
         #region QSTSatzbestimmenderLohnAbgerechnet
 
-        private decimal? _qstSatzbestimmenderLohnAbgerechnet;
         /// <summary>
         /// QSTSatzbestimmenderLohnAbgerechnet
         /// </summary>
@@ -921,7 +860,6 @@ namespace GalneLor.Lohn
 
         #region QSTSteuersatzAbgerechnetNullText
 
-        private string? _qstSteuersatzAbgerechnetNullText;
         /// <summary>
         /// QSTSteuersatzAbgerechnetNullText
         /// </summary>
@@ -943,10 +881,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        /// <summary>
-        /// The rate is kept as a double and converted to decimal wherever it enters an amount.
-        /// </summary>
-        private double? _qstSteuersatzAbgerechnet;
         /// <summary>
         /// QSTSteuersatzAbgerechnet
         /// </summary>
@@ -989,7 +923,6 @@ namespace GalneLor.Lohn
         }
         #endregion //QSTSteuersatzAbgerechnetNullText
         #region QSTBetragAbgerechnet
-        private decimal? _qstBetragAbgerechnet;
         /// <summary>
         /// QSTBetragAbgerechnet
         /// </summary>
@@ -1044,7 +977,6 @@ namespace GalneLor.Lohn
 
         #region QSTAnzahlEffArbeitstageNeu
 
-        private int? _qstAnzahlEffArbeitstageNeu;
         /// <summary>
         /// QSTAnzahlEffArbeitstageNeu
         /// </summary>
@@ -1069,7 +1001,6 @@ namespace GalneLor.Lohn
 
         #region ListQSTSteuersatzBestimmungNeu
 
-        private List<AOLOQSTSteuersatzBestimmungTyp> _listQSTSteuersatzBestimmungNeu;
         /// <summary>
         /// ListQSTSteuersatzBestimmungNeu
         /// </summary>

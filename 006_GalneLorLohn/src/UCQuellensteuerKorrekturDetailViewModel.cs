@@ -471,6 +471,8 @@ namespace GalneLor.Lohn
 
             set
             {
+                // The employee is compared by reference. Setting the same employee loaded anew
+                // still raises the change notice.
                 if (_selectedMitarbeiter == value)
                 {
                     return;
@@ -498,6 +500,8 @@ namespace GalneLor.Lohn
         public const string QSTAbrechnungsPeriodeJahrMonatIDPropertyName = "QSTAbrechnungsPeriodeJahrMonatID";
         /// <summary>
         /// The period ID is nullable, so "no period chosen" is stored as null rather than 0.
+        /// The value is nullable, so a period can stay unset. Setting it raises a change notice but
+        /// does not mark the entry as changed.
         /// </summary>
         private int? _qstAbrechnungsPeriodeJahrMonatID;
 
@@ -512,6 +516,10 @@ namespace GalneLor.Lohn
 
         // QSTKorrekturJahr
         public const string QSTKorrekturJahrPropertyName = "QSTKorrekturJahr";
+        /// <summary>
+        /// Setting the correction year does not mark the entry as changed. Only the change notice
+        /// is raised.
+        /// </summary>
         private int? _qstKorrekturJahr;
 
         // QSTKorrekturPeriodeID
@@ -520,6 +528,10 @@ namespace GalneLor.Lohn
 
         // ListQSTKorrekturTyp Liste
         public const string ListQSTKorrekturTypPropertyName = "ListQSTKorrekturTyp";
+        /// <summary>
+        /// The list is a plain List, so the view sees a change only when a new list is assigned,
+        /// not when items are added.
+        /// </summary>
         private List<AOLOQSTKorrekturTyp> _listQSTKorrekturTyp = AOLOQSTKorrekturTyp.GetListQSTKorrekturTyp();
 
         // QSTKorrekturTypSelectedItem
@@ -528,6 +540,10 @@ namespace GalneLor.Lohn
 
         // ListKanton 
         public const string ListKantonPropertyName = "ListKanton";
+        /// <summary>
+        /// This is an observable collection, so items added to or removed from it show up without
+        /// assigning it again.
+        /// </summary>
         private ObservableCollection<ASYMOKantone> _listKanton = new();
 
         // QSTAnzahlEffArbeitstageAbgerechnert
@@ -591,7 +607,6 @@ namespace GalneLor.Lohn
 
         // QSTLohnAbgerechnetIstGleichSatzbestimmend
         public const string QSTLohnAbgerechnetIstGleichSatzbestimmendPropertyName = "QSTLohnAbgerechnetIstGleichSatzbestimmend";
-        private bool? _qstLohnAbgerechnetIstGleichSatzbestimmend;
 
         // QSTSatzbestimmenderLohnAbgerechnet
         public const string QSTSatzbestimmenderLohnAbgerechnetPropertyName = "QSTSatzbestimmenderLohnAbgerechnet";
@@ -603,6 +618,9 @@ namespace GalneLor.Lohn
 
         // QSTSteuersatzAbgerechnet
         public const string QSTSteuersatzAbgerechnetPropertyName = "QSTSteuersatzAbgerechnet";
+        /// <summary>
+        /// The rate is kept as a double and converted to decimal wherever it enters an amount.
+        /// </summary>
         private double? _qstSteuersatzAbgerechnet;
 
         // QSTBetragAbgerechnet

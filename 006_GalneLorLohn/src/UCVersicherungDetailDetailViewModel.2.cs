@@ -16,66 +16,6 @@ namespace GalneLor.Lohn
 {
     public partial class UCVersicherungDetailDetailViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
     {
-        public string ButtonTextAendernAnzeigenShortcut
-        {
-            get => _buttonTextAendernAnzeigenShortcut;
-            set
-            {
-                if (_buttonTextAendernAnzeigenShortcut == value)
-                {
-                    return;
-                }
-
-                _buttonTextAendernAnzeigenShortcut = value;
-                OnPropertyChanged(ButtonTextAendernAnzeigenShortcutPropertyName);
-            }
-        }
-
-        public string UVGZKTGText
-        {
-            get => _uvgZKTGText;
-            set
-            {
-                if (_uvgZKTGText == value)
-                {
-                    return;
-                }
-
-                _uvgZKTGText = value;
-                OnPropertyChanged(UVGZKTGTextPropertyName);
-            }
-        }
-
-        public string TextLabelUVHZKTGCode
-        {
-            get => _textLabelUVHZKTGCode;
-            set
-            {
-                if (_textLabelUVHZKTGCode == value)
-                {
-                    return;
-                }
-
-                _textLabelUVHZKTGCode = value;
-                OnPropertyChanged(TextLabelUVHZKTGCodePropertyName);
-            }
-        }
-
-        public AMAMOLOVersicherungDetail VersicherungDetail
-        {
-            get => _versicherungDetail;
-            set
-            {
-                if (_versicherungDetail == value)
-                {
-                    return;
-                }
-
-                _versicherungDetail = value;
-                OnPropertyChanged(VersicherungDetailPropertyName);
-            }
-        }
-
         public string Betriebsteil
         {
             get => _betriebsteil;
@@ -105,21 +45,6 @@ namespace GalneLor.Lohn
                 _uVGBUVAnsatzAG = value;
                 OnPropertyChanged(UVGBUVAnsatzAGPropertyName);
                 MDataChanged = true;
-            }
-        }
-
-        public double? UVGNBUVAnsatzTotal
-        {
-            get => _uVGNBUVAnsatzTotal;
-            set
-            {
-                if (_uVGNBUVAnsatzTotal == value)
-                {
-                    return;
-                }
-
-                _uVGNBUVAnsatzTotal = value;
-                OnPropertyChanged(UVGNBUVAnsatzTotalPropertyName);
             }
         }
 
@@ -392,25 +317,10 @@ namespace GalneLor.Lohn
             }
         }
 
-        public bool LANrIsEnabled
-        {
-            get => _laNrIsEnabled;
-            set
-            {
-                if (_laNrIsEnabled == value)
-                {
-                    return;
-                }
-
-                _laNrIsEnabled = value;
-                OnPropertyChanged(LANrIsEnabledPropertyName);
-            }
-        }
-
         public ObservableCollection<AMAMOLOLohnart> ListLohnart
         {
             get => _listLohnart;
-            set
+            private set
             {
                 if (_listLohnart == value)
                 {
@@ -425,25 +335,10 @@ namespace GalneLor.Lohn
             }
         }
 
-        public AMAMOLOLohnart LohnartSelectedItem
-        {
-            get => _lohnartSelectedItem;
-            set
-            {
-                if (_lohnartSelectedItem == value)
-                {
-                    return;
-                }
-
-                _lohnartSelectedItem = value;
-                OnPropertyChanged(LohnartSelectedItemPropertyName);
-            }
-        }
-
         public List<AOLOUVGZKTGBeitragsart> ListUVGZKTGBeitragsart
         {
             get => _listUVGZKTGBeitragsart;
-            set
+            private set
             {
                 if (_listUVGZKTGBeitragsart == value)
                 {
@@ -520,7 +415,7 @@ namespace GalneLor.Lohn
         public List<AOLOBVGDetailBerechnungsmethode> ListUVGZKTGBerechnungsmethode
         {
             get => _listUVGZKTGBerechnungsmethode;
-            set
+            private set
             {
                 if (_listUVGZKTGBerechnungsmethode == value)
                 {
@@ -529,23 +424,6 @@ namespace GalneLor.Lohn
 
                 _listUVGZKTGBerechnungsmethode = value;
                 OnPropertyChanged(ListUVGZKTGBerechnungsmethodePropertyName);
-            }
-        }
-
-        public int? UVGZKTGBerechnungsmethodeID
-        {
-            get => _uvgzKTGBerechnungsmethodeID;
-            set
-            {
-                if (_uvgzKTGBerechnungsmethodeID == value)
-                {
-                    return;
-                }
-
-                _uvgzKTGBerechnungsmethodeID = value;
-                // This setter does not set MDataChanged. Clearing it from the type setter above
-                // therefore does not add a dirty mark by itself.
-                OnPropertyChanged(UVGZKTGBerechnungsmethodeIDPropertyName);
             }
         }
 
@@ -568,7 +446,7 @@ namespace GalneLor.Lohn
         public List<AOLOBVGBeitragsart> ListBVGBeitragsart
         {
             get => _listBVGBeitragsart;
-            set
+            private set
             {
                 if (_listBVGBeitragsart == value)
                 {
@@ -747,27 +625,10 @@ namespace GalneLor.Lohn
             }
         }
 
-        public int BVGAnteilAGVomTotal
-        {
-            get => _bvgAnteilAGVomTotal;
-            set
-            {
-                if (_bvgAnteilAGVomTotal == value)
-                {
-                    return;
-                }
-
-                // This setter does not recompute the employee share and does not set MDataChanged.
-                // The split is driven only from the employee side.
-                _bvgAnteilAGVomTotal = value;
-                OnPropertyChanged(BVGAnteilAGVomTotalPropertyName);
-            }
-        }
-
         public List<AOLOBVGDetailBerechnungsmethode> ListBVGBerechnungsmethode
         {
             get => _listBVGBerechnungsmethode;
-            set
+            private set
             {
                 if (_listBVGBerechnungsmethode == value)
                 {
@@ -776,21 +637,6 @@ namespace GalneLor.Lohn
 
                 _listBVGBerechnungsmethode = value;
                 OnPropertyChanged(ListBVGBerechnungsmethodePropertyName);
-            }
-        }
-
-        public int? BVGBerechnungsmethodeID
-        {
-            get => _bvgBerechnungsmethodeID;
-            set
-            {
-                if (_bvgBerechnungsmethodeID == value)
-                {
-                    return;
-                }
-
-                _bvgBerechnungsmethodeID = value;
-                OnPropertyChanged(BVGBerechnungsmethodeIDPropertyName);
             }
         }
 
@@ -813,7 +659,7 @@ namespace GalneLor.Lohn
         public List<AOLOBVGDetailProRataMmethode> ListBVGProRataMethode
         {
             get => _listBVGProRataMethode;
-            set
+            private set
             {
                 if (_listBVGProRataMethode == value)
                 {
@@ -822,21 +668,6 @@ namespace GalneLor.Lohn
 
                 _listBVGProRataMethode = value;
                 OnPropertyChanged(ListBVGProRataMethodePropertyName);
-            }
-        }
-
-        public int? BVGProRataMethodeID
-        {
-            get => _bvgProRataMethodeID;
-            set
-            {
-                if (_bvgProRataMethodeID == value)
-                {
-                    return;
-                }
-
-                _bvgProRataMethodeID = value;
-                OnPropertyChanged(BVGProRataMethodeIDPropertyName);
             }
         }
 
@@ -872,21 +703,6 @@ namespace GalneLor.Lohn
                 // result, switching the contribution type sets MDataChanged even where no data
                 // value changed.
                 MDataChanged = true;
-            }
-        }
-
-        public Visibility VisibilityBeitragsartFixerBeitrag
-        {
-            get => _visibilityBeitragsartFixerBeitrag;
-            set
-            {
-                if (_visibilityBeitragsartFixerBeitrag == value)
-                {
-                    return;
-                }
-
-                _visibilityBeitragsartFixerBeitrag = value;
-                OnPropertyChanged(VisibilityBeitragsartFixerBeitragPropertyName);
             }
         }
 

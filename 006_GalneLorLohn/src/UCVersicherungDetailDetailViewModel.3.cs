@@ -197,7 +197,7 @@ namespace GalneLor.Lohn
         public ObservableCollection<AALStrukVersicherungBVGKoordinierterLohn> ListBVGMaenner
         {
             get => _listBVGMaenner;
-            set
+            private set
             {
                 if (_listBVGMaenner == value)
                     return;
@@ -228,7 +228,7 @@ namespace GalneLor.Lohn
         public ObservableCollection<AALStrukVersicherungBVGKoordinierterLohn> ListBVGFrauen
         {
             get => _listBVGFrauen;
-            set
+            private set
             {
                 if (_listBVGFrauen == value)
                     return;
@@ -240,6 +240,9 @@ namespace GalneLor.Lohn
             }
         }
 
+        /// <summary>
+        /// This holds the selected women's row. It is null while nothing is selected.
+        /// </summary>
         public AALStrukVersicherungBVGKoordinierterLohn AktuelleBVGFrau
         {
             get => _aktuelleBVGFrau;
@@ -253,79 +256,6 @@ namespace GalneLor.Lohn
                 // they can run.
                 BVGAendernFrauCommand.NotifyCanExecuteChanged();
                 BVGLoeschenFrauCommand.NotifyCanExecuteChanged();
-            }
-        }
-
-        public UIElement HelpPlacementTarget
-        {
-            get => _helpPlacementTarget;
-            set
-            {
-                if (_helpPlacementTarget == value)
-                    return;
-                _helpPlacementTarget = value;
-                OnPropertyChanged(HelpPlacementTargetPropertyName);
-            }
-        }
-
-        public bool HelpIsOpen
-        {
-            get => _helpIsOpen;
-            set
-            {
-                if (_helpIsOpen == value)
-                    return;
-                _helpIsOpen = value;
-                OnPropertyChanged(HelpIsOpenPropertyName);
-            }
-        }
-
-        public Style HelpStyle
-        {
-            get => _helpStyle;
-            set
-            {
-                if (_helpStyle == value)
-                    return;
-                _helpStyle = value;
-                OnPropertyChanged(HelpStylePropertyName);
-            }
-        }
-
-        public object HelpContent
-        {
-            get => _helpContent;
-            set
-            {
-                if (_helpContent == value)
-                    return;
-                _helpContent = value;
-                OnPropertyChanged(HelpContentPropertyName);
-            }
-        }
-
-        public string HelpText
-        {
-            get => _helpText;
-            set
-            {
-                if (_helpText == value)
-                    return;
-                _helpText = value;
-                OnPropertyChanged(HelpTextPropertyName);
-            }
-        }
-
-
-        public bool HelpContentIsVisible
-        {
-            get => _helpContentIsVisible;
-            set
-            {
-                if (_helpContentIsVisible == value)
-                    return;
-                _helpContentIsVisible = value;
-                OnPropertyChanged(HelpContentIsVisiblePropertyName);
             }
         }
 
@@ -352,19 +282,6 @@ namespace GalneLor.Lohn
                 OnPropertyChanged(AllPropertiesValidPropertyName);
             }
         }
-
-        public string NullText
-        {
-            get => _nullText;
-            set
-            {
-                if (_nullText == value)
-                    return;
-                _nullText = value;
-                OnPropertyChanged(NullTextPropertyName);
-            }
-        }
-
 
         private void OnLoaded()
         {

@@ -484,16 +484,6 @@ namespace GalneLor.Lohn
 
         public const string BetriebsteilPropertyName = "Betriebsteil";
         private string _betriebsteil = string.Empty;
-        public string Betriebsteil
-        {
-            get => _betriebsteil;
-            set
-            {
-                if (_betriebsteil == value) return;
-                _betriebsteil = value;
-                OnPropertyChanged(BetriebsteilPropertyName);
-            }
-        }
 
         public const string UVGBUVAnsatzAGPropertyName = "UVGBUVAnsatzAG";
         /// <summary>
@@ -501,16 +491,6 @@ namespace GalneLor.Lohn
         /// as 0. UVGNBUVAnsatzTotal has no initializer and therefore starts as null.
         /// </summary>
         private double? _uVGBUVAnsatzAG = 0;
-        public double? UVGBUVAnsatzAG
-        {
-            get => _uVGBUVAnsatzAG;
-            set
-            {
-                if (_uVGBUVAnsatzAG == value) return;
-                _uVGBUVAnsatzAG = value;
-                OnPropertyChanged(UVGBUVAnsatzAGPropertyName);
-            }
-        }
 
         public const string UVGNBUVAnsatzTotalPropertyName = "UVGNBUVAnsatzTotal";
         /// <summary>
@@ -531,178 +511,48 @@ namespace GalneLor.Lohn
 
         public const string UVGNBUVAnsatzAGPropertyName = "UVGNBUVAnsatzAG";
         private double? _uVGNBUVAnsatzAG = 0;
-        public double? UVGNBUVAnsatzAG
-        {
-            get => _uVGNBUVAnsatzAG;
-            set
-            {
-                if (_uVGNBUVAnsatzAG == value) return;
-                _uVGNBUVAnsatzAG = value;
-                OnPropertyChanged(UVGNBUVAnsatzAGPropertyName);
-            }
-        }
 
         public const string UVGNBUVAnsatzAGAktivPropertyName = "UVGNBUVAnsatzAGAktiv";
         private bool _uVGNBUVAnsatzAGAktiv = false;
-        public bool UVGNBUVAnsatzAGAktiv
-        {
-            get => _uVGNBUVAnsatzAGAktiv;
-            set
-            {
-                if (_uVGNBUVAnsatzAGAktiv == value) return;
-                _uVGNBUVAnsatzAGAktiv = value;
-                OnPropertyChanged(UVGNBUVAnsatzAGAktivPropertyName);
-            }
-        }
 
         public const string UVGNBUVAnsatzANPropertyName = "UVGNBUVAnsatzAN";
         private double? _uVGNBUVAnsatzAN = 0;
-        public double? UVGNBUVAnsatzAN
-        {
-            get => _uVGNBUVAnsatzAN;
-            set
-            {
-                if (_uVGNBUVAnsatzAN == value) return;
-                _uVGNBUVAnsatzAN = value;
-                OnPropertyChanged(UVGNBUVAnsatzANPropertyName);
-            }
-        }
 
         public const string CodePropertyName = "Code";
         private string _code = string.Empty;
-        public string Code
-        {
-            get => _code;
-            set
-            {
-                if (_code == value) return;
-                _code = value;
-                OnPropertyChanged(CodePropertyName);
-            }
-        }
 
         public const string BeschreibungPropertyName = "Beschreibung";
         private string _beschreibung = string.Empty;
-        public string Beschreibung
-        {
-            get => _beschreibung;
-            set
-            {
-                if (_beschreibung == value) return;
-                _beschreibung = value;
-                OnPropertyChanged(BeschreibungPropertyName);
-            }
-        }
 
         public const string NichtVersichertPropertyName = "NichtVersichert";
         /// <summary>
         /// This is nullable, so a third "not set" state exists alongside true and false.
         /// </summary>
         private bool? _nichtVersichert;
-        public bool? NichtVersichert
-        {
-            get => _nichtVersichert;
-            set
-            {
-                if (_nichtVersichert == value) return;
-                _nichtVersichert = value;
-                OnPropertyChanged(NichtVersichertPropertyName);
-            }
-        }
 
         public const string LohnAbPropertyName = "LohnAb";
         /// <summary>
         /// The wage limits are decimal, while the contribution rates are double.
         /// </summary>
         private decimal? _lohnAb = 0;
-        public decimal? LohnAb
-        {
-            get => _lohnAb;
-            set
-            {
-                if (_lohnAb == value) return;
-                _lohnAb = value;
-                OnPropertyChanged(LohnAbPropertyName);
-            }
-        }
 
         public const string LohnBisPropertyName = "LohnBis";
         private decimal? _lohnBis = 0;
-        public decimal? LohnBis
-        {
-            get => _lohnBis;
-            set
-            {
-                if (_lohnBis == value) return;
-                _lohnBis = value;
-                OnPropertyChanged(LohnBisPropertyName);
-            }
-        }
 
         public const string BeitragMannANPropertyName = "BeitragMannAN";
         private double? _beitragMannAN = 0;
-        public double? BeitragMannAN
-        {
-            get => _beitragMannAN;
-            set
-            {
-                if (_beitragMannAN == value) return;
-                _beitragMannAN = value;
-                OnPropertyChanged(BeitragMannANPropertyName);
-            }
-        }
 
         public const string BeitragFrauANPropertyName = "BeitragFrauAN";
         private double? _beitragFrauAN = 0;
-        public double? BeitragFrauAN
-        {
-            get => _beitragFrauAN;
-            set
-            {
-                if (_beitragFrauAN == value) return;
-                _beitragFrauAN = value;
-                OnPropertyChanged(BeitragFrauANPropertyName);
-            }
-        }
 
         public const string BeitragMannAGPropertyName = "BeitragMannAG";
         private double? _beitragMannAG = 0;
-        public double? BeitragMannAG
-        {
-            get => _beitragMannAG;
-            set
-            {
-                if (_beitragMannAG == value) return;
-                _beitragMannAG = value;
-                OnPropertyChanged(BeitragMannAGPropertyName);
-            }
-        }
 
         public const string BeitragFrauAGPropertyName = "BeitragFrauAG";
         private double? _beitragFrauAG = 0;
-        public double? BeitragFrauAG
-        {
-            get => _beitragFrauAG;
-            set
-            {
-                if (_beitragFrauAG == value) return;
-                _beitragFrauAG = value;
-                OnPropertyChanged(BeitragFrauAGPropertyName);
-            }
-        }
 
         public const string LANrPropertyName = "LANr";
         private int? _laNr;
-        public int? LANr
-        {
-            get => _laNr;
-            set
-            {
-                if (_laNr == value) return;
-                _laNr = value;
-                OnPropertyChanged(LANrPropertyName);
-            }
-        }
 
         public const string LANrIsEnabledPropertyName = "LANrIsEnabled";
         /// <summary>
@@ -723,16 +573,6 @@ namespace GalneLor.Lohn
 
         public const string ListLohnartPropertyName = "ListLohnart";
         private ObservableCollection<AMAMOLOLohnart> _listLohnart = new();
-        public ObservableCollection<AMAMOLOLohnart> ListLohnart
-        {
-            get => _listLohnart;
-            private set
-            {
-                if (_listLohnart == value) return;
-                _listLohnart = value;
-                OnPropertyChanged(ListLohnartPropertyName);
-            }
-        }
 
 
 
@@ -755,29 +595,9 @@ namespace GalneLor.Lohn
         /// when the screen loads.
         /// </summary>
         private List<AOLOUVGZKTGBeitragsart> _listUVGZKTGBeitragsart = AOLOUVGZKTGBeitragsart.GetListUVGZKTGBeitragsart();
-        public List<AOLOUVGZKTGBeitragsart> ListUVGZKTGBeitragsart
-        {
-            get => _listUVGZKTGBeitragsart;
-            private set
-            {
-                if (_listUVGZKTGBeitragsart == value) return;
-                _listUVGZKTGBeitragsart = value;
-                OnPropertyChanged(ListUVGZKTGBeitragsartPropertyName);
-            }
-        }
 
         public const string UVGZKTGBeitragartSelectedItemPropertyName = "UVGZKTGBeitragartSelectedItem";
         private AOLOUVGZKTGBeitragsart _uvgzKTGBeitragartSelectedItem;
-        public AOLOUVGZKTGBeitragsart UVGZKTGBeitragartSelectedItem
-        {
-            get => _uvgzKTGBeitragartSelectedItem;
-            set
-            {
-                if (_uvgzKTGBeitragartSelectedItem == value) return;
-                _uvgzKTGBeitragartSelectedItem = value;
-                OnPropertyChanged(UVGZKTGBeitragartSelectedItemPropertyName);
-            }
-        }
 
         
 
@@ -787,16 +607,6 @@ namespace GalneLor.Lohn
         /// ListBVGBerechnungsmethode below. Each list is filled by its own call.
         /// </summary>
         private List<AOLOBVGDetailBerechnungsmethode> _listUVGZKTGBerechnungsmethode = AOLOBVGDetailBerechnungsmethode.GetListBVGDetailBerechnungsmethode();
-        public List<AOLOBVGDetailBerechnungsmethode> ListUVGZKTGBerechnungsmethode
-        {
-            get => _listUVGZKTGBerechnungsmethode;
-            private set
-            {
-                if (_listUVGZKTGBerechnungsmethode == value) return;
-                _listUVGZKTGBerechnungsmethode = value;
-                OnPropertyChanged(ListUVGZKTGBerechnungsmethodePropertyName);
-            }
-        }
 
         public const string UVGZKTGBerechnungsmethodeIDPropertyName = "UVGZKTGBerechnungsmethodeID";
         private int? _uvgzKTGBerechnungsmethodeID;
@@ -807,6 +617,8 @@ namespace GalneLor.Lohn
             {
                 if (_uvgzKTGBerechnungsmethodeID == value) return;
                 _uvgzKTGBerechnungsmethodeID = value;
+                // This setter does not set MDataChanged. Clearing it from the type setter above
+                // therefore does not add a dirty mark by itself.
                 OnPropertyChanged(UVGZKTGBerechnungsmethodeIDPropertyName);
             }
         }
@@ -814,16 +626,6 @@ namespace GalneLor.Lohn
 
         public const string SelectedUVGZKTGBerechnungsmethodePropertyName = "SelectedUVGZKTGBerechnungsmethode";
         private AOLOBVGDetailBerechnungsmethode _selectedUVGZKTGBerechnungsmethode;
-        public AOLOBVGDetailBerechnungsmethode SelectedUVGZKTGBerechnungsmethode
-        {
-            get => _selectedUVGZKTGBerechnungsmethode;
-            set
-            {
-                if (_selectedUVGZKTGBerechnungsmethode == value) return;
-                _selectedUVGZKTGBerechnungsmethode = value;
-                OnPropertyChanged(SelectedUVGZKTGBerechnungsmethodePropertyName);
-            }
-        }
 
 
 
@@ -833,29 +635,9 @@ namespace GalneLor.Lohn
 
         public const string ListBVGBeitragsartPropertyName = "ListBVGBeitragsart";
         private List<AOLOBVGBeitragsart> _listBVGBeitragsart = AOLOBVGBeitragsart.GetListBVGBeitragsart();
-        public List<AOLOBVGBeitragsart> ListBVGBeitragsart
-        {
-            get => _listBVGBeitragsart;
-            private set
-            {
-                if (_listBVGBeitragsart == value) return;
-                _listBVGBeitragsart = value;
-                OnPropertyChanged(ListBVGBeitragsartPropertyName);
-            }
-        }
 
         public const string BVGBeitragartSelectedItemPropertyName = "BVGBeitragartSelectedItem";
         private AOLOBVGBeitragsart _bvgBeitragartSelectedItem;
-        public AOLOBVGBeitragsart BVGBeitragartSelectedItem
-        {
-            get => _bvgBeitragartSelectedItem;
-            set
-            {
-                if (_bvgBeitragartSelectedItem == value) return;
-                _bvgBeitragartSelectedItem = value;
-                OnPropertyChanged(BVGBeitragartSelectedItemPropertyName);
-            }
-        }
 
 
 
@@ -866,16 +648,6 @@ namespace GalneLor.Lohn
         /// Changing one does not update the other here.
         /// </summary>
         private int _bvgAnteilANVomTotal = 50;
-        public int BVGAnteilANVomTotal
-        {
-            get => _bvgAnteilANVomTotal;
-            set
-            {
-                if (_bvgAnteilANVomTotal == value) return;
-                _bvgAnteilANVomTotal = value;
-                OnPropertyChanged(BVGAnteilANVomTotalPropertyName);
-            }
-        }
 
 
         public const string BVGAnteilAGVomTotalPropertyName = "BVGAnteilAGVomTotal";
@@ -890,6 +662,8 @@ namespace GalneLor.Lohn
             set
             {
                 if (_bvgAnteilAGVomTotal == value) return;
+                // This setter does not recompute the employee share and does not set MDataChanged.
+                // The split is driven only from the employee side.
                 _bvgAnteilAGVomTotal = value;
                 OnPropertyChanged(BVGAnteilAGVomTotalPropertyName);
             }
@@ -898,16 +672,6 @@ namespace GalneLor.Lohn
 
         public const string ListBVGBerechnungsmethodePropertyName = "ListBVGBerechnungsmethode";
         private List<AOLOBVGDetailBerechnungsmethode> _listBVGBerechnungsmethode = AOLOBVGDetailBerechnungsmethode.GetListBVGDetailBerechnungsmethode();
-        public List<AOLOBVGDetailBerechnungsmethode> ListBVGBerechnungsmethode
-        {
-            get => _listBVGBerechnungsmethode;
-            private set
-            {
-                if (_listBVGBerechnungsmethode == value) return;
-                _listBVGBerechnungsmethode = value;
-                OnPropertyChanged(ListBVGBerechnungsmethodePropertyName);
-            }
-        }
 
         public const string BVGBerechnungsmethodeIDPropertyName = "BVGBerechnungsmethodeID";
         private int? _bvgBerechnungsmethodeID;
@@ -925,32 +689,12 @@ namespace GalneLor.Lohn
 
         public const string SelectedBVGBerechnungsmethodePropertyName = "SelectedBVGBerechnungsmethode";
         private AOLOBVGDetailBerechnungsmethode _selectedBVGBerechnungsmethode;
-        public AOLOBVGDetailBerechnungsmethode SelectedBVGBerechnungsmethode
-        {
-            get => _selectedBVGBerechnungsmethode;
-            set
-            {
-                if (_selectedBVGBerechnungsmethode == value) return;
-                _selectedBVGBerechnungsmethode = value;
-                OnPropertyChanged(SelectedBVGBerechnungsmethodePropertyName);
-            }
-        }
 
 
 
 
         public const string ListBVGProRataMethodePropertyName = "ListBVGProRataMethode";
         private List<AOLOBVGDetailProRataMmethode> _listBVGProRataMethode = AOLOBVGDetailProRataMmethode.GetListBVGDetailProRataMethode();
-        public List<AOLOBVGDetailProRataMmethode> ListBVGProRataMethode
-        {
-            get => _listBVGProRataMethode;
-            private set
-            {
-                if (_listBVGProRataMethode == value) return;
-                _listBVGProRataMethode = value;
-                OnPropertyChanged(ListBVGProRataMethodePropertyName);
-            }
-        }
 
         public const string BVGProRataMethodeIDPropertyName = "BVGProRataMethodeID";
         private int? _bvgProRataMethodeID;
@@ -968,16 +712,6 @@ namespace GalneLor.Lohn
 
         public const string SelectedBVGProRataMethodePropertyName = "SelectedBVGProRataMethode";
         private AOLOBVGDetailProRataMmethode _selectedBVGProRataMethode;
-        public AOLOBVGDetailProRataMmethode SelectedBVGProRataMethode
-        {
-            get => _selectedBVGProRataMethode;
-            set
-            {
-                if (_selectedBVGProRataMethode == value) return;
-                _selectedBVGProRataMethode = value;
-                OnPropertyChanged(SelectedBVGProRataMethodePropertyName);
-            }
-        }
 
 
 
@@ -985,16 +719,6 @@ namespace GalneLor.Lohn
 
         public const string VisibilityBeitragsartBerechnetPropertyName = "VisibilityBeitragsartBerechnet";
         private Visibility _visibilityBeitragsartBerechnet = Visibility.Collapsed;
-        public Visibility VisibilityBeitragsartBerechnet
-        {
-            get => _visibilityBeitragsartBerechnet;
-            set
-            {
-                if (_visibilityBeitragsartBerechnet == value) return;
-                _visibilityBeitragsartBerechnet = value;
-                OnPropertyChanged(VisibilityBeitragsartBerechnetPropertyName);
-            }
-        }
 
         public const string VisibilityBeitragsartFixerBeitragPropertyName = "VisibilityBeitragsartFixerBeitrag";
         private Visibility _visibilityBeitragsartFixerBeitrag = Visibility.Collapsed;
@@ -1012,159 +736,39 @@ namespace GalneLor.Lohn
 
         public const string BVGEintrittsschwellePJPropertyName = "BVGEintrittsschwellePJ";
         private decimal? _bvgEintrittsschwellePJ;
-        public decimal? BVGEintrittsschwellePJ
-        {
-            get => _bvgEintrittsschwellePJ;
-            set
-            {
-                if (_bvgEintrittsschwellePJ == value) return;
-                _bvgEintrittsschwellePJ = value;
-                OnPropertyChanged(BVGEintrittsschwellePJPropertyName);
-            }
-        }
 
         public const string BVGEintrittsschwellePMPropertyName = "BVGEintrittsschwellePM";
         private decimal? _bvgEintrittsschwellePM;
-        public decimal? BVGEintrittsschwellePM
-        {
-            get => _bvgEintrittsschwellePM;
-            set
-            {
-                if (_bvgEintrittsschwellePM == value) return;
-                _bvgEintrittsschwellePM = value;
-                OnPropertyChanged(BVGEintrittsschwellePMPropertyName);
-            }
-        }
 
         public const string BVGKoordinationsabzugPJPropertyName = "BVGKoordinationsabzugPJ";
         private decimal? _bvgKoordinationsabzugPJ;
-        public decimal? BVGKoordinationsabzugPJ
-        {
-            get => _bvgKoordinationsabzugPJ;
-            set
-            {
-                if (_bvgKoordinationsabzugPJ == value) return;
-                _bvgKoordinationsabzugPJ = value;
-                OnPropertyChanged(BVGKoordinationsabzugPJPropertyName);
-            }
-        }
 
         public const string BVGKoordinationsabzugPMPropertyName = "BVGKoordinationsabzugPM";
         private decimal? _bvgKoordinationsabzugPM;
-        public decimal? BVGKoordinationsabzugPM
-        {
-            get => _bvgKoordinationsabzugPM;
-            set
-            {
-                if (_bvgKoordinationsabzugPM == value) return;
-                _bvgKoordinationsabzugPM = value;
-                OnPropertyChanged(BVGKoordinationsabzugPMPropertyName);
-            }
-        }
 
         public const string BVGMinVersicherterLohnPJPropertyName = "BVGMinVersicherterLohnPJ";
         private decimal? _bvgMinVersicherterLohnPJ;
-        public decimal? BVGMinVersicherterLohnPJ
-        {
-            get => _bvgMinVersicherterLohnPJ;
-            set
-            {
-                if (_bvgMinVersicherterLohnPJ == value) return;
-                _bvgMinVersicherterLohnPJ = value;
-                OnPropertyChanged(BVGMinVersicherterLohnPJPropertyName);
-            }
-        }
 
         public const string BVGMinVersicherterLohnPMPropertyName = "BVGMinVersicherterLohnPM";
         private decimal? _bvgMinVersicherterLohnPM;
-        public decimal? BVGMinVersicherterLohnPM
-        {
-            get => _bvgMinVersicherterLohnPM;
-            set
-            {
-                if (_bvgMinVersicherterLohnPM == value) return;
-                _bvgMinVersicherterLohnPM = value;
-                OnPropertyChanged(BVGMinVersicherterLohnPMPropertyName);
-            }
-        }
 
         public const string BVGMaxLohnPJPropertyName = "BVGMaxLohnPJ";
         private decimal? _bvgMaxLohnPJ;
-        public decimal? BVGMaxLohnPJ
-        {
-            get => _bvgMaxLohnPJ;
-            set
-            {
-                if (_bvgMaxLohnPJ == value) return;
-                _bvgMaxLohnPJ = value;
-                OnPropertyChanged(BVGMaxLohnPJPropertyName);
-            }
-        }
 
         public const string BVGMaxLohnPMPropertyName = "BVGMaxLohnPM";
         private decimal? _bvgMaxLohnPM;
-        public decimal? BVGMaxLohnPM
-        {
-            get => _bvgMaxLohnPM;
-            set
-            {
-                if (_bvgMaxLohnPM == value) return;
-                _bvgMaxLohnPM = value;
-                OnPropertyChanged(BVGMaxLohnPMPropertyName);
-            }
-        }
 
         public const string BVGMaxLohnSicherheitsfondsPJPropertyName = "BVGMaxLohnSicherheitsfondsPJ";
         private decimal? _bvgMaxLohnSicherheitsfondsPJ;
-        public decimal? BVGMaxLohnSicherheitsfondsPJ
-        {
-            get => _bvgMaxLohnSicherheitsfondsPJ;
-            set
-            {
-                if (_bvgMaxLohnSicherheitsfondsPJ == value) return;
-                _bvgMaxLohnSicherheitsfondsPJ = value;
-                OnPropertyChanged(BVGMaxLohnSicherheitsfondsPJPropertyName);
-            }
-        }
 
         public const string BVGMaxLohnSicherheitsfondsPMPropertyName = "BVGMaxLohnSicherheitsfondsPM";
         private decimal? _bvgMaxLohnSicherheitsfondsPM;
-        public decimal? BVGMaxLohnSicherheitsfondsPM
-        {
-            get => _bvgMaxLohnSicherheitsfondsPM;
-            set
-            {
-                if (_bvgMaxLohnSicherheitsfondsPM == value) return;
-                _bvgMaxLohnSicherheitsfondsPM = value;
-                OnPropertyChanged(BVGMaxLohnSicherheitsfondsPMPropertyName);
-            }
-        }
 
         public const string BVGMaxHoeheVerwaltungskostenPJPropertyName = "BVGMaxHoeheVerwaltungskostenPJ";
         private decimal? _bvgMaxHoeheVerwaltungskostenPJ;
-        public decimal? BVGMaxHoeheVerwaltungskostenPJ
-        {
-            get => _bvgMaxHoeheVerwaltungskostenPJ;
-            set
-            {
-                if (_bvgMaxHoeheVerwaltungskostenPJ == value) return;
-                _bvgMaxHoeheVerwaltungskostenPJ = value;
-                OnPropertyChanged(BVGMaxHoeheVerwaltungskostenPJPropertyName);
-            }
-        }
 
         public const string BVGMaxHoeheVerwaltungskostenPMPropertyName = "BVGMaxHoeheVerwaltungskostenPM";
         private decimal? _bvgMaxHoeheVerwaltungskostenPM;
-        public decimal? BVGMaxHoeheVerwaltungskostenPM
-        {
-            get => _bvgMaxHoeheVerwaltungskostenPM;
-            set
-            {
-                if (_bvgMaxHoeheVerwaltungskostenPM == value) return;
-                _bvgMaxHoeheVerwaltungskostenPM = value;
-                OnPropertyChanged(BVGMaxHoeheVerwaltungskostenPMPropertyName);
-            }
-        }
 
         public const string ListBVGMaennerPropertyName = "ListBVGMaenner";
         /// <summary>
@@ -1172,16 +776,6 @@ namespace GalneLor.Lohn
         /// Commands for one never touch the other.
         /// </summary>
         private ObservableCollection<AALStrukVersicherungBVGKoordinierterLohn> _listBVGMaenner = new();
-        public ObservableCollection<AALStrukVersicherungBVGKoordinierterLohn> ListBVGMaenner
-        {
-            get => _listBVGMaenner;
-            private set
-            {
-                if (_listBVGMaenner == value) return;
-                _listBVGMaenner = value;
-                OnPropertyChanged(ListBVGMaennerPropertyName);
-            }
-        }
 
 
         public const string AktuellerBVGMannPropertyName = "AktuellerBVGMann";
@@ -1190,46 +784,13 @@ namespace GalneLor.Lohn
         /// the edit, delete and copy commands must allow for.
         /// </summary>
         private AALStrukVersicherungBVGKoordinierterLohn _aktuellerBVGMann;
-        public AALStrukVersicherungBVGKoordinierterLohn AktuellerBVGMann
-        {
-            get => _aktuellerBVGMann;
-            set
-            {
-                if (_aktuellerBVGMann == value) return;
-                _aktuellerBVGMann = value;
-                OnPropertyChanged(AktuellerBVGMannPropertyName);
-            }
-        }
 
 
         public const string ListBVGFrauenPropertyName = "ListBVGFrauen";
         private ObservableCollection<AALStrukVersicherungBVGKoordinierterLohn> _listBVGFrauen = new();
-        public ObservableCollection<AALStrukVersicherungBVGKoordinierterLohn> ListBVGFrauen
-        {
-            get => _listBVGFrauen;
-            private set
-            {
-                if (_listBVGFrauen == value) return;
-                _listBVGFrauen = value;
-                OnPropertyChanged(ListBVGFrauenPropertyName);
-            }
-        }
 
         public const string AktuelleBVGFrauPropertyName = "AktuelleBVGFrau";
         private AALStrukVersicherungBVGKoordinierterLohn _aktuelleBVGFrau;
-        /// <summary>
-        /// This holds the selected women's row. It is null while nothing is selected.
-        /// </summary>
-        public AALStrukVersicherungBVGKoordinierterLohn AktuelleBVGFrau
-        {
-            get => _aktuelleBVGFrau;
-            set
-            {
-                if (_aktuelleBVGFrau == value) return;
-                _aktuelleBVGFrau = value;
-                OnPropertyChanged(AktuelleBVGFrauPropertyName);
-            }
-        }
 
         public const string HelpPlacementTargetPropertyName = "HelpPlacementTarget";
         /// <summary>

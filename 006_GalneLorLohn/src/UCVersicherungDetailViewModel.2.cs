@@ -46,8 +46,6 @@ namespace GalneLor.Lohn
 
         #region AllgemeineProperties
 
-        private Window _startOwnerWindow;
-        public const string StartOwnerWindowPropertyName = nameof(StartOwnerWindow);
         public Window StartOwnerWindow
         {
             get { return _startOwnerWindow; }
@@ -64,8 +62,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private AMAMOLOVersicherung _startVersicherung;
-        public const string StartVersicherungPropertyName = nameof(StartVersicherung);
         /// <summary>
         /// This is the record the form was opened with. Comparison is by reference, so assigning
         /// the same instance again raises no notification.
@@ -86,8 +82,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private AMAMOLOVersicherung.AMAMOEnumVersicherungsArt _startVersicherungsArt;
-        public const string StartVersicherungsArtPropertyName = nameof(StartVersicherungsArt);
         public AMAMOLOVersicherung.AMAMOEnumVersicherungsArt StartVersicherungsArt
         {
             get { return _startVersicherungsArt; }
@@ -104,8 +98,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _mDataChanged;
-        public const string MDataChangedPropertyName = nameof(MDataChanged);
         /// <summary>
         /// This is the dirty flag for the record. Most editable properties set it to true and none
         /// of them resets it. A reset to false has to happen outside these setters, for example
@@ -132,8 +124,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _titel;
-        public const string TitelPropertyName = nameof(Titel);
         public string Titel
         {
             get { return _titel; }
@@ -150,8 +140,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _text;
-        public const string TextPropertyName = nameof(Text);
         public string Text
         {
             get { return _text; }
@@ -168,8 +156,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _nurAnzeigen;
-        public const string NurAnzeigenPropertyName = nameof(NurAnzeigen);
         public bool NurAnzeigen
         {
             get { return _nurAnzeigen; }
@@ -186,8 +172,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _nurAnzeigenInvers;
-        public const string NurAnzeigenInversPropertyName = nameof(NurAnzeigenInvers);
         /// <summary>
         /// This is kept separately from NurAnzeigen. The setters do not keep the two inverse of
         /// each other.
@@ -208,8 +192,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _ButtonTextAendernAnzeigen;
-        public const string ButtonTextAendernAnzeigenPropertyName = nameof(ButtonTextAendernAnzeigen);
         public string ButtonTextAendernAnzeigen
         {
             get { return _ButtonTextAendernAnzeigen; }
@@ -227,8 +209,6 @@ namespace GalneLor.Lohn
 
         }
 
-        private string _buttonTextAendernAnzeigenShortcut;
-        public const string ButtonTextAendernAnzeigenShortcutPropertyName = nameof(ButtonTextAendernAnzeigenShortcut);
         public string ButtonTextAendernAnzeigenShortcut
         {
             get { return _buttonTextAendernAnzeigenShortcut; }
@@ -245,8 +225,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _enterKeyTraversal = false;
-        public const string EnterKeyTraversalPropertyName = nameof(EnterKeyTraversal);
         public bool EnterKeyTraversal
         {
             get { return _enterKeyTraversal; }
@@ -268,8 +246,6 @@ namespace GalneLor.Lohn
 
         #region VisibilityDefinitions
 
-        private bool _visibilityAHVALV;
-        public const string VisibilityAHVALVPropertyName = nameof(VisibilityAHVALV);
         public bool VisibilityAHVALV
         {
             get { return _visibilityAHVALV; }
@@ -286,8 +262,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityFAK;
-        public const string VisibilityFAKPropertyName = nameof(VisibilityFAK);
         public bool VisibilityFAK
         {
             get { return _visibilityFAK; }
@@ -304,8 +278,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityUVG;
-        public const string VisibilityUVGPropertyName = nameof(VisibilityUVG);
         public bool VisibilityUVG
         {
             get { return _visibilityUVG; }
@@ -322,8 +294,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityUVGZ;
-        public const string VisibilityUVGZPropertyName = nameof(VisibilityUVGZ);
         public bool VisibilityUVGZ
         {
             get { return _visibilityUVGZ; }
@@ -340,8 +310,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityKTG;
-        public const string VisibilityKTGPropertyName = nameof(VisibilityKTG);
         public bool VisibilityKTG
         {
             get { return _visibilityKTG; }
@@ -358,8 +326,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityBVG;
-        public const string VisibilityBVGPropertyName = nameof(VisibilityBVG);
         public bool VisibilityBVG
         {
             get { return _visibilityBVG; }
@@ -376,8 +342,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityMitgliederNr;
-        public const string VisibilityMitgliederNrPropertyName = nameof(VisibilityMitgliederNr);
         public bool VisibilityMitgliederNr
         {
             get { return _visibilityMitgliederNr; }
@@ -394,8 +358,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilitySubNr;
-        public const string VisibilitySubNrPropertyName = nameof(VisibilitySubNr);
         public bool VisibilitySubNr
         {
             get { return _visibilitySubNr; }
@@ -412,8 +374,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityAusgleichskassenNr;
-        public const string VisibilityAusgleichskassenNrPropertyName = nameof(VisibilityAusgleichskassenNr);
         public bool VisibilityAusgleichskassenNr
         {
             get { return _visibilityAusgleichskassenNr; }
@@ -430,8 +390,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityFAKAusgleichskassenNr;
-        public const string VisibilityFAKAusgleichskassenNrPropertyName = nameof(VisibilityFAKAusgleichskassenNr);
         public bool VisibilityFAKAusgleichskassenNr
         {
             get { return _visibilityFAKAusgleichskassenNr; }
@@ -448,8 +406,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityVersichererNr;
-        public const string VisibilityVersichererNrPropertyName = nameof(VisibilityVersichererNr);
         public bool VisibilityVersichererNr
         {
             get { return _visibilityVersichererNr; }
@@ -466,8 +422,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityLabelVertragsNr;
-        public const string VisibilityLabelVertragsNrPropertyName = nameof(VisibilityLabelVertragsNr);
         public bool VisibilityLabelVertragsNr
         {
             get { return _visibilityLabelVertragsNr; }
@@ -484,8 +438,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private Visibility _visibilityLabelVertragsNrHelp;
-        public const string VisibilityLabelVertragsNrHelpPropertyName = nameof(VisibilityLabelVertragsNrHelp);
         /// <summary>
         /// Unlike the other visibility members, which are bool, this one is a WPF Visibility.
         /// Hidden and Collapsed are therefore distinct values.
@@ -506,8 +458,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityLabelVertragsSubNr;
-        public const string VisibilityLabelVertragsSubNrPropertyName = nameof(VisibilityLabelVertragsSubNr);
         public bool VisibilityLabelVertragsSubNr
         {
             get { return _visibilityLabelVertragsSubNr; }
@@ -524,8 +474,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityVertragsNr;
-        public const string VisibilityVertragsNrPropertyName = nameof(VisibilityVertragsNr);
         public bool VisibilityVertragsNr
         {
             get { return _visibilityVertragsNr; }
@@ -542,8 +490,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityKundenNr;
-        public const string VisibilityKundenNrPropertyName = nameof(VisibilityKundenNr);
         public bool VisibilityKundenNr
         {
             get { return _visibilityKundenNr; }
@@ -560,8 +506,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _visibilityBuchungskreis;
-        public const string VisibilityBuchungskreisPropertyName = nameof(VisibilityBuchungskreis);
         public bool VisibilityBuchungskreis
         {
             get { return _visibilityBuchungskreis; }
@@ -584,8 +528,6 @@ namespace GalneLor.Lohn
         #region GlobalNachrichtProperties
 
 
-        private AMAMOLOVersicherung _versicherung;
-        public const string VersicherungPropertyName = nameof(Versicherung);
         /// <summary>
         /// This setter does not mark a change. Replacing the record object leaves the form fields
         /// and MDataChanged as they were.
@@ -610,8 +552,6 @@ namespace GalneLor.Lohn
 
         #region Properties
 
-        private string _name;
-        public const string NamePropertyName = nameof(Name);
         public string Name
         {
             get { return _name; }
@@ -631,8 +571,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _mitgliederNr;
-        public const string MitgiederNrPropertyName = nameof(MitgiederNr);
         public string MitgiederNr
         {
             get { return _mitgliederNr; }
@@ -650,8 +588,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _subNr;
-        public const string SubNrPropertyName = nameof(SubNr);
         public string SubNr
         {
             get { return _subNr; }
@@ -669,8 +605,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _versichererNr;
-        public const string VersichererNrPropertyName = nameof(VersichererNr);
         public string VersichererNr
         {
             get { return _versichererNr; }
@@ -688,8 +622,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _vertragNr;
-        public const string VertragsNrPropertyName = nameof(VertragsNr);
         public string VertragsNr
         {
             get { return _vertragNr; }
@@ -707,8 +639,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _kundenNr;
-        public const string KundenNrPropertyName = nameof(KundenNr);
         public string KundenNr
         {
             get { return _kundenNr; }
@@ -726,8 +656,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _buchungskreis;
-        public const string BuchungskreisPropertyName = nameof(Buchungskreis);
         public string Buchungskreis
         {
             get { return _buchungskreis; }
@@ -745,8 +673,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _schweizerAdresse;
-        public const string SchweizerAdressePropertyName = nameof(SchweizerAdresse);
         /// <summary>
         /// This flag is derived from the selected country and does not mark the record as changed
         /// on its own.
@@ -767,8 +693,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _zusatz;
-        public const string ZusatzPropertyName = nameof(Zusatz);
         public string Zusatz
         {
             get { return _zusatz; }
@@ -786,8 +710,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _strasse;
-        public const string StrassePropertyName = nameof(Strasse);
         public string Strasse
         {
             get { return _strasse; }
@@ -805,8 +727,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _postfach;
-        public const string PostfachPropertyName = nameof(Postfach);
         public string Postfach
         {
             get { return _postfach; }
@@ -824,8 +744,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _lokalitaet;
-        public const string LokalitaetPropertyName = nameof(Lokalitaet);
         public string Lokalitaet
         {
             get { return _lokalitaet; }
@@ -843,8 +761,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int? _ordnungsNrPlz;
-        public const string OrdnungsNrPlzPropertyName = nameof(OrdnungsNrPlz);
         /// <summary>
         /// This property does not set MDataChanged. Only OrdnungsNrPlzSelectedItem marks a postcode
         /// change.
@@ -865,8 +781,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private ASYMOPlz _ordnungsNrPlzSelectedItem;
-        public const string OrdnungsNrPlzSelectedItemPropertyName = nameof(OrdnungsNrPlzSelectedItem);
         /// <summary>
         /// Comparison is by reference. A different instance describing the same postcode still
         /// counts as a change and sets MDataChanged.
@@ -888,8 +802,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private ObservableCollection<ASYMOPlz> _listPlz;
-        public const string ListPlzPropertyName = nameof(ListPlz);
         public ObservableCollection<ASYMOPlz> ListPlz
         {
             get { return _listPlz; }
@@ -906,8 +818,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _plz;
-        public const string PlzPropertyName = nameof(Plz);
         public string Plz
         {
             get { return _plz; }
@@ -925,8 +835,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _ort;
-        public const string OrtPropertyName = nameof(Ort);
         public string Ort
         {
             get { return _ort; }
@@ -944,8 +852,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _landCD;
-        public const string LandCDPropertyName = nameof(LandCD);
         /// <summary>
         /// LandCD and TextLand do not mark the record as changed. The country is tracked through
         /// SelectedAdressStaat.
@@ -966,8 +872,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _textLand;
-        public const string TextLandPropertyName = nameof(TextLand);
         public string TextLand
         {
             get { return _textLand; }
@@ -984,8 +888,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private ObservableCollection<ASYMOStaaten> _listAdressStaaten;
-        public const string ListAdressStaatenPropertyName = nameof(ListAdressStaaten);
         public ObservableCollection<ASYMOStaaten> ListAdressStaaten
         {
             get { return _listAdressStaaten; }
@@ -1002,8 +904,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private ASYMOStaaten _selectedAdressStaat;
-        public const string SelectedAdressStaatPropertyName = nameof(SelectedAdressStaat);
         /// <summary>
         /// Setting this property drives SchweizerAdresse and resets whichever postcode fields do
         /// not fit the chosen country. Comparison is by reference.
@@ -1065,8 +965,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _sachbearbeiterName;
-        public const string SachbearbeiterNamePropertyName = nameof(SachbearbeiterName);
         public string SachbearbeiterName
         {
             get { return _sachbearbeiterName; }
@@ -1084,8 +982,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _sachbearbeiterEMail;
-        public const string SachbearbeiterEMailPropertyName = nameof(SachbearbeiterEMail);
         public string SachbearbeiterEMail
         {
             get { return _sachbearbeiterEMail; }
@@ -1103,8 +999,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _sachbearbeiterTelefon;
-        public const string SachbearbeiterTelefonPropertyName = nameof(SachbearbeiterTelefon);
         public string SachbearbeiterTelefon
         {
             get { return _sachbearbeiterTelefon; }
@@ -1122,8 +1016,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int _ahvALVMannAlterAb;
-        public const string AHVALVMannAlterAbPropertyName = nameof(AHVALVMannAlterAb);
         /// <summary>
         /// The age limits are plain ints. These setters do not check the range or that Ab is not
         /// above Bis.
@@ -1145,8 +1037,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int _ahvALVMannAlterBis;
-        public const string AHVALVMannAlterBisPropertyName = nameof(AHVALVMannAlterBis);
         public int AHVALVMannAlterBis
         {
             get { return _ahvALVMannAlterBis; }
@@ -1164,8 +1054,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int _ahvALVFrauAlterAb;
-        public const string AHVALVFrauAlterAbPropertyName = nameof(AHVALVFrauAlterAb);
         public int AHVALVFrauAlterAb
         {
             get { return _ahvALVFrauAlterAb; }
@@ -1183,8 +1071,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int _ahvALVFrauAlterBis;
-        public const string AHVALVFrauAlterBisPropertyName = nameof(AHVALVFrauAlterBis);
         /// <summary>
         /// Setting this property has side effects beyond marking a change. See the month
         /// recalculation below.
@@ -1211,8 +1097,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private string _ahvALVFrauAlterBisMonat;
-        public const string AHVALVFrauAlterBisMonatPropertyName = nameof(AHVALVFrauAlterBisMonat);
         /// <summary>
         /// This is a derived display text. It is not marked as a change, because it follows from
         /// AHVALVFrauAlterBis.
@@ -1233,8 +1117,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private Visibility _visibilityAHVALVFrauAlterBisMonat;
-        public const string VisibilityAHVALVFrauAlterBisMonatPropertyName = nameof(VisibilityAHVALVFrauAlterBisMonat);
         /// <summary>
         /// This is a WPF Visibility rather than bool, so Hidden and Collapsed count as different
         /// values.
@@ -1255,8 +1137,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private double? _ahvBeitragAN;
-        public const string AHVBeitragANPropertyName = nameof(AHVBeitragAN);
         /// <summary>
         /// The contribution rates are nullable doubles compared with ==. Null equals only null, and
         /// any bit-level difference in the double counts as a change.
@@ -1278,8 +1158,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private double? _ahvBeitragAG;
-        public const string AHVBeitragAGPropertyName = nameof(AHVBeitragAG);
         public double? AHVBeitragAG
         {
             get { return _ahvBeitragAG; }
@@ -1297,11 +1175,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        /// <summary>
-        /// Amounts use decimal, unlike the double rates, so money values compare exactly.
-        /// </summary>
-        private decimal? _ahvFreibetrag;
-        public const string AHVFreibetragPropertyName = nameof(AHVFreibetrag);
         public decimal? AHVFreibetrag
         {
             get { return _ahvFreibetrag; }
@@ -1319,8 +1192,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private double? _alvBeitragAN;
-        public const string ALVBeitragANPropertyName = nameof(ALVBeitragAN);
         public double? ALVBeitragAN
         {
             get { return _alvBeitragAN; }
@@ -1338,8 +1209,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private double? _alvBeitragAG;
-        public const string ALVBeitragAGPropertyName = nameof(ALVBeitragAG);
         public double? ALVBeitragAG
         {
             get { return _alvBeitragAG; }
@@ -1357,8 +1226,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private decimal? _alvHoechstlohnVon;
-        public const string ALVHoechstlohnVonPropertyName = nameof(ALVHoechstlohnVon);
         public decimal? ALVHoechstlohnVon
         {
             get { return _alvHoechstlohnVon; }
@@ -1376,8 +1243,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private decimal? _aLVHoechstlohnBis;
-        public const string ALVHoechstlohnBisPropertyName = nameof(ALVHoechstlohnBis);
         /// <summary>
         /// Editing this value also moves the lower ALVZ limit. See the copy below.
         /// </summary>
@@ -1404,8 +1269,6 @@ namespace GalneLor.Lohn
         }
 
 
-        private bool? _aLVZBeitragAktiv;
-        public const string ALVZBeitragAktivPropertyName = nameof(ALVZBeitragAktiv);
         /// <summary>
         /// Null is allowed. It is treated like false for enabling the dependent input.
         /// </summary>
@@ -1441,8 +1304,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool? _aLVZObergrenzeAktiv;
-        public const string ALVZObergrenzeAktivPropertyName = nameof(ALVZObergrenzeAktiv);
         public bool? ALVZObergrenzeAktiv
         {
             get { return _aLVZObergrenzeAktiv; }
@@ -1475,8 +1336,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _isEnabledALVZBeitragAktiv;
-        public const string IsEnabledALVZBeitragAktivPropertyName = nameof(IsEnabledALVZBeitragAktiv);
         /// <summary>
         /// This is derived from ALVZBeitragAktiv. It is not marked as a change and should not be
         /// set on its own, or the two can disagree.
@@ -1498,8 +1357,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _isEnabledALVZObergrenzeAktiv;
-        public const string IsEnabledALVZObergrenzeAktivPropertyName = nameof(IsEnabledALVZObergrenzeAktiv);
         /// <summary>
         /// This is derived from ALVZObergrenzeAktiv, with the same rule as
         /// IsEnabledALVZBeitragAktiv.
@@ -1521,8 +1378,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private double? _alvzBeitragAN;
-        public const string ALVZBeitragANPropertyName = nameof(ALVZBeitragAN);
         public double? ALVZBeitragAN
         {
             get { return _alvzBeitragAN; }
@@ -1540,8 +1395,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private double? _alvzBeitragAG;
-        public const string ALVZBeitragAGPropertyName = nameof(ALVZBeitragAG);
         public double? ALVZBeitragAG
         {
             get { return _alvzBeitragAG; }
@@ -1559,8 +1412,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private decimal? _alvzHoechstlohnVon;
-        public const string ALVZHoechstlohnVonPropertyName = nameof(ALVZHoechstlohnVon);
         /// <summary>
         /// This value is normally pushed from ALVHoechstlohnBis. Setting it directly breaks the
         /// link until ALVHoechstlohnBis changes again.
@@ -1586,8 +1437,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private decimal? _aLVZHoechstlohnBis;
-        public const string ALVZHoechstlohnBisPropertyName = nameof(ALVZHoechstlohnBis);
         public decimal? ALVZHoechstlohnBis
         {
             get { return _aLVZHoechstlohnBis; }
@@ -1605,8 +1454,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool _alleLANrIsEnabled;
-        public const string AlleLANrIsEnabledPropertyName = nameof(AlleLANrIsEnabled);
         /// <summary>
         /// This enables or disables the wage type inputs as a group. It does not mark the record as
         /// changed.
@@ -1627,8 +1474,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int? _ahvLANr;
-        public const string AHVLANrPropertyName = nameof(AHVLANr);
         /// <summary>
         /// The wage type numbers mark a change. The matching selected-item properties do not, so
         /// only the number is tracked as edited data.
@@ -1650,8 +1495,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private ObservableCollection<AMAMOLOLohnart> _listAHVLohnart;
-        public const string ListAHVLohnartPropertyName = nameof(ListAHVLohnart);
         public ObservableCollection<AMAMOLOLohnart> ListAHVLohnart
         {
             get { return _listAHVLohnart; }
@@ -1668,8 +1511,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private AMAMOLOLohnart _ahvLohnartSelectedItem;
-        public const string AHVLohnartSelectedItemPropertyName = nameof(AHVLohnartSelectedItem);
         /// <summary>
         /// This is a selection helper only. Changing it does not set MDataChanged or update
         /// AHVLANr.
@@ -1690,8 +1531,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int? _alvLANr;
-        public const string ALVLANrPropertyName = nameof(ALVLANr);
         public int? ALVLANr
         {
             get { return _alvLANr; }
@@ -1708,8 +1547,6 @@ namespace GalneLor.Lohn
                 MDataChanged = true;
             }
         }
-        private ObservableCollection<AMAMOLOLohnart> _listALVLohnart;
-        public const string ListALVLohnartPropertyName = nameof(ListALVLohnart);
         public ObservableCollection<AMAMOLOLohnart> ListALVLohnart
         {
             get { return _listALVLohnart; }
@@ -1726,8 +1563,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private AMAMOLOLohnart _alvLohnartSelectedItem;
-        public const string ALVLohnartSelectedItemPropertyName = nameof(ALVLohnartSelectedItem);
         /// <summary>
         /// This is a selection helper only. It does not set MDataChanged or update ALVLANr.
         /// </summary>
@@ -1747,8 +1582,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private int? _alvzLANr;
-        public const string ALVZLANrPropertyName = nameof(ALVZLANr);
         public int? ALVZLANr
         {
             get { return _alvzLANr; }
@@ -1766,8 +1599,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private ObservableCollection<AMAMOLOLohnart> _listALVZLohnart;
-        public const string ListALVZLohnartPropertyName = nameof(ListALVZLohnart);
         public ObservableCollection<AMAMOLOLohnart> ListALVZLohnart
         {
             get { return _listALVZLohnart; }
@@ -1785,8 +1616,6 @@ namespace GalneLor.Lohn
         }
 
 
-        private AMAMOLOLohnart _alvzLohnartSelectedItem;
-        public const string ALVZLohnartSelectedItemPropertyName = nameof(ALVZLohnartSelectedItem);
         /// <summary>
         /// This is a selection helper only. It does not set MDataChanged or update ALVZLANr.
         /// </summary>
@@ -1806,8 +1635,6 @@ namespace GalneLor.Lohn
             }
         }
 
-        private bool? fakZulageProRataBerechnen;
-        public const string FAKZulageProRataBerechnenPropertyName = nameof(FAKZulageProRataBerechnen);
         /// <summary>
         /// This is tri-state: null is distinct from false, and moving between null and false counts
         /// as a change.

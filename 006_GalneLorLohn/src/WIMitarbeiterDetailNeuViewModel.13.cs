@@ -35,12 +35,19 @@ namespace GalneLor.Lohn
     {
         #region Members
 
+        /// <summary>
+        /// Change flags start false on every new instance; they are plain auto-properties, so setting
+        /// them raises no PropertyChanged notification and bound views won't refresh from them.
+        /// </summary>
         public bool MDataChangedBeschaeftigungsgrad { get; set; }
 
         public bool MDataChangedIndivArbeitsZeitProWoche { get; set; }
 
         public bool MDataChangedIndivLektionenProWoche { get; set; }
 
+        /// <summary>
+        /// False means the form is entering a new employee rather than editing one.
+        /// </summary>
         public bool MDataEditModus { get; set; }
 
         #endregion

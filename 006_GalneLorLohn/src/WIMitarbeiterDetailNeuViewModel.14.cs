@@ -26,8 +26,6 @@ namespace GalneLor.Lohn
     {
         #region Globals  
 
-        public bool MDataEditModus { get; set; }
-
         #endregion Globals
 
         #region QSTAngabe-Methoden  

@@ -16,8 +16,6 @@ namespace GalneLor.Lohn
     {
         #region Properties
 
-        public bool MDataChangedBeschaeftigungsgrad { get; set; } = false;
-
         #endregion Properties
 
         #region AMAMOLOMitarbeiter

@@ -29,8 +29,6 @@ namespace GalneLor.Lohn
 
         #region Eigenschaften
 
-        public bool MDataEditModus { get; set; }
-
         #endregion Eigenschaften
 
         #region Methoden

@@ -247,11 +247,19 @@ public partial class WIMitarbeiterDetailNeuViewModel : ObservableRecipient, IAOC
     #endregion Stundenlöhner
 
     #region Konto/Arbeitszeit
+    /// <summary>
+    /// The user control shown in the account tab. Changing it does not set MDataChanged,
+    /// because it is view content rather than employee data.
+    /// </summary>
     private System.Windows.Controls.UserControl _contentMitarbeiterKonto = new ();
 
     //Vorschuss Widget
     private ObservableCollection<AALStrukMitarbeiterVorschuss> _listMitarbeiterVorschuss = new ();
 
+    /// <summary>
+    /// The totals below are preformatted strings for display only. Setting them does not mark
+    /// the employee as changed.
+    /// </summary>
     private string _gewaehrteVorschuesse = string.Empty;
     private string _erfolgteRueckzahlungen = string.Empty;
     private string _saldokorrekturen = string.Empty;

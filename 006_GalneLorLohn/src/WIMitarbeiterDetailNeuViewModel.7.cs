@@ -5,7 +5,6 @@ using System.Windows;
 namespace GalneLor.Lohn {
     public partial class WIMitarbeiterDetailNeuViewModel {
         #region Aktiv
-        private bool? _stdLohnFeiertagZuschlagAktiv = null;
         public bool? StdLohnFeiertagZuschlagAktiv {
             get { return _stdLohnFeiertagZuschlagAktiv; }
             set {
@@ -52,11 +51,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VisibilityStdLohnFeiertagZuschlag
-        /// <summary>
-        /// The start value comes from Property rather than from the on/off flag, which begins as
-        /// null and so does not drive visibility until it is first set.
-        /// </summary>
-        private Visibility _visibilityStdLohnFeiertagZuschlag = Property.StdLohnFeiertagZuschlagVisibility;
         public Visibility VisibilityStdLohnFeiertagZuschlag {
             get { return _visibilityStdLohnFeiertagZuschlag; }
             set {
@@ -116,11 +110,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region StdLohnFeiertagZuschlag
-        /// <summary>
-        /// Null means no holiday supplement rate has been entered. The rate is only shown while the
-        /// supplement is active.
-        /// </summary>
-        private double? _stdLohnFeiertagZuschlag = null;
         public double? StdLohnFeiertagZuschlag {
             get { return _stdLohnFeiertagZuschlag; }
             set {
@@ -134,7 +123,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region StdLohn13MonatslohnZuschlagAktiv
-        private bool? _stdLohn13MonatslohnZuschlagAktiv = null;
         public bool? StdLohn13MonatslohnZuschlagAktiv {
             get { return _stdLohn13MonatslohnZuschlagAktiv; }
             set {
@@ -185,10 +173,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VisibilityStdLohn13MonatslohnZuschlag
-        /// <summary>
-        /// The start value comes from Property because the on/off flag begins as null.
-        /// </summary>
-        private Visibility _visibilityStdLohn13MonatslohnZuschlag = Property.StdLohn13MonatslohnZuschlagVisibility;
         public Visibility VisibilityStdLohn13MonatslohnZuschlag {
             get { return _visibilityStdLohn13MonatslohnZuschlag; }
             set {
@@ -201,11 +185,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region StdLohn13MonatslohnInklFerienAktiv
-        /// <summary>
-        /// This flag has no initializer and so starts as null. It becomes false only once the 13th
-        /// wage is switched on.
-        /// </summary>
-        private bool? _stdLohn13MonatslohnInklFerienAktiv;
         public bool? StdLohn13MonatslohnInklFerienAktiv {
             get { return _stdLohn13MonatslohnInklFerienAktiv; }
             set {
@@ -224,11 +203,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region StdLohn13MonatslohnInklFeiertagAktiv
-        /// <summary>
-        /// Starts as null. The 13th-wage setter sets it to false when the supplement is switched
-        /// on, and the holiday setter does so when the holiday supplement is switched off.
-        /// </summary>
-        private bool? _stdLohn13MonatslohnInklFeiertagAktiv;
         public bool? StdLohn13MonatslohnInklFeiertagAktiv {
             get { return _stdLohn13MonatslohnInklFeiertagAktiv; }
             set {
@@ -245,11 +219,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region StdLohn13MonatslohnZuschlag
-        /// <summary>
-        /// The percentage rate for the 13th wage. A null or zero value is replaced with 8.333 when
-        /// the supplement is turned on.
-        /// </summary>
-        private double? _stdLohn13MonatslohnZuschlag;
         public double? StdLohn13MonatslohnZuschlag {
             get { return _stdLohn13MonatslohnZuschlag; }
             set {
@@ -263,11 +232,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ContentMitarbeiterKonto
-        /// <summary>
-        /// The user control shown in the account tab. Changing it does not set MDataChanged,
-        /// because it is view content rather than employee data.
-        /// </summary>
-        private System.Windows.Controls.UserControl _contentMitarbeiterKonto = null;
         public System.Windows.Controls.UserControl ContentMitarbeiterKonto {
             get { return _contentMitarbeiterKonto; }
             set {
@@ -296,11 +260,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region AktuellerVorschuss
-        /// <summary>
-        /// The currently selected advance. The edit, delete, copy and receipt commands depend on
-        /// it.
-        /// </summary>
-        private GalneLor.Global.AALStrukMitarbeiterVorschuss _aktuellerVorschuss = null;
         public GalneLor.Global.AALStrukMitarbeiterVorschuss AktuellerVorschuss {
             get { return _aktuellerVorschuss; }
             set {
@@ -319,7 +278,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListMitarbeiterVorschuss
-        private ObservableCollection<GalneLor.Global.AALStrukMitarbeiterVorschuss> _listMitarbeiterVorschuss = null;
         public ObservableCollection<GalneLor.Global.AALStrukMitarbeiterVorschuss> ListMitarbeiterVorschuss {
             get { return _listMitarbeiterVorschuss; }
             set {
@@ -332,7 +290,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVorschuss
-        private ObservableCollection<GalneLor.Global.AALStrukMitarbeiterVorschuss> _listVorschuss = null;
         public ObservableCollection<GalneLor.Global.AALStrukMitarbeiterVorschuss> ListVorschuss {
             get { return _listVorschuss; }
             set {
@@ -345,11 +302,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region GewaehrteVorschuesse
-        /// <summary>
-        /// The totals below are preformatted strings for display only. Setting them does not mark
-        /// the employee as changed.
-        /// </summary>
-        private string _gewaehrteVorschuesse = null;
         public string GewaehrteVorschuesse {
             get { return _gewaehrteVorschuesse; }
             set {
@@ -362,7 +314,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ErfolgteRueckzahlungen
-        private string _erfolgteRueckzahlungen = null;
         public string ErfolgteRueckzahlungen {
             get { return _erfolgteRueckzahlungen; }
             set {
@@ -375,7 +326,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region Saldokorrekturen
-        private string _saldokorrekturen = null;
         public string Saldokorrekturen {
             get { return _saldokorrekturen; }
             set {
@@ -388,7 +338,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region SaldoZuGunstenArbeitgeber
-        private string _saldoZuGunstenArbeitgeber = null;
         public string SaldoZuGunstenArbeitgeber {
             get { return _saldoZuGunstenArbeitgeber; }
             set {
@@ -401,7 +350,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region GeplanteRueckzahlungen
-        private string _geplanteRueckzahlungen = null;
         public string GeplanteRueckzahlungen {
             get { return _geplanteRueckzahlungen; }
             set {
@@ -414,7 +362,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region UngeregelteRueckzahlungen
-        private string _ungeregelteRueckzahlungen = null;
         public string UngeregelteRueckzahlungen {
             get { return _ungeregelteRueckzahlungen; }
             set {
@@ -427,11 +374,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VorschussLANr
-        /// <summary>
-        /// The wage type number used for advances. Changing it counts as an edit to the employee
-        /// and sets MDataChanged.
-        /// </summary>
-        private int? _vorschussLANr;
         public int? VorschussLANr {
             get { return _vorschussLANr; }
             set {
@@ -445,7 +387,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVorschussLohnart
-        private ObservableCollection<GalneLor.Model.AMAMOLOLohnart> _listVorschussLohnart = null;
         public ObservableCollection<GalneLor.Model.AMAMOLOLohnart> ListVorschussLohnart {
             get { return _listVorschussLohnart; }
             set {
@@ -458,10 +399,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VorschussLohnartSelectedItem
-        /// <summary>
-        /// Only the selection is raised here. It does not set MDataChanged or VorschussLANr.
-        /// </summary>
-        private GalneLor.Model.AMAMOLOLohnart _vorschussLohnartSelectedItem = null;
         public GalneLor.Model.AMAMOLOLohnart VorschussLohnartSelectedItem {
             get { return _vorschussLohnartSelectedItem; }
             set {
@@ -474,7 +411,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VisibilityReiterArbeitszeit
-        private bool _visibilityReiterArbeitszeit;
         public bool VisibilityReiterArbeitszeit {
             get { return _visibilityReiterArbeitszeit; }
             set {
@@ -487,7 +423,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ContentMitarbeiterArbeitszeit
-        private System.Windows.Controls.UserControl _contentMitarbeiterArbeitszeit = null;
         public System.Windows.Controls.UserControl ContentMitarbeiterArbeitszeit {
             get { return _contentMitarbeiterArbeitszeit; }
             set {
@@ -500,7 +435,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region TextVersicherungen
-        private string _textVersicherungen = null;
         public string TextVersicherungen {
             get { return _textVersicherungen; }
             set {
@@ -513,7 +447,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVersicherungAHVALV
-        private ObservableCollection<GalneLor.Model.AMAMOLOVersicherung> _listVersicherungAHVALV = null;
         public ObservableCollection<GalneLor.Model.AMAMOLOVersicherung> ListVersicherungAHVALV {
             get { return _listVersicherungAHVALV; }
             set {
@@ -526,11 +459,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region AktuelleVersicherungAHVALV
-        /// <summary>
-        /// AktuelleVersicherung* follows the list row, while *SelectedItem is the assignment that
-        /// is saved. Only the SelectedItem setters set MDataChanged.
-        /// </summary>
-        private GalneLor.Model.AMAMOLOVersicherung _aktuelleVersicherungAHVALV = null;
         public GalneLor.Model.AMAMOLOVersicherung AktuelleVersicherungAHVALV {
             get { return _aktuelleVersicherungAHVALV; }
             set {
@@ -543,7 +471,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VersicherungAHVALVSelectedItem
-        private GalneLor.Model.AMAMOLOVersicherung _versicherungAHVALVSelectedItem = null;
         /// <summary>
         /// Choosing an insurance here changes the employee's assignment, so the record is marked as
         /// modified.
@@ -561,7 +488,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVersicherungFAK
-        private ObservableCollection<GalneLor.Model.AMAMOLOVersicherung> _listVersicherungFAK = null;
         public ObservableCollection<GalneLor.Model.AMAMOLOVersicherung> ListVersicherungFAK {
             get { return _listVersicherungFAK; }
             set {
@@ -574,7 +500,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region AktuelleVersicherungFAK
-        private GalneLor.Model.AMAMOLOVersicherung _aktuelleVersicherungFAK = null;
         public GalneLor.Model.AMAMOLOVersicherung AktuelleVersicherungFAK {
             get { return _aktuelleVersicherungFAK; }
             set {
@@ -587,7 +512,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VersicherungFAKSelectedItem
-        private GalneLor.Model.AMAMOLOVersicherung _versicherungFAKSelectedItem = null;
         public GalneLor.Model.AMAMOLOVersicherung VersicherungFAKSelectedItem {
             get { return _versicherungFAKSelectedItem; }
             set {
@@ -601,7 +525,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVersicherungUVG
-        private ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> _listVersicherungUVG = null;
         public ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> ListVersicherungUVG {
             get { return _listVersicherungUVG; }
             set {
@@ -614,7 +537,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VersicherungUVGSelectedItem
-        private GalneLor.Model.AMAMOLOVersicherungDetail _versicherungUVGSelectedItem;
         public GalneLor.Model.AMAMOLOVersicherungDetail VersicherungUVGSelectedItem {
             get { return _versicherungUVGSelectedItem; }
             set {
@@ -628,7 +550,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region AktuelleVersicherungUVG
-        private GalneLor.Model.AMAMOLOVersicherungDetail _aktuelleVersicherungUVG = null;
         public GalneLor.Model.AMAMOLOVersicherungDetail AktuelleVersicherungUVG {
             get { return _aktuelleVersicherungUVG; }
             set {
@@ -642,7 +563,6 @@ namespace GalneLor.Lohn {
         #endregion
         // UVGZ
         #region UVGZVersicherungDetailTabSelectedItem
-        private WIMitarbeiterDetailVersicherungUVGZKTGViewModel _uvgzVersicherungDetailTabSelectedItem;
         public WIMitarbeiterDetailVersicherungUVGZKTGViewModel UVGZVersicherungDetailTabSelectedItem {
             get { return _uvgzVersicherungDetailTabSelectedItem; }
             set {
@@ -655,7 +575,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVersicherungUVGZ
-        private ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> _listVersicherungUVGZ = null;
         public ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> ListVersicherungUVGZ {
             get { return _listVersicherungUVGZ; }
             set {
@@ -668,7 +587,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region AktuelleVersicherungUVGZ
-        private GalneLor.Model.AMAMOLOVersicherungDetail _aktuelleVersicherungUVGZ = null;
         public GalneLor.Model.AMAMOLOVersicherungDetail AktuelleVersicherungUVGZ {
             get { return _aktuelleVersicherungUVGZ; }
             set {
@@ -684,7 +602,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VersicherungUVGZSelectedItem
-        private GalneLor.Model.AMAMOLOVersicherungDetail _versicherungUVGZSelectedItem;
         public GalneLor.Model.AMAMOLOVersicherungDetail VersicherungUVGZSelectedItem {
             get => _versicherungUVGZSelectedItem;
             set {
@@ -702,7 +619,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVersicherungDetailUVGZ
-        private ObservableCollection<WIMitarbeiterDetailVersicherungUVGZKTGViewModel> _listVersicherungDetailUVGZ = null;
         public ObservableCollection<WIMitarbeiterDetailVersicherungUVGZKTGViewModel> ListVersicherungDetailUVGZ {
             get { return _listVersicherungDetailUVGZ; }
             set {
@@ -715,7 +631,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VisibilityUVGZEineVersicherung
-        private bool _visibilityUVGZEineVersicherung;
         public bool VisibilityUVGZEineVersicherung {
             get { return _visibilityUVGZEineVersicherung; }
             set {
@@ -729,7 +644,6 @@ namespace GalneLor.Lohn {
         #endregion
         // KTG
         #region ListVersicherungKTG
-        private ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> _listVersicherungKTG = null;
         public ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> ListVersicherungKTG {
             get { return _listVersicherungKTG; }
             set {
@@ -742,7 +656,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region AktuelleVersicherungKTG
-        private GalneLor.Model.AMAMOLOVersicherungDetail _aktuelleVersicherungKTG = null;
         public GalneLor.Model.AMAMOLOVersicherungDetail AktuelleVersicherungKTG {
             get => _aktuelleVersicherungKTG;
             set {
@@ -757,7 +670,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VersicherungKTGSelectedItem
-        private GalneLor.Model.AMAMOLOVersicherungDetail _versicherungKTGSelectedItem;
         public GalneLor.Model.AMAMOLOVersicherungDetail VersicherungKTGSelectedItem {
             get { return _versicherungKTGSelectedItem; }
             set {
@@ -774,10 +686,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVersicherungDetailKTG
-        /// <summary>
-        /// The field name ends in PropertyName but holds the list of tab view models, not a name.
-        /// </summary>
-        private ObservableCollection<WIMitarbeiterDetailVersicherungUVGZKTGViewModel> _listVersicherungDetailKTGPropertyName = null;
         public ObservableCollection<WIMitarbeiterDetailVersicherungUVGZKTGViewModel> ListVersicherungDetailKTG {
             get { return _listVersicherungDetailKTGPropertyName; }
             set {
@@ -790,7 +698,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VisibilityKTGEineVersicherung
-        private bool _visibilityKTGEineVersicherung;
         public bool VisibilityKTGEineVersicherung {
             get { return _visibilityKTGEineVersicherung; }
             set {
@@ -803,7 +710,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region KTGVersicherungDetailTabSelectedIndex
-        private int _ktgVersicherungDetailTabSelectedIndex = 0;
         public int KTGVersicherungDetailTabSelectedIndex {
             get => _ktgVersicherungDetailTabSelectedIndex;
             set {
@@ -816,7 +722,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region KTGVersicherungDetailTabSelectedItem
-        private WIMitarbeiterDetailVersicherungUVGZKTGViewModel _ktgVersicherungDetailTabSelectedItem;
         public WIMitarbeiterDetailVersicherungUVGZKTGViewModel KTGVersicherungDetailTabSelectedItem {
             get { return _ktgVersicherungDetailTabSelectedItem; }
             set {
@@ -829,7 +734,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region ListVersicherungBVG
-        private ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> _listVersicherungBVG = null;
         public ObservableCollection<GalneLor.Model.AMAMOLOVersicherungDetail> ListVersicherungBVG {
             get { return _listVersicherungBVG; }
             set {
@@ -842,7 +746,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region AktuelleVersicherungBVG
-        private GalneLor.Model.AMAMOLOVersicherungDetail _aktuelleVersicherungBVG = null;
         public GalneLor.Model.AMAMOLOVersicherungDetail AktuelleVersicherungBVG {
             get => _aktuelleVersicherungBVG;
             set {
@@ -856,7 +759,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VersicherungBVGSelectedItem
-        private GalneLor.Model.AMAMOLOVersicherungDetail _versicherungBVGSelectedItem;
         public GalneLor.Model.AMAMOLOVersicherungDetail VersicherungBVGSelectedItem {
             get { return _versicherungBVGSelectedItem; }
             set {
@@ -882,7 +784,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region VisibilityBVGEineVersicherung
-        private bool _visibilityBVGEineVersicherung;
         public bool VisibilityBVGEineVersicherung {
             get { return _visibilityBVGEineVersicherung; }
             set {
@@ -912,7 +813,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region BVGVersicherungDetailTabSelectedIndex
-        private int _bvgVersicherungDetailTabSelectedIndex = 0;
         public int BVGVersicherungDetailTabSelectedIndex {
             get => _bvgVersicherungDetailTabSelectedIndex;
             set {
@@ -925,7 +825,6 @@ namespace GalneLor.Lohn {
         }
         #endregion
         #region BVGVersicherungDetailTabSelectedItem
-        private WIMitarbeiterDetailVersicherungBVGViewModel _bvgVersicherungDetailTabSelectedItem;
         public WIMitarbeiterDetailVersicherungBVGViewModel BVGVersicherungDetailTabSelectedItem {
             get => _bvgVersicherungDetailTabSelectedItem;
             set {

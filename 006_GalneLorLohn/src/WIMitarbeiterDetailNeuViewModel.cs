@@ -698,30 +698,42 @@ namespace GalneLor.Lohn
 		//--
 		public const string VisibilityStdLohnFeiertagZuschlagPropertyName = "VisibilityStdLohnFeiertagZuschlag";
 		public const string StdLohnFeiertagInklFerienAktivPropertyName = "StdLohnFeiertagInklFerienAktiv";
-		private Boolean? _stdLohnFeiertagInklFerienAktiv;
 		public const string StdLohnFeiertagInkl13MonatslohnAktivPropertyName = "StdLohnFeiertagInkl13MonatslohnAktiv";
-		private Boolean? _stdLohnFeiertagInkl13MonatslohnAktiv;
 		public const string StdLohnFeiertagZuschlagPropertyName = "StdLohnFeiertagZuschlag";
+		/// <summary>
+		/// Null means no holiday supplement rate has been entered. The rate is only shown while the
+		/// supplement is active.
+		/// </summary>
 		private Double? _stdLohnFeiertagZuschlag;
 		public const string StdLohn13MonatslohnZuschlagAktivPropertyName = "StdLohn13MonatslohnZuschlagAktiv";
 		private Boolean? _stdLohn13MonatslohnZuschlagAktiv;
 		public const string VisibilityStdLohn13MonatslohnZuschlagPropertyName = "VisibilityStdLohn13MonatslohnZuschlag";
 		public const string StdLohn13MonatslohnInklFerienAktivPropertyName = "StdLohn13MonatslohnInklFerienAktiv";
+		/// <summary>
+		/// This flag has no initializer and so starts as null. It becomes false only once the 13th
+		/// wage is switched on.
+		/// </summary>
 		private Boolean? _stdLohn13MonatslohnInklFerienAktiv;
 		public const string StdLohn13MonatslohnInklFeiertagAktivPropertyName = "StdLohn13MonatslohnInklFeiertagAktiv";
+		/// <summary>
+		/// Starts as null. The 13th-wage setter sets it to false when the supplement is switched
+		/// on, and the holiday setter does so when the holiday supplement is switched off.
+		/// </summary>
 		private Boolean? _stdLohn13MonatslohnInklFeiertagAktiv;
 		public const string StdLohn13MonatslohnZuschlagPropertyName = "StdLohn13MonatslohnZuschlag";
+		/// <summary>
+		/// The percentage rate for the 13th wage. A null or zero value is replaced with 8.333 when
+		/// the supplement is turned on.
+		/// </summary>
 		private Double? _stdLohn13MonatslohnZuschlag;
 
 		public const string ContentMitarbeiterKontoPropertyName = "ContentMitarbeiterKonto";
 		public const string VisibilityReiterLohnKontoPropertyName = "VisibilityReiterLohnKonto";
-		/// <summary>
-		/// Boolean flag controlling the wage account tab.
-		/// </summary>
-		private Boolean _visibilityReiterLohnKonto;
 		public const string AktuellerVorschussPropertyName = "AktuellerVorschuss";
 		/// <summary>
 		/// Null until an advance is selected or created.
+		/// The currently selected advance. The edit, delete, copy and receipt commands depend on
+		/// it.
 		/// </summary>
 		private AALStrukMitarbeiterVorschuss _aktuellerVorschuss = null;
 		public const string ListMitarbeiterVorschussPropertyName = "ListMitarbeiterVorschuss";
@@ -743,6 +755,8 @@ namespace GalneLor.Lohn
 		/// <summary>
 		/// Nullable&lt;Int32&gt; is the same type as Int32?. Null means no wage type has been set
 		/// for advances.
+		/// The wage type number used for advances. Changing it counts as an edit to the employee
+		/// and sets MDataChanged.
 		/// </summary>
 		private Nullable<Int32> _vorschussLANr;
 		public const string ListVorschussLohnartPropertyName = "ListVorschussLohnart";
@@ -750,6 +764,7 @@ namespace GalneLor.Lohn
 		public const string VorschussLohnartSelectedItemPropertyName = "VorschussLohnartSelectedItem";
 		/// <summary>
 		/// Null when no wage type is chosen. It should match _vorschussLanr.
+		/// Only the selection is raised here. It does not set MDataChanged or VorschussLANr.
 		/// </summary>
 		private AMAMOLOLohnart _vorschussLohnartSelectedItem = null;
 		public const string VisibilityReiterArbeitszeitPropertyName = "VisibilityReiterArbeitszeit";
@@ -769,6 +784,8 @@ namespace GalneLor.Lohn
         /// <summary>
         /// Each insurance kind keeps both an "Aktuelle" and a "SelectedItem" field. They are
         /// separate storage and can point at different entries.
+        /// AktuelleVersicherung* follows the list row, while *SelectedItem is the assignment that
+        /// is saved. Only the SelectedItem setters set MDataChanged.
         /// </summary>
         private AMAMOLOVersicherung _aktuelleVersicherungAHVALV;
         public const string VersicherungAHVALVSelectedItemPropertyName = "VersicherungAHVALVSelectedItem";
@@ -828,6 +845,9 @@ namespace GalneLor.Lohn
         private AMAMOLOVersicherungDetail _versicherungKTGSelectedItem;
 
         public const string ListVersicherungDetailKTGPropertyName = "ListVersicherungDetailKTG";
+        /// <summary>
+        /// The field name ends in PropertyName but holds the list of tab view models, not a name.
+        /// </summary>
         private ObservableCollection<WIMitarbeiterDetailVersicherungUVGZKTGViewModel> _listVersicherungDetailKTGPropertyName;
 
         public const string VisibilityKTGEineVersicherungPropertyName = "VisibilityKTGEineVersicherung";
@@ -859,10 +879,6 @@ namespace GalneLor.Lohn
 
         //---
         public const string ListVersicherungDetailBVGPropertyName = "ListVersicherungDetailBVG";
-        /// <summary>
-        /// Null until built.
-        /// </summary>
-        private ObservableCollection<WIMitarbeiterDetailVersicherungBVGViewModel> _listVersicherungDetailBVG;
 
         //---
         public const string BVGVersicherungDetailTabSelectedIndexPropertyName = "BVGVersicherungDetailTabSelectedIndex";

@@ -12,7 +12,7 @@ namespace GalneLor.Lohn.ELM.V4
     /// <summary>
     /// Viewgen für ELM-Version 4
     /// </summary>
-    public static class AOLOViewgen
+    public static partial class AOLOViewgen
     {
         /// <summary>
         /// Prüft, ob sich die QST-Kategorie geändert hat.

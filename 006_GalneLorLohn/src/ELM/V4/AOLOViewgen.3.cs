@@ -16,7 +16,7 @@ using Brirelio.Elm.Viewgen.Shared;
 
 namespace GalneLor.Lohn.ELM.V4
 {
-    public static class AOLOViewgen
+    public static partial class AOLOViewgen
     {
         /// <summary>
         /// Builds an evaluation-only declaration for the current client and calendar year with just

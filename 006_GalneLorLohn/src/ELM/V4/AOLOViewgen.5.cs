@@ -11,7 +11,7 @@ namespace GalneLor.Lohn.ELM.V4
     using GalneLor.Utilities;
     using Version_4 = GalneLor.Lohn.Version_4;
 
-    public static class AOLOViewgen
+    public static partial class AOLOViewgen
     {
         /// <summary>
         /// Get Personen

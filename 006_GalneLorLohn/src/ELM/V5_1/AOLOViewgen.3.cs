@@ -18,7 +18,7 @@ using GalneLor.Model;
 namespace GalneLor.Lohn.ELM.V5_1
 {
     /// BRIRELIO VERSION 5.1
-    public static class AOLOViewgen
+    public static partial class AOLOViewgen
     {
 
         /// <summary>
