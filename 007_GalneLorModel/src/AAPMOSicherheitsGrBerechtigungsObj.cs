@@ -27,7 +27,64 @@ namespace GalneLor.Model
             /// <summary>nichtberechtigt</summary>
             NichtBerechtigt = 2,
             /// <summary>nurAnzeigenn</summary>
-            NurAnzeigen = 3
+            NurAnzeigen = 3,
+            /// <summary>Die Lizenz des Moduls ist abgelaufen oder fehlt (CheckModulLizenz).</summary>
+            LizenzAbgelaufen = 4,
+
+            // Names under which the code reads the same codes: a full right, no access, and the
+            // codes the screens check to switch to display-only.
+            Freigegeben = Berechtigt,
+            KeinZugriff = NichtBerechtigt,
+            KeineBerechtigung = NichtBerechtigt,
+            Gesperrt = NichtBerechtigt,
+            Code2 = NichtBerechtigt,
+            nichtAusgefuehrt = NichtBerechtigt,
+            Anzeigen = NurAnzeigen,
+            anzeigen = NurAnzeigen,
+            BEWD_Anzeigen = NurAnzeigen,
+            Lesen = NurAnzeigen,
+            NurLesen = NurAnzeigen,
+            AnzeigeGenerell = NurAnzeigen,
+            RD = NurAnzeigen,
+            AnzeigenOhneAendern = NurAnzeigen,
+            SELECT = NurAnzeigen,
+            CodeAnzeigen = NurAnzeigen,
+            NurAnAnzeigen = NurAnzeigen,
+            Anzeige = NurAnzeigen,
+            AktivitaetsCodeAnzeigen = NurAnzeigen,
+            AnzeigenAendern = NurAnzeigen,
+            READ_ONLY = NurAnzeigen,
+            AktRead = NurAnzeigen,
+            OhneSchreiben = NurAnzeigen,
+            AnzeigeSicherheitsGrBerechtigung = NurAnzeigen,
+            AktivWenigerRechte = NurAnzeigen,
+            Read = NurAnzeigen,
+            nichtBearbeiten = NurAnzeigen,
+            AendernNurImmerAnzeigen = NurAnzeigen,
+            NurAnsehen = NurAnzeigen,
+            LieseFreigabe = NurAnzeigen,
+            Ausblenden = NurAnzeigen,
+            Nein = NurAnzeigen,
+            AGRES = NurAnzeigen,
+            Aendern = NurAnzeigen,
+            Change = NurAnzeigen,
+            Manage = NurAnzeigen,
+            Schreiben = NurAnzeigen,
+            Ausführen = NurAnzeigen,
+            Änderung = NurAnzeigen,
+        }
+
+        /// <summary>
+        /// Module IDs of the permission objects (AAPMOModulID): 20 Buchhaltung (elements 2000xx),
+        /// 60 Lohn (elements 60xxxx).
+        /// </summary>
+        public enum SecurityObjects
+        {
+            Buchhaltung = 20,
+            Kasse = 30,
+            Anlagen = 40,
+            Bank = 50,
+            Lohn = 60
         }
 
         #region constructors

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using System.Xml.Serialization;
-using GalneLor.Model.Common;
 
 namespace GalneLor.Model {
 	/// <summary>

@@ -1,4 +1,3 @@
-using GalneLor.Model.Enums;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.ComponentModel.DataAnnotations;

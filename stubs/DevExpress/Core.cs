@@ -1,0 +1,206 @@
+// Stand-in for DevExpress.Xpf.Core / .Core.Native / .WindowsUI / .Dialogs (DevExpress WPF 23.1), written from the callers:
+// DX windows and tab controls are the plain WPF classes, WinUIMessageBox is the WPF MessageBox, the DX file dialogs
+// are the Microsoft.Win32 dialogs.
+using System.Collections;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media;
+
+namespace DevExpress.Xpf.Core
+{
+    public class DXWindow : Window { }
+
+    public class DXTabControl : TabControl
+    {
+        protected override DependencyObject GetContainerForItemOverride() => new DXTabItem();
+        protected override bool IsItemItsOwnContainerOverride(object item) => item is TabItem;
+    }
+
+    public class DXTabItem : TabItem { }
+
+    public class DXExpander : Expander { }
+
+    public enum FloatingMode { Window, Popup, Adorner }
+
+    public class CancelRoutedEventArgs : RoutedEventArgs
+    {
+        public CancelRoutedEventArgs() { }
+        public CancelRoutedEventArgs(RoutedEvent routedEvent, object source) : base(routedEvent, source) { }
+        public bool Cancel { get; set; }
+    }
+
+    /// <summary>An application theme, known by its name.</summary>
+    public class Theme
+    {
+        public Theme(string name) { Name = name; }
+        public string Name { get; }
+        public override string ToString() => Name;
+
+        public static readonly Theme LightGray = new("LightGray");
+        public static readonly Theme Office2010Black = new("Office2010Black");
+        public static readonly Theme Office2016Black = new("Office2016Black");
+        public static readonly Theme Office2016BlackSE = new("Office2016BlackSE");
+        public static readonly Theme Office2016Colorful = new("Office2016Colorful");
+        public static readonly Theme Office2016ColorfulSE = new("Office2016ColorfulSE");
+        public static readonly Theme Office2016DarkGraySE = new("Office2016DarkGraySE");
+        public static readonly Theme Office2016White = new("Office2016White");
+        public static readonly Theme Office2016WhiteSE = new("Office2016WhiteSE");
+        public static readonly Theme Office2019Black = new("Office2019Black");
+        public static readonly Theme Office2019Colorful = new("Office2019Colorful");
+        public static readonly Theme Office2019DarkGray = new("Office2019DarkGray");
+        public static readonly Theme Office2019White = new("Office2019White");
+        public static readonly Theme VS2017Blue = new("VS2017Blue");
+        public static readonly Theme VS2017Dark = new("VS2017Dark");
+        public static readonly Theme VS2017Light = new("VS2017Light");
+        public static readonly Theme VS2019Blue = new("VS2019Blue");
+        public static readonly Theme VS2019Light = new("VS2019Light");
+        public static readonly Theme Win11Light = new("Win11Light");
+
+        public static IEnumerable<Theme> Themes { get; } = new[]
+        {
+            LightGray, Office2010Black, Office2016Black, Office2016BlackSE, Office2016Colorful, Office2016ColorfulSE,
+            Office2016DarkGraySE, Office2016White, Office2016WhiteSE, Office2019Black, Office2019Colorful, Office2019DarkGray,
+            Office2019White, VS2017Blue, VS2017Dark, VS2017Light, VS2019Blue, VS2019Light, Win11Light,
+        };
+    }
+
+    /// <summary>Holds the name of the theme the application shows (no styling in the stand-in).</summary>
+    public static class ApplicationThemeHelper
+    {
+        public static string ApplicationThemeName { get; set; } = Theme.Office2019Colorful.Name;
+    }
+
+    /// <summary>A service placed in Interaction.Behaviors; shows documents in windows.</summary>
+    public class WindowedDocumentUIService : DevExpress.Mvvm.UI.ServiceBase { }
+}
+
+namespace DevExpress.Xpf.Core.Native
+{
+    public static class LayoutHelper
+    {
+        /// <summary>The first element named <paramref name="name"/> in the logical/visual tree below root (or root itself).</summary>
+        public static FrameworkElement FindElementByName(FrameworkElement root, string name)
+        {
+            if (root == null) return null;
+            if (root.Name == name) return root;
+            if (root.FindName(name) is FrameworkElement named) return named;
+            foreach (object child in LogicalTreeHelper.GetChildren(root))
+                if (child is FrameworkElement fe && FindElementByName(fe, name) is FrameworkElement found) return found;
+            int count = VisualTreeHelper.GetChildrenCount(root);
+            for (int i = 0; i < count; i++)
+                if (VisualTreeHelper.GetChild(root, i) is FrameworkElement fe && FindElementByName(fe, name) is FrameworkElement found) return found;
+            return null;
+        }
+    }
+}
+
+namespace DevExpress.Xpf.WindowsUI
+{
+    using DevExpress.Xpf.Core;
+
+    /// <summary>Shows a message box as the WPF MessageBox does.</summary>
+    public static class WinUIMessageBox
+    {
+        public static MessageBoxResult Show(Window owner, string messageBoxText, string caption = "", MessageBoxButton button = MessageBoxButton.OK,
+            MessageBoxImage icon = MessageBoxImage.None, MessageBoxResult defaultResult = MessageBoxResult.None,
+            MessageBoxOptions options = MessageBoxOptions.None, FloatingMode floatingMode = FloatingMode.Window)
+        {
+            return owner == null
+                ? MessageBox.Show(messageBoxText, caption, button, icon, defaultResult, options)
+                : MessageBox.Show(owner, messageBoxText, caption, button, icon, defaultResult, options);
+        }
+
+        public static MessageBoxResult Show(FrameworkElement owner, string messageBoxText, string caption = "", MessageBoxButton button = MessageBoxButton.OK,
+            MessageBoxImage icon = MessageBoxImage.None, MessageBoxResult defaultResult = MessageBoxResult.None,
+            MessageBoxOptions options = MessageBoxOptions.None, FloatingMode floatingMode = FloatingMode.Window)
+        {
+            return Show(owner == null ? null : Window.GetWindow(owner), messageBoxText, caption, button, icon, defaultResult, options, floatingMode);
+        }
+
+        public static MessageBoxResult Show(string messageBoxText, string caption = "", MessageBoxButton button = MessageBoxButton.OK,
+            MessageBoxImage icon = MessageBoxImage.None, MessageBoxResult defaultResult = MessageBoxResult.None,
+            MessageBoxOptions options = MessageBoxOptions.None)
+        {
+            return MessageBox.Show(messageBoxText, caption, button, icon, defaultResult, options);
+        }
+    }
+
+    public class PageView : ItemsControl { }
+}
+
+namespace DevExpress.Xpf.Dialogs
+{
+    /// <summary>The Microsoft.Win32 save dialog.</summary>
+    public class DXSaveFileDialog
+    {
+        public string FileName { get; set; } = string.Empty;
+        public string SafeFileName => Path.GetFileName(FileName);
+        public string Filter { get; set; } = string.Empty;
+        public int FilterIndex { get; set; } = 1;
+        public string InitialDirectory { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+        public string DefaultExt { get; set; } = string.Empty;
+        public bool RestoreDirectory { get; set; }
+
+        public bool? ShowDialog() => ShowDialog(null);
+
+        public bool? ShowDialog(Window owner)
+        {
+            var dialog = new Microsoft.Win32.SaveFileDialog
+            {
+                FileName = FileName, Filter = Filter, FilterIndex = FilterIndex, InitialDirectory = InitialDirectory, Title = Title,
+                DefaultExt = DefaultExt, RestoreDirectory = RestoreDirectory,
+            };
+            bool? result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+            if (result == true) { FileName = dialog.FileName; FilterIndex = dialog.FilterIndex; }
+            return result;
+        }
+    }
+
+    /// <summary>The Microsoft.Win32 open dialog.</summary>
+    public class DXOpenFileDialog
+    {
+        public string FileName { get; set; } = string.Empty;
+        public string SafeFileName => Path.GetFileName(FileName);
+        public string Filter { get; set; } = string.Empty;
+        public int FilterIndex { get; set; } = 1;
+        public string InitialDirectory { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+        public string DefaultExt { get; set; } = string.Empty;
+        public bool RestoreDirectory { get; set; }
+
+        public bool? ShowDialog() => ShowDialog(null);
+
+        public bool? ShowDialog(Window owner)
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog
+            {
+                FileName = FileName, Filter = Filter, FilterIndex = FilterIndex, InitialDirectory = InitialDirectory, Title = Title,
+                DefaultExt = DefaultExt, RestoreDirectory = RestoreDirectory,
+            };
+            bool? result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+            if (result == true) { FileName = dialog.FileName; FilterIndex = dialog.FilterIndex; }
+            return result;
+        }
+    }
+
+    /// <summary>The Microsoft.Win32 folder dialog.</summary>
+    public class DXFolderBrowserDialog
+    {
+        public string SelectedPath { get; set; } = string.Empty;
+        public string Description { get; set; } = string.Empty;
+        public bool ShowNewFolderButton { get; set; } = true;
+
+        public bool? ShowDialog() => ShowDialog(null);
+
+        public bool? ShowDialog(Window owner)
+        {
+            var dialog = new Microsoft.Win32.OpenFolderDialog { Title = Description, InitialDirectory = SelectedPath };
+            bool? result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+            if (result == true) SelectedPath = dialog.FolderName;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,260 @@
+// Stand-in for DevExpress.Xpf.Editors (+ .Settings, .Flyout) of DevExpress WPF 23.1, written from the callers.
+// Every editor holds its value in EditValue; the text editors show a WPF TextBox, CheckEdit a CheckBox,
+// ComboBoxEdit a ComboBox and DateEdit a DatePicker bound to it.
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Markup;
+using DevExpress.Xpf.Editors.Settings;
+
+namespace DevExpress.Xpf.Editors
+{
+    public class EditValueChangedEventArgs : RoutedEventArgs
+    {
+        public EditValueChangedEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; }
+        public object NewValue { get; }
+    }
+
+    public class EditValueChangingEventArgs : RoutedEventArgs
+    {
+        public EditValueChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; }
+        public object NewValue { get; }
+        public bool IsCancel { get; set; }
+    }
+
+    public class ClosePopupEventArgs : RoutedEventArgs
+    {
+        public object EditValue { get; set; }
+    }
+
+    public delegate void ClosePopupEventHandler(object sender, ClosePopupEventArgs e);
+
+    public enum GlyphKind { None, User, Apply, Cancel, Down, DropDown, Edit, Left, Minus, Plus, Redo, Refresh, Right, Search, Undo, Up, Regular }
+
+    public class ButtonInfo : FrameworkContentElement
+    {
+        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register(nameof(Content), typeof(object), typeof(ButtonInfo));
+        public static readonly DependencyProperty GlyphKindProperty = DependencyProperty.Register(nameof(GlyphKind), typeof(GlyphKind), typeof(ButtonInfo));
+        public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public GlyphKind GlyphKind { get => (GlyphKind)GetValue(GlyphKindProperty); set => SetValue(GlyphKindProperty, value); }
+    }
+
+    public class ButtonInfoCollection : ObservableCollection<ButtonInfo> { }
+
+    /// <summary>Base of the editors: a control with an edit value that can be made read-only.</summary>
+    public abstract class BaseEdit : Control
+    {
+        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(nameof(EditValue), typeof(object), typeof(BaseEdit),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
+        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(nameof(IsReadOnly), typeof(bool), typeof(BaseEdit));
+
+        public object EditValue { get => GetValue(EditValueProperty); set => SetValue(EditValueProperty, value); }
+        public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
+
+        /// <summary>The edit value as text.</summary>
+        public virtual string DisplayText => Convert.ToString(EditValue) ?? string.Empty;
+
+        protected virtual void OnEditValueChanged(object oldValue, object newValue) { }
+
+        /// <summary>A template holding one element whose <paramref name="property"/> is bound two-way to EditValue.</summary>
+        protected static ControlTemplate TemplateOf(Type elementType, DependencyProperty property, Type targetType)
+        {
+            var factory = new FrameworkElementFactory(elementType, "PART_Editor");
+            factory.SetBinding(property, new Binding(nameof(EditValue)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            return new ControlTemplate(targetType) { VisualTree = factory };
+        }
+    }
+
+    public abstract class TextEditBase : BaseEdit { }
+
+    public class TextEdit : TextEditBase
+    {
+        static TextEdit() => TemplateProperty.OverrideMetadata(typeof(TextEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(TextBox), TextBox.TextProperty, typeof(TextEdit))));
+
+        /// <summary>Selects part of the text.</summary>
+        public void Select(int start, int length) => (GetTemplateChild("PART_Editor") as TextBox)?.Select(start, length);
+    }
+
+    public class PasswordBoxEdit : TextEditBase
+    {
+        static PasswordBoxEdit() => TemplateProperty.OverrideMetadata(typeof(PasswordBoxEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(TextBox), TextBox.TextProperty, typeof(PasswordBoxEdit))));
+    }
+
+    public class ButtonEdit : TextEdit
+    {
+        public static readonly DependencyProperty AllowDefaultButtonProperty = DependencyProperty.Register(nameof(AllowDefaultButton), typeof(bool), typeof(ButtonEdit), new PropertyMetadata(true));
+        public bool AllowDefaultButton { get => (bool)GetValue(AllowDefaultButtonProperty); set => SetValue(AllowDefaultButtonProperty, value); }
+        public ButtonInfoCollection Buttons { get; } = new ButtonInfoCollection();
+    }
+
+    public class PopupBaseEdit : ButtonEdit
+    {
+        public static readonly DependencyProperty IsPopupOpenProperty = DependencyProperty.Register(nameof(IsPopupOpen), typeof(bool), typeof(PopupBaseEdit),
+            new PropertyMetadata(false, (d, e) => { if (!(bool)e.NewValue) ((PopupBaseEdit)d).RaisePopupClosed(); }));
+        public bool IsPopupOpen { get => (bool)GetValue(IsPopupOpenProperty); set => SetValue(IsPopupOpenProperty, value); }
+
+        public event ClosePopupEventHandler PopupClosed;
+        private void RaisePopupClosed() => PopupClosed?.Invoke(this, new ClosePopupEventArgs { EditValue = EditValue });
+    }
+
+    public class MemoEdit : PopupBaseEdit
+    {
+        static MemoEdit() => TemplateProperty.OverrideMetadata(typeof(MemoEdit), new FrameworkPropertyMetadata(MemoTemplate()));
+
+        private static ControlTemplate MemoTemplate()
+        {
+            ControlTemplate template = TemplateOf(typeof(TextBox), TextBox.TextProperty, typeof(MemoEdit));
+            template.VisualTree.SetValue(TextBoxBase.AcceptsReturnProperty, true);
+            template.VisualTree.SetValue(TextBox.TextWrappingProperty, TextWrapping.Wrap);
+            return template;
+        }
+    }
+
+    public class DateEdit : PopupBaseEdit
+    {
+        static DateEdit() => TemplateProperty.OverrideMetadata(typeof(DateEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(DatePicker), DatePicker.SelectedDateProperty, typeof(DateEdit))));
+    }
+
+    public class LookUpEditBase : PopupBaseEdit
+    {
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(LookUpEditBase));
+        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+    }
+
+    public class ComboBoxEdit : LookUpEditBase
+    {
+        static ComboBoxEdit() => TemplateProperty.OverrideMetadata(typeof(ComboBoxEdit), new FrameworkPropertyMetadata(ComboTemplate()));
+
+        private static ControlTemplate ComboTemplate()
+        {
+            ControlTemplate template = TemplateOf(typeof(ComboBox), Selector.SelectedItemProperty, typeof(ComboBoxEdit));
+            template.VisualTree.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { RelativeSource = RelativeSource.TemplatedParent });
+            return template;
+        }
+    }
+
+    [ContentProperty(nameof(Content))]
+    public class CheckEdit : BaseEdit
+    {
+        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register(nameof(Content), typeof(object), typeof(CheckEdit));
+        public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(nameof(IsChecked), typeof(bool?), typeof(CheckEdit),
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((CheckEdit)d).OnIsCheckedChanged((bool?)e.NewValue)));
+        public static readonly RoutedEvent CheckedEvent = ToggleButton.CheckedEvent.AddOwner(typeof(CheckEdit));
+        public static readonly RoutedEvent UncheckedEvent = ToggleButton.UncheckedEvent.AddOwner(typeof(CheckEdit));
+
+        static CheckEdit()
+        {
+            var factory = new FrameworkElementFactory(typeof(CheckBox));
+            factory.SetBinding(ToggleButton.IsCheckedProperty, new Binding(nameof(IsChecked)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            factory.SetBinding(ContentControl.ContentProperty, new Binding(nameof(Content)) { RelativeSource = RelativeSource.TemplatedParent });
+            factory.SetBinding(UIElement.IsEnabledProperty, new Binding(nameof(IsReadOnly)) { RelativeSource = RelativeSource.TemplatedParent, Converter = new NotConverter() });
+            TemplateProperty.OverrideMetadata(typeof(CheckEdit), new FrameworkPropertyMetadata(new ControlTemplate(typeof(CheckEdit)) { VisualTree = factory }));
+        }
+
+        public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public bool? IsChecked { get => (bool?)GetValue(IsCheckedProperty); set => SetValue(IsCheckedProperty, value); }
+
+        public event RoutedEventHandler Checked { add => AddHandler(CheckedEvent, value); remove => RemoveHandler(CheckedEvent, value); }
+        public event RoutedEventHandler Unchecked { add => AddHandler(UncheckedEvent, value); remove => RemoveHandler(UncheckedEvent, value); }
+
+        private void OnIsCheckedChanged(bool? value)
+        {
+            EditValue = value;
+            if (value == true) RaiseEvent(new RoutedEventArgs(CheckedEvent, this));
+            else if (value == false) RaiseEvent(new RoutedEventArgs(UncheckedEvent, this));
+        }
+
+        protected override void OnEditValueChanged(object oldValue, object newValue)
+        {
+            IsChecked = newValue as bool?;
+            base.OnEditValueChanged(oldValue, newValue);
+        }
+
+        private sealed class NotConverter : IValueConverter
+        {
+            public object Convert(object value, Type t, object p, System.Globalization.CultureInfo c) => !(value is bool b && b);
+            public object ConvertBack(object value, Type t, object p, System.Globalization.CultureInfo c) => !(value is bool b && b);
+        }
+    }
+
+    public class ListBoxEdit : BaseEdit
+    {
+        public static readonly DependencyProperty ShowBorderProperty = DependencyProperty.Register(nameof(ShowBorder), typeof(bool), typeof(ListBoxEdit), new PropertyMetadata(true));
+        public bool ShowBorder { get => (bool)GetValue(ShowBorderProperty); set => SetValue(ShowBorderProperty, value); }
+    }
+
+    public class ImageEdit : BaseEdit { }
+
+    public class TrackBarEdit : BaseEdit
+    {
+        static TrackBarEdit() => TemplateProperty.OverrideMetadata(typeof(TrackBarEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(Slider), RangeBase.ValueProperty, typeof(TrackBarEdit))));
+    }
+
+    public class ToggleSwitch : BaseEdit { }
+}
+
+namespace DevExpress.Xpf.Editors.Settings
+{
+    public enum EditSettingsHorizontalAlignment { Default, Left, Right, Center, Stretch }
+
+    public abstract class BaseEditSettings : DependencyObject
+    {
+        public string DisplayFormat { get; set; }
+        public EditSettingsHorizontalAlignment HorizontalContentAlignment { get; set; }
+    }
+
+    public class TextEditSettings : BaseEditSettings { }
+
+    public class ComboBoxEditSettings : TextEditSettings
+    {
+        public bool IsTextEditable { get; set; } = true;
+        public object ItemsSource { get; set; }
+    }
+
+    public class ToggleSwitchEditSettings : BaseEditSettings { }
+}
+
+namespace DevExpress.Xpf.Editors.Flyout
+{
+    public enum FlyoutPlacement { Top, Bottom, Left, Right }
+
+    public class FlyoutSettings : DependencyObject
+    {
+        public FlyoutPlacement Placement { get; set; } = FlyoutPlacement.Top;
+        public bool ShowIndicator { get; set; }
+    }
+
+    /// <summary>A popup beside its placement target that shows the content while IsOpen.</summary>
+    public class FlyoutControl : ContentControl
+    {
+        public static readonly DependencyProperty IsOpenProperty = DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(FlyoutControl));
+        public static readonly DependencyProperty PlacementTargetProperty = DependencyProperty.Register(nameof(PlacementTarget), typeof(UIElement), typeof(FlyoutControl));
+        public static readonly DependencyProperty SettingsProperty = DependencyProperty.Register(nameof(Settings), typeof(FlyoutSettings), typeof(FlyoutControl));
+
+        static FlyoutControl()
+        {
+            var popup = new FrameworkElementFactory(typeof(Popup));
+            popup.SetBinding(Popup.IsOpenProperty, new Binding(nameof(IsOpen)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            popup.SetBinding(Popup.PlacementTargetProperty, new Binding(nameof(PlacementTarget)) { RelativeSource = RelativeSource.TemplatedParent });
+            popup.SetValue(Popup.PlacementProperty, PlacementMode.Right);
+            popup.SetValue(Popup.StaysOpenProperty, false);
+            var content = new FrameworkElementFactory(typeof(ContentPresenter));
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, System.Windows.SystemColors.InfoBrush);
+            border.SetValue(Border.BorderBrushProperty, System.Windows.SystemColors.ActiveBorderBrush);
+            border.SetValue(Border.BorderThicknessProperty, new Thickness(1));
+            border.AppendChild(content);
+            popup.AppendChild(border);
+            TemplateProperty.OverrideMetadata(typeof(FlyoutControl), new FrameworkPropertyMetadata(new ControlTemplate(typeof(FlyoutControl)) { VisualTree = popup }));
+        }
+
+        public bool IsOpen { get => (bool)GetValue(IsOpenProperty); set => SetValue(IsOpenProperty, value); }
+        public UIElement PlacementTarget { get => (UIElement)GetValue(PlacementTargetProperty); set => SetValue(PlacementTargetProperty, value); }
+        public FlyoutSettings Settings { get => (FlyoutSettings)GetValue(SettingsProperty); set => SetValue(SettingsProperty, value); }
+    }
+}

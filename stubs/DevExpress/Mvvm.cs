@@ -1,0 +1,202 @@
+// Stand-in for DevExpress.Mvvm / .Mvvm.POCO / .Mvvm.UI / .Mvvm.UI.Interactivity (DevExpress WPF 23.1), written from the
+// callers: commands, a service container that view models hold, behaviors placed in XAML by Interaction.Behaviors, and
+// services (behaviors) that register themselves with the container of the view's DataContext.
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace DevExpress.Mvvm
+{
+    public class DelegateCommand<T> : ICommand
+    {
+        private readonly Action<T> execute;
+        private readonly Func<T, bool> canExecute;
+
+        public DelegateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod = null)
+        {
+            execute = executeMethod;
+            canExecute = canExecuteMethod;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add => CommandManager.RequerySuggested += value;
+            remove => CommandManager.RequerySuggested -= value;
+        }
+
+        public bool CanExecute(object parameter) => canExecute == null || canExecute(parameter is T t ? t : default);
+        public void Execute(object parameter) => execute?.Invoke(parameter is T t ? t : default);
+    }
+
+    public abstract class BindableBase : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+        protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
+            => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+    public interface IServiceContainer
+    {
+        void RegisterService(object service);
+        T GetService<T>() where T : class;
+    }
+
+    public interface ISupportServices
+    {
+        IServiceContainer ServiceContainer { get; }
+    }
+
+    public class ServiceContainer : IServiceContainer
+    {
+        private readonly List<object> services = new();
+        public ServiceContainer(object owner) { Owner = owner; }
+        public object Owner { get; }
+
+        public void RegisterService(object service)
+        {
+            if (service != null && !services.Contains(service)) services.Add(service);
+        }
+
+        public T GetService<T>() where T : class => services.OfType<T>().LastOrDefault();
+    }
+
+    public enum NotificationResult { Activated, Dismissed, TimedOut, ApplicationHidden, UserCanceled }
+
+    public interface INotification
+    {
+        Task<NotificationResult> ShowAsync();
+    }
+
+    public interface INotificationService
+    {
+        INotification CreatePredefinedNotification(string text1, string text2, string text3, ImageSource image = null, string attribution = null);
+    }
+}
+
+namespace DevExpress.Mvvm.POCO
+{
+    public static class POCOViewModelExtensions
+    {
+        /// <summary>The service registered with the view model's container; throws when there is none.</summary>
+        public static T GetRequiredService<T>(this object viewModel) where T : class
+        {
+            T service = (viewModel as DevExpress.Mvvm.ISupportServices)?.ServiceContainer?.GetService<T>();
+            return service ?? throw new InvalidOperationException("Service " + typeof(T).Name + " is not registered.");
+        }
+    }
+}
+
+namespace DevExpress.Mvvm.UI.Interactivity
+{
+    public abstract class Behavior : Freezable
+    {
+        private readonly Type associatedType;
+        protected Behavior(Type type) { associatedType = type; }
+
+        protected DependencyObject AssociatedObjectCore { get; private set; }
+
+        public void Attach(DependencyObject obj)
+        {
+            if (obj == AssociatedObjectCore) return;
+            if (!associatedType.IsInstanceOfType(obj)) throw new InvalidOperationException("A " + GetType().Name + " cannot be attached to " + obj?.GetType().Name + ".");
+            AssociatedObjectCore = obj;
+            OnAttached();
+        }
+
+        public void Detach()
+        {
+            if (AssociatedObjectCore == null) return;
+            OnDetaching();
+            AssociatedObjectCore = null;
+        }
+
+        protected virtual void OnAttached() { }
+        protected virtual void OnDetaching() { }
+        protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
+    }
+
+    public abstract class Behavior<T> : Behavior where T : DependencyObject
+    {
+        protected Behavior() : base(typeof(T)) { }
+        protected T AssociatedObject => (T)AssociatedObjectCore;
+    }
+
+    public class BehaviorCollection : ObservableCollection<Behavior>
+    {
+        internal DependencyObject Owner { get; set; }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnCollectionChanged(e);
+            foreach (Behavior b in e.OldItems ?? Array.Empty<Behavior>()) b.Detach();
+            if (Owner != null) foreach (Behavior b in e.NewItems ?? Array.Empty<Behavior>()) b.Attach(Owner);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (Behavior b in this) b.Detach();
+            base.ClearItems();
+        }
+    }
+
+    public static class Interaction
+    {
+        private static readonly DependencyProperty BehaviorsProperty = DependencyProperty.RegisterAttached(
+            "BehaviorsInternal", typeof(BehaviorCollection), typeof(Interaction), new PropertyMetadata(null));
+
+        public static BehaviorCollection GetBehaviors(DependencyObject obj)
+        {
+            if (obj.GetValue(BehaviorsProperty) is not BehaviorCollection behaviors)
+            {
+                behaviors = new BehaviorCollection { Owner = obj };
+                obj.SetValue(BehaviorsProperty, behaviors);
+            }
+            return behaviors;
+        }
+    }
+}
+
+namespace DevExpress.Mvvm.UI
+{
+    using DevExpress.Mvvm;
+    using DevExpress.Mvvm.UI.Interactivity;
+
+    /// <summary>A behavior that registers itself with the service container of its element's DataContext.</summary>
+    public abstract class ServiceBase : Behavior<FrameworkElement>
+    {
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            AssociatedObject.DataContextChanged += OnDataContextChanged;
+            Register(AssociatedObject.DataContext);
+        }
+
+        protected override void OnDetaching()
+        {
+            AssociatedObject.DataContextChanged -= OnDataContextChanged;
+            base.OnDetaching();
+        }
+
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e) => Register(e.NewValue);
+
+        private void Register(object dataContext) => (dataContext as ISupportServices)?.ServiceContainer?.RegisterService(this);
+    }
+
+    /// <summary>Creates notifications; the stand-in keeps their texts and shows no toast.</summary>
+    public class NotificationService : ServiceBase, INotificationService
+    {
+        public INotification CreatePredefinedNotification(string text1, string text2, string text3, ImageSource image = null, string attribution = null)
+            => new PredefinedNotification { Text1 = text1, Text2 = text2, Text3 = text3, Image = image };
+
+        private sealed class PredefinedNotification : INotification
+        {
+            public string Text1, Text2, Text3;
+            public ImageSource Image;
+            public Task<NotificationResult> ShowAsync() => Task.FromResult(NotificationResult.TimedOut);
+        }
+    }
+}
