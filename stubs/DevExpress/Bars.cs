@@ -14,11 +14,7 @@ namespace DevExpress.Xpf.Bars
 {
     public enum GlyphSize { Default, Small, Large, Custom }
 
-    public class ItemClickEventArgs : RoutedEventArgs
-    {
-        public BarItem Item { get; set; }
-        public BarItemLinkBase Link { get; set; }
-    }
+    public class ItemClickEventArgs : RoutedEventArgs { }
 
     public abstract class BarItemLinkBase : FrameworkContentElement
     {

@@ -119,12 +119,6 @@ namespace DevExpress.Xpf.WindowsUI
             return Show(owner == null ? null : Window.GetWindow(owner), messageBoxText, caption, button, icon, defaultResult, options, floatingMode);
         }
 
-        public static MessageBoxResult Show(string messageBoxText, string caption = "", MessageBoxButton button = MessageBoxButton.OK,
-            MessageBoxImage icon = MessageBoxImage.None, MessageBoxResult defaultResult = MessageBoxResult.None,
-            MessageBoxOptions options = MessageBoxOptions.None)
-        {
-            return MessageBox.Show(messageBoxText, caption, button, icon, defaultResult, options);
-        }
     }
 
     public class PageView : ItemsControl { }
@@ -136,7 +130,6 @@ namespace DevExpress.Xpf.Dialogs
     public class DXSaveFileDialog
     {
         public string FileName { get; set; } = string.Empty;
-        public string SafeFileName => Path.GetFileName(FileName);
         public string Filter { get; set; } = string.Empty;
         public int FilterIndex { get; set; } = 1;
         public string InitialDirectory { get; set; } = string.Empty;
@@ -144,16 +137,14 @@ namespace DevExpress.Xpf.Dialogs
         public string DefaultExt { get; set; } = string.Empty;
         public bool RestoreDirectory { get; set; }
 
-        public bool? ShowDialog() => ShowDialog(null);
-
-        public bool? ShowDialog(Window owner)
+        public bool? ShowDialog()
         {
             var dialog = new Microsoft.Win32.SaveFileDialog
             {
                 FileName = FileName, Filter = Filter, FilterIndex = FilterIndex, InitialDirectory = InitialDirectory, Title = Title,
                 DefaultExt = DefaultExt, RestoreDirectory = RestoreDirectory,
             };
-            bool? result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+            bool? result = dialog.ShowDialog();
             if (result == true) { FileName = dialog.FileName; FilterIndex = dialog.FilterIndex; }
             return result;
         }
@@ -163,7 +154,6 @@ namespace DevExpress.Xpf.Dialogs
     public class DXOpenFileDialog
     {
         public string FileName { get; set; } = string.Empty;
-        public string SafeFileName => Path.GetFileName(FileName);
         public string Filter { get; set; } = string.Empty;
         public int FilterIndex { get; set; } = 1;
         public string InitialDirectory { get; set; } = string.Empty;
@@ -171,16 +161,14 @@ namespace DevExpress.Xpf.Dialogs
         public string DefaultExt { get; set; } = string.Empty;
         public bool RestoreDirectory { get; set; }
 
-        public bool? ShowDialog() => ShowDialog(null);
-
-        public bool? ShowDialog(Window owner)
+        public bool? ShowDialog()
         {
             var dialog = new Microsoft.Win32.OpenFileDialog
             {
                 FileName = FileName, Filter = Filter, FilterIndex = FilterIndex, InitialDirectory = InitialDirectory, Title = Title,
                 DefaultExt = DefaultExt, RestoreDirectory = RestoreDirectory,
             };
-            bool? result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+            bool? result = dialog.ShowDialog();
             if (result == true) { FileName = dialog.FileName; FilterIndex = dialog.FilterIndex; }
             return result;
         }
@@ -193,12 +181,10 @@ namespace DevExpress.Xpf.Dialogs
         public string Description { get; set; } = string.Empty;
         public bool ShowNewFolderButton { get; set; } = true;
 
-        public bool? ShowDialog() => ShowDialog(null);
-
-        public bool? ShowDialog(Window owner)
+        public bool? ShowDialog()
         {
             var dialog = new Microsoft.Win32.OpenFolderDialog { Title = Description, InitialDirectory = SelectedPath };
-            bool? result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+            bool? result = dialog.ShowDialog();
             if (result == true) SelectedPath = dialog.FolderName;
             return result;
         }

@@ -58,7 +58,7 @@ namespace DevExpress.Xpf.Docking
         public bool HasImage => CaptionImage != null;
 
         /// <summary>The group that holds this item.</summary>
-        public LayoutGroup Parent { get; internal set; }
+        internal LayoutGroup ParentGroup { get; set; }
     }
 
     public class LayoutPanel : BaseLayoutItem { }
@@ -97,8 +97,8 @@ namespace DevExpress.Xpf.Docking
 
         private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            foreach (BaseLayoutItem item in e.OldItems ?? Array.Empty<BaseLayoutItem>()) { panel.Children.Remove(item); item.Parent = null; }
-            foreach (BaseLayoutItem item in e.NewItems ?? Array.Empty<BaseLayoutItem>()) { panel.Children.Add(item); item.Parent = this; }
+            foreach (BaseLayoutItem item in e.OldItems ?? Array.Empty<BaseLayoutItem>()) { panel.Children.Remove(item); item.ParentGroup = null; }
+            foreach (BaseLayoutItem item in e.NewItems ?? Array.Empty<BaseLayoutItem>()) { panel.Children.Add(item); item.ParentGroup = this; }
         }
     }
 
@@ -120,7 +120,7 @@ namespace DevExpress.Xpf.Docking
         public static LayoutGroup GetRoot(BaseLayoutItem item)
         {
             LayoutGroup root = item as LayoutGroup;
-            for (LayoutGroup g = item?.Parent; g != null; g = g.Parent) root = g;
+            for (LayoutGroup g = item?.ParentGroup; g != null; g = g.ParentGroup) root = g;
             return root;
         }
     }

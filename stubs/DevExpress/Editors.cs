@@ -80,9 +80,31 @@ namespace DevExpress.Xpf.Editors
         public void Select(int start, int length) => (GetTemplateChild("PART_Editor") as TextBox)?.Select(start, length);
     }
 
+    /// <summary>A WPF PasswordBox whose password is the edit value.</summary>
     public class PasswordBoxEdit : TextEditBase
     {
-        static PasswordBoxEdit() => TemplateProperty.OverrideMetadata(typeof(PasswordBoxEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(TextBox), TextBox.TextProperty, typeof(PasswordBoxEdit))));
+        private PasswordBox box;
+
+        static PasswordBoxEdit() => TemplateProperty.OverrideMetadata(typeof(PasswordBoxEdit),
+            new FrameworkPropertyMetadata(new ControlTemplate(typeof(PasswordBoxEdit)) { VisualTree = new FrameworkElementFactory(typeof(PasswordBox), "PART_Editor") }));
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (box != null) box.PasswordChanged -= OnPasswordChanged;
+            box = GetTemplateChild("PART_Editor") as PasswordBox;
+            if (box == null) return;
+            box.Password = Convert.ToString(EditValue) ?? string.Empty;
+            box.PasswordChanged += OnPasswordChanged;
+        }
+
+        private void OnPasswordChanged(object sender, RoutedEventArgs e) => EditValue = box.Password;
+
+        protected override void OnEditValueChanged(object oldValue, object newValue)
+        {
+            string text = Convert.ToString(newValue) ?? string.Empty;
+            if (box != null && box.Password != text) box.Password = text;
+        }
     }
 
     public class ButtonEdit : TextEdit
@@ -223,10 +245,11 @@ namespace DevExpress.Xpf.Editors.Flyout
 {
     public enum FlyoutPlacement { Top, Bottom, Left, Right }
 
-    public class FlyoutSettings : DependencyObject
+    public class FlyoutSettings : Freezable
     {
         public FlyoutPlacement Placement { get; set; } = FlyoutPlacement.Top;
         public bool ShowIndicator { get; set; }
+        protected override Freezable CreateInstanceCore() => new FlyoutSettings();
     }
 
     /// <summary>A popup beside its placement target that shows the content while IsOpen.</summary>
