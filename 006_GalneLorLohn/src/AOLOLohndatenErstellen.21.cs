@@ -3,8 +3,6 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Report;
 using GalneLor.Utilities;
-using DevExpress.XtraPrinting.Native;
-using DevExpress.XtraRichEdit.Model;
 using System;
 using System.Linq;
 

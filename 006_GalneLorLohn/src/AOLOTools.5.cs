@@ -12,8 +12,6 @@ using DevExpress.XtraReports;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
-using CheckState = DevExpress.Xpf.Grid.CheckState;
-using MenuItem = DevExpress.Xpf.Docking.MenuItem;
 using MessageBox = DevExpress.Xpf.WindowsUI.WinUIMessageBox;
 
 namespace GalneLor.Lohn

@@ -16,7 +16,6 @@ namespace GalneLor.Lohn
     using CommunityToolkit.Mvvm.Messaging;
     using DevExpress.Xpf.Grid;
     using DevExpress.Xpf.WindowsUI;
-    using DevExpress.XtraPrinting;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;

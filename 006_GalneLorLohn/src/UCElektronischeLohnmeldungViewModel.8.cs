@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.Input;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
-using DevExpress.XtraRichEdit.Fields;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Lohn;
@@ -17,7 +16,6 @@ using System.Windows;
 using GalneLor.GL;
 using Microsoft.EntityFrameworkCore;
 using GalneLor.Report.Lohn;
-using DevExpress.XtraRichEdit.API.Word;
 
 namespace GalneLor.Lohn
 {

@@ -8,7 +8,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DevExpress.Xpf.Dialogs;
 using System;
-using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Grid;
 using System.Drawing.Printing;
 using System.Collections.ObjectModel;

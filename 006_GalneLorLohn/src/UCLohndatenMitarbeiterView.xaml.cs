@@ -6,7 +6,6 @@ using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.XtraPrinting;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.ComponentModel;

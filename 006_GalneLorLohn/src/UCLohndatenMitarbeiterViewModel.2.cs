@@ -6,7 +6,6 @@ using GalneLor.Resources;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Dialogs;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;

@@ -13,8 +13,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System;
-using DevExpress.XtraPrinting.Native.LayoutAdjustment;
-using DevExpress.Data.Extensions;
 using GalneLor.Utilities.AOMessage;
 
 namespace GalneLor.Lohn

@@ -11,8 +11,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 
-using DevExpress.Data.Extensions;
-
 using GalneLor.Utilities;
 using GalneLor.Model;
 using GalneLor.Datenbank;

@@ -1,7 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using DevExpress.Data.Linq.Helpers;
-using DevExpress.Mvvm.Native;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,17 +9,12 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using GalneLor.Utilities;
 using GalneLor.Model;
-using DevExpress.Xpf.Printing.Native;
 using System.Windows.Controls;
 using CommunityToolkit.Mvvm.Messaging;
-using DevExpress.Pdf.Native;
 using GalneLor.Resources.Resources;
-using DevExpress.XtraReports.Serialization;
-using DevExpress.XtraPrinting.Native;
 using DevExpress.Xpf.Dialogs;
 using System.Diagnostics;
 using GalneLor.Datenbank;
-using DevExpress.XtraReports.Native;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.Mvvm;
 

@@ -6,7 +6,6 @@ using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
-using DevExpress.Data.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

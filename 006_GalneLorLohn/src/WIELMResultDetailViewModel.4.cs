@@ -24,7 +24,6 @@ using DevExpress.Xpf.Grid;
 using Brirelio.Transmitter.Common;
 using Brirelio.Elm.Viewgen.Shared;
 using DevExpress.Utils;
-using DevExpress.Xpf.Grid.TreeList.Native;
 using System.Windows.Media.Imaging;
 using GalneLor.Resources;
 

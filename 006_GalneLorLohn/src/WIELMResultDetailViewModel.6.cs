@@ -20,10 +20,8 @@ using CommunityToolkit.Mvvm.Messaging;
 using System.Diagnostics;
 using GalneLor.Resources;
 using GalneLor.Resources.Resources;
-using DevExpress.XtraPrinting;
 using static GalneLor.Model.AMAMOLOTransmitterJobKopfMeldung;
 using System.Runtime.CompilerServices;
-using DevExpress.XtraRichEdit.Layout;
 using GalneLor.Report.olReport;
 using static GalneLor.Lohn.WIELMResultDetailViewModel;
 namespace GalneLor.Lohn

@@ -19,11 +19,9 @@ using DevExpress.Data;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Docking.Base;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.ConditionalFormattings;
 using DevExpress.Xpf.Grid.TreeList;
 
 namespace GalneLor.Lohn

@@ -6,7 +6,6 @@ using GalneLor.Utilities.AOCleanup;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
-using DevExpress.Mvvm.Xpf;
 using System.ComponentModel;
 using System.Windows;
 

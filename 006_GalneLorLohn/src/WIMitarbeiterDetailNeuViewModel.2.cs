@@ -5,9 +5,7 @@ using GalneLor.Report;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.DependencyInjection;
-using DevExpress.Utils.Filtering;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Layout.Native;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 

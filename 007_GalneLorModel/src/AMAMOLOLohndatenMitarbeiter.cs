@@ -64,6 +64,9 @@ namespace GalneLor.Model
    Retenbezueger = 3,
 
    Sonderfall = 4,
+
+   /// <summary>Name under which the code reads the undefined state.</summary>
+   ENUMAHVALVPFLICHTIG_UNDEFINIERT = NichtDefiniert,
   }
 
   #endregion

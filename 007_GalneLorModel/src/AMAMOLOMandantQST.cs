@@ -223,7 +223,10 @@ namespace GalneLor.Model
             /// <summary>
             /// 20 Jahresmodell
             /// </summary>
-            Jahresmodell = 20
+            Jahresmodell = 20,
+
+            /// <summary>Name under which the code reads the annual model.</summary>
+            AnnualIncome = Jahresmodell
         }
 
 
