@@ -44,7 +44,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Tax
         ///  Address alignment
         ///  </summary>
         [Option("i", "alignment", Required = false, HelpText = "Alignment of address LEFT|RIGHT (Default=RIGHT).")]
-        public Alignment Align = Alignment.RIGHT;
+        public Alignment Align = Alignment.Right;
 		/// <summary>
 		/// Define path to language definition file.
 		/// </summary>

@@ -39,7 +39,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Tax
         /// </summary>
         public TaxReportInfo()
         {
-            Alignment = Alignment.RIGHT;
+            Alignment = Alignment.Right;
             Clm = new CantonLanguageMapping();
             SummaryPage = false;
             // Default label set is German, French and Italian until the English option turns it

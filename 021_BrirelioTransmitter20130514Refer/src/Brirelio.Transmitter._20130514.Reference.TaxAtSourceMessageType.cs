@@ -1,4 +1,4 @@
-namespace Brirelio.Transmitter._20130514.Reference {
+namespace GalneLor.Lohn.Version_4 {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

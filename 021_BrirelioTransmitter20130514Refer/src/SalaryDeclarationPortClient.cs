@@ -12,6 +12,7 @@ namespace Brirelio.Transmitter._20130514.Reference {
         public SalaryDeclarationPortClient() {
         }
 
+#if NETFRAMEWORK // endpoint configuration by name (app.config) exists only in the .NET Framework client
         public SalaryDeclarationPortClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
         }
@@ -23,6 +24,7 @@ namespace Brirelio.Transmitter._20130514.Reference {
         public SalaryDeclarationPortClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
 
         /// <summary>
         /// The binding and address are given directly, so no endpoint configuration is read.

@@ -21,7 +21,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Statistic.basis
 
 		public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion() 
 		{
-			return Brirelio.Elm.Viewgen.Shared.Version.ELM20;
+			return Brirelio.Elm.Viewgen.Shared.Version.basis;
 		}
 
 		protected override System.Collections.SortedList AddToArgumentList(
@@ -33,7 +33,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Statistic.basis
 
 			xsltArgumentList.Add ("logo-image", logoImagePath);
 
-			// ELM20 and any version without a case add no ELM-Version argument, leaving the
+			// basis and any version without a case add no ELM-Version argument, leaving the
 			// stylesheet on its default.
 			switch (GetSupportedVersion())
 			{
@@ -43,10 +43,10 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Statistic.basis
 				case Brirelio.Elm.Viewgen.Shared.Version.ELM30:
 					xsltArgumentList.Add ("ELM-Version", "3.0");
 					break;
-				case Brirelio.Elm.Viewgen.Shared.Version.ELM40:
+				case Brirelio.Elm.Viewgen.Shared.Version.sd20130514:
 					xsltArgumentList.Add ("ELM-Version", "4.0");
 					break;
-				case Brirelio.Elm.Viewgen.Shared.Version.ELM50:
+				case Brirelio.Elm.Viewgen.Shared.Version.sd20200220:
 					xsltArgumentList.Add ("ELM-Version", "5.0");
 					break;
 			}

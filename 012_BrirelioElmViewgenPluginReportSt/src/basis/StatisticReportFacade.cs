@@ -17,7 +17,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Statistic.basis
 
 		public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion()
 		{
-			return Brirelio.Elm.Viewgen.Shared.Version.ELM20;
+			return Brirelio.Elm.Viewgen.Shared.Version.basis;
 		}
 
 		public override string GetDescription()

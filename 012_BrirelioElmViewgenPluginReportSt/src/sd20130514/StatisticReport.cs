@@ -10,7 +10,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Statistic.sd20130514
 		public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion()
 		{
 			// The base argument list maps this value to "4.0" for the stylesheet.
-			return Brirelio.Elm.Viewgen.Shared.Version.ELM40;
+			return Brirelio.Elm.Viewgen.Shared.Version.sd20130514;
 		}
 	}
 }

@@ -10,11 +10,11 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Statistic.sd20130514
 	{
 		public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion()
 		{
-			return Brirelio.Elm.Viewgen.Shared.Version.ELM40;
+			return Brirelio.Elm.Viewgen.Shared.Version.sd20130514;
 		}
 
 		/// <summary>
-		/// Must return this namespace's report; the base report would report ELM20 instead.
+		/// Must return this namespace's report; the base report would report basis instead.
 		/// </summary>
 		protected override AbstractReport GetReport()
 		{

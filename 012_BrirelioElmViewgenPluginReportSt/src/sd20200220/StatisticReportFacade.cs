@@ -10,7 +10,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Statistic.sd20200220
 	{
 		public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion()
 		{
-			return Brirelio.Elm.Viewgen.Shared.Version.ELM50;
+			return Brirelio.Elm.Viewgen.Shared.Version.sd20200220;
 		}
 
 		/// <summary>

@@ -20,6 +20,6 @@ public class UvgzReport : AbstractReport
     }
 
     public override Shared.Version GetSupportedVersion() {
-        return Shared.Version.BASIS;
+        return Shared.Version.basis;
     }
 }

@@ -11,7 +11,7 @@ public class UvgzReportFacade : AbstractReportFacade
     }
 
     public override Shared.Version GetSupportedVersion() {
-        return Shared.Version.BASIS;
+        return Shared.Version.basis;
     }
 
     public override string GetDescription()

@@ -5,7 +5,7 @@ using Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.basis;
 public class UvgzReportFacade : Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.basis.UvgzReportFacade
 {
     public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion() {
-        return Brirelio.Elm.Viewgen.Shared.Version.SD20130514;
+        return Brirelio.Elm.Viewgen.Shared.Version.sd20130514;
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ public class UvgzReportFacade : Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.basis.Uv
 {
 
     public override Brirelio.Elm.Viewgen.Shared.Version GetSupportedVersion() {
-        return Brirelio.Elm.Viewgen.Shared.Version.SD20200220;
+        return Brirelio.Elm.Viewgen.Shared.Version.sd20200220;
     }
 
 

@@ -21,7 +21,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Ahv.basis
 
         public override Version GetSupportedVersion()
         {
-            return Version.baseVersion;
+            return Version.basis;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Ahv.basis
 
 		public override Version GetSupportedVersion()
 		{
-			return Version.baseVersion;
+			return Version.basis;
 		}
 
 		public override string GetDescription()

@@ -31,7 +31,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Ahv.basis
 
         public override Version GetSupportedVersion()
         {
-            return Version.baseVersion;
+            return Version.basis;
         }
 
         protected override SortedList AddToArgumentList(SortedList xsltArgumentList)

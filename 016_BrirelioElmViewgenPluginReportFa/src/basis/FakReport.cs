@@ -22,7 +22,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Fak.basis
         /// </summary>
         public override Shared.Version GetSupportedVersion()
         {
-            return Shared.Version.SD20090417;
+            return Shared.Version.basis;
         }
     }
 }

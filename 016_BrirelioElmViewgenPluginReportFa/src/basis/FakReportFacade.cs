@@ -15,7 +15,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Fak.basis
 
         public override Version GetSupportedVersion()
         {
-            return Version.SD20090417;
+            return Version.basis;
         }
 
         public override string GetDescription()

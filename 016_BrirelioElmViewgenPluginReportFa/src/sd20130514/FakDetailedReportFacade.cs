@@ -15,7 +15,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Fak.sd20130514
 
         public override Version GetSupportedVersion()
         {
-            return Version.SD20130514;
+            return Version.sd20130514;
         }
 
         public override string GetDescription()

@@ -10,7 +10,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Fak.sd20200220
     {
         public override Version GetSupportedVersion()
         {
-            return Version.SD20200220;
+            return Version.sd20200220;
         }
 
         protected override Shared.AbstractReport GetReport()

@@ -3,7 +3,7 @@ using Brirelio.Elm.Viewgen.Shared;
 namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20130514
 {
 	/// <summary>
-	/// Entry point for the sd20130514 standard, tied to version SD_V4_2.
+	/// Entry point for the sd20130514 standard, tied to version sd20130514.
 	/// </summary>
 	public class BarcodeGeneratorFacade : basis.BarcodeGeneratorFacade
 	{
@@ -14,7 +14,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20130514
 
 		public override Shared.Version GetSupportedVersion()
 		{
-			return Shared.Version.SD_V4_2;
+			return Shared.Version.sd20130514;
 		}
 
 		/// <summary>

@@ -266,7 +266,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 				xsltArgs.AddParam("ContactPostbox", string.Empty, Utils.GetTextContentOfNode(
 					Utils.GetNodeByNodeName(contactNode, "Postbox")));
 				xsltArgs.AddParam("ContactLocalitiy", string.Empty, Utils.GetTextContentOfNode(
-					Utils.GetNodeByNodeName(contactNode, "Localitiy")));
+					Utils.GetNodeByNodeName(contactNode, "Locality")));
 				xsltArgs.AddParam("ContactCity", string.Empty, Utils.GetTextContentOfNode(
 					Utils.GetNodeByNodeName(contactNode, "City")));
 				xsltArgs.AddParam("ContactCountry", string.Empty, Utils.GetTextContentOfNode(
@@ -303,7 +303,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 				xsltArgs.AddParam("ContactPostbox", string.Empty, Utils.GetTextContentOfNode(
 					Utils.GetNodeByNodeName(companyDescriptionNode, "Postbox")));
 				xsltArgs.AddParam("ContactLocalitiy", string.Empty, Utils.GetTextContentOfNode(
-					Utils.GetNodeByNodeName(companyDescriptionNode, "Localitiy")));
+					Utils.GetNodeByNodeName(companyDescriptionNode, "Locality")));
 				xsltArgs.AddParam("ContactCity", string.Empty, Utils.GetTextContentOfNode(
 					Utils.GetNodeByNodeName(companyDescriptionNode, "City")));
 				xsltArgs.AddParam("ContactCountry", string.Empty, Utils.GetTextContentOfNode(

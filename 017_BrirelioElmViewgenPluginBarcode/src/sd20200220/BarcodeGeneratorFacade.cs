@@ -3,7 +3,7 @@ using Brirelio.Elm.Viewgen.Shared;
 namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 {
 	/// <summary>
-	/// Entry point for the sd20200220 standard, tied to version SD_V5_1_STABLE.
+	/// Entry point for the sd20200220 standard, tied to version sd20200220.
 	/// </summary>
 	public class BarcodeGeneratorFacade : basis.BarcodeGeneratorFacade
 	{
@@ -14,7 +14,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 
 		public override Version GetSupportedVersion()
 		{
-			return Version.SD_V5_1_STABLE;
+			return Version.sd20200220;
 		}
 
 		/// <summary>

@@ -36,7 +36,7 @@ public class QstReport : AbstractReport
 
     public override Shared.Version GetSupportedVersion()
     {
-        return Shared.Version.Basis;
+        return Shared.Version.basis;
     }
 
     #endregion

@@ -21,7 +21,7 @@ public class QstReportFacade : AbstractReportFacade
 
     public override Shared.Version GetSupportedVersion()
     {
-        return Shared.Version.Basis;
+        return Shared.Version.basis;
     }
 
     public override string GetDescription()

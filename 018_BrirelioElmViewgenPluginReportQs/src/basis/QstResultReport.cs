@@ -40,7 +40,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Qst.basis
         #region implemented abstract members of AbstractPlugin
         public override Shared.Version GetSupportedVersion()
         {
-            return Shared.Version.Basis;
+            return Shared.Version.basis;
         }
         #endregion
 

@@ -17,7 +17,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Qst.basis
 
         public override Shared.Version GetSupportedVersion()
         {
-            return Shared.Version.Basis;
+            return Shared.Version.basis;
         }
 
         public override string GetDescription()

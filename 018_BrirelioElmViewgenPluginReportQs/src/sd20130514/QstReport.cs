@@ -9,6 +9,6 @@ public class QstReport : basis.QstReport
 {
     public override Shared.Version GetSupportedVersion()
     {
-        return Shared.Version.Sd20130514;
+        return Shared.Version.sd20130514;
     }
 }

@@ -8,7 +8,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Qst.sd20130514
 	{
         public override Shared.Version GetSupportedVersion()
         {
-            return Shared.Version.Sd20130514;
+            return Shared.Version.sd20130514;
         }
 
 

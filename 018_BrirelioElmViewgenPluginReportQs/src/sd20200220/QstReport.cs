@@ -9,6 +9,6 @@ public class QstReport : basis.QstReport
 {
     public override Shared.Version GetSupportedVersion()
     {
-        return Shared.Version.Sd20200220;
+        return Shared.Version.sd20200220;
     }
 }

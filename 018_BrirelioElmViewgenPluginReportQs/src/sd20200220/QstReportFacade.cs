@@ -13,7 +13,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Qst.sd20200220
 	{
         public override Shared.Version GetSupportedVersion()
         {
-            return Shared.Version.Sd20200220;
+            return Shared.Version.sd20200220;
         }
 
         protected override AbstractReport GetReport()

@@ -173,7 +173,7 @@ namespace Brirelio.Transmitter
 
         /// <summary>
         /// Same flow as the overload above, but the URL comes from the settings and nothing is
-        /// written to the archive. The request is sent only for the ERQ procedure. For any other
+        /// written to the archive. The request is sent only for the PIV procedure (reporting to the distributor). For any other
         /// procedure nothing is posted, and the method returns null after filling the request
         /// globals.
         /// </summary>
@@ -233,7 +233,7 @@ namespace Brirelio.Transmitter
             request.Headers.Accept.Add(MediaTypeWithQualityHeaderValue.Parse("text/xml"));
 
             SoapMessage responseSoapMessage = null;
-            if (pELMEinstellungen.ELMVerfahren == AOTransStrukELMEinstellungen.AALStrukELMVerfahren.ERQ)
+            if (pELMEinstellungen.ELMVerfahren == AOTransStrukELMEinstellungen.AALStrukELMVerfahren.PIV)
             {
                 var httpClientHandler = new HttpClientHandler();
 

@@ -8,6 +8,8 @@ namespace System.Runtime.CompilerServices
                     AllowMultiple = false)]
     internal sealed partial class NullableAttribute : Attribute
     {
+        public readonly byte[] NullableFlags;
+
         /// <summary>
         /// Creates an instance of the <see cref="NullableAttribute"/>.
         /// </summary>

@@ -56,7 +56,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]
@@ -77,7 +77,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]
@@ -98,7 +98,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]
@@ -119,7 +119,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]
@@ -140,7 +140,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]
@@ -161,7 +161,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]
@@ -182,7 +182,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]
@@ -203,7 +203,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         
         [System.ServiceModel.OperationContractAttribute(Action="", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
-        [System.ServiceModel.FaultContractAttribute(typeof(Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
+        [System.ServiceModel.FaultContractAttribute(typeof(GalneLor.Lohn.Version_5_1.SalaryDeclarationFaultType), Action="", Name="SalaryDeclarationFault", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StoryBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(StateSuccessBaseType))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TaxAtSourceTotalsBaseType))]

@@ -97,6 +97,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
         public SalaryDeclarationPortClient() {
         }
 
+#if NETFRAMEWORK // endpoint configuration by name (app.config) exists only in the .NET Framework client
         public SalaryDeclarationPortClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
         }
@@ -108,7 +109,8 @@ namespace Brirelio.Transmitter._20200220.Reference {
         public SalaryDeclarationPortClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
-        
+#endif
+
         public SalaryDeclarationPortClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }
@@ -118,7 +120,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.DeclareSalary(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType DeclareSalary(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, Brirelio.Transmitter._20200220.Reference.JobType Job, Brirelio.Transmitter._20200220.Reference.SubstitutionType Substitution, Brirelio.Transmitter._20200220.Reference.SalaryDeclarationType SalaryDeclaration, out string JobKey) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType DeclareSalary(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, GalneLor.Lohn.Version_5_1.JobType Job, GalneLor.Lohn.Version_5_1.SubstitutionType Substitution, GalneLor.Lohn.Version_5_1.SalaryDeclarationType SalaryDeclaration, out string JobKey) {
             Brirelio.Transmitter._20200220.Reference.DeclareSalaryRequest inValue = new Brirelio.Transmitter._20200220.Reference.DeclareSalaryRequest();
             inValue.RequestContext = RequestContext;
             inValue.Job = Job;
@@ -138,7 +140,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.GetStatusFromDeclareSalary(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType GetStatusFromDeclareSalary(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, string JobKey, out Brirelio.Transmitter._20200220.Reference.PlausibilityStateType PlausibilityState, out bool JobFinished) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType GetStatusFromDeclareSalary(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, string JobKey, out GalneLor.Lohn.Version_5_1.PlausibilityStateType PlausibilityState, out bool JobFinished) {
             Brirelio.Transmitter._20200220.Reference.GetStatusFromDeclareSalaryRequest inValue = new Brirelio.Transmitter._20200220.Reference.GetStatusFromDeclareSalaryRequest();
             inValue.RequestContext = RequestContext;
             inValue.JobKey = JobKey;
@@ -157,7 +159,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.GetResultFromDeclareSalary(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType GetResultFromDeclareSalary(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, Brirelio.Transmitter._20200220.Reference.DomainIdentificationType Domain, out Brirelio.Transmitter._20200220.Reference.SalaryResultType SalaryResult) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType GetResultFromDeclareSalary(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, GalneLor.Lohn.Version_5_1.DomainIdentificationType Domain, out GalneLor.Lohn.Version_5_1.SalaryResultType SalaryResult) {
             Brirelio.Transmitter._20200220.Reference.GetResultFromDeclareSalaryRequest inValue = new Brirelio.Transmitter._20200220.Reference.GetResultFromDeclareSalaryRequest();
             inValue.RequestContext = RequestContext;
             inValue.Domain = Domain;
@@ -175,7 +177,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.DeclareMonthTotal(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType DeclareMonthTotal(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, Brirelio.Transmitter._20200220.Reference.JobDeclareMonthTotalType JobMonthTotal, Brirelio.Transmitter._20200220.Reference.SubstitutionType Substitution, Brirelio.Transmitter._20200220.Reference.MonthTotalDeclarationType MonthTotalDeclaration, out string JobKey) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType DeclareMonthTotal(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, GalneLor.Lohn.Version_5_1.JobDeclareMonthTotalType JobMonthTotal, GalneLor.Lohn.Version_5_1.SubstitutionType Substitution, GalneLor.Lohn.Version_5_1.MonthTotalDeclarationType MonthTotalDeclaration, out string JobKey) {
             Brirelio.Transmitter._20200220.Reference.DeclareMonthTotalRequest inValue = new Brirelio.Transmitter._20200220.Reference.DeclareMonthTotalRequest();
             inValue.RequestContext = RequestContext;
             inValue.JobMonthTotal = JobMonthTotal;
@@ -195,7 +197,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.GetStatusFromDeclareMonthTotal(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType GetStatusFromDeclareMonthTotal(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, string JobKey, out Brirelio.Transmitter._20200220.Reference.DeclareMonthTotalPlausibilityStateType PlausibilityStateMonthTotal, out bool JobFinished) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType GetStatusFromDeclareMonthTotal(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, string JobKey, out GalneLor.Lohn.Version_5_1.DeclareMonthTotalPlausibilityStateType PlausibilityStateMonthTotal, out bool JobFinished) {
             Brirelio.Transmitter._20200220.Reference.GetStatusFromDeclareMonthTotalRequest inValue = new Brirelio.Transmitter._20200220.Reference.GetStatusFromDeclareMonthTotalRequest();
             inValue.RequestContext = RequestContext;
             inValue.JobKey = JobKey;
@@ -214,7 +216,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.GetResultFromDeclareMonthTotal(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType GetResultFromDeclareMonthTotal(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, Brirelio.Transmitter._20200220.Reference.DeclareMonthTotalDomainIdentificationType DomainMonthTotal, out Brirelio.Transmitter._20200220.Reference.DeclareMonthTotalSalaryResultType SalaryResultMonthTotal) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType GetResultFromDeclareMonthTotal(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, GalneLor.Lohn.Version_5_1.DeclareMonthTotalDomainIdentificationType DomainMonthTotal, out GalneLor.Lohn.Version_5_1.DeclareMonthTotalSalaryResultType SalaryResultMonthTotal) {
             Brirelio.Transmitter._20200220.Reference.GetResultFromDeclareMonthTotalRequest inValue = new Brirelio.Transmitter._20200220.Reference.GetResultFromDeclareMonthTotalRequest();
             inValue.RequestContext = RequestContext;
             inValue.DomainMonthTotal = DomainMonthTotal;
@@ -232,7 +234,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.GetDialog(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType GetDialog(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, Brirelio.Transmitter._20200220.Reference.DomainIdentificationType Domain, out Brirelio.Transmitter._20200220.Reference.DialogType Dialog) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType GetDialog(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, GalneLor.Lohn.Version_5_1.DomainIdentificationType Domain, out GalneLor.Lohn.Version_5_1.DialogType Dialog) {
             Brirelio.Transmitter._20200220.Reference.GetDialogRequest inValue = new Brirelio.Transmitter._20200220.Reference.GetDialogRequest();
             inValue.RequestContext = RequestContext;
             inValue.Domain = Domain;
@@ -250,7 +252,7 @@ namespace Brirelio.Transmitter._20200220.Reference {
             return base.Channel.ReplyDialog(request);
         }
         
-        public Brirelio.Transmitter._20200220.Reference.ResponseContextType ReplyDialog(Brirelio.Transmitter._20200220.Reference.RequestContextType RequestContext, Brirelio.Transmitter._20200220.Reference.DomainIdentificationType Domain, Brirelio.Transmitter._20200220.Reference.DialogMessageType[] DialogMessages, out Brirelio.Transmitter._20200220.Reference.DialogType Dialog) {
+        public GalneLor.Lohn.Version_5_1.ResponseContextType ReplyDialog(GalneLor.Lohn.Version_5_1.RequestContextType RequestContext, GalneLor.Lohn.Version_5_1.DomainIdentificationType Domain, GalneLor.Lohn.Version_5_1.DialogMessageType[] DialogMessages, out GalneLor.Lohn.Version_5_1.DialogType Dialog) {
             Brirelio.Transmitter._20200220.Reference.ReplyDialogRequest inValue = new Brirelio.Transmitter._20200220.Reference.ReplyDialogRequest();
             inValue.RequestContext = RequestContext;
             inValue.Domain = Domain;

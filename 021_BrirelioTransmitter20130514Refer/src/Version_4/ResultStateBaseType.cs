@@ -32,4 +32,8 @@ namespace GalneLor.Lohn.Version_4;
 public class ResultStateBaseType:EntityBase<ResultStateBaseType>{    
     [XmlElement(Order=0)]
     public AddresseeContextType AddresseeContext { get; set; }
+
+    // The service-generated result states (AHVAVSProcessingType, TaxAtSourceResultSuccessType) report their changes through this.
+    public event PropertyChangedEventHandler PropertyChanged;
+    protected void RaisePropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 }

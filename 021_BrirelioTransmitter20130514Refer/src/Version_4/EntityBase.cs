@@ -3,7 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace GalneLor.Lohn.Version_4
+namespace GalneLor.Lohn // base of the Version_4 and the Version_5_1 schema types
 {
     public class EntityBase<T>
     {
