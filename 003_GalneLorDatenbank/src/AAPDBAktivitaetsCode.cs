@@ -60,7 +60,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -110,7 +110,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -131,7 +131,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                     throw;
                 }
             }
@@ -151,7 +151,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -173,7 +173,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -194,7 +194,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                     throw;
                 }
             }

@@ -66,7 +66,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -102,7 +102,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -167,7 +167,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -195,7 +195,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -234,7 +234,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -269,7 +269,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }
@@ -295,7 +295,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                 throw;
             }
         }

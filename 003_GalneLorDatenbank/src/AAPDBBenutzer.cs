@@ -44,7 +44,7 @@ namespace GalneLor.Datenbank
 #pragma warning disable CS0168
             catch (Exception ex)
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 throw;
             }
@@ -114,7 +114,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 throw;
             }
@@ -149,7 +149,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 throw;
             }
@@ -192,7 +192,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 throw;
             }
@@ -226,7 +226,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                    AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                     throw;
                 }
@@ -276,7 +276,7 @@ namespace GalneLor.Datenbank
             } 
             catch (Exception ex)
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 throw;
             }
@@ -299,7 +299,7 @@ namespace GalneLor.Datenbank
             } 
             catch (Exception ex)
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 throw;
             }

@@ -235,7 +235,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 throw;
             }
@@ -314,7 +314,7 @@ namespace GalneLor.Datenbank
             catch (System.IO.IOException ex)
 #pragma warning restore CS0168 // Die Variable wird deklariert, wird aber nie verwendet.
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.Message, logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.Message, true);
 
                 return AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Gesperrt;
             }
@@ -399,7 +399,7 @@ namespace GalneLor.Datenbank
             catch (Exception ex)
 #pragma warning restore CS0168 // Variable ist deklariert, wird aber nie verwendet
             {
-                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), logStackTrace: true);
+                AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true);
 
                 if (pModul != 10) // Modul AgroAdmin hat immer Zugriff
                 {

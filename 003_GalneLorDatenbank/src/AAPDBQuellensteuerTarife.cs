@@ -1,6 +1,5 @@
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Resources.Resources.LanguageTranslation;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
@@ -26,7 +25,7 @@ namespace GalneLor.Datenbank
                 if (pContextApplikation != null)
                 {
                     AOApplikationRepositoryCore QuellensteuerTarifApplikationRepository = new AOApplikationRepositoryCore(pContextApplikation);
-                    List<AAPMOQuellensteuerTarife> QuellensteuerTarifListe = QuellensteuerTarifApplikationRepository.Select<AAPMOQuellensteuerTarife>(one =>  one.AAPKJJahr == pQuellensteuerTarif.AAPKJJahr && one.AAPQTKantonCD == pQuellensteuerTarif.AAPQTKantonCD && one.AAPQTID == pQuellensteuerTarif.AAPQTID);
+                    List<AAPMOQuellensteuerTarife> QuellensteuerTarifListe = QuellensteuerTarifApplikationRepository.Select<AAPMOQuellensteuerTarife>(one =>  one.AAPKJJahr == pQuellensteuerTarif.AAPKJJahr && one.AAPQTKantonCD == pQuellensteuerTarif.AAPQTKantonCD && one.AAPQTID == pQuellensteuerTarif.AAPQTID).ToList();
 
                     foreach (AAPMOQuellensteuerTarife item in QuellensteuerTarifListe)
                     {

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using GalneLor.Global;
 using GalneLor.Model;
+using Microsoft.EntityFrameworkCore;
 
 namespace GalneLor.Datenbank
 {

@@ -108,7 +108,7 @@ namespace GalneLor.Datenbank
                     // the query runs. Rows are loaded with ToList and then sorted in memory,
                     // newest due date first.
                     foreach (AMAMOLOAufgabe vAMOLOAufgabe in pContextMandantLohn.AMAMOLOAufgabe.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID
-                                                                                                               && whereClause.AMAAUAufgabeZuordnungsTyp == Convert.ToInt16(EumAufgabeZuordnungsTyp.Mitarbeiter)
+                                                                                                               && whereClause.AMAAUAufgabeZuordnungsTyp == Convert.ToInt16(AMAMOLOAufgabe.AMAMOEnumAufgabeZuordnungsTyp.Mitarbeiter)
                                                                                         ).ToList().OrderByDescending(orderby => orderby.AMAAUFaelligAm))
                     {
                         observableCollection.Add(vAMOLOAufgabe);

@@ -21,23 +21,23 @@ namespace GalneLor.Datenbank
         /// Prüft ob zum übergebenen Finanzinstitutkonto bereits Eintragungen bestehen
         /// </summary>
         /// <param name="pContextMandantLohn">AOMandantLohnContextCore</param>
-        /// <param name="pFinanzInstitutKontoÎD">int ID des Finanzinstitutkontos</param>
+        /// <param name="pFinanzInstitutKontoID">int ID des Finanzinstitutkontos</param>
         /// <returns>int
         /// 0 = am Finanzinstitutkonto hängen keine weiteren Daten in der Datenbank
         /// >0 = die Anzahl von Stornobuchungen die auf dem Finanzinstitutkonto ausgewiesen werden
         /// </returns>
-        public static Int32 CheckExistFinanzInstitutKonto(AOMandantLohnContextCore pContextMandantLohn, Int32 pFinanzInstitutKontoÎD)
+        public static Int32 CheckExistFinanzInstitutKonto(AOMandantLohnContextCore pContextMandantLohn, Int32 pFinanzInstitutKontoID)
         {
             // Stays 0 when the context is null or the account ID is zero or negative, which
             // callers read as "no dependent data on this account".
             Int32 iReturn = 0;
             try
             {
-                if (pContextMandantLohn != null && pFinanzInstitutKontoÎD > 0)
+                if (pContextMandantLohn != null && pFinanzInstitutKontoID > 0)
                 {
                     // Counts untracked the reversals booked on this financial institution account;
                     // the projection before Count does not change the number.
-                    iReturn = pContextMandantLohn.AMAMOLOAuszahlungStorno.AsNoTracking().Where(_zahlungsListenStorno => _zahlungsListenStorno.AMAFIKID == pFinanzInstitutKontoÎD).Select(_zahlungsListenStorno => (Int32)_zahlungsListenStorno.AMAASStornoID).Count();
+                    iReturn = pContextMandantLohn.AMAMOLOAuszahlungStorno.AsNoTracking().Where(_zahlungsListenStorno => _zahlungsListenStorno.AMAFIKID == pFinanzInstitutKontoID).Select(_zahlungsListenStorno => (Int32)_zahlungsListenStorno.AMAASStornoID).Count();
                 }
                 return iReturn;
             }
@@ -233,7 +233,7 @@ namespace GalneLor.Datenbank
                         // this row and not the related employee, account, payout or order. The
                         // clone keeps them so they can be put back on the caller's object after
                         // the save.
-                        AMAMOLOZahlungsAuftragStorno? test = pAuszahlungStorno.DeepClone();
+                        AMAMOLOZahlungsAuftragStorno? test = pAuszahlungStorno.DeepClone<AMAMOLOZahlungsAuftragStorno>();
                         pAuszahlungStorno.Mitarbeiter = null;
                         pAuszahlungStorno.FinanzInstitutKonto = null;
                         pAuszahlungStorno.MitarbeiterAuszahlung = null;
@@ -278,7 +278,7 @@ namespace GalneLor.Datenbank
                     pAuszahlungStorno.AHIAenderungsDatum = historie.AHIAenderungsDatum;
                     historie = null;
                     // Navigations are detached and restored in the same way as in Update.
-                    AMAMOLOZahlungsAuftragStorno? test = pAuszahlungStorno.DeepClone();
+                    AMAMOLOZahlungsAuftragStorno? test = pAuszahlungStorno.DeepClone<AMAMOLOZahlungsAuftragStorno>();
                     pAuszahlungStorno.Mitarbeiter = null;
                     pAuszahlungStorno.FinanzInstitutKonto = null;
                     pAuszahlungStorno.MitarbeiterAuszahlung = null;

@@ -195,7 +195,7 @@ public class AMADBLOFinanzInstitutKonto
                         {
                             // A deep copy is attached, so changes to the account's Hauptsitz do
                             // not change the shared list entry or the cached object.
-                            _item.Hauptsitz = _objectR.DeepClone();
+                            _item.Hauptsitz = _objectR.DeepClone<AMAMOLOFinanzInstitut>();
                         }
                     }
 
@@ -241,7 +241,7 @@ public class AMADBLOFinanzInstitutKonto
 
                         if (_objectR != null)
                         {
-                            _item.Hauptsitz = _objectR.DeepClone();
+                            _item.Hauptsitz = _objectR.DeepClone<AMAMOLOFinanzInstitut>();
                         }
                     }
 
@@ -352,7 +352,7 @@ public class AMADBLOFinanzInstitutKonto
 
                         if (_objectR != null)
                         {
-                            _item.Hauptsitz = _objectR.DeepClone();
+                            _item.Hauptsitz = _objectR.DeepClone<AMAMOLOFinanzInstitut>();
                         }
                     }
 
@@ -398,7 +398,7 @@ public class AMADBLOFinanzInstitutKonto
 
                         if (_objectR != null)
                         {
-                            _item.Hauptsitz = _objectR.DeepClone();
+                            _item.Hauptsitz = _objectR.DeepClone<AMAMOLOFinanzInstitut>();
                         }
                     }
 

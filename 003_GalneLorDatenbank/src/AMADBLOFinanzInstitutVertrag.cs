@@ -32,7 +32,7 @@ namespace GalneLor.Datenbank
             {
                 // Only the innermost exception is logged, then the error is passed on to the
                 // caller.
-                _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
                 throw _ex;
             }
         }
@@ -65,7 +65,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception _ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString(), false);
+                AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString(), false);
                 throw _ex;
             }
         }
@@ -89,7 +89,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception _ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
                 throw _ex;
             }
 
@@ -154,7 +154,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception _ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
+                    AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
                     throw _ex;
                 }
             }
@@ -176,7 +176,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception _ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
                 throw _ex;
             }
         }
@@ -211,7 +211,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception _ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
+                    AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
                     throw _ex;
                 }
             }
@@ -253,7 +253,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception _ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString(), false);
+                AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString(), false);
                 throw _ex;
             }
         }
@@ -275,7 +275,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception _ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString());
                 throw _ex;
             }
         }

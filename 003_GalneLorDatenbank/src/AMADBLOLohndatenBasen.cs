@@ -234,11 +234,11 @@ public class AMADBLOLohndatenBasen
                         if (oAMAMOLOLohnart != null)
                         {
                             // Behandlung im Falle einer veränderten QST-basierenden Lohnart
-                            if (oAMAMOLOLohnart.AMALALohnartTyp == (int)AMAGlobal.IIIEnumALLohnartTyp.Abzug &&
-                                oAMAMOLOLohnart.AMALABerechnungsTyp == (int)AMAGlobal.IIIEnumALLohnartBerechnungTyp.automatisch)
+                            if (oAMAMOLOLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege &&
+                                oAMAMOLOLohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST)
                             {
-                                if (oAMAMOLOLohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAGlobal.IIIEnumALLohnartBerechnungAutoGenSubTyp.QSTSteuer &&
-                                    oAMAMOLOLohnart.AMALABerechnungsBasenSubTyp == (int)AMAGlobal.IIIEnumALLohnartBerechnungBasierendSubTyp.Grundbetrag)
+                                if (oAMAMOLOLohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.QST &&
+                                    oAMAMOLOLohnart.AMALABerechnungsBasenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsBasenSubTyp.Basis)
                                 {
                                     // For automatic QST deductions based on the base amount, the
                                     // group sum is replaced by the amount of the highest run in
@@ -482,8 +482,8 @@ public class AMADBLOLohndatenBasen
                                                                    whereClause.AMALKLaufNr <= pLaufNr &&
                                                                    whereClause.AMALALohnartNr == pLohnartNr &&
                                                                    whereClause.AMAMIMitarbeiterID == pMitarbeiterID &&
-                                                                   (whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Laufende ||
-                                                                    (whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Austritt && whereClause.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)IIIEnumALLeistungsanspruchNachAustrittTyp.mitQST)))
+                                                                   (whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal ||
+                                                                    (whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && whereClause.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)IIIEnumALLeistungsanspruchNachAustrittTyp.mitQST)))
                                              .Sum(s => s.AMALBBetrag);
                 }
             }
@@ -843,8 +843,8 @@ public class AMADBLOLohndatenBasen
                                 // where the employee has another job and the other employer's
                                 // workload can be determined. For these, only the amount of the
                                 // highest run in each period counts, not the sum of the runs.
-                                if ((objLBasenSprung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)IIIEnumALArtDerLohnzahlung.stuendlich && objLBasenSprung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (int)IIIEnumALArtDerAuszahlung.monatlich) ||
-                                     (objLBasenSprung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)IIIEnumALArtDerLohnzahlung.monatlich))
+                                if ((objLBasenSprung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && objLBasenSprung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerAuszahlung.Regelmaessig) ||
+                                     (objLBasenSprung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn))
                                 {
                                     // Dasselbe gilt für neben der WeitereBeschäftigung (QuellensteuerCodeZusatz ist 2) auch NichtBestimmbar
                                     if (objLBasenSprung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereBeschaeftigungJN == true &&
@@ -1061,7 +1061,7 @@ public class AMADBLOLohndatenBasen
                     decVerg = pContextMandantLohn.AMAMOLOLohndatenBasen.AsNoTracking()
                                                  .Include(i => i.LohndatenMitarbeiter.LohndatenKopf)
                                                  .Where(whereClause => whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                       whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Laufende &&
+                                                                       whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal &&
                                                                        whereClause.LohndatenMitarbeiter.AMALMFAKBefreitePerson == false &&
                                                                        whereClause.AMAKJJahr == pJahr &&
                                                                        whereClause.AMAAPPeriodeID >= pVonPeriodeID &&
@@ -1075,7 +1075,7 @@ public class AMADBLOLohndatenBasen
                     decAuszahl = pContextMandantLohn.AMAMOLOLohndatenBasen.AsNoTracking()
                                                     .Include(i => i.LohndatenMitarbeiter.LohndatenKopf)
                                                     .Where(whereClause => whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                          whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Austritt &&
+                                                                          whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt &&
                                                                           whereClause.LohndatenMitarbeiter.AMALMFAKBefreitePerson == false &&
                                                                           whereClause.AMAKJJahr == pJahr &&
                                                                           whereClause.AMALALohnartNr == pLohnartNr &&
@@ -1290,7 +1290,7 @@ public class AMADBLOLohndatenBasen
                                                                                 whereClause.AMAVEVersicherungID == pVersicherung.AMAVEVersicherungID &&
                                                                                 whereClause.AMAVEDVersicherungDetailID == pVersicherungsDetail.AMAVEDVersicherungDetailID &&
                                                                                 whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                                whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Laufende)
+                                                                                whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                           .Sum(s => s.AMALBBetrag);
 
                             if (pInklAuszahlungenNachAustritt)
@@ -1303,7 +1303,7 @@ public class AMADBLOLohndatenBasen
                                                                                       whereClause.AMAVEVersicherungID == pVersicherung.AMAVEVersicherungID &&
                                                                                       whereClause.AMAVEDVersicherungDetailID == pVersicherungsDetail.AMAVEDVersicherungDetailID &&
                                                                                       whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                                      whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Austritt)
+                                                                                      whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                                                                 .Sum(s => s.AMALBBetrag);
                             }
 
@@ -1319,7 +1319,7 @@ public class AMADBLOLohndatenBasen
                                                                                whereClause.AMAMIMitarbeiterID == pMitarbeiterID &&
                                                                                whereClause.AMAVEVersicherungID == pVersicherung.AMAVEVersicherungID &&
                                                                                whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Laufende)
+                                                                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                          .Sum(s => s.AMALBBetrag);
 
                             if (pInklAuszahlungenNachAustritt)
@@ -1331,7 +1331,7 @@ public class AMADBLOLohndatenBasen
                                                                                       whereClause.AMAMIMitarbeiterID == pMitarbeiterID &&
                                                                                       whereClause.AMAVEVersicherungID == pVersicherung.AMAVEVersicherungID &&
                                                                                       whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                                      whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Austritt)
+                                                                                      whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                                                                 .Sum(s => s.AMALBBetrag);
                             }
                         }
@@ -1349,7 +1349,7 @@ public class AMADBLOLohndatenBasen
                                                                            whereClause.AMAVEDVersicherungDetailID == pVersicherungsDetail.AMAVEDVersicherungDetailID &&
                                                                            whereClause.AMALBUVGVersicherungsumfang == pUVGVersicherungsumfang &&
                                                                            whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                           whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Laufende)
+                                                                           whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                      .Sum(s => s.AMALBBetrag);
 
                         if (pInklAuszahlungenNachAustritt)
@@ -1363,7 +1363,7 @@ public class AMADBLOLohndatenBasen
                                                                                   whereClause.AMAVEDVersicherungDetailID == pVersicherungsDetail.AMAVEDVersicherungDetailID &&
                                                                                   whereClause.AMALBUVGVersicherungsumfang == pUVGVersicherungsumfang &&
                                                                                   whereClause.LohndatenMitarbeiter.AMALMEinAustrittID == pEinAustrittID &&
-                                                                                  whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)IIIEnumALLohnlaufTyp.Austritt)
+                                                                                  whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                                                             .Sum(s => s.AMALBBetrag);
                         }
                     }

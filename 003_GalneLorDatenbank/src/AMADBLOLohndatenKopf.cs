@@ -336,7 +336,7 @@ namespace GalneLor.Datenbank
                         // The period is detached for the update so the repository writes only the
                         // header. The clone holds the period so it can be set back on the caller's
                         // object afterwards.
-                        var _tempLohndatenKopf = pLohndatenKopf.DeepClone();
+                        var _tempLohndatenKopf = pLohndatenKopf.DeepClone<AMAMOLOLohndatenKopf>();
                         pLohndatenKopf.Periode = null;
                         _repositoryMandant.Update(pLohndatenKopf);
                         pLohndatenKopf.Periode = _tempLohndatenKopf.Periode;
@@ -377,7 +377,7 @@ namespace GalneLor.Datenbank
 
                         // Same detach and restore of the period as in Update, so the period row is
                         // not written with the header.
-                        var _tempLohndatenKopf = _itemLohndatenKopf.DeepClone();
+                        var _tempLohndatenKopf = _itemLohndatenKopf.DeepClone<AMAMOLOLohndatenKopf>();
                         _itemLohndatenKopf.Periode = null;
                         _repositoryMandant.Update(_itemLohndatenKopf);
                         _itemLohndatenKopf.Periode = _tempLohndatenKopf.Periode;

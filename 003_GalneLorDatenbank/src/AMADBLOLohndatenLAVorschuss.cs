@@ -1,4 +1,3 @@
-using GalneLor.Error;
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Resources.Resources;

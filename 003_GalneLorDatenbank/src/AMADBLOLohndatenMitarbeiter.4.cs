@@ -1,8 +1,6 @@
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Resources;
-using GalneLor.Model.ClassifierValues;
-using GalneLor.Model.CompositeKey;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;

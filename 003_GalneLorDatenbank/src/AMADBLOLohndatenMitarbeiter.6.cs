@@ -14,7 +14,7 @@ namespace GalneLor.Datenbank;
 /// exception and rethrows; results are loaded with AsNoTracking, so changes made to returned
 /// entities are not saved by this context.
 /// </summary>
-public class AMADBLOLohndatenMitarbeiter
+public partial class AMADBLOLohndatenMitarbeiter
 {
     #region --Methoden--
     #region SELECT

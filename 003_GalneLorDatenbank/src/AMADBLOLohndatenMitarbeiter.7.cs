@@ -149,7 +149,7 @@ namespace GalneLor.Datenbank
                         // The repository update runs with MitarbeiterQST cleared. The value is
                         // kept in a deep clone and put back afterwards, so the caller's object
                         // keeps it.
-                        AMAMOLOLohndatenMitarbeiter itemLMDTemp = pLohndatenMitarbeiter.DeepClone();
+                        AMAMOLOLohndatenMitarbeiter itemLMDTemp = pLohndatenMitarbeiter.DeepClone<AMAMOLOLohndatenMitarbeiter>();
                         pLohndatenMitarbeiter.MitarbeiterQST = null;
                         repo.Update(pLohndatenMitarbeiter);
                         pLohndatenMitarbeiter.MitarbeiterQST = itemLMDTemp.MitarbeiterQST;
@@ -216,7 +216,7 @@ namespace GalneLor.Datenbank
 
                     // As in Update, MitarbeiterQST is cleared for the insert and then copied onto
                     // the returned item from the clone.
-                    AMAMOLOLohndatenMitarbeiter itemLMDTemp = pLohndatenMitarbeiter.DeepClone();
+                    AMAMOLOLohndatenMitarbeiter itemLMDTemp = pLohndatenMitarbeiter.DeepClone<AMAMOLOLohndatenMitarbeiter>();
                     pLohndatenMitarbeiter.MitarbeiterQST = null;
                     itemInsert = repo.Insert(pLohndatenMitarbeiter);
                     itemInsert.MitarbeiterQST = itemLMDTemp.MitarbeiterQST;

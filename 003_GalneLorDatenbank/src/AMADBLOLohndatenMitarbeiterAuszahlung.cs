@@ -824,7 +824,7 @@ namespace GalneLor.Datenbank
                         // The clone keeps the navigation properties so they can be put back after
                         // the update. Only this payout row goes to the repository, and the caller
                         // still gets back the object graph it passed in.
-                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = pLohndatenMitarbeiterAuszahlung.DeepClone();
+                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = pLohndatenMitarbeiterAuszahlung.DeepClone<AMAMOLOLohndatenMitarbeiterAuszahlung>();
 
                         // The related objects are cleared so the repository update receives only
                         // this row's own columns and does not take in the linked run header,
@@ -932,7 +932,7 @@ namespace GalneLor.Datenbank
                             _historie = null;
                         }
 
-                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone();
+                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone<AMAMOLOLohndatenMitarbeiterAuszahlung>();
 
                         _item.LohndatenKopf = null;
                         _item.LohndatenMitarbeiter = null;
@@ -990,7 +990,7 @@ namespace GalneLor.Datenbank
                             _historie = null;
                         }
 
-                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone();
+                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone<AMAMOLOLohndatenMitarbeiterAuszahlung>();
 
                         _item.LohndatenKopf = null;
                         _item.LohndatenMitarbeiter = null;
@@ -1049,7 +1049,7 @@ namespace GalneLor.Datenbank
                             _historie = null;
                         }
 
-                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone();
+                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone<AMAMOLOLohndatenMitarbeiterAuszahlung>();
 
                         _item.LohndatenKopf = null;
                         _item.LohndatenMitarbeiter = null;
@@ -1110,7 +1110,7 @@ namespace GalneLor.Datenbank
                             _historie = null;
                         }
 
-                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone();
+                        AMAMOLOLohndatenMitarbeiterAuszahlung _parameterClone = _item.DeepClone<AMAMOLOLohndatenMitarbeiterAuszahlung>();
 
                         _item.LohndatenKopf = null;
                         _item.LohndatenMitarbeiter = null;

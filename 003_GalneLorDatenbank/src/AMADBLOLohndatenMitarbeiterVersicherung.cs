@@ -692,12 +692,12 @@ namespace GalneLor.Datenbank
                                         && listEinAustritt[i - 1].ArbeitsstaetteID == lohndatenMitarbeiterVersicherung.LohndatenMitarbeiter.AMALMArbeitsstaetteID
                                         && listEinAustritt[i - 1].FAKBefreitePerson == lohndatenMitarbeiterVersicherung.LohndatenMitarbeiter.AMALMFAKBefreitePerson)
                                     {
-                                        AMAMOLOAbrechnungsPeriode _abrechnungsPeriode = AMADBLOAbrechnungsPeriode.SelectOne(pContextMandantLohn, new AMAMOLOAbrechnungsPeriode { AMAKJJahr = pKalenderJahr, AMAAPPeriodeID = lohndatenMitarbeiterVersicherung.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
-                                        if (_abrechnungsPeriode != null)
+                                        AMAMOLOAbrechnungsPeriode _abrechnungsPeriodeBlock = AMADBLOAbrechnungsPeriode.SelectOne(pContextMandantLohn, new AMAMOLOAbrechnungsPeriode { AMAKJJahr = pKalenderJahr, AMAAPPeriodeID = lohndatenMitarbeiterVersicherung.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
+                                        if (_abrechnungsPeriodeBlock != null)
                                         {
                                             // Only the end date moves. The start stays at the
                                             // block's first period.
-                                            listEinAustritt[i - 1].EinAustritt.AMAAEDatumAustritt = _abrechnungsPeriode.AMAAPDatumBis;
+                                            listEinAustritt[i - 1].EinAustritt.AMAAEDatumAustritt = _abrechnungsPeriodeBlock.AMAAPDatumBis;
                                         }
                                         // The row has been absorbed into the newest block, so no
                                         // new block is created.
@@ -903,11 +903,11 @@ namespace GalneLor.Datenbank
                                         // The end is first moved to the end of this period. The
                                         // clipping below may then replace it with the year end or
                                         // the exit date.
-                                        AMAMOLOAbrechnungsPeriode _abrechnungsPeriode = AMADBLOAbrechnungsPeriode.SelectOne(pContextMandantLohn, new AMAMOLOAbrechnungsPeriode { AMAKJJahr = pKalenderJahr, AMAAPPeriodeID = lohndatenMitarbeiterVersicherung.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
-                                        if (_abrechnungsPeriode != null)
+                                        AMAMOLOAbrechnungsPeriode _abrechnungsPeriodeBlock = AMADBLOAbrechnungsPeriode.SelectOne(pContextMandantLohn, new AMAMOLOAbrechnungsPeriode { AMAKJJahr = pKalenderJahr, AMAAPPeriodeID = lohndatenMitarbeiterVersicherung.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
+                                        if (_abrechnungsPeriodeBlock != null)
                                         {
-                                            listEinAustritt[i - 1].EinAustritt.AMAAEDatumAustritt = _abrechnungsPeriode.AMAAPDatumBis;
-                                            listEinAustritt[i - 1].PeriodeBis = _abrechnungsPeriode.AMAAPDatumBis.Value.Month;
+                                            listEinAustritt[i - 1].EinAustritt.AMAAEDatumAustritt = _abrechnungsPeriodeBlock.AMAAPDatumBis;
+                                            listEinAustritt[i - 1].PeriodeBis = _abrechnungsPeriodeBlock.AMAAPDatumBis.Value.Month;
                                         }
 
                                         AMAMOLOMitarbeiterEinAustritt mitarbeiterEinAustritt = _mitarbeiterEinAustritt.Where(w => w.AMAAEEinAustrittID == lohndatenMitarbeiterVersicherung.LohndatenMitarbeiter.AMALMEinAustrittID).FirstOrDefault();

@@ -126,7 +126,7 @@ public class AMADBLOMandantArbeitsstaetteDetail
                             {
                                 // A deep copy is attached, so the model does not share the
                                 // instance returned by the lookup.
-                                model.MandantArbeitsstaette.ASYMOPlz = pPlz.DeepClone();
+                                model.MandantArbeitsstaette.ASYMOPlz = pPlz.DeepClone<ASYMOPlz>();
                             }
                         }
                         if (!string.IsNullOrEmpty(model.MandantArbeitsstaette.AMAASLandCD))
@@ -137,7 +137,7 @@ public class AMADBLOMandantArbeitsstaetteDetail
                             }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
                             if (adressenstaat != null)
                             {
-                                model.MandantArbeitsstaette.ASYMOAdresseStaat = adressenstaat.DeepClone();
+                                model.MandantArbeitsstaette.ASYMOAdresseStaat = adressenstaat.DeepClone<ASYMOStaaten>();
                             }
                         }
                         // This key joins site ID and detail ID, so the selection list can identify

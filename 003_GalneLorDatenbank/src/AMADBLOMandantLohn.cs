@@ -77,7 +77,7 @@ namespace GalneLor.Datenbank
                                     {
                                         // A deep clone is stored, so changes to this object do not
                                         // reach the item handed back by SelectOneFromListOrDB.
-                                        vObject.ASYMOSpesenreglementKanton = vItemTemp.DeepClone();
+                                        vObject.ASYMOSpesenreglementKanton = vItemTemp.DeepClone<ASYMOKantone>();
                                     }
                                 }
                             }
@@ -89,7 +89,7 @@ namespace GalneLor.Datenbank
                                     var vItemTemp = ASYDBKantone.SelectOneFromListOrDB(vContextSystem, new ASYMOKantone { ASYKAKantonCode = vObject.AMAMLPrivatGeschaeftswagenKantonCD }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
                                     if (vItemTemp != null)
                                     {
-                                        vObject.ASYMOGeschaeftswagenKanton = vItemTemp.DeepClone();
+                                        vObject.ASYMOGeschaeftswagenKanton = vItemTemp.DeepClone<ASYMOKantone>();
                                     }
                                 }
                             }
@@ -101,7 +101,7 @@ namespace GalneLor.Datenbank
                                     var vItemTemp = ASYDBKantone.SelectOneFromListOrDB(vContextSystem, new ASYMOKantone { ASYKAKantonCode = vObject.AMAMLMitarbeiterbeteiligungKantonCD }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
                                     if (vItemTemp != null)
                                     {
-                                        vObject.ASYMOMitarbeiterbeteiligungKanton = vItemTemp.DeepClone();
+                                        vObject.ASYMOMitarbeiterbeteiligungKanton = vItemTemp.DeepClone<ASYMOKantone>();
                                     }
                                 }
                             }

@@ -89,7 +89,7 @@ namespace GalneLor.Datenbank
                                     // (list or system database) is not shared and changed through
                                     // this entry. The name is resolved in the current user's
                                     // language.
-                                    rMandantQST.ASYMOQSTKanton = rASYMOKanton.DeepClone();
+                                    rMandantQST.ASYMOQSTKanton = rASYMOKanton.DeepClone<ASYMOKantone>();
                                 }
                             }        
                             rListMandantQST.Add(rMandantQST);
@@ -137,7 +137,7 @@ namespace GalneLor.Datenbank
                             ASYMOKantone rASYMOKanton = ASYDBKantone.SelectOneFromListOrDB(pContextSystem, new ASYMOKantone { ASYKAKantonCode = rMQQST.AMAMQQSTKantonCD}, AALGlobal.GLBenutzerKonfigurationen.Sprache);
                             if (rASYMOKanton != null)
                             {
-                                rMQQST.ASYMOQSTKanton = rASYMOKanton.DeepClone();
+                                rMQQST.ASYMOQSTKanton = rASYMOKanton.DeepClone<ASYMOKantone>();
                             }
                         }        
                         // The entry is returned with or without a region name: a null code or a

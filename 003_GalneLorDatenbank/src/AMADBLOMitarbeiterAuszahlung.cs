@@ -15,19 +15,19 @@ namespace GalneLor.Datenbank
         /// <summary>
         /// Überprüfen ob ein FinanzInstitutKonto in der Applikation verwendet wird.
         /// </summary>
-        public static int CheckExist(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoÎD)
+        public static int CheckExist(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoID)
         {
             int _returnValue = 0;
 
             try
             {
-                if (pContextMandantLohn != null && pFinanzInstitutKontoÎD > 0)
+                if (pContextMandantLohn != null && pFinanzInstitutKontoID > 0)
                 {
                     _returnValue = pContextMandantLohn.AMAMOLOMitarbeiterAuszahlung
                                                       .AsNoTracking()
                                                       .Where(w => w.AMAMAAuszahlungsTyp == (int)AMAEnumMitarbeiterAuszahlungTyp.Zahlstelle
                                                                && w.AMAMAStatusAktiv == true
-                                                               && w.AMAFIKID == pFinanzInstitutKontoÎD)
+                                                               && w.AMAFIKID == pFinanzInstitutKontoID)
                                                       .Select(_mitarbeiter => _mitarbeiter.AMAMIMitarbeiterID)
                                                       .Count();
                 }

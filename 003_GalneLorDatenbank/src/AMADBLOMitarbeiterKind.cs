@@ -45,7 +45,7 @@ namespace GalneLor.Datenbank
                 {
                   // A copy is attached so that changes to the child do not reach the object
                   // returned by the lookup.
-                  one.ASYMOStaat = staat.DeepClone();
+                  one.ASYMOStaat = staat.DeepClone<ASYMOStaaten>();
                 }
               }
 
@@ -55,7 +55,7 @@ namespace GalneLor.Datenbank
                 ASYMOKantone kanton = ASYDBKantone.SelectOneFromListOrDB(contextSystem, new ASYMOKantone() { ASYKAKantonCode = one.AMAMKWohnkantonCD }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
                 if (kanton != null)
                 {
-                  one.ASYMOWohnkanton = kanton.DeepClone();
+                  one.ASYMOWohnkanton = kanton.DeepClone<ASYMOKantone>();
                 }
               }
 
@@ -65,7 +65,7 @@ namespace GalneLor.Datenbank
                 AMAMOLOMitarbeiterQSTKind mitarbeiterQSTKind = AMADBLOMitarbeiterQSTKind.SelectOne(pContextMandantLohn, pMitarbeiterQST, one.AMAMKKindID);
                 if (mitarbeiterQSTKind != null)
                 {
-                  one.MitarbeiterQSTKind = mitarbeiterQSTKind.DeepClone();
+                  one.MitarbeiterQSTKind = mitarbeiterQSTKind.DeepClone<AMAMOLOMitarbeiterQSTKind>();
                 }
               }
 
@@ -148,7 +148,7 @@ namespace GalneLor.Datenbank
                 ASYMOStaaten staat = ASYDBStaaten.SelectOneFromListOrDB(contextSystem, new ASYMOStaaten() { ASYSTStaatCode = one.AMAMKStaatsangehoerigkeitCD }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
                 if (staat != null)
                 {
-                  one.ASYMOStaat = staat.DeepClone();
+                  one.ASYMOStaat = staat.DeepClone<ASYMOStaaten>();
                 }
               }
 
@@ -158,7 +158,7 @@ namespace GalneLor.Datenbank
                 ASYMOKantone kanton = ASYDBKantone.SelectOneFromListOrDB(contextSystem, new ASYMOKantone() { ASYKAKantonCode = one.AMAMKWohnkantonCD }, AALGlobal.GLBenutzerKonfigurationen.Sprache); 
                 if (kanton != null)
                 {
-                  one.ASYMOWohnkanton = kanton.DeepClone();
+                  one.ASYMOWohnkanton = kanton.DeepClone<ASYMOKantone>();
                 }
               }
 
@@ -168,7 +168,7 @@ namespace GalneLor.Datenbank
                 AMAMOLOMitarbeiterQSTKind mitarbeiterQSTKind = AMADBLOMitarbeiterQSTKind.SelectOne(pContextMandantLohn, pMitarbeiterQST, one.AMAMKKindID);
                 if (mitarbeiterQSTKind != null)
                 {
-                  one.MitarbeiterQSTKind = mitarbeiterQSTKind.DeepClone();
+                  one.MitarbeiterQSTKind = mitarbeiterQSTKind.DeepClone<AMAMOLOMitarbeiterQSTKind>();
                 }
               }
 

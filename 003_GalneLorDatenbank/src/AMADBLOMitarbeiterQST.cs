@@ -156,7 +156,7 @@ namespace GalneLor.Datenbank
                                 // A MutationNachAustritt record must not be taken as the current
                                 // state. Without this filter, a correction made after the exit
                                 // would hide the entry that was really in force.
-                                _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)EMAMOLOQSTDeklarationsKategorie.MutationNachAustritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
+                                _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.MutationNachAustritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
                             }
                         }
                     }
@@ -175,7 +175,7 @@ namespace GalneLor.Datenbank
                         }
                         else
                         {
-                            _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)EMAMOLOQSTDeklarationsKategorie.MutationNachAustritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
+                            _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.MutationNachAustritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
                         }
                     }
                 }
@@ -315,7 +315,7 @@ namespace GalneLor.Datenbank
                             AOMandantLohnContextCore.CheckDbConnectionOpen(cx);
                             var _MandantDatabase = new AOMandantRepositoryCore(cx);
 
-                            _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)EMAMOLOQSTDeklarationsKategorie.Austritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
+                            _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
                         }
                     }
                 }
@@ -325,7 +325,7 @@ namespace GalneLor.Datenbank
                     {
                         var _MandantDatabase = new AOMandantRepositoryCore(pContextMandantLohn);
 
-                        _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)EMAMOLOQSTDeklarationsKategorie.Austritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
+                        _MitarbeiterQST = _MandantDatabase.Select<AMAMOLOMitarbeiterQST>(one => (one.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (one.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && one.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && one.AMAMIMitarbeiterID == pMitarbeiterID && one.AMAMQSTDeklarationsKategorie != (short)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt).OrderByDescending(o => o.AMAMQJJahr).ThenByDescending(o => o.AMAMQPeriodeID).ThenByDescending(o => o.AMAMQQSTID).FirstOrDefault();
                     }
                 }
             }
@@ -598,7 +598,7 @@ namespace GalneLor.Datenbank
 
                     var _Where = pContextMandantLohn.AMAMOLOMitarbeiterQST.AsNoTracking()
                                                             .Include(d => d.Mitarbeiter)
-                                                            .Where(w => (w.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (w.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && w.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && w.AMAMQSTDeklarationsKategorie == (short)EMAMOLOQSTDeklarationsKategorie.Austritt).ToList()
+                                                            .Where(w => (w.AMAMQJJahr < pAbrechnungsPeriode.AMAKJJahr || (w.AMAMQJJahr == pAbrechnungsPeriode.AMAKJJahr && w.AMAMQPeriodeID <= pAbrechnungsPeriode.AMAAPPeriodeID)) && w.AMAMQSTDeklarationsKategorie == (short)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt).ToList()
                                                             .OrderBy(o => o.Mitarbeiter.AMAMIPersonalnummer);
 
                     _AustrittAbAbrechnungsPeriode.Clear();
@@ -819,7 +819,7 @@ namespace GalneLor.Datenbank
                         // Navigation properties are removed before the update, so that only this
                         // record is written and the child entries or the employee are not updated
                         // too. The clone restores them afterwards for the caller.
-                        var _MitarbeiterQST = pMitarbeiterQST.DeepClone();
+                        var _MitarbeiterQST = pMitarbeiterQST.DeepClone<AMAMOLOMitarbeiterQST>();
                         pMitarbeiterQST.ListMitarbeiterQSTKind = null;
                         pMitarbeiterQST.Mitarbeiter = null;
                         _MandantDatabase.Update(pMitarbeiterQST);
@@ -869,7 +869,7 @@ namespace GalneLor.Datenbank
 
                         // Same detach and restore of the navigation properties as in Update. This
                         // way Insert does not also add the child entries or the employee.
-                        AMAMOLOMitarbeiterQST _QSTNeu = pMitarbeiterQST.DeepClone();
+                        AMAMOLOMitarbeiterQST _QSTNeu = pMitarbeiterQST.DeepClone<AMAMOLOMitarbeiterQST>();
                         pMitarbeiterQST.ListMitarbeiterQSTKind = null;
                         pMitarbeiterQST.Mitarbeiter = null;
                         _MitarbeiterQST = _MandantDatabase.Insert(pMitarbeiterQST);
@@ -1011,9 +1011,9 @@ namespace GalneLor.Datenbank
                             pMitarbeiterQST.Mitarbeiter = null;
                             pMitarbeiterQST.ListMitarbeiterQSTKind = null;
                             //jetzt wird der Eintrag geloescht 
-                            _ = AMADBLOMitarbeiterQSTKind.Loeschen(pContextMandantLohn, pMitarbeiterQST);
+                            AMADBLOMitarbeiterQSTKind.Loeschen(pContextMandantLohn, pMitarbeiterQST);
 
-                            _ = _MandantDatabase.Delete(pMitarbeiterQST);
+                            _MandantDatabase.Delete(pMitarbeiterQST);
                         }
                     }
                 }

@@ -360,7 +360,7 @@ namespace GalneLor.Datenbank
                         // they can be put back on the caller's object after the write. The caller
                         // keeps working with a complete record even though only the scalar columns
                         // are sent to the database.
-                        AMAMOLOMitarbeiterQSTKind? _fKLoeschen = pLohndatenMitarbeiterQSTKind.DeepClone();
+                        AMAMOLOMitarbeiterQSTKind? _fKLoeschen = pLohndatenMitarbeiterQSTKind.DeepClone<AMAMOLOMitarbeiterQSTKind>();
                         // Mitarbeiter, MitarbeiterQST and Kind are cleared before the repository
                         // call, so that only this relation row is written and not the related
                         // employee, withholding-tax or child records.

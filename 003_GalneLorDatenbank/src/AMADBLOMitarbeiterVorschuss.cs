@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GalneLor.Model;
-using GalneLor.Repository.MandantDatenbank;
-using GalneLor.Datenbank.GalneLorDatenbank;
 using Microsoft.EntityFrameworkCore;
 using System.Linq;
 using GalneLor.Global;
@@ -17,10 +15,10 @@ namespace GalneLor.Datenbank
         /// CheckExistUnternehmenAuszahlung -> AMADBLOMitarbeiterVorschuss
         /// </summary>
         /// <param name="pContextMandantLohn"></param>
-        /// <param name="pFinanzInstitutKontoÎD"></param>
+        /// <param name="pFinanzInstitutKontoID"></param>
         /// <param name="pVorschussTyp"></param>
         /// <returns></returns>
-        public static int CheckExistUnternehmenAuszahlung(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoÎD, AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp pVorschussTyp)
+        public static int CheckExistUnternehmenAuszahlung(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoID, AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp pVorschussTyp)
         {
             int iResult = 0;
 
@@ -30,7 +28,7 @@ namespace GalneLor.Datenbank
                 {
                     // Counts advances of the given type paid from the given company account; 0
                     // means the account has none of this type.
-                    iResult = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(w => w.AMAMVVorschussTyp == (int)pVorschussTyp && w.AMAFIKID == pFinanzInstitutKontoÎD).Select(_mitarbeiter => _mitarbeiter.AMAMIMitarbeiterID).Count();
+                    iResult = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(w => w.AMAMVVorschussTyp == (int)pVorschussTyp && w.AMAFIKID == pFinanzInstitutKontoID).Select(_mitarbeiter => _mitarbeiter.AMAMIMitarbeiterID).Count();
                 }
             
                 return iResult;
@@ -48,11 +46,11 @@ namespace GalneLor.Datenbank
         /// CheckExistUnternehmenAuszahlung -> AMADBLOMitarbeiterVorschuss
         /// </summary>
         /// <param name="pContextMandantLohn"></param>
-        /// <param name="pFinanzInstitutKontoÎD"></param>
+        /// <param name="pFinanzInstitutKontoID"></param>
         /// <param name="pVorschussTyp"></param>
         /// <param name="pVorschussStatus"></param>
         /// <returns></returns>
-        public static int CheckExistUnternehmenAuszahlung(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoÎD, AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp pVorschussTyp, AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus pVorschussStatus)
+        public static int CheckExistUnternehmenAuszahlung(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoID, AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp pVorschussTyp, AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus pVorschussStatus)
         {
             int iResult = 0;
 
@@ -60,7 +58,7 @@ namespace GalneLor.Datenbank
             {
                 if (pContextMandantLohn != null)
                 {
-                    iResult = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(w => w.AMAMVVorschussTyp == (int)pVorschussTyp && w.AMAMVVorschussStatus == (int)pVorschussStatus && w.AMAFIKID == pFinanzInstitutKontoÎD).Select(_mitarbeiter => _mitarbeiter.AMAMIMitarbeiterID).Count();
+                    iResult = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(w => w.AMAMVVorschussTyp == (int)pVorschussTyp && w.AMAMVVorschussStatus == (int)pVorschussStatus && w.AMAFIKID == pFinanzInstitutKontoID).Select(_mitarbeiter => _mitarbeiter.AMAMIMitarbeiterID).Count();
                 }
 
                 return iResult;
@@ -275,7 +273,7 @@ namespace GalneLor.Datenbank
 
                             if (mitarbeiterAuszahlung != null)
                             {
-                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone();
+                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                             }
                         }
 
@@ -285,7 +283,7 @@ namespace GalneLor.Datenbank
                             
                             if (finanzInstitutKonto != null)
                             {
-                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone();
+                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
                             }
                         }
 
@@ -379,7 +377,7 @@ namespace GalneLor.Datenbank
 
                             if (mitarbeiterAuszahlung != null)
                             {
-                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone();
+                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                             }
                         }
 
@@ -389,7 +387,7 @@ namespace GalneLor.Datenbank
                             
                             if (finanzInstitutKonto != null)
                             {
-                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone();
+                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
                             }
                         }
 
@@ -494,7 +492,7 @@ namespace GalneLor.Datenbank
 
                             if (mitarbeiterAuszahlung != null)
                             {
-                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone();
+                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                             }
                         }
 
@@ -504,7 +502,7 @@ namespace GalneLor.Datenbank
 
                             if (finanzInstitutKonto != null)
                             {
-                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone();
+                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
                             }
                         }
 
@@ -605,7 +603,7 @@ namespace GalneLor.Datenbank
 
                             if (mitarbeiterAuszahlung != null)
                             {
-                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone();
+                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                             }
                         }
 
@@ -615,7 +613,7 @@ namespace GalneLor.Datenbank
                             
                             if (finanzInstitutKonto != null)
                             {
-                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone();
+                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
                             }
                         }
 
@@ -659,7 +657,7 @@ namespace GalneLor.Datenbank
 
                             if (mitarbeiterAuszahlung != null)
                             {
-                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone();
+                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                             }
                         }
 
@@ -669,7 +667,7 @@ namespace GalneLor.Datenbank
                             
                             if (finanzInstitutKonto != null)
                             {
-                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone();
+                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
                             }
                         }
 
@@ -679,7 +677,7 @@ namespace GalneLor.Datenbank
 
                             if (zahlungsAuftrag != null)
                             {
-                                one.ZahlungsAuftrag = zahlungsAuftrag.DeepClone();
+                                one.ZahlungsAuftrag = zahlungsAuftrag.DeepClone<AMAMOLOZahlungsAuftrag>();
                             }
                         }
 
@@ -726,7 +724,7 @@ namespace GalneLor.Datenbank
 
                             if (mitarbeiterAuszahlung != null)
                             {
-                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone();
+                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                             }
                         }
 
@@ -736,7 +734,7 @@ namespace GalneLor.Datenbank
 
                             if (finanzInstitutKonto != null)
                             {
-                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone();
+                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
                             }
                         }
 
@@ -784,7 +782,7 @@ namespace GalneLor.Datenbank
 
                             if (mitarbeiterAuszahlung != null)
                             {
-                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone();
+                                one.MitarbeiterAuszahlung = mitarbeiterAuszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                             }
                         }
 
@@ -794,7 +792,7 @@ namespace GalneLor.Datenbank
 
                             if (finanzInstitutKonto != null)
                             {
-                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone();
+                                one.FinanzInstitutKonto = finanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
                             }
                         }
 
@@ -1021,7 +1019,7 @@ namespace GalneLor.Datenbank
                         // Navigation properties are detached for the update so only this row is
                         // written, then restored from the clone; this pattern repeats in every
                         // update below.
-                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone();
+                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone<AMAMOLOMitarbeiterVorschuss>();
                         one.Mitarbeiter = null;
                         one.FinanzInstitutKonto = null;
                         one.MitarbeiterAuszahlung = null;
@@ -1084,7 +1082,7 @@ namespace GalneLor.Datenbank
                             historie = null;
                         }
 
-                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone();
+                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone<AMAMOLOMitarbeiterVorschuss>();
                         one.Mitarbeiter = null;
                         one.FinanzInstitutKonto = null;
                         one.MitarbeiterAuszahlung = null;
@@ -1154,7 +1152,7 @@ namespace GalneLor.Datenbank
                             historie = null;
                         }
 
-                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone();
+                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone<AMAMOLOMitarbeiterVorschuss>();
                         one.Mitarbeiter = null;
                         one.FinanzInstitutKonto = null;
                         one.MitarbeiterAuszahlung = null;
@@ -1208,7 +1206,7 @@ namespace GalneLor.Datenbank
                             historie = null;
                         }
 
-                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone();
+                        AMAMOLOMitarbeiterVorschuss clone = one.DeepClone<AMAMOLOMitarbeiterVorschuss>();
                         one.Mitarbeiter = null;
                         one.FinanzInstitutKonto = null;
                         one.MitarbeiterAuszahlung = null;
@@ -1340,7 +1338,7 @@ namespace GalneLor.Datenbank
                             historie = null;
                         }
 
-                        AMAMOLOMitarbeiterVorschuss clone = pMitarbeiterVorschuss.DeepClone();
+                        AMAMOLOMitarbeiterVorschuss clone = pMitarbeiterVorschuss.DeepClone<AMAMOLOMitarbeiterVorschuss>();
                         pMitarbeiterVorschuss.Mitarbeiter = null;
                         pMitarbeiterVorschuss.FinanzInstitutKonto = null;
                         pMitarbeiterVorschuss.MitarbeiterAuszahlung = null;
@@ -1404,7 +1402,7 @@ namespace GalneLor.Datenbank
                             }
                         }
 
-                        AMAMOLOMitarbeiterVorschuss clone = pMitarbeiterVorschuss.DeepClone();
+                        AMAMOLOMitarbeiterVorschuss clone = pMitarbeiterVorschuss.DeepClone<AMAMOLOMitarbeiterVorschuss>();
                         pMitarbeiterVorschuss.Mitarbeiter = null;
                         pMitarbeiterVorschuss.FinanzInstitutKonto = null;
                         pMitarbeiterVorschuss.MitarbeiterAuszahlung = null;
@@ -1458,7 +1456,7 @@ namespace GalneLor.Datenbank
                     // The navigation properties are detached before the insert so that only this
                     // row is written and no related entity is inserted too; they are restored from
                     // the deep clone afterwards so the caller's object stays complete.
-                    AMAMOLOMitarbeiterVorschuss clone = pMitarbeiterVorschuss.DeepClone();
+                    AMAMOLOMitarbeiterVorschuss clone = pMitarbeiterVorschuss.DeepClone<AMAMOLOMitarbeiterVorschuss>();
                     pMitarbeiterVorschuss.Mitarbeiter = null;
                     pMitarbeiterVorschuss.FinanzInstitutKonto = null;
                     pMitarbeiterVorschuss.MitarbeiterAuszahlung = null;

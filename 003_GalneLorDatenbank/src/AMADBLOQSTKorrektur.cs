@@ -42,7 +42,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
 
@@ -69,7 +69,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -94,7 +94,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -153,7 +153,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -206,7 +206,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -238,7 +238,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
 
@@ -274,7 +274,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -304,7 +304,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -335,7 +335,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -367,7 +367,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -397,7 +397,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -433,7 +433,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -467,7 +467,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -498,7 +498,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -574,7 +574,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -610,7 +610,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -653,7 +653,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -689,7 +689,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -725,7 +725,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -775,7 +775,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                     throw ex;
                 }
             }
@@ -833,7 +833,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                     throw ex;
                 }
             }
@@ -870,7 +870,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                     throw ex;
                 }
             }
@@ -912,7 +912,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                     throw ex;
                 }
             }
@@ -938,7 +938,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
         }
@@ -973,7 +973,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                     throw ex;
                 }
             }
@@ -1031,7 +1031,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 throw ex;
             }
         }
@@ -1103,7 +1103,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw ex;
             }
 
@@ -1131,7 +1131,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                     throw ex;
                 }
             }
@@ -1156,7 +1156,7 @@ namespace GalneLor.Datenbank
                 }
                 catch (Exception ex)
                 {
-                    _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                     throw ex;
                 }
             }

@@ -6,6 +6,7 @@ using System.Linq;
 
 using GalneLor.Global;
 using GalneLor.Model;
+using Microsoft.EntityFrameworkCore;
 
 namespace GalneLor.Datenbank
 {

@@ -157,7 +157,7 @@ namespace GalneLor.Datenbank
                         foreach (AMAMOLOTransmitterJobInstitution _transmitterJobInstitution in _LocalAORepository.Select<AMAMOLOTransmitterJobInstitution>(
                             _one => _one.AMAKJJahr == pKalenderjahr
                                 && _one.AMATKJobID == pJobID
-                                && _one.AMATIVersicherungsArt == (Int32)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.eBundesverwaltungStatistik))
+                                && _one.AMATIVersicherungsArt == (Int32)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.STATISTIC))
                         {
                             return _transmitterJobInstitution;
                         }

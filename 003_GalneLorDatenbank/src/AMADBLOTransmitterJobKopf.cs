@@ -318,7 +318,7 @@ namespace GalneLor.Datenbank
                                 _aDBHistorie = null;
                             }
                         }
-                        AMAMOLOTransmitterJobKopf _transmitterJobKopf = pTransmitterJobKopf.DeepClone();
+                        AMAMOLOTransmitterJobKopf _transmitterJobKopf = pTransmitterJobKopf.DeepClone<AMAMOLOTransmitterJobKopf>();
                         pTransmitterJobKopf.ListJobDetail = null;
                         pTransmitterJobKopf.ListJobInstitution = null;
                         aOMandantRepository.Update(pTransmitterJobKopf);

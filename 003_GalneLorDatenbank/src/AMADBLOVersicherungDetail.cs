@@ -121,16 +121,14 @@ namespace GalneLor.Datenbank
                             switch (_versicherungDetail.Versicherung.AMAVEVersicherungsArt)
                             {
                                 //UVG Beträge
-                                case (int)AOEnumLOVersicherungArt.VGUVG:
+                                case (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG:
                                     // A null company part is concatenated as an empty string,
                                     // giving " - Name".
                                     _versicherungDetail.DisplayText = _versicherungDetail.AMAVEDUVGBetriebsteil + " - " + _versicherungDetail.Versicherung.AMAVEName;
                                     break;
 
                                 //FAK Beträge
-                                case (int)AOEnumLOVersicherungArt.FAKVG:
-                                case (int)AOEnumLOVersicherungArt.FAKPM:
-                                case (int)AOEnumLOVersicherungArt.FAKAO:
+                                case (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK:
                                     _versicherungDetail.DisplayText = _versicherungDetail.AMAVEDCode + " - " + _versicherungDetail.Versicherung.AMAVEName;
                                     break;
 
@@ -158,14 +156,12 @@ namespace GalneLor.Datenbank
                                 switch (_versicherungDetail.Versicherung.AMAVEVersicherungsArt)
                                 {
                                     //UVG Beträge
-                                    case (int)AOEnumLOVersicherungArt.VGUVG:
+                                    case (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG:
                                         _versicherungDetail.DisplayText = _versicherungDetail.AMAVEDUVGBetriebsteil + " - " + _versicherungDetail.Versicherung.AMAVEName;
                                         break;
 
                                     //FAK Beträge
-                                    case (int)AOEnumLOVersicherungArt.FAKVG:
-                                    case (int)AOEnumLOVersicherungArt.FAKPM:
-                                    case (int)AOEnumLOVersicherungArt.FAKAO:
+                                    case (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK:
                                         // Unlike the single-insurance branch, an empty code here
                                         // falls back to the plain name instead of producing " -
                                         // Name".

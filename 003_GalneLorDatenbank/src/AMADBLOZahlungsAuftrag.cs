@@ -40,28 +40,28 @@ namespace GalneLor.Datenbank
 
         /// <summary>
         /// Counts the orders that use the given financial institution account. The default status
-        /// "undefiniert" counts orders of every status, and any other status counts only orders
+        /// "NichtDefiniert" counts orders of every status, and any other status counts only orders
         /// with that status. An account key of 0 or less gives 0.
         /// </summary>
-        public static int CheckExistFinanzInstitutKonto(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoÎD, 
-            GalneLor.Model.AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus pZahlungsAuftragStatus = GalneLor.Model.AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.undefiniert)
+        public static int CheckExistFinanzInstitutKonto(AOMandantLohnContextCore pContextMandantLohn, int pFinanzInstitutKontoID, 
+            GalneLor.Model.AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus pZahlungsAuftragStatus = GalneLor.Model.AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.NichtDefiniert)
         {
             int result = 0;
 
             try
             {
-                if (pContextMandantLohn != null && pFinanzInstitutKontoÎD > 0)
+                if (pContextMandantLohn != null && pFinanzInstitutKontoID > 0)
                 {
-                    if (pZahlungsAuftragStatus == GalneLor.Model.AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.undefiniert)
+                    if (pZahlungsAuftragStatus == GalneLor.Model.AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.NichtDefiniert)
                     {
                         result = pContextMandantLohn.AMAMOLOZahlungsAuftrag.AsNoTracking()
-                            .Where(_zahlungsAuftrag => _zahlungsAuftrag.AMAFIKID == pFinanzInstitutKontoÎD)
+                            .Where(_zahlungsAuftrag => _zahlungsAuftrag.AMAFIKID == pFinanzInstitutKontoID)
                             .Select(_zahlungsAuftrag => _zahlungsAuftrag.AMAZAZahlungsAuftragID).Count();
                     }
                     else
                     {
                         result = pContextMandantLohn.AMAMOLOZahlungsAuftrag.AsNoTracking()
-                            .Where(_zahlungsAuftrag => _zahlungsAuftrag.AMAFIKID == pFinanzInstitutKontoÎD && _zahlungsAuftrag.AMAZAStatus == (int)pZahlungsAuftragStatus)
+                            .Where(_zahlungsAuftrag => _zahlungsAuftrag.AMAFIKID == pFinanzInstitutKontoID && _zahlungsAuftrag.AMAZAStatus == (int)pZahlungsAuftragStatus)
                             .Select(_zahlungsAuftrag => _zahlungsAuftrag.AMAZAZahlungsAuftragID).Count();
                     }                    
                 }
@@ -453,7 +453,7 @@ namespace GalneLor.Datenbank
                         // object after saving. The navigation is cleared before Update so that
                         // saving the order does not also write the related account record through
                         // the repository.
-                        GalneLor.Model.AMAMOLOZahlungsAuftrag _clone = one.DeepClone();
+                        GalneLor.Model.AMAMOLOZahlungsAuftrag _clone = one.DeepClone<GalneLor.Model.AMAMOLOZahlungsAuftrag>();
                         one.FinanzInstitutKonto = null;
 
                         _repository.Update<GalneLor.Model.AMAMOLOZahlungsAuftrag>(one);

@@ -1,5 +1,6 @@
 using GalneLor.Global;
 using GalneLor.Model;
+using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,7 +5,6 @@ using System.Linq;
 using Microsoft.EntityFrameworkCore;
 
 using GalneLor.Model;
-using GalneLor.Resources.Global;
 using GalneLor.Global;
 
 namespace GalneLor.Datenbank;

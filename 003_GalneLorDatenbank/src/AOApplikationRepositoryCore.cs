@@ -440,12 +440,12 @@ namespace GalneLor.Datenbank
                 int myDatenbanksystem = Convert.ToInt16(AALGlobal.GLDatenbankSystemEnum);
                 switch (myDatenbanksystem)
                 {
-                    case 1:     // Microsoft Sql Server
+                    case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:
                         // Goes through the change tracker and saves right away, row by row.
                         InsertList(reader);
                         context.SaveChanges();
                         break;
-                    case 2:     // Microsoft Sql Server Compact Edition
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:
                         // Writes straight to the connection, bypassing the context; the data
                         // table's columns must match the named destination table.
                         var connectionString = AALGlobal.GLDatenbankApplikationConnectionString;
@@ -456,11 +456,11 @@ namespace GalneLor.Datenbank
                             bulkCopy.WriteToServer(reader.Ext_ToDataTable());
                         }
                         break;
-                    case 3:     // SQLite
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
                         InsertList(reader);
                         context.SaveChanges();
                         break;
-                    case 5:     // MySQL
+                    case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
                         // Uses the bulk extension; the table name parameter is not used on this
                         // path.
                         context.BulkInsert(reader);

@@ -424,13 +424,13 @@ namespace GalneLor.Datenbank
                 short mandant = Convert.ToInt16(GLDatenbankSystemEnum);
                 switch (mandant)
                 {
-                    case (short)enuDatenbankSystem.MySql:
+                    case (short)GLEnumDatenbankSystem.MYSQ:
                         InsertList(reader);
                         // SaveChanges writes every pending change tracked by this context, not
                         // only the records just added by InsertList.
                         _ = context.SaveChanges();
                         break;
-                    case (short)enuDatenbankSystem.Sqlserver:
+                    case (short)GLEnumDatenbankSystem.MSSD:
                         // SqlBulkCopy opens its own connection from the global client connection
                         // string and writes past the context. The records are never tracked, and
                         // no SaveChanges call is needed.
@@ -442,11 +442,11 @@ namespace GalneLor.Datenbank
                             bulkCopy.WriteToServer(reader.Ext_ToDataTable());
                         }
                         break;
-                    case (short)enuDatenbankSystem.Sqlite:
+                    case (short)GLEnumDatenbankSystem.SLTE:
                         InsertList(reader);
                         _ = context.SaveChanges();
                         break;
-                    case (short)enuDatenbankSystem.PostgreSQL:
+                    case (short)GLEnumDatenbankSystem.PGSQ:
                         InsertList(reader);
                         _ = context.SaveChanges();
                         break;

@@ -59,33 +59,33 @@ namespace GalneLor.Datenbank
         {
             switch (Convert.ToInt16(AALGlobal.GLDatenbankSystemEnum))
             {
-                case (int)ADatenbankSystemEnum.SQLServer:
+                case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:
                     if (!optionsBuilder.IsConfigured)
                     {
                         optionsBuilder.UseSqlServer(this.connectionString);
                     }
                     break;
 
-                case (int)ADatenbankSystemEnum.SQLServerExpress:
+                case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:
                     if (!optionsBuilder.IsConfigured)
                     {
                     }
                     break;
 
-                case (int)ADatenbankSystemEnum.MySql:
+                case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
                     if (!optionsBuilder.IsConfigured)
                     {
                         optionsBuilder.UseMySql(this.connectionString, ServerVersion.AutoDetect(this.connectionString));
                     }
                     break;
 
-                case (int)ADatenbankSystemEnum.Text:
+                case (int)AALGlobal.GLEnumDatenbankSystem.PGSQ:
                     if (!optionsBuilder.IsConfigured)
                     {
                     }
                     break;
 
-                case (int)ADatenbankSystemEnum.Sqlite:
+                case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
                     if (!optionsBuilder.IsConfigured)
                     {
                         optionsBuilder.UseSqlite(this.connectionString);
@@ -146,7 +146,7 @@ namespace GalneLor.Datenbank
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelog: true, pModulname: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
         }
         #endregion

@@ -67,7 +67,7 @@ namespace GalneLor.Datenbank
                     // A DeepClone is stored rather than the record itself, so later edits to the
                     // institution's copy do not change the record the context returned.
                     if (lBankenstamm != null)
-                        pFinanzInstitut.ClearingBankenstamm = lBankenstamm.DeepClone();
+                        pFinanzInstitut.ClearingBankenstamm = lBankenstamm.DeepClone<ASYMOBCBankenstamm>();
                 }
             }
             catch (Exception e)

@@ -430,7 +430,7 @@ namespace GalneLor.Datenbank
         Int16 myDatenbankSystem = Convert.ToInt16(AALGlobal.GLDatenbankSystemEnum);
         switch (myDatenbankSystem)
         {
-          case (Int16)SystemFirmenDatenbankTyp.ApplicationDB:
+          case (Int16)AALGlobal.GLEnumDatenbankSystem.LOCAL:
             {
               // ASYMOPlzDB rows are copied field by field into ASYMOPlz entities, so they go
               // through the EF model. SaveChanges then writes them in one call.
@@ -453,7 +453,7 @@ namespace GalneLor.Datenbank
               }
             }
             break;
-          case (Int16)SystemFirmenDatenbankTyp.SQL:
+          case (Int16)AALGlobal.GLEnumDatenbankSystem.MSSD:
             {
               // SqlBulkCopy writes straight into table ASYPlz and bypasses EF. The DataTable built
               // from ASYMOPlzDB must therefore match the table's columns.
@@ -465,7 +465,7 @@ namespace GalneLor.Datenbank
               }
             }
             break;
-          case (Int16)SystemFirmenDatenbankTyp.MySQL:
+          case (Int16)AALGlobal.GLEnumDatenbankSystem.MYSQ:
             {
               List<ASYMOPlz> myList = reader.Select(x => new ASYMOPlz
               {
@@ -486,7 +486,7 @@ namespace GalneLor.Datenbank
               }
             }
             break;
-          case (Int16)SystemFirmenDatenbankTyp.SQLite:
+          case (Int16)AALGlobal.GLEnumDatenbankSystem.SLTE:
             {
               List<ASYMOPlz> myList = reader.Select(x => new ASYMOPlz
               {

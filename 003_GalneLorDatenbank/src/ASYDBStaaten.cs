@@ -307,13 +307,13 @@ namespace GalneLor.Datenbank
         {
             try
             {
-                // The configured engine chooses the import path. SQLite, MariaDB and MySQL go
+                // The configured engine chooses the import path. SQLite and MariaDB/MySQL go
                 // through Entity Framework, while MSSQL and any unknown value use SqlBulkCopy.
                 int lDBTyp = Convert.ToInt16(AALGlobal.GLDatenbankSystemEnum);
 
                 switch (lDBTyp)
                 {
-                    case (int)EDatenbank.SQLite:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
 
                         //ohne BUlkICopyemn füllen
                         List<ASYMOStaaten> lListStaatenSQLite = reader.Select(x => new ASYMOStaaten
@@ -337,7 +337,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
 
-                    case (int)EDatenbank.MSSQL:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:
                         // SqlBulkCopy writes the DataTable columns to "ASYStaaten" by ordinal
                         // position unless column mappings are given, so the column order of
                         // ASYMOStaatenDB must match the table. The keepNulls parameter is never
@@ -349,7 +349,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
 
-                    case (int)EDatenbank.MariaDB:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
 
                         //ohne BUlkICopyemn füllen
                         List<ASYMOStaaten> lListStaatenMariaDB = reader.Select(x => new ASYMOStaaten
@@ -365,25 +365,6 @@ namespace GalneLor.Datenbank
                         {
                             InsertList(lContextSystemMariaDB, lListStaatenMariaDB);
                             lContextSystemMariaDB.SaveChanges();
-                        }
-                        break;
-
-                    case (int)EDatenbank.MySQL:
-
-                        //ohne BUlkICopyemn füllen
-                        List<ASYMOStaaten> lListStaatenMySQL = reader.Select(x => new ASYMOStaaten
-                        {
-                            ASYSTStaatCode = x.ASYSTStaatCode,
-                            ASYSTBezeichnungDE = x.ASYSTBezeichnungDE,
-                            ASYSTBezeichnungFR = x.ASYSTBezeichnungFR,
-                            ASYSTBezeichnungIT = x.ASYSTBezeichnungIT,
-                            ASYSTBezeichnungEN = x.ASYSTBezeichnungEN,
-                        }).ToList();
-
-                        using (AOSystemContextCore lContextSystemMySQL = new(AALGlobal.GLDatenbankSystemConnectionString))
-                        {
-                            InsertList(lContextSystemMySQL, lListStaatenMySQL);
-                            lContextSystemMySQL.SaveChanges();
                         }
                         break;
 

@@ -75,7 +75,7 @@ namespace GalneLor.Datenbank
                         // match and the method returns null.
                         switch (pVersicherungsArt)
                         {
-                            case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHV:
+                            case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV:
                                 if (one.ASYVEAHV == true)
                                 {
                                     versichArt = true;
@@ -162,7 +162,7 @@ namespace GalneLor.Datenbank
                         // returned.
                         switch (pVersicherungsArt)
                         {
-                            case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHV:
+                            case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV:
                                 // An insurer whose flag for the type is false is excluded; only
                                 // insurers offering that insurance type reach the collection.
                                 if (one.ASYVEAHV == false)

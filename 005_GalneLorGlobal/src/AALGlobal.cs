@@ -182,6 +182,8 @@ namespace GalneLor.Global
         public static AALStrukAktuellerMaschinenFingerprint GLAOMaschinenFingerprint = new AALStrukAktuellerMaschinenFingerprint();
         public static bool GLLizenzierungKeineLizenzModulLohnGemeldet = false;
         public static bool GLLizenzierungMaxOfflineOderBisDatumGemeldet = false;
+        /// <summary>The machine's licence file as last read or written (AOULizenzierungXML); null when there is none.</summary>
+        public static Lizenzierung.V01.AgroLizenzierung GLAOLizenzierungXML = null;
         /// <summary>Starts without reaching the licence server that are allowed, and from how many left the user is warned.</summary>
         public const int GLLizenzierungMaxAnzahlOfflineVersuche = 10;
         public const int GLLizenzierungAnzahlOfflineVersucheKritisch = 3;

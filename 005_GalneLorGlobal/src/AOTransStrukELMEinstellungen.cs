@@ -23,7 +23,20 @@ namespace GalneLor.Global
             /// <summary>
             /// TExtdatei. automatische ELM-Anmeldung, nicht direkt an den ELM-Distributor
             /// </summary>
-            EIV = 2
+            EIV = 2,
+
+            // Names the screens set. Those that reach the distributor (ping, IOP check,
+            // declaration, status and result queries) are PIV; those that only build and sign the
+            // request (previews, certificate print) are EIV.
+            ELM = PIV,
+            Lohn = PIV,
+            Jahreslohnmeldungen = PIV,
+            AAL_EMV_ELM50 = PIV,
+            ELM_5_1 = PIV,
+            Verfahren_51 = PIV,
+            eiv = EIV,
+            Auswertung = EIV,
+            Produktion = EIV,
         }
 
         /// <summary>

@@ -131,8 +131,8 @@ public class ViewgenTests : IDisposable
     [Fact]
     public void BarcodeGenerator_WritesPdf417ImagesThatDecodeToTheRecord_AndIndexNamesEachImage()
     {
-        new Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220.BarcodeGenerator()
-            .GenerateBarcodeFiles(Declaration(), 1, 2, dir, "bcd", System.Drawing.Imaging.ImageFormat.Jpeg, false);
+        new Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220.BarcodeGeneratorFacade()
+            .Invoke(Declaration(), new[] { "-o", Path.Combine(dir, "bcd.pdf"), "-b", "1", "-e", "2" });
 
         var index = new XmlDocument();
         index.Load(Path.Combine(dir, "BarcodeImageInfos.xml"));

@@ -1,0 +1,260 @@
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Model;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace GalneLor.Tests
+{
+    /// <summary>
+    /// 003 Datenbank on SQLite (the program's DB system 5) in a temp folder: each context creates
+    /// its database from nothing through its repository, and rows written through the DB classes
+    /// read back.
+    /// </summary>
+    [Collection("AALGlobal")]
+    public class DatenbankTests : IDisposable
+    {
+        private readonly string mOrdner;
+        private readonly string mAltesDatenbankSystem;
+
+        public DatenbankTests()
+        {
+            mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorDatenbankTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mOrdner);
+            mAltesDatenbankSystem = AALGlobal.GLDatenbankSystem;
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
+        }
+
+        public void Dispose()
+        {
+            AALGlobal.GLDatenbankSystem = mAltesDatenbankSystem;
+            SqliteConnection.ClearAllPools();
+            try { Directory.Delete(mOrdner, true); } catch (IOException) { }
+        }
+
+        private string ConnectionString(string pName)
+        {
+            return new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, pName + ".sqlite"), Mode = SqliteOpenMode.ReadWriteCreate, ForeignKeys = true }.ToString();
+        }
+
+        [Fact]
+        public void SystemDatenbank_WirdErstellt_KantonLiestZurueck()
+        {
+            string lCS = ConnectionString("System");
+            using (AOSystemRepositoryCore lRepository = new AOSystemRepositoryCore(lCS))
+            {
+                Assert.False(lRepository.DatabaseExists() && lRepository.TableExist<ASYMOKantone>());
+                lRepository.DatabaseCreate();
+                Assert.True(lRepository.TableExist<ASYMOKantone>());
+            }
+
+            using (AOSystemContextCore lContext = new AOSystemContextCore(lCS))
+            {
+                ASYDBKantone.Insert(lContext, new ASYMOKantone { ASYKAKantonCode = "BE", ASYKABezeichnungDE = "Bern", ASYKABezeichnungFR = "Berne" });
+                lContext.SaveChanges();
+            }
+
+            using (AOSystemContextCore lContext = new AOSystemContextCore(lCS))
+            {
+                ASYMOKantone lKanton = ASYDBKantone.SelectOne(lContext, new ASYMOKantone { ASYKAKantonCode = "BE" }, "fr-CH");
+                Assert.NotNull(lKanton);
+                Assert.Equal("Berne (BE)", lKanton.DisplayText);
+            }
+        }
+
+        [Fact]
+        public void ApplikationsDatenbank_WirdErstellt_MandantLiestZurueck()
+        {
+            string lCS = ConnectionString("Applikation");
+            using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(lCS))
+            {
+                lRepository.DatabaseCreate();
+            }
+
+            using (AOApplikationContextCore lContext = new AOApplikationContextCore(lCS))
+            {
+                Assert.Equal(0, AAPDBMandant.SelectHoechsteMandantID(lContext));
+                AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 1, AAPMAName = "Muster AG" });
+                // An ID of 0 is not written.
+                AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 0, AAPMAName = "ohne ID" });
+                lContext.SaveChanges();
+            }
+
+            using (AOApplikationContextCore lContext = new AOApplikationContextCore(lCS))
+            {
+                AAPMOMandant lMandant = AAPDBMandant.SelectOne(lContext, new AAPMOMandant { AAPMAMandantID = 1 });
+                Assert.Equal("Muster AG", lMandant.AAPMAName);
+                Assert.False(string.IsNullOrEmpty(lMandant.AHIErsteller));
+                Assert.Single(AAPDBMandant.SelectAll(lContext));
+            }
+        }
+
+        /// <summary>
+        /// The bulk path of the application repository follows the one DB-system number: on
+        /// SQLite (5) the rows are written.
+        /// </summary>
+        [Fact]
+        public void ApplikationsRepository_DoBulkCopy_SchreibtAufSqlite()
+        {
+            string lCS = ConnectionString("ApplikationBulk");
+            using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(lCS))
+            {
+                lRepository.DatabaseCreate();
+                lRepository.DoBulkCopy(true, new List<AAPMOMandant>
+                {
+                    new AAPMOMandant { AAPMAMandantID = 1, AAPMAName = "Eins" },
+                    new AAPMOMandant { AAPMAMandantID = 2, AAPMAName = "Zwei" },
+                }, "AAPMandant");
+            }
+
+            using (AOApplikationContextCore lContext = new AOApplikationContextCore(lCS))
+            {
+                Assert.Equal(2, AAPDBMandant.SelectHoechsteMandantID(lContext));
+            }
+        }
+        private string MandantDatenbank()
+        {
+            string lCS = ConnectionString("Mandant");
+            using (AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(lCS))
+            {
+                lRepository.DatabaseCreate();
+            }
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOKalenderjahr { AMAKJJahr = 2024, AMAKJBezeichnung = "2024" });
+                lContext.SaveChanges();
+            }
+            return lCS;
+        }
+
+        private static AMAMOLOLohnart Lohnart(int pNr, string pBezeichnung)
+        {
+            return new AMAMOLOLohnart
+            {
+                AMAKJJahr = 2024,
+                AMALALohnartNr = pNr,
+                AMALABezeichnung = pBezeichnung,
+                AMALALohnartTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn,
+                AMALABerechnungsTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FixerBetrag,
+            };
+        }
+
+        [Fact]
+        public void Lohnart_EinfuegenAendernKopierenLoeschen()
+        {
+            string lCS = MandantDatenbank();
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Equal(0, AMADBLOLohnart.CheckExist(lContext, 2024));
+                AMADBLOLohnart.Insert(lContext, Lohnart(1000, "Monatslohn"));
+                lContext.SaveChanges();
+            }
+
+            string lErsteller;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMAMOLOLohnart lLohnart = AMADBLOLohnart.SelectOne(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1000 });
+                Assert.Equal("Monatslohn", lLohnart.AMALABezeichnung);
+                Assert.Equal(1, AMADBLOLohnart.CheckExist(lContext, 2024));
+                lErsteller = lLohnart.AHIErsteller;
+
+                // Update: the creation stamps missing on the passed object come from the stored row.
+                lLohnart.AMALABezeichnung = "Grundlohn";
+                lLohnart.AHIErsteller = null;
+                AMADBLOLohnart.Update(lContext, lLohnart);
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMAMOLOLohnart lLohnart = AMADBLOLohnart.SelectOneNEU(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1000 });
+                Assert.Equal("Grundlohn", lLohnart.AMALABezeichnung);
+                Assert.Equal(lErsteller, lLohnart.AHIErsteller);
+
+                // Copy: the read wage type, cloned under a new number, is inserted beside it.
+                AMAMOLOLohnart lKopie = lLohnart.DeepClone<AMAMOLOLohnart>();
+                lKopie.AMALALohnartNr = 1001;
+                AMADBLOLohnart.Insert(lContext, lKopie);
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Equal(new[] { 1000, 1001 }, AMADBLOLohnart.SelectAllIncludeNoTracking(lContext, 2024).Select(s => s.AMALALohnartNr));
+                Assert.Equal("Grundlohn", AMADBLOLohnart.SelectOne(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1001 }).AMALABezeichnung);
+
+                Assert.Equal(string.Empty, AMADBLOLohnart.Loeschen(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1001 }));
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Null(AMADBLOLohnart.SelectOne(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1001 }));
+                Assert.Single(AMADBLOLohnart.SelectAll(lContext, 2024));
+            }
+        }
+
+        /// <summary>
+        /// A wage type that another one uses as its basis is not deleted; the reason comes back.
+        /// </summary>
+        [Fact]
+        public void Lohnart_Loeschen_InGebrauch_WirdVerweigert()
+        {
+            string lCS = MandantDatenbank();
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMAMOLOLohnart lAbzug = Lohnart(5000, "AHV-Beitrag");
+                lAbzug.AMALABerechnungsBasisLANr = 1000;
+                AMADBLOLohnart.InsertList(lContext, new List<AMAMOLOLohnart> { Lohnart(1000, "Monatslohn"), lAbzug });
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                string lMeldung = AMADBLOLohnart.Loeschen(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1000 });
+                lContext.SaveChanges();
+                Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Lohnart_NichtLoeschen_LohnartBasis, lMeldung);
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Equal(2, AMADBLOLohnart.SelectAll(lContext, 2024).Count);
+            }
+        }
+
+        /// <summary>
+        /// The wage type lists for the screens: active ones of the type and calculation type, a
+        /// sub type when asked for, without the one being edited.
+        /// </summary>
+        [Fact]
+        public void Lohnart_SelectAll_FiltertNachTypUndSubTyp()
+        {
+            string lCS = MandantDatenbank();
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMAMOLOLohnart lAhv = Lohnart(5000, "AHV");
+                lAhv.AMALALohnartTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege;
+                lAhv.AMALABerechnungsTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST;
+                lAhv.AMALABerechnungsAutoGenSubTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.AHV;
+                AMAMOLOLohnart lAlv = lAhv.Clone<AMAMOLOLohnart>();
+                lAlv.AMALALohnartNr = 5010;
+                lAlv.AMALABerechnungsAutoGenSubTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.ALV;
+                AMAMOLOLohnart lInaktiv = lAhv.Clone<AMAMOLOLohnart>();
+                lInaktiv.AMALALohnartNr = 5020;
+                lInaktiv.AMALAStatus = false;
+                AMADBLOLohnart.InsertList(lContext, new List<AMAMOLOLohnart> { lAhv, lAlv, lInaktiv });
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Equal(new[] { 5000, 5010 }, AMADBLOLohnart.SelectAll(lContext, 2024, 20, 6, 0, 0).Select(s => s.AMALALohnartNr));
+                Assert.Equal(new[] { 5010 }, AMADBLOLohnart.SelectAllBeitraege(lContext, 2024, 20, 6, 2, 0).Select(s => s.AMALALohnartNr));
+                Assert.Equal(new[] { 5010 }, AMADBLOLohnart.SelectAll(lContext, 2024, 20, 6, 0, 5000).Select(s => s.AMALALohnartNr));
+            }
+        }
+    }
+}
