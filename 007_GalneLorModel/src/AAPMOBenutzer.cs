@@ -30,6 +30,13 @@ namespace GalneLor.Model
             Admin = 2
         }
 
+        /// <summary>User types as the database layer reads them; Gast users are left out of the user list.</summary>
+        public enum BenutzerTypEnum
+        {
+            Admin = AAPMOBenutzerTyp.Admin,
+            Gast = 3,
+        }
+
         #region Konstanten
 
         /// <summary>

@@ -307,6 +307,28 @@ namespace GalneLor.Model
             /// = 71 Saldokorrektur wurde in der Auszahlung vom xxx verrechnet
             /// </summary>
             Saldokorrektur_InLohnabrechnungAvisiert = 71,
+
+            // Names the database layer reads: an advance recorded and not yet paid, paid and
+            // pending settlement, settled in a payroll run; an extraordinary repayment settled.
+            Erfasst_Provisorisch = Vorschuss_AuszahlungAustehend,
+            Erfasst_Pendent = Vorschuss_AuszahlungBestaetigt,
+            Verarbeitet = Vorschuss_ImLohnlaufAusgewiessen,
+            Verarbeitet_Zugehoerig_Saldo_Einfluss = AusserordentlicheRueckzahlung_InLohnlaufAvisiert,
+        }
+
+        /// <summary>
+        /// Payout state of an advance (AMAMVAuszahlungsStatus). It shares its numbers with the
+        /// payout state of the payroll payouts, which the payment order sets on both.
+        /// </summary>
+        public enum AMAMOEnumVorschussAuszahlungsStatus
+        {
+            EMPTY = AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.NichtDefiniert,
+            Ausstehend_Zahlungsauftrag = AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolliertZahlungsfreigabe,
+            Erfasst_Ausstehend = AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.InZahlauftrag,
+            Ausbezahlt = AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Ausbezahlt,
+            Ausstehend_zum_Buchen = Ausbezahlt,
+            /// <summary>Deferred; above Ausbezahlt, so a paid-or-deferred selection (>= Ausbezahlt) takes it.</summary>
+            Zurueckgestellt = 60,
         }
 
 
@@ -346,7 +368,12 @@ namespace GalneLor.Model
             /// <summary>
             /// 7 Saldokorrektur
             /// </summary>
-            Saldokorrektur = 7
+            Saldokorrektur = 7,
+
+            // Names the database layer reads for the same types.
+            Rueckzahlung_Automatisch = Rueckzahlung,
+            Rueckzahlung_Ausserordentlich = AusserordentlicheRueckzahlung,
+            Sachbezuege = Saldokorrektur,
         }
 
 

@@ -114,6 +114,14 @@ namespace GalneLor.Model
 			TAX = 7,
 			STATISTIC = 8,
             QST = 9,
+
+            // Names the database layer reads for the same kinds (same numbers).
+            Krankenkassen = AHVALV,
+            Pensionskassen = FAK,
+            Berufsgenossenschaft = UVG,
+            BVK = UVGZ,
+            SVA = KTG,
+            Andere = BVG,
 		}
 		#endregion
 

@@ -304,6 +304,12 @@ namespace GalneLor.Model
             /// </summary>
             Stoniert = 40,
 
+            // Names the database layer reads: open (can still be deleted), done (transmitted),
+            // credited (posted).
+            offen = Bereit,
+            erledigt = Uebermittelt,
+            gutschrift = Verbucht,
+
         }
 
         #endregion

@@ -140,5 +140,67 @@ namespace GalneLor.Tests
             Assert.Equal(AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Berechtigt, AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Freigegeben);
             Assert.NotEqual(AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Freigegeben, AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.LizenzAbgelaufen);
         }
+
+        [Fact]
+        public void ELMVerfahren_dieAnrufeDesDistributorsSindPIV_dieVorschauNicht()
+        {
+            // The transmitter posts only for PIV: the screens' names for ping, declaration and
+            // queries must be PIV, the preview and certificate names must not post.
+            foreach (var verfahren in new[] { AOTransStrukELMEinstellungen.AALStrukELMVerfahren.ELM, AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Lohn,
+                         AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Jahreslohnmeldungen, AOTransStrukELMEinstellungen.AALStrukELMVerfahren.ELM_5_1,
+                         AOTransStrukELMEinstellungen.AALStrukELMVerfahren.AAL_EMV_ELM50, AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Verfahren_51 })
+                Assert.Equal(AOTransStrukELMEinstellungen.AALStrukELMVerfahren.PIV, verfahren);
+            Assert.Equal(AOTransStrukELMEinstellungen.AALStrukELMVerfahren.EIV, AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Auswertung);
+            // The job head stores the procedure as int; the screens test 1 for the electronic one.
+            Assert.Equal(1, (int)AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Lohn);
+        }
+
+        [Fact]
+        public void AuszahlungsStatus_dieReihenfolgeDerAbfragen_undVorschussTeiltDieNummern()
+        {
+            // "> ErstelltVomBenutzer" counts payouts already in an order or paid; recalculation
+            // deletes only ErstelltVomComputer; ">= Erledigt_Ausbezahlt" takes deferred advances too.
+            Assert.True(AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.ErstelltVomComputer < AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.ErstelltVomBenutzer);
+            Assert.True(AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Fakturiert > AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.ErstelltVomBenutzer);
+            Assert.True((int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Zurueckgestellt >= (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Erledigt_Ausbezahlt);
+            Assert.Equal((int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Wartet_auf_Zahlung, (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Erfasst_Ausstehend);
+            // The payroll run writes 10 for a generated wage payout.
+            Assert.Equal(10, (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.ErstelltVomComputer);
+        }
+
+        [Fact]
+        public void Lizenzdatei_rundlaufDurchXmlSerializer_ohneModulBleibtNull()
+        {
+            var lizenz = new GalneLor.Global.Lizenzierung.V01.AgroLizenzierung
+            {
+                FingerPrintMaschine = new GalneLor.Global.Lizenzierung.V01.AgroLizenzierungFingerPrintMaschine
+                {
+                    value = "FP-1",
+                    OfflineModus = new GalneLor.Global.Lizenzierung.V01.AgroLizenzierungFingerPrintMaschineOfflineModus { AnzahlVersucheOffline = 2, StartOfflineModus = new DateTime(2026, 1, 5) },
+                    Lizenz = new System.Collections.Generic.List<GalneLor.Global.Lizenzierung.V01.AgroLizenzierungFingerPrintMaschineLizenz>
+                    {
+                        new() { key = "K1", LizenzTyp = 10, IstLizenzGueltig = false, ValidierungsStatus = "EXPIRED",
+                                ModulLohn = new GalneLor.Global.Lizenzierung.V01.AgroLizenzierungFingerPrintMaschineLizenzModul { Auspraegung = "{}" } },
+                        new() { key = "K2", LizenzTyp = 20, IstLizenzGueltig = true },
+                    },
+                },
+            };
+
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(GalneLor.Global.Lizenzierung.V01.AgroLizenzierung));
+            var stream = new MemoryStream();
+            serializer.Serialize(stream, lizenz);
+            stream.Position = 0;
+            var gelesen = (GalneLor.Global.Lizenzierung.V01.AgroLizenzierung)serializer.Deserialize(stream);
+
+            Assert.Equal("FP-1", gelesen.FingerPrintMaschine.value);
+            Assert.Equal(2, gelesen.FingerPrintMaschine.OfflineModus.AnzahlVersucheOffline);
+            Assert.Equal(new DateTime(2026, 1, 5), gelesen.FingerPrintMaschine.OfflineModus.StartOfflineModus);
+            Assert.Equal(2, gelesen.FingerPrintMaschine.Lizenz.Count);
+            Assert.Equal(GalneLor.Global.Lizenzierung.V01.AALLizenzierungsValidierung.EXPIRED.ToString(), gelesen.FingerPrintMaschine.Lizenz[0].ValidierungsStatus);
+            Assert.False(gelesen.FingerPrintMaschine.Lizenz[0].IstLizenzGueltig);
+            Assert.NotNull(gelesen.FingerPrintMaschine.Lizenz[0].ModulLohn);
+            // The Lohn checks pick licences with ModulLohn != null: a licence without it stays without.
+            Assert.Null(gelesen.FingerPrintMaschine.Lizenz[1].ModulLohn);
+        }
     }
 }
