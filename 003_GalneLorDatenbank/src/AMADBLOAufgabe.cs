@@ -66,12 +66,12 @@ namespace GalneLor.Datenbank
             {
                 if (pContextMandantLohn != null)
                 {
-                    // This checks only for unfinished tasks of the type OffeneAufgaben that are
+                    // This checks only for unfinished tasks of the payroll type (Lohnverarbeitung) that are
                     // due on or before the cut-off day. It returns the ID of the first match, or 0
                     // if there is none.
                     vIDExist = pContextMandantLohn.AMAMOLOAufgabe.AsNoTracking().Where(whereClause => whereClause.AMAAUFaelligAm <= pFaelligAm
                                                                                                       && whereClause.AMAAUAufgabeErledigt == false
-                                                                                                      && whereClause.AMAAUAufgabeTyp == Convert.ToInt32(EumAufgabeTyp.OffeneAufgaben)
+                                                                                                      && whereClause.AMAAUAufgabeTyp == Convert.ToInt32(AMAMOLOAufgabe.AMAMOEnumAufgabeTyp.Lohnverarbeitung)
                                                                                                ).Select(s => s.AMAAUAufgabeID).FirstOrDefault();
                 }
             }
@@ -237,7 +237,7 @@ namespace GalneLor.Datenbank
                     // each employee by newest due date first.
                     foreach (AMAMOLOAufgabe vAMOLOAufgabe in pContextMandantLohn.AMAMOLOAufgabe.AsNoTracking().Include(m => m.Mitarbeiter).Where(whereClause => whereClause.AMAAUFaelligAm <= pFaelligAm
                                                                                                                           && whereClause.AMAAUAufgabeErledigt == false
-                                                                                                                          && whereClause.AMAAUAufgabeTyp == Convert.ToInt32(EumAufgabeTyp.OffeneAufgaben)
+                                                                                                                          && whereClause.AMAAUAufgabeTyp == Convert.ToInt32(AMAMOLOAufgabe.AMAMOEnumAufgabeTyp.Lohnverarbeitung)
                                                                                                    ).ToList().OrderBy(orderby => orderby.AMAAUAufgabeZuordnungsTyp).ThenBy(orderby => orderby.AMAMIMitarbeiterID).ThenByDescending(orderby => orderby.AMAAUFaelligAm))
                     {
                         observableCollection.Add(vAMOLOAufgabe);

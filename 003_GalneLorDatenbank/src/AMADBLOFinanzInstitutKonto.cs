@@ -841,7 +841,7 @@ public class AMADBLOFinanzInstitutKonto
         if (pFinanzInstitutKonto != null)
         {
             // Kassen - Art
-            if (pFinanzInstitutKonto.AMAFIKArtFinanzInstitutKonto == (int)EntityEnums.FinanzInstitutKontoArtEnum.Bar)
+            if (pFinanzInstitutKonto.AMAFIKArtFinanzInstitutKonto == (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Bar)
             {
                 if (!string.IsNullOrEmpty(pFinanzInstitutKonto.AMAFIKKontoBezeichnung))
                 {
@@ -858,7 +858,7 @@ public class AMADBLOFinanzInstitutKonto
             }
             // Banken - Art
             else if (pFinanzInstitutKonto.AMAFIKArtFinanzInstitutKonto ==
-                     (int)EntityEnums.FinanzInstitutKontoArtEnum.Bank)
+                     (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Konto)
             {
                 _result = AOResource.TXT_IBAN + " " + pFinanzInstitutKonto.AMAFIKIBAN;
 

@@ -25,7 +25,7 @@ namespace GalneLor.Datenbank
                 {
                     _returnValue = pContextMandantLohn.AMAMOLOMitarbeiterAuszahlung
                                                       .AsNoTracking()
-                                                      .Where(w => w.AMAMAAuszahlungsTyp == (int)AMAEnumMitarbeiterAuszahlungTyp.Zahlstelle
+                                                      .Where(w => w.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar
                                                                && w.AMAMAStatusAktiv == true
                                                                && w.AMAFIKID == pFinanzInstitutKontoID)
                                                       .Select(_mitarbeiter => _mitarbeiter.AMAMIMitarbeiterID)
@@ -696,7 +696,7 @@ namespace GalneLor.Datenbank
             {
                 // =================================================================================================================================================================
                 // Zahlstelle.
-                if (pMitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAEnumMitarbeiterAuszahlungTyp.Zahlstelle)
+                if (pMitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar)
                 {
                     if (pMitarbeiterAuszahlung.AMAFIKID.HasValue == true)
                     {
@@ -726,7 +726,7 @@ namespace GalneLor.Datenbank
 
 
                 }
-                else if (pMitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAEnumMitarbeiterAuszahlungTyp.Post)
+                else if (pMitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.SontigesAusland)
                 {
                     // Post entries show all bank fields as they stand, so empty fields leave empty
                     // parts between the commas.

@@ -12,9 +12,7 @@ namespace GalneLor.Global
         /// </summary>
         public AALStrukTest()
         {
-            // Inhalt
-            Bild = null;
-
+            // Inhalt (Bild stays null: setting it here would load WPF for every check result)
             Flag = false;
 
             Count = 0;

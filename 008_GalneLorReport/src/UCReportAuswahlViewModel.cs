@@ -287,7 +287,7 @@ namespace GalneLor.Report
 			}
 			// The close message is sent even if the assignment above throws, so the dialog always
 			// closes on OK.
-			Messenger.Send(new CloseWIReportAuswahlViewMessage());
+			Messenger.Send(new CloseWIReportAuswahlViewMessage(MessageEnumCloseAction.Close));
 		}
 
 		public bool ReportAuswahlOKCommandCanExecute()
@@ -299,7 +299,7 @@ namespace GalneLor.Report
 		{
 			// A null ResultReport tells the caller that the dialog was cancelled.
 			ResultReport = null;
-			Messenger.Send(new CloseWIReportAuswahlViewMessage());
+			Messenger.Send(new CloseWIReportAuswahlViewMessage(MessageEnumCloseAction.Close));
 		}
 
 		private void InitData()

@@ -612,11 +612,11 @@ namespace GalneLor.Report
                 // new report or a copy.
                 if (!MNeuModus)
                 {
-                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCReportsVerwaltungViewModelMessage(Report, MessageEnumListAction.ChangeOrInsert, true));
+                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCReportsVerwaltungViewModelMessage(Report, MessageEnumListAction.Update, true));
                 }
                 else
                 {
-                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCReportsVerwaltungViewModelMessage(Report, MessageEnumListAction.Insert, false));
+                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCReportsVerwaltungViewModelMessage(Report, MessageEnumListAction.Add, false));
                 }
             }
             catch (Exception ex)
@@ -832,9 +832,9 @@ namespace GalneLor.Report
             NurAnzeigenInvers = true;
             if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(
                             AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value,
-                            (Int32)AAPBBerechtigungsObjekt.BerechtigungsobjektReport,
-                            (Int32)AAPBReports.SteuerReportVerwaltung,
-                            (Int32)AAPBReports.SteuerReportVerwaltung)
+                            (Int32)AALGlobal.AALLODbSicherheitsGruppe.Stammdaten,
+                            (Int32)AALGlobal.AALLODbSicherheitsGruppeUntergruppe.Report,
+                            (Int32)AALGlobal.AALLODbSicherheitsGruppeUntergruppe.Report)
                         == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Änderung)
             {
                 NurAnzeigen = true;

@@ -1,5 +1,6 @@
 using GalneLor.Global;
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
@@ -63,7 +64,7 @@ namespace GalneLor.Report
             WeakReferenceMessenger.Default.Register<AOMessage.SetOrAddInListUCReportsVerwaltungViewModelMessage>(
                 this, (r, m) =>
                 {
-                    if (m.ListAction == AOMessage.MessageEnumListAction.Change) { SetReportInList(m.Report, true); }
+                    if (m.ListAction == AOMessage.MessageEnumListAction.Update) { SetReportInList(m.Report, true); }
                     else if (m.ListAction == AOMessage.MessageEnumListAction.Add) { AddReportInList(m.Report); }
                 });
 
@@ -719,7 +720,7 @@ namespace GalneLor.Report
                 if (pNeuModus) { ctx.StartReport = null; }
                 else
                 {
-                    ctx.StartReport = AktuellerReport?.Clone();
+                    ctx.StartReport = AktuellerReport?.Clone<Model.AMAMOLOReport>();
                     // Copy mode is only meaningful together with a given report, so it is ignored
                     // in new mode.
                     if (pKopierModus) { ctx.StartReportKopierModus = true; }
@@ -840,7 +841,7 @@ namespace GalneLor.Report
         private void OnLoaded()
         {
             // Registrieren
-            _ = WeakReferenceMessenger.Default.Unregister<AOMessage.OnChangedLOAlleDatenUCMainModulViewModelMessage>(this);
+            WeakReferenceMessenger.Default.Unregister<AOMessage.OnChangedLOAlleDatenUCMainModulViewModelMessage>(this);
             WeakReferenceMessenger.Default.Register<AOMessage.OnChangedLOAlleDatenUCMainModulViewModelMessage>(
                     this, (r, m) => { OnChangedLOAlleDatenNeuLesen(); });
 
@@ -1114,7 +1115,7 @@ namespace GalneLor.Report
             // Clearing the list before unregistering releases the rows held by the grid binding.
             ListReport.Clear();
 
-            _ = WeakReferenceMessenger.Default.Unregister<AOMessage.OnChangedLOAlleDatenUCMainModulViewModelMessage>(this);
+            WeakReferenceMessenger.Default.Unregister<AOMessage.OnChangedLOAlleDatenUCMainModulViewModelMessage>(this);
             // UnregisterAll covers the change and add handlers registered in the constructor. The
             // explicit Unregister above only repeats the one from OnLoaded.
             base.Messenger.UnregisterAll(this);

@@ -88,7 +88,7 @@ namespace GalneLor.Report
 			}
 			catch (System.Exception ex)
 			{
-				_ = AALGlobalLog.Write(TraceLevel.Error, ex.Message, true);
+				AALGlobalLog.Write(TraceLevel.Error, ex.Message, true);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace GalneLor.Report
 				}
 				catch (System.Exception ex)
 				{
-					_ = AALGlobalLog.Write(TraceLevel.Error, ex.Message, true);
+					AALGlobalLog.Write(TraceLevel.Error, ex.Message, true);
 				}
 			}
 		}

@@ -9,6 +9,17 @@ namespace GalneLor.Utilities
     public class AALDatenbankTyp
     {
         /// <summary>
+        /// The database systems by their stored number (configuration datenbankSystem).
+        /// </summary>
+        public enum EAALDatenbankTyp
+        {
+            SQLServerCompact = 1,
+            SQLServerExpress = 2,
+            MySQL = 3,
+            SQLite = 5,
+        }
+
+        /// <summary>
         /// Property für ID
         /// </summary>
         public int ID { get; set; }

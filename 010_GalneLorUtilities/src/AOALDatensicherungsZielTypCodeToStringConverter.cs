@@ -1,5 +1,4 @@
 using GalneLor.Global;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Editors;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using GalneLor.Global;
-using GalneLor.Model.AMAMOLOLohnart;
+using static GalneLor.Model.AMAMOLOLohnart;
 using GalneLor.Resources.Resources;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using GalneLor.Model;
 using GalneLor.Global;
-using GalneLor.Global.Properties;
 using System.Windows.Media;
 using System;
 

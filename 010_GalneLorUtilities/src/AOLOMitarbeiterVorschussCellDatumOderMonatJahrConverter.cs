@@ -1,7 +1,5 @@
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Resources.Global.Languages;
-using DevExpress.Xpf.Editors.Services;
 using DevExpress.Xpf.Editors.Settings;
 using System;
 using System.Windows.Data;

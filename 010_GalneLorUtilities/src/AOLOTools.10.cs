@@ -8,7 +8,7 @@ namespace GalneLor.Utilities
     /// This class holds no state of its own. The method below works only on its parameter and a
     /// freshly created local object, apart from the log call in its catch block.
     /// </summary>
-    public static class AOLOTools
+    public static partial class AOLOTools
     {
         #region Methoden
 

@@ -1,10 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Model.Globals;
-using GalneLor.Model.Resources;
-using GalneLor.Resources.Multilanguage.LOCTranslation;
-using GalneLor.View.Multilanguage.VIEWHandling;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,7 +8,6 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 
-using Global;
 
 namespace GalneLor.Utilities
 {

@@ -1,5 +1,4 @@
 using GalneLor.Global;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Dialogs;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.RichEdit;

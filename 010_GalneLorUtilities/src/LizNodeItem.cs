@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using GalneLor.Global;
-using GalneLor.Datenbank.EF;
 using GalneLor.Global.Lizenzierung.V01;
 
 namespace GalneLor.Utilities

@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using GalneLor.Global;
-using GalneLor.Model.Logic;
-using GalneLor.Model.Model;
 
 using CommunityToolkit.Mvvm.Messaging;
 

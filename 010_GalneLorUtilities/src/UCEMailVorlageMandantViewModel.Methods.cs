@@ -3,7 +3,6 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities.AOMessage;
-using GalneLor.Utilities.AUC_UK_M;
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.WindowsUI;
 using System;

@@ -2,9 +2,6 @@ using System;
 using System.Diagnostics;
 
 using GalneLor.Datenbank;
-using GalneLor.Datenbank.Models;
-using GalneLor.Datenbank.Models.DSLending;
-using GalneLor.Datenbank.Models.DSMandanten;
 using GalneLor.Global;
 using GalneLor.Resources.Resources;
 using System.Windows;
@@ -13,8 +10,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Input;
 using AutoUpdaterDotNET;
-using GalneLor.Model.Models;
-using GalneLor.Datenbank.Models.DSMandantenOst;
 using GalneLor.Utilities.AOMessage;
 
 namespace GalneLor.Utilities;

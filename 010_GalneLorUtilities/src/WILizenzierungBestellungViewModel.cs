@@ -1,4 +1,3 @@
-using GalneLor.Datenbank.AOModel;
 using GalneLor.Global;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities.AOMessage;

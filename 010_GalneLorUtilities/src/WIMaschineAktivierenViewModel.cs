@@ -1,6 +1,4 @@
 using GalneLor.Utilities.AOMessage;
-using GalneLor.Datenbank.EF;
-using GalneLor.Datenbank.EF.Tools;
 using GalneLor.Global;
 using DevExpress.Mvvm;
 using System;

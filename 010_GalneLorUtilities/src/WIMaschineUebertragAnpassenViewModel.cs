@@ -1,4 +1,3 @@
-using GalneLor.Model.WPF;
 using GalneLor.Utilities.AOMessage;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities.Lizenzierung.AOULizenzierungXMLStruk;

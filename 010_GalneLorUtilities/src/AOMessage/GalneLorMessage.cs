@@ -1,4 +1,4 @@
-using GalneLor.Global.AALGlobal;
+using static GalneLor.Global.AALGlobal;
 using GalneLor.Model;
 
 namespace GalneLor.Utilities.AOMessage

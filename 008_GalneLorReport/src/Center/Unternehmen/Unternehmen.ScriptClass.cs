@@ -4,7 +4,6 @@ using GalneLor.Model;
 using GalneLor.Resources;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
-using DevExpress.Data.ODataLinq.Helpers;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -83,7 +82,7 @@ namespace GalneLor.Report.Center.Unternehmen
                     {
                         AOApplikationContextCore.CheckDbConnectionOpen(lContextApplikation);
 
-                        lDBMandant = AAPDBMandant.SelectOne(pContextAppl:   lContextApplikation,
+                        lDBMandant = AAPDBMandant.SelectOne(pContextApplikation:   lContextApplikation,
                                                             pMandant:       pMandant);
                     }
 
@@ -120,7 +119,7 @@ namespace GalneLor.Report.Center.Unternehmen
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), pInMessageArea: true, pInformationsText: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
             return lUnternehmen;
         }
@@ -201,7 +200,7 @@ namespace GalneLor.Report.Center.Unternehmen
                         {
                             AOApplikationContextCore.CheckDbConnectionOpen(lContextApplikation);
 
-                            lDBMandant = AAPDBMandant.SelectOne(pContextAppl: lContextApplikation,
+                            lDBMandant = AAPDBMandant.SelectOne(pContextApplikation: lContextApplikation,
                                                                 pMandant: pMandant);
 
                         }
@@ -234,7 +233,7 @@ namespace GalneLor.Report.Center.Unternehmen
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), pInMessageArea: true, pInformationsText: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
             return lUnternehmensadresse;
         }
@@ -437,7 +436,7 @@ namespace GalneLor.Report.Center.Unternehmen
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), pInMessageArea: true, pInformationsText: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
             return lKompletteAdresse;
         }

@@ -4,7 +4,6 @@ using GalneLor.Model;
 using GalneLor.Resources;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
-using DevExpress.Data.ODataLinq.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -108,7 +107,7 @@ namespace GalneLor.Report.Fibu.Kontoplan
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), pInMessageArea: true, pInformationsText: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
 
             return lKontoplan;

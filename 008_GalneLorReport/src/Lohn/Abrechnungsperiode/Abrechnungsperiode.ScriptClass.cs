@@ -45,8 +45,8 @@ namespace GalneLor.Report.Lohn.Abrechnungsperiode
                 {
                     // The label is read in the language set in the current user's configuration.
                     AMAMOLOAbrechnungsPeriode lTemp = AMADBLOAbrechnungsPeriode.SelectOne(pContextMandantLohn: pContextMandantLohn,
-                                                                                          pAbrechnungsPeriode: pAbrechnungsperiode,
-                                                                                          pSpracheCD: AALGlobal.GLBenutzerKonfigurationen.Sprache
+                                                                                          pAbrechungsPeriode: pAbrechnungsperiode,
+                                                                                          pBenutzerSprache: AALGlobal.GLBenutzerKonfigurationen.Sprache
                                                                                           );
 
                     if (lTemp != null)
@@ -58,7 +58,7 @@ namespace GalneLor.Report.Lohn.Abrechnungsperiode
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), pInMessageArea: true, pInformationsText: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
             return lAbrechnungsperiode;
         }

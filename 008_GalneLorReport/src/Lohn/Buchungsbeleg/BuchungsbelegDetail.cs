@@ -238,9 +238,9 @@ namespace GalneLor.Report.Lohn.Buchungsbeleg
 
                                 //Damit die Spalte Betrag in der Auswertung negativ ausgewiesen wird, muss Faktor anstelle von 1 den Wert -1 haben.
                                 //Weil die Spalte Betrag nach den normalen Abrechnungsfarben eingefärbt wird, sind die E-Lohnarten negativ.
-                                if (_itemBuchungsbelegDetail.AMABBDTyp == (int)AOLOBuchungsbelegDetailTypen.BruttoManuell)
+                                if (_itemBuchungsbelegDetail.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungArbeitnehmer)
                                 {
-                                    if (_itemBuchungsbelegDetail.AMABBDDurchlaufKontoSteuerung == (int)AOLOBuchungsbelegDurchlaufkontoSteuerungCodes.SollDurchlaufkonto)
+                                    if (_itemBuchungsbelegDetail.AMABBDDurchlaufKontoSteuerung == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumDurchlaufkontoSteuerung.Soll)
                                     {
                                         BuchungsbelegDetail.Betrag = _itemBuchungsbelegDetail.AMABBDBetrag * Faktor;
                                         BuchungsbelegDetail.BetragFW = _itemBuchungsbelegDetail.AMABBDBetragFW * Faktor;
@@ -264,7 +264,7 @@ namespace GalneLor.Report.Lohn.Buchungsbeleg
                                 // account and the amount go to the single account column and to
                                 // the credit or debit amount; with neither setting both amounts
                                 // stay null and Konto stays empty.
-                                if (_itemBuchungsbelegDetail.AMABBDDurchlaufKontoSteuerung == (int)AOLOBuchungsbelegDurchlaufkontoSteuerungCodes.HabenDurchlaufkonto)
+                                if (_itemBuchungsbelegDetail.AMABBDDurchlaufKontoSteuerung == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumDurchlaufkontoSteuerung.Haben)
                                 {
                                     if (!string.IsNullOrEmpty(_itemBuchungsbelegDetail.AMALAFibuKontoHaben) && _itemBuchungsbelegDetail.AMALAFibuKontoHaben != "Unbekannt")
                                     {
@@ -279,7 +279,7 @@ namespace GalneLor.Report.Lohn.Buchungsbeleg
                                     // unlike Betrag above.
                                     BuchungsbelegDetail.BetragHaben = _itemBuchungsbelegDetail.AMABBDBetrag;
                                 }
-                                else if (_itemBuchungsbelegDetail.AMABBDDurchlaufKontoSteuerung == (int)AOLOBuchungsbelegDurchlaufkontoSteuerungCodes.SollDurchlaufkonto)
+                                else if (_itemBuchungsbelegDetail.AMABBDDurchlaufKontoSteuerung == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumDurchlaufkontoSteuerung.Soll)
                                 {
                                     if (!string.IsNullOrEmpty(_itemBuchungsbelegDetail.AMALAFibuKontoSoll) && _itemBuchungsbelegDetail.AMALAFibuKontoSoll != "Unbekannt")
                                     {

@@ -142,15 +142,15 @@ namespace GalneLor.Report.Lohn.Lohnart
                     vLohnart.FibuKonto = pDBLohnart.AMALAFibuKonto;
 
                     // Any code other than Plus or Minus leaves PlusMinus empty.
-                    if (pDBLohnart.AMALAPlusMinus == (int)Enums.AOLOPlusMinus.Plus)
+                    if (pDBLohnart.AMALAPlusMinus == (int)Model.AMAMOLOLohnart.AMAMOEnumLohnartPlusMinusTyp.Zunahme)
                         vLohnart.PlusMinus = "+";
                     else
-                        if (pDBLohnart.AMALAPlusMinus == (int)Enums.AOLOPlusMinus.Minus)
+                        if (pDBLohnart.AMALAPlusMinus == (int)Model.AMAMOLOLohnart.AMAMOEnumLohnartPlusMinusTyp.Abnahme)
                         vLohnart.PlusMinus = "-";
                     else
                         vLohnart.PlusMinus = string.Empty;
 
-                    if (pDBLohnart.AMALALohnartTyp == (int)Enums.AOLOLohnartTyp.Ueberstunden)
+                    if (pDBLohnart.AMALALohnartTyp == (int)Model.AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn)
                     {
                         // Bruttolohn is the inverse of the not-in-gross flag, and only for
                         // overtime types; all other types get null.
@@ -173,13 +173,13 @@ namespace GalneLor.Report.Lohn.Lohnart
 
                     // The two BVG flags are set as a pair: one true and the other false, or both
                     // null when neither check is selected.
-                    if (pDBLohnart.AMALABVGVorausRueck == (int)Enums.AOLOBVGVorausRueck.RueckwirkungCheck)
+                    if (pDBLohnart.AMALABVGVorausRueck == (int)Model.AMAMOLOLohnart.AMAMOEnumLohnartBVGPflichtigTyp.Rueckwirkend)
                     {
                         vLohnart.BVG_Rueckwirkend = true;
                         vLohnart.BVG_Voraussichtlich = false;
                     }
                     else
-                        if (pDBLohnart.AMALABVGVorausRueck == (int)Enums.AOLOBVGVorausRueck.VoraussichtlichCheck)
+                        if (pDBLohnart.AMALABVGVorausRueck == (int)Model.AMAMOLOLohnart.AMAMOEnumLohnartBVGPflichtigTyp.Voraussichtlich)
                     {
                         vLohnart.BVG_Rueckwirkend = false;
                         vLohnart.BVG_Voraussichtlich = true;
@@ -204,7 +204,7 @@ namespace GalneLor.Report.Lohn.Lohnart
 
                     // FAK_Abrechnung is true only when both conditions hold and otherwise null,
                     // never false.
-                    if (pDBLohnart.AMALALohnartTyp == (int)Enums.AOLOLohnartTyp.Ueberstunden && pDBLohnart.AMALABerechnungsTyp == (int)Enums.AOLOBerechnungstyp.FAKAbrechnung)
+                    if (pDBLohnart.AMALALohnartTyp == (int)Model.AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn && pDBLohnart.AMALABerechnungsTyp == (int)Model.AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FAKZulage)
                         vLohnart.FAK_Abrechnung = true;
                     else
                         vLohnart.FAK_Abrechnung = null;

@@ -137,10 +137,10 @@ namespace GalneLor.Report.Lohn.Lohnart
                         {
                             // A deep copy is kept so the row does not share state with the tracked
                             // or cached wage type object.
-                            LohnartenZeileTmp.Lohnart = _item.Lohnart.DeepClone();
+                            LohnartenZeileTmp.Lohnart = _item.Lohnart.DeepClone<AMAMOLOLohnart>();
 
                             //Spezialfall für eine Totalzeile (AMALALohnartTyp = 40, AMALABerechnungsTyp = 9)
-                            if (_item.Lohnart.AMALALohnartTyp == (int)AOLOLohnartTypen.Total && _item.Lohnart.AMALABerechnungsTyp == (int)AOLOBerechnungstypen.Total)
+                            if (_item.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Hilfszeilen && _item.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale)
                             {
                                 LohnartenZeileTmp.IstEineTotalzeile = true;
                             }

@@ -28,7 +28,7 @@ namespace GalneLor.Report.Lohn.Lohndaten
                 List<AMAMOLOLohndatenMitarbeiterAuszahlung> listlohndatenMitarbeiterAuszahlung = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(
                                 AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(pContextMandantLohn,
                                                                                 pLohndatenMitarbeiter,
-                                                                                AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.Lohnzahlung));
+                                                                                AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung));
 
                 // Prüfe ob eine Liste an Auszahlungen vorhanden ist
                 if (listlohndatenMitarbeiterAuszahlung != null && listlohndatenMitarbeiterAuszahlung.Count > 0)

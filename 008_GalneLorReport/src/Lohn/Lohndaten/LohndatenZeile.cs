@@ -43,8 +43,8 @@ namespace GalneLor.Report.Lohn.Lohndaten
                             lohndatenZeile.Bezeichnung = LohndatenLA.Lohnart.AMALABezeichnung;
 
                             // Fallabfrage Prozentzeile ausweisen
-                            if (LohndatenLA.Lohnart.AMALALohnartTyp ==  (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Total
-                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.SummeLohnartenMarker)
+                            if (LohndatenLA.Lohnart.AMALALohnartTyp ==  (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Hilfszeilen
+                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale)
                             {
                                 // A total marker line is kept later even when its amount is null
                                 // or zero.
@@ -53,22 +53,22 @@ namespace GalneLor.Report.Lohn.Lohndaten
 
                             // Fallabfrage handelt es sich um eine Lohnart die einen Prozentualen Ansatz hat ?
                             bool istProzentualerAnsatz =
-                                (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzug
-                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.Total)
-                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzug
-                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.AbzugProzent)
-                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzug
-                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.AbzugProzentBasis)
-                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzug
-                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.ZulageIndividuell
-                                    && LohndatenLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMALOEnumBerechnungsIndividuellSubTyp.Prozent)
-                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Zulage
-                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.Prozent)
-                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Vorschuss
-                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.Prozent)
-                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Zulage
-                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.ZulageAutomatisch
-                                    && LohndatenLA.Lohnart.AMALABerechnungsAutomatischSubTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsAutomatischSubTyp.Mankozulage);
+                                (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST)
+                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
+                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
+                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.IndividuellOhneVerknuepfung
+                                    && LohndatenLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent)
+                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen
+                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
+                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
+                                || (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen
+                                    && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutomatischHilfslohnart
+                                    && LohndatenLA.Lohnart.AMALABerechnungsAutomatischSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutomatischSubTyp.ZuschlaegeStundenlohn);
 
                             // The percent marker is set only when a rate exists; a percent type
                             // with a null rate gets no marker.
@@ -80,8 +80,8 @@ namespace GalneLor.Report.Lohn.Lohndaten
                             }
 
                             // Fallabfrage Sind Kinderzulagen vorhanden ?
-                            if (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Zulage
-                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.Fak)
+                            if (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen
+                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FAKZulage)
                             {
                                 // Compared with true so that a null flag counts as off.
                                 if (LohndatenLA.Lohnart.AMALAFAKMitKindDetail == true) // Detail der Kinderzulage muss ausgewiesen werden
@@ -94,8 +94,8 @@ namespace GalneLor.Report.Lohn.Lohndaten
                             }
 
                             // Fallabfrage Ergänze Datenliste wenn es sich um einen Vorschuss handelt
-                            if (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Vorschuss
-                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.VorschussAutomatischAbzugLohn)
+                            if (LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Vorschuss)
                             {
                                 // Advance details only for advances deducted automatically from
                                 // wages; other advance types have no detail list.
@@ -104,9 +104,9 @@ namespace GalneLor.Report.Lohn.Lohndaten
 
                             // Fallabfrage Ergänze Datenliste wenn es sich um einen QST-Abzug handelt
                             if (AALGlobal.GLMandantLohn.AMAMLQSTDetailAusgabeAktiv == true
-                                && LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzug
-                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOLOEnumBerechnungsTyp.Total
-                                && LohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMALOEnumBerechnungsAutoGenSubTyp.QST)
+                                && LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                && LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST
+                                && LohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.QST)
                             {
                                 // Lade QST-Einstellungen
                                 AMAMOLOLohndatenQST lohndatenQST = AMADBLOLohndatenQST.SelectOneNormalOderNachzahlung(pContextMandantLohn, pLohndatenMitarbeiter);
@@ -116,7 +116,7 @@ namespace GalneLor.Report.Lohn.Lohndaten
                                 if (lohndatenQST != null)
                                 {
                                     // Fallabfrage QST nach Mtl. QST-Modell ausgeben
-                                    if (lohndatenQST.AMALAQSTBerechnungsModellTyp == (int)AMAMOLOLohnart.AMAMOEnumQSTBerechnungsModellTyp.MonatsModell)
+                                    if (lohndatenQST.AMALAQSTBerechnungsModellTyp == (int)ASYMOKantone.AMAMOEnumQSTBerechnungsModellTyp.Monatsmodell)
                                     {
                                         // Only one of the two detail lists is filled, depending on
                                         // the calculation model; with any other model both stay
@@ -124,7 +124,7 @@ namespace GalneLor.Report.Lohn.Lohndaten
                                         lohndatenZeile.ListeLohndatenZeileQSTAbzugDetailMonatsmodell = LohndatenZeileQSTAbzugDetailMonatsmodell.GetDatenListLohndatenZeileQSTAbzugDetailMonatsmodell(pContextMandantLohn, pLohndatenkopf, pLohndatenMitarbeiter, LohndatenLA);
                                     }
                                     // Fallabfrage QST nach Jahres-QST-Modell ausgeben
-                                    else if (lohndatenQST.AMALAQSTBerechnungsModellTyp == (int)AMAMOLOLohnart.AMAMOEnumQSTBerechnungsModellTyp.JahresModell)
+                                    else if (lohndatenQST.AMALAQSTBerechnungsModellTyp == (int)ASYMOKantone.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell)
                                     {
                                         lohndatenZeile.ListeLohndatenZeileQSTAbzugDetailJahresmodell = LohndatenZeileQSTAbzugDetailJahresmodell.GetDatenListLohndatenZeileQSTAbzugDetailJahresmodell(pContextMandantLohn, pLohndatenkopf, pLohndatenMitarbeiter, LohndatenLA);
                                     }

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using DevExpress.Mvvm.Native;
 using GalneLor.Global;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;

@@ -401,10 +401,10 @@ namespace GalneLor.Report.Lohn.Lohndaten
                     {
                         switch (AALGlobal.GLMandantLohn.AMAMLDarstellungNameVorname)
                         {
-                            case (int)Enums.AOECONameVorname.VornameName:
+                            case (int)AMAMOLOMandantLohn.AMAMOEnumDarstellungNameVorname.VornameNachname:
                                 break;
 
-                            case (int)Enums.AOECONameVorname.NameVorname:
+                            case (int)AMAMOLOMandantLohn.AMAMOEnumDarstellungNameVorname.NachnameVorname:
                                 vAdrName = string.Empty;
                                 if (!string.IsNullOrEmpty(pMitarbeiterLohndaten.Name))
                                     vAdrName = pMitarbeiterLohndaten.Name;

@@ -158,7 +158,7 @@ public class LohnkontoZeile
                     {
                         // A deep clone keeps the row's wage type independent of the entity that
                         // came from the query.
-                        foLohnkontoZeileTmp.Lohnart = _item.Lohnart.DeepClone();
+                        foLohnkontoZeileTmp.Lohnart = _item.Lohnart.DeepClone<AMAMOLOLohnart>();
 
                         // Wage type 40 with calculation type 9 marks the row as a total row for
                         // the report.

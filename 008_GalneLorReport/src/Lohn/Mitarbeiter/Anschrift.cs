@@ -2,9 +2,7 @@ using System;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Model.Lohn;
 using GalneLor.Utilities;
-using GalneLor.Validation;
 using System.Diagnostics;
 
 namespace GalneLor.Report.Lohn.Mitarbeiter

@@ -1,15 +1,11 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Model.Lohn;
 using GalneLor.Utilities;
-using GalneLor.Validation;
-using GalneLor.Validation.Lohn;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using static GalneLor.Datenbank.ASYDBLand;
 namespace GalneLor.Report.Lohn.Mitarbeiter
 {
   /// <summary>

@@ -1,15 +1,12 @@
 using GalneLor.Datenbank;
 using GalneLor.Model;
-using GalneLor.Model.Lohn;
 using GalneLor.Global;
 using GalneLor.Utilities;
-using GalneLor.Validation;
 using System;
 using System.Text;
 using GalneLor.Resources;
 using System.Diagnostics;
 using System.Globalization;
-using static GalneLor.Datenbank.ASYDBLand;
 
 namespace GalneLor.Report.Lohn.Mitarbeiter
 {

@@ -440,7 +440,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                                             // own address but shows the partner's name. Changing
                                             // vMitarbeiter directly would rename the employee for
                                             // the rest of this loop.
-                                            var vMitarbeiterQST = vMitarbeiter.DeepClone();
+                                            var vMitarbeiterQST = vMitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
                                             vMitarbeiterQST.AMAMIVorname = vQST.AMAMQSTPartnerVorname;
                                             vMitarbeiterQST.AMAMIName = vQST.AMAMQSTPartnerName;
 

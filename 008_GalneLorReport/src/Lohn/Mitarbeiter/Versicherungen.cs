@@ -46,7 +46,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
             Versicherungen aDatenVersicherungen = new Versicherungen();
             AMAMOLOMitarbeiter aMitarbeiter = null;
             List<AMAMOLOMitarbeiterVersicherung> aMitarbeiterVersicherungenListe = null;
-            int aVersicherungsArt = (int) AOEnumLOVersicherungsArtCode.Unbestimmt;
+            int aVersicherungsArt = (int) AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.NichtDefiniert;
             AMAMOLOMitarbeiterVersicherung aMitarbeiterVersicherung = null;
             AMAMOLOVersicherung aVersicherung = new AMAMOLOVersicherung();
 
@@ -80,7 +80,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                             aMitarbeiterVersicherungenListe = new List<AMAMOLOMitarbeiterVersicherung>(AMADBLOMitarbeiterVersicherung.SelectAll(pContextMandantLohn, aMitarbeiter.AMAMIMitarbeiterID, pKalenderJahr));
                         }
                         //ahv
-                        aVersicherungsArt = (int)AOEnumLOVersicherungsArtCode.AHV;
+                        aVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV;
                         // Only the first AHV membership is used; any further ones are ignored.
                         aMitarbeiterVersicherung = aMitarbeiterVersicherungenListe.Where(w => w.AMAMVVersicherungsArt == aVersicherungsArt).FirstOrDefault();
                         if (aMitarbeiterVersicherung != null)
@@ -112,7 +112,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                         }
 
                         //fak
-                        aVersicherungsArt = (int)AOEnumLOVersicherungsArtCode.FAK;
+                        aVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK;
                         aMitarbeiterVersicherung = aMitarbeiterVersicherungenListe.Where(w => w.AMAMVVersicherungsArt == aVersicherungsArt).FirstOrDefault();
                         if (aMitarbeiterVersicherung != null)
                         {
@@ -129,7 +129,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                         }
 
                         //uvg
-                        aVersicherungsArt = (int)AOEnumLOVersicherungsArtCode.UVG;
+                        aVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG;
                         aMitarbeiterVersicherung = aMitarbeiterVersicherungenListe.Where(w => w.AMAMVVersicherungsArt == aVersicherungsArt).FirstOrDefault();
                         if (aMitarbeiterVersicherung != null)
                         {
@@ -163,7 +163,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                         }
 
                         //uvgz
-                        aVersicherungsArt = (int)AOEnumLOVersicherungsArtCode.UVGZ;
+                        aVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVGZ;
                         // Every UVGZ membership becomes its own entry; memberships whose insurer
                         // cannot be found are skipped, while a missing detail only leaves the code
                         // and description empty.
@@ -204,7 +204,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                         }
 
                         //ktg
-                        aVersicherungsArt = (int)AOEnumLOVersicherungsArtCode.KTG;
+                        aVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.KTG;
                         // KTG works like UVGZ: one entry per membership whose insurer is found.
                         var aMitarbeiterVersicherunungenKTG = aMitarbeiterVersicherungenListe.Where(w => w.AMAMVVersicherungsArt == aVersicherungsArt);
                         if (aMitarbeiterVersicherunungenKTG != null && aMitarbeiterVersicherunungenKTG.Any() == true)
@@ -249,7 +249,7 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                         // so the BVG block is always filled.
                         aDatenVersicherungenTxt.BVG.NichtBVG_unterstellt_versichert = aMitarbeiter.AMAMINichtBVGUnterstellt;
 
-                        aVersicherungsArt = (int)AOEnumLOVersicherungsArtCode.BVG;
+                        aVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.BVG;
                         // Each BVG membership adds a detail entry to BVGVersicherungen, in the
                         // order the list holds them.
                         var aMitarbeiterVersicherunungenBVG = aMitarbeiterVersicherungenListe.Where(w => w.AMAMVVersicherungsArt == aVersicherungsArt);

@@ -2,6 +2,7 @@ using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
 using System;
+using System.Diagnostics;
 using System.Collections.Generic;
 using System.Linq;
 

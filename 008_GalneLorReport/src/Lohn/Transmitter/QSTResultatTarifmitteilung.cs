@@ -1,14 +1,9 @@
 using GalneLor.Datenbank;
-using GalneLor.Datenbank.Statistik;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Model.Lohn;
 using GalneLor.Utilities;
-using GalneLor.Validation;
-using GalneLor.Validation.Lohn;
 using System.CodeDom;
 using System.Collections.Generic;
-using static GalneLor.Datenbank.ASYDBLand;
 
 namespace GalneLor.Report.Lohn.Transmitter
 {

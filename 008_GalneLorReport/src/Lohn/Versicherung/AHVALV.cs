@@ -76,7 +76,7 @@ namespace GalneLor.Report.Lohn.Versicherung
 			{
 				if (pJahr > 0)
 				{
-					List<AMAMOLOVersicherung> listDBVersicherung = new(AMADBLOVersicherung.SelectAllReport(pContextMandantLohn, pJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHV));
+					List<AMAMOLOVersicherung> listDBVersicherung = new(AMADBLOVersicherung.SelectAllReport(pContextMandantLohn, pJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV));
 					foreach (AMAMOLOVersicherung itemDB in listDBVersicherung)
 					{
 						// Nullable rates and wage limits are passed through as stored; only the
@@ -111,7 +111,7 @@ namespace GalneLor.Report.Lohn.Versicherung
 			}
 			catch (System.Exception ex)
 			{
-				_ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+				AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
 			}
 			return listVersicherung;
 		}

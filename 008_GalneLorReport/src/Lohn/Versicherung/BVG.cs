@@ -75,7 +75,7 @@ namespace GalneLor.Report.Lohn.Versicherung
 			}
 			catch (System.Exception ex)
 			{
-				_ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+				AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
 			}
 			return listVersicherung;
 		}

@@ -52,7 +52,7 @@ namespace GalneLor.Report.Lohn.Versicherung
                     // Only policies of the statutory accident kind are selected here; the
                     // supplementary kind is read by UVGZ through the same call with a different
                     // kind value.
-                    listVersicherung = new List<AMAMOLOVersicherung>(AMADBLOVersicherung.SelectAllReport(pContextMandantLohn, pJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UnfallversicherungNachGesetz));
+                    listVersicherung = new List<AMAMOLOVersicherung>(AMADBLOVersicherung.SelectAllReport(pContextMandantLohn, pJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG));
 
                     // Datenobjekte hinzufügen
                     foreach (AMAMOLOVersicherung versicherung in listVersicherung)
@@ -182,7 +182,7 @@ namespace GalneLor.Report.Lohn.Versicherung
                 if (pJahr > 0)
                 {
                     List<AMAMOLOVersicherung> listVersicherung = new List<AMAMOLOVersicherung>();
-                    listVersicherung = new List<AMAMOLOVersicherung>(AMADBLOVersicherung.SelectAllReport(pContextMandantLohn, pJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UnfallZusatzversicherungNachGesetz));
+                    listVersicherung = new List<AMAMOLOVersicherung>(AMADBLOVersicherung.SelectAllReport(pContextMandantLohn, pJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVGZ));
 
                     // Datenobjekte hinzufügen
                     foreach (AMAMOLOVersicherung versicherung in listVersicherung)

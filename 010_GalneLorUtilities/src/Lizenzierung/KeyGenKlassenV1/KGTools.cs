@@ -17,7 +17,6 @@ using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSUser;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSValidateKeyMeta;
 using GalneLor.Utilities.Lizenzierung.NSOnline;
 using GalneLor.Utilities.Lizenzierung.NSOnline.User;
-using GalneLor.WPFElemente;
 using DevExpress.Xpf.Core;
 using RestSharp;
 using System;

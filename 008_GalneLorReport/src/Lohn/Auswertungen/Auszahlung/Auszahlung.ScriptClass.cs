@@ -91,7 +91,7 @@ namespace GalneLor.Report.Lohn.Auswertungen.Auszahlung
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), pInMessageArea: true, pInformationsText: "");
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
 
             return lZahlungsauftrag;

@@ -1,6 +1,5 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Global.Enumerations;
 using GalneLor.Model;
 using GalneLor.Report.Lohn.Kalenderjahr;
 using GalneLor.Report.Lohn.Mitarbeiter;
@@ -74,7 +73,7 @@ namespace GalneLor.Report.Lohn.Auswertungen.Mitarbeiter
             string _bezPeriode = string.Empty;
             // These locals live outside the loop, so values from an earlier payout carry over when
             // a later one sets neither source.
-            AALStrukAuszahlung.AALEnumAuszahlungHerkunft _auszahlungsHerkunft = AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Default;
+            AALStrukAuszahlung.AALEnumAuszahlungHerkunft _auszahlungsHerkunft = AALStrukAuszahlung.AALEnumAuszahlungHerkunft.NichtDefiniert;
 
             try
             {
@@ -106,7 +105,7 @@ namespace GalneLor.Report.Lohn.Auswertungen.Mitarbeiter
                             {
                                 if (aAuszahlung.LohndatenMitarbeiterAuszahlung != null)
                                 {
-                                    _auszahlungsHerkunft = AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnauszahlung;
+                                    _auszahlungsHerkunft = AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung;
                                     _mitarbeiterID = aAuszahlung.LohndatenMitarbeiterAuszahlung.AMAMIMitarbeiterID;
                                 }
                             }
@@ -148,7 +147,7 @@ namespace GalneLor.Report.Lohn.Auswertungen.Mitarbeiter
                                         }
                                     }
 
-                                    if (_auszahlungsHerkunft == AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnauszahlung)
+                                    if (_auszahlungsHerkunft == AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                                     {
                                         if (aAuszahlung.LohndatenMitarbeiterAuszahlung != null)
                                         {
@@ -192,7 +191,7 @@ namespace GalneLor.Report.Lohn.Auswertungen.Mitarbeiter
                                             // Only these two advance types produce a filled
                                             // receipt; any other type still gets added, but with
                                             // only the title and date set.
-                                            if (aAuszahlung.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AALEnumVorschuss.VorschussTyp.Vorschuss)
+                                            if (aAuszahlung.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss)
                                             {
                                                 _mitarbeiterBarQuittung.Bezeichnung = AOResource.COM_VorrschussTyp_Vorschuss;
                                                 _mitarbeiterBarQuittung.Betrag = aAuszahlung.MitarbeiterVorschuss.AMAMVBetrag ?? 0;
@@ -201,7 +200,7 @@ namespace GalneLor.Report.Lohn.Auswertungen.Mitarbeiter
                                                 _mitarbeiterBarQuittung.Waehrung = aAuszahlung.MitarbeiterVorschuss.AMAMVKWrgISOCode;
                                                 _mitarbeiterBarQuittung.NameUnterschrift = _mitarbeiter.AMAMIName.Trim() + " " + _mitarbeiter.AMAMIVorname.Trim();
                                             }
-                                            else if (aAuszahlung.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AALEnumVorschuss.VorschussTyp.AusserordentlicheRueckzahlung)
+                                            else if (aAuszahlung.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung)
                                             {
                                                 _mitarbeiterBarQuittung.Bezeichnung = AOResource.COM_VorrschussTyp_AusserordentlicheRueckzahlung;
                                                 // An extraordinary repayment is money flowing back

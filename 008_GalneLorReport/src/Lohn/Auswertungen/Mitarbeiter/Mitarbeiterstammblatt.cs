@@ -3,15 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Mvvm;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraReports.UserDesigner;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Core;
-using DevExpress.XtraReports.Native.Data;
-using DevExpress.Data.Filtering;
-using DevExpress.Data.Utils;
-using DevExpress.XtraReports.Design;
-using DevExpress.XtraReports.Native.Data.ModelLinq;
 using GalneLor.Utilities;
 using GalneLor.Datenbank;
 using GalneLor.Model;
@@ -163,7 +156,7 @@ public class Mitarbeiterstammblatt
             // Any failure, including a null selection list or a failed database call, is only
             // logged here. The method then returns the list as it stands, so the caller gets an
             // empty list instead of an exception.
-            AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, items: ex.GetBaseException().ToString(), bDBAccess: true, customExtension: "");
+            AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
         }
         return ListeMitarbeiterstammblatt;
     }

@@ -2,18 +2,8 @@
 using System;
 using System.Collections.Generic;
 using DevExpress.Mvvm;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraReports.UserDesigner;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Core;
-using DevExpress.XtraReports.Native.Data;
-using DevExpress.Data.Filtering;
-using DevExpress.Data.Utils;
-using DevExpress.XtraReports.Design;
-using DevExpress.XtraReports.Native.Data.ModelLinq;
-using DevExpress.DataAccess.ConnectionParameters;
-using DevExpress.DataAccess.Sql;
-using DevExpress.DataProcessing;
 using GalneLor.Utilities;
 using GalneLor.Datenbank;
 using GalneLor.Model;
@@ -81,7 +71,7 @@ public class MitarbeiterstammblattLeer
         {
             // Errors are logged and swallowed. The caller then receives an empty list and the form
             // prints without header data.
-            AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, items: ex.GetBaseException().ToString(), bDBAccess: true, customExtension: "");
+            AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
         }
         return ListeMitarbeiterstammblattLeer;
     }

@@ -3,7 +3,6 @@ using GalneLor.Global;
 using GalneLor.Model;
 using DevExpress.XtraReports.UI;
 using System.Collections.Generic;
-using DevExpress.DataAccess.ObjectBinding;
 using DevExpress.Data;
 using System;
 

@@ -1,0 +1,40 @@
+using System.Windows;
+
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Reports.UserDesigner;
+
+using GalneLor.Model;
+using GalneLor.Utilities;
+
+namespace GalneLor.Report
+{
+    /// <summary>
+    /// The end-user designer window that AOREReportTool.StartReportDesignTool opens (modal) on one
+    /// layout of the client DB.
+    /// </summary>
+    public partial class WIReportDesigner : DXWindow, IAOCleanup
+    {
+        /// <summary>The layout being designed, with the data source of its report type bound.</summary>
+        public AMAMOLOReport MReport { get; set; }
+
+        public WIReportDesigner()
+        {
+            InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            _ = gridMain.Children.Add(new ReportDesigner() { Report = MReport?.Report });
+        }
+
+        public void AOCleanup()
+        {
+            if (DataContext != null)
+            {
+                ((IAOCleanup)DataContext).AOCleanup();
+                DataContext = null;
+            }
+            MReport = null;
+        }
+    }
+}

@@ -1,0 +1,177 @@
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Model;
+using GalneLor.Utilities;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace GalneLor.Tests
+{
+    /// <summary>
+    /// 010 Utilities on SQLite in a temp folder: the QST tariff reader (J25) and the rules the payroll
+    /// rests on (rounding, input locks of wage types, church-tax letter).
+    /// </summary>
+    public class UtilitiesTests : IDisposable
+    {
+        private readonly string mOrdner;
+        private readonly string mAltesDatenbankSystem;
+        private readonly string mAltApplikation;
+        private readonly string mAltMandant;
+        private readonly AMAMOLOMandantLohn mAltMandantLohn;
+
+        public UtilitiesTests()
+        {
+            mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorUtilitiesTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mOrdner);
+            mAltesDatenbankSystem = AALGlobal.GLDatenbankSystem;
+            mAltApplikation = AALGlobal.GLDatenbankApplikationConnectionString;
+            mAltMandant = AALGlobal.GLDatenbankMandantConnectionString;
+            mAltMandantLohn = AALGlobal.GLMandantLohn;
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
+        }
+
+        public void Dispose()
+        {
+            AALGlobal.GLDatenbankSystem = mAltesDatenbankSystem;
+            AALGlobal.GLDatenbankApplikationConnectionString = mAltApplikation;
+            AALGlobal.GLDatenbankMandantConnectionString = mAltMandant;
+            AALGlobal.GLMandantLohn = mAltMandantLohn;
+            SqliteConnection.ClearAllPools();
+            try { Directory.Delete(mOrdner, true); } catch (IOException) { }
+        }
+
+        private string ConnectionString(string pName)
+        {
+            return new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, pName + ".sqlite"), Mode = SqliteOpenMode.ReadWriteCreate, ForeignKeys = true }.ToString();
+        }
+
+        /// <summary>Application DB and a client DB whose QST settings of 2024 hold the canton ZH.</summary>
+        private AOMandantLohnContextCore ErstelleDatenbanken()
+        {
+            AALGlobal.GLDatenbankApplikationConnectionString = ConnectionString("Applikation");
+            AALGlobal.GLDatenbankMandantConnectionString = ConnectionString("Mandant");
+            using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
+            {
+                lRepository.DatabaseCreate();
+            }
+
+            using (AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                lRepository.DatabaseCreate();
+            }
+
+            AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            lContext.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2024, AMAKJBezeichnung = "2024" });
+            lContext.Add(new AMAMOLOMandantQST { AMAKJJahr = 2024, AMAMQQSTKantonCD = "ZH", AMAMQQSTID = "ZH-123" });
+            lContext.SaveChanges();
+            return lContext;
+        }
+
+        private static string Tarifzeile(string pCode, string pAb, string pSchritt, string pProzent)
+        {
+            // 06, transaction 01, canton, code (10), valid from, income from, step, sex, children,
+            // minimum tax, rate, status.
+            return "0601ZH" + pCode.PadRight(10) + "20240101" + pAb + pSchritt + " " + "00" + "000000000" + pProzent + "   ";
+        }
+
+        private string SchreibeTarifdatei(int pAnzahlGemeldet, string pGueltigJahr = "2024")
+        {
+            string[] zeilen =
+            {
+                "00ZHKantonales Steueramt Zuerich                 20231201",
+                Tarifzeile("A0N", "000000000", "000100000", "00000").Replace("20240101", pGueltigJahr + "0101"),
+                Tarifzeile("A0N", "000100000", "000010000", "01250").Replace("20240101", pGueltigJahr + "0101"),
+                Tarifzeile("B1Y", "000000000", "000200000", "00310").Replace("20240101", pGueltigJahr + "0101"),
+                "99" + pAnzahlGemeldet.ToString("00000000"),
+            };
+            string datei = Path.Combine(mOrdner, "tar24zh.txt");
+            File.WriteAllLines(datei, zeilen);
+            return datei;
+        }
+
+        [Fact]
+        public void QuellensteuerTarifeEinlesen_LiestTarifdateiInApplikationsDB()
+        {
+            using AOMandantLohnContextCore lContext = ErstelleDatenbanken();
+
+            AALStrukTestListQSTTarife lResult = AOUTools.QuellensteuerTarifeEinlesen(lContext, SchreibeTarifdatei(3), 2024);
+
+            Assert.True(string.IsNullOrEmpty(lResult.Message), lResult.Message);
+            Assert.Equal("ZH", lResult.Kanton);
+            Assert.Equal(3, lResult.AnzahlRecords);
+
+            using AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
+            List<AAPMOQuellensteuerTarife> lTarife = AAPDBQuellensteuerTarife.SelectAll(lApplikation, 2024, "ZH").OrderBy(o => o.AAPQTID).ToList();
+            Assert.Equal(3, lTarife.Count);
+            AAPMOQuellensteuerTarife lZweite = lTarife[1];
+            Assert.Equal("A0N", lZweite.AAPQTCode);
+            Assert.Equal("A", lZweite.AAPQTTarifgruppe);
+            Assert.Equal("N", lZweite.AAPQTKirchensteuer);
+            Assert.Equal(1000m, lZweite.AAPQTSteuerbaresEinkommenAb);
+            Assert.Equal(1100m, lZweite.AAPQTSteuerbaresEinkommenBis);
+            Assert.Equal(12.5d, lZweite.AAPQTSteuerProzent);
+
+            // The same canton and year a second time is refused, the rows stay as they are.
+            AALStrukTestListQSTTarife lNochmals = AOUTools.QuellensteuerTarifeEinlesen(lContext, SchreibeTarifdatei(3), 2024);
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_Kanton_bereits_vorhanden, lNochmals.Message);
+            Assert.Equal(3, AAPDBQuellensteuerTarife.SelectAll(lApplikation, 2024, "ZH").Count);
+        }
+
+        [Fact]
+        public void QuellensteuerTarifeEinlesen_FehlerhafteDateiOderFehlenderKanton_SchreibtNichts()
+        {
+            using AOMandantLohnContextCore lContext = ErstelleDatenbanken();
+
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_Anzahl_stimmt_nicht,
+                         AOUTools.QuellensteuerTarifeEinlesen(lContext, SchreibeTarifdatei(4), 2024).Message);
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_in_Kalenderjahr,
+                         AOUTools.QuellensteuerTarifeEinlesen(lContext, SchreibeTarifdatei(3, "2023"), 2024).Message);
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_Datei_nicht_gefunden,
+                         AOUTools.QuellensteuerTarifeEinlesen(lContext, Path.Combine(mOrdner, "fehlt.txt"), 2024).Message);
+
+            // A year in which the client has no QST settings for the canton.
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_QST_ID_Nicht_Vorhanden,
+                         AOUTools.QuellensteuerTarifeEinlesen(lContext, SchreibeTarifdatei(3, "2025"), 2025).Message);
+
+            using AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
+            Assert.Empty(AAPDBQuellensteuerTarife.SelectAll(lApplikation, 2024, "ZH"));
+            Assert.Empty(AAPDBQuellensteuerTarife.SelectAll(lApplikation, 2025, "ZH"));
+        }
+
+        [Fact]
+        public void Rundung_FolgtDerRundungDesMandanten()
+        {
+            AALGlobal.GLMandantLohn = new AMAMOLOMandantLohn { AMAMLRundung = (int)AMAMOLOMandantLohn.AMAMOEnumRundung.Rappen05 };
+            Assert.Equal(10.05m, AOUTools.Rundung(10.03m));
+            Assert.Equal(10.00m, AOUTools.Rundung(10.02m));
+
+            AALGlobal.GLMandantLohn = new AMAMOLOMandantLohn { AMAMLRundung = (int)AMAMOLOMandantLohn.AMAMOEnumRundung.Rappen01 };
+            Assert.Equal(10.03m, AOUTools.Rundung(10.034m));
+            Assert.Equal(10.04m, AOUTools.Rundung(10.035m));
+        }
+
+        [Fact]
+        public void EingabeGesperrt_SperrtWasDieBerechnungErmittelt()
+        {
+            AALStrukLohnartzeile lFix = AOUTools.EingabeGesperrt(new AMAMOLOLohnart { AMALABerechnungsTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FixerBetrag });
+            Assert.False(lFix.IsBetragGesperrt);
+            Assert.True(lFix.IsAnsatzGesperrt);
+
+            AALStrukLohnartzeile lMengeAnsatz = AOUTools.EingabeGesperrt(new AMAMOLOLohnart { AMALABerechnungsTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz });
+            Assert.False(lMengeAnsatz.IsBasisMengeGesperrt);
+            Assert.False(lMengeAnsatz.IsAnsatzGesperrt);
+            Assert.True(lMengeAnsatz.IsBetragGesperrt);
+
+            AALStrukLohnartzeile lVordefiniert = AOUTools.EingabeGesperrt(new AMAMOLOLohnart
+            {
+                AMALABerechnungsTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent,
+                AMALABerechnungsProzentSubTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert
+            });
+            Assert.False(lVordefiniert.IsBasisMengeGesperrt);
+            Assert.True(lVordefiniert.IsAnsatzGesperrt);
+
+            AALStrukLohnartzeile lAuto = AOUTools.EingabeGesperrt(new AMAMOLOLohnart { AMALABerechnungsTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST });
+            Assert.True(lAuto.IsBasisMengeGesperrt && lAuto.IsAnsatzGesperrt && lAuto.IsBetragGesperrt);
+        }
+    }
+}
