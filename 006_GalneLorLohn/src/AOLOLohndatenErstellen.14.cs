@@ -5,7 +5,6 @@ using GalneLor.Utilities;
 using System;
 using System.Diagnostics;
 using System.Linq;
-using static GalneLor.Global.AALGlobalTypDefinitionen;
 
 namespace GalneLor.Lohn;
 

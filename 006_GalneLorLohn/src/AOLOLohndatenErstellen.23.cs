@@ -1,8 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.ViewModel;
 using GalneLor.Model;
-using GalneLor.Brirelio.SaveReadFile;
 using GalneLor.Utilities;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.UIComponents;
 using GalneLor.Model;
-using GalneLor.Model.Identity;
-using GalneLor.Model.NotDb;
 using GalneLor.Utilities;
 using System.Data.Common;
 using System.Security.Cryptography;

@@ -4,7 +4,6 @@ using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Report;
-using GalneLor.Report.Controls;
 using GalneLor.Resources;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;

@@ -13,7 +13,6 @@ using global::GalneLor.Resources.Resources;
 using global::GalneLor.Utilities;
 using global::GalneLor.Utilities.Pain_001.V03;
 
-using static global::GalneLor.Lohn.AOLOEnumeration;
 
 namespace GalneLor.Lohn
 {

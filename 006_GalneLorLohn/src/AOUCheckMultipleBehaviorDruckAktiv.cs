@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Markup;
-using GalneLor.Datenbank.WinERP;
 using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Grid;
 using System.Collections.Specialized;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Markup;
-using GalneLor.Datenbank.WinERP;
 using GalneLor.Global;
 using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Grid;

@@ -7,7 +7,6 @@ namespace GalneLor.Lohn
     using GalneLor.Datenbank;
     using GalneLor.Global;
     using GalneLor.Model;
-    using GalneLor.Report.Global;
     using GalneLor.Resources.Resources;
     using GalneLor.Utilities;
     using GalneLor.Utilities.AOMessage;

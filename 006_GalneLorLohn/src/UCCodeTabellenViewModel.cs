@@ -597,7 +597,7 @@ namespace GalneLor.Lohn
                     // The dialog gets a deep clone, so edits that are cancelled never touch the
                     // row shown in the grid. The list only changes when the dialog sends back a
                     // Set message.
-                    cWIAbteilungDetailViewModel.StartAbteilung = AktuelleAbteilung.DeepClone();
+                    cWIAbteilungDetailViewModel.StartAbteilung = AktuelleAbteilung.DeepClone<AMAMOLOAbteilung>();
                 }
 
                 wIAbteilungDetailView.Owner = Application.Current.MainWindow;
@@ -845,7 +845,7 @@ namespace GalneLor.Lohn
                     // The dialog gets a deep clone, so edits that are cancelled never touch the
                     // row shown in the grid. The list only changes when the dialog sends back a
                     // Set message.
-                    cWIGruppeDetailViewModel.StartGruppe = AktuelleGruppe.DeepClone();
+                    cWIGruppeDetailViewModel.StartGruppe = AktuelleGruppe.DeepClone<AMAMOLOGruppe>();
                 }
                 wIGruppeDetailView.Owner = Application.Current.MainWindow;
                 wIGruppeDetailView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -1085,7 +1085,7 @@ namespace GalneLor.Lohn
                     // The dialog gets a deep clone, so edits that are cancelled never touch the
                     // row shown in the grid. The list only changes when the dialog sends back a
                     // Set message.
-                    cWISpracheDetailViewModel.StartSprache = AktuelleSprache.DeepClone();
+                    cWISpracheDetailViewModel.StartSprache = AktuelleSprache.DeepClone<AMAMOLOSprache>();
                 }
                 wISpracheDetailView.Owner = Application.Current.MainWindow;
                 wISpracheDetailView.WindowStartupLocation = WindowStartupLocation.CenterOwner;

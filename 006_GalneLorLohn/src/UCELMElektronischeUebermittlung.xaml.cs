@@ -8,7 +8,7 @@ using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.Input;
 using DevExpress.Xpf.WindowsUI;
 using Microsoft.EntityFrameworkCore;
-using Brirelio.Elm.Transmitter.Proxy.Sd20130514;
+using Brirelio.Transmitter._20130514.Reference;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -978,7 +978,7 @@ namespace GalneLor.Lohn
             string jobKey = string.Empty;
             DateTime jobDatum = DateTime.Now;
             AMAMOLOTransmitterJobKopf transmitterJobDB = null;
-            Brirelio.Transmitter._20130514.Reference.PlausibleNotificationsType plausibiliatsergebnis = new Brirelio.Transmitter._20130514.Reference.PlausibleNotificationsType();
+            GalneLor.Lohn.Version_4.PlausibleNotificationsType plausibiliatsergebnis = new GalneLor.Lohn.Version_4.PlausibleNotificationsType();
             try
             {
                 this.VisibilityButtonUebermittlingStarten = Visibility.Collapsed;
@@ -1363,7 +1363,7 @@ namespace GalneLor.Lohn
                             if (getStatusDeclareSalary.GetStatusFromDeclareSalaryOK == true)
                             {
                                 //==== Prüfungen was passiert ist ====
-                                if (getStatusDeclareSalary.Response.PlausibilityState.Item is Brirelio.Transmitter._20130514.Reference.EmptyType)
+                                if (getStatusDeclareSalary.Response.PlausibilityState.Item is GalneLor.Lohn.Version_4.EmptyType)
                                 {
                                     // An empty plausibility result stores false for the
                                     // plausibility flag.
@@ -1631,9 +1631,9 @@ namespace GalneLor.Lohn
                         // Only a PlausibleNotificationsType result is passed on for
                         // per-institution processing. An EmptyType result means no plausibility
                         // outcome is available yet.
-                        if (getStatusDeclareSalary.Response.PlausibilityState.Item is Brirelio.Transmitter._20130514.Reference.PlausibleNotificationsType)
+                        if (getStatusDeclareSalary.Response.PlausibilityState.Item is GalneLor.Lohn.Version_4.PlausibleNotificationsType)
                         {
-                            plausibiliatsergebnis = (Brirelio.Transmitter._20130514.Reference.PlausibleNotificationsType)getStatusDeclareSalary.Response.PlausibilityState.Item;
+                            plausibiliatsergebnis = (GalneLor.Lohn.Version_4.PlausibleNotificationsType)getStatusDeclareSalary.Response.PlausibilityState.Item;
                             // Per-institution processing uses the last poll's plausibility result
                             // and its transmission date.
                             AOLOELM.VerarbeitungGetStatusAlleInstitutionen(transmitterJobDB,
@@ -1648,7 +1648,7 @@ namespace GalneLor.Lohn
                         {
                             // An empty plausibility result after the last attempt means the checks
                             // were not yet finished.
-                            if (getStatusDeclareSalary.Response.PlausibilityState.Item is Brirelio.Transmitter._20130514.Reference.EmptyType)
+                            if (getStatusDeclareSalary.Response.PlausibilityState.Item is GalneLor.Lohn.Version_4.EmptyType)
                             {
                                 this.Meldung = AOResource.TXT_Distributor_Pruefungen_nocht_abgeschlossen;
                             }
@@ -1696,7 +1696,7 @@ namespace GalneLor.Lohn
             string jobKey = string.Empty;
             DateTime jobDatum = DateTime.Now;
             AMAMOLOTransmitterJobKopf transmitterJobDB = null;
-            Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType plausibiliatsergebnis = new Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType();
+            GalneLor.Lohn.Version_5_1.PlausibleNotificationsType plausibiliatsergebnis = new GalneLor.Lohn.Version_5_1.PlausibleNotificationsType();
             try
             {
                 this.VisibilityButtonUebermittlingStarten = Visibility.Collapsed;
@@ -2049,7 +2049,7 @@ namespace GalneLor.Lohn
                             if (getStatusDeclareSalary.GetStatusFromDeclareSalaryOK == true)
                             {
                                 //==== Prüfungen was passiert ist ====
-                                if (getStatusDeclareSalary.Response.PlausibilityState.Item is Brirelio.Transmitter._20200220.Reference.EmptyType)
+                                if (getStatusDeclareSalary.Response.PlausibilityState.Item is GalneLor.Lohn.Version_5_1.EmptyType)
                                 {
                                     transmitterJobDB.AMATKValPlauPruefungOK = false;
                                     AMADBLOTransmitterJobKopf.Update(dbContext, transmitterJobDB, false);
@@ -2143,8 +2143,8 @@ namespace GalneLor.Lohn
 
                                         if (getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Error != null)
                                         {
-                                            List<Brirelio.Transmitter._20200220.Reference.NotificationType> notifikation = new List<Brirelio.Transmitter._20200220.Reference.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Error);
-                                            foreach (Brirelio.Transmitter._20200220.Reference.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_5_1.NotificationType> notifikation = new List<GalneLor.Lohn.Version_5_1.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Error);
+                                            foreach (GalneLor.Lohn.Version_5_1.NotificationType notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
@@ -2165,8 +2165,8 @@ namespace GalneLor.Lohn
                                         // Warnings are stored without the fault code.
                                         if (getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning != null)
                                         {
-                                            List<Brirelio.Transmitter._20200220.Reference.NotificationType> notifikation = new List<Brirelio.Transmitter._20200220.Reference.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning);
-                                            foreach (Brirelio.Transmitter._20200220.Reference.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_5_1.NotificationType> notifikation = new List<GalneLor.Lohn.Version_5_1.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning);
+                                            foreach (GalneLor.Lohn.Version_5_1.NotificationType notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
@@ -2183,8 +2183,8 @@ namespace GalneLor.Lohn
                                         // Infos are stored without the fault code.
                                         if (getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info != null)
                                         {
-                                            List<Brirelio.Transmitter._20200220.Reference.NotificationType> notifikation = new List<Brirelio.Transmitter._20200220.Reference.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info);
-                                            foreach (Brirelio.Transmitter._20200220.Reference.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_5_1.NotificationType> notifikation = new List<GalneLor.Lohn.Version_5_1.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info);
+                                            foreach (GalneLor.Lohn.Version_5_1.NotificationType notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
@@ -2286,9 +2286,9 @@ namespace GalneLor.Lohn
                     {
                         // Only a plausibility result with notifications is processed per
                         // institution.
-                        if (getStatusDeclareSalary.Response.PlausibilityState.Item is Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType)
+                        if (getStatusDeclareSalary.Response.PlausibilityState.Item is GalneLor.Lohn.Version_5_1.PlausibleNotificationsType)
                         {
-                            plausibiliatsergebnis = (Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType)getStatusDeclareSalary.Response.PlausibilityState.Item;
+                            plausibiliatsergebnis = (GalneLor.Lohn.Version_5_1.PlausibleNotificationsType)getStatusDeclareSalary.Response.PlausibilityState.Item;
                             // Per-institution processing with the last plausibility result and the
                             // transmission date.
                             AOLOELMV5_1.VerarbeitungGetStatusAlleInstitutionen(transmitterJobDB,
@@ -2301,7 +2301,7 @@ namespace GalneLor.Lohn
                         {
                             // An empty plausibility result here means the checks were still
                             // running at the last poll.
-                            if (getStatusDeclareSalary.Response.PlausibilityState.Item is Brirelio.Transmitter._20200220.Reference.EmptyType)
+                            if (getStatusDeclareSalary.Response.PlausibilityState.Item is GalneLor.Lohn.Version_5_1.EmptyType)
                             {
                                 this.Meldung = AOResource.TXT_Distributor_Pruefungen_nocht_abgeschlossen;
                             }

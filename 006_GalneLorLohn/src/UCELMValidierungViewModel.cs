@@ -12,10 +12,8 @@ using GalneLor.Resources.Resources;
 using GalneLor.Model;
 using GalneLor.Datenbank;
 using GalneLor.Utilities;
-using GalneLor.Print;
 using System.Security.Cryptography;
 using Brirelio;
-using GalneLor.Global.Transmitter;
 using System.Data.Common;
 using GalneLor.Report;
 

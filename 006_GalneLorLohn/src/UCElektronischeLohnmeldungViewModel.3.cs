@@ -19,26 +19,22 @@ using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Dialogs;
 using DevExpress.Xpf.WindowsUI;
 using Microsoft.EntityFrameworkCore;
-using Brirelio.Elm.Transmitter.Proxy.Sd20130514;
+using Brirelio.Transmitter._20130514.Reference;
 using Brirelio.Transmitter._20130514;
 using static GalneLor.Global.AALGlobal;
 using static GalneLor.Global.AOTransStrukELMEinstellungen;
 using static GalneLor.Lohn.ELM.V4.AOLOELM;
-using static GalneLor.Report.AALReportGlobal;
 using static GalneLor.Utilities.AOUTools;
 using static GalneLor.Model.AMAMOLOTransmitterJobKopf;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobDetail;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobKopf;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobKopfMeldung;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobInstitution;
-using static GalneLor.Datenbank.AMADBLOTransmitterJobPerson;
-using static GalneLor.Datenbank.AMADBLOTransmitterJobPersonMeldung;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobInstitutionMeldung;
-using static GalneLor.Datenbank.AMADBLOTransmitterJobPersonLohnposition;
 using DevExpress.Xpf.LayoutControl;
 using System.ComponentModel;
 using System.Xml;
-using NotificationType = Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.NotificationType;
+using NotificationType = GalneLor.Lohn.Version_4.NotificationType;
 // System.Windows.MessageBox hat einen Konflikt in den beiden Programmen, darum hier diese Zeilen!
 using MessageBox = DevExpress.Xpf.WindowsUI.WinUIMessageBox;
 
@@ -315,7 +311,7 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                             // failed. Any other item type marks it as passed. This reads Response
                             // before the null check below.
                             if (lAOTransStrukELMGetStatusFromDeclareSalary.Response.PlausibilityState.Item.GetType() ==
-                                typeof(Brirelio.Transmitter._20130514.Reference.EmptyType))
+                                typeof(GalneLor.Lohn.Version_4.EmptyType))
                             {
                                 AktuellerJobKopf.TransmitterJobKopf.AMATKValPlauPruefungOK = false;
                                 Update(lAOMandantLohnContextCore, AktuellerJobKopf.TransmitterJobKopf, false);
@@ -367,14 +363,14 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                 // back from the database, so the grid shows the stored state
                                 // rather than the in-memory one.
                                 if (lAOTransStrukELMGetStatusFromDeclareSalary.Response.PlausibilityState.Item
-                                        .GetType() == typeof(Brirelio.Transmitter._20130514.Reference.PlausibleNotificationsType))
+                                        .GetType() == typeof(GalneLor.Lohn.Version_4.PlausibleNotificationsType))
                                 {
-                                    Brirelio.Transmitter._20130514.Reference.PlausibleNotificationsType
+                                    GalneLor.Lohn.Version_4.PlausibleNotificationsType
                                         lPlausibleNotificationsType =
                                             new Brirelio.Transmitter._20130514.Reference.
                                                 PlausibleNotificationsType();
                                     lPlausibleNotificationsType =
-                                        (Brirelio.Transmitter._20130514.Reference.PlausibleNotificationsType)
+                                        (GalneLor.Lohn.Version_4.PlausibleNotificationsType)
                                         lAOTransStrukELMGetStatusFromDeclareSalary.Response.PlausibilityState.Item;
 
                                     AOLOELM.VerarbeitungGetStatusAlleInstitutionen(

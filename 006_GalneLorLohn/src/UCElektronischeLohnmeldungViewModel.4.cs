@@ -1,9 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.ELM.V4_0;
 using GalneLor.Lohn.ELM.V5_1;
 using GalneLor.Model;
-using GalneLor.Report.AMA.AMAOLO.Reports;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -134,7 +132,7 @@ namespace GalneLor.Lohn
                                     if (getStatusFromDeclareSalaryResponse.GetStatusFromDeclareSalaryOK)
                                     {
                                         //war ok
-                                        if (getStatusFromDeclareSalaryResponse.Response.PlausibilityState.Item.GetType() == typeof(Brirelio.Transmitter._20200220.Reference.EmptyType))
+                                        if (getStatusFromDeclareSalaryResponse.Response.PlausibilityState.Item.GetType() == typeof(GalneLor.Lohn.Version_5_1.EmptyType))
                                         {
                                             AktuellerJobKopf.TransmitterJobKopf.AMATKValPlauPruefungOK = false;
                                             AMADBLOTransmitterJobKopf.Update(ctx, AktuellerJobKopf.TransmitterJobKopf, false);
@@ -187,12 +185,12 @@ namespace GalneLor.Lohn
                                             // states of the individual recipients. Other item
                                             // types leave the recipient list on screen unchanged.
                                             if (getStatusFromDeclareSalaryResponse.Response.PlausibilityState.Item.GetType() ==
-                                                typeof(Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType))
+                                                typeof(GalneLor.Lohn.Version_5_1.PlausibleNotificationsType))
                                             {
 
                                                 //Antwort beinhaltet die Status zu den Institutionen
-                                                Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType notificationsType = new Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType();
-                                                notificationsType = (Brirelio.Transmitter._20200220.Reference.PlausibleNotificationsType)getStatusFromDeclareSalaryResponse.Response.PlausibilityState.Item;
+                                                GalneLor.Lohn.Version_5_1.PlausibleNotificationsType notificationsType = new GalneLor.Lohn.Version_5_1.PlausibleNotificationsType();
+                                                notificationsType = (GalneLor.Lohn.Version_5_1.PlausibleNotificationsType)getStatusFromDeclareSalaryResponse.Response.PlausibilityState.Item;
 
                                                 // The transmission date of the response is passed
                                                 // along so each recipient state is stamped with the
@@ -298,7 +296,7 @@ namespace GalneLor.Lohn
                                                     // Only error rows get the fault state code in front
                                                     // of the text, for example "Code / description".
                                                     // Warning and info rows store the bare description.
-                                                    List<Brirelio.Transmitter._20200220.Reference.NotificationType>? fehlerErrors =
+                                                    List<GalneLor.Lohn.Version_5_1.NotificationType>? fehlerErrors =
                                                         new(getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultState.Error);
 
                                                     foreach (var notificationError in fehlerErrors)
@@ -321,7 +319,7 @@ namespace GalneLor.Lohn
                                                 //Warnings
                                                 if (getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultState.Warning is not null)
                                                 {
-                                                    List<Brirelio.Transmitter._20200220.Reference.NotificationType>? fehlerWarnings =
+                                                    List<GalneLor.Lohn.Version_5_1.NotificationType>? fehlerWarnings =
                                                         new(getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultState.Warning);
 
                                                     foreach (var notificationError in fehlerWarnings)
@@ -344,7 +342,7 @@ namespace GalneLor.Lohn
                                                 //Infos
                                                 if (getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultState.Info is not null)
                                                 {
-                                                    List<Brirelio.Transmitter._20200220.Reference.NotificationType>? fehlerInfo =
+                                                    List<GalneLor.Lohn.Version_5_1.NotificationType>? fehlerInfo =
                                                         new(getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultState.Info);
 
                                                     foreach (var notificationError in fehlerInfo)

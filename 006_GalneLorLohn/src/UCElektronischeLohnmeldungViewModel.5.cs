@@ -7,7 +7,7 @@ using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using DevExpress.Xpf.WindowsUI;
 using Microsoft.EntityFrameworkCore;
-using Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer;
+using GalneLor.Lohn.Version_4;
 using Brirelio.Elm.Viewgen.Shared;
 using Brirelio.Transmitter._20130514;
 using Brirelio.Transmitter._20130514.Reference;

@@ -1,14 +1,10 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.Drucken;
 using GalneLor.Lohn.ELM;
 using GalneLor.Lohn.ELM.V4;
 using GalneLor.Lohn.ELM.V5_1;
-using GalneLor.Lohn.Stammdaten;
 using GalneLor.Model;
 using GalneLor.Resources.Resources;
-using GalneLor.UICommon;
-using GalneLor.UICommon.UIModels;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.DependencyInjection;
@@ -24,16 +20,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
-using www.brirelio.ch.schema.sd._20130514.BaseDataTypes1;
 
 using static GalneLor.Utilities.AOUTools;
 using Brirelio.Transmitter;
 using Brirelio.Transmitter._20200220;
 using System.Xml;
-using GalneLor.Lohn.Drucken.Steuerzertifikat;
 using Brirelio.Elm.Viewgen.Plugin.Report.Qst;
-using GalneLor.Report.Viewer;
-using GalneLor.Lohn.Drucken.Report;
 
 using Brirelio.Elm.Viewgen.Plugin.Report.Ahv;
 
@@ -136,7 +128,7 @@ namespace GalneLor.Lohn
 
                         ELMKonfiguration.XMLStream = Stream;
 
-                        Brirelio.Transmitter._20200220.Reference.DomainIdentificationType DomainIdent = GetDomainIdentifikationV5(pRowData);
+                        GalneLor.Lohn.Version_5_1.DomainIdentificationType DomainIdent = GetDomainIdentifikationV5(pRowData);
 
                         AOTransStrukELMGetResultFromDeclareSalary Response = AOLOELMV5_1.GetResultFromDeclareSalary(ELMKonfiguration, DomainIdent);
 

@@ -18,7 +18,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobDetail;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobKopf;
-using static GalneLor.Resources.Resources;
+using GalneLor.Resources.Resources;
 
 namespace GalneLor.Lohn
 {

@@ -13,7 +13,6 @@ using System;
 using System.Diagnostics;
 using System.Net.Sockets;
 using System.Windows;
-using GalneLor.GL;
 using Microsoft.EntityFrameworkCore;
 using GalneLor.Report.Lohn;
 
@@ -53,9 +52,9 @@ namespace GalneLor.Lohn
         /// exception is thrown, the block is returned with Item unset. The error is only logged, so
         /// callers cannot tell a failure apart from an unknown type.
         /// </summary>
-        private Brirelio.Transmitter._20130514.Reference.DomainIdentificationType GetDomainIdentifikationV4(AOTransStrukELMJobInstitution pTransmitterInstitution)
+        private GalneLor.Lohn.Version_4.DomainIdentificationType GetDomainIdentifikationV4(AOTransStrukELMJobInstitution pTransmitterInstitution)
         {
-            Brirelio.Transmitter._20130514.Reference.DomainIdentificationType rReturn = new Brirelio.Transmitter._20130514.Reference.DomainIdentificationType();
+            GalneLor.Lohn.Version_4.DomainIdentificationType rReturn = new GalneLor.Lohn.Version_4.DomainIdentificationType();
             // Any exception here, including from the database lookup below, is caught and logged
             // rather than passed to the caller.
             try
@@ -65,7 +64,7 @@ namespace GalneLor.Lohn
                     // AHV
                     if (pTransmitterInstitution.TransmitterJobInstitution.AMATIVersicherungsArt == (int)ELMVersicherungsArt.AHV)
                     {
-                        Brirelio.Transmitter._20130514.Reference.AHVAVSIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.AHVAVSIdentificationType();
+                        GalneLor.Lohn.Version_4.AHVAVSIdentificationType rTemp = new GalneLor.Lohn.Version_4.AHVAVSIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
 
@@ -73,7 +72,7 @@ namespace GalneLor.Lohn
                         // leaves Institution empty.
                         if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                         {
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.AHVAVSCustomerIdentificationConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.AHVAVSCustomerIdentificationConsumerType();
                             rTemp.Institution.AKCCBranchNumber = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                             // The sub number is set only when it has content, so a null or empty
                             // value leaves the optional element out instead of sending an empty
@@ -89,13 +88,13 @@ namespace GalneLor.Lohn
                     // FAK
                     else if (pTransmitterInstitution.TransmitterJobInstitution.AMATIVersicherungsArt == (int)ELMVersicherungsArt.FAK)
                     {
-                        Brirelio.Transmitter._20130514.Reference.FAKCAFIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.FAKCAFIdentificationType();
+                        GalneLor.Lohn.Version_4.FAKCAFIdentificationType rTemp = new GalneLor.Lohn.Version_4.FAKCAFIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
 
                         if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                         {
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.FAKCAFCustomerIdentificationConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.FAKCAFCustomerIdentificationConsumerType();
                             rTemp.Institution.FAKCAFBranchNumber = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                             if (!string.IsNullOrEmpty(pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVESubNr))
                             {
@@ -108,7 +107,7 @@ namespace GalneLor.Lohn
                     // UVG
                     else if (pTransmitterInstitution.TransmitterJobInstitution.AMATIVersicherungsArt == (int)ELMVersicherungsArt.UVG)
                     {
-                        Brirelio.Transmitter._20130514.Reference.UVGLAAIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.UVGLAAIdentificationType();
+                        GalneLor.Lohn.Version_4.UVGLAAIdentificationType rTemp = new GalneLor.Lohn.Version_4.UVGLAAIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
 
@@ -118,7 +117,7 @@ namespace GalneLor.Lohn
                             // institution shape. Their branches differ only in the outer
                             // identification type, so a change to the field mapping has to be made
                             // in all four.
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.BaseCustomerIdentificationMultiConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.BaseCustomerIdentificationMultiConsumerType();
                             rTemp.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                             rTemp.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                             rTemp.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -134,13 +133,13 @@ namespace GalneLor.Lohn
                     // UVGZ
                     else if (pTransmitterInstitution.TransmitterJobInstitution.AMATIVersicherungsArt == (int)ELMVersicherungsArt.UVGZ)
                     {
-                        Brirelio.Transmitter._20130514.Reference.UVGZLAACIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.UVGZLAACIdentificationType();
+                        GalneLor.Lohn.Version_4.UVGZLAACIdentificationType rTemp = new GalneLor.Lohn.Version_4.UVGZLAACIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
 
                         if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                         {
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.BaseCustomerIdentificationMultiConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.BaseCustomerIdentificationMultiConsumerType();
                             rTemp.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                             rTemp.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                             rTemp.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -154,13 +153,13 @@ namespace GalneLor.Lohn
                     // KTG/KVG
                     else if (pTransmitterInstitution.TransmitterJobInstitution.AMATIVersicherungsArt == (int)ELMVersicherungsArt.KTG_KVG)
                     {
-                        Brirelio.Transmitter._20130514.Reference.KTGAMCIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.KTGAMCIdentificationType();
+                        GalneLor.Lohn.Version_4.KTGAMCIdentificationType rTemp = new GalneLor.Lohn.Version_4.KTGAMCIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
 
                         if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                         {
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.BaseCustomerIdentificationMultiConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.BaseCustomerIdentificationMultiConsumerType();
                             rTemp.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                             rTemp.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                             rTemp.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -174,13 +173,13 @@ namespace GalneLor.Lohn
                     // BVG
                     else if (pTransmitterInstitution.TransmitterJobInstitution.AMATIVersicherungsArt == (int)ELMVersicherungsArt.BVG)
                     {
-                        Brirelio.Transmitter._20130514.Reference.BVGLPPIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.BVGLPPIdentificationType();
+                        GalneLor.Lohn.Version_4.BVGLPPIdentificationType rTemp = new GalneLor.Lohn.Version_4.BVGLPPIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
 
                         if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                         {
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.BaseCustomerIdentificationMultiConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.BaseCustomerIdentificationMultiConsumerType();
                             rTemp.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                             rTemp.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                             rTemp.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -196,12 +195,12 @@ namespace GalneLor.Lohn
                     {
                         // Ordinary tax at source identifies the office by canton only. No customer
                         // data is looked up for this type.
-                        Brirelio.Transmitter._20130514.Reference.TaxIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.TaxIdentificationType();
+                        GalneLor.Lohn.Version_4.TaxIdentificationType rTemp = new GalneLor.Lohn.Version_4.TaxIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
                         if (pTransmitterInstitution.TransmitterJobInstitution != null)
                         {
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.TaxCustomerIdentificationConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.TaxCustomerIdentificationConsumerType();
                             // The canton code stored on the job institution is turned into the
                             // Brirelio canton address type.
                             Brirelio.Transmitter._20130514.Reference.CantonAddressType rKanton = GetKantonV4(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
@@ -214,7 +213,7 @@ namespace GalneLor.Lohn
                     {
                         // ALV sends only the credentials with the base request type. No
                         // institution block is built for it.
-                        Brirelio.Transmitter._20130514.Reference.RequestIdentificationBaseType rTemp = new Brirelio.Transmitter._20130514.Reference.RequestIdentificationBaseType();
+                        GalneLor.Lohn.Version_4.RequestIdentificationBaseType rTemp = new GalneLor.Lohn.Version_4.RequestIdentificationBaseType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
                         rReturn.Item = rTemp;
@@ -224,13 +223,13 @@ namespace GalneLor.Lohn
                         // Tax at source for this type also needs the employer's customer identity
                         // at the canton, so it adds a database lookup that the QST branch does not
                         // do.
-                        Brirelio.Transmitter._20130514.Reference.TaxAtSourceIdentificationType rTemp = new Brirelio.Transmitter._20130514.Reference.TaxAtSourceIdentificationType();
+                        GalneLor.Lohn.Version_4.TaxAtSourceIdentificationType rTemp = new GalneLor.Lohn.Version_4.TaxAtSourceIdentificationType();
                         rTemp.Key = pTransmitterInstitution.FreigabeKey;
                         rTemp.Password = pTransmitterInstitution.FreigabePasswort;
 
                         if (pTransmitterInstitution.TransmitterJobInstitution != null)
                         {
-                            rTemp.Institution = new Brirelio.Transmitter._20130514.Reference.TaxAtSourceCustomerIdentificationConsumerType();
+                            rTemp.Institution = new GalneLor.Lohn.Version_4.TaxAtSourceCustomerIdentificationConsumerType();
                             Brirelio.Transmitter._20130514.Reference.CantonAddressType rKanton = GetKantonV4(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
                             rTemp.Institution.CantonID = rKanton;
 

@@ -29,11 +29,11 @@ namespace GalneLor.Lohn
         /// BVG, 7 tax office, 8 statistic and 9 source tax. For a null institution or an unknown
         /// type, an empty DomainIdentificationType is returned with Item left unset.
         /// </summary>
-        private Brirelio.Transmitter._20200220.Reference.DomainIdentificationType GetDomainIdentifikationV5(AOTransStrukELMJobInstitution pTransmitterInstitution)
+        private GalneLor.Lohn.Version_5_1.DomainIdentificationType GetDomainIdentifikationV5(AOTransStrukELMJobInstitution pTransmitterInstitution)
         {
             // Created before the try so the caller gets an object even when building fails; any
             // exception is only logged, and the result may then be partly filled.
-            var mRetourOBJ = new Brirelio.Transmitter._20200220.Reference.DomainIdentificationType();
+            var mRetourOBJ = new GalneLor.Lohn.Version_5_1.DomainIdentificationType();
 
             try
             {
@@ -46,7 +46,7 @@ namespace GalneLor.Lohn
                     {
                         // AHV - Sozialversicherung
                         case 1:
-                            var mIdentificationAHVAVS = new Brirelio.Transmitter._20200220.Reference.AHVAVSIdentificationType();
+                            var mIdentificationAHVAVS = new GalneLor.Lohn.Version_5_1.AHVAVSIdentificationType();
                             mIdentificationAHVAVS.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationAHVAVS.Password = pTransmitterInstitution.FreigabePasswort;
 
@@ -54,7 +54,7 @@ namespace GalneLor.Lohn
                             // and Institution stays null.
                             if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                             {
-                                mIdentificationAHVAVS.Institution = new Brirelio.Transmitter._20200220.Reference.AHVAVSCustomerIdentificationConsumerType();
+                                mIdentificationAHVAVS.Institution = new GalneLor.Lohn.Version_5_1.AHVAVSCustomerIdentificationConsumerType();
                                 mIdentificationAHVAVS.Institution.AKCCBranchNumber = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                                 // The sub number is only set when it has a value, so an empty
                                 // string is never written into the optional element.
@@ -71,12 +71,12 @@ namespace GalneLor.Lohn
                             break;
                         // FAK - Familienausgleichskasse
                         case 2:
-                            var mIdentificationFAKCAF = new Brirelio.Transmitter._20200220.Reference.FAKCAFIdentificationType();
+                            var mIdentificationFAKCAF = new GalneLor.Lohn.Version_5_1.FAKCAFIdentificationType();
                             mIdentificationFAKCAF.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationFAKCAF.Password = pTransmitterInstitution.FreigabePasswort;
                             if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                             {
-                                mIdentificationFAKCAF.Institution = new Brirelio.Transmitter._20200220.Reference.FAKCAFCustomerIdentificationConsumerType();
+                                mIdentificationFAKCAF.Institution = new GalneLor.Lohn.Version_5_1.FAKCAFCustomerIdentificationConsumerType();
                                 mIdentificationFAKCAF.Institution.FAKCAFBranchNumber = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                                 if (!string.IsNullOrEmpty(pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVESubNr))
                                     mIdentificationFAKCAF.Institution.FAKCAFSubNumber = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVESubNr;
@@ -88,7 +88,7 @@ namespace GalneLor.Lohn
                             break;
                         // UVG - Unfallversicherungsgesetz
                         case 3:
-                            var mIdentificationUVGLAA = new Brirelio.Transmitter._20200220.Reference.UVGLAAIdentificationType();
+                            var mIdentificationUVGLAA = new GalneLor.Lohn.Version_5_1.UVGLAAIdentificationType();
                             mIdentificationUVGLAA.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationUVGLAA.Password = pTransmitterInstitution.FreigabePasswort;
                             if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
@@ -96,7 +96,7 @@ namespace GalneLor.Lohn
                                 // UVG, UVGZ, KTG and BVG share
                                 // BaseCustomerIdentificationMultiConsumerType: insurer ID, company
                                 // name and contract. Only the customer number is optional.
-                                mIdentificationUVGLAA.Institution = new Brirelio.Transmitter._20200220.Reference.BaseCustomerIdentificationMultiConsumerType();
+                                mIdentificationUVGLAA.Institution = new GalneLor.Lohn.Version_5_1.BaseCustomerIdentificationMultiConsumerType();
                                 mIdentificationUVGLAA.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                                 mIdentificationUVGLAA.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                                 mIdentificationUVGLAA.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -108,12 +108,12 @@ namespace GalneLor.Lohn
                             break;
                         // UVGZ - Unfallversicherungsgesetz
                         case 4:
-                            var mIdentificationUVGZLAAC = new Brirelio.Transmitter._20200220.Reference.UVGZLAACIdentificationType();
+                            var mIdentificationUVGZLAAC = new GalneLor.Lohn.Version_5_1.UVGZLAACIdentificationType();
                             mIdentificationUVGZLAAC.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationUVGZLAAC.Password = pTransmitterInstitution.FreigabePasswort;
                             if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                             {
-                                mIdentificationUVGZLAAC.Institution = new Brirelio.Transmitter._20200220.Reference.BaseCustomerIdentificationMultiConsumerType();
+                                mIdentificationUVGZLAAC.Institution = new GalneLor.Lohn.Version_5_1.BaseCustomerIdentificationMultiConsumerType();
                                 mIdentificationUVGZLAAC.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                                 mIdentificationUVGZLAAC.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                                 mIdentificationUVGZLAAC.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -125,12 +125,12 @@ namespace GalneLor.Lohn
                             break;
                         // KTG - Krankentaggeldversicherung
                         case 5:
-                            var mIdentificationKTGAMC = new Brirelio.Transmitter._20200220.Reference.KTGAMCIdentificationType();
+                            var mIdentificationKTGAMC = new GalneLor.Lohn.Version_5_1.KTGAMCIdentificationType();
                             mIdentificationKTGAMC.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationKTGAMC.Password = pTransmitterInstitution.FreigabePasswort;
                             if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                             {
-                                mIdentificationKTGAMC.Institution = new Brirelio.Transmitter._20200220.Reference.BaseCustomerIdentificationMultiConsumerType();
+                                mIdentificationKTGAMC.Institution = new GalneLor.Lohn.Version_5_1.BaseCustomerIdentificationMultiConsumerType();
                                 mIdentificationKTGAMC.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                                 mIdentificationKTGAMC.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                                 mIdentificationKTGAMC.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -142,12 +142,12 @@ namespace GalneLor.Lohn
                             break;
                         // BVG - Berufliche Vorsorge
                         case 6:
-                            var mIdentificationBVGLPP = new Brirelio.Transmitter._20200220.Reference.BVGLPPIdentificationType();
+                            var mIdentificationBVGLPP = new GalneLor.Lohn.Version_5_1.BVGLPPIdentificationType();
                             mIdentificationBVGLPP.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationBVGLPP.Password = pTransmitterInstitution.FreigabePasswort;
                             if (pTransmitterInstitution.TransmitterJobInstitution != null && pTransmitterInstitution.TransmitterJobInstitution.Versicherung != null)
                             {
-                                mIdentificationBVGLPP.Institution = new Brirelio.Transmitter._20200220.Reference.BaseCustomerIdentificationMultiConsumerType();
+                                mIdentificationBVGLPP.Institution = new GalneLor.Lohn.Version_5_1.BaseCustomerIdentificationMultiConsumerType();
                                 mIdentificationBVGLPP.Institution.InsuranceID = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVersichererNr;
                                 mIdentificationBVGLPP.Institution.InsuranceCompanyName = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEName;
                                 mIdentificationBVGLPP.Institution.ContractIdentity = pTransmitterInstitution.TransmitterJobInstitution.Versicherung.AMAVEVertragsNr;
@@ -159,14 +159,14 @@ namespace GalneLor.Lohn
                             break;
                         // Steuerverwaltung
                         case 7:
-                            var mIdentificationTax = new Brirelio.Transmitter._20200220.Reference.TaxIdentificationType();
+                            var mIdentificationTax = new GalneLor.Lohn.Version_5_1.TaxIdentificationType();
                             mIdentificationTax.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationTax.Password = pTransmitterInstitution.FreigabePasswort;
                             // Tax offices are identified by canton alone, so no insurance record
                             // is needed here.
                             if (pTransmitterInstitution.TransmitterJobInstitution != null)
                             {
-                                mIdentificationTax.Institution = new Brirelio.Transmitter._20200220.Reference.TaxCustomerIdentificationConsumerType();
+                                mIdentificationTax.Institution = new GalneLor.Lohn.Version_5_1.TaxCustomerIdentificationConsumerType();
                                 // An unknown canton code gives the enum default rather than an
                                 // error; see GetKantonV5.
                                 var mCantonAddressType = GetKantonV5(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
@@ -178,7 +178,7 @@ namespace GalneLor.Lohn
                         // The statistic identification carries only key and password, with no
                         // institution block.
                         case 8:
-                            var mIdentificationStatistic = new Brirelio.Transmitter._20200220.Reference.RequestIdentificationBaseType();
+                            var mIdentificationStatistic = new GalneLor.Lohn.Version_5_1.RequestIdentificationBaseType();
                             mIdentificationStatistic.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationStatistic.Password = pTransmitterInstitution.FreigabePasswort;
                             mRetourOBJ.Item = mIdentificationStatistic;
@@ -186,12 +186,12 @@ namespace GalneLor.Lohn
                             break;
                         // QST - Quellensteuer
                         case 9:
-                            var mIdentificationTaxAtSource = new Brirelio.Transmitter._20200220.Reference.TaxAtSourceIdentificationType();
+                            var mIdentificationTaxAtSource = new GalneLor.Lohn.Version_5_1.TaxAtSourceIdentificationType();
                             mIdentificationTaxAtSource.Key = pTransmitterInstitution.FreigabeKey;
                             mIdentificationTaxAtSource.Password = pTransmitterInstitution.FreigabePasswort;
                             if (pTransmitterInstitution.TransmitterJobInstitution != null)
                             {
-                                mIdentificationTaxAtSource.Institution = new Brirelio.Transmitter._20200220.Reference.TaxAtSourceCustomerIdentificationConsumerType();
+                                mIdentificationTaxAtSource.Institution = new GalneLor.Lohn.Version_5_1.TaxAtSourceCustomerIdentificationConsumerType();
                                 var mCantonAddressType = GetKantonV5(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
                                 mIdentificationTaxAtSource.Institution.CantonID = mCantonAddressType;
                                 // For source tax the customer ID and payroll unit come from the

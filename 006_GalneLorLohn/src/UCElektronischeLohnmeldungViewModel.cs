@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.Input;
 using GalneLor.Global;
 using GalneLor.Datenbank;
 using GalneLor.Model;
-using GalneLor.Lohn.Window;
 using GalneLor.Utilities;
 using System;
 using System.Collections.ObjectModel;
@@ -11,10 +10,7 @@ using System.Diagnostics;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using GalneLor.Global.DTO;
-using GalneLor.Report.ELMReport;
 using GalneLor.Resources.Resources;
-using GalneLor.Utilities.Report.ELMReport;
 
 namespace GalneLor.Lohn
 {

@@ -5,7 +5,6 @@ using CommunityToolkit.Mvvm.Messaging;
 using GalneLor.Global;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
-using GalneLor.Utilities.AOUException;
 
 
 namespace GalneLor.Lohn

@@ -1161,7 +1161,7 @@ public class UCFinanzInstitutViewModel : ObservableRecipient, IAOCleanup
             {
                 // In edit mode the dialog gets a deep clone, so changes made and then cancelled in
                 // the dialog do not touch the object shown in the tree.
-                WIFiDetailVM.StartFinanzInstitutKonto = AktuellesFinanzInstitutKonto.DeepClone();
+                WIFiDetailVM.StartFinanzInstitutKonto = AktuellesFinanzInstitutKonto.DeepClone<AMAMOLOFinanzInstitutKonto>();
             }
 
             winFIDetail.Owner = Application.Current.MainWindow;

@@ -389,7 +389,7 @@ namespace GalneLor.Lohn
                 {
                     // The dialog gets a deep clone, so edits there do not touch the list item. The
                     // list is updated only through the messages handled in the constructor.
-                    WIKalenderjahrDetailVM!.StartKalenderjahr = AktuellesKalenderjahr.DeepClone();
+                    WIKalenderjahrDetailVM!.StartKalenderjahr = AktuellesKalenderjahr.DeepClone<AMAMOLOKalenderjahr>();
                 }
                 WIKalenderjahrDetail!.Owner = Application.Current.MainWindow;
                 WIKalenderjahrDetail.WindowStartupLocation = WindowStartupLocation.CenterOwner;

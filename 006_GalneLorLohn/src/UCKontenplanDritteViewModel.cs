@@ -335,7 +335,7 @@ namespace GalneLor.Lohn
                 {
                     // The dialog gets a deep clone, so edits cancelled in the dialog never touch
                     // the row shown in the grid.
-                    pKontoDritteDetailWindowViewModel.StartKontoDritte = AktuellesKonto.DeepClone();
+                    pKontoDritteDetailWindowViewModel.StartKontoDritte = AktuellesKonto.DeepClone<AMAMOLOKontoplanDritte>();
                 }
 
                 pKontoDritteDetailWindow.Owner = StartOwnerWindow;

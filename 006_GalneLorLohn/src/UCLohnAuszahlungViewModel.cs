@@ -3,7 +3,6 @@ using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Utilities;
 using GalneLor.Report;
-using GalneLor.Model.Tables;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DevExpress.Xpf.Dialogs;
@@ -11,8 +10,6 @@ using System;
 using DevExpress.Xpf.Grid;
 using System.Drawing.Printing;
 using System.Collections.ObjectModel;
-using GalneLor.Resources.Properties;
-using GalneLor.Model.StoredProcedures;
 using System.Windows.Controls;
 using System.Windows;
 

@@ -1,9 +1,5 @@
-using GalneLor.Datenbank.Database.Lohn;
-using GalneLor.Datenbank.LogicObject.Auth;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Model.Auth;
-using GalneLor.Report.Print;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;

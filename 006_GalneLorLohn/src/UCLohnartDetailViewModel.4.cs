@@ -1,7 +1,6 @@
 #pragma warning disable IDE0060 // Nicht verwendete Parameter entfernen
 #pragma warning disable IDE0059 // Unnötiger Wert: Dem Symbol wurde ein Wert zugewiesen.
 using GalneLor.Datenbank;
-using GalneLor.Global.Basic;
 using GalneLor.Model;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;

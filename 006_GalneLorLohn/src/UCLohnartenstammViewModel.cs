@@ -281,7 +281,7 @@ public class UCLohnartenstammViewModel : ObservableRecipient, IAOCleanup
             {
                 // The dialog gets a deep clone so edits made there do not show in the grid until
                 // the detail view model sends a SetInList message back.
-                wILohnartDetailViewModel.StartLohnart = AktuelleLohnart.DeepClone();
+                wILohnartDetailViewModel.StartLohnart = AktuelleLohnart.DeepClone<AMAMOLOLohnart>();
                 if (pKopierModus)
                 {
                     wILohnartDetailViewModel.StartKopierModus = true;

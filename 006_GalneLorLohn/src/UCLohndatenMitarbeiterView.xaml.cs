@@ -1,6 +1,5 @@
 using GalneLor.Datenbank;
 using GalneLor.Report;
-using GalneLor.Report.Rep;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Docking;

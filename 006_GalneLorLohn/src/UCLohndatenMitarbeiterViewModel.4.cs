@@ -1,11 +1,10 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Global.AALGlobalLohn;
+using static GalneLor.Global.AALGlobalLohn;
 using GalneLor.Model;
 using GalneLor.Report;
 using GalneLor.Report.Lohn.Auswertungen.Lohnabrechnung;
 using GalneLor.Resources.Resources;
-using GalneLor.Resources.Types;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;

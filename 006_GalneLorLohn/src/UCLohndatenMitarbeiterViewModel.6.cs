@@ -19,9 +19,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using static GalneLor.Global.AALGlobalLohn;
-using static GalneLor.Global.AEAOWindowsOfficeName;
-using static GalneLor.Global.AMALMALohnart;
-using static GalneLor.Model.AMAMOLOLohnabrechnungKopf;
 
 #endregion
 

@@ -1,9 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.Lohnlauf.WILohnverarbeitungSelektion;
 using GalneLor.Model;
-using GalneLor.Model.InstantReports;
-using GalneLor.Report.InstantReports;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Input;

@@ -1,8 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.Lohnlauf.WILohnverarbeitungSelektion;
 using GalneLor.Model;
-using GalneLor.Model.UCModule;
 using GalneLor.Resources.Resources;
 using CommunityToolkit.Mvvm.Input;
 using DevExpress.Xpf.WindowsUI;

@@ -16,7 +16,6 @@ using GalneLor.Report.Lohn.Auswertungen.Lohnabrechnung;
 using GalneLor.Report.Lohn.Auswertungen.MitarbeiterLohnkonto;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
-using GalneLor.Utilities.MessageStrukturen;
 
 
 

@@ -1,9 +1,3 @@
-using GalneLor.Datenbank.ObjectManager;
-using GalneLor.Datenbank.Repositories;
-using GalneLor.Datenbank.Repositories.Lohn;
-using GalneLor.Lohn.ViewModel.Mitarbeiter;
-using GalneLor.Model.Datenbank.Relational.Lohn;
-using GalneLor.Model.Lohn;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Grid;

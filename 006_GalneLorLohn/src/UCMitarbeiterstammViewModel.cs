@@ -1,11 +1,8 @@
-using GalneLor.Admin;
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Logging;
 using GalneLor.Model;
 using GalneLor.Resources;
 using GalneLor.Resources.Resources;
-using GalneLor.UebersichtsBaum;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -19,7 +16,6 @@ using Brirelio.Elm.Viewgen.Plugin.Report.Ahv;
 using Brirelio.Elm.Viewgen.Plugin.Report.Qst;
 using Brirelio.Elm.Viewgen.Plugin.Report.Uvg;
 using Brirelio.Elm.Viewgen.Plugin.Report.Uvgz;
-using Brirelio.Schema;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -28,7 +24,6 @@ using System.Windows;
 using System.Windows.Input;
 using static GalneLor.Global.AALGlobal;
 using static GalneLor.Lohn.Auswertungen.AOLOAuswertungen;
-using static GalneLor.UebersichtsBaum.UCUebersichtsbaumViewModel;
 
 
 namespace GalneLor.Lohn
@@ -1285,19 +1280,19 @@ namespace GalneLor.Lohn
                         {
                             if (pMitarbeiter.AMAMIAbteilungID.HasValue && pMitarbeiter.AMAMOAbteilung == null && AktuellerMitarbeiter.AMAMOAbteilung != null)
                             {
-                                pMitarbeiter.AMAMOAbteilung = AktuellerMitarbeiter.AMAMOAbteilung.DeepClone();
+                                pMitarbeiter.AMAMOAbteilung = AktuellerMitarbeiter.AMAMOAbteilung.DeepClone<AMAMOLOAbteilung>();
                             }
                             if (pMitarbeiter.AMAMIGruppeID.HasValue && pMitarbeiter.AMAMOGruppe == null && AktuellerMitarbeiter.AMAMOGruppe != null)
                             {
-                                pMitarbeiter.AMAMOGruppe = AktuellerMitarbeiter.AMAMOGruppe.DeepClone();
+                                pMitarbeiter.AMAMOGruppe = AktuellerMitarbeiter.AMAMOGruppe.DeepClone<AMAMOLOGruppe>();
                             }
                             if (!string.IsNullOrEmpty(pMitarbeiter.AMAMISprachCode) && pMitarbeiter.AMAMOSprache == null && AktuellerMitarbeiter.AMAMOSprache != null)
                             {
-                                pMitarbeiter.AMAMOSprache = AktuellerMitarbeiter.AMAMOSprache.DeepClone();
+                                pMitarbeiter.AMAMOSprache = AktuellerMitarbeiter.AMAMOSprache.DeepClone<AMAMOLOSprache>();
                             }
                             if (pMitarbeiter.AMAMIArbeitsstaetteID.HasValue && pMitarbeiter.AMAMOLOMandantArbeitsstaetteDetail == null && AktuellerMitarbeiter.AMAMOLOMandantArbeitsstaetteDetail != null)
                             {
-                                pMitarbeiter.AMAMOLOMandantArbeitsstaetteDetail = AktuellerMitarbeiter.AMAMOLOMandantArbeitsstaetteDetail.DeepClone();
+                                pMitarbeiter.AMAMOLOMandantArbeitsstaetteDetail = AktuellerMitarbeiter.AMAMOLOMandantArbeitsstaetteDetail.DeepClone<AMAMOLOMandantArbeitsstaetteDetail>();
                             }
                         }
 

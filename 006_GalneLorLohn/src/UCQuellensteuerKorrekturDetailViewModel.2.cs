@@ -1,14 +1,8 @@
 using GalneLor.Global;
-using GalneLor.Global.KonstantenDLL;
-using GalneLor.Global.KonstantenDLL.Ressource;
-using GalneLor.Global.KonstantenDLL.Services;
-using GalneLor.Global.KonstantenDLL.Variablen;
-using GalneLor.Global.Werkzeuge;
 using GalneLor.Model;
 using GalneLor.Report.Lohn;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
-using GalneLor.Utilities.EventClasses;
 using GalneLor.Datenbank;
 using CommunityToolkit.Mvvm.ComponentModel;
 using System;

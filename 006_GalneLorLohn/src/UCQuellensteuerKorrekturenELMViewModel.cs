@@ -15,7 +15,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.EntityFrameworkCore;
-using static GalneLor.Utilities.AOMessage;
+using GalneLor.Utilities.AOMessage;
 
 namespace GalneLor.Lohn;
 

@@ -1,9 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.Grid;
 using GalneLor.Model;
 using GalneLor.Report;
-using GalneLor.Report.ExterneReports;
 using GalneLor.Report.Lohn;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;

@@ -1,12 +1,4 @@
-using GalneLor.Datenbank.AASY.AAZT.Services;
-using GalneLor.Datenbank.AMA.AMK.Services;
-using GalneLor.Datenbank.AMA.AMO.Services;
-using GalneLor.Global.AALD;
-using GalneLor.Messages.AMKMessages;
-using GalneLor.Messages.ASYMessages;
-using GalneLor.Messages.SPRMessages;
 using GalneLor.Model;
-using GalneLor.Model.AALB;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -17,24 +9,7 @@ using System.Windows;
 
 namespace GalneLor.Lohn
 {
-    using static GalneLor.Datenbank.AASY.AAZT.Services.AATPCustomFunction;
-    using static GalneLor.Datenbank.AASY.AAZT.Services.AATPStoredProcedures;
-    using static GalneLor.Datenbank.AMA.AMK.Services.AMKCustomFunction;
-    using static GalneLor.Datenbank.AMA.AMK.Services.AMKStoredProcedures;
-    using static GalneLor.Global.AAGG.AAGGEnum;
-    using static GalneLor.Global.AALD.AALDEnum;
-    using static GalneLor.Global.AGLL.AGLLEnum;
-    using static GalneLor.Global.AALE.AALEEnum;
-    using static GalneLor.Global.AALG.AALGEnum;
-    using static GalneLor.Global.AALA.AALALocalization;
     using static GalneLor.Global.AALGlobal;
-    using static GalneLor.Datenbank.AMA.AML.Services.AMLCustomFunction;
-    using static GalneLor.Datenbank.AMA.AML.Services.AMLStoredProcedures;
-    using static GalneLor.Model.AAZT.AATPLSubFunctionDataSets;
-    using static GalneLor.Model.AAZT.AATPLSubRoutineDataSets;
-    using static GalneLor.Model.AMA.AML.AMLFunctionDataSets;
-    using static GalneLor.Model.AMA.AML.AMLSubRoutineDataSets;
-    using static GalneLor.Utilities.AUHH.Global;
 
     public partial class UCVersicherungDetailViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
     {

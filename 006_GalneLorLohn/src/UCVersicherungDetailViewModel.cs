@@ -13,7 +13,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 
 using AOResource = GalneLor.Resources.Resources.AOResource;
-using AOResFunctions = GalneLor.Resources.Resources.AOResource.Functions;
 
 namespace GalneLor.Lohn
 {

@@ -1850,22 +1850,22 @@ namespace GalneLor.Lohn
                             // In edit mode the dialog gets a deep clone, not the grid row itself,
                             // so edits made in the dialog never touch the bound list entry until a
                             // SET message replaces it.
-                            WVersicherungContext.StartVersicherung = AktuelleVersicherungAHVALV.DeepClone();
+                            WVersicherungContext.StartVersicherung = AktuelleVersicherungAHVALV.DeepClone<AMAMOLOVersicherung>();
                             break;
                         case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AMAMOEVVFamilienausgleichskasse:
-                            WVersicherungContext.StartVersicherung = AktuelleVersicherungFAK.DeepClone();
+                            WVersicherungContext.StartVersicherung = AktuelleVersicherungFAK.DeepClone<AMAMOLOVersicherung>();
                             break;
                         case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AMAMOEVVUnfallversicherung:
-                            WVersicherungContext.StartVersicherung = AktuelleVersicherungUVG.DeepClone();
+                            WVersicherungContext.StartVersicherung = AktuelleVersicherungUVG.DeepClone<AMAMOLOVersicherung>();
                             break;
                         case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AMAMOEVVUnfallversicherungZusaetzlich:
-                            WVersicherungContext.StartVersicherung = AktuelleVersicherungUVGZ.DeepClone();
+                            WVersicherungContext.StartVersicherung = AktuelleVersicherungUVGZ.DeepClone<AMAMOLOVersicherung>();
                             break;
                         case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AMAMOEVVKrankentaggeldversicherung:
-                            WVersicherungContext.StartVersicherung = AktuelleVersicherungKTG.DeepClone();
+                            WVersicherungContext.StartVersicherung = AktuelleVersicherungKTG.DeepClone<AMAMOLOVersicherung>();
                             break;
                         case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AMAMOEVVBeruflicheVorsorge:
-                            WVersicherungContext.StartVersicherung = AktuelleVersicherungBVG.DeepClone();
+                            WVersicherungContext.StartVersicherung = AktuelleVersicherungBVG.DeepClone<AMAMOLOVersicherung>();
                             break;
                         default:
                             WVersicherungContext.StartVersicherung = null;

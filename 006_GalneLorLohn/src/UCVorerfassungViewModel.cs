@@ -16,7 +16,6 @@ using DevExpress.Xpf.WindowsUI;
 
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.View.Vorerfassung;
 using GalneLor.Model;
 using GalneLor.Resources;
 using GalneLor.Resources.Resources;

@@ -3,7 +3,6 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
-using GalneLor.Utilities.AOMessage.IO;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,7 +12,7 @@ using System.Windows.Controls;
 using static GalneLor.Model.AMAMOLOBuchungsbeleg;
 using System.Collections.ObjectModel;
 using DevExpress.Xpf.WindowsUI;
-using static AOLOStrukturen;
+using static GalneLor.Lohn.AOLOStrukturen;
 using GalneLor.Resources;
 
 namespace GalneLor.Lohn

@@ -3,7 +3,6 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Report;
 using GalneLor.Report.Lohn.Auswertungen.MitarbeiterLohnkonto;
-using GalneLor.Report.Lohn.Auswertungen.MitarbeiterLohnkonto.DS;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;

@@ -1,11 +1,7 @@
 using GalneLor.Global;
-using GalneLor.Global.Enum;
-using GalneLor.Global.Globals;
 using GalneLor.Lohn.Version_4;
 using GalneLor.Model;
-using GalneLor.Model.Person.Lohn;
 using GalneLor.Utilities;
-using GalneLor.Utilities.Types;
 using CommunityToolkit.Mvvm.ComponentModel;
 using System;
 using System.Collections.Concurrent;

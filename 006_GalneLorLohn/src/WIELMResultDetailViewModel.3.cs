@@ -398,7 +398,7 @@ namespace GalneLor.Lohn
                                                 // dereferenced without a check. A null value throws
                                                 // and drops the whole result through the catch. An
                                                 // EmptyType1 item means the number is unknown.
-                                                if (vAHVAVSPersonType.SocialInsuranceIdentification.Item.GetType() == typeof(Brirelio.Transmitter._20130514.Reference.EmptyType1))
+                                                if (vAHVAVSPersonType.SocialInsuranceIdentification.Item.GetType() == typeof(GalneLor.Lohn.Version_4.EmptyType1))
                                                 {
                                                     vSVNText = vSVNText + " " + AOResource.TXT_Unbekannt;
                                                 }

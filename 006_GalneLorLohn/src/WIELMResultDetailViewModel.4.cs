@@ -1,4 +1,3 @@
-using GalneLor.Datenbank.DataClasses;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
@@ -14,12 +13,6 @@ using System.Windows;
 using System.Xml.Serialization;
 using System.Web;
 using Brirelio.Transmitter;
-using GalneLor.Lohn.Admin;
-using GalneLor.Global.Extension;
-using GalneLor.Lohn.Ahv;
-using GalneLor.Lohn.Uvg;
-using GalneLor.Lohn.Uvgz;
-using GalneLor.Lohn.Ktg;
 using DevExpress.Xpf.Grid;
 using Brirelio.Transmitter.Common;
 using Brirelio.Elm.Viewgen.Shared;

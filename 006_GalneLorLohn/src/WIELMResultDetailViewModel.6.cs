@@ -22,7 +22,6 @@ using GalneLor.Resources;
 using GalneLor.Resources.Resources;
 using static GalneLor.Model.AMAMOLOTransmitterJobKopfMeldung;
 using System.Runtime.CompilerServices;
-using GalneLor.Report.olReport;
 using static GalneLor.Lohn.WIELMResultDetailViewModel;
 namespace GalneLor.Lohn
 {

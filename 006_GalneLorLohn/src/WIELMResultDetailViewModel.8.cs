@@ -1,11 +1,8 @@
 #region Namespace
 
 using GalneLor.Global;
-using GalneLor.Global.ResourcenWrapper;
-using GalneLor.LIB;
 using GalneLor.Lohn.Version_4;
 using GalneLor.Model;
-using GalneLor.Report.Global.Reporting;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -14,9 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using static GalneLor.Lohn.Consts;
-using static GalneLor.Lohn.Enum;
-using LIBLOHN = GalneLor.Lohn.LIB.LIBLoehne;
 using Resources = GalneLor.Resources.Resources;
 #endregion
 
@@ -33,9 +27,9 @@ namespace GalneLor.Lohn
         /// returns null when no result or no SalaryDeclarationFault is given, or when building
         /// fails; the exception is logged, not rethrown.
         /// </summary>
-        private AOVWGlobal.NodeItem AufbauTreeViewSalaryDeclarationFault(AOLOStrukturen.AALTransStrukGetResultXML pTransStrukGetResultXML, string pVersicherungsName)
+        private NodeItem AufbauTreeViewSalaryDeclarationFault(AOLOStrukturen.AALTransStrukGetResultXML pTransStrukGetResultXML, string pVersicherungsName)
         {
-            AOVWGlobal.NodeItem vNi = null;
+            NodeItem vNi = null;
 
             try
             {
@@ -45,9 +39,9 @@ namespace GalneLor.Lohn
 
                 if (pTransStrukGetResultXML != null && pTransStrukGetResultXML.SalaryDeclarationFault != null)
                 {
-                    vNi = new AOVWGlobal.NodeItem();
+                    vNi = new NodeItem();
 
-                    AOVWGlobal.NodeItem vNiSalaryDeclarationFault = new AOVWGlobal.NodeItem();
+                    NodeItem vNiSalaryDeclarationFault = new NodeItem();
                     vNiSalaryDeclarationFault.NodeSort = 10;
                     vNiSalaryDeclarationFault.NodeImage = Resources.AOUImgResources.ImgFehler;
                     vNiSalaryDeclarationFault.NodeImageVisibility = System.Windows.Visibility.Visible;
@@ -105,7 +99,7 @@ namespace GalneLor.Lohn
                             // AufbauTreeViewNotification takes a List<NotificationType1>. A null
                             // array skips the block, so no error group is built.
                             List<NotificationType1> vNotificationError = new List<NotificationType1>(pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Error);
-                            AOVWGlobal.NodeItem vNiNotificationError = AufbauTreeViewNotification(vNotificationError, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypFehler);
+                            NodeItem vNiNotificationError = AufbauTreeViewNotification(vNotificationError, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypFehler);
                             if (vNiNotificationError != null)
                             {
                                 if (vNiNotificationError.Items != null)
@@ -113,9 +107,9 @@ namespace GalneLor.Lohn
                                     if (vNiNotificationError.Items.Count > 0)
                                     {
                                         // Sortierung aufheben
-                                        vNiNotificationError.Items.ToList<AOVWGlobal.NodeItem>().ForEach(a => a.NodeSort = 10);
+                                        vNiNotificationError.Items.ToList<NodeItem>().ForEach(a => a.NodeSort = 10);
                                         // Items einfügen
-                                        vNiNotificationError.Items.ToList<AOVWGlobal.NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
+                                        vNiNotificationError.Items.ToList<NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
                                     }
                                 }
                             }
@@ -124,7 +118,7 @@ namespace GalneLor.Lohn
                         if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Warning != null)
                         {
                             List<NotificationType1> vNotificationWarning = new List<NotificationType1>(pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Warning);
-                            AOVWGlobal.NodeItem vNiNotificationWarning = AufbauTreeViewNotification(vNotificationWarning, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypWarnung);
+                            NodeItem vNiNotificationWarning = AufbauTreeViewNotification(vNotificationWarning, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypWarnung);
                             if (vNiNotificationWarning != null)
                             {
                                 if (vNiNotificationWarning.Items != null)
@@ -132,9 +126,9 @@ namespace GalneLor.Lohn
                                     if (vNiNotificationWarning.Items.Count > 0)
                                     {
                                         // Sortierung aufheben
-                                        vNiNotificationWarning.Items.ToList<AOVWGlobal.NodeItem>().ForEach(a => a.NodeSort = 20);
+                                        vNiNotificationWarning.Items.ToList<NodeItem>().ForEach(a => a.NodeSort = 20);
                                         // Items einfügen
-                                        vNiNotificationWarning.Items.ToList<AOVWGlobal.NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
+                                        vNiNotificationWarning.Items.ToList<NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
                                     }
                                 }
                             }
@@ -143,7 +137,7 @@ namespace GalneLor.Lohn
                         if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Info != null)
                         {
                             List<NotificationType1> vNotificationInformation = new List<NotificationType1>(pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Info);
-                            AOVWGlobal.NodeItem vNiNotificationInformation = AufbauTreeViewNotification(vNotificationInformation, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypHinweis);
+                            NodeItem vNiNotificationInformation = AufbauTreeViewNotification(vNotificationInformation, AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.enuTransmitterMeldungsTypHinweis);
                             if (vNiNotificationInformation != null)
                             {
                                 if (vNiNotificationInformation.Items != null)
@@ -151,9 +145,9 @@ namespace GalneLor.Lohn
                                     if (vNiNotificationInformation.Items.Count > 0)
                                     {
                                         // Sortierung aufheben
-                                        vNiNotificationInformation.Items.ToList<AOVWGlobal.NodeItem>().ForEach(a => a.NodeSort = 30);
+                                        vNiNotificationInformation.Items.ToList<NodeItem>().ForEach(a => a.NodeSort = 30);
                                         // Items einfügen
-                                        vNiNotificationInformation.Items.ToList<AOVWGlobal.NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
+                                        vNiNotificationInformation.Items.ToList<NodeItem>().ForEach(vNiSalaryDeclarationFault.Items.Add);
                                     }
                                 }
                             }
@@ -165,7 +159,7 @@ namespace GalneLor.Lohn
                     // rest of the tree still shows.
                     if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultContext != null)
                     {
-                        AOVWGlobal.NodeItem vNiNotificationFaultContext = AufbauTreeViewFaultContext(pTransStrukGetResultXML.SalaryDeclarationFault.FaultContext);
+                        NodeItem vNiNotificationFaultContext = AufbauTreeViewFaultContext(pTransStrukGetResultXML.SalaryDeclarationFault.FaultContext);
                         if (vNiNotificationFaultContext != null)
                         {
                             vNiSalaryDeclarationFault.Items.Add(vNiNotificationFaultContext);
@@ -193,9 +187,9 @@ namespace GalneLor.Lohn
         /// code and one for the fault string. It returns null unless the result is present and its
         /// SOAPFault flag is true.
         /// </summary>
-        private AOVWGlobal.NodeItem AufbauTreeViewSOAPFault(AOLOStrukturen.AALTransStrukGetResultXML pTransStrukGetResultXML, string pVersicherungsName)
+        private NodeItem AufbauTreeViewSOAPFault(AOLOStrukturen.AALTransStrukGetResultXML pTransStrukGetResultXML, string pVersicherungsName)
         {
-            AOVWGlobal.NodeItem vNi = null;
+            NodeItem vNi = null;
 
             try
             {
@@ -207,9 +201,9 @@ namespace GalneLor.Lohn
                 {
                     if (pTransStrukGetResultXML.SOAPFault == true)
                     {
-                        vNi = new AOVWGlobal.NodeItem();
+                        vNi = new NodeItem();
 
-                        AOVWGlobal.NodeItem vNiSalaryDeclarationFault = new AOVWGlobal.NodeItem();
+                        NodeItem vNiSalaryDeclarationFault = new NodeItem();
                         vNiSalaryDeclarationFault.NodeSort = 10;
                         vNiSalaryDeclarationFault.NodeImage = Resources.AOUImgResources.ImgFehler;
                         vNiSalaryDeclarationFault.NodeImageVisibility = System.Windows.Visibility.Visible;
@@ -231,14 +225,14 @@ namespace GalneLor.Lohn
 
                         // Fault code and fault string share sort value 10, so their display order
                         // follows the order they are inserted.
-                        AOVWGlobal.NodeItem vNiFaultCode = new AOVWGlobal.NodeItem();
+                        NodeItem vNiFaultCode = new NodeItem();
                         vNiFaultCode.NodeSort = 10;
                         vNiFaultCode.NodeImage = Resources.AOUImgResources.ImgSprache;
                         vNiFaultCode.NodeImageVisibility = System.Windows.Visibility.Visible;
                         vNiFaultCode.NodeText = "Fault-Code: " + pTransStrukGetResultXML.FaultCode.ToString().Trim();
                         vNiSalaryDeclarationFault.Items.Add(vNiFaultCode);
 
-                        AOVWGlobal.NodeItem vNiFaultCodeString = new AOVWGlobal.NodeItem();
+                        NodeItem vNiFaultCodeString = new NodeItem();
                         vNiFaultCodeString.NodeSort = 10;
                         vNiFaultCodeString.NodeImage = Resources.AOUImgResources.ImgSprache;
                         vNiFaultCodeString.NodeImageVisibility = System.Windows.Visibility.Visible;
@@ -303,33 +297,33 @@ namespace GalneLor.Lohn
         /// fund number and member number, and the sub number when present. Sort value 50 puts
         /// institution nodes after the fault nodes, which use 10.
         /// </summary>
-        private AOVWGlobal.NodeItem AufbauTreeViewAHVInstitution(AHVAVSCustomerIdentificationConsumerType pAHVInstitution)
+        private NodeItem AufbauTreeViewAHVInstitution(AHVAVSCustomerIdentificationConsumerType pAHVInstitution)
         {
-            AOVWGlobal.NodeItem vNi = null;
+            NodeItem vNi = null;
 
             try
             {
                 if (pAHVInstitution != null)
                 {
-                    vNi = new AOVWGlobal.NodeItem();
+                    vNi = new NodeItem();
 
-                    AOVWGlobal.NodeItem vNiAHVInstitution = new AOVWGlobal.NodeItem();
+                    NodeItem vNiAHVInstitution = new NodeItem();
                     vNiAHVInstitution.NodeSort = 50;
                     vNiAHVInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
                     vNiAHVInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
                     vNiAHVInstitution.NodeText = Resources.AOResource.TXT_Versicherer;
 
-                    AOVWGlobal.NodeItem vNiAKCBranchNumber = new AOVWGlobal.NodeItem();
+                    NodeItem vNiAKCBranchNumber = new NodeItem();
                     vNiAKCBranchNumber.NodeText = Resources.AOResource.TXT_AusgleichskassenNummer + ": " + pAHVInstitution.AKCCBranchNumber;
                     vNiAHVInstitution.Items.Add(vNiAKCBranchNumber);
 
-                    AOVWGlobal.NodeItem vNiAKCCCustomerNumber = new AOVWGlobal.NodeItem();
+                    NodeItem vNiAKCCCustomerNumber = new NodeItem();
                     vNiAKCCCustomerNumber.NodeText = Resources.AOResource.TXT_MitgliederNummer + ": " + pAHVInstitution.AKCCCustomerNumber;
                     vNiAHVInstitution.Items.Add(vNiAKCCCustomerNumber);
 
                     if (pAHVInstitution.AKCCSubNumber != null)
                     {
-                        AOVWGlobal.NodeItem vNiAKCCSubNumber = new AOVWGlobal.NodeItem();
+                        NodeItem vNiAKCCSubNumber = new NodeItem();
                         vNiAKCCSubNumber.NodeText = Resources.AOResource.TXT_SubNummer + ": " + pAHVInstitution.AKCCSubNumber;
                         vNiAHVInstitution.Items.Add(vNiAKCCSubNumber);
                     }
@@ -389,38 +383,38 @@ namespace GalneLor.Lohn
         /// number, name, optional customer number, then contract number. The children have no
         /// NodeSort, so they appear in insertion order.
         /// </summary>
-        private AOVWGlobal.NodeItem AufbauTreeViewBaseInstitution(CustomerIdentificationBaseType pInstitution)
+        private NodeItem AufbauTreeViewBaseInstitution(CustomerIdentificationBaseType pInstitution)
         {
-            AOVWGlobal.NodeItem vNi = null;
+            NodeItem vNi = null;
 
             try
             {
                 if (pInstitution != null)
                 {
-                    vNi = new AOVWGlobal.NodeItem();
+                    vNi = new NodeItem();
 
-                    AOVWGlobal.NodeItem vNiBaseInstitution = new AOVWGlobal.NodeItem();
+                    NodeItem vNiBaseInstitution = new NodeItem();
                     vNiBaseInstitution.NodeSort = 50;
                     vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
                     vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
                     vNiBaseInstitution.NodeText = Resources.AOResource.TXT_Versicherer;
 
-                    AOVWGlobal.NodeItem vNiInsuranceID = new AOVWGlobal.NodeItem();
+                    NodeItem vNiInsuranceID = new NodeItem();
                     vNiInsuranceID.NodeText = Resources.AOResource.TXT_VersichererNummer + ": " + pInstitution.InsuranceID;
                     vNiBaseInstitution.Items.Add(vNiInsuranceID);
 
-                    AOVWGlobal.NodeItem vNiInsuranceCompanyName = new AOVWGlobal.NodeItem();
+                    NodeItem vNiInsuranceCompanyName = new NodeItem();
                     vNiInsuranceCompanyName.NodeText = Resources.AOResource.Name + ": " + pInstitution.InsuranceCompanyName;
                     vNiBaseInstitution.Items.Add(vNiInsuranceCompanyName);
 
                     if (pInstitution.CustomerIdentity != null)
                     {
-                        AOVWGlobal.NodeItem vNiCustomerIdentity = new AOVWGlobal.NodeItem();
+                        NodeItem vNiCustomerIdentity = new NodeItem();
                         vNiCustomerIdentity.NodeText = Resources.AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
                         vNiBaseInstitution.Items.Add(vNiCustomerIdentity);
                     }
 
-                    AOVWGlobal.NodeItem vNiContractIdentity = new AOVWGlobal.NodeItem();
+                    NodeItem vNiContractIdentity = new NodeItem();
                     vNiContractIdentity.NodeText = Resources.AOResource.TXT_VertragsNummer + ": " + pInstitution.ContractIdentity;
                     vNiBaseInstitution.Items.Add(vNiContractIdentity);
 
@@ -476,33 +470,33 @@ namespace GalneLor.Lohn
         /// the compensation fund node, with FAK number, member number and optional sub number as
         /// children.
         /// </summary>
-        private AOVWGlobal.NodeItem AufbauTreeViewFAKInstitution(FAKCAFCustomerIdentificationConsumerType pFAKInstitution)
+        private NodeItem AufbauTreeViewFAKInstitution(FAKCAFCustomerIdentificationConsumerType pFAKInstitution)
         {
-            AOVWGlobal.NodeItem vNi = null;
+            NodeItem vNi = null;
 
             try
             {
                 if (pFAKInstitution != null)
                 {
-                    vNi = new AOVWGlobal.NodeItem();
+                    vNi = new NodeItem();
 
-                    AOVWGlobal.NodeItem vNiBaseInstitution = new AOVWGlobal.NodeItem();
+                    NodeItem vNiBaseInstitution = new NodeItem();
                     vNiBaseInstitution.NodeSort = 50;
                     vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
                     vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
                     vNiBaseInstitution.NodeText = "Versicherer";
 
-                    AOVWGlobal.NodeItem vNiFAKCAFBranchNumber = new AOVWGlobal.NodeItem();
+                    NodeItem vNiFAKCAFBranchNumber = new NodeItem();
                     vNiFAKCAFBranchNumber.NodeText = Resources.AOResource.TXT_FAKNr + ": " + pFAKInstitution.FAKCAFBranchNumber;
                     vNiBaseInstitution.Items.Add(vNiFAKCAFBranchNumber);
 
-                    AOVWGlobal.NodeItem vNiFAKCAFCustomerNumber = new AOVWGlobal.NodeItem();
+                    NodeItem vNiFAKCAFCustomerNumber = new NodeItem();
                     vNiFAKCAFCustomerNumber.NodeText = Resources.AOResource.TXT_MitgliederNummer + ": " + pFAKInstitution.FAKCAFCustomerNumber;
                     vNiBaseInstitution.Items.Add(vNiFAKCAFCustomerNumber);
 
                     if (pFAKInstitution.FAKCAFSubNumber != null)
                     {
-                        AOVWGlobal.NodeItem vNiFAKCAFSubNumber = new AOVWGlobal.NodeItem();
+                        NodeItem vNiFAKCAFSubNumber = new NodeItem();
                         vNiFAKCAFSubNumber.NodeText = Resources.AOResource.TXT_SubNummer + ": " + pFAKInstitution.FAKCAFSubNumber;
                         vNiBaseInstitution.Items.Add(vNiFAKCAFSubNumber);
                     }
@@ -559,33 +553,33 @@ namespace GalneLor.Lohn
         /// Builds the cantonal tax office node with canton, customer number and an optional payroll
         /// unit as children. Sort value 50 groups it with the other institution nodes.
         /// </summary>
-        private AOVWGlobal.NodeItem AufbauTreeViewQSTInstitution(TaxAtSourceCustomerIdentificationConsumerType pQSTInstitution)
+        private NodeItem AufbauTreeViewQSTInstitution(TaxAtSourceCustomerIdentificationConsumerType pQSTInstitution)
         {
-            AOVWGlobal.NodeItem vNi = null;
+            NodeItem vNi = null;
 
             try
             {
                 if (pQSTInstitution != null)
                 {
-                    vNi = new AOVWGlobal.NodeItem();
+                    vNi = new NodeItem();
 
-                    AOVWGlobal.NodeItem vNiBaseInstitution = new AOVWGlobal.NodeItem();
+                    NodeItem vNiBaseInstitution = new NodeItem();
                     vNiBaseInstitution.NodeSort = 50;
                     vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
                     vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
                     vNiBaseInstitution.NodeText = Resources.AOResource.TXT_Kantonales_Steueramt;
 
-                    AOVWGlobal.NodeItem vNiCantonID = new AOVWGlobal.NodeItem();
+                    NodeItem vNiCantonID = new NodeItem();
                     vNiCantonID.NodeText = Resources.AOResource.TXT_Kanton + ": " + pQSTInstitution.CantonID.ToString();
                     vNiBaseInstitution.Items.Add(vNiCantonID);
 
-                    AOVWGlobal.NodeItem vNiCustomerIdentity = new AOVWGlobal.NodeItem();
+                    NodeItem vNiCustomerIdentity = new NodeItem();
                     vNiCustomerIdentity.NodeText = Resources.AOResource.TXT_KundenNummer + ": " + pQSTInstitution.CustomerIdentity;
                     vNiBaseInstitution.Items.Add(vNiCustomerIdentity);
 
                     if (pQSTInstitution.PayrollUnit != null)
                     {
-                        AOVWGlobal.NodeItem vNiPayrollUnit = new AOVWGlobal.NodeItem();
+                        NodeItem vNiPayrollUnit = new NodeItem();
                         vNiPayrollUnit.NodeText = Resources.AOResource.TXT_Buchungskreis + ": " + pQSTInstitution.PayrollUnit;
                         vNiBaseInstitution.Items.Add(vNiPayrollUnit);
                     }

@@ -13,7 +13,7 @@ using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using static GalneLor.Global.AALGlobal;
 using static GalneLor.Global.AALGlobalLog;
-using static GalneLor.Utilities.AOMessage;
+using GalneLor.Utilities.AOMessage;
 
 namespace GalneLor.Lohn
 {

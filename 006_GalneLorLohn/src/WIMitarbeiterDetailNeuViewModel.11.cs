@@ -1,8 +1,6 @@
 using GalneLor.Global;
-using GalneLor.Global.SpeziakHochRunter.Lohnverarbeitung;
 using GalneLor.Model;
 using GalneLor.Utilities;
-using GalneLor.Utilities.AOCleanup;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;

@@ -1,9 +1,6 @@
-using GalneLor.Anstellung;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Print;
-using GalneLor.Resources.Global;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;

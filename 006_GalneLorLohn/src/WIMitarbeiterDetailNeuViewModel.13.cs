@@ -731,7 +731,7 @@ namespace GalneLor.Lohn
                 // The dialog receives deep clones of the employee and of the selected period, so
                 // its edits do not change this screen's objects. The period list is a new
                 // collection that holds the same items.
-                TheDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone();
+                TheDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
             }
 
             TheDetailViewModel.StartMitarbeiterNeuModus = MNeuModus;
@@ -743,7 +743,7 @@ namespace GalneLor.Lohn
             }
             else
             {
-                TheDetailViewModel.StartMitarbeiterEinAustritt = AktuellerEinAustritt.DeepClone();
+                TheDetailViewModel.StartMitarbeiterEinAustritt = AktuellerEinAustritt.DeepClone<AMAMOLOMitarbeiterEinAustritt>();
             }
             MDetailView.Owner = StartOwnerWindow;
             MDetailView.WindowStartupLocation = WindowStartupLocation.CenterOwner;

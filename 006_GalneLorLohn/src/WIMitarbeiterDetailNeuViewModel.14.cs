@@ -1,7 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Report.REPMain;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -180,7 +179,7 @@ namespace GalneLor.Lohn
                 mitarbeiterAuszahlungDetailViewModel.StartMitarbeiter = new AMAMOLOMitarbeiter();
                 if (Mitarbeiter != null)
                 {
-                    mitarbeiterAuszahlungDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone();
+                    mitarbeiterAuszahlungDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
                 }
 
                 // The name and address are taken from the form fields, not the stored employee, so
@@ -204,7 +203,7 @@ namespace GalneLor.Lohn
                 {
                     AMAMOLOMitarbeiterAuszahlung auszahlung = new AMAMOLOMitarbeiterAuszahlung();
                     auszahlung.AMAMIMitarbeiterID = MitarbeiterID;
-                    mitarbeiterAuszahlungDetailViewModel.StartMitarbeiterAuszahlung = auszahlung.DeepClone();
+                    mitarbeiterAuszahlungDetailViewModel.StartMitarbeiterAuszahlung = auszahlung.DeepClone<AMAMOLOMitarbeiterAuszahlung>();
                 }
                 else
                 {

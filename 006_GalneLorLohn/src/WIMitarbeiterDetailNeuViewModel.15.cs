@@ -687,7 +687,7 @@ namespace GalneLor.Lohn
                 // A deep copy is passed so edits in the dialog cannot alter this screen's employee
                 // until it is saved.
                 vorschussDetailVM.StartMitarbeiter =
-                            Mitarbeiter.DeepClone();
+                            Mitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
             }
 
             //Damit eine höchst mögliche Abstimmung erreicht wird, soll zuerst gespeichert werden
@@ -724,13 +724,13 @@ namespace GalneLor.Lohn
                 AALStrukMitarbeiterVorschuss newStrukMitarbeiterVorschuss = new();
                 newStrukMitarbeiterVorschuss.MitarbeiterVorschuss.AMAMIMitarbeiterID = MitarbeiterID;
                 newStrukMitarbeiterVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp = pVorschussTyp;
-                vorschussDetailVM.StartMitarbeiterVorschuss = newStrukMitarbeiterVorschuss.DeepClone();
+                vorschussDetailVM.StartMitarbeiterVorschuss = newStrukMitarbeiterVorschuss.DeepClone<AALStrukMitarbeiterVorschuss>();
             }
             else
             {
                 // Editing and copying work on a deep copy of the current advance, so cancelling
                 // leaves the grid row unchanged.
-                vorschussDetailVM.StartMitarbeiterVorschuss = AktuellerVorschuss.DeepClone();
+                vorschussDetailVM.StartMitarbeiterVorschuss = AktuellerVorschuss.DeepClone<AALStrukMitarbeiterVorschuss>();
             }
 
             vorschussDetailView.Owner = StartOwnerWindow;

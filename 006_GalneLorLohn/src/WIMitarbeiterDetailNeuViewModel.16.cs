@@ -1,8 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Global.Enum;
 using GalneLor.Model;
-using GalneLor.MultiMandant;
 using GalneLor.Report;
 using GalneLor.Report.Lohn;
 using GalneLor.Report.Lohn.Auswertungen.Mitarbeiter;
@@ -171,7 +169,7 @@ namespace GalneLor.Lohn
             {
                 // The dialog gets deep clones of the employee and the task. Changes made in the
                 // dialog do not reach these objects unless they are passed back.
-                dlgDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone();
+                dlgDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
             }
             dlgDetailViewModel.StartMitarbeiterNeuModus = MNeuModus;
             dlgDetailViewModel.StartMitarbeiterAufgabeNeuModus = pAufgabeNeuModus;
@@ -179,13 +177,13 @@ namespace GalneLor.Lohn
             {
                 AMAMOLOAufgabe aufgabe = new AMAMOLOAufgabe();
                 aufgabe.AMAMIMitarbeiterID = MitarbeiterID;
-                dlgDetailViewModel.StartMitarbeiterAufgabe = aufgabe.DeepClone();
+                dlgDetailViewModel.StartMitarbeiterAufgabe = aufgabe.DeepClone<AMAMOLOAufgabe>();
             }
             else
             {
                 // Only reached when a task is selected. Both callers check AktuelleAufgabe before
                 // they call this.
-                dlgDetailViewModel.StartMitarbeiterAufgabe = AktuelleAufgabe.DeepClone();
+                dlgDetailViewModel.StartMitarbeiterAufgabe = AktuelleAufgabe.DeepClone<AMAMOLOAufgabe>();
                 if (pKopierModus)
                 {
                     dlgDetailViewModel.StartKopierModus = true;

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows;
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.BusinessLogic;
-using GalneLor.Lohn.BusinessLogic.Classes;
 using GalneLor.Model;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;

@@ -1,11 +1,7 @@
-using GalneLor.AMA;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Resources.Reports.lohn;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
-using GalneLor.Utilities.AOM.AOMGridCommon;
-using GalneLor.Utilities.AOM.AOMGridFilterPopup;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -21,8 +17,6 @@ using System.Windows;
 using MimeKit;
 using DevExpress.Utils;
 using GalneLor.Datenbank;
-using GalneLor.Datenbank.Parameter;
-using GalneLor.Model.V;
 
 namespace GalneLor.Lohn
 {

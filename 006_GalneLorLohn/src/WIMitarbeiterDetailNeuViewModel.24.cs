@@ -2,12 +2,10 @@
 
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.Resources.Classes;
 using GalneLor.Model;
-using GalneLor.Resources.Classes;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
-using AOLOStrukturen;
+using static GalneLor.Lohn.AOLOStrukturen;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;

@@ -1,10 +1,6 @@
-using GalneLor.Datenbank.ContextManagerUtils;
 using GalneLor.Model;
 using GalneLor.Global;
 using GalneLor.Utilities;
-using GalneLor.Utilities.Comparer;
-using GalneLor.Utilities.ExceptionHandling;
-using GalneLor.Utilities.Extensions;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;

@@ -1,12 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Global.Const;
-using GalneLor.Global.Interface;
 using GalneLor.Model;
 using GalneLor.Utilities;
-using GalneLor.Utilities.ID;
-using GalneLor.Utilities.LohnUtilites;
-using GalneLor.Utilities.Messages;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;

@@ -20,7 +20,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Web;
 using System.Windows;
 using static GalneLor.Utilities.AOLOTools;
-using static GalneLor.Utilities.AOMessage;
+using GalneLor.Utilities.AOMessage;
 
 namespace GalneLor.Lohn
 {

@@ -2,7 +2,7 @@ using GalneLor.Model;
 using GalneLor.Global;
 using GalneLor.Report;
 using GalneLor.Utilities;
-using AOLOStrukturen;
+using static GalneLor.Lohn.AOLOStrukturen;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DevExpress.Utils;

@@ -1,15 +1,12 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Global.Resources;
 using GalneLor.Model;
 using GalneLor.Report;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
-using GalneLor.Utilities.AOObservable;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.EntityFrameworkCore;
-using Brirelio.Elm.Viewgen.Shared.Interfaces.Dm;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -91,7 +88,7 @@ namespace GalneLor.Lohn
             {
                 // Passed as a deep clone so edits inside the dialog cannot change this screen's
                 // employee until it is saved here.
-                wIMitarbeiterKindDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone();
+                wIMitarbeiterKindDetailViewModel.StartMitarbeiter = Mitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
             }
             wIMitarbeiterKindDetailViewModel.StartMitarbeiterQST = null;
             // ----
@@ -119,7 +116,7 @@ namespace GalneLor.Lohn
                 {
                     // The already loaded workplace is handed over as a clone so the dialog cannot
                     // change the selected entry.
-                    wIMitarbeiterKindDetailViewModel.StartMitarbeiterArbeitsstaette = SelectedArbeitsstaetteDetail.MandantArbeitsstaette.DeepClone();
+                    wIMitarbeiterKindDetailViewModel.StartMitarbeiterArbeitsstaette = SelectedArbeitsstaetteDetail.MandantArbeitsstaette.DeepClone<AMAMOLOMandantArbeitsstaette>();
                 }
                 else
                 {
@@ -160,13 +157,13 @@ namespace GalneLor.Lohn
                 tmpAMAMOLOMitarbeiterKind.AMAMIMitarbeiterID = MitarbeiterID;
                 tmpAMAMOLOMitarbeiterKind.AMAMKName = Name;
                 // ----
-                wIMitarbeiterKindDetailViewModel.StartMitarbeiterKind = tmpAMAMOLOMitarbeiterKind.DeepClone();
+                wIMitarbeiterKindDetailViewModel.StartMitarbeiterKind = tmpAMAMOLOMitarbeiterKind.DeepClone<AMAMOLOMitarbeiterKind>();
             }
             else
             {
                 // Editing works on a clone, so cancelling the dialog leaves the list row
                 // unchanged.
-                wIMitarbeiterKindDetailViewModel.StartMitarbeiterKind = AktuellesKind.DeepClone();
+                wIMitarbeiterKindDetailViewModel.StartMitarbeiterKind = AktuellesKind.DeepClone<AMAMOLOMitarbeiterKind>();
             }
             // ----
             dlg.Owner = StartOwnerWindow;

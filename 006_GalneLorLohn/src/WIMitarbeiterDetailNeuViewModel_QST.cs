@@ -1,15 +1,12 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Global.Resources;
 using GalneLor.Model;
 using GalneLor.Report;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
-using GalneLor.Utilities.AOObservable;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.EntityFrameworkCore;
-using Brirelio.Elm.Viewgen.Shared.Interfaces.Dm;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,7 +1,6 @@
 using GalneLor.Global;
 using GalneLor.Utilities;
-using GalneLor.Utilities.Converters;
-using GalneLor.Utilities.ValidationRules;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;

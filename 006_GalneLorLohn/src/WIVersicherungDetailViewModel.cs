@@ -1,7 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
-using GalneLor.Model.AGB;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;

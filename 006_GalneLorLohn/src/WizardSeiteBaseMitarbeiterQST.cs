@@ -1,6 +1,4 @@
-using GalneLor.Events;
 using GalneLor.Global;
-using GalneLor.Helpers;
 
 using CommunityToolkit.Mvvm.ComponentModel;
 

@@ -3,7 +3,6 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Resources;
 using GalneLor.Report;
-using GalneLor.Report.Auswertungen;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Input;

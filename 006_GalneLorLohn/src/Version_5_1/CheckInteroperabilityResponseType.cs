@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.Version_5_1
 {

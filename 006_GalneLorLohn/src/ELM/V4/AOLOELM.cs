@@ -21,6 +21,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Schema;
 using Reference = Brirelio.Transmitter._20130514.Reference;
+using GalneLor.Lohn.Version_4;
 
 namespace GalneLor.Lohn.ELM.V4
 {
@@ -149,9 +150,9 @@ namespace GalneLor.Lohn.ELM.V4
                         // FaultException<T> derives from FaultException. A typed salary fault
                         // therefore also matches the FaultException branch further down, and that
                         // branch replaces the formatted text with the plain message.
-                        if (sds2 is FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)
+                        if (sds2 is FaultException<Version_4.SalaryDeclarationFaultType>)
                         {
-                            FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault = (FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)sds2;
+                            FaultException<Version_4.SalaryDeclarationFaultType> sdFault = (FaultException<Version_4.SalaryDeclarationFaultType>)sds2;
                             mAOELMPing.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
                             mAOELMPing.PingOK = false;
                         }
@@ -342,9 +343,9 @@ namespace GalneLor.Lohn.ELM.V4
 
                         // This overload handles the Reference fault type. Ping and DeclareSalary
                         // also check the container fault type, which this method does not.
-                        if (sds2 is FaultException<Reference.SalaryDeclarationFaultType>)
+                        if (sds2 is FaultException<Version_4.SalaryDeclarationFaultType>)
                         {
-                            FaultException<Reference.SalaryDeclarationFaultType> sdFault = (FaultException<Reference.SalaryDeclarationFaultType>)sds2;
+                            FaultException<Version_4.SalaryDeclarationFaultType> sdFault = (FaultException<Version_4.SalaryDeclarationFaultType>)sds2;
                             mAOELMInteroperabilitaet.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
                             mAOELMInteroperabilitaet.InteroperabilitaetOK = false;
                         }
@@ -445,9 +446,9 @@ namespace GalneLor.Lohn.ELM.V4
                         // The order of these branches matters. Both typed faults derive from
                         // FaultException, so they must be tested before the generic FaultException
                         // branch, or they would be reported as a plain SOAPFault.
-                        if (originalException is FaultException<Reference.SalaryDeclarationFaultType>)
+                        if (originalException is FaultException<Version_4.SalaryDeclarationFaultType>)
                         {
-                            FaultException<Reference.SalaryDeclarationFaultType> sdFault = (FaultException<Reference.SalaryDeclarationFaultType>)originalException;
+                            FaultException<Version_4.SalaryDeclarationFaultType> sdFault = (FaultException<Version_4.SalaryDeclarationFaultType>)originalException;
                             mAOELMDeclareSalary.Fehlertitel = "SalaryDeclarationFault";
 #pragma warning disable S4467 // Change this code to not concatenate exception. Raised on SonarCloud
                             mAOELMDeclareSalary.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
@@ -458,9 +459,9 @@ namespace GalneLor.Lohn.ELM.V4
                             mAOELMDeclareSalary.Fehlertitel = "Transmission error";
                             mAOELMDeclareSalary.Fehlermeldung = originalException.Message;
                         }
-                        else if (originalException is FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)
+                        else if (originalException is FaultException<Version_4.SalaryDeclarationFaultType>)
                         {
-                            FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault = (FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)originalException;
+                            FaultException<Version_4.SalaryDeclarationFaultType> sdFault = (FaultException<Version_4.SalaryDeclarationFaultType>)originalException;
                             mAOELMDeclareSalary.Fehlertitel = "SalaryDeclarationFault";
 #pragma warning disable S4467 // Change this code to not concatenate exception. Raised on SonarCloud
                             mAOELMDeclareSalary.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
@@ -612,7 +613,7 @@ namespace GalneLor.Lohn.ELM.V4
                 // therefore carries the same context as the original submission.
                 mDeclareSalaryRequest.RequestContext.MonitoringID = pELMEinstellungen.MonitoringID;
 
-                Reference.RequestContextType mRequestContextType = mDeclareSalaryRequest.RequestContext;
+                Version_4.RequestContextType mRequestContextType = mDeclareSalaryRequest.RequestContext;
                 // Each poll gets a fresh request ID, while the monitoring ID stays the same. A
                 // reused request ID would make two polls indistinguishable.
                 mRequestContextType.RequestID = Guid.NewGuid().ToString();
@@ -637,7 +638,7 @@ namespace GalneLor.Lohn.ELM.V4
                     else
                     {
                         //  2. ValidationPlausibilityCheckNotFinished: Wenn der Job noch nicht beendet ist. PlausibilityState enthält bei dieser Meldung den Typ Emptytype. Es kann weitere Statusabfragen geben.
-                        if (mGetStatusFromDeclareSalaryResponse.PlausibilityState.Item.GetType() == typeof(Reference.EmptyType))
+                        if (mGetStatusFromDeclareSalaryResponse.PlausibilityState.Item.GetType() == typeof(Version_4.EmptyType))
                             mAOELMGetStatusFromDeclareSalary.Meldung = AOResource.TXT_ELM_Distributor_Validierungs_Plausibilitaetspruefung_nicht_abgeschlossen;
 
                         //	3. ValidationFailed: Wenn die Prüfung durch den Distributor (unzulässige Objekte, Struktur-Fehler, etc.) und nicht durch die Logik der Sozialversicherungsinstitutionen verhindert wurde.
@@ -660,16 +661,16 @@ namespace GalneLor.Lohn.ELM.V4
                 {
                     foreach (Exception originalException in aexp.Flatten().InnerExceptions)
                     {
-                        if (originalException is FaultException<Reference.SalaryDeclarationFaultType>)
+                        if (originalException is FaultException<Version_4.SalaryDeclarationFaultType>)
                         {
-                            FaultException<Reference.SalaryDeclarationFaultType> sdFault = (FaultException<Reference.SalaryDeclarationFaultType>)originalException;
+                            FaultException<Version_4.SalaryDeclarationFaultType> sdFault = (FaultException<Version_4.SalaryDeclarationFaultType>)originalException;
 
                             mAOELMGetStatusFromDeclareSalary.Fehlertitel = "SalaryDeclarationFault";
                             mAOELMGetStatusFromDeclareSalary.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
                         }
-                        else if (originalException is FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)
+                        else if (originalException is FaultException<Version_4.SalaryDeclarationFaultType>)
                         {
-                            FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault = (FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)originalException;
+                            FaultException<Version_4.SalaryDeclarationFaultType> sdFault = (FaultException<Version_4.SalaryDeclarationFaultType>)originalException;
                             mAOELMGetStatusFromDeclareSalary.Fehlertitel = "SalaryDeclarationFault";
 #pragma warning disable S4467 // Change this code to not concatenate exception. Raised on SonarCloud
                             mAOELMGetStatusFromDeclareSalary.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
@@ -750,7 +751,7 @@ namespace GalneLor.Lohn.ELM.V4
         /// <param name="pELMEinstellungen"></param>
         /// <param name="pDomainIdentification"></param>
         /// <returns></returns>
-        public static AOTransStrukELMGetResultFromDeclareSalary GetResultFromDeclareSalary(AOTransStrukELMEinstellungen pELMEinstellungen, Reference.DomainIdentificationType pDomainIdentification)
+        public static AOTransStrukELMGetResultFromDeclareSalary GetResultFromDeclareSalary(AOTransStrukELMEinstellungen pELMEinstellungen, Version_4.DomainIdentificationType pDomainIdentification)
         {
             AOTransStrukELMGetResultFromDeclareSalary mAOELMGetResultFromDeclareSalary = new AOTransStrukELMGetResultFromDeclareSalary();
             Reference.GetResultFromDeclareSalaryRequest mGetResultFromDeclareSalaryRequest = null;
@@ -781,7 +782,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                 mDeclareSalaryRequest.RequestContext.MonitoringID = pELMEinstellungen.MonitoringID;
 
-                Reference.RequestContextType mRequestContextType = mDeclareSalaryRequest.RequestContext;
+                Version_4.RequestContextType mRequestContextType = mDeclareSalaryRequest.RequestContext;
                 // As in the status query, the result query reuses the declaration's context with a
                 // new request ID for each call.
                 mRequestContextType.RequestID = Guid.NewGuid().ToString();
@@ -814,9 +815,9 @@ namespace GalneLor.Lohn.ELM.V4
                         // Only the container fault type is handled as a typed fault here. Any
                         // other typed fault is caught by the generic FaultException branch and
                         // labelled SOAPFault.
-                        if (originalException is FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)
+                        if (originalException is FaultException<Version_4.SalaryDeclarationFaultType>)
                         {
-                            FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault = (FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)originalException;
+                            FaultException<Version_4.SalaryDeclarationFaultType> sdFault = (FaultException<Version_4.SalaryDeclarationFaultType>)originalException;
                             mAOELMGetResultFromDeclareSalary.Fehlertitel = "SalaryDeclarationFault";
 #pragma warning disable S4467 // Change this code to not concatenate exception. Raised on SonarCloud
                             mAOELMGetResultFromDeclareSalary.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
@@ -896,18 +897,16 @@ namespace GalneLor.Lohn.ELM.V4
         /// </summary>
         /// <param name="sdFault"></param>
         /// <returns></returns>
-        private static string ShowSalaryDeclarationFault(FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault)
+        private static string ShowSalaryDeclarationFault(FaultException<Version_4.SalaryDeclarationFaultType> sdFault)
         {
             // The result always starts with the fault string and the code, followed by one block
             // per notification in the order Error, Warning, Info. FaultState is read without a
             // null check, so a fault without FaultState throws inside the catch handler.
             string vStrMsg = string.Empty;
 
-            Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType exceptionDetail = sdFault.Detail;
+            Version_4.SalaryDeclarationFaultType exceptionDetail = sdFault.Detail;
             StringBuilder vStrErrorMessage = new StringBuilder();
             vStrErrorMessage.AppendLine("FaultString: " + sdFault.Message);
-            // Both overloads produce the same text layout. Screens and logs can therefore treat
-            // faults from both proxy namespaces alike.
             vStrErrorMessage.AppendLine("FaultState.Code: " + exceptionDetail.FaultState.Code);
 
             if (exceptionDetail.FaultState.Error != null)
@@ -925,55 +924,10 @@ namespace GalneLor.Lohn.ELM.V4
 
             return vStrErrorMessage.ToString();
         }
-        private static string GetNotifications(Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.NotificationsType notifications, string type)
+        private static string GetNotifications(Version_4.NotificationType1[] notifications, string type)
         {
             StringBuilder vStrErrorMessage = new StringBuilder();
-            // Each notification becomes four lines: type, quality level, description and code. An
-            // empty collection adds nothing.
-            foreach (Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.NotificationType notification in notifications)
-            {
-                vStrErrorMessage.AppendLine("Type: " + type);
-                vStrErrorMessage.AppendLine("Notification.QualityLevel: " + notification.QualityLevel);
-                vStrErrorMessage.AppendLine("Notification.Description: " + notification.Description);
-                vStrErrorMessage.AppendLine("Notification.DescriptionCode: " + notification.DescriptionCode.ToString());
-            }
-
-            return vStrErrorMessage.ToString();
-        }
-
-        /// <summary>
-        /// Fehler ausgeben für SalaryDeclarationFaultType 20130514
-        /// </summary>
-        /// <param name="sdFault"></param>
-        /// <returns></returns>
-        private static string ShowSalaryDeclarationFault(FaultException<Reference.SalaryDeclarationFaultType> sdFault)
-        {
-            string vStrMsg = string.Empty;
-
-            Reference.SalaryDeclarationFaultType exceptionDetail = sdFault.Detail;
-            StringBuilder vStrErrorMessage = new StringBuilder();
-            vStrErrorMessage.AppendLine("FaultString: " + sdFault.Message);
-            vStrErrorMessage.AppendLine("FaultState.Code: " + exceptionDetail.FaultState.Code.ToString());
-
-            if (exceptionDetail.FaultState.Error != null)
-            {
-                vStrErrorMessage.Append(GetNotifications(exceptionDetail.FaultState.Error, "Error"));
-            }
-            if (exceptionDetail.FaultState.Warning != null)
-            {
-                vStrErrorMessage.Append(GetNotifications(exceptionDetail.FaultState.Warning, "Warning"));
-            }
-            if (exceptionDetail.FaultState.Info != null)
-            {
-                vStrErrorMessage.Append(GetNotifications(exceptionDetail.FaultState.Info, "Info"));
-            }
-
-            return vStrErrorMessage.ToString();
-        }
-        private static string GetNotifications(Reference.NotificationType1[] notifications, string type)
-        {
-            StringBuilder vStrErrorMessage = new StringBuilder();
-            foreach (Reference.NotificationType1 notification in notifications)
+            foreach (Version_4.NotificationType1 notification in notifications)
             {
                 vStrErrorMessage.AppendLine("Type: " + type);
                 vStrErrorMessage.AppendLine("Notification.QualityLevel: " + notification.QualityLevel.ToString());
@@ -1043,11 +997,11 @@ namespace GalneLor.Lohn.ELM.V4
         }
 
         /// <summary>
-        /// Three overloads map the quality levels of three generated enum types to the same
+        /// Two overloads map the quality levels of two generated enum types to the same
         /// resource texts. A value outside the four known levels yields an empty string, which is
         /// what gets stored.
         /// </summary>
-        public static string QualityLevelConverter(Reference.QualityLevelType1 pQualityLevel)
+        public static string QualityLevelConverter(Version_4.QualityLevelType1 pQualityLevel)
         {
             string mStrQualitaetsStufe = string.Empty;
 
@@ -1055,16 +1009,16 @@ namespace GalneLor.Lohn.ELM.V4
             {
                 switch (pQualityLevel)
                 {
-                    case Reference.QualityLevelType1.Validation:
+                    case Version_4.QualityLevelType1.Validation:
                         mStrQualitaetsStufe = AOResource.TXT_Validierung;
                         break;
-                    case Reference.QualityLevelType1.Plausibility:
+                    case Version_4.QualityLevelType1.Plausibility:
                         mStrQualitaetsStufe = AOResource.TXT_Plausibilisierung;
                         break;
-                    case Reference.QualityLevelType1.Acceptance:
+                    case Version_4.QualityLevelType1.Acceptance:
                         mStrQualitaetsStufe = AOResource.TXT_Akzeptierung;
                         break;
-                    case Reference.QualityLevelType1.Comment:
+                    case Version_4.QualityLevelType1.Comment:
                         mStrQualitaetsStufe = AOResource.TXT_Kommentar;
                         break;
                     default:
@@ -1079,7 +1033,7 @@ namespace GalneLor.Lohn.ELM.V4
             return mStrQualitaetsStufe;
         }
         /// <summary>
-        /// This overload is for the Version_4 enum. Its cases mirror the Reference overload one to
+        /// This overload is for the other Version_4 enum. Its cases mirror the first overload one to
         /// one.
         /// </summary>
         public static string QualityLevelConverter(Version_4.QualityLevelType pQualityLevel)
@@ -1100,42 +1054,6 @@ namespace GalneLor.Lohn.ELM.V4
                         mStrQualitaetsStufe = AOResource.TXT_Akzeptierung;
                         break;
                     case Version_4.QualityLevelType.Comment:
-                        mStrQualitaetsStufe = AOResource.TXT_Kommentar;
-                        break;
-                    default:
-                        break;
-                }
-            }
-            catch (Exception exp)
-            {
-                AALGlobalLog.Write(TraceLevel.Error, exp.GetBaseException().ToString());
-            }
-
-            return mStrQualitaetsStufe;
-        }
-
-        /// <summary>
-        /// The mapping is the same as in the other two overloads. Keep all three in step when a
-        /// level is added.
-        /// </summary>
-        public static string QualityLevelConverter(Version_4.QualityLevelType1 pQualityLevel)
-        {
-            string mStrQualitaetsStufe = string.Empty;
-
-            try
-            {
-                switch (pQualityLevel)
-                {
-                    case Version_4.QualityLevelType1.Validation:
-                        mStrQualitaetsStufe = AOResource.TXT_Validierung;
-                        break;
-                    case Version_4.QualityLevelType1.Plausibility:
-                        mStrQualitaetsStufe = AOResource.TXT_Plausibilisierung;
-                        break;
-                    case Version_4.QualityLevelType1.Acceptance:
-                        mStrQualitaetsStufe = AOResource.TXT_Akzeptierung;
-                        break;
-                    case Version_4.QualityLevelType1.Comment:
                         mStrQualitaetsStufe = AOResource.TXT_Kommentar;
                         break;
                     default:

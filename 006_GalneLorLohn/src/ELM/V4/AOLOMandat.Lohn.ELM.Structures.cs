@@ -1,6 +1,4 @@
-using GalneLor.Lohn.Helpers;
 using GalneLor.Lohn.ELM.V4;
-using GalneLor.Lohn.Version_3;
 using GalneLor.Lohn.Version_4;
 
 namespace GalneLor.Lohn.ELM.V4

@@ -6,12 +6,10 @@ using System.Web;
 using System.Xml.Serialization;
 
 using GalneLor.Datenbank;
-using GalneLor.Datenbank.Lohn;
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Utilities;
 using GalneLor.Lohn.Version_4;
-using GalneLor.Lohn.Utilities;
 using GalneLor.Report;
 using CommunityToolkit.Mvvm.ComponentModel;
 

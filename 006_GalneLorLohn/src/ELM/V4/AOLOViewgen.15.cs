@@ -6,7 +6,6 @@ using GalneLor.Lohn.Version_4;
 using GalneLor.Model;
 using GalneLor.Datenbank;
 using GalneLor.Utilities;
-using DevExpress.Data.Extensions;
 
 namespace GalneLor.Lohn.ELM.V4
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Lohn.Version_4;
+using Brirelio.Transmitter._20130514.Reference;
 using GalneLor.Model;
 
 namespace GalneLor.Lohn.ELM.V4

@@ -1,6 +1,5 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.Viewgen.Compute;
 using GalneLor.Lohn.Viewgen.Shared;
 using GalneLor.Lohn.Version_4;
 using GalneLor.Model;

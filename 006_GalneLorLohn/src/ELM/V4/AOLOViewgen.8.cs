@@ -7,7 +7,6 @@ using GalneLor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static GalneLor.Model.AMAMOEnumsLO;
 using static GalneLor.Model.AMAMOLOVersicherung;
 
 namespace GalneLor.Lohn.ELM.V4

@@ -281,9 +281,9 @@ namespace GalneLor.Lohn.ELM.V4
         /// <summary>
         /// Flag für Übermittlung nach Versicherung und Art holen
         /// </summary>
-        public static bool GetUbermittlungsFlag(List<AALStrukEmpfaengerInstitution> pListInstitution, AMAMOLOVersicherung pVersicherung, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt pVersicherungsArt = AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Undefiniert)
+        public static bool GetUbermittlungsFlag(List<AALStrukEmpfaengerInstitution> pListInstitution, AMAMOLOVersicherung pVersicherung, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt pVersicherungsArt = AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.NichtDefiniert)
         {
-            // Finds the forwarding flag for one recipient. With the default kind Undefiniert, the
+            // Finds the forwarding flag for one recipient. With the default kind NichtDefiniert, the
             // match is by the insurance's year and ID. With any other kind, the match is by that
             // kind alone and pVersicherung is ignored. The first matching detail across all
             // institutions wins. No match, a null list or an error gives false.
@@ -299,7 +299,7 @@ namespace GalneLor.Lohn.ELM.V4
                         {
                             foreach (AALStrukEmpfaengerInstitutionDetail _detail in _institution.ListEmpfaengerDetail)
                             {
-                                if (pVersicherungsArt == AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Undefiniert)
+                                if (pVersicherungsArt == AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.NichtDefiniert)
                                 {
                                     // Both the year and the insurance ID must match, since the
                                     // same ID can occur in several calendar years.

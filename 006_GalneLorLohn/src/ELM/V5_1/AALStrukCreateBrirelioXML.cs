@@ -3,6 +3,7 @@ using GalneLor.Model;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Brirelio.Elm.Viewgen.Shared;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
@@ -418,7 +419,7 @@ namespace GalneLor.Lohn.ELM.V5_1
             EinAustrittID = 0;
         }
 
-        public Lohn.Version_5_1.KTGAMCSalaryType KTGSalary { get; set; }
+        public Lohn.Version_4.KTGAMCSalaryType KTGSalary { get; set; }
 
         public int EinAustrittID { get; set; }
     }
@@ -434,7 +435,7 @@ namespace GalneLor.Lohn.ELM.V5_1
             EinAustrittID = 0;
         }
 
-        public Lohn.Version_5_1.FAKCAFSalaryType FAKSalary { get; set; }
+        public Lohn.Version_4.FAKCAFSalaryType FAKSalary { get; set; }
 
         public int EinAustrittID { get; set; }
     }

@@ -12,6 +12,7 @@ using System.Text;
 using System.Xml;
 using Brirelio.Transmitter._20200220;
 using Brirelio.Transmitter._20200220.Reference;
+using GalneLor.Lohn.Version_5_1;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
@@ -163,10 +164,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 				{
 					foreach (Exception exception in aggregate.Flatten().InnerExceptions)
 					{
-						if (exception is System.ServiceModel.FaultException<Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType>)
+						if (exception is System.ServiceModel.FaultException<SalaryDeclarationFaultType>)
 						{
-							System.ServiceModel.FaultException<Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault =
-								(System.ServiceModel.FaultException<Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType>)exception;
+							System.ServiceModel.FaultException<SalaryDeclarationFaultType> sdFault =
+								(System.ServiceModel.FaultException<SalaryDeclarationFaultType>)exception;
 							result.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
 							result.PingOK = false;
 						}
@@ -690,7 +691,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 							result.Fehlertitel = "SalaryDeclarationFault";
 							result.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
 						}
-						else if (exception is System.ServiceModel.FaultException<Brirelio.Elm.Transmitter.Proxy.Sd20130514.SalaryDeclarationContainer.SalaryDeclarationFaultType>)
+						else if (exception is System.ServiceModel.FaultException<GalneLor.Lohn.Version_4.SalaryDeclarationFaultType>)
 						{
 							FaultException<SalaryDeclarationFaultType> sdFault =
 								(FaultException<SalaryDeclarationFaultType>)exception;
@@ -840,10 +841,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 				{
 					foreach (Exception exception in aggregate.Flatten().InnerExceptions)
 					{
-						if (exception is System.ServiceModel.FaultException<Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType>)
+						if (exception is System.ServiceModel.FaultException<SalaryDeclarationFaultType>)
 						{
-							FaultException<Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault =
-								(FaultException<Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType>)exception;
+							FaultException<SalaryDeclarationFaultType> sdFault =
+								(FaultException<SalaryDeclarationFaultType>)exception;
 							result.Fehlertitel = "SalaryDeclarationFault";
 							result.Fehlermeldung = ShowSalaryDeclarationFault(sdFault);
 							result.SalaryDeclarationFault = sdFault;
@@ -922,47 +923,16 @@ namespace GalneLor.Lohn.ELM.V5_1
 		#region ShowSalaryDeclarationFault
 
 		/// <summary>
-		/// Texte formatieren von SalaryDeclarationFault auf Variable (SalaryDeclaration 1.2)
-		/// </summary>
-		/// <param name="sdFault"></param>
-		/// <returns></returns>
-		private static string ShowSalaryDeclarationFault(System.ServiceModel.FaultException<Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType> sdFault)
-		{
-			string msg = string.Empty;
-			// The text holds the fault string, the fault code, then one four-line block per error,
-			// warning and info notification, in that order.
-			Brirelio.Common.Sd20200220.SalaryDeclarationContainer.SalaryDeclarationFaultType detailFault = sdFault.Detail;
-			StringBuilder sb = new StringBuilder();
-			sb.AppendLine("FaultString: " + sdFault.Message);
-			sb.AppendLine("FaultState.Code: " + detailFault.FaultState.Code);
-
-			if (detailFault.FaultState.Error != null)
-			{
-				sb.Append(GetNotifications(detailFault.FaultState.Error, "Error"));
-			}
-			if (detailFault.FaultState.Warning != null)
-			{
-				sb.Append(GetNotifications(detailFault.FaultState.Warning, "Warning"));
-			}
-			if (detailFault.FaultState.Info != null)
-			{
-				sb.Append(GetNotifications(detailFault.FaultState.Info, "Info"));
-			}
-
-			return sb.ToString();
-		}
-
-		/// <summary>
 		/// liefert die Fehlermeldungen
 		/// </summary>
 		/// <param name="notifications"></param>
 		/// <param name="type"></param>
 		/// <returns></returns>
-		private static string GetNotifications(www.brirelio.ch.schema.common._20200220.Common1.NotificationsType notifications, string type)
+		private static string GetNotifications(List<NotificationType> notifications, string type)
 		{
 			// Each notification adds four lines, and an empty collection gives an empty string.
 			StringBuilder sb = new StringBuilder();
-			foreach (www.brirelio.ch.schema.common._20200220.Common1.NotificationType notification in notifications)
+			foreach (NotificationType notification in notifications)
 			{
 				sb.AppendLine("Type: " + type);
 				sb.AppendLine("Notification.QualityLevel: " + notification.QualityLevel);
@@ -977,10 +947,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 		/// Texte formatieren von SalaryDeclarationFault auf Variable (SalaryDeclaration 1.1)
 		/// </summary>
 		/// <param name="sdFault"></param>
-		private static string ShowSalaryDeclarationFault(System.ServiceModel.FaultException<Brirelio.Transmitter._20200220.Reference.SalaryDeclarationFaultType> sdFault)
+		private static string ShowSalaryDeclarationFault(System.ServiceModel.FaultException<SalaryDeclarationFaultType> sdFault)
 		{
 			string msg = string.Empty;
-			Brirelio.Transmitter._20200220.Reference.SalaryDeclarationFaultType detailFault = sdFault.Detail;
+			SalaryDeclarationFaultType detailFault = sdFault.Detail;
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("FaultString: " + sdFault.Message);
 			// Without a FaultState only the fault-string line is returned.
@@ -999,26 +969,6 @@ namespace GalneLor.Lohn.ELM.V5_1
 				{
 					sb.Append(GetNotifications(detailFault.FaultState.Info, "Info"));
 				}
-			}
-
-			return sb.ToString();
-		}
-
-		/// <summary>
-		/// liefert die Fehlermeldungen
-		/// </summary>
-		/// <param name="notifications"></param>
-		/// <param name="type"></param>
-		/// <returns></returns>
-		private static string GetNotifications(NotificationType[] notifications, string type)
-		{
-			StringBuilder sb = new StringBuilder();
-			foreach (NotificationType notification in notifications)
-			{
-				sb.AppendLine("Type: " + type);
-				sb.AppendLine("Notification.QualityLevel: " + notification.QualityLevel.ToString());
-				sb.AppendLine("Notification.Description: " + notification.Description);
-				sb.AppendLine("Notification.DescriptionCode: " + notification.DescriptionCode.ToString());
 			}
 
 			return sb.ToString();

@@ -1,5 +1,4 @@
 using GalneLor.Global;
-using GalneLor.Lohn.Update;
 using GalneLor.Lohn.Version_5_1;
 using GalneLor.Model;
 using GalneLor.Utilities;

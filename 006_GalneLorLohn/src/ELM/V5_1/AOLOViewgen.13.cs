@@ -2,7 +2,6 @@ using GalneLor.Lohn.Viewgen.Shared;
 using GalneLor.Lohn.Version_5_1;
 using GalneLor.Model;
 using GalneLor.Datenbank;
-using GalneLor.Lohn.Main;
 using System;
 using System.Collections.Generic;
 using System.Linq;
