@@ -789,7 +789,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), fillMessageBox: true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
         }
 
@@ -848,7 +848,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), fillMessageBox: false);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
             }
         }
 
@@ -919,7 +919,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), fillMessageBox: true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
         }
 
@@ -1233,7 +1233,7 @@ namespace GalneLor.Lohn
                             ParentViewModel.Result = null;
                             if (transmitterJobDB != null)
                             {
-                                ParentViewModel.Result = transmitterJobDB.DeepClone();
+                                ParentViewModel.Result = transmitterJobDB.DeepClone<AMAMOLOTransmitterJobKopf>();
                             }
 
 
@@ -1470,8 +1470,8 @@ namespace GalneLor.Lohn
                                             // Error entries carry the fault state code in front of
                                             // the description ("code / text"). Warning and info
                                             // entries store the description alone.
-                                            List<SalaryDeclarationContainer.NotificationType> notifikation = new List<SalaryDeclarationContainer.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Error);
-                                            foreach (SalaryDeclarationContainer.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_4.NotificationType> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Error);
+                                            foreach (GalneLor.Lohn.Version_4.NotificationType notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
@@ -1489,8 +1489,8 @@ namespace GalneLor.Lohn
                                         // fault code.
                                         if (getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning != null)
                                         {
-                                            List<SalaryDeclarationContainer.NotificationType> notifikation = new List<SalaryDeclarationContainer.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning);
-                                            foreach (SalaryDeclarationContainer.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_4.NotificationType> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning);
+                                            foreach (GalneLor.Lohn.Version_4.NotificationType notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
@@ -1508,8 +1508,8 @@ namespace GalneLor.Lohn
                                         // code.
                                         if (getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info != null)
                                         {
-                                            List<SalaryDeclarationContainer.NotificationType> notifikation = new List<SalaryDeclarationContainer.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info);
-                                            foreach (SalaryDeclarationContainer.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_4.NotificationType> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info);
+                                            foreach (GalneLor.Lohn.Version_4.NotificationType notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
@@ -1667,7 +1667,7 @@ namespace GalneLor.Lohn
             {
                 // Exceptions are only logged, without a message box. That method runs on the
                 // worker thread, and finally still releases the Finish button.
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), fillMessageBox: false);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
             }
             finally
             {
@@ -1925,7 +1925,7 @@ namespace GalneLor.Lohn
                             ParentViewModel.Result = null;
                             if (transmitterJobDB != null)
                             {
-                                ParentViewModel.Result = transmitterJobDB.DeepClone();
+                                ParentViewModel.Result = transmitterJobDB.DeepClone<AMAMOLOTransmitterJobKopf>();
                             }
 
 
@@ -2318,7 +2318,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), fillMessageBox: false);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
             }
             finally
             {
@@ -2349,7 +2349,7 @@ namespace GalneLor.Lohn
             {
                 // Start marker in the log, with the payroll calendar year.
                 string lohnmeldungJahr = string.Format("Start Jahreslohnmeldung {0}.", AALGlobal.GLLOKalenderJahr);
-                AALGlobalLog.Write(TraceLevel.Info, lohnmeldungJahr, fillMessageBox: false);
+                AALGlobalLog.Write(TraceLevel.Info, lohnmeldungJahr, false);
 
                 StartUebermittlung();
 
@@ -2362,7 +2362,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), fillMessageBox: false);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
             }
             // Always false: nothing in this handler sets fehlerEvent.
             e.Result = (fehlerEvent);
@@ -2384,17 +2384,17 @@ namespace GalneLor.Lohn
                     // Reached only when DoWork set e.Cancel because a cancel was still pending
                     // after the run.
                     string lohnmeldungJahr = string.Format("Die Jahreslohnmeldung {0} wurde abgebrochen.", AALGlobal.GLLOKalenderJahr);
-                    AALGlobalLog.Write(TraceLevel.Info, lohnmeldungJahr, fillMessageBox: false);
+                    AALGlobalLog.Write(TraceLevel.Info, lohnmeldungJahr, false);
                 }
                 else
                 {
                     string lohnmeldungJahr = string.Format("Die Jahreslohnmeldung {0} wurde erfolgreich beendet.", AALGlobal.GLLOKalenderJahr);
-                    AALGlobalLog.Write(TraceLevel.Info, lohnmeldungJahr, fillMessageBox: false);
+                    AALGlobalLog.Write(TraceLevel.Info, lohnmeldungJahr, false);
                 }
             }
             catch (Exception ex)
             {
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), fillMessageBox: true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
             finally
             {

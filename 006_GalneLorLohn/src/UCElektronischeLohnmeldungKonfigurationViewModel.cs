@@ -812,7 +812,7 @@ public class UCElektronischeLohnmeldungKonfigurationViewModel : ObservableRecipi
                 {
                     AOMandantLohnContextCore.CheckDbConnectionOpen(LClientContext);
 
-                    _ = AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
+                    AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
 
                     _ = LClientContext.SaveChanges();
                 }
@@ -939,7 +939,7 @@ public class UCElektronischeLohnmeldungKonfigurationViewModel : ObservableRecipi
                 {
                     AOMandantLohnContextCore.CheckDbConnectionOpen(LClientContext);
 
-                    _ = AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
+                    AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
 
                     _ = LClientContext.SaveChanges();
                 }
@@ -1086,7 +1086,7 @@ public class UCElektronischeLohnmeldungKonfigurationViewModel : ObservableRecipi
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(LClientContext);
 
-                        _ = AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
+                        AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
 
                         _ = LClientContext.SaveChanges();
                     }
@@ -1214,7 +1214,7 @@ public class UCElektronischeLohnmeldungKonfigurationViewModel : ObservableRecipi
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(LClientContext);
 
-                        _ = AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
+                        AMADBLOTransmitterJobDetail.Insert(LClientContext, LJobDetail);
 
                         _ = LClientContext.SaveChanges();
                     }

@@ -367,7 +367,7 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                 {
                                     GalneLor.Lohn.Version_4.PlausibleNotificationsType
                                         lPlausibleNotificationsType =
-                                            new Brirelio.Transmitter._20130514.Reference.
+                                            new GalneLor.Lohn.Version_4.
                                                 PlausibleNotificationsType();
                                     lPlausibleNotificationsType =
                                         (GalneLor.Lohn.Version_4.PlausibleNotificationsType)

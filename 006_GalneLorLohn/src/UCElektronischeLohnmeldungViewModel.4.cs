@@ -232,7 +232,7 @@ namespace GalneLor.Lohn
                                                 AMATDResponse = AALGlobal.GLResponse,
                                                 AMATDRequestVerschluesselt = AALGlobal.GLRequestXMLVerschluesselt
                                             };
-                                            _ = AMADBLOTransmitterJobDetail.Insert(ctx, jobDetail1);
+                                            AMADBLOTransmitterJobDetail.Insert(ctx, jobDetail1);
                                             _ = ctx.SaveChanges();
                                         }
                                     }
@@ -272,7 +272,7 @@ namespace GalneLor.Lohn
                                                 jobDetail1.AMATDResponseID = getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultContext.ResponseID;
                                             }
 
-                                            _ = AMADBLOTransmitterJobDetail.Insert(ctx, jobDetail1);
+                                            AMADBLOTransmitterJobDetail.Insert(ctx, jobDetail1);
                                             _ = ctx.SaveChanges();
                                         }
 

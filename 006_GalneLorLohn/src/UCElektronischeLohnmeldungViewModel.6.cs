@@ -276,7 +276,7 @@ namespace GalneLor.Lohn
                                                 // Each list is copied before it is walked, so the
                                                 // loop does not depend on the collection held by the
                                                 // fault object.
-                                                foreach (var ErrorMeldung in new List<www.brirelio.ch.schema.common._20200220.Common1.NotificationType>(Response.SalaryDeclarationFault.Detail.FaultState.Error))
+                                                foreach (var ErrorMeldung in new List<GalneLor.Lohn.Version_5_1.NotificationType>(Response.SalaryDeclarationFault.Detail.FaultState.Error))
                                                 {
                                                     AMAMOLOTransmitterJobInstitutionMeldung pJobMeldung = new AMAMOLOTransmitterJobInstitutionMeldung();
 
@@ -311,7 +311,7 @@ namespace GalneLor.Lohn
 
                                             if (Response.SalaryDeclarationFault.Detail.FaultState.Warning is not null)
                                             {
-                                                foreach (var ErrorMeldung in new List<www.brirelio.ch.schema.common._20200220.Common1.NotificationType>(Response.SalaryDeclarationFault.Detail.FaultState.Warning))
+                                                foreach (var ErrorMeldung in new List<GalneLor.Lohn.Version_5_1.NotificationType>(Response.SalaryDeclarationFault.Detail.FaultState.Warning))
                                                 {
                                                     AMAMOLOTransmitterJobInstitutionMeldung pJobMeldung = new AMAMOLOTransmitterJobInstitutionMeldung();
 
@@ -335,7 +335,7 @@ namespace GalneLor.Lohn
 
                                             if (Response.SalaryDeclarationFault.Detail.FaultState.Info is not null)
                                             {
-                                                foreach (var ErrorMeldung in new List<www.brirelio.ch.schema.common._20200220.Common1.NotificationType>(Response.SalaryDeclarationFault.Detail.FaultState.Info))
+                                                foreach (var ErrorMeldung in new List<GalneLor.Lohn.Version_5_1.NotificationType>(Response.SalaryDeclarationFault.Detail.FaultState.Info))
                                                 {
                                                     AMAMOLOTransmitterJobInstitutionMeldung pJobMeldung = new AMAMOLOTransmitterJobInstitutionMeldung();
 

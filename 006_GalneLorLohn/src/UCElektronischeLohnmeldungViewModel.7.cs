@@ -165,7 +165,7 @@ namespace GalneLor.Lohn
                             // responses of other versions are silently skipped.
                             if (_aktuellerJobKopf.TransmitterJobKopf.AMATKELMVersion == "4.0")
                             {
-                                AOLOViewgen.AVHVersicherungsnachweis(loGetResultResponse.AMATDResponse);
+                                ELM.V4.AOLOViewgen.AVHVersicherungsnachweis(loGetResultResponse.AMATDResponse);
                             }
                         }
                     }
@@ -202,7 +202,7 @@ namespace GalneLor.Lohn
                             // responses.
                             if (AktuellerJobKopf.TransmitterJobKopf.AMATKELMVersion == "4.0")
                             {
-                                AOLOViewgen.QSTResult(loGetResultResponse.AMATDResponse);
+                                ELM.V4.AOLOViewgen.QSTResult(loGetResultResponse.AMATDResponse);
                             }
                         }
                     }

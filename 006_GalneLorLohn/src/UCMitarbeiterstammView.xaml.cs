@@ -1,4 +1,5 @@
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Global;
 using CommunityToolkit.Mvvm.Messaging;
 

@@ -1,3 +1,4 @@
+using Brirelio.Transmitter._20130514.Reference;
 using GalneLor.Global;
 using GalneLor.Lohn.Version_4;
 using GalneLor.Model;

@@ -99,7 +99,7 @@ namespace GalneLor.Lohn
                             sNodeInstitution.NodeText = sVersicherungsName;
 
                             #region Ignored
-                            if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType2.Ignored)
+                            if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType2.Ignored)
                             {
                                 sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgVerarbeitungWarnung;
                                 sNodeInstitution.NodeImageTooltipText = AOResource.TXT_Ignoriert;
@@ -108,7 +108,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Equipped
-                            else if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType2.Processing)
+                            else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType2.Processing)
                             {
                                 sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgInVerarbeitung;
                                 sNodeInstitution.NodeImageTooltipText = AOResource.TXT_System_noch_am_Verarbeiten;
@@ -117,7 +117,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Fault
-                            else if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType2.Fault)
+                            else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType2.Fault)
                             {
                                 sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFehler;
                                 sNodeInstitution.NodeImageTooltipText = AOResource.TXT_Verarbeitung_nicht_erfolgreich;
@@ -150,7 +150,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region SuccessResponse
-                            else if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType2.Success)
+                            else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType2.Success)
                             {
                                 // The Success choice carries a SuccessResponseType; any other
                                 // response code than success or acceptedWithWarning leaves the
@@ -336,7 +336,7 @@ namespace GalneLor.Lohn
                         sNodeInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
 
                         #region Ignored
-                        if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType3.Ignored)
+                        if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType3.Ignored)
                         {
                             sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgVerarbeitungWarnung;
                             sNodeInstitution.NodeImageTooltipText = AOResource.TXT_Ignoriert;
@@ -345,7 +345,7 @@ namespace GalneLor.Lohn
                         #endregion
 
                         #region Equipped
-                        else if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType3.Processing)
+                        else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType3.Processing)
                         {
                             sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgInVerarbeitung;
                             sNodeInstitution.NodeImageTooltipText = AOResource.TXT_System_noch_am_Verarbeiten;
@@ -354,7 +354,7 @@ namespace GalneLor.Lohn
                         #endregion
 
                         #region Fault
-                        else if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType3.Fault)
+                        else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType3.Fault)
                         {
                             sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFehler;
                             sNodeInstitution.NodeImageTooltipText = AOResource.TXT_Verarbeitung_nicht_erfolgreich;
@@ -384,7 +384,7 @@ namespace GalneLor.Lohn
                         #endregion
 
                         #region SuccessResponse
-                        else if (vLO.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType3.Success)
+                        else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType3.Success)
                         {
                             GalneLor.Lohn.Version_4.TaxStateSuccessType sSuccessResponse = (GalneLor.Lohn.Version_4.TaxStateSuccessType)vLO.Item;
 

@@ -102,7 +102,7 @@ namespace GalneLor.Lohn
 
                         // ItemElementName tells which choice element the Item holds. Each branch
                         // casts Item to the type that matches that choice.
-                        if (vUVGLAASalaryResultType.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType5.Success)
+                        if (vUVGLAASalaryResultType.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType5.Success)
                         {
                             GalneLor.Lohn.Version_4.UVGLAASuccessType vUVGLAASuccessType = (GalneLor.Lohn.Version_4.UVGLAASuccessType)vUVGLAASalaryResultType.Item;
 
@@ -259,7 +259,7 @@ namespace GalneLor.Lohn
                             }
 
                         }
-                        else if (vUVGLAASalaryResultType.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType5.NotSupported)
+                        else if (vUVGLAASalaryResultType.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType5.NotSupported)
                         {
                             vNodeItem.NodeTextTooltipText = AOResource.TXT_Operation_wird_nicht_unterstuetzt;
                             vNodeItem.NodeImageTooltipText = AOResource.TXT_Operation_wird_nicht_unterstuetzt;
@@ -285,7 +285,7 @@ namespace GalneLor.Lohn
                                 }
                             }
                         }
-                        else if (vUVGLAASalaryResultType.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType5.Processing)
+                        else if (vUVGLAASalaryResultType.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType5.Processing)
                         {
                             vNodeItem.NodeTextTooltipText = AOResource.TXT_System_noch_am_Verarbeiten;
                             vNodeItem.NodeImageTooltipText = AOResource.TXT_System_noch_am_Verarbeiten;
@@ -321,7 +321,7 @@ namespace GalneLor.Lohn
                                 }
                             }
                         }
-                        else if (vUVGLAASalaryResultType.ItemElementName == default(GalneLor.Lohn.Version_4.ItemChoiceType5))
+                        else if (vUVGLAASalaryResultType.ItemElementName == default(Brirelio.Transmitter._20130514.Reference.ItemChoiceType5))
                         {
                             vNodeItem.NodeTextTooltipText = AOResource.TXT_Eine_Freigabe_durch_Endbenutzer_fehlt;
                             vNodeItem.NodeImageTooltipText = AOResource.TXT_Eine_Freigabe_durch_Endbenutzer_fehlt;
@@ -345,7 +345,7 @@ namespace GalneLor.Lohn
                                 }
                             }
                         }
-                        else if (vUVGLAASalaryResultType.ItemElementName == GalneLor.Lohn.Version_4.ItemChoiceType5.Error)
+                        else if (vUVGLAASalaryResultType.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType5.Error)
                         {
                             vNodeItem.NodeTextTooltipText = AOResource.TXT_Verarbeitung_nicht_erfolgreich;
                             vNodeItem.NodeImageTooltipText = AOResource.TXT_Verarbeitung_nicht_erfolgreich;

@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
+using Brirelio.Transmitter._20130514.Reference;
 using GalneLor.Global;
 using GalneLor.Lohn.ELM.V4;
 using GalneLor.Lohn.Viewgen.Shared;

@@ -1,5 +1,6 @@
 #region Namespace
 
+using Brirelio.Transmitter._20130514.Reference;
 using GalneLor.Global;
 using GalneLor.Lohn.Version_4;
 using GalneLor.Model;
@@ -11,7 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Resources = GalneLor.Resources.Resources;
+using GalneLor.Resources.Resources;
 #endregion
 
 namespace GalneLor.Lohn
@@ -35,7 +36,7 @@ namespace GalneLor.Lohn
             {
                 // The window title is set before the null check, so it changes even when no node
                 // is returned.
-                SetTitel("SOAP-Fault: " + Resources.AOResource.TXT_Verarbeitung_nicht_erfolgreich);
+                SetTitel("SOAP-Fault: " + AOResource.TXT_Verarbeitung_nicht_erfolgreich);
 
                 if (pTransStrukGetResultXML != null && pTransStrukGetResultXML.SalaryDeclarationFault != null)
                 {
@@ -43,7 +44,7 @@ namespace GalneLor.Lohn
 
                     NodeItem vNiSalaryDeclarationFault = new NodeItem();
                     vNiSalaryDeclarationFault.NodeSort = 10;
-                    vNiSalaryDeclarationFault.NodeImage = Resources.AOUImgResources.ImgFehler;
+                    vNiSalaryDeclarationFault.NodeImage = AOUImgResources.ImgFehler;
                     vNiSalaryDeclarationFault.NodeImageVisibility = System.Windows.Visibility.Visible;
                     vNiSalaryDeclarationFault.IsExpanded = true;
 
@@ -55,15 +56,15 @@ namespace GalneLor.Lohn
                         // and only the institution name, if any, is shown after " - ".
                         if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_valid)
                         {
-                            vMeldung = Resources.AOResource.TXT_Validierungsfehler;
+                            vMeldung = AOResource.TXT_Validierungsfehler;
                         }
                         else if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_plausible)
                         {
-                            vMeldung = Resources.AOResource.TXT_Plausibilisierungsfehler;
+                            vMeldung = AOResource.TXT_Plausibilisierungsfehler;
                         }
                         if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_subjectToCheck)
                         {
-                            vMeldung = Resources.AOResource.TXT_Nicht_akzeptiert;
+                            vMeldung = AOResource.TXT_Nicht_akzeptiert;
                         }
 
                     }
@@ -195,7 +196,7 @@ namespace GalneLor.Lohn
             {
                 // Like the salary declaration fault, this sets the title to the failure text
                 // before anything is checked.
-                SetTitel("SOAP-Fault: " + Resources.AOResource.TXT_Verarbeitung_nicht_erfolgreich);
+                SetTitel("SOAP-Fault: " + AOResource.TXT_Verarbeitung_nicht_erfolgreich);
 
                 if (pTransStrukGetResultXML != null)
                 {
@@ -205,7 +206,7 @@ namespace GalneLor.Lohn
 
                         NodeItem vNiSalaryDeclarationFault = new NodeItem();
                         vNiSalaryDeclarationFault.NodeSort = 10;
-                        vNiSalaryDeclarationFault.NodeImage = Resources.AOUImgResources.ImgFehler;
+                        vNiSalaryDeclarationFault.NodeImage = AOUImgResources.ImgFehler;
                         vNiSalaryDeclarationFault.NodeImageVisibility = System.Windows.Visibility.Visible;
                         vNiSalaryDeclarationFault.IsExpanded = true;
 
@@ -227,14 +228,14 @@ namespace GalneLor.Lohn
                         // follows the order they are inserted.
                         NodeItem vNiFaultCode = new NodeItem();
                         vNiFaultCode.NodeSort = 10;
-                        vNiFaultCode.NodeImage = Resources.AOUImgResources.ImgSprache;
+                        vNiFaultCode.NodeImage = AOUImgResources.ImgSprache;
                         vNiFaultCode.NodeImageVisibility = System.Windows.Visibility.Visible;
                         vNiFaultCode.NodeText = "Fault-Code: " + pTransStrukGetResultXML.FaultCode.ToString().Trim();
                         vNiSalaryDeclarationFault.Items.Add(vNiFaultCode);
 
                         NodeItem vNiFaultCodeString = new NodeItem();
                         vNiFaultCodeString.NodeSort = 10;
-                        vNiFaultCodeString.NodeImage = Resources.AOUImgResources.ImgSprache;
+                        vNiFaultCodeString.NodeImage = AOUImgResources.ImgSprache;
                         vNiFaultCodeString.NodeImageVisibility = System.Windows.Visibility.Visible;
                         vNiFaultCodeString.NodeText = "Fault-String: " + pTransStrukGetResultXML.FaultString.ToString().Trim();
 
@@ -269,15 +270,15 @@ namespace GalneLor.Lohn
                 {
                     string vAHVInstitution = null;
 
-                    vAHVInstitution = Resources.AOResource.TXT_AusgleichskassenNummer + ": " + pInstitution.AKCCBranchNumber;
+                    vAHVInstitution = AOResource.TXT_AusgleichskassenNummer + ": " + pInstitution.AKCCBranchNumber;
 
-                    vAHVInstitution = vAHVInstitution + ", " + Resources.AOResource.TXT_MitgliederNummer + ": " + pInstitution.AKCCCustomerNumber;
+                    vAHVInstitution = vAHVInstitution + ", " + AOResource.TXT_MitgliederNummer + ": " + pInstitution.AKCCCustomerNumber;
 
                     // The sub number is optional. When it is null the segment is left out
                     // completely rather than shown empty.
                     if (pInstitution.AKCCSubNumber != null)
                     {
-                        vAHVInstitution = vAHVInstitution + ", " + Resources.AOResource.TXT_SubNummer + ": " + pInstitution.AKCCSubNumber;
+                        vAHVInstitution = vAHVInstitution + ", " + AOResource.TXT_SubNummer + ": " + pInstitution.AKCCSubNumber;
                     }
 
                     vInstitution = vAHVInstitution;
@@ -309,22 +310,22 @@ namespace GalneLor.Lohn
 
                     NodeItem vNiAHVInstitution = new NodeItem();
                     vNiAHVInstitution.NodeSort = 50;
-                    vNiAHVInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiAHVInstitution.NodeImage = AOUImgResources.ImgVersicherung;
                     vNiAHVInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
-                    vNiAHVInstitution.NodeText = Resources.AOResource.TXT_Versicherer;
+                    vNiAHVInstitution.NodeText = AOResource.TXT_Versicherer;
 
                     NodeItem vNiAKCBranchNumber = new NodeItem();
-                    vNiAKCBranchNumber.NodeText = Resources.AOResource.TXT_AusgleichskassenNummer + ": " + pAHVInstitution.AKCCBranchNumber;
+                    vNiAKCBranchNumber.NodeText = AOResource.TXT_AusgleichskassenNummer + ": " + pAHVInstitution.AKCCBranchNumber;
                     vNiAHVInstitution.Items.Add(vNiAKCBranchNumber);
 
                     NodeItem vNiAKCCCustomerNumber = new NodeItem();
-                    vNiAKCCCustomerNumber.NodeText = Resources.AOResource.TXT_MitgliederNummer + ": " + pAHVInstitution.AKCCCustomerNumber;
+                    vNiAKCCCustomerNumber.NodeText = AOResource.TXT_MitgliederNummer + ": " + pAHVInstitution.AKCCCustomerNumber;
                     vNiAHVInstitution.Items.Add(vNiAKCCCustomerNumber);
 
                     if (pAHVInstitution.AKCCSubNumber != null)
                     {
                         NodeItem vNiAKCCSubNumber = new NodeItem();
-                        vNiAKCCSubNumber.NodeText = Resources.AOResource.TXT_SubNummer + ": " + pAHVInstitution.AKCCSubNumber;
+                        vNiAKCCSubNumber.NodeText = AOResource.TXT_SubNummer + ": " + pAHVInstitution.AKCCSubNumber;
                         vNiAHVInstitution.Items.Add(vNiAKCCSubNumber);
                     }
 
@@ -354,17 +355,17 @@ namespace GalneLor.Lohn
                 {
                     string vBaseInstitution = null;
 
-                    vBaseInstitution = Resources.AOResource.TXT_VersichererNummer + ": " + pInstitution.InsuranceID;
-                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_Name + ": " + pInstitution.InsuranceCompanyName;
+                    vBaseInstitution = AOResource.TXT_VersichererNummer + ": " + pInstitution.InsuranceID;
+                    vBaseInstitution = vBaseInstitution + ", " + AOResource.TXT_Name + ": " + pInstitution.InsuranceCompanyName;
 
                     // The customer number is the only optional part. The contract number is added
                     // unconditionally after it.
                     if (pInstitution.CustomerIdentity != null)
                     {
-                        vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
+                        vBaseInstitution = vBaseInstitution + ", " + AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
                     }
 
-                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_VertragsNummer + ": " + pInstitution.ContractIdentity;
+                    vBaseInstitution = vBaseInstitution + ", " + AOResource.TXT_VertragsNummer + ": " + pInstitution.ContractIdentity;
 
                     vInstitution = vBaseInstitution;
                 }
@@ -395,27 +396,27 @@ namespace GalneLor.Lohn
 
                     NodeItem vNiBaseInstitution = new NodeItem();
                     vNiBaseInstitution.NodeSort = 50;
-                    vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiBaseInstitution.NodeImage = AOUImgResources.ImgVersicherung;
                     vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
-                    vNiBaseInstitution.NodeText = Resources.AOResource.TXT_Versicherer;
+                    vNiBaseInstitution.NodeText = AOResource.TXT_Versicherer;
 
                     NodeItem vNiInsuranceID = new NodeItem();
-                    vNiInsuranceID.NodeText = Resources.AOResource.TXT_VersichererNummer + ": " + pInstitution.InsuranceID;
+                    vNiInsuranceID.NodeText = AOResource.TXT_VersichererNummer + ": " + pInstitution.InsuranceID;
                     vNiBaseInstitution.Items.Add(vNiInsuranceID);
 
                     NodeItem vNiInsuranceCompanyName = new NodeItem();
-                    vNiInsuranceCompanyName.NodeText = Resources.AOResource.Name + ": " + pInstitution.InsuranceCompanyName;
+                    vNiInsuranceCompanyName.NodeText = AOResource.Name + ": " + pInstitution.InsuranceCompanyName;
                     vNiBaseInstitution.Items.Add(vNiInsuranceCompanyName);
 
                     if (pInstitution.CustomerIdentity != null)
                     {
                         NodeItem vNiCustomerIdentity = new NodeItem();
-                        vNiCustomerIdentity.NodeText = Resources.AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
+                        vNiCustomerIdentity.NodeText = AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
                         vNiBaseInstitution.Items.Add(vNiCustomerIdentity);
                     }
 
                     NodeItem vNiContractIdentity = new NodeItem();
-                    vNiContractIdentity.NodeText = Resources.AOResource.TXT_VertragsNummer + ": " + pInstitution.ContractIdentity;
+                    vNiContractIdentity.NodeText = AOResource.TXT_VertragsNummer + ": " + pInstitution.ContractIdentity;
                     vNiBaseInstitution.Items.Add(vNiContractIdentity);
 
                     vNi = vNiBaseInstitution;
@@ -444,13 +445,13 @@ namespace GalneLor.Lohn
                 {
                     string vBaseInstitution = null;
 
-                    vBaseInstitution = Resources.AOResource.TXT_FAKNr + ": " + pInstitution.FAKCAFBranchNumber;
+                    vBaseInstitution = AOResource.TXT_FAKNr + ": " + pInstitution.FAKCAFBranchNumber;
 
-                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_MitgliederNummer + ": " + pInstitution.FAKCAFCustomerNumber;
+                    vBaseInstitution = vBaseInstitution + ", " + AOResource.TXT_MitgliederNummer + ": " + pInstitution.FAKCAFCustomerNumber;
 
                     if (pInstitution.FAKCAFSubNumber != null)
                     {
-                        vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_SubNummer + ": " + pInstitution.FAKCAFSubNumber;
+                        vBaseInstitution = vBaseInstitution + ", " + AOResource.TXT_SubNummer + ": " + pInstitution.FAKCAFSubNumber;
                     }
 
                     vInstitution = vBaseInstitution;
@@ -482,22 +483,22 @@ namespace GalneLor.Lohn
 
                     NodeItem vNiBaseInstitution = new NodeItem();
                     vNiBaseInstitution.NodeSort = 50;
-                    vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiBaseInstitution.NodeImage = AOUImgResources.ImgVersicherung;
                     vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
                     vNiBaseInstitution.NodeText = "Versicherer";
 
                     NodeItem vNiFAKCAFBranchNumber = new NodeItem();
-                    vNiFAKCAFBranchNumber.NodeText = Resources.AOResource.TXT_FAKNr + ": " + pFAKInstitution.FAKCAFBranchNumber;
+                    vNiFAKCAFBranchNumber.NodeText = AOResource.TXT_FAKNr + ": " + pFAKInstitution.FAKCAFBranchNumber;
                     vNiBaseInstitution.Items.Add(vNiFAKCAFBranchNumber);
 
                     NodeItem vNiFAKCAFCustomerNumber = new NodeItem();
-                    vNiFAKCAFCustomerNumber.NodeText = Resources.AOResource.TXT_MitgliederNummer + ": " + pFAKInstitution.FAKCAFCustomerNumber;
+                    vNiFAKCAFCustomerNumber.NodeText = AOResource.TXT_MitgliederNummer + ": " + pFAKInstitution.FAKCAFCustomerNumber;
                     vNiBaseInstitution.Items.Add(vNiFAKCAFCustomerNumber);
 
                     if (pFAKInstitution.FAKCAFSubNumber != null)
                     {
                         NodeItem vNiFAKCAFSubNumber = new NodeItem();
-                        vNiFAKCAFSubNumber.NodeText = Resources.AOResource.TXT_SubNummer + ": " + pFAKInstitution.FAKCAFSubNumber;
+                        vNiFAKCAFSubNumber.NodeText = AOResource.TXT_SubNummer + ": " + pFAKInstitution.FAKCAFSubNumber;
                         vNiBaseInstitution.Items.Add(vNiFAKCAFSubNumber);
                     }
 
@@ -527,14 +528,14 @@ namespace GalneLor.Lohn
                 {
                     string vBaseInstitution = null;
 
-                    vBaseInstitution = Resources.AOResource.TXT_Kanton + ": " + pInstitution.CantonID.ToString();
+                    vBaseInstitution = AOResource.TXT_Kanton + ": " + pInstitution.CantonID.ToString();
 
-                    vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
+                    vBaseInstitution = vBaseInstitution + ", " + AOResource.TXT_KundenNummer + ": " + pInstitution.CustomerIdentity;
 
                     // The payroll unit is optional and appears only when it is not null.
                     if (pInstitution.PayrollUnit != null)
                     {
-                        vBaseInstitution = vBaseInstitution + ", " + Resources.AOResource.TXT_Buchungskreis + ": " + pInstitution.PayrollUnit;
+                        vBaseInstitution = vBaseInstitution + ", " + AOResource.TXT_Buchungskreis + ": " + pInstitution.PayrollUnit;
                     }
 
                     vInstitution = vBaseInstitution;
@@ -565,22 +566,22 @@ namespace GalneLor.Lohn
 
                     NodeItem vNiBaseInstitution = new NodeItem();
                     vNiBaseInstitution.NodeSort = 50;
-                    vNiBaseInstitution.NodeImage = Resources.AOUImgResources.ImgVersicherung;
+                    vNiBaseInstitution.NodeImage = AOUImgResources.ImgVersicherung;
                     vNiBaseInstitution.NodeImageVisibility = System.Windows.Visibility.Visible;
-                    vNiBaseInstitution.NodeText = Resources.AOResource.TXT_Kantonales_Steueramt;
+                    vNiBaseInstitution.NodeText = AOResource.TXT_Kantonales_Steueramt;
 
                     NodeItem vNiCantonID = new NodeItem();
-                    vNiCantonID.NodeText = Resources.AOResource.TXT_Kanton + ": " + pQSTInstitution.CantonID.ToString();
+                    vNiCantonID.NodeText = AOResource.TXT_Kanton + ": " + pQSTInstitution.CantonID.ToString();
                     vNiBaseInstitution.Items.Add(vNiCantonID);
 
                     NodeItem vNiCustomerIdentity = new NodeItem();
-                    vNiCustomerIdentity.NodeText = Resources.AOResource.TXT_KundenNummer + ": " + pQSTInstitution.CustomerIdentity;
+                    vNiCustomerIdentity.NodeText = AOResource.TXT_KundenNummer + ": " + pQSTInstitution.CustomerIdentity;
                     vNiBaseInstitution.Items.Add(vNiCustomerIdentity);
 
                     if (pQSTInstitution.PayrollUnit != null)
                     {
                         NodeItem vNiPayrollUnit = new NodeItem();
-                        vNiPayrollUnit.NodeText = Resources.AOResource.TXT_Buchungskreis + ": " + pQSTInstitution.PayrollUnit;
+                        vNiPayrollUnit.NodeText = AOResource.TXT_Buchungskreis + ": " + pQSTInstitution.PayrollUnit;
                         vNiBaseInstitution.Items.Add(vNiPayrollUnit);
                     }
 
