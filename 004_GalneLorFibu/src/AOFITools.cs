@@ -40,7 +40,7 @@ namespace GalneLor.Fibu
 			}
 			catch (Exception? exc)
 			{
-				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), prevInfo: string.Empty);
+				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), pDatumZeit: string.Empty);
 			}
 			finally
 			{

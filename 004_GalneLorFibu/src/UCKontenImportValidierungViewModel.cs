@@ -8,7 +8,7 @@ using System.Linq;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
-using AOFIStrukturen;
+using static GalneLor.Fibu.AOFIStrukturen;
 using GalneLor.Resources.Resources;
 
 namespace GalneLor.Fibu

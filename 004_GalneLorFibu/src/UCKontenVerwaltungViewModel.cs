@@ -1,5 +1,4 @@
 using GalneLor.Datenbank;
-using GalneLor.Fibu.Properties;
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Utilities;
@@ -105,7 +104,7 @@ namespace GalneLor.Fibu
 			}
 			catch (Exception? exc)
 			{
-				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), prevInfo: string.Empty);
+				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), pDatumZeit: string.Empty);
 			}
 		}
 		public void AbbruchExecute()
@@ -172,7 +171,7 @@ namespace GalneLor.Fibu
 							}
 							catch (Exception? exc)
 							{
-								AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), prevInfo: string.Empty);
+								AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), pDatumZeit: string.Empty);
 							}
 							finally
 							{
@@ -231,7 +230,7 @@ namespace GalneLor.Fibu
             }
             catch (Exception? exc)
             {
-                AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), prevInfo: string.Empty);
+                AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), pDatumZeit: string.Empty);
             }
             finally
             {
@@ -288,7 +287,7 @@ namespace GalneLor.Fibu
 			}
 			catch(Exception? exc)
 			{
-				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), prevInfo: string.Empty);
+				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), pDatumZeit: string.Empty);
 			}
 		}
 
@@ -347,7 +346,7 @@ namespace GalneLor.Fibu
 			}
 			catch (Exception? exc)
 			{
-				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), prevInfo: string.Empty);
+				AALGlobalLog.Write(TraceLevel.Error, exc.GetBaseException().ToString(), pDatumZeit: string.Empty);
 			}
 		}
 

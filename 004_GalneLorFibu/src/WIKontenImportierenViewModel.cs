@@ -388,7 +388,7 @@ public class WIKontenImportierenViewModel : ObservableRecipient, IAOCleanup
     public void AbbruchExecute()
     {
         DialogResult = false;
-        Messenger.Send(new CloseWIKontenImportierenMessage(MessageEnumCloseAction.Abbrechen));
+        Messenger.Send(new CloseWIKontenImportierenMessage(MessageEnumCloseAction.Abbruch));
     }
 
     #endregion
@@ -455,7 +455,7 @@ public class WIKontenImportierenViewModel : ObservableRecipient, IAOCleanup
     {
         try
         {
-            if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)EnCode.FibuVerknuepfung.Ja && !String.IsNullOrEmpty(MKontenImportGrunddatenViewModel.ZielVerzeichnis) && AALGlobal.GLBenutzerMandantKonfigurationen != null && AALGlobal.GLBenutzerMandantKonfigurationen.LOHNBenutzerMandantKonfigurationen != null)
+            if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungMitGalneLorFinanz && !String.IsNullOrEmpty(MKontenImportGrunddatenViewModel.ZielVerzeichnis) && AALGlobal.GLBenutzerMandantKonfigurationen != null && AALGlobal.GLBenutzerMandantKonfigurationen.LOHNBenutzerMandantKonfigurationen != null)
             {
                 // FibuSchnittstelle kann ungleich Null sein, da Properties immer mit Null vorbelegt sind
                 // es wird aber nur dann in der JSON-Datei gespeichert, wenn es ein Property innerhalb mit einem Eintrag ungleich Null gibt
