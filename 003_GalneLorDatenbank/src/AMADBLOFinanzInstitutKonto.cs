@@ -766,11 +766,10 @@ public class AMADBLOFinanzInstitutKonto
 
                     if (_boolLoeschen == true)
                     {
-                        // Only advances of type Kassa or Bank block deletion; advances of any
-                        // other type that point at this account do not keep it alive.
+                        // Only advances paid out from this cash box or bank account (type
+                        // Vorschuss) block deletion; other types that point at it do not.
                         if (_mandantPO.Count<AMAMOLOMitarbeiterVorschuss>(one => one.AMAFIKID == pFinanzInstitutKonto.AMAFIKID
-                                && (one.AMAMVVorschussTyp == (int)AMADBLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussTyp.Kassa ||
-                                one.AMAMVVorschussTyp == (int)AMADBLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussTyp.Bank)) > 0)
+                                && one.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss) > 0)
                         {
                             _boolLoeschen = false;
                         }

@@ -473,7 +473,7 @@ public class AMADBLOLohndatenBasen
                 if (pMitarbeiterID > 0)
                 {
                     // Normal runs are counted up to the given run number. Exit runs are counted
-                    // only when entitlement after exit is marked as with QST, so other payouts
+                    // only when entitlement after exit is settled with the exit (QST computed in the run), so other payouts
                     // after exit stay out.
                     dec = pContextMandantLohn.AMAMOLOLohndatenBasen.AsNoTracking()
                                              .Include(i => i.LohndatenMitarbeiter.LohndatenKopf)
@@ -483,7 +483,7 @@ public class AMADBLOLohndatenBasen
                                                                    whereClause.AMALALohnartNr == pLohnartNr &&
                                                                    whereClause.AMAMIMitarbeiterID == pMitarbeiterID &&
                                                                    (whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal ||
-                                                                    (whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && whereClause.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)IIIEnumALLeistungsanspruchNachAustrittTyp.mitQST)))
+                                                                    (whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && whereClause.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.LeistungsanspruchMitAustritt)))
                                              .Sum(s => s.AMALBBetrag);
                 }
             }

@@ -54,9 +54,9 @@ namespace GalneLor.Datenbank
 
         /// <summary>
         /// Counts withholding-tax-liable records of one employee and year that have a
-        /// withholding-tax record whose settlement method is not the special agreement.
-        /// Special-agreement records still count unless their category is the additional special
-        /// determination. Rows without a QST record are never counted.
+        /// withholding-tax record that is not under the special agreement: records settled by
+        /// predefined category still count unless that category is the special agreement. Rows
+        /// without a QST record are never counted.
         /// </summary>
         public static int CountAlleQSTPflichtigAndNotSondervereinbarung(AOMandantLohnContextCore pContextMandantLohn, int pKalenderjahr, int pMitarbeiterID)
         {
@@ -69,8 +69,8 @@ namespace GalneLor.Datenbank
                 {
                         returnAnzahl = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter.Include(i=>i.MitarbeiterQST)
                             .Where(whereKlausel => whereKlausel.AMAKJJahr == pKalenderjahr && whereKlausel.AMAMIMitarbeiterID == pMitarbeiterID && whereKlausel.AMALMQSTPlichtig == true 
-                            && whereKlausel.MitarbeiterQST!=null && (whereKlausel.MitarbeiterQST.AMAMQSTAbrechnungsverfahren!= (int)EnumQSTAbrechnungsverfahren.Sondervereinbarung
-                            || (whereKlausel.MitarbeiterQST.AMAMQSTAbrechnungsverfahren== (int)EnumQSTAbrechnungsverfahren.Sondervereinbarung  && whereKlausel.MitarbeiterQST.AMAMQSTVordefinierteKategorie!= (int)EnumQSTSondervereinbarungAbrechnungskategorie.Sonderermittlungzusätzlich20)))
+                            && whereKlausel.MitarbeiterQST!=null && (whereKlausel.MitarbeiterQST.AMAMQSTAbrechnungsverfahren!= (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie
+                            || (whereKlausel.MitarbeiterQST.AMAMQSTAbrechnungsverfahren== (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie  && whereKlausel.MitarbeiterQST.AMAMQSTVordefinierteKategorie!= (int)AMAMOLOMitarbeiter.AMAMOEnumQSTKategorie.Sondervereinbarung)))
                             .AsNoTracking()
                             .Select(_lohndatenMitarbeiter => _lohndatenMitarbeiter.AMAMIMitarbeiterID)
                             .Count();
@@ -118,7 +118,7 @@ namespace GalneLor.Datenbank
         }
         
         /// <summary>
-        /// Counts records still in live calculation status for a year. A positive period takes
+        /// Counts records still waiting for control (KontrolleAusstehend) for a year. A positive period takes
         /// precedence and counts all employees in that period, and the employee filter is then
         /// ignored. Otherwise a positive employee counts that employee's records across the year,
         /// and with neither all records of the year are counted.
@@ -134,18 +134,18 @@ namespace GalneLor.Datenbank
                     if (pPeriodeID != null && pPeriodeID > 0)
                     {
                         returnAnzahl = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter
-                        .Where(w => w.AMAKJJahr == pJahr && w.AMAAPPeriodeID == pPeriodeID && w.AMALMLohnabrechnungStatus == ((int)EnumStatusLohnabrechnung.LiveLohnberechnung)).ToList().Count();
+                        .Where(w => w.AMAKJJahr == pJahr && w.AMAAPPeriodeID == pPeriodeID && w.AMALMLohnabrechnungStatus == ((int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend)).ToList().Count();
                     }
                     else if (pMitarbeiterID != null && pMitarbeiterID > 0)
                     {
                         returnAnzahl = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter
-                        .Where(w => w.AMAKJJahr == pJahr && w.AMAMIMitarbeiterID == pMitarbeiterID && w.AMALMLohnabrechnungStatus == ((int)EnumStatusLohnabrechnung.LiveLohnberechnung)).ToList().Count();
+                        .Where(w => w.AMAKJJahr == pJahr && w.AMAMIMitarbeiterID == pMitarbeiterID && w.AMALMLohnabrechnungStatus == ((int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend)).ToList().Count();
 
                     }
                     else
                     {
                         returnAnzahl = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter
-                        .Where(w => w.AMAKJJahr == pJahr && w.AMALMLohnabrechnungStatus == ((int)EnumStatusLohnabrechnung.LiveLohnberechnung)).ToList().Count();
+                        .Where(w => w.AMAKJJahr == pJahr && w.AMALMLohnabrechnungStatus == ((int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend)).ToList().Count();
 
                     }
                     
@@ -162,7 +162,7 @@ namespace GalneLor.Datenbank
         
         /// <summary>
         /// Counts records of the run identified by year, period and run number of pLohndatenKopf
-        /// whose status is anything other than live calculation.
+        /// whose status is anything other than waiting for control.
         /// </summary>
         public static int CountBereitsKontrollierteLohnabrechnungen(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenKopf pLohndatenKopf)
         {
@@ -174,7 +174,7 @@ namespace GalneLor.Datenbank
 
                     returnAnzahl = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter
                         .Where(whereKlausel => whereKlausel.AMAKJJahr == pLohndatenKopf.AMAKJJahr && whereKlausel.AMAAPPeriodeID == pLohndatenKopf.AMAAPPeriodeID && whereKlausel.AMALKLaufNr == pLohndatenKopf.AMALKLaufNr 
-                        && whereKlausel.AMALMLohnabrechnungStatus != (int)EnumStatusLohnabrechnung.LiveLohnberechnung)
+                        && whereKlausel.AMALMLohnabrechnungStatus != (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend)
                         .AsNoTracking()
                         .Select(_lohndatenMitarbeiter => _lohndatenMitarbeiter.AMAMIMitarbeiterID)
                         .Count();
@@ -190,9 +190,9 @@ namespace GalneLor.Datenbank
         }
 
         /// <summary>
-        /// Counts records of the run whose status is not completed calculation. Unlike the overload
-        /// taking year and period, any status other than completed counts here, not only live
-        /// calculation.
+        /// Counts records of the run whose status is not checked and released (KontrolliertZahlungsfreigabe). Unlike the overload
+        /// taking year and period, any status other than released counts here, not only waiting for
+        /// control.
         /// </summary>
         public static int CountNochNichtKontrollierteLohnabrechnungen(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenKopf pLohndatenKopf)
         {
@@ -204,7 +204,7 @@ namespace GalneLor.Datenbank
 
                     returnAnzahl = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter
                         .Where(whereKlausel => whereKlausel.AMAKJJahr == pLohndatenKopf.AMAKJJahr && whereKlausel.AMAAPPeriodeID == pLohndatenKopf.AMAAPPeriodeID && whereKlausel.AMALKLaufNr == pLohndatenKopf.AMALKLaufNr
-                        && whereKlausel.AMALMLohnabrechnungStatus != (int)EnumStatusLohnabrechnung.Berechnungabgeschlossen)
+                        && whereKlausel.AMALMLohnabrechnungStatus != (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolliertZahlungsfreigabe)
                         .AsNoTracking()
                         .Select(_lohndatenMitarbeiter => _lohndatenMitarbeiter.AMAMIMitarbeiterID)
                         .Count();
@@ -219,7 +219,7 @@ namespace GalneLor.Datenbank
             return returnAnzahl;
         }
         /// <summary>
-        /// Counts records still in live calculation for the same year, period, employee and
+        /// Counts records still waiting for control for the same year, period, employee and
         /// entry/exit as the given record. The given record itself is included if it is stored with
         /// that status.
         /// </summary>
@@ -233,7 +233,7 @@ namespace GalneLor.Datenbank
                     returnAnzahl = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter
                         .Where(whereKlausel =>whereKlausel.AMAKJJahr == pLohndatenMitarbeiter.AMAKJJahr &&whereKlausel.AMAAPPeriodeID == pLohndatenMitarbeiter.AMAAPPeriodeID && whereKlausel.AMAMIMitarbeiterID == pLohndatenMitarbeiter.AMAMIMitarbeiterID 
                         && whereKlausel.AMALMEinAustrittID == pLohndatenMitarbeiter.AMALMEinAustrittID  
-                        && whereKlausel.AMALMLohnabrechnungStatus == (int)EnumStatusLohnabrechnung.LiveLohnberechnung)
+                        && whereKlausel.AMALMLohnabrechnungStatus == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend)
                         .AsNoTracking()
                         .Select(_lohndatenMitarbeiter => _lohndatenMitarbeiter.AMAMIMitarbeiterID)
                         .Count();

@@ -189,7 +189,7 @@ namespace GalneLor.Datenbank
 
                         // A payout whose employee payroll is missing or not yet Abgeschlossen is
                         // skipped, and the next older date is tried.
-                        if (_lohndatenMitarbeiter != null && _lohndatenMitarbeiter.AMALMLohnabrechnungStatus == (int)AMAEnumLohndatenMitarbeiterAusfuehrung.AMAEnumLohndatenMitarbeierStatusBuchung.Abgeschlossen)
+                        if (_lohndatenMitarbeiter != null && _lohndatenMitarbeiter.AMALMLohnabrechnungStatus == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolliertZahlungsfreigabe)
                             return _item.AMALMAAuszahlungsDatum;
                     }
                 }

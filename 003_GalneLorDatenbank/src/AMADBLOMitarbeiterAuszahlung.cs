@@ -650,9 +650,9 @@ namespace GalneLor.Datenbank
 
                         if (_countDBLohnDatenMitarbeiterAuszahlung == 0)
                         {
-                            // Only advances of type Abbuchung block deletion; advances of other
+                            // Only advances paid to this payout (type Vorschuss) block deletion; advances of other
                             // types referencing this payout ID do not keep the entry alive.
-                            _countDBMitarbeiterVorschuss = _repository.Count<AMAMOLOMitarbeiterVorschuss>(one => one.AMAMIMitarbeiterID == pMitarbeiterAuszahlung.AMAMIMitarbeiterID && one.AMAMAAuszahlungsID == pMitarbeiterAuszahlung.AMAMAAuszahlungsID && one.AMAMVVorschussTyp == (int)AMAEnumVorschussTyp.Abbuchung);
+                            _countDBMitarbeiterVorschuss = _repository.Count<AMAMOLOMitarbeiterVorschuss>(one => one.AMAMIMitarbeiterID == pMitarbeiterAuszahlung.AMAMIMitarbeiterID && one.AMAMAAuszahlungsID == pMitarbeiterAuszahlung.AMAMAAuszahlungsID && one.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss);
                         }
 
                         if (_countDBLohnDatenMitarbeiterAuszahlung == 0 && _countDBMitarbeiterVorschuss == 0)

@@ -256,5 +256,182 @@ namespace GalneLor.Tests
                 Assert.Equal(new[] { 5010 }, AMADBLOLohnart.SelectAll(lContext, 2024, 20, 6, 0, 5000).Select(s => s.AMALALohnartNr));
             }
         }
+
+        private static void Lohnlauf(AOMandantLohnContextCore pContext, params (int MitarbeiterID, int Status)[] pAbrechnungen)
+        {
+            AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(pContext);
+            lRepository.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMAAPBezeichnungDE = "Januar" });
+            lRepository.Insert(new AMAMOLOLohndatenKopf { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMALKLaufNr = 1 });
+            foreach ((int MitarbeiterID, int Status) lAbrechnung in pAbrechnungen)
+            {
+                lRepository.Insert(new AMAMOLOLohndatenMitarbeiter { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = lAbrechnung.MitarbeiterID, AMALMLohnabrechnungStatus = lAbrechnung.Status });
+            }
+            pContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// Employees get the next free ID, a nameless one is not written; an employee with payroll
+        /// data is kept (the reason comes back), one without is deleted.
+        /// </summary>
+        [Fact]
+        public void Mitarbeiter_EinfuegenLesen_LoeschenNurOhneLohndaten()
+        {
+            string lCS = MandantDatenbank();
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 8 });
+                lContext.SaveChanges();
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 9, AMAMIName = "Beispiel", AMAMIVorname = "Beat" });
+                lContext.SaveChanges();
+                Lohnlauf(lContext, (1, (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend));
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Equal(2, AMADBLOMitarbeiter.CheckExist(lContext));
+                Assert.Equal("Beat", AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }).AMAMIVorname);
+                Assert.Equal(9, AMADBLOMitarbeiter.SelectPersonalNr(lContext));
+
+                Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Mitarbeiter_InLohnabrechnnung_loeschen, AMADBLOMitarbeiter.Loeschen(lContext, AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 })));
+                Assert.Equal(string.Empty, AMADBLOMitarbeiter.Loeschen(lContext, AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 })));
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Equal("Anna", AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 }).AMAMIVorname);
+                Assert.Null(AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }));
+            }
+        }
+
+        /// <summary>
+        /// A payroll run counts its payslips by control status: still to be checked, already checked.
+        /// </summary>
+        [Fact]
+        public void Lohnabrechnungen_ZaehlenNachKontrollstatus()
+        {
+            string lCS = MandantDatenbank();
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster" });
+                lContext.SaveChanges();
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 2, AMAMIName = "Beispiel" });
+                lContext.SaveChanges();
+                Lohnlauf(lContext, (1, (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend),
+                                   (2, (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolliertZahlungsfreigabe));
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMAMOLOLohndatenKopf lKopf = new AMAMOLOLohndatenKopf { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMALKLaufNr = 1 };
+                Assert.Equal(1, AMADBLOLohndatenMitarbeiter.CountNochNichtKontrollierteLohnabrechnungen(lContext, 2024, 1, null));
+                Assert.Equal(1, AMADBLOLohndatenMitarbeiter.CountNochNichtKontrollierteLohnabrechnungen(lContext, lKopf));
+                Assert.Equal(1, AMADBLOLohndatenMitarbeiter.CountBereitsKontrollierteLohnabrechnungen(lContext, lKopf));
+                Assert.Equal(2, AMADBLOLohndatenMitarbeiter.CountAlleLohnabrechnungenEinesLohnlaufes(lContext, lKopf));
+            }
+        }
+
+        /// <summary>
+        /// A company account that an advance was paid from is only deactivated; an unused one is
+        /// deleted.
+        /// </summary>
+        [Fact]
+        public void FinanzInstitutKonto_Loeschen_MitVorschussNurDeaktiviert()
+        {
+            string lCS = MandantDatenbank();
+            // The head office's bank master data comes from the system database.
+            string lAltesSystem = AALGlobal.GLDatenbankSystemConnectionString;
+            AALGlobal.GLDatenbankSystemConnectionString = ConnectionString("System");
+            using (AOSystemRepositoryCore lRepository = new AOSystemRepositoryCore(AALGlobal.GLDatenbankSystemConnectionString))
+            {
+                lRepository.DatabaseCreate();
+            }
+            try
+            {
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+                {
+                    new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOFinanzInstitut { AMAFIBCNrHauptsitz = 9000 });
+                    lContext.SaveChanges();
+                    AMADBLOFinanzInstitutKonto.Insert(lContext, new AMAMOLOFinanzInstitutKonto { AMAFIBCNrHauptsitz = 9000, AMAFIKArtFinanzInstitutKonto = (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Bar, AMAFIKAktiv = true });
+                    lContext.SaveChanges();
+                    AMADBLOFinanzInstitutKonto.Insert(lContext, new AMAMOLOFinanzInstitutKonto { AMAFIBCNrHauptsitz = 9000, AMAFIKArtFinanzInstitutKonto = (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Konto, AMAFIKAktiv = true });
+                    lContext.SaveChanges();
+                    AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster" });
+                    lContext.SaveChanges();
+                    AMADBLOMitarbeiterVorschuss.Insert(lContext, new AMAMOLOMitarbeiterVorschuss { AMAMIMitarbeiterID = 1, AMAFIKID = 100001, AMAMVVorschussTyp = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss, AMAMVBetrag = 500m });
+                    lContext.SaveChanges();
+                }
+
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+                {
+                    AMADBLOFinanzInstitutKonto.Loeschen(lContext, AMADBLOFinanzInstitutKonto.SelectOne(lContext, new AMAMOLOFinanzInstitutKonto { AMAFIKID = 100001 }));
+                    AMADBLOFinanzInstitutKonto.Loeschen(lContext, AMADBLOFinanzInstitutKonto.SelectOne(lContext, new AMAMOLOFinanzInstitutKonto { AMAFIKID = 100002 }));
+                    lContext.SaveChanges();
+                }
+
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+                {
+                    Assert.False(AMADBLOFinanzInstitutKonto.SelectOne(lContext, new AMAMOLOFinanzInstitutKonto { AMAFIKID = 100001 }).AMAFIKAktiv);
+                    Assert.Null(AMADBLOFinanzInstitutKonto.SelectOne(lContext, new AMAMOLOFinanzInstitutKonto { AMAFIKID = 100002 }));
+                }
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankSystemConnectionString = lAltesSystem;
+            }
+        }
+        /// <summary>
+        /// The same code path on MariaDB (the program's DB system 3, through Pomelo): the client
+        /// database is created from nothing and an employee written through the DB class reads
+        /// back. GALNELOR_MARIADB holds the server's connection string without a database
+        /// (.ci/run starts MariaDB on 127.0.0.1 and sets it).
+        /// </summary>
+        [MariaDbFact]
+        public void MandantDatenbank_AufMariaDb_MitarbeiterLiestZurueck()
+        {
+            string lCS = Environment.GetEnvironmentVariable("GALNELOR_MARIADB").TrimEnd(';') + ";Database=galnelor_test_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.MYSQ).ToString();
+            try
+            {
+                using (AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(lCS))
+                {
+                    lRepository.DatabaseCreate();
+                    Assert.True(lRepository.TableExist<AMAMOLOMitarbeiter>());
+                }
+
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+                {
+                    AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+                    lContext.SaveChanges();
+                }
+
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+                {
+                    Assert.Equal("Anna", AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 }).AMAMIVorname);
+                }
+            }
+            finally
+            {
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+                {
+                    lContext.Database.EnsureDeleted();
+                }
+            }
+        }
+    }
+
+    /// <summary>A test that needs the MariaDB server that .ci/run starts; skipped without it.</summary>
+    public sealed class MariaDbFactAttribute : FactAttribute
+    {
+        public MariaDbFactAttribute()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GALNELOR_MARIADB")))
+            {
+                Skip = "GALNELOR_MARIADB is not set (no MariaDB server)";
+            }
+        }
     }
 }
