@@ -48,6 +48,11 @@ namespace GalneLor.Lohn
 
     public WIElektronischeMeldungErstellenViewModel ParentViewModel { get; set; }
 
+    /// <summary>
+    /// True while the page must read its employees again (first visit, or the recipients changed).
+    /// </summary>
+    public bool MDatenNeuLesen = true;
+
     public override string Description
     {
       get { return AOResource.TXT_Wizard_ELMErstellen_EMAAHV; }

@@ -34,6 +34,11 @@ namespace GalneLor.Lohn
         #region << Overrides >>
         public WIElektronischeMeldungErstellenViewModel ParentViewModel { get; set; }
 
+        /// <summary>
+        /// True while the page must read its employees again (first visit, or the recipients changed).
+        /// </summary>
+        public bool MDatenNeuLesen = true;
+
         public override string Description
         {
             get

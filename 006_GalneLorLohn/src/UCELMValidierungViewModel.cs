@@ -224,7 +224,7 @@ namespace GalneLor.Lohn
           {
             // The null context is passed explicitly; employees with salary data are read for the
             // current payroll year.
-            List<AMAMOLOMitarbeiter> pMitarbeiterList = AOLOTools.GetMitarbeiterMitLohndaten((AOMandantLohnContextCore)null, AALGlobal.GLLOKalenderJahr);
+            List<AMAMOLOMitarbeiter> pMitarbeiterList = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten((AOMandantLohnContextCore)null, AALGlobal.GLLOKalenderJahr);
 
             List<AALStrukEmpfaengerInstitution> pEmpfaengerList = new List<AALStrukEmpfaengerInstitution>(ParentViewModel.MELMAuswahlEmpfaengerViewModel.ListEmpfaenger);
             // Employees are loaded up front, so the validator is told not to reread them from the
