@@ -35,7 +35,18 @@ namespace GalneLor.Global
             /// <summary>
             /// Datensicherung ganze Systemdatenbank.
             /// </summary>
-            SystemDatenbank = 40
+            SystemDatenbank = 40,
+
+            /// <summary>
+            /// Fibu data exchange of a business year (shown as such in the backup info).
+            /// </summary>
+            MandantGeschaeftsjahr = FibuDatenaustausch,
+
+            /// <summary>
+            /// Restore from the migration XML file: it carries client records and is restored like
+            /// a backup of several clients.
+            /// </summary>
+            XMLBrirelio = MehrereMandant
         }
 
         /// <summary>

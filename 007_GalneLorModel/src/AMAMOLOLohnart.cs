@@ -39,6 +39,18 @@ public class AMAMOLOLohnart : IAOCloneable
         Abzuege = 20,
         SonstigeZulagen = 30,
         Hilfszeilen = 40,
+
+        // Further names the payroll and upgrade code read for the same groups (same numbers; the
+        // upgrade code names 10 the repetitive, 30 the individual and 40 the gross-correction group).
+        RepetetiverWert = Bruttolohn,
+        IndividuellerWert = SonstigeZulagen,
+        KorrekturBruttolohn = Hilfszeilen,
+        AutomatikLohnart = Abzuege,
+        AutomatischGenerierterLohn = Abzuege,
+        AbzugStellvertretenderKTG = Abzuege,
+        Sozialversicherung = Abzuege,
+        LohnartAusSpeziellenBasen = Hilfszeilen,
+        KostenNetto = Hilfszeilen,
     }
 
     public enum AMAMOEnumLohnartBerechnungsTyp
@@ -58,6 +70,13 @@ public class AMAMOLOLohnart : IAOCloneable
         QSTManuell = 12,
         QSTKorrektur = 13,
         QSTKirchensteuer = 14,
+
+        // Further names read for the same types (the upgrade code names 1 the repetitive monthly
+        // value and 3 the individual value).
+        RepetetiverMonatlicherWert = FixerBetrag,
+        IndividuellerWert = Prozent,
+        Automatisch = AutoGenVersicherungQST,
+        BerechnungstypAutoGeneriert = AutoGenVersicherungQST,
     }
 
     public enum AMAMOEnumLohnartBerechnungsMengeAnsatzSubTyp
@@ -65,6 +84,8 @@ public class AMAMOLOLohnart : IAOCloneable
         NichtDefiniert = 0,
         Offen_Frei = 1,
         Stundenlohn = 2,
+        AusUren = Offen_Frei,
+        StundenlohnAutomatisch = Stundenlohn,
     }
 
     public enum AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall
@@ -81,6 +102,9 @@ public class AMAMOLOLohnart : IAOCloneable
         IndivProzentBasiswert = 1,
         VordefinierterWert = 2,
         AnderenLohnart = 3,
+        // The wage-type screen offers 1 (percent of a wage type) and 2 (fixed value).
+        Lohnart = IndivProzentBasiswert,
+        FixerWert = VordefinierterWert,
     }
 
     public enum AMAMOEnumLohnartBerechnungsAutoGenSubTyp
@@ -95,6 +119,9 @@ public class AMAMOLOLohnart : IAOCloneable
         BVG = 7,
         QST = 8,
         FAK = 9,
+        BVGAnteil = BVG,
+        BVGAGAnteil = BVG,
+        BVGUVGNBUVAN = BVG,
     }
 
     public enum AMAMOEnumLohnartBerechnungsFAKZulageSubTyp
@@ -110,6 +137,9 @@ public class AMAMOLOLohnart : IAOCloneable
         ZuschlaegeStundenlohn = 1,
         NettoBruttoAufrechnung = 2,
         Monatslohn13 = 3,
+        Stundenlohn = ZuschlaegeStundenlohn,
+        Nachzahlung = NettoBruttoAufrechnung,
+        LGVerdienst = Monatslohn13,
     }
 
     public enum AMAMOEnumLohnartBerechnungsStundenlohnTyp
@@ -118,6 +148,9 @@ public class AMAMOLOLohnart : IAOCloneable
         Ferienentschaedigung = 1,
         Feiertagentschaedigung = 2,
         Anteil13Monatslohn = 3,
+        Ferienentschaedingung = Ferienentschaedigung,
+        Feiertagsentschaedigung = Feiertagentschaedigung,
+        AnteilMonatslohn13 = Anteil13Monatslohn,
     }
 
     public enum AMAMOEnumLohnartBerechnungsBasenSubTyp
@@ -194,6 +227,7 @@ public class AMAMOLOLohnart : IAOCloneable
         NichtDefiniert = 0,
         Immer = 1,
         DefinierteMonate = 2,
+        Monatlich = Immer,
     }
 
     public enum AMAMOEnumLohnartQSTSatzbestimmungsTyp
@@ -232,6 +266,7 @@ public class AMAMOLOLohnart : IAOCloneable
         NichtDefiniert = 0,
         Brutto = 1,
         Netto = 2,
+        BruttoLohnkomponenteErsatzOderNebeneinkunft = Brutto,
     }
 
     public enum AMAMOEnumLohnartLohnausweisZiffer15AusgabeArt

@@ -26,7 +26,18 @@ namespace GalneLor.Model
 
             LeistungsanspruchMitAustritt = 10,
 
-            LeistungsanspruchNachAustritt = 20
+            LeistungsanspruchNachAustritt = 20,
+
+            // Names the payroll run reads for the same stored numbers (AMALMQSTLeistungsanspruch-
+            // NachAustrittTyp, also compared as raw 10/20): 10 computes the deduction with the
+            // previous year's entitlement, 20 without it and takes no extra deduction.
+            None = NichtDefiniert,
+            MitVorjahr = LeistungsanspruchMitAustritt,
+            AbzugBerechnen = LeistungsanspruchMitAustritt,
+            NachAustrittManuelleBerechnung1510 = LeistungsanspruchMitAustritt,
+            OhneVorjahr = LeistungsanspruchNachAustritt,
+            KeinAbzug = LeistungsanspruchNachAustritt,
+            NachAustrittSummiert20Tage = LeistungsanspruchNachAustritt,
         }
  
         public AMAMOLOLohndatenBasenNachAustritt()

@@ -53,7 +53,12 @@ namespace GalneLor.Model
 			Verbucht = 40,
 
 			// Bilanziell und Lohnzahungsdefinitiv
-			Definitiv = 50
+			Definitiv = 50,
+
+			// Names the payroll code writes for a run whose payouts still wait for control, and for
+			// one with none left.
+			InBearbeitung = KontrolleAusstehend,
+			Abgerechnet = KontrolliertZahlungsfreigabe,
 
 		}
 

@@ -41,6 +41,20 @@ namespace GalneLor.Model
    KontrolleAusstehend = 10,
 
    KontrolliertZahlungsfreigabe = 20,
+
+   // Names the payroll code reads. A payslip and its payouts go from control pending (new,
+   // generated, not yet settled) to controlled and released; the payout of the run then counts
+   // no payout pending control.
+   NichtAbgerechnet = KontrolleAusstehend,
+   NeuVerarbeitet = KontrolleAusstehend,
+   Generiert = KontrolleAusstehend,
+   KontrolleAusgabstet = KontrolliertZahlungsfreigabe,
+   Verarbeitet = KontrolliertZahlungsfreigabe,
+   ZahlungKontrolliert = KontrolliertZahlungsfreigabe,
+   // Run states written under these names into AMALKVerarbeitungsStatus: the numbers of
+   // AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus (30 released/settled, 40 booked).
+   Bezahlt = 30,
+   Ausbezahlt = 40,
   }
 
   public enum AMAMOEnumLohnabrechnungKennzeichnung

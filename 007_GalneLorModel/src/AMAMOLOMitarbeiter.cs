@@ -932,7 +932,11 @@ namespace GalneLor.Model
             NichtUVGVersichert = 0,
             BUVNBUVmitNBUVAbzug = 1,
             BUVNBUVohneNBUVAbzug = 2,
-            NurBUVVersichert = 3
+            NurBUVVersichert = 3,
+            // Names the employee screen reads: a new employee starts with the full cover (with NBUV
+            // deduction); before any choice the cover is unset.
+            Gross = BUVNBUVmitNBUVAbzug,
+            Unbestimmt = NichtUVGVersichert,
         }
 
         public enum AMAMOEnumVerwandschaftsgradZumInhaber
@@ -969,6 +973,17 @@ namespace GalneLor.Model
             GerichtlichAufgeloestePartnerschaft = 8,
             DurchTodAufgeloestePartnerschaft = 9,
             DurchVerschollenAufgeloestePartnerschaft = 10,
+            // Names the ELM code reads for the same states (same numbers).
+            unknown = Unbekannt,
+            ledig = Ledig,
+            verheiratet = Verheiratet,
+            geschieden = Geschieden,
+            verwitwet = Verwitwet,
+            getrennt = Getrennt,
+            Partnerschaft = EingetragenePartnerschaft,
+            PartnerGerichtlichAufgelöst = GerichtlichAufgeloestePartnerschaft,
+            PartnerDurchTodAufgelöst = DurchTodAufgeloestePartnerschaft,
+            PartnerAufgelöstDurchTodeserklärung = DurchVerschollenAufgeloestePartnerschaft,
         }
     }
 }

@@ -314,6 +314,11 @@ namespace GalneLor.Model
             Erfasst_Pendent = Vorschuss_AuszahlungBestaetigt,
             Verarbeitet = Vorschuss_ImLohnlaufAusgewiessen,
             Verarbeitet_Zugehoerig_Saldo_Einfluss = AusserordentlicheRueckzahlung_InLohnlaufAvisiert,
+            // Names the payroll screens read: an advance captured and not yet paid out (so not yet
+            // deducted, still in progress), and one whose payout is confirmed.
+            nichtabgebucht = Vorschuss_AuszahlungAustehend,
+            InBearbeitung = Vorschuss_AuszahlungAustehend,
+            Ausbezahlt = Vorschuss_AuszahlungBestaetigt,
         }
 
         /// <summary>
@@ -374,6 +379,10 @@ namespace GalneLor.Model
             Rueckzahlung_Automatisch = Rueckzahlung,
             Rueckzahlung_Ausserordentlich = AusserordentlicheRueckzahlung,
             Sachbezuege = Saldokorrektur,
+            // Test payouts and company payouts that the bank-account checks look for. No screen
+            // creates them, so they have numbers of their own that no stored advance carries.
+            Test = 8,
+            UnternehmensAuszahlung = 9,
         }
 
 

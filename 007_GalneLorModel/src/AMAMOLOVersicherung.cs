@@ -122,6 +122,29 @@ namespace GalneLor.Model
             BVK = UVGZ,
             SVA = KTG,
             Andere = BVG,
+
+            // Further names the payroll code reads for the same kinds (same numbers).
+            AMAMOEVVAHVErsatzordnung = AHVALV, AHV = AHVALV, AHV_ALV = AHVALV, AHV_IV_EO_ALV = AHVALV, AHVAVS = AHVALV,
+            AhvAgAn = AHVALV, ALV = AHVALV, Institution = AHVALV, AMAMOEnumVersicherungArtAHVALV = AHVALV,
+            EnumVersicherungsArt_AHV = AHVALV,
+            // The AHV compensation office (Ausgleichskasse) also runs the state FAK: its AHV wage type
+            // (AMAVEAHVLANr, kept only on AHV/ALV insurances) gives the FAK contributory salary.
+            LAK = AHVALV, StaatlicheFAK = AHVALV,
+            AMAMOEVVFamilienausgleichskasse = FAK, FAKCAF = FAK, FamilienAusgleichsKasse = FAK,
+            AMAMOEnumVersicherungArtFAK = FAK, EnumVersicherungsArt_FAK = FAK,
+            AMAMOEVVUnfallversicherung = UVG, UVGLAA = UVG, VERSicherungsArtUVG = UVG, EnumVersicherungsArt_UVG = UVG,
+            AMAMOEVVUnfallversicherungZusaetzlich = UVGZ, UVG_Z = UVGZ, UVGZusatz = UVGZ, UVGZLAAC = UVGZ,
+            VERSichungsArtUVGZ = UVGZ, EnumVersicherungsArt_UVGZ = UVGZ,
+            AMAMOEVVKrankentaggeldversicherung = KTG, KTGAMC = KTG, VERSicherungsArtKTG = KTG, EnumVersicherungsArt_KTG = KTG,
+            AMAMOEVVBeruflicheVorsorge = BVG, VERSicherungsArtBVG = BVG,
+            KantonaleSteuerverwaltung = TAX, Kantonssteueramt = TAX,
+            BundesStatistik = STATISTIC, BundesamtStatistik = STATISTIC, BFS = STATISTIC, Statistik = STATISTIC,
+            EnumVersicherungsArt_Statistik = STATISTIC,
+            // PFL institutions are named by their withholding-tax canton.
+            KantonaleQuellensteuerVerwaltung = QST, QuellenSteuerKanton = QST, QSTKanton = QST, QSTSchweiz = QST,
+            TaxAtSource = QST, TAXATSOURCE = QST, PFL = QST, EnumVersicherungsArt_QST = QST,
+            // 0 selects all kinds of the year (AMADBLOVersicherung.SelectAll).
+            Alle = NichtDefiniert, NaN = NichtDefiniert, AMAMOEnumVersicherungArtNichtExistent = NichtDefiniert,
 		}
 		#endregion
 
