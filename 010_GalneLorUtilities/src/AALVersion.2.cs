@@ -718,7 +718,7 @@ namespace GalneLor.Utilities
                         wDBContext.DatabaseCreate();
 
                         AktuelleDatenbankVersionApplikation = GLProgrammDBVersionApplikation;
-                        Datenbank.AAPDBParameter.SetApplikationDPParameter("APDBVE", AktuelleDatenbankVersionApplikation.ToString());
+                        GalneLor.Datenbank.AAPDBParameter.SetApplikationDPParameter("APDBVE", AktuelleDatenbankVersionApplikation.ToString());
 
                         AALGlobalLog.Write(TraceLevel.Info, Resources.Resources.AOResource.TRC_DBApplikation_Ende_Neuerstellung);
 
@@ -761,7 +761,7 @@ namespace GalneLor.Utilities
             try
             {
                 // Version festellen
-                wAktuelleDatenbankVersionAlsString = Datenbank.AAPDBParameter.GetApplikationDBParameter("APDBVE");
+                wAktuelleDatenbankVersionAlsString = GalneLor.Datenbank.AAPDBParameter.GetApplikationDBParameter("APDBVE");
 
                 // A missing or non-numeric "APDBVE" counts as version 0.
                 if (AALGlobal.IsNumeric(wAktuelleDatenbankVersionAlsString) == true)

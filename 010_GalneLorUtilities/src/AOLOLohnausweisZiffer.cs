@@ -45,114 +45,114 @@ namespace GalneLor.Utilities
             // code shown and anything matched on it.
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._1),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_1_Lohn),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_1_Lohn
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._21),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_2_1_Verpflegung),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_2_1_Verpflegung
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._22),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_2_2_PrivatanteilGeschaeftswagen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_2_2_PrivatanteilGeschaeftswagen
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._23),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_2_3_Andere),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_2_3_Andere
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._3),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_3_UnregelmaessigeLeistungen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_3_UnregelmaessigeLeistungen
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._4),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_4_Kapitalleistungen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_4_Kapitalleistungen
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._5),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_5_Beteiligungsrechte),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_5_Beteiligungsrechte
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._6),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_6_Verwaltungsradentschaedigungen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_6_Verwaltungsradentschaedigungen
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._7),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_7_AndereLeistungen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_7_AndereLeistungen
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._8),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_8_BruttolohnTotal),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_8_BruttolohnTotal
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._9),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_9_BeitraegeVersicherungen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_9_BeitraegeVersicherungen
             });
             // Box 10 is only listed as its two parts, 10.1 and 10.2.
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._101),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_10_1_OrdentlicheBeitraege),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_10_1_OrdentlicheBeitraege
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._102),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_10_2_BeiträgeEinkauf),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_10_2_BeiträgeEinkauf
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._11),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_11_Nettolohn),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_11_Nettolohn
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._12),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_12_QSTAbzug),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_12_QSTAbzug
             });
             // Box 13 is only listed through its sub-boxes.
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._1311),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_13_1_1_Reisen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_13_1_1_Reisen
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._1312),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_13_1_2_Uebrige),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_13_1_2_Uebrige
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._1321),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_13_2_1_Repraesentation),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_13_2_1_Repraesentation
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._1322),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_13_2_2_Auto),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_13_2_2_Auto
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._1323),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_13_2_3_Uebrige),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_13_2_3_Uebrige
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._133),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_13_3_Weiterbildung),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_13_3_Weiterbildung
             });
             lLstLohnausweisZiffer.Add(new AOLOLohnausweisZiffer()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer._14),
+                Code = AOUTools.EnumToDescription(AMAMOEnumLohnausweisZiffer.LohnausweisZiffer_14_WeitereGehaltsnebenleistungen),
                 Bezeichnung = AOResource.COM_LohnausweisZiffer_14_WeitereGehaltsnebenleistungen
             });
 

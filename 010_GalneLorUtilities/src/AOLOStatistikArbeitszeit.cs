@@ -36,12 +36,12 @@ namespace GalneLor.Utilities
             List<AOLOStatistikArbeitszeit> lLstStatistikArbeitszeit = new List<AOLOStatistikArbeitszeit>();
             lLstStatistikArbeitszeit.Add(new AOLOStatistikArbeitszeit() 
             { 
-                Code   = AOUTools.EnumToDescription(AMAMOEnumStatistikArbeitszeit._F1_AnzahlGearbeitetStunden), 
+                Code   = AOUTools.EnumToDescription(AMAMOEnumStatistikArbeitszeit.F1_AnzahlGearbeitetStunden), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_F1_AnzahlGearbeitetStunden
             });
             lLstStatistikArbeitszeit.Add(new AOLOStatistikArbeitszeit() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikArbeitszeit._F2_AnzahlGearbeitetLektionen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikArbeitszeit.F2_AnzahlGearbeitetLektionen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_F2_AnzahlGearbeitetLektionen 
             });
             // Display is filled after the list is built, as "Code - label", for example "F1 - "

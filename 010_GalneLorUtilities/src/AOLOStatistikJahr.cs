@@ -40,67 +40,67 @@ namespace GalneLor.Utilities
             // also uses, so the same code has the same label in both lists.
             lLstStatistikJahr.Add(new AOLOStatistikJahr()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._I_BruttolohnStatistik),
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.I_BruttolohnStatistik),
                 Bezeichnung = AOResource.COM_LohnartStatistik_I_BruttolohnStatistik
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._L_ObligatorischeSozialabgaben),
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.L_ObligatorischeSozialabgaben),
                 Bezeichnung = AOResource.COM_LohnartStatistik_L_ObligatorischeSozialabgaben
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._J_Zulagen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.J_Zulagen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_J_Zulagen 
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._P_Ueberstunden), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.P_Ueberstunden), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_P_Ueberstunden 
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._O_13Monatslohn), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.O_13Monatslohn), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_O_13Monatslohn 
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._Q_UnregelmaessigeLeistungen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.Q_UnregelmaessigeLeistungen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_Q_UnregelmaessigeLeistungen 
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._Y_Drittleistungen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.Y_Drittleistungen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_Y_Drittleistungen
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._K_Familienzulagen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.K_Familienzulagen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_K_Familienzulagen
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._R_Gehaltsnebenleistungen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.R_Gehaltsnebenleistungen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_R_Gehaltsnebenleistungen
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._S_KapitalleistungenVorsorge), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.S_KapitalleistungenVorsorge), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_S_KapitalleistungenVorsorge
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._T_AndereLeistungen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.T_AndereLeistungen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_T_AndereLeistungen
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._M_OrdentlicheBeitraegeBVG), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.M_OrdentlicheBeitraegeBVG), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_M_OrdentlicheBeitraegeBVG 
             });
             lLstStatistikJahr.Add(new AOLOStatistikJahr() 
             { 
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr._Z_EinkaufBVG), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikJahr.Z_EinkaufBVG), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_Z_EinkaufBVG 
             });
             // Display joins the code and the label with " - ". For example, code "I" gives "I - "

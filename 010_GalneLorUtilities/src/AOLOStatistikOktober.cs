@@ -36,32 +36,32 @@ namespace GalneLor.Utilities
             List<AOLOStatistikOktober> lLstStatistikOktober = new List<AOLOStatistikOktober>();
             lLstStatistikOktober.Add(new AOLOStatistikOktober()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober._I_BruttolohnStatistik),
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober.I_BruttolohnStatistik),
                 Bezeichnung = AOResource.COM_LohnartStatistik_I_BruttolohnStatistik
             });
             lLstStatistikOktober.Add(new AOLOStatistikOktober() 
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober._L_ObligatorischeSozialabgaben), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober.L_ObligatorischeSozialabgaben), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_L_ObligatorischeSozialabgaben 
             });
             lLstStatistikOktober.Add(new AOLOStatistikOktober()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober._J_Zulagen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober.J_Zulagen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_J_Zulagen 
             });
             lLstStatistikOktober.Add(new AOLOStatistikOktober()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober._Y_Drittleistungen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober.Y_Drittleistungen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_Y_Drittleistungen 
             });
             lLstStatistikOktober.Add(new AOLOStatistikOktober()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober._K_Familienzulagen), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober.K_Familienzulagen), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_K_Familienzulagen 
             });
             lLstStatistikOktober.Add(new AOLOStatistikOktober()
             {
-                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober._M_OrdentlicheBeitraegeBVG), 
+                Code = AOUTools.EnumToDescription(AMAMOEnumStatistikOktober.M_OrdentlicheBeitraegeBVG), 
                 Bezeichnung = AOResource.COM_LohnartStatistik_M_OrdentlicheBeitraegeBVG 
             });
             // Display is built once every entry has its Code and label, in the format "Code -

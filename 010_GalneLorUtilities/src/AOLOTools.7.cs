@@ -449,7 +449,7 @@ namespace GalneLor.Utilities
                                 modelversicheurng.AMAKJJahr = KJahr;
 
                                 //Partnerwerte anhand des Vorgabenwert-Model gem. des neuen Jahr initialisieren
-                                if (modelversicheurng.AMAVEVersicherungsArt == ALOGlobal.LOVersicherungsart.AHV_ALV)
+                                if (modelversicheurng.AMAVEVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV)
                                 {
                                     AMAMOLOVersicherung modelVersicherungWerte = AOUTools.GetAHVALVVorgabetWerte(KJahr);
                                     modelversicheurng.AMAVEAHVMannAlterAb = modelVersicherungWerte.AMAVEAHVMannAlterAb;
@@ -472,7 +472,7 @@ namespace GalneLor.Utilities
                                 }
 
                                 //Bei der Unfall-Versicherung die UVG-Vorgabewerte des neuen Jahres initialisieren
-                                if (modelversicheurng.AMAVEVersicherungsArt == ALOGlobal.LOVersicherungsart.UNV)
+                                if (modelversicheurng.AMAVEVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG)
                                 {
                                     // For accident insurance, only the UVG wage limits are reset
                                     // to the defaults for KJahr. All other fields keep their
@@ -507,7 +507,7 @@ namespace GalneLor.Utilities
                                         modeldetailversicheurng.AHIAenderungsDatum = modelHistorieVersicherung.AHIAenderungsDatum;
 
                                         // Prüfen ob man bei einer PK-Versicherung ist
-                                        if (modelversicheurng.AMAVEVersicherungsArt == ALOGlobal.LOVersicherungsart.PKV)
+                                        if (modelversicheurng.AMAVEVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.BVG)
                                         {
                                             // BVG sub-rows are moved to the new year only for
                                             // pension-fund insurances with retirement-credit

@@ -41,7 +41,7 @@ namespace GalneLor.Utilities
             // Other backup types leave the opacity unchanged.
             try
             {
-                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Mandant)
+                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
 
                 {
 
@@ -51,7 +51,7 @@ namespace GalneLor.Utilities
 
                 }
 
-                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
 
                 {
 
@@ -97,7 +97,7 @@ namespace GalneLor.Utilities
                 // the busy or dimmed state.
                 AALGlobal.SetMouseCursorToNull();
 
-                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Mandant)
+                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
 
                 {
 
@@ -107,7 +107,7 @@ namespace GalneLor.Utilities
 
                 }
 
-                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
 
                 {
 
@@ -192,7 +192,7 @@ namespace GalneLor.Utilities
 
                 // A system-database backup needs no client list. Every other backup type requires
                 // at least one client.
-                if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDB)
+                if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
                 {
                     if (pStrukDatensicherungErstellen.ListAuswahlMandant is null || pStrukDatensicherungErstellen.ListAuswahlMandant.Count == 0)
                     {
@@ -318,7 +318,7 @@ namespace GalneLor.Utilities
                     #region XmlSicherungsDatei erstellen
 
                     #region Mandant
-                    if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDB)//----------------------MANDANT
+                    if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)//----------------------MANDANT
                     {
                         // The connection string is saved here and restored after the loop, because
                         // each client switches the global string.
@@ -1116,7 +1116,7 @@ namespace GalneLor.Utilities
 
                 // Only one of the two database-version elements is written: the application
                 // version for client backups, the system version for system backups.
-                if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDB)
+                if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
                 {
                     XmlElement xmlElementAppDBVersion = _xmlDoc.CreateElement("ApplikationDatenbankVersion");
                     xmlElementAppDBVersion.InnerText = AALVersion.GLProgrammDBVersionApplikation.ToString();
@@ -1125,7 +1125,7 @@ namespace GalneLor.Utilities
 
                 // The restore uses this value to decide whether to run the system data upgrade
                 // after committing.
-                if (pStrukDatensicherungErstellen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDB)
+                if (pStrukDatensicherungErstellen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
                 {
                     XmlElement xmlElementAppDBVersion = _xmlDoc.CreateElement("SystemDatenbankVersion");
                     xmlElementAppDBVersion.InnerText = AALVersion.GLProgrammDBVersionSystem.ToString();
@@ -1143,7 +1143,7 @@ namespace GalneLor.Utilities
                 xmlElementDatenSicherungsArt.InnerText = pStrukDatensicherungErstellen.DatenSicherungsArt.ToString();
                 xmlNode.AppendChild(xmlElementDatenSicherungsArt);
 
-                if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDB)
+                if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
                 {
                     // Saved and restored around the loop, like in the data pass, because the
                     // client loop switches the global connection string.
@@ -1507,7 +1507,7 @@ namespace GalneLor.Utilities
 
             try
             {
-                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Mandant)
+                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
 
                 {
 
@@ -1515,7 +1515,7 @@ namespace GalneLor.Utilities
 
                 }
 
-                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
 
                 {
 
@@ -1553,7 +1553,7 @@ namespace GalneLor.Utilities
             {
                 AALGlobal.SetMouseCursorToNull();
 
-                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Mandant)
+                if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
 
                 {
 
@@ -1561,7 +1561,7 @@ namespace GalneLor.Utilities
 
                 }
 
-                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                else if (pDatensicherungsArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
 
                 {
 
@@ -1612,7 +1612,7 @@ namespace GalneLor.Utilities
                     _datenCheckError = true;
                 }
 
-                if (!_datenCheckError && pStrukDatensicherungZurueckHolen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDB)
+                if (!_datenCheckError && pStrukDatensicherungZurueckHolen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
                 {
                     if ((pStrukDatensicherungZurueckHolen.ListAuswahlMandant is null) || (pStrukDatensicherungZurueckHolen.ListAuswahlMandant.Count == 0))
                     {
@@ -1626,7 +1626,7 @@ namespace GalneLor.Utilities
 
                     #region Mandant
                     // Every type other than SystemDB goes through the client branch.
-                    if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDB)
+                    if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
                     {
                         #region Mandanten-Datenbank
                         //ConString aktuell lesen
@@ -1644,7 +1644,7 @@ namespace GalneLor.Utilities
                             _anzahl = 0;
 
                             //Mandanten-Datenbank ändern, wenn mehrere Mandanten in der DS ("SicherungsArt == 20") eingeschlossen sind
-                            if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                            if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
                             {
                                 GalneLor.Global.AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(mAuswahlMandant.MandantNr), mAuswahlMandant.MandantNr);
                             }
@@ -1715,7 +1715,7 @@ namespace GalneLor.Utilities
 
                                     // Only multi-client restores upgrade the target schema here,
                                     // before the transaction, so the inserts find every column.
-                                    if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                                    if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
                                     {
                                         //Versionsnachführungs-Update des Mandant
                                         //Sicherheitshalber: Eine Art "Upgrade" der Datenbank. Es könnten evt. Felder nicht vorhanden sein (update)
@@ -1909,7 +1909,7 @@ namespace GalneLor.Utilities
 
                                                 #region Fibu Kontoplan
                                                 //Kontoplan muss in den Periodenstamm hinzugefügt werde
-                                                if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Mandant)
+                                                if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
                                                 {
                                                     if (_modulFibu.ListFibuPeriode is not null && _modulFibu.ListFibuPeriode.Count > 0)
                                                     {
@@ -1932,7 +1932,7 @@ namespace GalneLor.Utilities
                                                         GalneLor.Datenbank.AMADBFIKontoplan.InsertList(_ctxMandantDB, _listKontoplan);
                                                     }
                                                 }
-                                                else if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                                                else if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
                                                 {
                                                     SetBackgroundWorkerAngaben(pBackgroundWorker, _anzahl += 1, $"AMAFIKontoplan");
                                                     List<AMAMOFIKontoplan> _listKontoplan = DataFromXMLToDB<AMAMOFIKontoplan>(_nodeMandant, "AMAFIKontoplan", AALGlobal.AALDatensicherungBereich.Fibu);
@@ -2269,7 +2269,7 @@ namespace GalneLor.Utilities
                                                 // currently open client otherwise.
                                                 int _nrMandant = 0;
 
-                                                if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                                                if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
                                                 {
                                                     _nrMandant = mAuswahlMandant.MandantNr;
                                                 }
@@ -2313,7 +2313,7 @@ namespace GalneLor.Utilities
                                             // from this version.
                                             int _mandantDBVersion = Convert.ToInt32(mAuswahlMandant.MandantDBVersion);
                                             AAPMOMandant _mandantUpgrade = new AAPMOMandant();
-                                            if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                                            if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
                                             {
                                                 _mandantUpgrade.AAPMAMandantID = mAuswahlMandant.MandantNr;
                                             }
@@ -2342,7 +2342,7 @@ namespace GalneLor.Utilities
                                             // Only multi-client restores write the client record
                                             // and memo back into the application database. A
                                             // single-client restore leaves them unchanged.
-                                            if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                                            if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
                                             {
                                                 #region Abholen
                                                 AALGlobalLog.Write(TraceLevel.Info, $"Start Mandanten-Daten einlesen");
@@ -3085,7 +3085,7 @@ namespace GalneLor.Utilities
                                         _auswahlitemModule.Modul = AALGlobal.AALModul.Fibu;
 
                                         //Perioden
-                                        if (pDatenSicherungArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Mandant)
+                                        if (pDatenSicherungArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
                                         {
                                             foreach (XmlNode _nodePeriode in _nodeModulFibu.SelectNodes("Periode/Row"))
                                             {
@@ -3233,11 +3233,11 @@ namespace GalneLor.Utilities
                     if (pDatensicherungInfo.DatenSicherungsArt != 0)
                     {
                         string _strDatenSicherungsArt = string.Empty;
-                        if (pDatensicherungInfo.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Mandant)
+                        if (pDatensicherungInfo.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
                         {
                             _strDatenSicherungsArt = GalneLor.Resources.Resources.AOResource.TXT_Ein_Mandant;
                         }
-                        else if (pDatensicherungInfo.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MandantMehrere)
+                        else if (pDatensicherungInfo.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
                         {
                             _strDatenSicherungsArt = GalneLor.Resources.Resources.AOResource.TXT_Mehrere_Mandanten;
                         }

@@ -219,7 +219,7 @@ namespace GalneLor.Utilities
         }
 
         /// <summary>"true"/"1"/"ja"/"yes" (any case) are true; everything else is false.</summary>
-        public static bool ConvertStringToBoolean(string pWert)
+        public static bool ConvertStringToBoolean(this string pWert)
         {
             if (string.IsNullOrWhiteSpace(pWert))
             {

@@ -39,7 +39,7 @@ namespace GalneLor.Utilities
         /// <summary>
         /// Node Image
         /// </summary>
-        public BitmapImage NodeImage { get; set; }
+        public System.Windows.Media.ImageSource NodeImage { get; set; }
 
         /// <summary>
         /// Node Image Visibility
@@ -69,7 +69,7 @@ namespace GalneLor.Utilities
         /// <summary>
         /// Node Image Zusatz01
         /// </summary>
-        public BitmapImage NodeImageZusatz01 { get; set; }
+        public System.Windows.Media.ImageSource NodeImageZusatz01 { get; set; }
 
         /// <summary>
         /// Node Image Zusatz01 Visibility
@@ -84,7 +84,7 @@ namespace GalneLor.Utilities
         /// <summary>
         /// Node Image Zusatz02
         /// </summary>
-        public BitmapImage NodeImageZusatz02 { get; set; }
+        public System.Windows.Media.ImageSource NodeImageZusatz02 { get; set; }
 
         /// <summary>
         /// Node Image Zusatz02 Visibility

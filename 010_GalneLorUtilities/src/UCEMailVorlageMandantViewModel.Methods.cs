@@ -405,7 +405,7 @@ namespace GalneLor.Utilities
                 {
                     // A deep copy is passed so edits cancelled in the dialog do not change the
                     // object shown in the list.
-                    AMAMOMandantEMailVorlage fMandantEMailVorlage = AktuelleEMailVorlage.DeepClone();
+                    AMAMOMandantEMailVorlage fMandantEMailVorlage = AktuelleEMailVorlage.DeepClone<AMAMOMandantEMailVorlage>();
                     tDetailViewModel.StartEMailVorlage = fMandantEMailVorlage;
                 }
                 // Owned by the main window so the dialog stays centered over it.

@@ -10,6 +10,8 @@ using GalneLor.Resources.Resources;
 using GalneLor.Utilities.AOMessage;
 using GalneLor.Utilities.Lizenzierung;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1;
+using NSToken = GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSToken;
+using NSUser = GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSUser;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;

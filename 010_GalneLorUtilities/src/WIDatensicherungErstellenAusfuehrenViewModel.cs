@@ -666,7 +666,7 @@ public partial class WIDatensicherungErstellenAusfuehrenViewModel : ObservableRe
             // The client progress bar is shown only for per-client jobs; a system job keeps it
             // collapsed.
             VisibilityProgressBarMandant = Visibility.Collapsed;
-            if (StartDatensicherungErstellenAngaben.DatenSicherungsArt == DatenSicherungsArt.Mandant)
+            if (StartDatensicherungErstellenAngaben.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
             {
                 VisibilityProgressBarMandant = Visibility.Visible;
             }
@@ -690,7 +690,7 @@ public partial class WIDatensicherungErstellenAusfuehrenViewModel : ObservableRe
             }
 
             VisibilityProgressBarMandant = Visibility.Collapsed;
-            if (StartDatensicherungZurueckHolenAngaben.DatenSicherungsArt == DatenSicherungsArt.Mandant)
+            if (StartDatensicherungZurueckHolenAngaben.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)
             {
                 VisibilityProgressBarMandant = Visibility.Visible;
             }
@@ -746,7 +746,7 @@ public partial class WIDatensicherungErstellenAusfuehrenViewModel : ObservableRe
         var lAnzahlEntities = 0;
         var lAnzahlEntitiesODT = 0;
 
-        if (StartDatensicherungErstellenAngaben.DatenSicherungsArt == DatenSicherungsArt.System)
+        if (StartDatensicherungErstellenAngaben.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
         {
             lAnzahlEntities = AODBToolsCore.GetAnzahlEntitiesSystemDB();
 
@@ -860,7 +860,7 @@ public partial class WIDatensicherungErstellenAusfuehrenViewModel : ObservableRe
     {
         try
         {
-            if (StartDatensicherungZurueckHolenAngaben.DatenSicherungsArt == DatenSicherungsArt.System)
+            if (StartDatensicherungZurueckHolenAngaben.DatenSicherungsArt == (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)
             {
                 ProgressbarMandantMaximun = 0;
                 ProgressbarMandantValue = 0;

@@ -13,6 +13,8 @@ using GalneLor.Resources.Resources;
 using System.ComponentModel;
 using GalneLor.Utilities.Lizenzierung;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1;
+using NSToken = GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSToken;
+using NSUser = GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSUser;
 using Newtonsoft.Json;
 
 namespace GalneLor.Utilities

@@ -1,6 +1,5 @@
 using GalneLor.Utilities.AOMessage;
 using GalneLor.Resources.Resources;
-using GalneLor.Utilities.Lizenzierung.AOULizenzierungXMLStruk;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;

@@ -1,8 +1,14 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using GalneLor.Global.Lizenzierung.V01;
 using GalneLor.Utilities;
+using GalneLor.Utilities.Lizenzierung;
+using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1;
+using LicenseServer;
 using Microsoft.Data.Sqlite;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 namespace GalneLor.Tests
@@ -172,6 +178,125 @@ namespace GalneLor.Tests
 
             AALStrukLohnartzeile lAuto = AOUTools.EingabeGesperrt(new AMAMOLOLohnart { AMALABerechnungsTyp = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST });
             Assert.True(lAuto.IsBasisMengeGesperrt && lAuto.IsAnsatzGesperrt && lAuto.IsBetragGesperrt);
+        }
+        private static int FreierPort()
+        {
+            TcpListener lListener = new TcpListener(IPAddress.Loopback, 0);
+            lListener.Start();
+            int lPort = ((IPEndPoint)lListener.LocalEndpoint).Port;
+            lListener.Stop();
+            return lPort;
+        }
+
+        /// <summary>
+        /// J8: without a licence no module has a licence key; the licence server
+        /// (the refusing stand-in on this machine) refuses a key and a login; a licence stored on
+        /// this machine whose key the server refuses is taken out of the local licence file.
+        /// </summary>
+        [Fact]
+        public void Lizenzierung_OhneGueltigeLizenz_WirdAbgewiesen()
+        {
+            string lServer = "http://127.0.0.1:" + FreierPort();
+            string lAltServer = KGTools.MKEYGEN_SERVER;
+            string lAltPfad = AALGlobal.GLAOLizenzPfade;
+            AgroLizenzierung lAltXml = AALGlobal.GLAOLizenzierungXML;
+            string lAltFingerprint = AALGlobal.GLAOMaschinenFingerprint.Fingerprint;
+            using RefusingLicenseServer lLizenzServer = new RefusingLicenseServer(lServer + "/");
+            lLizenzServer.Start();
+            try
+            {
+                KGTools.MKEYGEN_SERVER = lServer;
+                AALGlobal.GLAOLizenzPfade = mOrdner;
+                AALGlobal.GLAOMaschinenFingerprint.Fingerprint = "FP-TEST";
+
+                AALGlobal.GLAOLizenzierungXML = null;
+                Assert.Equal(string.Empty, AOULizenzierungXML.GetLizenzKeyFromModul(60));
+
+                KGStrukValidateKeyOUT lKey = KGTools.ValidateKey("KEY-OHNE-LIZENZ", "FP-TEST");
+                Assert.False(lKey.ValidateKeyMeta.Meta.Valid);
+                Assert.Equal("NOT_FOUND", lKey.ValidateKeyMeta.Meta.Constant);
+                Assert.Equal(EnumLizenzTyp.NichtDefiniert, lKey.LizenzTyp);
+
+                KGStrukToken lLogin = KGTools.KeygenLogin("kunde@example.ch", "kennwort");
+                Assert.Null(lLogin.UserToken);
+                Assert.True(lLogin.StrukError.Error);
+
+                // A licence stored earlier for this machine counts until the check.
+                AALGlobal.GLAOLizenzierungXML = new AgroLizenzierung
+                {
+                    FingerPrintMaschine = new AgroLizenzierungFingerPrintMaschine
+                    {
+                        value = "FP-TEST",
+                        Lizenz = new List<AgroLizenzierungFingerPrintMaschineLizenz>
+                        {
+                            new AgroLizenzierungFingerPrintMaschineLizenz
+                            {
+                                key = "KEY-ALT", LizenzTyp = 20, IstLizenzGueltig = true,
+                                ModulLohn = new AgroLizenzierungFingerPrintMaschineLizenzModul { Auspraegung = SerializeAuspraegungLohn.ToJson(new ModulAuspraegungLohn { Aktiv = true, AnzahlMandanten = 99999 }) }
+                            }
+                        }
+                    }
+                };
+                Assert.Equal("KEY-ALT", AOULizenzierungXML.GetLizenzKeyFromModul(60));
+
+                KGTools.CheckLizenzierungValidateKey();
+
+                Assert.Empty(AALGlobal.GLAOLizenzierungXML.FingerPrintMaschine.Lizenz);
+                Assert.Equal(string.Empty, AOULizenzierungXML.GetLizenzKeyFromModul(60));
+                Assert.Contains(lLizenzServer.Received, r => r.EndsWith("/licenses/actions/validate-key"));
+            }
+            finally
+            {
+                KGTools.MKEYGEN_SERVER = lAltServer;
+                AALGlobal.GLAOLizenzPfade = lAltPfad;
+                AALGlobal.GLAOLizenzierungXML = lAltXml;
+                AALGlobal.GLAOMaschinenFingerprint.Fingerprint = lAltFingerprint;
+                // The licence file's name joins folder and file with "\" (a plain character on Linux).
+                File.Delete(mOrdner + "\\" + "FP-TEST_" + AALGlobal.GLAOLizenzFileName);
+            }
+        }
+
+        /// <summary>Application configuration: what SetApplikationsKonfigurationen writes, GetApplikationsKonfigurationen reads back (the password encrypted in the file).</summary>
+        [Fact]
+        public void ApplikationsKonfiguration_XmlHinUndZurueck()
+        {
+            string lAltPfad = AALGlobal.GLApplikationsKonfigPfade;
+            string lAltPfadUndName = AALGlobal.GLApplikationsKonfigPfadeUndName;
+            string[] lAlt = { AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort };
+            try
+            {
+                AALGlobal.GLApplikationsKonfigPfade = Path.Combine(mOrdner, "konfig");
+                AALGlobal.GLApplikationsKonfigPfadeUndName = Path.Combine(AALGlobal.GLApplikationsKonfigPfade, "App.config");
+
+                AOUKonfigurationsDateien.SetApplikationsKonfigurationen(new AALStrukApplikationsKonfigurationen
+                {
+                    DatenbankSystem = "3", DatenbankSystemUpdate = true,
+                    DatenbankVerzeichnis = "C:\\Daten", DatenbankVerzeichnisUpdate = true,
+                    DatenbankServer = "127.0.0.1", DatenbankServerUpdate = true,
+                    DatenbankServerPort = "3306", DatenbankServerPortUpdate = true,
+                    DatenbankBenutzer = "lohn", DatenbankBenutzerUpdate = true,
+                    DatenbankKennwort = AALEncryption.Encrypt("geheim", "<DB-KENNWORT-SCHLUESSEL>"), DatenbankKennwortUpdate = true,
+                    LogfileTraceLevel = "0", LogfileTraceLevelUpdate = true,
+                });
+                Assert.DoesNotContain("geheim", File.ReadAllText(AALGlobal.GLApplikationsKonfigPfadeUndName));
+
+                AALGlobal.GLDatenbankSystem = AALGlobal.GLDatenbankVerzeichnis = AALGlobal.GLDatenbankServer = AALGlobal.GLDatenbankServerPort = AALGlobal.GLDatenbankBenutzer = AALGlobal.GLDatenbankKennwort = string.Empty;
+                AOUKonfigurationsDateien.GetApplikationsKonfigurationen();
+
+                Assert.Equal("3", AALGlobal.GLDatenbankSystem);
+                Assert.Equal("C:\\Daten", AALGlobal.GLDatenbankVerzeichnis);
+                Assert.Equal("127.0.0.1", AALGlobal.GLDatenbankServer);
+                Assert.Equal("3306", AALGlobal.GLDatenbankServerPort);
+                Assert.Equal("lohn", AALGlobal.GLDatenbankBenutzer);
+                Assert.Equal("geheim", AALGlobal.GLDatenbankKennwort);
+                Assert.Equal(0, AALGlobal.GLLogFileTraceLevel);
+            }
+            finally
+            {
+                AALGlobal.GLApplikationsKonfigPfade = lAltPfad;
+                AALGlobal.GLApplikationsKonfigPfadeUndName = lAltPfadUndName;
+                (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort) = (lAlt[0], lAlt[1], lAlt[2], lAlt[3], lAlt[4]);
+            }
         }
     }
 }

@@ -15,7 +15,6 @@ using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Global.Lizenzierung.V01;
 using GalneLor.Model;
-using GalneLor.Model.Lizenzierung.V01;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -680,7 +679,7 @@ public static class AOULizenzierungXML
     /// <param name="pKGLizenzData"></param>
     /// <returns></returns>
 
-    public static AALStrukError CheckModulBereitsVorhanden(KeyGenKlassenV1.NSLizenzPage.KGLizenzData pKGLizenzData)
+    public static AALStrukError CheckModulBereitsVorhanden(KeyGenKlassenV1.NSLizenz.KGLizenzData pKGLizenzData)
 	{
 		AALStrukError vResult = new AALStrukError();
 		bool vCheckExceptionNotAllowed = false;

@@ -1,7 +1,6 @@
 using GalneLor.Global ;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSLizenz;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSLizenzPage;
-using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSMaschine;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSMaschinePage;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSToken;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSUser;
@@ -190,7 +189,7 @@ public class KGStrukINActivateMaschine
     public  Guid?           ProductID           { get; set; }
     public  KGToken?        UserToken           { get; set; }
     public  KGLizenzData?   LizenzData          { get; set; }
-    public  Attributes?     AttributesMaschine  { get; set; }
+    public  NSMaschine.Attributes?     AttributesMaschine  { get; set; }
 }
 
 /// <summary>

@@ -1,22 +1,13 @@
 using GalneLor.Global;
 using GalneLor.Global.Lizenzierung.V01;
-using GalneLor.Global.Lizenzierung.V01.LicenseKeyFile;
 using GalneLor.Resources.Resources;
-using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSDeactivateMaschine;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSError;
-using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSCreateLizenz;
-using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSForgotPassword;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSLizenz;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSLizenzPage;
-using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSMaschine;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSMaschinePage;
-using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSRegistrierungUser;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSToken;
-using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSUpdatePassword;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSUser;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSValidateKeyMeta;
-using GalneLor.Utilities.Lizenzierung.NSOnline;
-using GalneLor.Utilities.Lizenzierung.NSOnline.User;
 using DevExpress.Xpf.Core;
 using RestSharp;
 using System;
@@ -48,9 +39,14 @@ namespace GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1
         public const string MKEYGEN_CURRENT_ACCOUNT_ID = "<KEYGEN_ACCOUNT_ID>";
 
         /// <summary>
+        /// The licence server (a setting; this machine unless the configuration sets it).
+        /// </summary>
+        public static string MKEYGEN_SERVER { get; set; } = "http://127.0.0.1:8091";
+
+        /// <summary>
         /// Die KeyGen Rest Client
         /// </summary>
-        public const string MKEYGEN_REST_CLIENT = ("https://api.keygen.sh/v1/accounts/" + MKEYGEN_CURRENT_ACCOUNT_ID);
+        public static string MKEYGEN_REST_CLIENT => MKEYGEN_SERVER + "/v1/accounts/" + MKEYGEN_CURRENT_ACCOUNT_ID;
 
 
         /// <summary>
@@ -741,7 +737,7 @@ namespace GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1
                         if (wResponse.Result.IsSuccessful)
                         {
                             wKGStrukValidateKeyOUT.ValidateKeyMeta = NSValidateKeyMeta.KGValidateKeyMeta.FromJson(wResponse.Result.Content);
-                            wKGStrukValidateKeyOUT.Lizenz = NSLizenzPage.KGLizenz.FromJson(wResponse.Result.Content);
+                            wKGStrukValidateKeyOUT.Lizenz = NSLizenz.KGLizenz.FromJson(wResponse.Result.Content);
                             wKGStrukValidateKeyOUT.LizenzTyp = ValidateKeyNachbearbeitenLizenzTyp(wKGStrukValidateKeyOUT.Lizenz);
                             wKGStrukValidateKeyOUT.LizenzText = ValidateKeyNachbearbeitenLizenzText(wKGStrukValidateKeyOUT.ValidateKeyMeta, wKGStrukValidateKeyOUT.Lizenz);
                         }
@@ -765,7 +761,7 @@ namespace GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1
         /// Für jede gefundne Lizenz wird der Lizenz-Typ nachbereitet
         /// </summary>
         /// <param name="pLizenz"></param>
-        private static EnumLizenzTyp ValidateKeyNachbearbeitenLizenzTyp(NSLizenzPage.KGLizenz pLizenz)
+        private static EnumLizenzTyp ValidateKeyNachbearbeitenLizenzTyp(NSLizenz.KGLizenz pLizenz)
         {
             EnumLizenzTyp wEnumLizenzTyp = EnumLizenzTyp.NichtDefiniert;
 
@@ -804,7 +800,7 @@ namespace GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1
         /// <param name="pValidateKeyMeta"></param>
         /// <param name="pLizenz"></param>
         /// <returns></returns>
-        private static string ValidateKeyNachbearbeitenLizenzText(KGValidateKeyMeta pValidateKeyMeta, NSLizenzPage.KGLizenz pLizenz)
+        private static string ValidateKeyNachbearbeitenLizenzText(KGValidateKeyMeta pValidateKeyMeta, NSLizenz.KGLizenz pLizenz)
         {
             string wLizenzText = string.Empty;
 
@@ -1205,7 +1201,7 @@ namespace GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1
 
             try
             {
-                var wRestClient = new RestClient("https://api.keygen.sh");
+                var wRestClient = new RestClient(MKEYGEN_SERVER);
                 var wRequest = new RestRequest("/v1/ping", Method.Get);
                 wRequest.Timeout = 3000;
 
@@ -1339,7 +1335,7 @@ namespace GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1
                     {
                         if (wResponse.Result.IsSuccessful)
                         {
-                            wKGStrukLizenz.Lizenz = NSLizenzPage.KGLizenz.FromJson(wResponse.Result.Content);
+                            wKGStrukLizenz.Lizenz = NSLizenz.KGLizenz.FromJson(wResponse.Result.Content);
                         }
                         else
                         {

@@ -1,4 +1,5 @@
 using GalneLor.Global;
+using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSLizenz;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSLizenzPage;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSMaschinePage;
 using GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1.NSValidateKeyMeta;

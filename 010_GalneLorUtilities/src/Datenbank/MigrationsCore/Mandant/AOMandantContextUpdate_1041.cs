@@ -20,19 +20,19 @@ internal class AOMandantContextUpdate_1041 : Migration
         {
             //v1.41 14.05.2024
             //ELO Fremdsoftware Sicherheitscode
-            if(GalneLor.Datenbank.AODBToolsCore.FieldExistMandantDB(nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution),
-                nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution.AMATIFreigabePasswort)))
+            if(GalneLor.Datenbank.AODBToolsCore.FieldExistMandantDB(GalneLor.Model.AMAMOLOTransmitterJobInstitution.TABELLENNAME,
+                nameof(GalneLor.Model.AMAMOLOTransmitterJobInstitution.AMATIFreigabePasswort)) == false)
             {
                 // Nullable text column of up to 1000 characters.
-                pMigrationBuilder.AddColumn<string>(name: nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution.AMATIFreigabePasswort),
-                    table: nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution),
+                pMigrationBuilder.AddColumn<string>(name: nameof(GalneLor.Model.AMAMOLOTransmitterJobInstitution.AMATIFreigabePasswort),
+                    table: GalneLor.Model.AMAMOLOTransmitterJobInstitution.TABELLENNAME,
                     maxLength: 1000);
             }
-            if (GalneLor.Datenbank.AODBToolsCore.FieldExistMandantDB(nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution),
-                nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution.AMATIFreigabeKey)))
+            if (GalneLor.Datenbank.AODBToolsCore.FieldExistMandantDB(GalneLor.Model.AMAMOLOTransmitterJobInstitution.TABELLENNAME,
+                nameof(GalneLor.Model.AMAMOLOTransmitterJobInstitution.AMATIFreigabeKey)) == false)
             {
-                pMigrationBuilder.AddColumn<string>(name: nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution.AMATIFreigabeKey),
-                    table: nameof(GalneLor.Datenbank.Models.AMALOTransmitterJobInstitution),
+                pMigrationBuilder.AddColumn<string>(name: nameof(GalneLor.Model.AMAMOLOTransmitterJobInstitution.AMATIFreigabeKey),
+                    table: GalneLor.Model.AMAMOLOTransmitterJobInstitution.TABELLENNAME,
                     maxLength: 1000);
             }
 
