@@ -79,10 +79,11 @@ namespace GalneLor.Global
             }
         }
 
-        /// <summary>Gives all users of the machine full access to the file (configuration, licence, log).</summary>
+        /// <summary>Gives all users of the machine full access to the file (configuration, licence, log),
+        /// unless the program was started with --skipModifyAccessRulesOnFileCreate.</summary>
         public static void SetFileBerechtigung(string pPfadUndName)
         {
-            if (!OperatingSystem.IsWindows() || !FileExist(pPfadUndName))
+            if (GLStartParameterSkipModifyAccessRulesOnFileCreate || !OperatingSystem.IsWindows() || !FileExist(pPfadUndName))
                 return;
 
             FileInfo fileInfo = new FileInfo(pPfadUndName);

@@ -26,6 +26,8 @@ namespace GalneLor.Global
         public static string GLStartParameterAppDataVerzeichnis = string.Empty;
         public static bool GLStartParameterNoAutoUpdate = false;
         public static bool GLStartParameterReleaseCandidateAutoUpdate = false;
+        /// <summary>--skipModifyAccessRulesOnFileCreate: leave the file access rules of new log, licence and configuration files alone.</summary>
+        public static bool GLStartParameterSkipModifyAccessRulesOnFileCreate = false;
 
         public static bool GLServerInstallation = false;
         public static bool GLUseWin8NotificationsIfAvailable = true;

@@ -59,5 +59,19 @@ namespace GalneLor.Global
         public string DruckResultatButtonText { get => _druckResultatButtonText; set => SetProperty(ref _druckResultatButtonText, value); }
         private bool _nurAnzeigenInvers;
         public bool NurAnzeigenInvers { get => _nurAnzeigenInvers; set => SetProperty(ref _nurAnzeigenInvers, value); }
+
+        /// <summary>
+        /// The names the 4.0 result query uses for the GetResult state (AMATIGetResultVerarbeitungsStatus);
+        /// each stands for the number of its AMAMOEnumTrasmitterVerarbeitungsStatus value.
+        /// </summary>
+        public enum InstitutionGetResultVerarbeitungsStatus
+        {
+            /// <summary>Not queried yet.</summary>
+            AMA_EMI_ELMInstitutionGetResultVerarbeitungsStatus_NichtVerarbeitet = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt,
+            /// <summary>Processed (also after a fault once the data were already processed there).</summary>
+            AMA_EMI_ELMInstitutionGetResultVerarbeitungsStatus_Verarbeitet = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Success,
+            /// <summary>The query failed.</summary>
+            AMA_EMI_ELMInstitutionGetResultVerarbeitungsStatus_Fehlgeschlagen = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.PROZESS_FEHLGESCHLAGEN,
+        }
     }
 }

@@ -172,7 +172,7 @@ namespace GalneLor.Lohn
                         decimal? lInLohnProMonatGesamt = lInLohnProMonat + lInLohnProMonatKumuliert;
 
                         //Zuerst prüfen, ob BVG Fixe oder Prozentuale Berechnung
-                        if (lEmpfVersicherungDetailBVG.AMAVDBVGBeitragsart == (Int32)AMAMOLOVersicherungDetailBVG.AMAMOEnumBVGBeitragsart.Prozentual)
+                        if (lEmpfVersicherungDetailBVG.AMAVDBVGBeitragsart == (Int32)AMAMOLOVersicherungDetailBVG.AMAMOEnumBeitragsart.InProzent)
                             {
                             // Both sides are year-to-date values. The cumulated wage is compared
                             // with the threshold cumulated pro rata to this period, not with a
@@ -407,7 +407,7 @@ namespace GalneLor.Lohn
                                     }
                                 }
                             }
-                        else if (lEmpfVersicherungDetailBVG.AMAVDBVGBeitragsart == (Int32)AMAMOLOVersicherungDetailBVG.AMAMOEnumBVGBeitragsart.Fix)
+                        else if (lEmpfVersicherungDetailBVG.AMAVDBVGBeitragsart == (Int32)AMAMOLOVersicherungDetailBVG.AMAMOEnumBeitragsart.FixerBetrag)
                             {
                             if (lInLohnProMonatGesamt < BVGEintrittsschwelleKumuliert)
                                 {

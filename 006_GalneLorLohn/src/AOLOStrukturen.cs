@@ -327,11 +327,11 @@ namespace GalneLor.Lohn
                 InklAuszahlungen = false;
                 // The salary data defaults to one booking per wage type per employee, while
                 // payouts below default to all wage types together.
-                VerdichtungsTypLohndaten = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypLohndaten.mitarbeiterlohnart_je_mitarbeiter;
-                BuchungstextTypLohndaten = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuBuchungstextTypLohndatenMitarbeiterLohnart.individuell;
+                VerdichtungsTypLohndaten = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypLohndaten.MitarbeiterLohnart;
+                BuchungstextTypLohndaten = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuBuchungstextTypLohndatenMitarbeiterLohnart.NameVornameLohnart;
                 BuchungstextLohndaten = string.Empty;
-                VerdichtungsTypAuszahlungen = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypAuszahlung.mitarbeiterlohnart_zusammen;
-                BuchungstextTypAuszahlungen = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuBuchungstextTypAuszahlungen.individuell;
+                VerdichtungsTypAuszahlungen = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypAuszahlung.FibuKonto;
+                BuchungstextTypAuszahlungen = AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuBuchungstextTypAuszahlungen.NameVorname;
                 BuchungstextAuszahlungen = string.Empty;
             }
 

@@ -156,17 +156,17 @@ namespace GalneLor.Lohn
                         fehlerErkannt = true;
                     }
                     // Arbeitsvertragsart
-                    if (!fehlerErkannt && pMitarbeiter.AMAMIArbeitsvertrag == AMAMOLOMitarbeiter.AMAMOLOEnumArbeitsvertrag.Standard)
+                    if (!fehlerErkannt && pMitarbeiter.AMAMIArbeitsvertrag == (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.NichtDefiniert)
                     {
                         fehlerErkannt = true;
                     }
                     // Berufliche Stellung
-                    if (!fehlerErkannt && pMitarbeiter.AMAMIBeruflicheStellung == AMAMOLOMitarbeiter.AMAMOLOEnumBeruflicheStellung.Standard)
+                    if (!fehlerErkannt && pMitarbeiter.AMAMIBeruflicheStellung == (int)AMAMOLOMitarbeiter.AMAMOEnumBeruflicheStellung.NichtDefiniert)
                     {
                         fehlerErkannt = true;
                     }
                     // Ausbildung
-                    if (!fehlerErkannt && pMitarbeiter.AMAMIAusbildung == AMAMOLOMitarbeiter.AMAMOLOEnumAusbildung.Standard)
+                    if (!fehlerErkannt && pMitarbeiter.AMAMIAusbildung == (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.NichtDefiniert)
                     {
                         fehlerErkannt = true;
                     }

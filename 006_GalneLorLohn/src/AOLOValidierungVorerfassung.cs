@@ -304,7 +304,7 @@ namespace GalneLor.Lohn
                             {
                                 if (_return.AALStrukVorerfassungValidierungOUT.AbaListTransaction == null)
                                     _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction = new List<AALStrukVorerfassungImportTransaction>();
-                                _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaction.Clone());
+                                _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaction.Clone<AALStrukVorerfassungImportTransaction>());
                             }
 
                             // Sind die Prüf in Ordnung, gibt es gestzte Daten von vorher, Wert ermitteln
@@ -334,7 +334,7 @@ namespace GalneLor.Lohn
                                         // message. A row that triggers both warnings yields two
                                         // output entries, so the counts below can exceed the
                                         // number of input rows.
-                                        AALStrukVorerfassungImportTransaction _strukTransaktionClone = _strukTransaction.Clone();
+                                        AALStrukVorerfassungImportTransaction _strukTransaktionClone = _strukTransaction.Clone<AALStrukVorerfassungImportTransaction>();
                                         if (_strukTransaction.MengeBasis > 0 && _imArchiv.AMAVLMengeBasis > 0)
                                         {
                                             _findeValidierungsMeldung = AOLOTools.GetLohnlaufValidierungsMeldungen(_parameter, 40080);
@@ -344,7 +344,7 @@ namespace GalneLor.Lohn
 
                                             if (_return.AALStrukVorerfassungValidierungOUT.AbaListTransaction == null)
                                                 _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction = new List<AALStrukVorerfassungImportTransaction>();
-                                            _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaction.Clone());
+                                            _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaction.Clone<AALStrukVorerfassungImportTransaction>());
                                         }
 
                                         // The rate warning is tested independently of the quantity
@@ -358,7 +358,7 @@ namespace GalneLor.Lohn
 
                                             if (_return.AALStrukVorerfassungValidierungOUT.AbaListTransaction == null)
                                                 _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction = new List<AALStrukVorerfassungImportTransaction>();
-                                            _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaktionClone.Clone());
+                                            _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaktionClone.Clone<AALStrukVorerfassungImportTransaction>());
 
                                         }
                                     }
@@ -469,7 +469,7 @@ namespace GalneLor.Lohn
 
                                 if (_return.AALStrukVorerfassungValidierungOUT.AbaListTransaction == null)
                                     _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction = new List<AALStrukVorerfassungImportTransaction>();
-                                _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaction.Clone());
+                                _return.AALStrukVorerfassungValidierungOUT.AbaListTransaction.Add(_strukTransaction.Clone<AALStrukVorerfassungImportTransaction>());
                             }
 
                             #endregion

@@ -54,7 +54,7 @@ namespace GalneLor.Lohn
                 }
                 else
                 {
-                    mandantLohn = AALGlobal.GLMandantLohn.Clone();
+                    mandantLohn = AALGlobal.GLMandantLohn.Clone<AMAMOLOMandantLohn>();
                 }
 
                 if (mandantLohn != null)
@@ -906,7 +906,7 @@ namespace GalneLor.Lohn
                     }
                     else
                     {
-                        mandantLohn = AALGlobal.GLMandantLohn.Clone();
+                        mandantLohn = AALGlobal.GLMandantLohn.Clone<AMAMOLOMandantLohn>();
                     }
 
                     #endregion

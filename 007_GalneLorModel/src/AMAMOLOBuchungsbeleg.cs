@@ -164,7 +164,12 @@ namespace GalneLor.Model
         {
             NichtDefiniert = 0,
             Buchung = 10,
-            Storno = 20
+            Storno = 20,
+            // Names the payroll's Fibu export reads for the same two kinds; validSmart is the
+            // export's own default before the caller picks one.
+            LohndatenBuchung = Buchung,
+            FibuStorno = Storno,
+            validSmart = 30
         }
 
         /// <summary>

@@ -122,6 +122,18 @@ public class AMAMOLOLohnart : IAOCloneable
         BVGAnteil = BVG,
         BVGAGAnteil = BVG,
         BVGUVGNBUVAN = BVG,
+        // Names the wage-type detail screen reads for the same deductions.
+        AHVALVAbzug = AHV,
+        UVGAbzug = BUV,
+        UVGZusatzAbzug = UVGZ,
+        KTGAbzug = KTG,
+        BVGAbzug = BVG,
+        QSTAbzug = QST,
+        /// <summary>
+        /// Holiday subtype the screen checks for; the subtype list (IDs 1 to 9) does not offer it,
+        /// so no wage type carries it (its own number).
+        /// </summary>
+        Ferien = 10,
     }
 
     public enum AMAMOEnumLohnartBerechnungsFAKZulageSubTyp
@@ -278,6 +290,7 @@ public class AMAMOLOLohnart : IAOCloneable
 
     public enum AMAMOEnumLohnausweisZiffer
     {
+        [Description("")]
         NichtDefiniert = 0,
         [Description("1")]
         LohnausweisZiffer_1_Lohn = 1,
@@ -325,6 +338,49 @@ public class AMAMOLOLohnart : IAOCloneable
         LohnausweisZiffer_14_WeitereGehaltsnebenleistungen = 14,
         [Description("15")]
         LohnausweisZiffer_15_Bemerkungen = 15,
+        // Names the certificate export (ELM 5.1) reads for the same boxes; each alias carries the
+        // box's Description too, since AOUTools.EnumToDescription looks the name up by value.
+        [Description("1")]
+        Ziffer01 = LohnausweisZiffer_1_Lohn,
+        [Description("2.1")]
+        Ziffer21 = LohnausweisZiffer_2_1_Verpflegung,
+        [Description("2.2")]
+        Ziffer22 = LohnausweisZiffer_2_2_PrivatanteilGeschaeftswagen,
+        [Description("2.3")]
+        Ziffer23 = LohnausweisZiffer_2_3_Andere,
+        [Description("3")]
+        Ziffer03 = LohnausweisZiffer_3_UnregelmaessigeLeistungen,
+        [Description("4")]
+        Ziffer04 = LohnausweisZiffer_4_Kapitalleistungen,
+        [Description("5")]
+        Ziffer05 = LohnausweisZiffer_5_Beteiligungsrechte,
+        [Description("6")]
+        Ziffer06 = LohnausweisZiffer_6_Verwaltungsradentschaedigungen,
+        [Description("7")]
+        Ziffer07 = LohnausweisZiffer_7_AndereLeistungen,
+        [Description("9")]
+        Ziffer09 = LohnausweisZiffer_9_BeitraegeVersicherungen,
+        [Description("10.1")]
+        Ziffer101 = LohnausweisZiffer_10_1_OrdentlicheBeitraege,
+        [Description("10.2")]
+        Ziffer102 = LohnausweisZiffer_10_2_BeiträgeEinkauf,
+        [Description("12")]
+        Ziffer12 = LohnausweisZiffer_12_QSTAbzug,
+        [Description("13.1.1")]
+        Ziffer1311 = LohnausweisZiffer_13_1_1_Reisen,
+        [Description("13.1.2")]
+        Ziffer1312 = LohnausweisZiffer_13_1_2_Uebrige,
+        [Description("13.2.1")]
+        Ziffer1321 = LohnausweisZiffer_13_2_1_Repraesentation,
+        [Description("13.2.2")]
+        Ziffer1322 = LohnausweisZiffer_13_2_2_Auto,
+        [Description("13.2.3")]
+        Ziffer1323 = LohnausweisZiffer_13_2_3_Uebrige,
+        [Description("13.3")]
+        Ziffer133 = LohnausweisZiffer_13_3_Weiterbildung,
+        // "No box chosen": the wage type stores an empty box code (the entity's default).
+        [Description("")]
+        OhneAuswahl = NichtDefiniert,
     }
 
     public enum AMAMOEnumStatistikJahr
@@ -361,6 +417,34 @@ public class AMAMOLOLohnart : IAOCloneable
         M_OrdentlicheBeitraegeBVG = 14,
         [Description("Z")]
         Z_EinkaufBVG = 15,
+
+        // Names the ELM 4.0 statistics export reads, matched by the element each sum fills; same code letter.
+        [Description("I")]
+        BruttolohnDpFrTotal = I_BruttolohnStatistik,
+        [Description("L")]
+        Sozialversicherung = L_ObligatorischeSozialabgaben,
+        [Description("J")]
+        AusbezahlteSpesen = J_Zulagen,
+        [Description("P")]
+        Ueberstunden = P_Ueberstunden,
+        [Description("O")]
+        EChartaMonatslohn = O_13Monatslohn,
+        [Description("Q")]
+        SporadischeLeistungen = Q_UnregelmaessigeLeistungen,
+        [Description("Y")]
+        Auslagenersatz = Y_Drittleistungen,
+        [Description("K")]
+        FamilienEinkommenzulage = K_Familienzulagen,
+        [Description("R")]
+        Arbeitgeberleistungen = R_Gehaltsnebenleistungen,
+        [Description("S")]
+        BVGLPPKapitalleistung = S_KapitalleistungenVorsorge,
+        [Description("T")]
+        SonstigeBezueger = T_AndereLeistungen,
+        [Description("M")]
+        BVGLPPGesetzlicheBeitraege = M_OrdentlicheBeitraegeBVG,
+        [Description("Z")]
+        BVGLPPZusatzbeitraege = Z_EinkaufBVG,
     }
 
     public enum AMAMOEnumStatistikOktober
@@ -383,6 +467,20 @@ public class AMAMOLOLohnart : IAOCloneable
         K_Familienzulagen = 7,
         [Description("M")]
         M_OrdentlicheBeitraegeBVG = 8,
+
+        // Names the ELM 4.0 statistics export reads, matched by the element each sum fills; same code letter.
+        [Description("I")]
+        BruttolohnDaumen = I_BruttolohnStatistik,
+        [Description("L")]
+        Sozialversicherung = L_ObligatorischeSozialabgaben,
+        [Description("J")]
+        AusbezahlteSpesen = J_Zulagen,
+        [Description("Y")]
+        Auslagenersatz = Y_Drittleistungen,
+        [Description("K")]
+        FamilienEinkommenzulage = K_Familienzulagen,
+        [Description("M")]
+        BVGLPPBeitraege = M_OrdentlicheBeitraegeBVG,
     }
 
     public enum AMAMOEnumStatistikArbeitszeit
@@ -393,6 +491,12 @@ public class AMAMOLOLohnart : IAOCloneable
         F1_AnzahlGearbeitetStunden = 1,
         [Description("F2")]
         F2_AnzahlGearbeitetLektionen = 2,
+
+        // Names the ELM 4.0 statistics export reads, matched by the element each sum fills; same code letter.
+        [Description("F1")]
+        Arbeitsstunden = F1_AnzahlGearbeitetStunden,
+        [Description("F2")]
+        Lektionenstunden = F2_AnzahlGearbeitetLektionen,
     }
 
     #region Constructor

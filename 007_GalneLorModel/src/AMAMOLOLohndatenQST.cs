@@ -37,7 +37,7 @@ namespace GalneLor.Model
             // The property is nullable, but a new row starts with 0 rather than null, so a null
             // here can only come from the database or from an explicit assignment.
             AMALAQSTBerechnungsModellTyp = 0;
-            // Starts as 0, which is EnumZeilenTyp.NichtDefiniert, until the calculation sets the
+            // Starts as 0, which is AMAMOEnumZeilenTyp.NichtDefiniert, until the calculation sets the
             // row kind.
             AMALAZeilenTyp = 0;
             AMALAQSTDatumVon = default(System.Nullable<System.DateTime>);
@@ -94,12 +94,16 @@ namespace GalneLor.Model
         /// are persisted, so an existing value must never be renumbered. New members need a number
         /// that is not already used.
         /// </summary>
-        public enum EnumZeilenTyp
+        public enum AMAMOEnumZeilenTyp
         {
             NichtDefiniert = 0,
             Normal = 10,
             Augleich = 20,
-            Nachzahlung = 30
+            Nachzahlung = 30,
+            // Names the data upgrade reads: a withholding-tax run's rows written as plain
+            // tariff-code rows (10) are moved to the correction row type (30) those runs write.
+            TarifCodeSatz = Normal,
+            QSTSatzKorrektur = Nachzahlung
         }
         #region "Feldeigenschaften"
 
@@ -152,7 +156,7 @@ namespace GalneLor.Model
         public System.Nullable<int> AMALAQSTBerechnungsModellTyp { get; set; }
 
         /// <summary>
-        /// Holds an EnumZeilenTyp value stored as an int. It is not nullable, so every row has a
+        /// Holds an AMAMOEnumZeilenTyp value stored as an int. It is not nullable, so every row has a
         /// row kind, even if that kind is only 0.
         /// </summary>
         [System.ComponentModel.DataAnnotations.Schema.Column("AMALAZeilenTyp")]

@@ -319,6 +319,10 @@ namespace GalneLor.Model
             nichtabgebucht = Vorschuss_AuszahlungAustehend,
             InBearbeitung = Vorschuss_AuszahlungAustehend,
             Ausbezahlt = Vorschuss_AuszahlungBestaetigt,
+            // Names the payout screen reads: settled in a payroll run (left alone on a payout
+            // reversal), and open again once its payout is reversed.
+            Endverbucht = Vorschuss_ImLohnlaufAusgewiessen,
+            Offen = Vorschuss_AuszahlungAustehend,
         }
 
         /// <summary>
@@ -334,6 +338,8 @@ namespace GalneLor.Model
             Ausstehend_zum_Buchen = Ausbezahlt,
             /// <summary>Deferred; above Ausbezahlt, so a paid-or-deferred selection (>= Ausbezahlt) takes it.</summary>
             Zurueckgestellt = 60,
+            // The payout screen's name for a payout already booked to the ledger.
+            Verbucht = AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht,
         }
 
 
@@ -383,6 +389,8 @@ namespace GalneLor.Model
             // creates them, so they have numbers of their own that no stored advance carries.
             Test = 8,
             UnternehmensAuszahlung = 9,
+            // The payout helper's name for an advance (the employee's debt).
+            Schulden = Vorschuss,
         }
 
 

@@ -153,7 +153,12 @@ namespace GalneLor.Model
             IOP = 2,
             DeclareSalary = 3,
             GetStatusFromDeclareSalary = 4,
-            GetResultFromDeclareSalary = 5
+            GetResultFromDeclareSalary = 5,
+            // Names the ELM screens read for the same calls.
+            Ping = PING, ping = PING,
+            Interoperabilitaet = IOP, interoperabilitaet = IOP,
+            Lohnmeldungsdatensatz = DeclareSalary, lohnmeldung = DeclareSalary,
+            JahresLohnmeldungGetResultFromDeclareSalary = GetResultFromDeclareSalary,
         }
     }
 }

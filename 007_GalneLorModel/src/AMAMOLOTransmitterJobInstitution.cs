@@ -188,7 +188,28 @@ namespace GalneLor.Model
             NotSupported = 50,
             CompletionReleaseIsMissing = 60,
             Fault = 90,
-            AufWeiterAbfragenVerzichten = 999
+            AufWeiterAbfragenVerzichten = 999,
+            /// <summary>Result answer: data received, release or result query still open.</summary>
+            DataReceived = 70,
+            /// <summary>Status answer: the institution asks for attachments.</summary>
+            AttachmentRequest = 80,
+
+            // Names the ELM screens (4.0, 5.1 and the job list) read for GetStatus
+            // (AMATIGetStatusVerarbeitungsStatus) and GetResult (AMATIGetResultVerarbeitungsStatus).
+            OK = Success, AbgeschlossenOK = Success, Abgeschlossen = Success, RESPONSE = Success,
+            Resultatvorhanden = Success, PROCESS_SUCCESS = Success,
+            Fehler = Error, Fehlerantwortvorhanden = Error,
+            Ignoriert = Ignored,
+            InVerarbeitung = Processing, Inverarbeitung = Processing, NEED_DISPATCH = Processing,
+            Nichtunterstuetzt = NotSupported,
+            // Status OK, result not asked yet: a release may be required first.
+            FreigabeErforderlich = CompletionReleaseIsMissing, NichtErfragt = CompletionReleaseIsMissing,
+            INIT = CompletionReleaseIsMissing,
+            Datenerhalten = DataReceived, ResponseStateErhalten = DataReceived,
+            AnforderungAnhaenge = AttachmentRequest,
+            SOAPFault = Fault, SoapFault = Fault, PROZESS_FEHLGESCHLAGEN = Fault,
+            Ausnahme = AufWeiterAbfragenVerzichten, WurdeverzichtetbeiResultabfrage = AufWeiterAbfragenVerzichten,
+            KEINE_RESULTATSABFRAGEN = AufWeiterAbfragenVerzichten,
         }
     }
 }

@@ -114,7 +114,12 @@ namespace GalneLor.Model
         {
             NichtDefiniert = 0,
             GetStatus = 1,
-            GetResult = 2
+            GetResult = 2,
+            // Names the ELM screens read: messages of a status answer (DeclareSalary/GetStatus) and
+            // of a result answer or its fault (GetResult).
+            Status = GetStatus, DeklareSalaryAntwort = GetStatus, IstNachricht = GetStatus,
+            Result = GetResult, ResoultAntwostOderFehler = GetResult, Resultat = GetResult,
+            META = GetResult, AMA_EMO_ELMTransmitterMeldung_Transmitter = GetResult,
         }
     }
 }

@@ -232,7 +232,11 @@ namespace GalneLor.Model {
             /// <summary>
             /// EIV (Einkommensausweis V) (FO_AlleEinkommensausweiseV_SDL_V04_320100101)
             /// </summary>
-            Manuell_EIV = 2
+            Manuell_EIV = 2,
+            // Names the ELM screens read for the same two procedures.
+            AutomatischPaarvergleich = Automatisch_PIV,
+            ManuellesEinzelmeldungsverfahren = Manuell_EIV,
+            eiv = Manuell_EIV,
         }
 
         #endregion // E0577 Meldeverfahren
@@ -271,7 +275,16 @@ namespace GalneLor.Model {
             /// <summary>
             /// Korrektur monatsmeldung gemäss PIV
             /// </summary>
-            MonatsmeldungErsatz = 310
+            MonatsmeldungErsatz = 310,
+            // Names the ELM screens read for the same kinds of declaration.
+            JahresMeldung_Lohn = Jahresmeldung,
+            ErsatzJahresmeldung = JahresmeldungErsatz,
+            ErsatzMonatsmeldung = MonatsmeldungErsatz,
+            /// <summary>
+            /// Annual criminal-record extract: a kind the screens ask for, which no job here
+            /// creates (its own number, so it matches no stored job).
+            /// </summary>
+            JahresMeldung_Strafregisterutzug = 400,
         }
 
         #endregion // E0579 Vorgangstyp der Meldung

@@ -163,7 +163,18 @@ namespace GalneLor.Model {
             /// <summary>
             /// Fehler
             /// </summary>
-            Fehler = 3
+            Fehler = 3,
+            // Names the ELM screens and exports read for the same three kinds (the META/CRS
+            // names are the kinds a transmitter fault is stored under; the flag queries count
+            // errors, warnings and infos by these same values).
+            Warning = Warnung, WARNUNG = Warnung, WARN = Warnung, warnung = Warnung, CRSWarnung = Warnung,
+            AMAMOStatusWarning = Warnung, AMA_EMO_ELMTransmitterMeldung_Warning = Warnung,
+            EnumTransmitterMeldungsTyp_Warnung = Warnung, enuTransmitterMeldungsTypWarnung = Warnung,
+            Information = Info, INFO = Info, info = Info, CRSInfo = Info, AMAMOStatusInfo = Info,
+            AMA_EMO_ELMTransmitterMeldung_Info = Info, Hint = Info, Nachricht = Info,
+            EnumTransmitterMeldungsTyp_Hinweis = Info, enuTransmitterMeldungsTypHinweis = Info,
+            Error = Fehler, FEHLER = Fehler, fehler = Fehler, Fehlermeldung = Fehler, META_FEHLER = Fehler,
+            AMA_EMO_ELMTransmitterMeldung_Error = Fehler, enuTransmitterMeldungsTypFehler = Fehler,
         }
 
         #endregion // ENUM E0515 Meldungstypen

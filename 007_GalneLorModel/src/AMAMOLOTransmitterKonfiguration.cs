@@ -30,7 +30,7 @@ namespace GalneLor.Model {
         public AMAMOLOTransmitterKonfiguration() {
             AMATKVersionID = 1;
             // 0 matches NichtDefiniert in AMAMOEnumELMZielsystem; valid targets are 10
-            // (production) and 20 (showcase).
+            // (production), 20 (showcase), 30 and 40 (own URL).
             AMATDZielsystem = 0;
             AMATKEndpointUrl = string.Empty;
             AMATKMonitoringID = string.Empty;
@@ -147,7 +147,13 @@ namespace GalneLor.Model {
             /// <summary>
             /// Testsystem
             /// </summary>
-            Showcase = 20
+            Showcase = 20,
+            /// <summary>Own URL with production certificates (AALELMKonfigurationZielSystem 30).</summary>
+            IndividuellURLOffiziell = 30,
+            /// <summary>Own URL with test certificates (AALELMKonfigurationZielSystem 40).</summary>
+            IndividuellURLTest = 40,
+            // The transfer screen's name for production.
+            Produktiv = Produktion,
         }
 
         #endregion // ENUM Zielsystem

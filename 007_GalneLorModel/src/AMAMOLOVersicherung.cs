@@ -145,6 +145,9 @@ namespace GalneLor.Model
             TaxAtSource = QST, TAXATSOURCE = QST, PFL = QST, EnumVersicherungsArt_QST = QST,
             // 0 selects all kinds of the year (AMADBLOVersicherung.SelectAll).
             Alle = NichtDefiniert, NaN = NichtDefiniert, AMAMOEnumVersicherungArtNichtExistent = NichtDefiniert,
+            // A criminal-record-extract institution: the ELM screens skip it in the result
+            // queries; no insurance here is of this kind (its own number).
+            StrafregisterAuszug = 10,
 		}
 		#endregion
 

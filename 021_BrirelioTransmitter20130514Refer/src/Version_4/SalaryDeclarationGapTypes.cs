@@ -129,6 +129,7 @@ public enum ItemsChoiceType1 {
     EmployerPeriodContributionTotal,
     ThirdPartyPeriodContributionTotal,
 }
+[XmlInclude(typeof(UVGLAAReducedSalaryResultType))]
 [XmlType("UVG-LAA-SalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -186,6 +187,7 @@ public enum ItemChoiceType6 {
     Processing,
     Success,
 }
+[XmlInclude(typeof(UVGZLAACReducedSalaryResultType))]
 [XmlType("UVGZ-LAAC-SalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -243,6 +245,7 @@ public enum ItemChoiceType7 {
     Processing,
     Success,
 }
+[XmlInclude(typeof(KTGAMCReducedSalaryResultType))]
 [XmlType("KTG-AMC-SalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -300,6 +303,7 @@ public enum ItemChoiceType8 {
     Processing,
     Success,
 }
+[XmlInclude(typeof(BVGLPPReducedSalaryResultType))]
 [XmlType("BVG-LPP-SalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -357,6 +361,7 @@ public enum ItemChoiceType9 {
     Processing,
     Success,
 }
+[XmlInclude(typeof(FAKCAFReducedSalaryResultType))]
 [XmlType("FAK-CAF-SalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -414,6 +419,7 @@ public enum ItemChoiceType10 {
     Processing,
     Success,
 }
+[XmlInclude(typeof(StatisticReducedSalaryResultType))]
 [XmlType("Statistic-SalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -448,6 +454,8 @@ public class StatisticProcessingType:ResultStateBaseType{
 [Serializable]
 [DesignerCategory("code")]
 public class StatisticSuccessType:ResultStateBaseType{
+    [XmlElement(Order=0)]
+    public StatisticQuittanceType StatisticQuittanceWithoutCompletion { get; set; }
     [XmlElement(Order=1)]
     public CompletionAndResultType CompletionAndResult { get; set; }
 }
@@ -460,6 +468,7 @@ public enum ItemChoiceType11 {
     Processing,
     Success,
 }
+[XmlInclude(typeof(TaxAtSourceReducedSalaryResultType))]
 [XmlType("TaxAtSource-SalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -497,6 +506,8 @@ public class AHVAVSSuccessType:AHVAVSMinimalResultStateType{
     [XmlElement("AHV-AVS-QuittanceWithoutCompletion", typeof(AHVAVSTotalsConsumerType), Order=0)]
     [XmlElement("ChangesConsideredUpTo", typeof(DateTime), DataType="date", Order=0)]
     [XmlElement("CompletionAndResult", typeof(CompletionAndResultType), Order=0)]
+    [XmlElement("Staff", typeof(AHVAVSPersonsType), Order=0)]
+    [XmlElement("Summary", typeof(AHVAVSSummaryType), Order=0)]
     public object[] Items { get; set; }
 }
 [XmlType("AHV-AVS-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
@@ -538,11 +549,14 @@ public class TaxAtSourcePersonType:EntityBase<TaxAtSourcePersonType>{
     public bool DateOfBirthSpecified { get; set; }
     [XmlElement(Order=6)]
     public CivilStatusType CivilStatus { get; set; }
-    [XmlElement(Order=7)]
-    public TaxAtSourceSalaryType[] TaxAtSourceSalaries { get; set; }
+    [XmlArray(Order=7)]
+    [XmlArrayItem("TaxAtSourceSalary", IsNullable=false)]
+    public TaxAtSourceSalaryConsumerType[] TaxAtSourceSalaries { get; set; }
     [XmlArrayItem("Notification", IsNullable=false)]
     [XmlArray(Order=8)]
-    public NotificationType1[] Warning { get; set; }
+    public NotificationType[] Warning { get; set; }    [XmlArrayItem("Notification", IsNullable=false)]
+    [XmlArray(Order=9)]
+    public NotificationType[] Info { get; set; }
 }
 [XmlType(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]
@@ -550,4 +564,156 @@ public class TaxAtSourcePersonType:EntityBase<TaxAtSourcePersonType>{
 public class TaxAtSourceSummaryType:EntityBase<TaxAtSourceSummaryType>{
     [XmlElement("TaxAtSourceTotals", Order=0)]
     public TaxAtSourceTotalsConsumerType[] TaxAtSourceTotals { get; set; }
+}
+[XmlType("UVG-LAA-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class UVGLAAReducedSalaryResultType:UVGLAASalaryResultType{
+}
+[XmlType("UVGZ-LAAC-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class UVGZLAACReducedSalaryResultType:UVGZLAACSalaryResultType{
+}
+[XmlType("KTG-AMC-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class KTGAMCReducedSalaryResultType:KTGAMCSalaryResultType{
+}
+[XmlType("FAK-CAF-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class FAKCAFReducedSalaryResultType:FAKCAFSalaryResultType{
+}
+[XmlType("Statistic-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class StatisticReducedSalaryResultType:StatisticSalaryResultType{
+}
+[XmlType("TaxAtSource-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class TaxAtSourceReducedSalaryResultType:TaxAtSourceSalaryResultType{
+}
+[XmlType("Statistic-QuittanceType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class StatisticQuittanceType:EntityBase<StatisticQuittanceType>{
+    [XmlElement(Order=0)]
+    public uint NumberOfPersonTags { get; set; }
+}
+[XmlType("AHV-AVS-PersonsType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSPersonsType:EntityBase<AHVAVSPersonsType>{
+    [XmlElement("Person", Order=0)]
+    public AHVAVSPersonType[] Person { get; set; }
+}
+[XmlType("AHV-AVS-SummaryType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSSummaryType:EntityBase<AHVAVSSummaryType>{
+    [XmlElement(Order=0)]
+    public uint NumberOfPersonTags { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+public enum ProcessType {
+    processed,
+    manual,
+    reject,
+}
+[XmlType("AHV-AVS-ProofOfInsuranceType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSProofOfInsuranceType:EntityBase<AHVAVSProofOfInsuranceType>{
+}
+[XmlType("AHV-AVS-PersonType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSPersonType:EntityBase<AHVAVSPersonType>{
+    [XmlElement(Order=0)]
+    public SocialInsuranceIdentificationType SocialInsuranceIdentification { get; set; }
+    [XmlElement(Order=1)]
+    public string EmployeeNumber { get; set; }
+    [XmlElement(Order=2)]
+    public string Lastname { get; set; }
+    [XmlElement(Order=3)]
+    public string Firstname { get; set; }
+    [XmlElement(Order=4)]
+    public SexType Sex { get; set; }
+    [XmlIgnore]
+    public bool SexSpecified { get; set; }
+    [XmlElement(DataType="date", Order=5)]
+    public DateTime DateOfBirth { get; set; }
+    [XmlIgnore]
+    public bool DateOfBirthSpecified { get; set; }
+    [XmlElement(DataType="NMTOKEN", Order=6)]
+    public string Nationality { get; set; }
+    [XmlElement(Order=7)]
+    public AHVAVSDeclarationCategoryType DeclarationCategory { get; set; }
+    [XmlElement(Order=8)]
+    public ProcessType Process { get; set; }
+    [XmlElement(Order=9)]
+    public AHVAVSProofOfInsuranceType ProofOfInsurance { get; set; }
+    [XmlArrayItem("Notification", IsNullable=false)]
+    [XmlArray(Order=10)]
+    public NotificationType[] Warning { get; set; }
+    [XmlArrayItem("Notification", IsNullable=false)]
+    [XmlArray(Order=11)]
+    public NotificationType[] Info { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class TaxAtSourceSalaryConsumerType:EntityBase<TaxAtSourceSalaryConsumerType>{
+    [XmlElement(Order=0)]
+    public CantonAddressType TaxAtSourceCanton { get; set; }
+    [XmlElement(Order=1)]
+    public int TaxAtSourceMunicipalityID { get; set; }
+    [XmlElement(DataType="gYearMonth", Order=2)]
+    public string CurrentMonth { get; set; }
+    [XmlElement(Order=3)]
+    public EmptyType1 CurrentConfirmed { get; set; }
+    [XmlElement("Correction", Order=4)]
+    public CorrectionResultType[] Correction { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class CorrectionResultType:EntityBase<CorrectionResultType>{
+    [XmlElement("AwaitCorrectionFromCompany", typeof(AwaitCorrectionFromCompanyType), Order=0)]
+    [XmlElement("Reversal", typeof(ReversalResultType), Order=0)]
+    public object Item { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class ReversalResultType:EntityBase<ReversalResultType>{
+    [XmlElement(DataType="gYearMonth", Order=0)]
+    public string Month { get; set; }
+    [XmlElement(Order=1)]
+    public TaxAtSourceOldNewResultType Old { get; set; }
+    [XmlElement(Order=2)]
+    public TaxAtSourceOldNewResultType New { get; set; }
+    [XmlArrayItem("Notification", IsNullable=false)]
+    [XmlArray(Order=3)]
+    public NotificationType[] Comment { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AwaitCorrectionFromCompanyType:EntityBase<AwaitCorrectionFromCompanyType>{
+    [XmlElement(DataType="gYearMonth", Order=0)]
+    public string ValidAsOf { get; set; }
+    [XmlElement(Order=1)]
+    public TaxAtSourceCategoryType TaxAtSourceCategory { get; set; }
+    [XmlArrayItem("Notification", IsNullable=false)]
+    [XmlArray(Order=2)]
+    public NotificationType[] Comment { get; set; }
+}
+[XmlType("BVG-LPP-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class BVGLPPReducedSalaryResultType:BVGLPPSalaryResultType{
 }

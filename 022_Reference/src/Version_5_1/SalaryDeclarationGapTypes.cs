@@ -448,3 +448,11 @@ public class StatisticPersonType : EntityBase<StatisticPersonType> {
 [DesignerCategory("code")]
 public class ParticularsBaseType : EntityBase<ParticularsBaseType> {
 }
+[XmlType(Namespace="http://www.brirelio.ch/schema/common/20200220/Common")]
+[Serializable]
+public enum QualityLevelType {
+    validation,
+    plausibilisation,
+    acception,
+    commentary,
+}

@@ -15,6 +15,7 @@ namespace Brirelio.Transmitter._20200220
         public DateTime? SystemzeitServer { get; set; }
         public string Fehlertitel { get; set; }
         public string Fehlermeldung { get; set; }
+        public string Warnung { get; set; }
     }
 
     public class AOTransStrukELMInteroperabilitaet
@@ -24,6 +25,7 @@ namespace Brirelio.Transmitter._20200220
         public bool InteroperabilitaetOK { get; set; }
         public string Fehlertitel { get; set; }
         public string Fehlermeldung { get; set; }
+        public string Warnung { get; set; }
     }
 
     public class AOTransStrukELMDeclareSalary
