@@ -219,7 +219,9 @@ namespace GalneLor.Model
 		{
 			NichtDefiniert = 0,
 			ProRata30Tage = 1,
-			ProRataEffektiveKalenderTage = 2
+			ProRataEffektiveKalenderTage = 2,
+			// Name the data upgrade gives the standard proportional (30-day) method.
+			ProzentualeBerechnung = ProRata30Tage
 		}
 		#endregion
 

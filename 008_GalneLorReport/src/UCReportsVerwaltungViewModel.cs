@@ -608,7 +608,7 @@ namespace GalneLor.Report
 
                                 // Lohn
                                 var _readReports = AOUDatensicherung.DataFromXMLToDB<Model.AMAMOLOReport>(loveNode, "AMALOReport",
-                                    AALGlobal.AALDatensicherungBereich.Lohnbuchhaltung);
+                                    AALGlobal.AALDatensicherungBereich.Lohn);
 
                                 if (_readReports != null)
                                 {

@@ -24,7 +24,10 @@ namespace GalneLor.Report
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            _ = gridMain.Children.Add(new ReportDesigner() { Report = MReport?.Report });
+            // Open and save go through the client DB layout (DataSetFileStorage).
+            ReportDesigner lDesigner = new() { ReportStorage = new DataSetFileStorage(MReport) };
+            _ = gridMain.Children.Add(lDesigner);
+            lDesigner.OpenDocument(MReport?.Report);
         }
 
         public void AOCleanup()

@@ -512,8 +512,8 @@ namespace GalneLor.Utilities
                             case (int)AALGlobal.AALEnumDBSystem.SQLServerLocalDB:
                             case (int)AALGlobal.AALEnumDBSystem.SQLServerEXPDB:
                                 // kontrollieren, ob das DatenbankVerzeichnis vorhanden ist, gemäss AALGlobal_Zeitpunkt03
-                                AALGlobal.CreateDirectoryIfNotExist(AALGlobal.GLDatenbankVerzeichnis + "\\QuadeRio");
-                                AALGlobal.CreateDirectoryIfNotExist(AALGlobal.GLDatenbankVerzeichnis + "\\KmuDaten");
+                                AALGlobal.CreateDirectoryIfNotExist(Path.Combine(AALGlobal.GLDatenbankVerzeichnis, "QuadeRio"));
+                                AALGlobal.CreateDirectoryIfNotExist(Path.Combine(AALGlobal.GLDatenbankVerzeichnis, "KmuDaten"));
                                 break;
                             default:
                                 break;

@@ -287,7 +287,7 @@ public static partial class AALVersion
                         case 5: // SQLite
                             string sMandantenDBVerzeiclnis = AOUTools.GetMandantVerzeichnisName(pMandant.AAPMAMandantID);
 
-                            AALGlobal.CreateDirectoryIfNotExist(AALGlobal.GLDatenbankVerzeichnis + "\\KmuDaten" + sMandantenDBVerzeiclnis);
+                            AALGlobal.CreateDirectoryIfNotExist(Path.Combine(AALGlobal.GLDatenbankVerzeichnis, "KmuDaten") + sMandantenDBVerzeiclnis);
                             break;
                     }
 

@@ -568,8 +568,8 @@ namespace GalneLor.Utilities
                         if (_mandantLohn.AMAMLKTGAbzugAufLohnausweis == true)
                         {
                             int artAbzugStellvertretenderKTG = (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.AbzugStellvertretenderKTG;
-                            int berechnungsTypLohnausweisSpalte10 = (int)AMAMOLOLohnart.AMAMOEnumBerechnungsTyp.LohnausweisSpalte10;
-                            int autogenStellvertretenderKTG = (int)AMAMOLohnart.AMAMOEnumBerechnungsAutoGenSubTyp.KTGBerufVersichert;
+                            int berechnungsTypLohnausweisSpalte10 = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST;
+                            int autogenStellvertretenderKTG = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.KTG;
 
                             string _abzugStellvertretenderKTG = _mandantLohn.AMAMLKTGTextAbzugAufLohnausweis;
 
@@ -652,10 +652,10 @@ namespace GalneLor.Utilities
                     int artIndividuellerWert = (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.IndividuellerWert;
 
                     // 1 = Repetetiver Wert
-                    int berechnungsTypRepetetiverWert = (int)AMAMOLOLohnart.AMAMOEnumBerechnungsTyp.RepetetiverMonatlicherWert;
+                    int berechnungsTypRepetetiverWert = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.RepetetiverMonatlicherWert;
 
                     // 3 = Individueller Wert
-                    int berechnungsTypIndividuellerWert = (int)AMAMOLOLohnart.AMAMOEnumBerechnungsTyp.IndividuellerWert;
+                    int berechnungsTypIndividuellerWert = (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.IndividuellerWert;
 
                     // Setzen der Daten bei repetitiven und individuellen Lohnarten auf "Mitarbeiter basiert"
                     string _stringsqlKommandoUpdate = "Update AMALOLohnart set AMALAProRataMethodeTyp=1";
@@ -708,7 +708,7 @@ namespace GalneLor.Utilities
                         // An existing sorting is kept. Only NULL gets NummerAlpha.
                         if (_itemMandantLohn.AMAMLStandardSortierung == null)
                         {
-                            _itemMandantLohn.AMAMLStandardSortierung = (int)AMAMOLOMandantLohn.AMAMOEnumMandantStandardSortierung.NummerAlpha;
+                            _itemMandantLohn.AMAMLStandardSortierung = (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr;
                         }
 
                         AMADBLOMandantLohn.Update(_context, _itemMandantLohn, true);
@@ -755,7 +755,7 @@ namespace GalneLor.Utilities
                         // An existing display setting is kept. Only NULL gets NameVorname.
                         if (_itemMandantLohn.AMAMLDarstellungNameVorname == null)
                         {
-                            _itemMandantLohn.AMAMLDarstellungNameVorname = (int)AMAMOLOMandantLohn.AMAMOEnumMandantDarstellungNameVorname.NameVorname;
+                            _itemMandantLohn.AMAMLDarstellungNameVorname = (int)AMAMOLOMandantLohn.AMAMOEnumDarstellungNameVorname.NachnameVorname;
                         }
 
                         AMADBLOMandantLohn.Update(_context, _itemMandantLohn, true);

@@ -280,7 +280,7 @@ namespace GalneLor.Utilities
                     {
                         if (MandantLohn.AMAMLBuchungsbelegBeitragssteuerung == null)
                         {
-                            MandantLohn.AMAMLBuchungsbelegBeitragssteuerung = (int)AOMLOMandantLohn.EnumBeitragssteuerung.Brutto;
+                            MandantLohn.AMAMLBuchungsbelegBeitragssteuerung = (int)AMAMOLOMandantLohn.AMAMOEnumBuchungsbelegBeitragsteuerung.NurANBeitraege;
                         }
 
                         AMADBLOMandantLohn.Update(DBMandant, MandantLohn, true);
@@ -308,7 +308,7 @@ namespace GalneLor.Utilities
                     AOMandantLohnContextCore.CheckDbConnectionOpen(DBMandant);
 
                     // AHV-Pflichtigkeit in Mitarbeiter-Lohn immer auf 'Normal' setzen 
-                    string SqlStatment = "Update AMALOLohndatenMitarbeiter set AMALMAHVPflichtigkeit=" + ((int)AOMLOMitarbeiter.EnumAHVPflichtigkeit.Normal).ToString();
+                    string SqlStatment = "Update AMALOLohndatenMitarbeiter set AMALMAHVPflichtigkeit=" + ((int)AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.Pflichtig).ToString();
                     DBMandant.Database.ExecuteSqlRaw(SqlStatment);
 
                     DBMandant.SaveChanges();
@@ -340,28 +340,28 @@ namespace GalneLor.Utilities
                     {
                         if (VersicherungFAKAnsatz.AMAVEFKinderZulageAnzahlAktiv == null)
                         {
-                            VersicherungFAKAnsatz.AMAVEFKinderZulageAnsatzArt = (int)AOMLOVersicherungFAKAnsatz.EnumKinderZulageAnsatzArt.KeineKindererZulage;
+                            VersicherungFAKAnsatz.AMAVEFKinderZulageAnsatzArt = (int)AMAMOLOVersicherungFAKAnsatz.AMAMOEnumFAKAnsatzArt.NichtDefiniert;
                         }
                         else if (VersicherungFAKAnsatz.AMAVEFKinderZulageAnzahlAktiv == true)
                         {
-                            VersicherungFAKAnsatz.AMAVEFKinderZulageAnsatzArt = (int)AOMLOVersicherungFAKAnsatz.EnumKinderZulageAnsatzArt.KindererZulageNachAnzahl;
+                            VersicherungFAKAnsatz.AMAVEFKinderZulageAnsatzArt = (int)AMAMOLOVersicherungFAKAnsatz.AMAMOEnumFAKAnsatzArt.UnterscheidungNachAnzahlKinder;
                         }
                         else
                         {
-                            VersicherungFAKAnsatz.AMAVEFKinderZulageAnsatzArt = (int)AOMLOVersicherungFAKAnsatz.EnumKinderZulageAnsatzArt.KeineKindererZulage;
+                            VersicherungFAKAnsatz.AMAVEFKinderZulageAnsatzArt = (int)AMAMOLOVersicherungFAKAnsatz.AMAMOEnumFAKAnsatzArt.NichtDefiniert;
                         }
 
                         if (VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnzahlAktiv == null)
                         {
-                            VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnsatzArt = (int)AOMLOVersicherungFAKAnsatz.EnumAusbildungsZulageAnsatzArt.KeineAusbildungsZulage;
+                            VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnsatzArt = (int)AMAMOLOVersicherungFAKAnsatz.AMAMOEnumFAKAnsatzArt.NichtDefiniert;
                         }
                         else if (VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnzahlAktiv == true)
                         {
-                            VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnsatzArt = (int)AOMLOVersicherungFAKAnsatz.EnumAusbildungsZulageAnsatzArt.AusbildungsZulageNachAnzahl;
+                            VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnsatzArt = (int)AMAMOLOVersicherungFAKAnsatz.AMAMOEnumFAKAnsatzArt.UnterscheidungNachAnzahlKinder;
                         }
                         else
                         {
-                            VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnsatzArt = (int)AOMLOVersicherungFAKAnsatz.EnumAusbildungsZulageAnsatzArt.KeineAusbildungsZulage;
+                            VersicherungFAKAnsatz.AMAVEFAusbildungsZulageAnsatzArt = (int)AMAMOLOVersicherungFAKAnsatz.AMAMOEnumFAKAnsatzArt.NichtDefiniert;
                         }
                         // Kinderzulagen null auf 0 setzen
                         VersicherungFAKAnsatz.AMAVEFKinderZulage1AlterVon = 0;

@@ -513,7 +513,7 @@ namespace GalneLor.Utilities
                                             // pension-fund insurances with retirement-credit
                                             // details that have at least one BVG row. Other BVG
                                             // rows keep their source year.
-                                            if (modeldetailversicheurng.AMAVEDBVGBeitragsArt == ALOGlobal.LODBVGBeitragsArt.BVGAltersGutschrift && modeldetailversicheurng.AMAMOListVersicherungDetailBVG != null && modeldetailversicheurng.AMAMOListVersicherungDetailBVG.Count > 0)
+                                            if (modeldetailversicheurng.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag && modeldetailversicheurng.AMAMOListVersicherungDetailBVG != null && modeldetailversicheurng.AMAMOListVersicherungDetailBVG.Count > 0)
                                             {
                                                 //Detail-View-Werte zuweisen
                                                 foreach (AMAMOLOVersicherungDetailBVG versicherungdetailBvg in modeldetailversicheurng.AMAMOListVersicherungDetailBVG)

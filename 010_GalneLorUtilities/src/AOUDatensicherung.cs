@@ -1031,13 +1031,13 @@ namespace GalneLor.Utilities
                     // The restore reads each of them by these entry names.
                     AALStrukError _errorZip = AALGlobal.ZipCreateDatenSicherungsDatei(new AALStrukZipFileMitInfoStream()
                     {
-                        ZipDateiName = $"{pStrukDatensicherungErstellen.DatenSicherungsPfad}\\{pStrukDatensicherungErstellen.DatenSicherungsDateiName}.zip",
+                        ZipDateiName = Path.Combine(pStrukDatensicherungErstellen.DatenSicherungsPfad, $"{pStrukDatensicherungErstellen.DatenSicherungsDateiName}.zip"),
                         DateiNameInfoImZip = "Info.xml",
                         FileStreamInfo = _streamInfo,
                         DateiNameDatenImZip = "Sicherung.xml",
                         FileStreamDaten = _streamXML,
                         Kommentar = GalneLor.Resources.Resources.AOResource.TXT_GalneLor_Datensicherung,
-                        Passwort = "ZIP_PASSWORD_PLACEHOLDER",
+                        Passwort = "<backup-archive-password>",
                     });
                     // A ZIP failure is reported through the returned structure, not through an
                     // exception.

@@ -8,7 +8,7 @@ namespace GalneLor.Utilities
     /// Dialog window of WIDatensicherungErstellenAusfuehrenViewModel: closes on CloseWIDatensicherungErstellenAusfuehrenViewMessage, with DialogResult true for Close and false
     /// for Abbruch.
     /// </summary>
-    public partial class WIDatensicherungErstellenAusfuehrenView : DXWindow
+    public partial class WIDatensicherungErstellenAusfuehrenView : DXWindow, IAOCleanup
     {
         public WIDatensicherungErstellenAusfuehrenView()
         {
@@ -17,7 +17,7 @@ namespace GalneLor.Utilities
             InitializeComponent();
         }
 
-        public void Cleanup()
+        public void AOCleanup()
         {
             WeakReferenceMessenger.Default.UnregisterAll(this);
         }

@@ -94,6 +94,16 @@ namespace DevExpress.Xpf.Core.Native
             return null;
         }
     }
+
+    public static class DependencyObjectXmlExtensions
+    {
+        /// <summary>Writes the property's current value as attribute <paramref name="name"/> of the open element; the windows
+        /// read it back with XmlReader.GetAttribute(name) and Convert.ToDouble, so the value is written in the current culture.</summary>
+        public static void WritePropertyToXML(this DependencyObject obj, System.Xml.XmlWriter writer, DependencyProperty property, string name)
+        {
+            writer.WriteAttributeString(name, Convert.ToString(obj.GetValue(property)));
+        }
+    }
 }
 
 namespace DevExpress.Xpf.WindowsUI

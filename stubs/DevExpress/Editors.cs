@@ -148,15 +148,74 @@ namespace DevExpress.Xpf.Editors
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
     }
 
+    /// <summary>A WPF ComboBox over ItemsSource showing DisplayMember. SelectedItem is the chosen item; EditValue is its
+    /// ValueMember (the item itself when ValueMember is empty), and setting EditValue selects the item with that value.</summary>
     public class ComboBoxEdit : LookUpEditBase
     {
-        static ComboBoxEdit() => TemplateProperty.OverrideMetadata(typeof(ComboBoxEdit), new FrameworkPropertyMetadata(ComboTemplate()));
+        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(nameof(DisplayMember), typeof(string), typeof(ComboBoxEdit));
+        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(ComboBoxEdit),
+            new PropertyMetadata(null, (d, e) => ((ComboBoxEdit)d).SyncEditValue()));
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(ComboBoxEdit),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ComboBoxEdit)d).SyncEditValue()));
+
+        private bool syncing;
+
+        static ComboBoxEdit()
+        {
+            TemplateProperty.OverrideMetadata(typeof(ComboBoxEdit), new FrameworkPropertyMetadata(ComboTemplate()));
+            ItemsSourceProperty.OverrideMetadata(typeof(ComboBoxEdit), new PropertyMetadata(null, (d, e) => ((ComboBoxEdit)d).SyncSelectedItem()));
+        }
+
+        public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
+        public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
+        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
 
         private static ControlTemplate ComboTemplate()
         {
-            ControlTemplate template = TemplateOf(typeof(ComboBox), Selector.SelectedItemProperty, typeof(ComboBoxEdit));
-            template.VisualTree.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { RelativeSource = RelativeSource.TemplatedParent });
-            return template;
+            var factory = new FrameworkElementFactory(typeof(ComboBox), "PART_Editor");
+            factory.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(SelectedItem)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            factory.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { RelativeSource = RelativeSource.TemplatedParent });
+            factory.SetBinding(ItemsControl.DisplayMemberPathProperty, new Binding(nameof(DisplayMember)) { RelativeSource = RelativeSource.TemplatedParent });
+            return new ControlTemplate(typeof(ComboBoxEdit)) { VisualTree = factory };
+        }
+
+        /// <summary>The ValueMember of <paramref name="item"/>, or the item itself when there is no ValueMember.</summary>
+        private object ValueOf(object item)
+        {
+            if (item == null || string.IsNullOrEmpty(ValueMember)) return item;
+            object value = item;
+            foreach (string part in ValueMember.Split('.'))
+                value = value?.GetType().GetProperty(part)?.GetValue(value);
+            return value;
+        }
+
+        private void SyncEditValue()
+        {
+            if (syncing) return;
+            syncing = true;
+            try { EditValue = ValueOf(SelectedItem); }
+            finally { syncing = false; }
+        }
+
+        private void SyncSelectedItem()
+        {
+            if (syncing) return;
+            syncing = true;
+            try
+            {
+                object found = null;
+                if (EditValue != null && ItemsSource is IEnumerable items)
+                    foreach (object item in items)
+                        if (Equals(ValueOf(item), EditValue)) { found = item; break; }
+                SelectedItem = found;
+            }
+            finally { syncing = false; }
+        }
+
+        protected override void OnEditValueChanged(object oldValue, object newValue)
+        {
+            SyncSelectedItem();
+            base.OnEditValueChanged(oldValue, newValue);
         }
     }
 
@@ -212,9 +271,22 @@ namespace DevExpress.Xpf.Editors
 
     public class ImageEdit : BaseEdit { }
 
+    /// <summary>A WPF Slider from Minimum to Maximum whose value is the edit value.</summary>
     public class TrackBarEdit : BaseEdit
     {
-        static TrackBarEdit() => TemplateProperty.OverrideMetadata(typeof(TrackBarEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(Slider), RangeBase.ValueProperty, typeof(TrackBarEdit))));
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(nameof(Minimum), typeof(double), typeof(TrackBarEdit), new PropertyMetadata(0d));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(nameof(Maximum), typeof(double), typeof(TrackBarEdit), new PropertyMetadata(10d));
+
+        static TrackBarEdit()
+        {
+            ControlTemplate template = TemplateOf(typeof(Slider), RangeBase.ValueProperty, typeof(TrackBarEdit));
+            template.VisualTree.SetBinding(RangeBase.MinimumProperty, new Binding(nameof(Minimum)) { RelativeSource = RelativeSource.TemplatedParent });
+            template.VisualTree.SetBinding(RangeBase.MaximumProperty, new Binding(nameof(Maximum)) { RelativeSource = RelativeSource.TemplatedParent });
+            TemplateProperty.OverrideMetadata(typeof(TrackBarEdit), new FrameworkPropertyMetadata(template));
+        }
+
+        public double Minimum { get => (double)GetValue(MinimumProperty); set => SetValue(MinimumProperty, value); }
+        public double Maximum { get => (double)GetValue(MaximumProperty); set => SetValue(MaximumProperty, value); }
     }
 
     public class ToggleSwitch : BaseEdit { }

@@ -155,11 +155,19 @@ namespace DevExpress.Xpf.Reports.UserDesigner
         string GetErrorMessage(Exception exception);
     }
 
-    /// <summary>The report designer control (the stand-in has no design surface).</summary>
+    /// <summary>The report designer control (the stand-in has no design surface): it holds the opened report and the
+    /// storage that its open/save goes through.</summary>
     public class ReportDesigner : System.Windows.Controls.Control, IReportDesignerUI, IReportProvider
     {
+        public static readonly System.Windows.DependencyProperty ReportStorageProperty =
+            System.Windows.DependencyProperty.Register(nameof(ReportStorage), typeof(IReportStorage), typeof(ReportDesigner));
+
+        public IReportStorage ReportStorage { get => (IReportStorage)GetValue(ReportStorageProperty); set => SetValue(ReportStorageProperty, value); }
         public XtraReport Report { get; set; }
         public XtraReport GetReport() => Report;
+
+        /// <summary>Opens <paramref name="report"/> as the designed document.</summary>
+        public void OpenDocument(XtraReport report) => Report = report;
     }
 
     /// <summary>The designer's document commands; a subclass decides what New/Save/Open do.</summary>
@@ -169,5 +177,18 @@ namespace DevExpress.Xpf.Reports.UserDesigner
         protected virtual bool CanSaveDocument() => true;
         protected virtual void SaveDocument() { }
         protected virtual void OpenDocument() { }
+    }
+}
+
+namespace DevExpress.Xpf.PdfViewer
+{
+    /// <summary>The PDF viewer control: holds the document (a stream, file path or byte array) in DocumentSource; the
+    /// stand-in renders no pages.</summary>
+    public class PdfViewerControl : System.Windows.Controls.Control
+    {
+        public static readonly System.Windows.DependencyProperty DocumentSourceProperty =
+            System.Windows.DependencyProperty.Register(nameof(DocumentSource), typeof(object), typeof(PdfViewerControl));
+
+        public object DocumentSource { get => GetValue(DocumentSourceProperty); set => SetValue(DocumentSourceProperty, value); }
     }
 }

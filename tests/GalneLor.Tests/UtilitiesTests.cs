@@ -14,7 +14,8 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// 010 Utilities on SQLite in a temp folder: the QST tariff reader (J25) and the rules the payroll
+    /// 010 Utilities on SQLite in a temp folder: system DB create/seed/upgrade (J1), client backup and restore (J7),
+    /// the QST tariff reader (J25) and the rules the payroll
     /// rests on (rounding, input locks of wage types, church-tax letter).
     /// </summary>
     public class UtilitiesTests : IDisposable
@@ -296,6 +297,109 @@ namespace GalneLor.Tests
                 AALGlobal.GLApplikationsKonfigPfade = lAltPfad;
                 AALGlobal.GLApplikationsKonfigPfadeUndName = lAltPfadUndName;
                 (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort) = (lAlt[0], lAlt[1], lAlt[2], lAlt[3], lAlt[4]);
+            }
+        }
+        /// <summary>
+        /// J1: as the start does, the connection string comes from the configured folder, AALVersion creates and seeds
+        /// the system database, and a second start finds it at the program's version (upgrade path).
+        /// </summary>
+        [Fact]
+        public void SystemDB_ErstellenSeedenUndUpgraden()
+        {
+            string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis, lAltSystem = AALGlobal.GLDatenbankSystemConnectionString;
+            try
+            {
+                AALGlobal.GLDatenbankVerzeichnis = mOrdner;
+                for (int lStart = 0; lStart < 2; lStart++)
+                {
+                    AALGlobal.GLDatenbankSystemConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameSystem, 0);
+                    Assert.NotEqual(true, AALVersion.CreateOrUpgradDBSystem().Flag);
+                }
+
+                using AOSystemContextCore lSystem = new AOSystemContextCore(AALGlobal.GLDatenbankSystemConnectionString);
+                Assert.Contains(lSystem.Set<ASYMOKantone>().ToList(), k => k.ASYKAKantonCode == "ZH");
+                Assert.NotEmpty(lSystem.Set<ASYMOWaehrung>().ToList());
+                Assert.Equal(AALVersion.GLProgrammDBVersionSystem.ToString(), ASYDBParameter.GetSystemDBParameter(lSystem, "SYDBVE"));
+            }
+            finally
+            {
+                (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString) = (lAltVerzeichnis, lAltSystem);
+            }
+        }
+
+        /// <summary>
+        /// J7: a client DB created through AALVersion as the wait dialog does is saved into the password zip of a
+        /// multi-client backup; after its database is deleted, restoring that zip brings back the same rows.
+        /// </summary>
+        [Fact]
+        public void Mandant_SichernUndInLeereDBZurueckholen_GibtDieselbenZeilen()
+        {
+            string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis, lAltSystem = AALGlobal.GLDatenbankSystemConnectionString;
+            try
+            {
+                AALGlobal.GLDatenbankVerzeichnis = mOrdner;
+                AALGlobal.GLDatenbankSystemConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameSystem, 0);
+                AALGlobal.GLDatenbankApplikationConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameApplikation, 0);
+                AALVersion.CreateOrUpgradDBSystem();
+                using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    lRepository.DatabaseCreate();
+                }
+
+                AAPMOMandant lMandant = new AAPMOMandant { AAPMAMandantID = 7, AAPMAFirmenname = "Muster AG", AAPMAModulLohnAktiv = true, AAPMAModulFibuAktiv = false };
+                using (AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    lApplikation.Add(lMandant);
+                    lApplikation.SaveChanges();
+                }
+
+                AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(7), 7);
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    Assert.NotEqual(true, AALVersion.CreateOrUpgraPfaddDBMandantNEU(lContext, lMandant, false).Error);
+                    Assert.Equal(AALVersion.GLProgrammDBVersionMandant.ToString(), AMADBParameter.GetMandantDBParameter("MADBVE"));
+                    lContext.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2024, AMAKJBezeichnung = "Jahr 2024" });
+                    lContext.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2025, AMAKJBezeichnung = "Jahr 2025" });
+                    lContext.SaveChanges();
+                }
+
+                var lAuswahl = WIDatensicherungErstellenViewModel.GetListAuswahlMandant(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);
+                AALStrukError lFehler = AOUDatensicherung.DatensicherungXMLErstellen(new AALStrukDatensicherungErstellen
+                {
+                    DatenSicherungsPfad = mOrdner,
+                    DatenSicherungsDateiName = "Sicherung",
+                    DatenSicherungsArt = (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant,
+                    ListAuswahlMandant = lAuswahl,
+                }, new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true });
+                Assert.NotEqual(true, lFehler.Error);
+                string lZip = Path.Combine(mOrdner, "Sicherung.zip");
+                Assert.True(File.Exists(lZip));
+
+                AALVersion.DeleteDBMandant(lMandant);
+                SqliteConnection.ClearAllPools();
+
+                int lArt = (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant;
+                var lInfoStream = AOUDatensicherung.GetStreamFromDatenSicherung(lZip, "Info.xml", "<backup-archive-password>", lArt, true);
+                Assert.NotEqual(true, lInfoStream.StrukError.Error);
+                var lInfo = AOUDatensicherung.DatensicherungInfoDateiZurueckHolen(lInfoStream.XMLStream, AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);
+                var lDaten = AOUDatensicherung.GetStreamFromDatenSicherung(lZip, "Sicherung.xml", "<backup-archive-password>", lArt, false);
+                lFehler = AOUDatensicherung.DatasicherungAusXMLEinlesen(new AALStrukDatensicherungZurueckHolen
+                {
+                    DatenSicherungsPfadUndDateiName = lZip,
+                    DatenSicherungsArt = lArt,
+                    SystemDatenbankVersion = lInfo.SystemDatenbankVersion,
+                    ListAuswahlMandant = lInfo.ListAuswahlMandant,
+                }, lDaten.XMLStream, new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true });
+                Assert.NotEqual(true, lFehler.Error);
+
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(7), 7)))
+                {
+                    Assert.Equal(new[] { "Jahr 2024", "Jahr 2025" }, lContext.Set<AMAMOLOKalenderjahr>().OrderBy(o => o.AMAKJJahr).Select(s => s.AMAKJBezeichnung).ToArray());
+                }
+            }
+            finally
+            {
+                (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString) = (lAltVerzeichnis, lAltSystem);
             }
         }
     }
