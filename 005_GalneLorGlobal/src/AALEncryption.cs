@@ -36,13 +36,20 @@ namespace GalneLor.Global
             }
         }
 
-        /// <summary>Decrypts a text of Encrypt; a wrong key or a damaged text throws CryptographicException.</summary>
+        /// <summary>
+        /// Decrypts a text of Encrypt; a wrong key or a damaged text throws CryptographicException. A text that is
+        /// no text of Encrypt comes back as it is: AAPDBBenutzer.Insert stores the password plain and its Update
+        /// reads that row back before it stores the encrypted one.
+        /// </summary>
         public static string Decrypt(string pCipherText, string pSchluessel)
         {
             if (string.IsNullOrEmpty(pCipherText))
                 return pCipherText;
 
-            byte[] daten = Convert.FromBase64String(pCipherText);
+            byte[] daten = new byte[pCipherText.Length];
+            if (!Convert.TryFromBase64String(pCipherText, daten, out int laenge) || laenge < SaltLaenge + 32)
+                return pCipherText;
+            daten = daten.AsSpan(0, laenge).ToArray();
             using (Aes aes = Aes.Create())
             {
                 int ivLaenge = aes.BlockSize / 8;

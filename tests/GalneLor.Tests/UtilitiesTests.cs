@@ -328,6 +328,35 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
+        /// J2: AALVersion creates and seeds the application database as the start does; the admin it writes logs in
+        /// with the access-control password of the configuration (stored encrypted), and not with another.
+        /// </summary>
+        [Fact]
+        public void ApplikationsDB_ErstellenSeeden_AdminMeldetSichAn()
+        {
+            (string, string, string, int, string) lAlt = (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString, AALGlobal.GLDatenbankApplikationConnectionString, AALGlobal.GLApplZugriffskontrollArt, AALGlobal.GLApplZugriffskontrollKennwort);
+            try
+            {
+                AALGlobal.GLDatenbankVerzeichnis = mOrdner;
+                AALGlobal.GLApplZugriffskontrollArt = (int)AALGlobal.AALEnumZugriffskontrollArt.Applikation;
+                AALGlobal.GLApplZugriffskontrollKennwort = "Geheim-42";
+                AALGlobal.GLDatenbankSystemConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameSystem, 0);
+                AALGlobal.GLDatenbankApplikationConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameApplikation, 0);
+                AALVersion.CreateOrUpgradDBSystem();
+                AALVersion.CreateOrUpgradDBApplikation();
+
+                Assert.True(AAPDBBenutzer.CheckLogin("ADMIN", "Geheim-42"));
+                Assert.False(AAPDBBenutzer.CheckLogin("ADMIN", "falsch"));
+                using AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
+                Assert.NotEqual("Geheim-42", Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(lApplikation.Set<AAPMOBenutzer>()).Single(b => b.AAPBEBenutzer == "ADMIN").AAPBEPasswort);
+            }
+            finally
+            {
+                (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString, AALGlobal.GLDatenbankApplikationConnectionString, AALGlobal.GLApplZugriffskontrollArt, AALGlobal.GLApplZugriffskontrollKennwort) = lAlt;
+            }
+        }
+
+        /// <summary>
         /// J7: a client DB created through AALVersion as the wait dialog does is saved into the password zip of a
         /// multi-client backup; after its database is deleted, restoring that zip brings back the same rows.
         /// </summary>
