@@ -1,5 +1,4 @@
 using GalneLor.BelnoLor.ViewModel;
-using GalneLor.Resources.Lang;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;

@@ -1,7 +1,5 @@
 using GalneLor.BelnoLor.ViewModel;
-using GalneLor.Datenbank.Model;
 using GalneLor.Global;
-using GalneLor.Resources.Lang;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;

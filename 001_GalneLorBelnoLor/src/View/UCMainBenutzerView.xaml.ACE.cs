@@ -1,5 +1,3 @@
-using GalneLor.BelnoLor.Class;
-using GalneLor.BelnoLor.Service;
 using GalneLor.BelnoLor.View;
 using GalneLor.BelnoLor.ViewModel;
 using GalneLor.Global;
@@ -8,19 +6,15 @@ using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
-using GalneLor.BelnoLor.UC.Controls;
 using static System.Reflection.Metadata.BlobBuilder;
 using System.Windows.Threading;
-using GalneLor.BelnoLor.UC.Class;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Dialogs;
 using GalneLor.Report;
-using GalneLor.Report.Class;
 
 namespace GalneLor.BelnoLor.View
 {

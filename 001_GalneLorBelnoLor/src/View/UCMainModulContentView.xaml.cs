@@ -1,9 +1,8 @@
-using GalneLor.Center.AOCECDockingToolBox;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Center.AOCEKlassen;
 using GalneLor.Fibu;
 using GalneLor.Global;
 using GalneLor.Lohn;
-using GalneLor.Lohn.dvbASN1;
 using GalneLor.Model;
 using GalneLor.Report;
 using GalneLor.Utilities;
@@ -22,7 +21,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using static GalneLor.Global.AALGlobal;
 using static GalneLor.Global.AALGlobalLog;
-using static GalneLor.Utilities.AOMessage;
+using GalneLor.Utilities.AOMessage;
 using static GalneLor.Utilities.AOUTools;
 
 namespace GalneLor.BelnoLor.View
@@ -1055,15 +1054,15 @@ namespace GalneLor.BelnoLor.View
                     #region ...
 
                     // Backup and restore are started as dialogs with the backup type set to
-                    // Datensicherung. They do not add anything to the module list.
+                    // EinMandant (the open client). They do not add anything to the module list.
                     case AALAlleFunktionen
                     .LOVerarbeitungElmVerarbeitungDatensicherung:
-                        AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Datensicherung);
+                        AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant);
                         break;
 
                     case AALAlleFunktionen
                     .LOVerarbeitungElmVerarbeitungDatenWiederherstellen:
-                        AOUDatensicherung.MandantDatensicherungZurueckHolenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.Datensicherung);
+                        AOUDatensicherung.MandantDatensicherungZurueckHolenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant);
                         break;
 
                         #endregion ...

@@ -1,5 +1,3 @@
-using GalneLor.BelnoLor.Class;
-using GalneLor.BelnoLor.Service;
 using GalneLor.BelnoLor.View;
 using GalneLor.BelnoLor.ViewModel;
 using GalneLor.Global;
@@ -8,14 +6,11 @@ using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Media.Animation;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
-using GalneLor.BelnoLor.UC.Controls;
 using static System.Reflection.Metadata.BlobBuilder;
 using System.Windows.Threading;
-using GalneLor.BelnoLor.UC.Class;
 
 namespace GalneLor.BelnoLor.View
 {

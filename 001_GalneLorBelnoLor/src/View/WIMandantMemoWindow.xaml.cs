@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.AALKlassen;
 using GalneLor.BelnoLor.ViewModel;
 using GalneLor.Datenbank;

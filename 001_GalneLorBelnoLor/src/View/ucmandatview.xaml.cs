@@ -1,11 +1,6 @@
 using GalneLor.BelnoLor.ViewModel;
 using GalneLor.Datenbank;
-using GalneLor.Datenbank.ACE.Center;
-using GalneLor.Datenbank.Database;
-using GalneLor.Datenbank.Database.ACE.Center;
 using GalneLor.Global;
-using GalneLor.Model.ACE.Center;
-using GalneLor.Model.Datenbank.ACE.Center;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Grid;

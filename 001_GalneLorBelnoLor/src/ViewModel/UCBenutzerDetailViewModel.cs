@@ -1125,12 +1125,12 @@ namespace GalneLor.BelnoLor.ViewModel
                         if (!NeuModus)
                         {
                             //Änderung
-                            SetOrAddInListUCBenutzerViewModelMessage msgUpdate = WeakReferenceMessenger.Default.Send(new SetOrAddInListUCBenutzerViewModelMessage(benutzer, MessageEnumListAction.UpdateRow, true));
+                            SetOrAddInListUCBenutzerViewModelMessage msgUpdate = WeakReferenceMessenger.Default.Send(new SetOrAddInListUCBenutzerViewModelMessage(benutzer, MessageEnumListAction.Update, true));
                         }
                         else
                         {
                             //Neuer Eintrag
-                            SetOrAddInListUCBenutzerViewModelMessage msgUpdate = WeakReferenceMessenger.Default.Send(new SetOrAddInListUCBenutzerViewModelMessage(benutzer, MessageEnumListAction.AddToList, false));
+                            SetOrAddInListUCBenutzerViewModelMessage msgUpdate = WeakReferenceMessenger.Default.Send(new SetOrAddInListUCBenutzerViewModelMessage(benutzer, MessageEnumListAction.Add, false));
                         }
 
                         //Flag wieder zurücksetzen da ja Speicherung schon erfolgte

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using DevExpress.Xpf.Core;
 using System;
 using System.Collections.Generic;

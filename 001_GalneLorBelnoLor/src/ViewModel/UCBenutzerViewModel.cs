@@ -41,11 +41,11 @@ namespace GalneLor.BelnoLor.ViewModel
             WeakReferenceMessenger.Default.Register<UCBenutzerViewModel, SetOrAddInListUCBenutzerViewModelMessage>(this, (r, m) =>
             {
                 MessageEnumListAction ListAction = m.ListAction;
-                if (ListAction == MessageEnumListAction.VALUESET)
+                if (ListAction == MessageEnumListAction.Update)
                 {
                     r.SetBenutzerInListe(m.Benutzer);
                 }
-                else if (ListAction == MessageEnumListAction.VALUEADD)
+                else if (ListAction == MessageEnumListAction.Add)
                 {
                     r.AddBenutzerInListe(m.Benutzer);
                 }

@@ -1636,7 +1636,7 @@ namespace GalneLor.BelnoLor.ViewModel
         {
             // Both backup tiles pass the BackupCenter type, so the dialogs run in the Center
             // context rather than for a client that is already open.
-            AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.BackupCenter);
+            AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);
         }   //void TileSicherungExecute
 
 		#endregion
@@ -1662,7 +1662,7 @@ namespace GalneLor.BelnoLor.ViewModel
         /// </summary>
 		private void TileSicherungZurueckExecute()
 		{
-			AOUDatensicherung.MandantDatensicherungZurueckHolenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.BackupCenter);
+			AOUDatensicherung.MandantDatensicherungZurueckHolenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);
 		}   //void TileSicherungZurueckExecute
 
 		#endregion

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Resources.Resources;
@@ -300,12 +301,7 @@ public class UCLoginViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
                 }
                 else
                 {
-                    WinUIMessageBox.Show(
-                        Application.Current.MainWindow,
-                        AOResource.MSG_Box_Login_Fehler_Text,
-                        AOResource.MSG_Box_Login_Fehler_Titel,
-                        MessageBoxButton.OK,
-                        MessageBoxImage.Warning);
+                    MsgBoxWarnung(AOResource.MSG_Box_Login_Fehler_Text, AOResource.MSG_Box_Login_Fehler_Titel);
 
                     // Select focus
                     this.Messenger.Send(new AOMessage.SetFocusEelementUCLoginViewModelMessage("textEditAnmeldename"));
@@ -322,12 +318,7 @@ public class UCLoginViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
                 }
                 else
                 {
-                    WinUIMessageBox.Show(
-                        Application.Current.MainWindow,
-                        AOResource.MSG_Box_Login_Passwortschutz_Fehler_Text,
-                        AOResource.MSG_Box_Login_Passwortschutz_Fehler_Titel,
-                        MessageBoxButton.OK,
-                        MessageBoxImage.Warning);
+                    MsgBoxWarnung(AOResource.MSG_Box_Login_Passwortschutz_Fehler_Text, AOResource.MSG_Box_Login_Passwortschutz_Fehler_Titel);
 
                     // Select focus
                     this.Messenger.Send(new AOMessage.SetFocusEelementUCLoginViewModelMessage("passwordBoxEdit"));
@@ -340,6 +331,16 @@ public class UCLoginViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
             // stays on the login screen.
             AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString());
         }
+    }
+
+    /// <summary>
+    /// Warning box of a failed login, in a method of its own so that the login runs where no
+    /// window can be shown (the box then fails and is logged like any login error).
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static void MsgBoxWarnung(string pText, string pTitel)
+    {
+        WinUIMessageBox.Show(Application.Current.MainWindow, pText, pTitel, MessageBoxButton.OK, MessageBoxImage.Warning);
     }
 
     /// <summary>

@@ -479,7 +479,7 @@ namespace GalneLor.BelnoLor.ViewModel
         {
             try
             {
-                AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.AP_20);
+                AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);
             }
             catch (Exception ex)
             {
@@ -503,7 +503,7 @@ namespace GalneLor.BelnoLor.ViewModel
         {
             try
             {
-                AOUDatensicherung.MandantDatensicherungZurueckHolenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.AP_20);   
+                AOUDatensicherung.MandantDatensicherungZurueckHolenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);   
             }
             catch (Exception ex)
             {

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using System;
 using System.Diagnostics;
 using System.Windows;

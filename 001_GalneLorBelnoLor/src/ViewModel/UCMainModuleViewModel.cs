@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.BelnoLor.View;
 using GalneLor.AALKlassen;
 using GalneLor.Datenbank;
@@ -1222,7 +1223,7 @@ namespace GalneLor.BelnoLor.ViewModel
 
             // Datenbank sichern
             if (AALGlobal.GLBenutzerKonfigurationen.DBSicherungBeiProgrammendeAktiv)
-                AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.AutomatikMandantBeiProgrammende);
+                AOUDatensicherung.MandantDatensicherungErstellenDialog(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant);
 
             // Alle Einstellungen für den Benutzer schreiben
             if (SelectedRibbonPage is not null && SelectedRibbonPage.Tag is not null && AALGlobal.GLBenutzerMandantKonfigurationen is not null && AALGlobal.GLBenutzerMandantKonfigurationen.ALLGBenutzerMandantKonfigurationen is not null)
@@ -1752,7 +1753,7 @@ namespace GalneLor.BelnoLor.ViewModel
                     }
 
                     // Fibu-Buchungsbeleg - nicht für alle Mandanten
-                    if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)Model.AMAModelLO.AMAMOLOMandantLohn.KontoFuehrung.Extern)
+                    if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)Model.AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.KeineVerknuepfung)
                     {
                         Utilities.AOMessage.AllCloseFensterExecuteUCMainModulContentViewMessage allCloseFensterExecuteUCMainModulContentViewMessageBuchungsbeleg = WeakReferenceMessenger.Default.Send(new Utilities.AOMessage.AllCloseFensterExecuteUCMainModulContentViewMessage(AALGlobal.AALAlleFunktionen.LOFibuBuchungsbeleg));
                     }
@@ -2252,9 +2253,9 @@ namespace GalneLor.BelnoLor.ViewModel
                 // Kontenplan Dritte anzeigen per Mandant
                 if (AALGlobal.GLMandantLohn is not null)
                 {
-                    // "Kontenplan Dritte" is shown only for the ExternOffeneposten account-keeping
+                    // "Kontenplan Dritte" is shown only for the third-party (VerknuepfungDritte) link
                     // mode.
-                    if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)Model.AMAModelLO.AMAMOLOMandantLohn.KontoFuehrung.ExternOffeneposten)
+                    if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)Model.AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte)
                     {
                         LOKontenplanDritteIsVisible = true;
                     }
@@ -2286,9 +2287,9 @@ namespace GalneLor.BelnoLor.ViewModel
                 // Lohn-Buchungsbeleg anzeigen per Mandant
                 if (AALGlobal.GLMandantLohn is not null)
                 {
-                    // The booking voucher is shown for every account-keeping mode except Extern,
+                    // The booking voucher is shown for every link except KeineVerknuepfung,
                     // the opposite test to the close logic in OnChangedLohnEinstellung.
-                    if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung != (int)Model.AMAModelLO.AMAMOLOMandantLohn.KontoFuehrung.Extern)
+                    if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung != (int)Model.AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.KeineVerknuepfung)
                     {
                         LOVLohnBuchungsbelegIsVisible = true;
                     }
@@ -2863,7 +2864,7 @@ namespace GalneLor.BelnoLor.ViewModel
                 }
 
                 // Fibu-Buchungsbeleg - nicht für alle Mandanten
-                if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)Model.AMAModelLO.AMAMOLOMandantLohn.KontoFuehrung.Extern)
+                if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)Model.AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.KeineVerknuepfung)
                 {
                     Utilities.AOMessage.AllCloseFensterExecuteUCMainModulContentViewMessage allCloseFensterExecuteUCMainModulContentViewMessageBuchungsbeleg = WeakReferenceMessenger.Default.Send(new Utilities.AOMessage.AllCloseFensterExecuteUCMainModulContentViewMessage(AALGlobal.AALAlleFunktionen.LOFibuBuchungsbeleg));
                 }

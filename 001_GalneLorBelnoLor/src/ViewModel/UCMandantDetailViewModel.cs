@@ -951,7 +951,7 @@ namespace GalneLor.BelnoLor.ViewModel {
                 // new one.
                 AbbruchExecute();
                 if (!NeuModus) { //bearbeiten
-                    var mess = WeakReferenceMessenger.Default.Send<SetOrAddInListUCMandantViewModelMessage>(new SetOrAddInListUCMandantViewModelMessage(model, MessageEnumListAction.Edit, true));
+                    var mess = WeakReferenceMessenger.Default.Send<SetOrAddInListUCMandantViewModelMessage>(new SetOrAddInListUCMandantViewModelMessage(model, MessageEnumListAction.Update, true));
                 } else {
                     var mess1 = WeakReferenceMessenger.Default.Send<SetOrAddInListUCMandantViewModelMessage>(new SetOrAddInListUCMandantViewModelMessage(model, MessageEnumListAction.Add, false));
                 }

@@ -41,7 +41,7 @@ public class UCMandantViewModel : ObservableRecipient, IAOCleanup
         // client is appended. Any other action value is ignored.
         this.Messenger.Register<UCMandantViewModel, SetOrAddInListUCMandantViewModelMessage>(this, (r, m) =>
         {
-            if (m.ListAction == MessageEnumListAction.Set)
+            if (m.ListAction == MessageEnumListAction.Update)
             {
                 SetMandantInListe(m.Mandant);
             }

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using GalneLor.Model;
@@ -120,14 +121,14 @@ namespace GalneLor.BelnoLor.ViewModel
                 AOMessage.SetOrAddInListUCSicherheitsGruppeViewModelMessage nachrichtListe =
                     WeakReferenceMessenger.Default.Send<AOMessage.SetOrAddInListUCSicherheitsGruppeViewModelMessage>(
                         new AOMessage.SetOrAddInListUCSicherheitsGruppeViewModelMessage(
-                            _SicherheitsGruppe, AOMessage.MessageEnumListAction.HINZU, true));
+                            _SicherheitsGruppe, AOMessage.MessageEnumListAction.Update, true));
             }
             else
             {
                 AOMessage.SetOrAddInListUCSicherheitsGruppeViewModelMessage messAendern =
                     WeakReferenceMessenger.Default.Send<AOMessage.SetOrAddInListUCSicherheitsGruppeViewModelMessage>(
                         new AOMessage.SetOrAddInListUCSicherheitsGruppeViewModelMessage(
-                            _SicherheitsGruppe, AOMessage.MessageEnumListAction.AENDERN, false));
+                            _SicherheitsGruppe, AOMessage.MessageEnumListAction.Add, false));
             }
 
             // This flag is already cleared in AbbruchExecute, so it stays false after a successful

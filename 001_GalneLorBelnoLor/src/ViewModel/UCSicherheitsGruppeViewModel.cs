@@ -81,7 +81,7 @@ namespace GalneLor.BelnoLor.ViewModel
             // row, Add appends a new one. Any other ListAction value is ignored.
             WeakReferenceMessenger.Default.Register<SetOrAddInListUCSicherheitsGruppeViewModelMessage>(this, (r, m) =>
             {
-                if (m.ListAction == MessageEnumListAction.Set)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     SetSicherheitsGruppeInListe(m.SicherheitsGruppe);
                 }

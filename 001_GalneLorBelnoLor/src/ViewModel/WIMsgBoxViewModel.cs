@@ -300,7 +300,7 @@ namespace GalneLor.BelnoLor.ViewModel
         {
             //Call OK Action Window schließen
             //Message
-            CloseWIMsgBoxViewMessage closeWIMsgBoxViewMessage = Messenger.Send(new CloseWIMsgBoxViewMessage(MessageEnumCloseAction.OK));
+            CloseWIMsgBoxViewMessage closeWIMsgBoxViewMessage = Messenger.Send(new CloseWIMsgBoxViewMessage(MessageEnumCloseAction.Close));
         }
         #endregion
 
@@ -340,7 +340,7 @@ namespace GalneLor.BelnoLor.ViewModel
         private void SetOpacity(int pOpacityInProzent)
         {
             //Wert in den OpacityWert konvertieren
-            Opacity = pOpacityInProzent.OpacityConvertPercentToDouble();
+            Opacity = AALGlobal.OpacityConvertPercentToDouble(pOpacityInProzent);
         }
         #endregion
 

@@ -5,6 +5,8 @@ using GalneLor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using WIMsgBoxView = GalneLor.BelnoLor.View.WIMsgBoxView;
+using WIMsgBoxViewModel = GalneLor.BelnoLor.ViewModel.WIMsgBoxViewModel;
 
 namespace GalneLor.AALKlassen
 {

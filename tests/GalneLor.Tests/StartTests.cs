@@ -1,0 +1,201 @@
+using CommunityToolkit.Mvvm.Messaging;
+using GalneLor.BelnoLor.ViewModel;
+using GalneLor.Center;
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Model;
+using GalneLor.Utilities;
+using GalneLor.Utilities.AOMessage;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace GalneLor.Tests
+{
+    /// <summary>
+    /// The program's start (001) on SQLite in a temp folder, without a window: the login (J3), a
+    /// security group (J5) and the user settings (J6).
+    /// </summary>
+    public class StartTests : IDisposable
+    {
+        private const string Kennwort = "Start2024!";
+
+        private readonly string mOrdner;
+        private readonly string mAltesDatenbankSystem;
+        private readonly string mAltApplikation;
+        private readonly AAPMOApplKonfiguration mAltKonfiguration;
+        private readonly AAPMOBenutzer mAltBenutzer;
+
+        public StartTests()
+        {
+            mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorStartTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mOrdner);
+            mAltesDatenbankSystem = AALGlobal.GLDatenbankSystem;
+            mAltApplikation = AALGlobal.GLDatenbankApplikationConnectionString;
+            mAltKonfiguration = AALGlobal.GLAppKonfigurationDB;
+            mAltBenutzer = AALGlobal.GLAngemeldeterBenutzer;
+        }
+
+        public void Dispose()
+        {
+            AALGlobal.GLDatenbankSystem = mAltesDatenbankSystem;
+            AALGlobal.GLDatenbankApplikationConnectionString = mAltApplikation;
+            AALGlobal.GLAppKonfigurationDB = mAltKonfiguration;
+            AALGlobal.GLAngemeldeterBenutzer = mAltBenutzer;
+            SqliteConnection.ClearAllPools();
+            try { Directory.Delete(mOrdner, true); } catch (IOException) { }
+        }
+
+        /// <summary>An application DB with the administrator and the settings row of a start with user management.</summary>
+        private void ApplikationMitBenutzerverwaltung()
+        {
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
+            AALGlobal.GLDatenbankApplikationConnectionString = new SqliteConnectionStringBuilder
+            {
+                DataSource = Path.Combine(mOrdner, "GalneLorApplikation.sqlite"),
+                Mode = SqliteOpenMode.ReadWriteCreate,
+                ForeignKeys = true
+            }.ToString();
+            using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
+            {
+                lRepository.DatabaseCreate();
+            }
+
+            using AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
+            // The row as the program stores it: the password encrypted with the user's ID.
+            lContext.Add(new AAPMOBenutzer { AAPBEBenutzerID = 1, AAPBEBenutzer = "ADMIN", AAPBEName = "Muster", AAPBEVorname = "Anna", AAPBEPasswort = AALEncryption.Encrypt(Kennwort, "1"), AAPBEBenutzerTyp = (int)AAPMOBenutzer.BenutzerTypEnum.Admin });
+            lContext.SaveChanges();
+            AALGlobal.GLAppKonfigurationDB = new AAPMOApplKonfiguration { AAPAKBenutzerVerwaltungAktiv = true };
+            AALGlobal.GLAngemeldeterBenutzer = null;
+        }
+
+        [Fact]
+        public void J3_Anmelden_RichtigesUndFalschesKennwort()
+        {
+            ApplikationMitBenutzerverwaltung();
+
+            List<string> lAktionen = new List<string>();
+            object lEmpfaenger = new object();
+            WeakReferenceMessenger.Default.Register<object, ActionTileCenterMainCenterModelMessage>(lEmpfaenger, (r, m) => lAktionen.Add(m.Action));
+            try
+            {
+                UCLoginViewModel lLogin = new UCLoginViewModel();
+
+                // Both fields gate the button until the view has validated them.
+                Assert.False(lLogin.AnmeldenCommand.CanExecute(null));
+                lLogin.AnmeldeName = "ADMIN";
+                lLogin.Passwort = "Falsch2024!";
+                Assert.Null(lLogin["AnmeldeName"]);
+                Assert.Null(lLogin["Passwort"]);
+                Assert.True(lLogin.AnmeldenCommand.CanExecute(null));
+
+                // A wrong password (its warning box needs a window) leads nowhere.
+                lLogin.AnmeldenCommand.Execute(null);
+                Assert.Empty(lAktionen);
+                Assert.Null(AALGlobal.GLAngemeldeterBenutzer);
+
+                lLogin.Passwort = Kennwort;
+                lLogin.AnmeldenCommand.Execute(null);
+                Assert.Equal(new[] { "center" }, lAktionen);
+                Assert.Equal("ADMIN", AALGlobal.GLAngemeldeterBenutzer.AAPBEBenutzer);
+            }
+            finally
+            {
+                WeakReferenceMessenger.Default.UnregisterAll(lEmpfaenger);
+            }
+        }
+
+        [Fact]
+        public void J5_Sicherheitsgruppe_NeuUndGeaendert_InDatenbankUndListe()
+        {
+            ApplikationMitBenutzerverwaltung();
+            Assert.True(AAPDBBenutzer.CheckLogin("ADMIN", Kennwort));
+            UCSicherheitsGruppeViewModel lListe = new UCSicherheitsGruppeViewModel { ListSicherheitsGruppe = new System.Collections.ObjectModel.ObservableCollection<AAPMOSicherheitsGruppe>() };
+            UCSicherheitsGruppeDetailViewModel lDetail = new UCSicherheitsGruppeDetailViewModel();
+            try
+            {
+                // New group: saved and appended to the list.
+                lDetail.Bezeichnung = "Lohnbuero";
+                Assert.Null(lDetail["Bezeichnung"]);
+                Assert.True(lDetail.SpeichernCommand.CanExecute(null));
+                lDetail.SpeichernCommand.Execute(null);
+                AAPMOSicherheitsGruppe lNeu = Assert.Single(lListe.ListSicherheitsGruppe);
+                using (AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    Assert.Equal("Lohnbuero", Assert.Single(AAPDBSicherheitsGruppe.SelectAll(lContext)).AAPSGBezeichnung);
+                }
+
+                // The same group changed: its row in the list is replaced, no second one added.
+                lListe.AktuelleSicherheitsGruppe = lNeu;
+                using (AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    lDetail.SetDatenSicherheitsGruppeDetail(AAPDBSicherheitsGruppe.SelectAll(lContext).Single());
+                }
+                Assert.True(lDetail.SicherheitsGruppeID > 0);
+                lDetail.Bezeichnung = "Lohnbuero Bern";
+                Assert.Null(lDetail["Bezeichnung"]);
+                lDetail.SpeichernCommand.Execute(null);
+                Assert.Equal("Lohnbuero Bern", Assert.Single(lListe.ListSicherheitsGruppe).AAPSGBezeichnung);
+                using (AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    Assert.Equal("Lohnbuero Bern", Assert.Single(AAPDBSicherheitsGruppe.SelectAll(lContext)).AAPSGBezeichnung);
+                }
+            }
+            finally
+            {
+                WeakReferenceMessenger.Default.UnregisterAll(lListe);
+                WeakReferenceMessenger.Default.UnregisterAll(lDetail);
+            }
+        }
+
+        [Fact]
+        public void J6_Benutzereinstellungen_GespeichertUndWiederGelesen()
+        {
+            // The user file as the start leaves it (created with the defaults when missing), here in the temp folder.
+            AALStrukBenutzerKonfigurationen lAlt = AALGlobal.GLBenutzerKonfigurationen;
+            string lAltPfad = AALGlobal.GLBenutzerKonfigPfade, lAltDatei = AALGlobal.GLBenutzerKonfigPfadeUndName;
+            // Saving applies the language: the cultures are put back afterwards.
+            System.Globalization.CultureInfo lAltKultur = Thread.CurrentThread.CurrentCulture, lAltUIKultur = Thread.CurrentThread.CurrentUICulture;
+            System.Globalization.CultureInfo lAltStandard = System.Globalization.CultureInfo.DefaultThreadCurrentCulture, lAltUIStandard = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture;
+            System.Globalization.CultureInfo lAltResourceKultur = GalneLor.Resources.Resources.AOResource.Culture;
+            AALGlobal.GLBenutzerKonfigurationen = new AALStrukBenutzerKonfigurationen();
+            AALGlobal.GLBenutzerKonfigPfade = mOrdner;
+            AALGlobal.GLBenutzerKonfigPfadeUndName = Path.Combine(mOrdner, "Benutzer.config");
+            try
+            {
+                AOUKonfigurationsDateien.CreateBenutzerKonfigurationen(AALGlobal.GLBenutzerKonfigurationen);
+
+                UCBenutzerEinstellungenViewModel lEinstellungen = new UCBenutzerEinstellungenViewModel();
+                lEinstellungen.SelectedSprache = AALSprache.GetListSprache().Single(s => s.ID == "fr-CH");
+                lEinstellungen.SelectedTheme = AALGlobal.GetListTheme().Last();
+                lEinstellungen.SelectedFontFamily = "Arial";
+                lEinstellungen.ZoomValue = 1.25;
+                lEinstellungen.TastaturSteuerungEnterAlsTabAktiv = true;
+                lEinstellungen.SelectedFensterDarstellung = AALFensterDarstellung.GetFensterDarstellung().Last();
+                Assert.True(lEinstellungen.SpeichernCommand.CanExecute(null));
+                lEinstellungen.SpeichernCommand.Execute(null);
+                Assert.False(AALGlobal.GLDatenGeaendert);
+
+                AALGlobal.GLBenutzerKonfigurationen = new AALStrukBenutzerKonfigurationen();
+                AOUKonfigurationsDateien.GetBenutzerKonfigurationen();
+                AALStrukBenutzerKonfigurationen lGelesen = AALGlobal.GLBenutzerKonfigurationen;
+                Assert.Equal("fr-CH", lGelesen.Sprache);
+                Assert.Equal(AALGlobal.GetListTheme().Last().Name, lGelesen.Theme);
+                Assert.Equal("Arial", lGelesen.FontFamily);
+                Assert.Equal(125, lGelesen.ZoomInProzent);
+                Assert.True(lGelesen.TastaturSteuerungEnterAlsTabAktiv);
+                Assert.Equal(AALFensterDarstellung.GetFensterDarstellung().Last().ID, lGelesen.FensterDarstellung);
+            }
+            finally
+            {
+                AALGlobal.GLBenutzerKonfigurationen = lAlt;
+                AALGlobal.GLBenutzerKonfigPfade = lAltPfad;
+                AALGlobal.GLBenutzerKonfigPfadeUndName = lAltDatei;
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = lAltStandard;
+                System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = lAltUIStandard;
+                Thread.CurrentThread.CurrentCulture = lAltKultur;
+                Thread.CurrentThread.CurrentUICulture = lAltUIKultur;
+                GalneLor.Resources.Resources.AOResource.Culture = lAltResourceKultur;
+            }
+        }
+    }
+}
