@@ -153,11 +153,11 @@ namespace GalneLor.Lohn
                 {
                     if (pQSTNachAustrittBerechnungsTyp.BerechnungMitEinbezugVorjahr.GetValueOrDefault() == true)
                     {
-                        oAMAMOLOLohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp = (int)AALGlobalLohn.LOEnumLohndatenMitarbeiterQSTLeistungsanspruchNachAustrittTyp.AbzugBerechnen;
+                        oAMAMOLOLohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp = (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.AbzugBerechnen;
                     }
                     else if (pQSTNachAustrittBerechnungsTyp.BerechnungOhneEinbezugVorjahr.GetValueOrDefault() == true)
                     {
-                        oAMAMOLOLohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp = (int)AALGlobalLohn.LOEnumLohndatenMitarbeiterQSTLeistungsanspruchNachAustrittTyp.KeinAbzug;
+                        oAMAMOLOLohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp = (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.KeinAbzug;
                     }
                 }
                 if (pMitarbeiter.AMAMIQSTPlichtig)
@@ -172,7 +172,7 @@ namespace GalneLor.Lohn
                         bool blIncludeQSTLeistungsanspruchNachAustritt = false;
                         if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AALGlobalLohn.LOEnumLohnlaufTyp.Austrittslohn)
                         {
-                            if (oAMAMOLOLohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AALGlobalLohn.LOEnumLohndatenMitarbeiterQSTLeistungsanspruchNachAustrittTyp.KeinAbzug)
+                            if (oAMAMOLOLohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.KeinAbzug)
                             {
                                 blIncludeQSTLeistungsanspruchNachAustritt = true;
                             }

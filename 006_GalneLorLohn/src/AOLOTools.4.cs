@@ -189,7 +189,7 @@ namespace GalneLor.Lohn
                     //kontrolle Status Lohnlauf 
                     if (pStatus == AMAMOEnumLohnabrechnungStatus.KontrolleAusgabstet && (AMADBLOLohndatenMitarbeiterAuszahlung.CountAnzahlKontrolleAusstehend(pContextMandantLohn, pLohndatenKopf) == 0))
                     {
-                        pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohndatenVerarbeitungsStatus.Abgerechnet;
+                        pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.Abgerechnet;
                         AMADBLOLohndatenKopf.Update(pContextMandantLohn, pLohndatenKopf, false);
                     }
                 }
@@ -258,7 +258,7 @@ namespace GalneLor.Lohn
 
                                     if (pStatus == AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet)
                                     {
-                                        pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohndatenVerarbeitungsStatus.InBearbeitung;
+                                        pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.InBearbeitung;
                                         AMADBLOLohndatenKopf.Update(pContextMandantLohn, pLohndatenKopf, false);
                                     }
                                     else if (pStatus == AMAMOEnumLohnabrechnungStatus.KontrolleAusgabstet)
@@ -268,11 +268,11 @@ namespace GalneLor.Lohn
                                         // processing.
                                         if (AMADBLOLohndatenMitarbeiterAuszahlung.CountAnzahlKontrolleAusstehend(pContextMandantLohn, pLohndatenKopf) == 0)
                                         {
-                                            pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohndatenVerarbeitungsStatus.Abgerechnet;
+                                            pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.Abgerechnet;
                                         }
                                         else
                                         {
-                                            pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohndatenVerarbeitungsStatus.InBearbeitung;
+                                            pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.InBearbeitung;
                                         }
                                         AMADBLOLohndatenKopf.Update(pContextMandantLohn, pLohndatenKopf, false);
                                     }
@@ -439,7 +439,7 @@ namespace GalneLor.Lohn
                     {
                         // Origin 2 lists channels only for advances of the debt type. Any other
                         // advance yields an empty list.
-                        if (pAuszahlung.MitarbeiterVorschuss != null && pAuszahlung.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussTyp.Schulden)
+                        if (pAuszahlung.MitarbeiterVorschuss != null && pAuszahlung.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Schulden)
                         {
                             tmpListMitarbeiterAuszahlung = new List<AMAMOLOMitarbeiterAuszahlung>(
                                                   AMADBLOMitarbeiterAuszahlung.SelectAll(pContextMandantLohn, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = pAuszahlung.MitarbeiterVorschuss.AMAMIMitarbeiterID }, true));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 namespace GalneLor.Lohn
@@ -55,7 +56,7 @@ namespace GalneLor.Lohn
         /// 
         /// Bild für unterste Eintrag des Trees 
         /// </summary>
-        public BitmapImage NodeImage { get; set; }
+        public ImageSource NodeImage { get; set; }
 
         /// <summary
         /// NodeImageVisibility
@@ -90,7 +91,7 @@ namespace GalneLor.Lohn
         /// 
         /// Bild für Ausgabe 
         /// </summary>
-        public BitmapImage NodeImageZusatz01 { get; set; }
+        public ImageSource NodeImageZusatz01 { get; set; }
 
         /// <summary
         /// NodeImageZusatz01Visibility
@@ -111,7 +112,7 @@ namespace GalneLor.Lohn
         /// 
         /// Bild für Ausgabe 
         /// </summary>
-        public BitmapImage NodeImageZusatz02 { get; set; }
+        public ImageSource NodeImageZusatz02 { get; set; }
 
         /// <summary
         /// NodeImageZusatz02Visibility

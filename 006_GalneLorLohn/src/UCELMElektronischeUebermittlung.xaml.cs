@@ -1167,16 +1167,16 @@ namespace GalneLor.Lohn
                         if (ParentViewModel.StartErsatzmeldung == true)
                         {
                             tJobKopf.AMAMTKSubstitionJobID = ParentViewModel.StartTransmitterJobKopf.AMATKJobID;
-                            if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.Monatsmeldung ||
-                                ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.ErsatzMonatsmeldung)
+                            if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung ||
+                                ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzMonatsmeldung)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.ErsatzMonatsmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzMonatsmeldung;
                                 tJobKopf.AMATKPeriodeID = ParentViewModel.StartTransmitterJobKopf.AMATKPeriodeID;
                             }
-                            else if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.Jahresmeldung ||
-                                     ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.ErsatzJahresmeldung)
+                            else if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung ||
+                                     ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzJahresmeldung)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.ErsatzJahresmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzJahresmeldung;
                                 tJobKopf.AMATKPeriodeID = default;
                             }
 
@@ -1190,7 +1190,7 @@ namespace GalneLor.Lohn
                             tJobKopf.AMAMTKSubstitionJobID = default;
                             if (ParentViewModel.MELMMeldungsArtViewModel != null && ParentViewModel.MELMMeldungsArtViewModel.IsCheckedMonatsmeldung == true)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.Monatsmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung;
                                 if (ParentViewModel.MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode != null)
                                 {
                                     tJobKopf.AMATKPeriodeID = ParentViewModel.MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode.AMAAPPeriodeID;
@@ -1198,7 +1198,7 @@ namespace GalneLor.Lohn
                             }
                             else if (ParentViewModel.MELMMeldungsArtViewModel != null && ParentViewModel.MELMMeldungsArtViewModel.IsCheckedJahresmeldung == true)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.Jahresmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung;
                                 tJobKopf.AMATKPeriodeID = default;
                             }
                         }
@@ -1245,7 +1245,7 @@ namespace GalneLor.Lohn
                                 tJobDetail.AMATKJobID = transmitterJobDB.AMATKJobID;
                                 tJobDetail.AMATDJobStart = jobStart;
                                 tJobDetail.AMATDJobEnde = jobEnde;
-                                tJobDetail.AMATDBrirelioFunktion = (int)AALStrukBrirelioFunktion.DeclareSalary;
+                                tJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.DeclareSalary;
                                 tJobDetail.AMATDRequestID = elmDeclareSalary.Response.ResponseContext.RequestID;
                                 tJobDetail.AMATDResponseID = elmDeclareSalary.Response.ResponseContext.ResponseID;
                                 // GLRequest, GLResponse and the encrypted request are global
@@ -1408,7 +1408,7 @@ namespace GalneLor.Lohn
                                     tJobDetail.AMATKJobID = transmitterJobDB.AMATKJobID;
                                     tJobDetail.AMATDJobStart = jobStart;
                                     tJobDetail.AMATDJobEnde = jobEnde;
-                                    tJobDetail.AMATDBrirelioFunktion = (int)AALStrukBrirelioFunktion.GetStatusFromDeclareSalary;
+                                    tJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.GetStatusFromDeclareSalary;
                                     tJobDetail.AMATDRequestID = getStatusDeclareSalary.Response.ResponseContext.RequestID;
                                     tJobDetail.AMATDResponseID = getStatusDeclareSalary.Response.ResponseContext.ResponseID;
                                     tJobDetail.AMATDRequest = AALGlobal.GLRequest;
@@ -1429,7 +1429,7 @@ namespace GalneLor.Lohn
                                     tJobDetail.AMATKJobID = transmitterJobDB.AMATKJobID;
                                     tJobDetail.AMATDJobStart = jobStart;
                                     tJobDetail.AMATDJobEnde = jobEnde;
-                                    tJobDetail.AMATDBrirelioFunktion = (int)AALStrukBrirelioFunktion.GetStatusFromDeclareSalary;
+                                    tJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.GetStatusFromDeclareSalary;
                                     // On a failed call there is no Response, so the request ID is
                                     // taken from the request context. The response ID comes from
                                     // the fault context when one exists and is empty otherwise.
@@ -1470,14 +1470,14 @@ namespace GalneLor.Lohn
                                             // Error entries carry the fault state code in front of
                                             // the description ("code / text"). Warning and info
                                             // entries store the description alone.
-                                            List<GalneLor.Lohn.Version_4.NotificationType> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Error);
-                                            foreach (GalneLor.Lohn.Version_4.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_4.NotificationType1> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType1>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Error);
+                                            foreach (GalneLor.Lohn.Version_4.NotificationType1 notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
                                                 meldung.AMATKJobID = transmitterJobDB.AMATKJobID;
-                                                meldung.AMATKMMeldungsTyp = (int)AALLOTransmitterMeldungsTyp.Error;
-                                                meldung.AMATKMQualitaetsStufe = notfication.QualityLevel;
+                                                meldung.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Error;
+                                                meldung.AMATKMQualitaetsStufe = AOLOELM.QualityLevelConverter(notfication.QualityLevel);
                                                 meldung.AMATKMCode = notfication.DescriptionCode.ToString();
                                                 meldung.AMATKMBeschreibung = getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Code + " / " + notfication.Description;
                                                 
@@ -1489,14 +1489,14 @@ namespace GalneLor.Lohn
                                         // fault code.
                                         if (getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning != null)
                                         {
-                                            List<GalneLor.Lohn.Version_4.NotificationType> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning);
-                                            foreach (GalneLor.Lohn.Version_4.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_4.NotificationType1> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType1>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Warning);
+                                            foreach (GalneLor.Lohn.Version_4.NotificationType1 notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
                                                 meldung.AMATKJobID = transmitterJobDB.AMATKJobID;
-                                                meldung.AMATKMMeldungsTyp = (int)AALLOTransmitterMeldungsTyp.Warning;
-                                                meldung.AMATKMQualitaetsStufe = notfication.QualityLevel;
+                                                meldung.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Warning;
+                                                meldung.AMATKMQualitaetsStufe = AOLOELM.QualityLevelConverter(notfication.QualityLevel);
                                                 meldung.AMATKMCode = notfication.DescriptionCode.ToString();
                                                 meldung.AMATKMBeschreibung = notfication.Description;
 
@@ -1508,14 +1508,14 @@ namespace GalneLor.Lohn
                                         // code.
                                         if (getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info != null)
                                         {
-                                            List<GalneLor.Lohn.Version_4.NotificationType> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info);
-                                            foreach (GalneLor.Lohn.Version_4.NotificationType notfication in notifikation)
+                                            List<GalneLor.Lohn.Version_4.NotificationType1> notifikation = new List<GalneLor.Lohn.Version_4.NotificationType1>(getStatusDeclareSalary.SalaryDeclarationFault.Detail.FaultState.Info);
+                                            foreach (GalneLor.Lohn.Version_4.NotificationType1 notfication in notifikation)
                                             {
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
                                                 meldung.AMATKJobID = transmitterJobDB.AMATKJobID;
-                                                meldung.AMATKMMeldungsTyp = (int)AALLOTransmitterMeldungsTyp.Info;
-                                                meldung.AMATKMQualitaetsStufe = notfication.QualityLevel;
+                                                meldung.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Info;
+                                                meldung.AMATKMQualitaetsStufe = AOLOELM.QualityLevelConverter(notfication.QualityLevel);
                                                 meldung.AMATKMCode = notfication.DescriptionCode.ToString();
                                                 meldung.AMATKMBeschreibung = notfication.Description;
 
@@ -1870,16 +1870,16 @@ namespace GalneLor.Lohn
                         if (ParentViewModel.StartErsatzmeldung == true)
                         {
                             tJobKopf.AMAMTKSubstitionJobID = ParentViewModel.StartTransmitterJobKopf.AMATKJobID;
-                            if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.Monatsmeldung ||
-                                ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.ErsatzMonatsmeldung)
+                            if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung ||
+                                ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzMonatsmeldung)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.ErsatzMonatsmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzMonatsmeldung;
                                 tJobKopf.AMATKPeriodeID = ParentViewModel.StartTransmitterJobKopf.AMATKPeriodeID;
                             }
-                            else if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.Jahresmeldung ||
-                                     ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AALStrukELMVorgangsTyp.ErsatzJahresmeldung)
+                            else if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung ||
+                                     ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzJahresmeldung)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.ErsatzJahresmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.ErsatzJahresmeldung;
                                 tJobKopf.AMATKPeriodeID = default;
                             }
 
@@ -1891,7 +1891,7 @@ namespace GalneLor.Lohn
                             // selection the defaults remain.
                             if (ParentViewModel.MELMMeldungsArtViewModel != null && ParentViewModel.MELMMeldungsArtViewModel.IsCheckedMonatsmeldung == true)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.Monatsmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung;
                                 if (ParentViewModel.MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode != null)
                                 {
                                     tJobKopf.AMATKPeriodeID = ParentViewModel.MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode.AMAAPPeriodeID;
@@ -1899,7 +1899,7 @@ namespace GalneLor.Lohn
                             }
                             else if (ParentViewModel.MELMMeldungsArtViewModel != null && ParentViewModel.MELMMeldungsArtViewModel.IsCheckedJahresmeldung == true)
                             {
-                                tJobKopf.AMATKVorgangsTyp = (int)AALStrukELMVorgangsTyp.Jahresmeldung;
+                                tJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung;
                                 tJobKopf.AMATKPeriodeID = default;
                             }
                         }
@@ -1937,7 +1937,7 @@ namespace GalneLor.Lohn
                                 tJobDetail.AMATKJobID = transmitterJobDB.AMATKJobID;
                                 tJobDetail.AMATDJobStart = jobStart;
                                 tJobDetail.AMATDJobEnde = jobEnde;
-                                tJobDetail.AMATDBrirelioFunktion = (int)AALStrukBrirelioFunktion.DeclareSalary;
+                                tJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.DeclareSalary;
                                 tJobDetail.AMATDRequestID = elmDeclareSalary.Response.ResponseContext.RequestID;
                                 tJobDetail.AMATDResponseID = elmDeclareSalary.Response.ResponseContext.ResponseID;
                                 // The global buffers hold only this call's traffic because they
@@ -2089,7 +2089,7 @@ namespace GalneLor.Lohn
                                     tJobDetail.AMATKJobID = transmitterJobDB.AMATKJobID;
                                     tJobDetail.AMATDJobStart = jobStart;
                                     tJobDetail.AMATDJobEnde = jobEnde;
-                                    tJobDetail.AMATDBrirelioFunktion = (int)AALStrukBrirelioFunktion.GetStatusFromDeclareSalary;
+                                    tJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.GetStatusFromDeclareSalary;
                                     tJobDetail.AMATDRequestID = getStatusDeclareSalary.Response.ResponseContext.RequestID;
                                     tJobDetail.AMATDResponseID = getStatusDeclareSalary.Response.ResponseContext.ResponseID;
                                     tJobDetail.AMATDRequest = AALGlobal.GLRequest;
@@ -2110,7 +2110,7 @@ namespace GalneLor.Lohn
                                     tJobDetail.AMATKJobID = transmitterJobDB.AMATKJobID;
                                     tJobDetail.AMATDJobStart = jobStart;
                                     tJobDetail.AMATDJobEnde = jobEnde;
-                                    tJobDetail.AMATDBrirelioFunktion = (int)AALStrukBrirelioFunktion.GetStatusFromDeclareSalary;
+                                    tJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.GetStatusFromDeclareSalary;
                                     tJobDetail.AMATDRequestID = getStatusDeclareSalary.Request.RequestContext.RequestID;
                                     tJobDetail.AMATDResponseID = string.Empty;
                                     if (getStatusDeclareSalary.SalaryDeclarationFault != null &&
@@ -2149,7 +2149,7 @@ namespace GalneLor.Lohn
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
                                                 meldung.AMATKJobID = transmitterJobDB.AMATKJobID;
-                                                meldung.AMATKMMeldungsTyp = (int)AALLOTransmitterMeldungsTyp.Error;
+                                                meldung.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Error;
                                                 // The 5.x quality level is converted to the stored
                                                 // value here; the 4.0 path assigns it directly.
                                                 meldung.AMATKMQualitaetsStufe = AOLOELMV5_1.QualityLevelConverter(notfication.QualityLevel);
@@ -2171,7 +2171,7 @@ namespace GalneLor.Lohn
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
                                                 meldung.AMATKJobID = transmitterJobDB.AMATKJobID;
-                                                meldung.AMATKMMeldungsTyp = (int)AALLOTransmitterMeldungsTyp.Warning;
+                                                meldung.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Warning;
                                                 meldung.AMATKMQualitaetsStufe = AOLOELMV5_1.QualityLevelConverter(notfication.QualityLevel);
                                                 meldung.AMATKMCode = notfication.DescriptionCode.ToString();
                                                 meldung.AMATKMBeschreibung = notfication.Description;
@@ -2189,7 +2189,7 @@ namespace GalneLor.Lohn
                                                 AMAMOLOTransmitterJobKopfMeldung meldung = new AMAMOLOTransmitterJobKopfMeldung();
                                                 meldung.AMAKJJahr = transmitterJobDB.AMAKJJahr;
                                                 meldung.AMATKJobID = transmitterJobDB.AMATKJobID;
-                                                meldung.AMATKMMeldungsTyp = (int)AALLOTransmitterMeldungsTyp.Info;
+                                                meldung.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Info;
                                                 meldung.AMATKMQualitaetsStufe = AOLOELMV5_1.QualityLevelConverter(notfication.QualityLevel);
                                                 meldung.AMATKMCode = notfication.DescriptionCode.ToString();
                                                 meldung.AMATKMBeschreibung = notfication.Description;

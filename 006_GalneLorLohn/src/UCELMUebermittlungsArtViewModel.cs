@@ -475,7 +475,7 @@ namespace GalneLor.Lohn
         // and any other target system value shows an empty block.
         if (TransmitterKonfiguration != null)
         {
-          if (TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumZielsystem.Produktiv)
+          if (TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumELMZielsystem.Produktiv)
           {
             lTextBlock.Inlines.Add(new Bold(new Run(Resources.Resources.AOResource.TXT_Transmitter_Umgebung_Produktiv)));
             lTextBlock.Inlines.Add(Environment.NewLine);
@@ -485,7 +485,7 @@ namespace GalneLor.Lohn
 
             TextBlockUmgebung = lTextBlock;
           }
-          else if (TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumZielsystem.Showcase)
+          else if (TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumELMZielsystem.Showcase)
           {
             lTextBlock.Inlines.Add(new Bold(new Run(Resources.Resources.AOResource.TXT_Transmitter_Umgebung_Showcase)));
             lTextBlock.Inlines.Add(Environment.NewLine);
@@ -495,7 +495,7 @@ namespace GalneLor.Lohn
 
             TextBlockUmgebung = lTextBlock;
           }
-          else if (TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumZielsystem.IndividuellURLOffiziell || TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumZielsystem.IndividuellURLTest)
+          else if (TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumELMZielsystem.IndividuellURLOffiziell || TransmitterKonfiguration.AMATDZielsystem == (int)AMAMOLOTransmitterKonfiguration.AMAMOEnumELMZielsystem.IndividuellURLTest)
           {
             lTextBlock.Inlines.Add(new Bold(new Run(Resources.Resources.AOResource.TXT_Transmitter_Umgebung_IndivURL)));
             lTextBlock.Inlines.Add(Environment.NewLine);

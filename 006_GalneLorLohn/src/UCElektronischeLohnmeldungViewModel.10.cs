@@ -255,12 +255,12 @@ namespace GalneLor.Lohn
                                 // Only the automatic pair-comparison procedure gets a result
                                 // display button; the manual procedure and unknown values leave it
                                 // hidden.
-                                if (_itemJobKopf.AMATKELMVerfahren == (int)AMAMOLOTransmitterJobKopf.AMAMOELMVerfahren.AutomatischPaarvergleich)
+                                if (_itemJobKopf.AMATKELMVerfahren == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVerfahren.AutomatischPaarvergleich)
                                 {
                                     newJobKopf.Verfahren = AOResource.TXT_Automatisch_PIV;
                                     newJobKopf.ShowResultatAnzeigeButton = true;
                                 }
-                                else if (_itemJobKopf.AMATKELMVerfahren == (int)AMAMOLOTransmitterJobKopf.AMAMOELMVerfahren.ManuellesEinzelmeldungsverfahren)
+                                else if (_itemJobKopf.AMATKELMVerfahren == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVerfahren.ManuellesEinzelmeldungsverfahren)
                                 {
                                     newJobKopf.Verfahren = AOResource.TXT_Manuell_EIV;
                                 }

@@ -152,8 +152,8 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                         foreach (AOTransStrukELMJobInstitution lAOTransStrukELMJobInstitution in
                                  AktuellerJobKopf.ListInstitution)
                         {
-                            if ((AOAMOEnumTransVerarbeitungsStatus)lAOTransStrukELMJobInstitution.TransmitterJobInstitution
-                                    .AMATIGetStatusVerarbeitungsStatus != AOAMOEnumTransVerarbeitungsStatus.Abgeschlossen)
+                            if ((AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus)lAOTransStrukELMJobInstitution.TransmitterJobInstitution
+                                    .AMATIGetStatusVerarbeitungsStatus != AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Abgeschlossen)
                             {
                                 lGetStatusDurchführen = true;
                                 break;
@@ -489,11 +489,11 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                     if (lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                             .FaultState.Error != null)
                                     {
-                                        List<NotificationType> lAOTransError = new List<NotificationType>(
+                                        List<NotificationType1> lAOTransError = new List<NotificationType1>(
                                             lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                                 .FaultState.Error);
 
-                                        foreach (NotificationType lNotificationType in lAOTransError)
+                                        foreach (NotificationType1 lNotificationType in lAOTransError)
                                         {
                                             AMAMOLOTransmitterJobKopfMeldung lAMAMOLOTransmitterMeldung =
                                                 new AMAMOLOTransmitterJobKopfMeldung();
@@ -505,7 +505,7 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                             lAMAMOLOTransmitterMeldung.AMATKMMeldungsTyp =
                                                 (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Fehler;
                                             lAMAMOLOTransmitterMeldung.AMATKMQualitaetsStufe =
-                                                lNotificationType.QualityLevel;
+                                                AOLOELM.QualityLevelConverter(lNotificationType.QualityLevel);
                                             lAMAMOLOTransmitterMeldung.AMATKMCode =
                                                 lNotificationType.DescriptionCode.ToString();
                                             lAMAMOLOTransmitterMeldung.AMATKMBeschreibung =
@@ -522,11 +522,11 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                     if (lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                             .FaultState.Warning != null)
                                     {
-                                        List<NotificationType> lAOTransWarning = new List<NotificationType>(
+                                        List<NotificationType1> lAOTransWarning = new List<NotificationType1>(
                                             lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                                 .FaultState.Warning);
 
-                                        foreach (NotificationType lNotificationType in lAOTransWarning)
+                                        foreach (NotificationType1 lNotificationType in lAOTransWarning)
                                         {
                                             AMAMOLOTransmitterJobKopfMeldung lAMAMOLOTransmitterMeldung =
                                                 new AMAMOLOTransmitterJobKopfMeldung();
@@ -538,7 +538,7 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                             lAMAMOLOTransmitterMeldung.AMATKMMeldungsTyp =
                                                 (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Warnung;
                                             lAMAMOLOTransmitterMeldung.AMATKMQualitaetsStufe =
-                                                lNotificationType.QualityLevel;
+                                                AOLOELM.QualityLevelConverter(lNotificationType.QualityLevel);
                                             lAMAMOLOTransmitterMeldung.AMATKMCode =
                                                 lNotificationType.DescriptionCode.ToString();
                                             lAMAMOLOTransmitterMeldung.AMATKMBeschreibung =
@@ -554,11 +554,11 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                     if (lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                             .FaultState.Info != null)
                                     {
-                                        List<NotificationType> lAOTransInfo = new List<NotificationType>(
+                                        List<NotificationType1> lAOTransInfo = new List<NotificationType1>(
                                             lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                                 .FaultState.Info);
 
-                                        foreach (NotificationType lNotificationType in lAOTransInfo)
+                                        foreach (NotificationType1 lNotificationType in lAOTransInfo)
                                         {
                                             AMAMOLOTransmitterJobKopfMeldung lAMAMOLOTransmitterMeldung =
                                                 new AMAMOLOTransmitterJobKopfMeldung();
@@ -570,7 +570,7 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                             lAMAMOLOTransmitterMeldung.AMATKMMeldungsTyp =
                                                 (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.Information;
                                             lAMAMOLOTransmitterMeldung.AMATKMQualitaetsStufe =
-                                                lNotificationType.QualityLevel;
+                                                AOLOELM.QualityLevelConverter(lNotificationType.QualityLevel);
                                             lAMAMOLOTransmitterMeldung.AMATKMCode =
                                                 lNotificationType.DescriptionCode.ToString();
                                             lAMAMOLOTransmitterMeldung.AMATKMBeschreibung =
@@ -632,10 +632,10 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                             foreach (AOTransStrukELMJobInstitution lAOTransStrukELMJobInstitution in pRowData
                                          .ListInstitution)
                             {
-                                if ((AOAMOEnumTransVerarbeitungsStatus)lAOTransStrukELMJobInstitution
+                                if ((AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus)lAOTransStrukELMJobInstitution
                                         .TransmitterJobInstitution
                                         .AMATIGetStatusVerarbeitungsStatus !=
-                                    AOAMOEnumTransVerarbeitungsStatus.Abgeschlossen)
+                                    AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Abgeschlossen)
                                 {
                                     lGetStatusDurchführen = true;
                                     break;

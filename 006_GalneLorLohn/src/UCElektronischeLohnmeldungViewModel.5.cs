@@ -261,15 +261,15 @@ namespace GalneLor.Lohn
 															// Each notification list is copied before iterating;
 															// every message is saved on its own, so a failure
 															// partway keeps the messages already written.
-															foreach (var item in new List<NotificationType>(GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Error))
+															foreach (var item in new List<NotificationType1>(GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Error))
 															{
 																AMAMOLOTransmitterJobInstitutionMeldung tbdrmu = new AMAMOLOTransmitterJobInstitutionMeldung();
 																tbdrmu.AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr;
 																tbdrmu.AMATKJobID = AktuellerJobKopf.TransmitterJobKopf.AMATKJobID;
 																tbdrmu.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
 																tbdrmu.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.AMA_EMO_ELMTransmitterMeldung_Error;
-																tbdrmu.AMATKMQuelle = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsQuelle.AMA_EMO_ELMTransmitterMeldung_Transmitter;
-																tbdrmu.AMATKMQualitaetsStufe = item.QualityLevel;
+																tbdrmu.AMATKMQuelle = (int)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.AMA_EMO_ELMTransmitterMeldung_Transmitter;
+																tbdrmu.AMATKMQualitaetsStufe = AOLOELM.QualityLevelConverter(item.QualityLevel);
 																tbdrmu.AMATKMCode = item.DescriptionCode.ToString();
 																// Only error texts are prefixed with the fault state
 																// code, for example "code / description"; warnings
@@ -283,15 +283,15 @@ namespace GalneLor.Lohn
 
 														if (GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Warning != null)
 														{
-															foreach (var item in new List<NotificationType>(GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Warning))
+															foreach (var item in new List<NotificationType1>(GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Warning))
 															{
 																AMAMOLOTransmitterJobInstitutionMeldung tbdrmu = new AMAMOLOTransmitterJobInstitutionMeldung();
 																tbdrmu.AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr;
 																tbdrmu.AMATKJobID = AktuellerJobKopf.TransmitterJobKopf.AMATKJobID;
 																tbdrmu.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
 																tbdrmu.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.AMA_EMO_ELMTransmitterMeldung_Warning;
-																tbdrmu.AMATKMQuelle = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsQuelle.AMA_EMO_ELMTransmitterMeldung_Transmitter;
-																tbdrmu.AMATKMQualitaetsStufe = item.QualityLevel;
+																tbdrmu.AMATKMQuelle = (int)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.AMA_EMO_ELMTransmitterMeldung_Transmitter;
+																tbdrmu.AMATKMQualitaetsStufe = AOLOELM.QualityLevelConverter(item.QualityLevel);
 																tbdrmu.AMATKMCode = item.DescriptionCode.ToString();
 																tbdrmu.AMATKMBeschreibung = item.Description;
 																AMADBLOTransmitterJobInstitutionMeldung.Insert(Context, tbdrmu);
@@ -302,15 +302,15 @@ namespace GalneLor.Lohn
 
 														if (GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Info != null)
 														{
-															foreach (var item in new List<NotificationType>(GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Info))
+															foreach (var item in new List<NotificationType1>(GetResult_Adjustment.SalaryDeclarationFault.Detail.FaultState.Info))
 															{
 																AMAMOLOTransmitterJobInstitutionMeldung tbdrmu = new AMAMOLOTransmitterJobInstitutionMeldung();
 																tbdrmu.AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr;
 																tbdrmu.AMATKJobID = AktuellerJobKopf.TransmitterJobKopf.AMATKJobID;
 																tbdrmu.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
 																tbdrmu.AMATKMMeldungsTyp = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.AMA_EMO_ELMTransmitterMeldung_Info;
-																tbdrmu.AMATKMQuelle = (int)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsQuelle.AMA_EMO_ELMTransmitterMeldung_Transmitter;
-																tbdrmu.AMATKMQualitaetsStufe = item.QualityLevel;
+																tbdrmu.AMATKMQuelle = (int)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.AMA_EMO_ELMTransmitterMeldung_Transmitter;
+																tbdrmu.AMATKMQualitaetsStufe = AOLOELM.QualityLevelConverter(item.QualityLevel);
 																tbdrmu.AMATKMCode = item.DescriptionCode.ToString();
 																tbdrmu.AMATKMBeschreibung = item.Description;
 																AMADBLOTransmitterJobInstitutionMeldung.Insert(Context, tbdrmu);

@@ -151,7 +151,7 @@ namespace GalneLor.Lohn
                                 pJobDetail.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
                                 pJobDetail.AMATDJobStart = DTMJobStart;
                                 pJobDetail.AMATDJobEnde = DTMJobEnde;
-                                pJobDetail.AMATDBrirelioFunktion = (Int32)AOTransmitterDetailAbfrage.JahresLohnmeldungGetResultFromDeclareSalary;
+                                pJobDetail.AMATDBrirelioFunktion = (Int32)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.JahresLohnmeldungGetResultFromDeclareSalary;
                                 // The request and response IDs are copied only when the response
                                 // context exists; otherwise the new detail row keeps its default
                                 // values for them.
@@ -203,7 +203,7 @@ namespace GalneLor.Lohn
                                 pJobDetail.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
                                 pJobDetail.AMATDJobStart = DTMJobStart;
                                 pJobDetail.AMATDJobEnde = DTMJobEnde;
-                                pJobDetail.AMATDBrirelioFunktion = (Int32)AOTransmitterDetailAbfrage.JahresLohnmeldungGetResultFromDeclareSalary;
+                                pJobDetail.AMATDBrirelioFunktion = (Int32)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.JahresLohnmeldungGetResultFromDeclareSalary;
                                 // On failure the request ID comes from the request context that
                                 // was sent, because there is no response context; the response ID
                                 // stays empty unless the fault carries one.
@@ -228,7 +228,7 @@ namespace GalneLor.Lohn
                                 if (Response.SalaryDeclarationFault is not null)
                                 {
                                     //Verarbeitungsstatus auf Fehler setzen
-                                    pRowData.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (Int32)(AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.PROZESS_FEHLGESCHLAGEN);
+                                    pRowData.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (Int32)(AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.PROZESS_FEHLGESCHLAGEN);
 
                                     using (AOMandantLohnContextCore MandantLohnContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                                     {
@@ -249,7 +249,7 @@ namespace GalneLor.Lohn
                                         // The button reads as a first query only while the status
                                         // is INIT; after the failure set above it always shows the
                                         // repeat text in this branch.
-                                        if (pRowData.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.INIT)
+                                        if (pRowData.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.INIT)
                                         {
                                             pRowData.ResultatsabfrageButtonText = AOResource.BUT_Resultatsabfrage;
                                         }
@@ -288,8 +288,8 @@ namespace GalneLor.Lohn
                                                     // META; the flag queries below count by these same
                                                     // types.
                                                     pJobMeldung.AMATKMMeldungsTyp = (Int32)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.META_FEHLER;
-                                                    pJobMeldung.AMATKMQuelle = (Int32)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsQuelle.META;
-                                                    pJobMeldung.AMATKMQualitaetsStufe = ErrorMeldung.QualityLevel;
+                                                    pJobMeldung.AMATKMQuelle = (Int32)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.META;
+                                                    pJobMeldung.AMATKMQualitaetsStufe = AOLOELMV5_1.QualityLevelConverter(ErrorMeldung.QualityLevel);
                                                     pJobMeldung.AMATKMCode = ErrorMeldung.DescriptionCode.ToString();
                                                     // Only errors get the fault state code put in front
                                                     // of their description, joined with " / "; warnings
@@ -319,8 +319,8 @@ namespace GalneLor.Lohn
                                                     pJobMeldung.AMATKJobID = AktuellerJobKopf.TransmitterJobKopf.AMATKJobID;
                                                     pJobMeldung.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
                                                     pJobMeldung.AMATKMMeldungsTyp = (Int32)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.CRSWarnung;
-                                                    pJobMeldung.AMATKMQuelle = (Int32)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsQuelle.META;
-                                                    pJobMeldung.AMATKMQualitaetsStufe = ErrorMeldung.QualityLevel;
+                                                    pJobMeldung.AMATKMQuelle = (Int32)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.META;
+                                                    pJobMeldung.AMATKMQualitaetsStufe = AOLOELMV5_1.QualityLevelConverter(ErrorMeldung.QualityLevel);
                                                     pJobMeldung.AMATKMCode = ErrorMeldung.DescriptionCode.ToString();
                                                     pJobMeldung.AMATKMBeschreibung = ErrorMeldung.Description;
 
@@ -343,8 +343,8 @@ namespace GalneLor.Lohn
                                                     pJobMeldung.AMATKJobID = AktuellerJobKopf.TransmitterJobKopf.AMATKJobID;
                                                     pJobMeldung.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
                                                     pJobMeldung.AMATKMMeldungsTyp = (Int32)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.CRSInfo;
-                                                    pJobMeldung.AMATKMQuelle = (Int32)AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsQuelle.META;
-                                                    pJobMeldung.AMATKMQualitaetsStufe = ErrorMeldung.QualityLevel;
+                                                    pJobMeldung.AMATKMQuelle = (Int32)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.META;
+                                                    pJobMeldung.AMATKMQualitaetsStufe = AOLOELMV5_1.QualityLevelConverter(ErrorMeldung.QualityLevel);
                                                     pJobMeldung.AMATKMCode = ErrorMeldung.DescriptionCode.ToString();
                                                     pJobMeldung.AMATKMBeschreibung = ErrorMeldung.Description;
 
@@ -448,7 +448,7 @@ namespace GalneLor.Lohn
             {
                 if (pTransmitterJobKopf is not null && pTransmitterJobKopf.TransmitterJobKopf is not null && pTransmitterInstitution is not null && pTransmitterInstitution.TransmitterJobInstitution is not null && pTransmitterInstitution.Versicherung is not null)
                 {
-                    if (pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumVorgangsTyp.JahresMeldung_Lohn || pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumVorgangsTyp.JahresMeldung_Strafregisterutzug)
+                    if (pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresMeldung_Lohn || pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresMeldung_Strafregisterutzug)
                     {
                         if (pTransmitterInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == 10)
                         {
@@ -464,12 +464,12 @@ namespace GalneLor.Lohn
                                         // Criminal record institutions are skipped, and only
                                         // institutions whose status query has reached RESPONSE are
                                         // taken.
-                                        if (Institution.TransmitterJobInstitution.AMATIVersicherungsArt != (Int32)AOTransmitterJobInstitutionVersicherungsArt.StrafregisterAuszug && Institution.TransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsStatus.RESPONSE)
+                                        if (Institution.TransmitterJobInstitution.AMATIVersicherungsArt != (Int32)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.StrafregisterAuszug && Institution.TransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.RESPONSE)
                                         {
                                             // Only institutions with result status INIT,
                                             // NEED_DISPATCH or PROCESS_SUCCESS are queried again;
                                             // failed or waived institutions are left alone.
-                                            if (Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.INIT || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.NEED_DISPATCH || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.PROCESS_SUCCESS)
+                                            if (Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.INIT || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NEED_DISPATCH || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.PROCESS_SUCCESS)
                                             {
                                                 // The institution that triggered the call is skipped
                                                 // by its insurance ID, so it is not queried twice.
@@ -511,7 +511,7 @@ namespace GalneLor.Lohn
             {
                 if (pTransmitterJobKopf is not null && pTransmitterJobKopf.TransmitterJobKopf is not null && pTransmitterInstitution is not null && pTransmitterInstitution.TransmitterJobInstitution is not null && pTransmitterInstitution.Versicherung is not null)
                 {
-                    if (pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumVorgangsTyp.JahresMeldung_Lohn || pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumVorgangsTyp.JahresMeldung_Strafregisterutzug)
+                    if (pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresMeldung_Lohn || pTransmitterJobKopf.TransmitterJobKopf.AMATKVorgangsTyp == (Int32)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresMeldung_Strafregisterutzug)
                     {
                         if (pTransmitterInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == 10)
                         {
@@ -521,9 +521,9 @@ namespace GalneLor.Lohn
                                 {
                                     if (Institution.TransmitterJobInstitution is not null && Institution.Versicherung is not null)
                                     {
-                                        if (Institution.TransmitterJobInstitution.AMATIVersicherungsArt != (Int32)AOTransmitterJobInstitutionVersicherungsArt.StrafregisterAuszug && Institution.TransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsStatus.RESPONSE)
+                                        if (Institution.TransmitterJobInstitution.AMATIVersicherungsArt != (Int32)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.StrafregisterAuszug && Institution.TransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.RESPONSE)
                                         {
-                                            if (Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.INIT || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.NEED_DISPATCH || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.PROCESS_SUCCESS)
+                                            if (Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.INIT || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NEED_DISPATCH || Institution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.PROCESS_SUCCESS)
                                             {
                                                 if (pTransmitterInstitution.TransmitterJobInstitution.AMAVEVersicherungID != Institution.TransmitterJobInstitution.AMAVEVersicherungID)
                                                 {
@@ -603,7 +603,7 @@ namespace GalneLor.Lohn
                 {
                     // Mauszeiger auf 'Warten' wechseln
                     AALGlobal.SetMouseCursorToWait();
-                    pRowData.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsStatus.KEINE_RESULTATSABFRAGEN;
+                    pRowData.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (Int32)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.KEINE_RESULTATSABFRAGEN;
 
                     using (AOMandantLohnContextCore MandantLohnContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                     {

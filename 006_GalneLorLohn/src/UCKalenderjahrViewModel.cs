@@ -99,11 +99,11 @@ namespace GalneLor.Lohn
             WeakReferenceMessenger.Default.Register<SetOrAddInListUCKalenderjahrViewModelMessage>(this,
             (r, m) =>
             {
-                if (m.ListAction == MessageEnumListAction.SetInList_mitRowCursor_and_unselectAllInList)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     this.SetKalenderjahrInListe(m.Lohnjahr, true);
                 }
-                else if (m.ListAction == MessageEnumListAction.AddToListTop)
+                else if (m.ListAction == MessageEnumListAction.Add)
                 {
 
                     this.AddKalenderjahrInListe(m.Lohnjahr);

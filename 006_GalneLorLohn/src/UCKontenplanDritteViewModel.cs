@@ -49,7 +49,7 @@ namespace GalneLor.Lohn
             // of the current selection, Add appends a new row. Any other ListAction is ignored.
             WeakReferenceMessenger.Default.Register<UCKontenplanDritteViewModel, SetOrAddInListUCKontenplanDritteViewModelMessage>(this, (recipient, message) =>
             {
-                if (message.ListAction == MessageEnumListAction.Set)
+                if (message.ListAction == MessageEnumListAction.Update)
                 {
                     SetKontoDritteInListe(message.Konto, true);
                 }

@@ -152,10 +152,10 @@ namespace GalneLor.Lohn
                     if (pAktuelleAuszahlung.MitarbeiterVorschuss is not null)
                     {
                         //wenn Status Vorschuss = Endverbucht dann ignorieren
-                        if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVVorschussStatus != (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussStatus.Endverbucht)
+                        if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVVorschussStatus != (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Endverbucht)
                         {
                             //Status endverbucht?
-                            if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussAuszahlungsStatus.Verbucht)
+                            if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Verbucht)
                             {
                                 return true;
                             }
@@ -237,15 +237,15 @@ namespace GalneLor.Lohn
                     {
                         if (pAktuelleAuszahlung.MitarbeiterVorschuss is not null)
                         {
-                            if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussAuszahlungsStatus.Verbucht)
+                            if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Verbucht)
                             {
-                                pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVAuszahlungsStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussAuszahlungsStatus.Ausbezahlt;
+                                pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVAuszahlungsStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Ausbezahlt;
                             }
 
                             //auf pendent setzen
-                            if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVVorschussStatus != (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussStatus.Endverbucht)
+                            if (pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVVorschussStatus != (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Endverbucht)
                             {
-                                pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVVorschussStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumMitarbeiterVorschussStatus.Offen;
+                                pAktuelleAuszahlung.MitarbeiterVorschuss.AMAMVVorschussStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Offen;
                             }
 
                             // Same order as the wage branch: the cancellation record copies the

@@ -469,13 +469,13 @@ namespace GalneLor.Lohn
                         VisibilityBerechnungsBasenSubTyp = false;
                         BerechnungsBasenSubTypSelectedItem = null;
                         // KTG deduction uses only the wage list.
-                        if (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.KTGAbzug)
+                        if (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.KTGAbzug)
                         {
                             VisibilityListLohnartBasis = false;
                             VisibilityListLohnartNichtPflichtig = false;
                         }
                         // Holiday subtype hides the whole base block and all three lists.
-                        if (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.Ferien)
+                        if (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.Ferien)
                         {
                             VisibilityBerechnungsAutoGenSubTypBasenLA = false;
                             VisibilityListLohnartBasis = false;
@@ -483,16 +483,16 @@ namespace GalneLor.Lohn
                             VisibilityListLohnartNichtPflichtig = false;
                         }
                         // These four deductions need base and wage but no non-liable wage type.
-                        if ((_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.AHVALVAbzug)
-                            || (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.UVGAbzug)
-                            || (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.UVGZusatzAbzug)
-                            || (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.BVGAbzug))
+                        if ((_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.AHVALVAbzug)
+                            || (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.UVGAbzug)
+                            || (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.UVGZusatzAbzug)
+                            || (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.BVGAbzug))
                         {
                             VisibilityListLohnartNichtPflichtig = false;
                         }
                         // Only the withholding tax deduction shows its detail code. Which base
                         // lists appear then depends on the calculation type and the calendar year.
-                        if (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.QSTAbzug)
+                        if (_berechnungsAutoGenSubTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.QSTAbzug)
                         {
                             VisibilityListLohnartNichtPflichtig = false;
                             // With no calculation type chosen, the withholding tax base lists keep
@@ -555,7 +555,7 @@ namespace GalneLor.Lohn
                             AutoGenQSTDetailSelectedItem = null;
                             // NichtDefiniert has no base subtypes to offer, so the selector stays
                             // hidden and its selection is cleared.
-                            if (_berechnungsAutoGenSubTypSelectedItem.ID != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubtyp.NichtDefiniert)
+                            if (_berechnungsAutoGenSubTypSelectedItem.ID != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.NichtDefiniert)
                             {
                                 VisibilityBerechnungsBasenSubTyp = true;
                             }

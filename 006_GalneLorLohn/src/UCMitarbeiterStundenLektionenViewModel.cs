@@ -1,6 +1,5 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
-using GalneLor.Lohn.Auswertungen;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Windows;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Xml;
 using System.Xml.Serialization;
@@ -570,7 +571,7 @@ public partial class WIELMResultDetailViewModel : ObservableRecipient, IAOCleanu
     {
         // A null or empty list returns null, so no empty group heading appears in the tree.
         NodeItem returnValue = null;
-        BitmapImage ImageMeldungsTyp = null;
+        ImageSource ImageMeldungsTyp = null;
         // The tooltip starts with the label and gets the type appended, for example
         // "Mitteilungstyp: Fehler".
         string NodeImageTooltipText = AOResource.TXT_Mitteilungstyp;
@@ -649,7 +650,7 @@ public partial class WIELMResultDetailViewModel : ObservableRecipient, IAOCleanu
         // This overload repeats the one above for NotificationType1. Both must be changed together
         // so the two message kinds look the same.
         NodeItem returnValue = null;
-        BitmapImage ImageMeldungsTyp = null;
+        ImageSource ImageMeldungsTyp = null;
         string NodeImageTooltipText = AOResource.TXT_Mitteilungstyp;
         try
         {

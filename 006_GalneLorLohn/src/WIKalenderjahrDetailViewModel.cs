@@ -252,7 +252,7 @@ public class WIKalenderjahrDetailViewModel : ObservableRecipient, IAOCleanup, ID
 
             MDataChanged = false;
             WeakReferenceMessenger.Default.Send(new SetOrAddInListUCKalenderjahrViewModelMessage(kalenderjahr,
-                MNeuModus ? MessageEnumListAction.AddToListTop : MessageEnumListAction.SetInList_mitRowCursor_and_unselectAllInList, true));
+                MNeuModus ? MessageEnumListAction.Add : MessageEnumListAction.Update, true));
             WeakReferenceMessenger.Default.Send(new CloseWIKalenderjahrDetailViewMessage(MessageEnumCloseAction.Close));
         }
         catch (Exception ex)

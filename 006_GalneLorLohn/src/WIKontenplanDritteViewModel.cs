@@ -230,7 +230,7 @@ namespace GalneLor.Lohn
 		{
 			// The window itself does not close here; it is expected to react to this message with
 			// the abbruch action.
-			Messenger.Send(new CloseWIKontenplanDritteViewMessage(AOMessage.MessageEnumCloseAction.abbruch));
+			Messenger.Send(new CloseWIKontenplanDritteViewMessage(MessageEnumCloseAction.Abbruch));
 		}
 
 		private void SetNurAnzeigen()

@@ -373,7 +373,7 @@ namespace GalneLor.Lohn
             NurAnzeigen = false;
             NurAnzeigenInvers = true;
             // Berechtigung für Auswahlmenü prüfen.
-            AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode vMitarbeiterBerechtigung = AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, (int)AAPMOSicherheitsGrBerechtigungsObj.ClasseCode.LohnMitarbeiter, 601000, 601010);
+            AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode vMitarbeiterBerechtigung = AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, (int)AAPMOSicherheitsGrBerechtigungsObj.SecurityObjects.Lohn, 601000, 601010);
             if (vMitarbeiterBerechtigung == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.AnzeigeGenerell)
             {
                 // The two flags are always set together and kept opposite for the bindings.

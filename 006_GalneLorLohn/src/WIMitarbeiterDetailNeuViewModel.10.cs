@@ -73,7 +73,7 @@ namespace GalneLor.Lohn
             {
                 // Edit replaces an existing entry and Add appends one. Any other ListAction value
                 // is ignored.
-                if (m.ListAction == MessageEnumListAction.Edit)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     // This handler is the only one that also passes the payroll client context
                     // carried in the message.
@@ -90,7 +90,7 @@ namespace GalneLor.Lohn
             // Message abholen, falls im Control eine Änderung stattgefunden hat.
             WeakReferenceMessenger.Default.Register<SetOrAddInListKindWIMitarbeiterDetailViewModelMessage>(this, (r, m) =>
             {
-                if (m.ListAction == MessageEnumListAction.Edit)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     SetMitarbeiterKindInListe(m.MitarbeiterKind);
                 }
@@ -105,7 +105,7 @@ namespace GalneLor.Lohn
             // Message abholen, falls im Control eine Änderung stattgefunden hat.
             WeakReferenceMessenger.Default.Register<SetOrAddInListAuszahlungWIMitarbeiterDetailViewModelMessage>(this, (r, m) =>
             {
-                if (m.ListAction == MessageEnumListAction.Edit)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     SetMitarbeiterAuszahlungInListe(m.MitarbeiterAuszahlung);
                 }
@@ -120,7 +120,7 @@ namespace GalneLor.Lohn
             // Message abholen, falls im Control eine Änderung stattgefunden hat.
             WeakReferenceMessenger.Default.Register<SetOrAddInListAufgabeWIMitarbeiterDetailViewModelMessage>(this, (r, m) =>
             {
-                if (m.ListAction == MessageEnumListAction.Edit)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     SetMitarbeiterAufgabeInListe(m.MitarbeiterAufgabe);
                 }
@@ -135,7 +135,7 @@ namespace GalneLor.Lohn
             // Message abholen, falls im Control eine Änderung stattgefunden hat.
             WeakReferenceMessenger.Default.Register<SetOrAddInListVorschussWIMitarbeiterDetailViewModelMessage>(this, (r, m) =>
             {
-                if (m.ListAction == MessageEnumListAction.Edit)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     SetMitarbeiterVorschussInListe(m.MitarbeiterVorschuss);
                 }
@@ -150,7 +150,7 @@ namespace GalneLor.Lohn
             // Message abholen, falls im Control eine Änderung stattgefunden hat.
             WeakReferenceMessenger.Default.Register<SetOrAddInListQSTWIMitarbeiterDetailViewModelMessage>(this, (r, m) =>
             {
-                if (m.ListAction == MessageEnumListAction.Edit)
+                if (m.ListAction == MessageEnumListAction.Update)
                 {
                     SetMitarbeiterQSTInListe(m.MitarbeiterQST);
                 }
@@ -244,7 +244,7 @@ namespace GalneLor.Lohn
                     stundenlektionenviewModel.StartMitarbeiterID = StartMitarbeiter.AMAMIMitarbeiterID;
                 }
 
-                ListPlz = ASYDBPlz.SelectAllFromListOrDB();
+                ListPlz = ASYDBPlz.SelectAllFromListOrDB(null);
 
                 // One context serves all lookups below and is disposed when loading ends.
                 using (AOMandantLohnContextCore ctx = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
@@ -486,7 +486,7 @@ namespace GalneLor.Lohn
                 // a half-loaded record.
                 MDataChanged = false;
                 // Aufrufenden Datensatz schliessen bei Fehler
-                Messenger.Send(new CloseWIMitarbeiterDetailNeuViewMessage(MessageEnumCloseAction.CloseViaCancelCommand));
+                Messenger.Send(new CloseWIMitarbeiterDetailNeuViewMessage(MessageEnumCloseAction.Abbruch));
             }
         }
     }

@@ -1172,13 +1172,13 @@ namespace GalneLor.Lohn
                                 {
                                     // Update/Änderung
 
-                                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCMitarbeiterstammViewModelMessage(Mitarbeiter, MessageEnumListAction.Update));
+                                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCMitarbeiterstammViewModelMessage(Mitarbeiter, MessageEnumListAction.Update, false));
                                 }
                                 else
                                 {
                                     // Insert/Neu
 
-                                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCMitarbeiterstammViewModelMessage(Mitarbeiter, MessageEnumListAction.InsertBottom));
+                                    WeakReferenceMessenger.Default.Send(new SetOrAddInListUCMitarbeiterstammViewModelMessage(Mitarbeiter, MessageEnumListAction.Add, false));
                                 }
                             }
 
@@ -1217,7 +1217,7 @@ namespace GalneLor.Lohn
                 if (sucessSozVersArbeitgeber)
                 {
                     WeakReferenceMessenger.Default.Send(new OnChangedLOAuszahlungenUCLohnAuszahlungMainViewModelMessage());
-                    Messenger.Send(new CloseWIMitarbeiterDetailNeuViewMessage(MessageEnumCloseAction.Ok));
+                    Messenger.Send(new CloseWIMitarbeiterDetailNeuViewMessage(MessageEnumCloseAction.Close));
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
+using static GalneLor.Global.AALGlobal;
 using GalneLor.Lohn.Auswertungen;
 using GalneLor.Model;
 using GalneLor.Resources.Resources;

@@ -544,7 +544,7 @@ namespace GalneLor.Lohn
                     // The surcharge is derived from the number of holiday days per year; without
                     // that input nothing is computed and the user is warned instead.
                     StdLohnFerienZuschlag =
-                        AOLOTools.CalcFerienzuschlagStundenlohn(FerientageProJahr);
+                        GalneLor.Utilities.AOLOTools.CalcFerienzuschlagStundenlohn(FerientageProJahr);
                 }
                 else
                 {

@@ -623,7 +623,7 @@ namespace GalneLor.Lohn
             {
                 if (pContextMandantLohn != null)
                 {
-                    QSTStammdatenSperren = AOLOTools.GetQSTStammdatenSperren(pContextMandantLohn, AALGlobal.GLLOKalenderJahr, 12, pQSTPlichtig, pListStrukQSTMitarbeiter);
+                    QSTStammdatenSperren = GalneLor.Utilities.AOLOTools.GetQSTStammdatenSperren(pContextMandantLohn, AALGlobal.GLLOKalenderJahr, 12, pQSTPlichtig, pListStrukQSTMitarbeiter);
                 }
                 else
                 {
@@ -634,7 +634,7 @@ namespace GalneLor.Lohn
                         // This branch passes the QSTPflichtig property rather than the
                         // pQSTPlichtig parameter, so the two branches can compute with different
                         // flags.
-                        QSTStammdatenSperren = AOLOTools.GetQSTStammdatenSperren(lContextMandantLohn, AALGlobal.GLLOKalenderJahr, 12, QSTPflichtig, pListStrukQSTMitarbeiter);
+                        QSTStammdatenSperren = GalneLor.Utilities.AOLOTools.GetQSTStammdatenSperren(lContextMandantLohn, AALGlobal.GLLOKalenderJahr, 12, QSTPflichtig, pListStrukQSTMitarbeiter);
                     }
                 }
                 

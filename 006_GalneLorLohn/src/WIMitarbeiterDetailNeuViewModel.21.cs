@@ -131,7 +131,7 @@ namespace GalneLor.Lohn
                             // The stored formula ID is split into the six "includes" switches of
                             // the hourly wage surcharges. For example, "holiday pay includes
                             // public holidays" is one of these switches.
-                            AALStrukStdLohnBerechnungsFlag flag = AOLOTools.SetStdLohnBerechnungsFlag(Mitarbeiter.AMAMIStdLohnBerechungsformelID);
+                            AALStrukStdLohnBerechnungsFlag flag = GalneLor.Utilities.AOLOTools.SetStdLohnBerechnungsFlag(Mitarbeiter.AMAMIStdLohnBerechungsformelID);
                             StdLohnFerienInklFeiertagAktiv = flag.StdLohnFerienInklFeiertagAktiv;
                             StdLohnFerienInkl13MonatslohnAktiv = flag.StdLohnFerienInkl13MonatslohnAktiv;
                             StdLohnFeiertagInklFerienAktiv = flag.StdLohnFeiertagInklFerienAktiv;

@@ -538,11 +538,11 @@ public partial class WIMitarbeiterDetailNeuViewModel : ObservableRecipient, IAOC
     }
     public int? AbteilungID
     {
-        get => _abteilungID;
+        get => _AbteilungID;
         set
         {
-            if (_abteilungID == value) return;
-            _abteilungID = value;
+            if (_AbteilungID == value) return;
+            _AbteilungID = value;
             OnPropertyChanged();
             MDataChanged = true;
 

@@ -622,7 +622,7 @@ namespace GalneLor.Lohn
         {
             // Only when the view was opened from the Mitarbeiterstamm is there a list to update,
             // so calls from any other caller are ignored entirely.
-            if (StartAufrufAus == AMAMOEnumAufrufMitarbeiterDetail.AusMitarbeiterstamm)
+            if (StartAufrufAus == AOLOTools.AMAMOEnumAufrufMitarbeiterDetail.AusMitarbeiterstamm)
             {
                 //Austrittsdatum setzen
                 LetzterAustritt = pLetzterAustritt;

@@ -691,11 +691,11 @@ public class WITransmitterMeldungenViewModel : ObservableRecipient, IAOCleanup
                   neu.Beschreibung = row.AMATKMBeschreibung;
                   // A source value other than Status or Result leaves Quelle at the default of
                   // AOTransStrukELMJobMeldung.
-                  if (row.AMATKMQuelle == (int)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterMeldungsQuelle.Status)
+                  if (row.AMATKMQuelle == (int)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Status)
                   {
                     neu.Quelle = "GetStatus";
                   }
-                  else if (row.AMATKMQuelle == (int)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterMeldungsQuelle.Result)
+                  else if (row.AMATKMQuelle == (int)AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Result)
                   {
                     neu.Quelle = "GetResult";
                   }

@@ -1216,8 +1216,8 @@ namespace GalneLor.Lohn.ELM.V4
                                 // An existing institution changes only while it is still in
                                 // processing. Once it is OK, Fehler or Ignoriert, later polls
                                 // leave it untouched.
-                                if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung && (
-                                    vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored
+                                if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung && (
+                                    vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored
                                     ))
                                 {
                                     // The query date is set before the state changes, so even a
@@ -1229,10 +1229,10 @@ namespace GalneLor.Lohn.ELM.V4
                                     // status query. The status stays InVerarbeitung.
                                     if (vWorkingStateMultiType.ItemElementName != ItemChoiceType2.Processing)
                                     {
-                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                         {
                                             ErrorResponseType vErrorResponse = (ErrorResponseType)vWorkingStateMultiType.Item;
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                             vJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                             vJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.DetailInformation;
 
@@ -1246,21 +1246,21 @@ namespace GalneLor.Lohn.ELM.V4
                                         }
                                         else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
                                         {
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                         }
-                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                         {
                                             SuccessResponseType vSuccessResponse = (SuccessResponseType)vWorkingStateMultiType.Item;
                                             vJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vSuccessResponse.ResponseState.Code);
                                             // The response state is kept to add its warning and
                                             // info messages once the row has been saved.
                                             vLastResponseState = vSuccessResponse.ResponseState;
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                                             // A successful status always leads to
                                             // FreigabeErforderlich for the result. The release
                                             // flags below decide whether the user has to release
                                             // it or only has to fetch it.
-                                            vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich;
+                                            vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich;
 
                                             // CompletionAndResult carries a release URL and a
                                             // deadline. Its presence marks the institution as one
@@ -1296,14 +1296,14 @@ namespace GalneLor.Lohn.ELM.V4
                                     AMADBLOTransmitterJobInstitution.Update(pContextMandantLohn, vJobInstitution, false);
                                     pContextMandantLohn.SaveChanges();
 
-                                    if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                    if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                     {
                                         // The source type marks these messages as coming from the
                                         // declaration answer. Messages from the result query use a
                                         // different source value.
                                         InsertInstitutionMeldung(vJobInstitution, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
-                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                     {
                                         InsertInstitutionMeldung(vJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
@@ -1314,7 +1314,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 // An institution not yet known is inserted for any of the four
                                 // states. This includes Processing, so that later polls find it
                                 // and can update it.
-                                if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
+                                if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
                                 {
                                     AMAMOLOTransmitterJobInstitution vTransmitterJobInstitution = new AMAMOLOTransmitterJobInstitution();
                                     vTransmitterJobInstitution.AMAKJJahr = pTransmitterJobKopf.AMAKJJahr;
@@ -1340,16 +1340,16 @@ namespace GalneLor.Lohn.ELM.V4
 
                                     if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
                                     {
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                     }
                                     else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing)
                                     {
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                                     }
-                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                     {
                                         ErrorResponseType vErrorResponse = (ErrorResponseType)vWorkingStateMultiType.Item;
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                         vTransmitterJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                         vTransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.DetailInformation;
 
@@ -1359,13 +1359,13 @@ namespace GalneLor.Lohn.ELM.V4
                                             vLastFaultState = vErrorResponse.FaultInformation.FaultState;
                                         }
                                     }
-                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                     {
                                         SuccessResponseType vSuccessResponse = (SuccessResponseType)vWorkingStateMultiType.Item;
                                         vTransmitterJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vSuccessResponse.ResponseState.Code);
                                         vLastResponseState = vSuccessResponse.ResponseState;
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
-                                        vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
+                                        vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich;
 
                                         if (vSuccessResponse.CompletionAndResult != null)
                                         {
@@ -1392,11 +1392,11 @@ namespace GalneLor.Lohn.ELM.V4
 
                                     if (vJobInstitutionNeu != null)
                                     {
-                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                         {
                                             InsertInstitutionMeldung(vJobInstitutionNeu, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                         }
-                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                         {
                                             InsertInstitutionMeldung(vJobInstitutionNeu, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                         }
@@ -1443,7 +1443,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 // The tax branches use a different choice enum. StateSuccess means
                                 // still in processing, StateError is an error, Success is
                                 // finished, and Error is stored as Ignoriert.
-                                if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung && (
+                                if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung && (
                                     vTaxWorkingState.ItemElementName == ItemChoiceType3.StateSuccess || vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError || vTaxWorkingState.ItemElementName == ItemChoiceType3.Success || vTaxWorkingState.ItemElementName == ItemChoiceType3.Error
                                     ))
                                 {
@@ -1456,7 +1456,7 @@ namespace GalneLor.Lohn.ELM.V4
                                         if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError)
                                         {
                                             ErrorResponseType vErrorResponse = (ErrorResponseType)vTaxWorkingState.Item;
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                             vJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                             vJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.EndUserInformation;
 
@@ -1468,18 +1468,18 @@ namespace GalneLor.Lohn.ELM.V4
                                         }
                                         else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
                                         {
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                         }
                                         else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Success)
                                         {
                                             TaxStateSuccessType vTaxResponse = (TaxStateSuccessType)vTaxWorkingState.Item;
                                             vJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vTaxResponse.ResponseState.Code);
                                             vLastResponseState = vTaxResponse.ResponseState;
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                                             // Tax offices skip the release step. Success sets the
                                             // result status straight to OK, and no result query
                                             // follows.
-                                            vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                                            vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
 
                                             // The casts to int assume the counts fit into the int
                                             // range. A larger value makes the cast throw and ends
@@ -1523,16 +1523,16 @@ namespace GalneLor.Lohn.ELM.V4
                                     // branch above.
                                     if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
                                     {
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                     }
                                     else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateSuccess)
                                     {
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                                     }
                                     else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError)
                                     {
                                         ErrorResponseType vErrorResponse = (ErrorResponseType)vTaxWorkingState.Item;
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                         vTransmitterJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                         vTransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.DetailInformation;
 
@@ -1547,8 +1547,8 @@ namespace GalneLor.Lohn.ELM.V4
                                         TaxStateSuccessType vTaxResponse = (TaxStateSuccessType)vTaxWorkingState.Item;
                                         vTransmitterJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vTaxResponse.ResponseState.Code);
                                         vLastResponseState = vTaxResponse.ResponseState;
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
-                                        vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
+                                        vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
 
                                         if (vTaxResponse.ProcessFinished != null)
                                         {
@@ -1612,8 +1612,8 @@ namespace GalneLor.Lohn.ELM.V4
 
                         if (vJobInstitution != null)
                         {
-                            if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung && (
-                                vWorkingStateType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateType.ItemElementName == ItemChoiceType2.ErrorResponse || vWorkingStateType.ItemElementName == ItemChoiceType2.SuccessResponse || vWorkingStateType.ItemElementName == ItemChoiceType2.Ignored
+                            if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung && (
+                                vWorkingStateType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateType.ItemElementName == ItemChoiceType2.Error || vWorkingStateType.ItemElementName == ItemChoiceType2.Success || vWorkingStateType.ItemElementName == ItemChoiceType2.Ignored
                                 ))
                             {
                                 // The statistics row follows the same rules as the social
@@ -1623,10 +1623,10 @@ namespace GalneLor.Lohn.ELM.V4
 
                                 if (vWorkingStateType.ItemElementName != ItemChoiceType2.Processing)
                                 {
-                                    if (vWorkingStateType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                    if (vWorkingStateType.ItemElementName == ItemChoiceType2.Error)
                                     {
                                         ErrorResponseType vErrorResponse = (ErrorResponseType)vWorkingStateType.Item;
-                                        vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                        vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                         vJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                         vJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.EndUserInformation;
 
@@ -1638,15 +1638,15 @@ namespace GalneLor.Lohn.ELM.V4
                                     }
                                     else if (vWorkingStateType.ItemElementName == ItemChoiceType2.Ignored)
                                     {
-                                        vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                        vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                     }
-                                    else if (vWorkingStateType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                    else if (vWorkingStateType.ItemElementName == ItemChoiceType2.Success)
                                     {
                                         SuccessResponseType vSuccessResponse = (SuccessResponseType)vWorkingStateType.Item;
                                         vJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vSuccessResponse.ResponseState.Code);
                                         vLastResponseState = vSuccessResponse.ResponseState;
-                                        vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
-                                        vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich;
+                                        vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
+                                        vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich;
 
                                         if (vSuccessResponse.CompletionAndResult != null)
                                         {
@@ -1669,11 +1669,11 @@ namespace GalneLor.Lohn.ELM.V4
                                 AMADBLOTransmitterJobInstitution.Update(pContextMandantLohn, vJobInstitution, false);
                                 pContextMandantLohn.SaveChanges();
 
-                                if (vWorkingStateType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                if (vWorkingStateType.ItemElementName == ItemChoiceType2.Success)
                                 {
                                     InsertInstitutionMeldung(vJobInstitution, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                 }
-                                else if (vWorkingStateType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                else if (vWorkingStateType.ItemElementName == ItemChoiceType2.Error)
                                 {
                                     InsertInstitutionMeldung(vJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                 }
@@ -1681,7 +1681,7 @@ namespace GalneLor.Lohn.ELM.V4
                         }
                         else
                         {
-                            if (vWorkingStateType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateType.ItemElementName == ItemChoiceType2.ErrorResponse || vWorkingStateType.ItemElementName == ItemChoiceType2.SuccessResponse || vWorkingStateType.ItemElementName == ItemChoiceType2.Ignored)
+                            if (vWorkingStateType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateType.ItemElementName == ItemChoiceType2.Error || vWorkingStateType.ItemElementName == ItemChoiceType2.Success || vWorkingStateType.ItemElementName == ItemChoiceType2.Ignored)
                             {
                                 AMAMOLOTransmitterJobInstitution vTransmitterJobInstitution = new AMAMOLOTransmitterJobInstitution();
                                 vTransmitterJobInstitution.AMAKJJahr = pTransmitterJobKopf.AMAKJJahr;
@@ -1694,16 +1694,16 @@ namespace GalneLor.Lohn.ELM.V4
 
                                 if (vWorkingStateType.ItemElementName == ItemChoiceType2.Ignored)
                                 {
-                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                 }
                                 else if (vWorkingStateType.ItemElementName == ItemChoiceType2.Processing)
                                 {
-                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                                 }
-                                else if (vWorkingStateType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                else if (vWorkingStateType.ItemElementName == ItemChoiceType2.Error)
                                 {
                                     ErrorResponseType vErrorResponse = (ErrorResponseType)vWorkingStateType.Item;
-                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                     vTransmitterJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                     vTransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.EndUserInformation;
 
@@ -1713,13 +1713,13 @@ namespace GalneLor.Lohn.ELM.V4
                                         vLastFaultState = vErrorResponse.FaultInformation.FaultState;
                                     }
                                 }
-                                else if (vWorkingStateType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                else if (vWorkingStateType.ItemElementName == ItemChoiceType2.Success)
                                 {
                                     SuccessResponseType vSuccessResponse = (SuccessResponseType)vWorkingStateType.Item;
                                     vTransmitterJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vSuccessResponse.ResponseState.Code);
                                     vLastResponseState = vSuccessResponse.ResponseState;
-                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
-                                    vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich;
+                                    vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
+                                    vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich;
 
                                     if (vSuccessResponse.CompletionAndResult != null)
                                     {
@@ -1743,11 +1743,11 @@ namespace GalneLor.Lohn.ELM.V4
 
                                 if (vJobInstitutionNeu != null)
                                 {
-                                    if (vWorkingStateType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                    if (vWorkingStateType.ItemElementName == ItemChoiceType2.Success)
                                     {
                                         InsertInstitutionMeldung(vJobInstitutionNeu, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
-                                    else if (vWorkingStateType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                    else if (vWorkingStateType.ItemElementName == ItemChoiceType2.Error)
                                     {
                                         InsertInstitutionMeldung(vJobInstitutionNeu, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
@@ -1794,18 +1794,18 @@ namespace GalneLor.Lohn.ELM.V4
                                 // The rules match the social insurance pass: existing rows change
                                 // only while InVerarbeitung, and unknown ones are inserted for any
                                 // of the four states.
-                                if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung && (
-                                    vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored
+                                if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung && (
+                                    vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored
                                     ))
                                 {
                                     vJobInstitution.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 
                                     if (vWorkingStateMultiType.ItemElementName != ItemChoiceType2.Processing)
                                     {
-                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                         {
                                             ErrorResponseType vErrorResponse = (ErrorResponseType)vWorkingStateMultiType.Item;
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                             vJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                             vJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.EndUserInformation;
 
@@ -1817,15 +1817,15 @@ namespace GalneLor.Lohn.ELM.V4
                                         }
                                         else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
                                         {
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                         }
-                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                         {
                                             SuccessResponseType vSuccessResponse = (SuccessResponseType)vWorkingStateMultiType.Item;
                                             vJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vSuccessResponse.ResponseState.Code);
                                             vLastResponseState = vSuccessResponse.ResponseState;
-                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
-                                            vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich;
+                                            vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
+                                            vJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich;
 
                                             if (vSuccessResponse.CompletionAndResult != null)
                                             {
@@ -1848,11 +1848,11 @@ namespace GalneLor.Lohn.ELM.V4
                                     AMADBLOTransmitterJobInstitution.Update(pContextMandantLohn, vJobInstitution, false);
                                     pContextMandantLohn.SaveChanges();
 
-                                    if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                    if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                     {
                                         InsertInstitutionMeldung(vJobInstitution, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
-                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                     {
                                         InsertInstitutionMeldung(vJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
@@ -1860,7 +1860,7 @@ namespace GalneLor.Lohn.ELM.V4
                             }
                             else
                             {
-                                if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
+                                if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success || vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
                                 {
                                     AMAMOLOTransmitterJobInstitution vTransmitterJobInstitution = new AMAMOLOTransmitterJobInstitution();
                                     vTransmitterJobInstitution.AMAKJJahr = pTransmitterJobKopf.AMAKJJahr;
@@ -1871,16 +1871,16 @@ namespace GalneLor.Lohn.ELM.V4
 
                                     if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Ignored)
                                     {
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                     }
                                     else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Processing)
                                     {
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                                     }
-                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                     {
                                         ErrorResponseType vErrorResponse = (ErrorResponseType)vWorkingStateMultiType.Item;
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                                         vTransmitterJobInstitution.AMATIFehlermeldung = vErrorResponse.EndUserInformation;
                                         vTransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorResponse.DetailInformation;
 
@@ -1890,13 +1890,13 @@ namespace GalneLor.Lohn.ELM.V4
                                             vLastFaultState = vErrorResponse.FaultInformation.FaultState;
                                         }
                                     }
-                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                    else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                     {
                                         SuccessResponseType vSuccessResponse = (SuccessResponseType)vWorkingStateMultiType.Item;
                                         vTransmitterJobInstitution.AMATIResponseFaultCode = AOUTools.EnumToDescription(vSuccessResponse.ResponseState.Code);
                                         vLastResponseState = vSuccessResponse.ResponseState;
-                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK;
-                                        vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich;
+                                        vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
+                                        vTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich;
 
                                         if (vSuccessResponse.CompletionAndResult != null)
                                         {
@@ -1920,11 +1920,11 @@ namespace GalneLor.Lohn.ELM.V4
 
                                     if (vJobInstitutionNeu != null)
                                     {
-                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.SuccessResponse)
+                                        if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Success)
                                         {
                                             InsertInstitutionMeldung(vJobInstitutionNeu, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                         }
-                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.ErrorResponse)
+                                        else if (vWorkingStateMultiType.ItemElementName == ItemChoiceType2.Error)
                                         {
                                             InsertInstitutionMeldung(vJobInstitutionNeu, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                         }
@@ -1989,15 +1989,15 @@ namespace GalneLor.Lohn.ELM.V4
                         // status value.
                         if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.NotSupported)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.NotSupported;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
                         else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.ResponseState)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
-                        else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.AHVAVSProcessing)
+                        else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.Processing)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                             AHVAVSProcessingType vAHVAVSProcessingType = (AHVAVSProcessingType)vAHVAVSSalaryResultType.Item;
                             if (vAHVAVSProcessingType != null && vAHVAVSProcessingType.ExpectedAvailabilitySpecified)
                             {
@@ -2007,7 +2007,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.Error)
                         {
                             ErrorResponseType vErrorType = (ErrorResponseType)vAHVAVSSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = vErrorType.EndUserInformation;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorType.DetailInformation;
 
@@ -2022,10 +2022,10 @@ namespace GalneLor.Lohn.ELM.V4
                                 InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.ResoultAntwostOderFehler);
                             }
                         }
-                        else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.AHVAVSSuccess)
+                        else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.Success)
                         {
                             AHVAVSSuccessType vAHVAVSSuccessType = (AHVAVSSuccessType)vAHVAVSSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                             // Only the AHV and withholding tax successes carry further data. For
                             // the other institutions, success only sets the status to OK.
                             VerarbeitungGetResultSuccessAHV(pContextMandantLohn, pTransmitterJobInstitution, vAHVAVSSuccessType);
@@ -2049,15 +2049,15 @@ namespace GalneLor.Lohn.ELM.V4
 
                         if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.NotSupported)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.NotSupported;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
                         else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.ResponseState)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
-                        else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.UVGLAAProcessing)
+                        else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.Processing)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                             UVGLAAProcessingType vUVGLAAProcessingType = (UVGLAAProcessingType)vUVGLAASalaryResultType.Item;
                             if (vUVGLAAProcessingType != null && vUVGLAAProcessingType.ExpectedAvailabilitySpecified)
                             {
@@ -2067,7 +2067,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.Error)
                         {
                             ErrorResponseType vErrorType = (ErrorResponseType)vUVGLAASalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = vErrorType.EndUserInformation;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorType.DetailInformation;
 
@@ -2079,9 +2079,9 @@ namespace GalneLor.Lohn.ELM.V4
                                 InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.ResoultAntwostOderFehler);
                             }
                         }
-                        else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.UVGLAASuccess)
+                        else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.Success)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                         }
                     }
                     else if (pSalaryResultType.Item.GetType() == typeof(UVGZLAACSalaryResultType) || pSalaryResultType.Item.GetType() == typeof(UVGZLAACReducedSalaryResultType))
@@ -2101,15 +2101,15 @@ namespace GalneLor.Lohn.ELM.V4
 
                         if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.NotSupported)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.NotSupported;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
                         else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.ResponseState)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
-                        else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.UVGZLAACProcessing)
+                        else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.Processing)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                             UVGZLAACProcessingType vUVGZLAACProcessingType = (UVGZLAACProcessingType)vUVGZLAACSalaryResultType.Item;
                             if (vUVGZLAACProcessingType != null && vUVGZLAACProcessingType.ExpectedAvailabilitySpecified)
                             {
@@ -2119,7 +2119,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.Error)
                         {
                             ErrorResponseType vErrorType = (ErrorResponseType)vUVGZLAACSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = vErrorType.EndUserInformation;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorType.DetailInformation;
 
@@ -2131,9 +2131,9 @@ namespace GalneLor.Lohn.ELM.V4
                                 InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.ResoultAntwostOderFehler);
                             }
                         }
-                        else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.UVGZLAACSuccess)
+                        else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.Success)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                         }
                     }
                     else if (pSalaryResultType.Item.GetType() == typeof(KTGAMCSalaryResultType) || pSalaryResultType.Item.GetType() == typeof(KTGAMCReducedSalaryResultType))
@@ -2153,15 +2153,15 @@ namespace GalneLor.Lohn.ELM.V4
 
                         if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.NotSupported)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.NotSupported;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
                         else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.ResponseState)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
-                        else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.KTGAMCProcessing)
+                        else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.Processing)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                             KTGAMCProcessingType vKTGAMCProcessingType = (KTGAMCProcessingType)vKTGAMCSalaryResultType.Item;
                             if (vKTGAMCProcessingType != null && vKTGAMCProcessingType.ExpectedAvailabilitySpecified)
                             {
@@ -2171,7 +2171,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.Error)
                         {
                             ErrorResponseType vErrorType = (ErrorResponseType)vKTGAMCSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = vErrorType.EndUserInformation;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorType.DetailInformation;
 
@@ -2183,9 +2183,9 @@ namespace GalneLor.Lohn.ELM.V4
                                 InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.ResoultAntwostOderFehler);
                             }
                         }
-                        else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.KTGAMCSuccess)
+                        else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.Success)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                         }
                     }
                     else if (pSalaryResultType.Item.GetType() == typeof(BVGLPPSalaryResultType) || pSalaryResultType.Item.GetType() == typeof(BVGLPPReducedSalaryResultType))
@@ -2222,15 +2222,15 @@ namespace GalneLor.Lohn.ELM.V4
 
                         if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.NotSupported)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.NotSupported;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
                         else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.ResponseState)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
-                        else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.FAKCAFProcessing)
+                        else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.Processing)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                             FAKCAFProcessingType vFAKCAFProcessingType = (FAKCAFProcessingType)vFAKCAFSalaryResultType.Item;
                             if (vFAKCAFProcessingType != null && vFAKCAFProcessingType.ExpectedAvailabilitySpecified)
                             {
@@ -2240,7 +2240,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.Error)
                         {
                             ErrorResponseType vErrorType = (ErrorResponseType)vFAKCAFSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = vErrorType.EndUserInformation;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorType.DetailInformation;
 
@@ -2252,9 +2252,9 @@ namespace GalneLor.Lohn.ELM.V4
                                 InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.ResoultAntwostOderFehler);
                             }
                         }
-                        else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.FAKCAFSuccess)
+                        else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.Success)
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                         }
                     }
                     else if (pSalaryResultType.Item.GetType() == typeof(StatisticSalaryResultType) || pSalaryResultType.Item.GetType() == typeof(StatisticReducedSalaryResultType))
@@ -2277,11 +2277,11 @@ namespace GalneLor.Lohn.ELM.V4
                         // derived type falls through every branch.
                         if (vStatisticSalaryResultType.Item.GetType() == typeof(ResultStateBaseType))
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
                         else if (vStatisticSalaryResultType.Item.GetType() == typeof(StatisticProcessingType))
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                             StatisticProcessingType vStatisticProcessingType = (StatisticProcessingType)vStatisticSalaryResultType.Item;
                             if (vStatisticProcessingType != null && vStatisticProcessingType.ExpectedAvailabilitySpecified)
                             {
@@ -2291,7 +2291,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vStatisticSalaryResultType.Item.GetType() == typeof(ErrorResponseType))
                         {
                             ErrorResponseType vErrorType = (ErrorResponseType)vStatisticSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = vErrorType.EndUserInformation;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorType.DetailInformation;
 
@@ -2304,7 +2304,7 @@ namespace GalneLor.Lohn.ELM.V4
                         }
                         else if (vStatisticSalaryResultType.Item.GetType() == typeof(StatisticSuccessType))
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                         }
                     }
                     else if (pSalaryResultType.Item.GetType() == typeof(TaxAtSourceSalaryResultType) || pSalaryResultType.Item.GetType() == typeof(TaxAtSourceReducedSalaryResultType))
@@ -2324,11 +2324,11 @@ namespace GalneLor.Lohn.ELM.V4
 
                         if (vTaxAtSourceSalaryResultType.Item.GetType() == typeof(TaxAtSourceMinimalResultStateType))
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
                         else if (vTaxAtSourceSalaryResultType.Item.GetType() == typeof(TaxAtSourceProcessingType))
                         {
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                             TaxAtSourceProcessingType vTaxAtSourceProcessingType = (TaxAtSourceProcessingType)vTaxAtSourceSalaryResultType.Item;
                             if (vTaxAtSourceProcessingType != null && vTaxAtSourceProcessingType.ExpectedAvailabilitySpecified)
                             {
@@ -2338,7 +2338,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vTaxAtSourceSalaryResultType.Item.GetType() == typeof(ErrorResponseType))
                         {
                             ErrorResponseType vErrorType = (ErrorResponseType)vTaxAtSourceSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = vErrorType.EndUserInformation;
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = vErrorType.DetailInformation;
 
@@ -2352,7 +2352,7 @@ namespace GalneLor.Lohn.ELM.V4
                         else if (vTaxAtSourceSalaryResultType.Item.GetType() == typeof(TaxAtSourceResultSuccessType))
                         {
                             TaxAtSourceResultSuccessType vTaxAtSourceResultSuccessType = (TaxAtSourceResultSuccessType)vTaxAtSourceSalaryResultType.Item;
-                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK;
+                            pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK;
                             // The person rows are written before the row update at the end of the
                             // method, through the same caller context.
                             VerarbeitungGetResultSuccessQST(pContextMandantLohn, pTransmitterJobInstitution, vTaxAtSourceResultSuccessType);
@@ -2416,7 +2416,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                     // The button reads "result query" only while the release is still pending.
                     // Every other state offers a repeated query instead.
-                    if (pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich)
+                    if (pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich)
                     {
                         pTransmitterJobInstitution.ResultatsabfrageButtonText = AOResource.BUT_Resultatsabfrage;
                     }
@@ -2603,7 +2603,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                 foreach (TaxAtSourceSalaryConsumerType vTaxAtSourceSalary in vTaxAtSourcePersonType.TaxAtSourceSalaries.ToList())
                                                 {
                                                     AMAMOLOTransmitterJobInstQSTResultPers mResultPersKanton = new AMAMOLOTransmitterJobInstQSTResultPers();
-                                                    mResultPersKanton = mResultPers.DeepClone();
+                                                    mResultPersKanton = mResultPers.DeepClone<AMAMOLOTransmitterJobInstQSTResultPers>();
 
                                                     mResultPersKanton.AMATRPQSTKanton = vTaxAtSourceSalary.TaxAtSourceCanton.ToString();
                                                     mResultPersKanton.AMATRPQSTGemeindeNr = vTaxAtSourceSalary.TaxAtSourceMunicipalityID;
@@ -2682,7 +2682,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                             // Each correction kind becomes its own row holding
                                                             // the count. Example: 2 reversals and 1 awaited
                                                             // correction give two rows, with counts 2 and 1.
-                                                            AMAMOLOTransmitterJobInstQSTResultPers mResultPersKantonKorrektur = mResultPersKanton.Clone();
+                                                            AMAMOLOTransmitterJobInstQSTResultPers mResultPersKantonKorrektur = mResultPersKanton.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
                                                             mResultPersKantonKorrektur.AMATRPAnzahlKorrekturen = vListReversalResultType.Count;
                                                             mResultPersKantonKorrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOElmQSTResultPersKorrektur.TypReversalResult;
                                                             vListInsert.Add(mResultPersKantonKorrektur);
@@ -2692,7 +2692,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                                                         if (vListAwaitCorrectionFromCompanyType != null && vListAwaitCorrectionFromCompanyType.Count > 0)
                                                         {
-                                                            AMAMOLOTransmitterJobInstQSTResultPers mResultPersKantonKorrektur = mResultPersKanton.Clone();
+                                                            AMAMOLOTransmitterJobInstQSTResultPers mResultPersKantonKorrektur = mResultPersKanton.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
                                                             mResultPersKantonKorrektur.AMATRPAnzahlKorrekturen = vListAwaitCorrectionFromCompanyType.Count;
                                                             mResultPersKantonKorrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOElmQSTResultPersKorrektur.TypAwaitCorrectionFromCompany;
                                                             vListInsert.Add(mResultPersKantonKorrektur);
@@ -2829,7 +2829,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                         // The same button text rule is applied as after a result query, so freshly
                         // loaded rows and updated rows look the same.
-                        if (mJI.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich)
+                        if (mJI.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich)
                         {
                             mAOTransmitterInstitution.ResultatsabfrageButtonText = AOResource.BUT_Resultatsabfrage;
                         }
@@ -2896,7 +2896,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 // One institution in ResponseStateErhalten is enough for the
                                 // "action needed" text. It takes precedence over every other
                                 // institution state.
-                                if (jobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten)
+                                if (jobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten)
                                 {
                                     vStatusmeldung = AOResource.TXT_TransmitterKopf_StatusMeldung05;
                                     vFehlerGef = true;
@@ -2910,7 +2910,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 {
                                     // Any result status other than OK gives the "not all finished"
                                     // text. Only when all are OK does the final text appear.
-                                    if (jobInstitution.AMATIGetResultVerarbeitungsStatus != (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK)
+                                    if (jobInstitution.AMATIGetResultVerarbeitungsStatus != (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK)
                                     {
                                         vFehlerGef = true;
                                         break;
@@ -2959,15 +2959,15 @@ namespace GalneLor.Lohn.ELM.V4
 
                     // The status query state is checked first. The result state is shown only once
                     // the status is OK.
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Ignoriert)
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert)
                     {
                         vGetStatusVerarbeitungsStatus = AOResource.TXT_Ignoriert;
                     }
-                    else if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.InVerarbeitung)
+                    else if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung)
                     {
                         vGetStatusVerarbeitungsStatus = AOResource.TXT_InVerarbeitung + " / " + AOResource.TXT_Erneute_Statusabfrage_Erforderlich;
                     }
-                    else if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.Fehler)
+                    else if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler)
                     {
                         vGetStatusVerarbeitungsStatus = AOResource.TXT_Fehler;
 
@@ -2976,13 +2976,13 @@ namespace GalneLor.Lohn.ELM.V4
                             vGetStatusVerarbeitungsStatus = vGetStatusVerarbeitungsStatus + " / " + pTransmitterJobInstitution.AMATIFehlermeldung;
                         }
                     }
-                    else if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK)
+                    else if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK)
                     {
-                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.NotSupported)
+                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported)
                         {
                             vGetStatusVerarbeitungsStatus = AOResource.TXT_Nicht_Unterstuetzt;
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich)
                         {
                             // A release deadline is shown as the date and a short time. With no
                             // deadline and no release required, the result query is shown as
@@ -3002,7 +3002,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 vGetStatusVerarbeitungsStatus = AOResource.TXT_Daten_erhalten + " / " + AOResource.TXT_Resultatsabfage_ausstehend;
                             }
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung)
                         {
                             if (pTransmitterJobInstitution.AMATIInVerarbeitungErwarteteVerfuegbarkeit != null)
                             {
@@ -3014,7 +3014,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 vGetStatusVerarbeitungsStatus = AOResource.TXT_InVerarbeitung;
                             }
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler)
                         {
                             vGetStatusVerarbeitungsStatus = AOResource.TXT_Fehler;
 
@@ -3023,7 +3023,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 vGetStatusVerarbeitungsStatus = vGetStatusVerarbeitungsStatus + " / " + pTransmitterJobInstitution.AMATIFehlermeldung;
                             }
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK)
                         {
                             // Withholding tax offices get an extra note, because only they deliver
                             // a settlement result that must be processed further.
@@ -3036,11 +3036,11 @@ namespace GalneLor.Lohn.ELM.V4
                                 vGetStatusVerarbeitungsStatus = AOResource.TXT_Verarbeitung_abgeschlossen;
                             }
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.SOAPFault)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.SOAPFault)
                         {
                             vGetStatusVerarbeitungsStatus = AOResource.TXT_Fehler + " (SOAP-Fault)";
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Ausnahme)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ausnahme)
                         {
                             vGetStatusVerarbeitungsStatus = AOResource.TXT_Ausnahme_Anwender_verzichtet_Resultatsabfrage;
                         }
@@ -3079,17 +3079,17 @@ namespace GalneLor.Lohn.ELM.V4
                     vGetStatusVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus;
                     vGetResultVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus;
 
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK)
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK)
                     {
                         // Release is offered after a response state, or when a release is required
                         // and the institution has the release flag. The result query button covers
                         // the other FreigabeErforderlich case, so the two buttons do not both
                         // appear for it.
-                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten)
+                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten)
                         {
                             vShowButton = true;
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich && pTransmitterJobInstitution.AMATIInstitutionMitFreigabe == true)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich && pTransmitterJobInstitution.AMATIInstitutionMitFreigabe == true)
                         {
                             vShowButton = true;
                         }
@@ -3129,13 +3129,13 @@ namespace GalneLor.Lohn.ELM.V4
                     vGetStatusVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus;
                     vGetResultVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus;
 
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK)
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK)
                     {
-                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.ResponseStateErhalten || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.InVerarbeitung || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.SOAPFault || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler)
+                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.SOAPFault || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler)
                         {
                             vShowButton = true;
                         }
-                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich && pTransmitterJobInstitution.AMATIInstitutionMitFreigabe == false)
+                        else if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich && pTransmitterJobInstitution.AMATIInstitutionMitFreigabe == false)
                         {
                             vShowButton = true;
                         }
@@ -3174,11 +3174,11 @@ namespace GalneLor.Lohn.ELM.V4
                     vGetStatusVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus;
                     vGetResultVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus;
 
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK)
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK)
                     {
                         // Waiving the result query is offered only after a failed query, whether a
                         // SOAP fault or an error.
-                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.SOAPFault || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.Fehler)
+                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.SOAPFault || vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler)
                         {
                             vShowButton = true;
                         }
@@ -3213,7 +3213,7 @@ namespace GalneLor.Lohn.ELM.V4
                     vGetStatusVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus;
                     vGetResultVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus;
 
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK && (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK) &&
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK && (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK) &&
                             (pTransmitterJobInstitution.AMATIAHVVersicherungsnachweisVorhanden == true))
                     {
                         vShowButton = true;
@@ -3249,7 +3249,7 @@ namespace GalneLor.Lohn.ELM.V4
                     // The withholding tax print uses the same proof flag. For these institutions
                     // the flag is set in VerarbeitungGetResultSuccessQST and means that person
                     // data arrived.
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK && (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK) &&
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK && (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK) &&
                             (pTransmitterJobInstitution.AMATIAHVVersicherungsnachweisVorhanden == true))
                     {
                         vShowButton = true;
@@ -3282,7 +3282,7 @@ namespace GalneLor.Lohn.ELM.V4
                     vGetStatusVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus;
                     vGetResultVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus;
 
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK && (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK))
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK && (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK))
                     {
                         // A separate context is opened for each call. Since this is evaluated once
                         // per row in the list, each withholding tax row costs a connection and two
@@ -3332,12 +3332,12 @@ namespace GalneLor.Lohn.ELM.V4
                     vGetStatusVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus;
                     vGetResultVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus;
 
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK)
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK)
                     {
                         // While a release is pending there is nothing to show yet. Every other
                         // state after a successful status, including errors, allows the result
                         // view.
-                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.FreigabeErforderlich)
+                        if (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.FreigabeErforderlich)
                         {
                             vShowButton = false;
                         }
@@ -3352,8 +3352,8 @@ namespace GalneLor.Lohn.ELM.V4
                     vGetStatusVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus;
                     vGetResultVerarbeitungsStatus_DB = pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus;
 
-                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetStatusVerarbeitungsVerarbeitungsStatus.OK && 
-                        (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumGetResultVerarbeitungsVerarbeitungsStatus.OK))
+                    if (vGetStatusVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK && 
+                        (vGetResultVerarbeitungsStatus_DB == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK))
                     {
                         vShowButton = true;
                     }

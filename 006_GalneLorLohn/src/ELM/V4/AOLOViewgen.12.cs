@@ -45,7 +45,7 @@ namespace GalneLor.Lohn.ELM.V4
 						// The first record of the year in the given list decides whether the
 						// previous December run is needed. This step only happens when the current
 						// period has exactly one run.
-						AALStrukTransELMQST qstFirst = pListEMAQST != null ? pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr ).FirstOrDefault() : null;
+						AALStrukTransELMQST qstFirst = pListEMAQST != null ? pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr ).FirstOrDefault() : null;
 
 						// For exit reason 320, the last run of the previous December is put at the
 						// front under the current year and period 0. This changes the loaded
@@ -74,7 +74,7 @@ namespace GalneLor.Lohn.ELM.V4
 					// from that run.
 					if( listAMAMOLOLohndatenMitarbeiter == null || listAMAMOLOLohndatenMitarbeiter.Count == 0 )
 					{
-						AALStrukTransELMQST qstLast = pListEMAQST != null ? pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr ).FirstOrDefault() : null;
+						AALStrukTransELMQST qstLast = pListEMAQST != null ? pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr ).FirstOrDefault() : null;
 
 						if( qstLast != null && qstLast.MitarbeiterQST != null && qstLast.MitarbeiterQST.AMAMQSTAustrittsGrund != 320 )
 						{
@@ -154,15 +154,15 @@ namespace GalneLor.Lohn.ELM.V4
 									objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.DenominationSpecified = true;
 
 									if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonfession == 1 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.reformedEvangelical;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.reformedEvangelical;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonfession == 2 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.romanCatholic;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.romanCatholic;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonfession == 3 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.christianCatholic;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.christianCatholic;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonfession == 4 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.jewishCommunity;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.jewishCommunity;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonfession == 5 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.otherOrNone;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.otherOrNone;
 								}
 
 								if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTBeschaeftigung > 0 )
@@ -170,9 +170,9 @@ namespace GalneLor.Lohn.ELM.V4
 									objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.EmploymentSpecified = true;
 
 									if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTBeschaeftigung == 1 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = GalneLor.Lohn.Version_4.EmploymentType.mainJob;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.mainJob;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTBeschaeftigung == 2 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = GalneLor.Lohn.Version_4.EmploymentType.sideJob;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.sideJob;
 								}
 
 								if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTWeitereBeschaeftigung > 0 )
@@ -194,11 +194,11 @@ namespace GalneLor.Lohn.ELM.V4
 								{
 									objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.ConcubinageSpecified = true;
 									if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonkubinat == 1 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = GalneLor.Lohn.Version_4.ConcubinageType.yes;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = Brirelio.Transmitter._20130514.Reference.ConcubinageType.yes;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonkubinat == 2 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = GalneLor.Lohn.Version_4.ConcubinageType.no;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = Brirelio.Transmitter._20130514.Reference.ConcubinageType.no;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTKonkubinat == 3 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = GalneLor.Lohn.Version_4.ConcubinageType.unknown;
+										objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = Brirelio.Transmitter._20130514.Reference.ConcubinageType.unknown;
 								}
 
 								// Marriage partner details are only written for civil status codes
@@ -270,15 +270,15 @@ namespace GalneLor.Lohn.ELM.V4
 										{
 											GalneLor.Lohn.Version_4.WorkOrCompensatoryType obj_Version_4_WorkOrCompensatoryType = new GalneLor.Lohn.Version_4.WorkOrCompensatoryType();
 
-											obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.Annuity;
+											obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.Annuity;
 
 											if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTPartnerBeschaeftigung > 0 )
 											{
 												obj_Version_4_WorkOrCompensatoryType.EmploymentSpecified = true;
 												if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTPartnerBeschaeftigung == 1 )
-													obj_Version_4_WorkOrCompensatoryType.Employment = GalneLor.Lohn.Version_4.EmploymentType.mainJob;
+													obj_Version_4_WorkOrCompensatoryType.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.mainJob;
 												else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTPartnerBeschaeftigung == 2 )
-													obj_Version_4_WorkOrCompensatoryType.Employment = GalneLor.Lohn.Version_4.EmploymentType.sideJob;
+													obj_Version_4_WorkOrCompensatoryType.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.sideJob;
 											}
 
 											// The partner's workplace canton is mapped to the
@@ -294,15 +294,15 @@ namespace GalneLor.Lohn.ELM.V4
 											}
 
 											if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTPartnerEinkommen == 1 )
-												obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.WorkOrCompensatory;
+												obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.WorkOrCompensatory;
 											else
-												obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.WorkOrCompensatoryAndAnnuity;
+												obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.WorkOrCompensatoryAndAnnuity;
 
 											obj_Version_4_MarriagePartnerType.Payment.Item = obj_Version_4_WorkOrCompensatoryType;
 										}
 										else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTPartnerEinkommen == 3 )
 										{
-											obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.Annuity;
+											obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.Annuity;
 											obj_Version_4_MarriagePartnerType.Payment.Item = new GalneLor.Lohn.Version_4.EmptyType1();
 										}
 									}
@@ -466,7 +466,7 @@ namespace GalneLor.Lohn.ELM.V4
 									_entspricht = true;
 								}
 								else if( pListEMAQST != null && 
-									pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr	 && 
+									pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr	 && 
 									                   w.AMAMQSTNewKantonCD == _itemQSTKanton.QSTKantonCD ).FirstOrDefault() != null )
 								{
 									//
@@ -523,19 +523,19 @@ namespace GalneLor.Lohn.ELM.V4
 										{
 											// Exit reasons 310 (not with category 100), 320 and
 											// 330 in this year's records turn on those messages.
-											if( pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr && w.MitarbeiterQST.AMAMQSTAustrittsGrund == 310 && w.MitarbeiterQST.AMAMQSTDeklarationsKategorie != 100 ).FirstOrDefault() != null )
+											if( pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr && w.MitarbeiterQST.AMAMQSTAustrittsGrund == 310 && w.MitarbeiterQST.AMAMQSTDeklarationsKategorie != 100 ).FirstOrDefault() != null )
 											{
 												_abgemeldet = true;
 											}
 
-											if( pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr && w.MitarbeiterQST.AMAMQSTAustrittsGrund == 320 ).FirstOrDefault() != null )
+											if( pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr && w.MitarbeiterQST.AMAMQSTAustrittsGrund == 320 ).FirstOrDefault() != null )
 											{
 												_abgemeldet = true;
 											}
 
 											if( _abgemeldet == false )
 											{
-												if( pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr && w.MitarbeiterQST.AMAMQSTAustrittsGrund == 330 ).FirstOrDefault() != null )
+												if( pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr && w.MitarbeiterQST.AMAMQSTAustrittsGrund == 330 ).FirstOrDefault() != null )
 												{
 													_abgemeldet = true;
 												}
@@ -545,7 +545,7 @@ namespace GalneLor.Lohn.ELM.V4
 								}
 								else if( pListEMAQST != null )
 								{
-									AALStrukTransELMQST qstFirst = pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr ).FirstOrDefault();
+									AALStrukTransELMQST qstFirst = pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr ).FirstOrDefault();
 
 									if( qstFirst != null && qstFirst.MitarbeiterQST != null )
 									{
@@ -600,7 +600,7 @@ namespace GalneLor.Lohn.ELM.V4
 									var qstEintragen = MonatsmeldungQSTEMAEintritt( pListEMAQST, pMitarbeiterID, _itemQSTKanton.QSTKantonCD );
 									if( qstEintragen != null )
 									{
-										if( qstEintragen.Reason == GalneLor.Lohn.Version_4.DeclarationCategoryReasonEntryType.cantonChange )
+										if( qstEintragen.Reason == Brirelio.Transmitter._20130514.Reference.DeclarationCategoryReasonEntryType.cantonChange )
 										{
 											if( objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.DeclarationCategory == null )
 												objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.DeclarationCategory = new GalneLor.Lohn.Version_4.DeclarationCategoryType();
@@ -617,7 +617,7 @@ namespace GalneLor.Lohn.ELM.V4
 									var qstAustragen = MonatsmeldungQSTEMAAustritt( pListEMAQST, pMitarbeiterID, _itemQSTKanton.QSTKantonCD );
 									if( qstAustragen != null )
 									{
-										if( qstAustragen.Reason == GalneLor.Lohn.Version_4.DeclarationCategoryReasonWithdrawalType.cantonChange )
+										if( qstAustragen.Reason == Brirelio.Transmitter._20130514.Reference.DeclarationCategoryReasonWithdrawalType.cantonChange )
 										{
 											if( objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.DeclarationCategory == null )
 												objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.DeclarationCategory = new GalneLor.Lohn.Version_4.DeclarationCategoryType();
@@ -716,23 +716,23 @@ namespace GalneLor.Lohn.ELM.V4
 								// category empty.
 								if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1 )
 								{
-									objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+									objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 									objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item			= _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTCode;
 								}
 								else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2 )
 								{
-									objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+									objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 									if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 2 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item		= GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item		= Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 3 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item		= GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item		= Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 									else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 1 )
-										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item		= GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item		= Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 								}
 								else if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3 )
 								{
-									objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+									objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 									if( !String.IsNullOrEmpty( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTOffeneKategorie ) )
 										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item		= _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST.AMAMQSTOffeneKategorie;
 								}
@@ -891,23 +891,23 @@ namespace GalneLor.Lohn.ELM.V4
 											// new category below.
 											if( itemQSTKorrektur.AMAQSQSTCodeKategorieTypAlt == 1 || itemQSTKorrektur.AMAQSQSTCodeKategorieTypAlt == 4 )
 											{
-												obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+												obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 												obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item				= itemQSTKorrektur.AMAQKQSTCodeAlt;
 											}
 											else if( itemQSTKorrektur.AMAQSQSTCodeKategorieTypAlt == 2 )
 											{
-												obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+												obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 												if( itemQSTKorrektur.AMAQKQSTVordefinierteKategorieAlt == 2 )
-													obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+													obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 												else if( itemQSTKorrektur.AMAQKQSTVordefinierteKategorieAlt == 3 )
-													obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+													obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 												else if( itemQSTKorrektur.AMAQKQSTVordefinierteKategorieAlt == 1 )
-													obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+													obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 											}
 											else if( itemQSTKorrektur.AMAQSQSTCodeKategorieTypAlt == 3 )
 											{
-												obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+												obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 
 												if( !String.IsNullOrEmpty( itemQSTKorrektur.AMAQKQSTOffeneKategorieAlt ) )
 													obj_Version_4_TaxAtSourceCorrectionOldType.TaxAtSourceCategory.Item	= itemQSTKorrektur.AMAQKQSTOffeneKategorieAlt;
@@ -1003,23 +1003,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 											if( itemQSTKorrektur.AMAQSQSTCodeKategorieTypNeu == 1 || itemQSTKorrektur.AMAQSQSTCodeKategorieTypNeu == 4 )
 											{
-												obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+												obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 												obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item				= itemQSTKorrektur.AMAQKQSTCodeNeu;
 											}
 											else if( itemQSTKorrektur.AMAQSQSTCodeKategorieTypNeu == 2 )
 											{
-												obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+												obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 												if( itemQSTKorrektur.AMAQKQSTVordefinierteKategorieNeu == 2 )
-													obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+													obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 												else if( itemQSTKorrektur.AMAQKQSTVordefinierteKategorieNeu == 3 )
-													obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+													obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 												else if( itemQSTKorrektur.AMAQKQSTVordefinierteKategorieNeu == 1 )
-													obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+													obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 											}
 											else if( itemQSTKorrektur.AMAQSQSTCodeKategorieTypNeu == 3 )
 											{
-												obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.ItemElementName	= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+												obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.ItemElementName	= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 
 												if( !String.IsNullOrEmpty( itemQSTKorrektur.AMAQKQSTOffeneKategorieNeu ) )
 													obj_Version_4_TaxAtSourceCorrectionNewType.TaxAtSourceCategory.Item	= itemQSTKorrektur.AMAQKQSTOffeneKategorieNeu;
@@ -1456,7 +1456,7 @@ namespace GalneLor.Lohn.ELM.V4
 															_neuQSTHistoryKorrektur.DatumVon = abrechnungsPeriode.AMAAPDatumVon;
 															_neuQSTHistoryKorrektur.DatumBis = abrechnungsPeriode.AMAAPDatumBis;
 
-															var mitarbeiterEinAustritt = AOLOTools.GetMitarbeiterEinAustritt(
+															var mitarbeiterEinAustritt = GalneLor.Utilities.AOLOTools.GetMitarbeiterEinAustritt(
 																null,
 																new AMAMOLOMitarbeiter() { AMAMIMitarbeiterID = pMitarbeiterID },
 																abrechnungsPeriode.AMAAPDatumVon.GetValueOrDefault() );
@@ -1571,23 +1571,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 													if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 1 )
 													{
-														_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+														_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 														_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTCode;
 													}
 													else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 2 )
 													{
-														_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+														_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 														if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 2 )
-															_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+															_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 														else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 3 )
-															_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+															_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 														else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 1 )
-															_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+															_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 													}
 													else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 3 )
 													{
-														_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+														_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 														_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTOffeneKategorie;
 													}
 													listHistory2.Add( _objhistory );
@@ -1613,23 +1613,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 														if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 1 )
 														{
-															_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+															_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 															_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTCode;
 														}
 														else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 2 )
 														{
-															_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+															_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 															if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 2 )
-																_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+																_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 															else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 3 )
-																_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+																_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 															else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 1 )
-																_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+																_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 														}
 														else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 3 )
 														{
-															_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+															_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 															_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTOffeneKategorie;
 														}
 
@@ -1670,23 +1670,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 												if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 1 )
 												{
-													_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+													_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 													_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTCode;
 												}
 												else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 2 )
 												{
-													_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+													_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 													if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 2 )
-														_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+														_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 													else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 3 )
-														_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+														_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 													else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 1 )
-														_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+														_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 												}
 												else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 3 )
 												{
-													_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+													_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 													_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTOffeneKategorie;
 												}
 
@@ -1709,23 +1709,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 											if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 1 )
 											{
-												_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+												_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 												_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTCode;
 											}
 											else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 2 )
 											{
-												_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+												_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 												if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 2 )
-													_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+													_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 												else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 3 )
-													_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+													_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 												else if( listAALStrukViewgenQSTHistorie[ i ].QSTVordefinierteKategorie == 1 )
-													_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+													_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 											}
 											else if( listAALStrukViewgenQSTHistorie[ i ].QSTCodeKategorieTyp == 3 )
 											{
-												_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+												_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 												_objhistory.TaxAtSourceCategory.Item = listAALStrukViewgenQSTHistorie[ i ].QSTOffeneKategorie;
 											}
 
@@ -2133,23 +2133,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 										if( qstMitarbeiterGueltig.AMAMQSTAbrechnungsverfahren == 1 )
 										{
-											itemQSTQSTHistroy.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+											itemQSTQSTHistroy.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 											itemQSTQSTHistroy.TaxAtSourceCategory.Item = qstMitarbeiterGueltig.AMAMQSTCode;
 										}
 										else if( qstMitarbeiterGueltig.AMAMQSTAbrechnungsverfahren == 2 )
 										{
-											itemQSTQSTHistroy.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+											itemQSTQSTHistroy.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 											if( qstMitarbeiterGueltig.AMAMQSTVordefinierteKategorie == 2 )
-												itemQSTQSTHistroy.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+												itemQSTQSTHistroy.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 											else if( qstMitarbeiterGueltig.AMAMQSTVordefinierteKategorie == 3 )
-												itemQSTQSTHistroy.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+												itemQSTQSTHistroy.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 											else if( qstMitarbeiterGueltig.AMAMQSTVordefinierteKategorie == 1 )
-												itemQSTQSTHistroy.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+												itemQSTQSTHistroy.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 										}
 										else if( qstMitarbeiterGueltig.AMAMQSTAbrechnungsverfahren == 3 )
 										{
-											itemQSTQSTHistroy.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+											itemQSTQSTHistroy.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 											if( !String.IsNullOrEmpty( qstMitarbeiterGueltig.AMAMQSTOffeneKategorie ) )
 												itemQSTQSTHistroy.TaxAtSourceCategory.Item = qstMitarbeiterGueltig.AMAMQSTOffeneKategorie;
 										}
@@ -2233,15 +2233,15 @@ namespace GalneLor.Lohn.ELM.V4
 											objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.DenominationSpecified = true;
 
 											if( item.MitarbeiterQST.AMAMQSTKonfession == 1 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.reformedEvangelical;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.reformedEvangelical;
 											else if( item.MitarbeiterQST.AMAMQSTKonfession == 2 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.romanCatholic;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.romanCatholic;
 											else if( item.MitarbeiterQST.AMAMQSTKonfession == 3 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.christianCatholic;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.christianCatholic;
 											else if( item.MitarbeiterQST.AMAMQSTKonfession == 4 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.jewishCommunity;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.jewishCommunity;
 											else if( item.MitarbeiterQST.AMAMQSTKonfession == 5 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = GalneLor.Lohn.Version_4.DenominationType.otherOrNone;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Denomination = Brirelio.Transmitter._20130514.Reference.DenominationType.otherOrNone;
 										}
 
 										if( item.MitarbeiterQST.AMAMQSTBeschaeftigung > 0 )
@@ -2249,9 +2249,9 @@ namespace GalneLor.Lohn.ELM.V4
 											objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.EmploymentSpecified = true;
 
 											if( item.MitarbeiterQST.AMAMQSTBeschaeftigung == 1 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = GalneLor.Lohn.Version_4.EmploymentType.mainJob;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.mainJob;
 											else if( item.MitarbeiterQST.AMAMQSTBeschaeftigung == 2 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = GalneLor.Lohn.Version_4.EmploymentType.sideJob;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.sideJob;
 										}
 
 										if( item.MitarbeiterQST.AMAMQSTWeitereBeschaeftigung > 0 )
@@ -2273,11 +2273,11 @@ namespace GalneLor.Lohn.ELM.V4
 										{
 											objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.ConcubinageSpecified = true;
 											if( item.MitarbeiterQST.AMAMQSTKonkubinat == 1 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = GalneLor.Lohn.Version_4.ConcubinageType.yes;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = Brirelio.Transmitter._20130514.Reference.ConcubinageType.yes;
 											else if( item.MitarbeiterQST.AMAMQSTKonkubinat == 2 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = GalneLor.Lohn.Version_4.ConcubinageType.no;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = Brirelio.Transmitter._20130514.Reference.ConcubinageType.no;
 											else if( item.MitarbeiterQST.AMAMQSTKonkubinat == 3 )
-												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = GalneLor.Lohn.Version_4.ConcubinageType.unknown;
+												objGalneLor_Lohn_Version_4_TaxAtSourceSalaryType.AdditionalParticulars.Concubinage = Brirelio.Transmitter._20130514.Reference.ConcubinageType.unknown;
 										}
 
 										if( item.MitarbeiterQST.AMAMQSTZivilstand == 3 || item.MitarbeiterQST.AMAMQSTZivilstand == 7 )
@@ -2334,15 +2334,15 @@ namespace GalneLor.Lohn.ELM.V4
 												{
 													GalneLor.Lohn.Version_4.WorkOrCompensatoryType obj_Version_4_WorkOrCompensatoryType = new GalneLor.Lohn.Version_4.WorkOrCompensatoryType();
 
-													obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.Annuity;
+													obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.Annuity;
 
 													if( item.MitarbeiterQST.AMAMQSTPartnerBeschaeftigung > 0 )
 													{
 														obj_Version_4_WorkOrCompensatoryType.EmploymentSpecified = true;
 														if( item.MitarbeiterQST.AMAMQSTPartnerBeschaeftigung == 1 )
-															obj_Version_4_WorkOrCompensatoryType.Employment = GalneLor.Lohn.Version_4.EmploymentType.mainJob;
+															obj_Version_4_WorkOrCompensatoryType.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.mainJob;
 														else if( item.MitarbeiterQST.AMAMQSTPartnerBeschaeftigung == 2 )
-															obj_Version_4_WorkOrCompensatoryType.Employment = GalneLor.Lohn.Version_4.EmploymentType.sideJob;
+															obj_Version_4_WorkOrCompensatoryType.Employment = Brirelio.Transmitter._20130514.Reference.EmploymentType.sideJob;
 													}
 
 													obj_Version_4_WorkOrCompensatoryType.Workplace = GetKanton( item.MitarbeiterQST.AMAMQSTPartnerArbeitsortkantonCD );
@@ -2355,15 +2355,15 @@ namespace GalneLor.Lohn.ELM.V4
 													}
 
 													if( item.MitarbeiterQST.AMAMQSTPartnerEinkommen == 1 )
-														obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.WorkOrCompensatory;
+														obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.WorkOrCompensatory;
 													else
-														obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.WorkOrCompensatoryAndAnnuity;
+														obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.WorkOrCompensatoryAndAnnuity;
 
 													obj_Version_4_MarriagePartnerType.Payment.Item = obj_Version_4_WorkOrCompensatoryType;
 												}
 												else if( item.MitarbeiterQST.AMAMQSTPartnerEinkommen == 3 )
 												{
-													obj_Version_4_MarriagePartnerType.Payment.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType.Annuity;
+													obj_Version_4_MarriagePartnerType.Payment.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType.Annuity;
 													obj_Version_4_MarriagePartnerType.Payment.Item = new GalneLor.Lohn.Version_4.EmptyType1();
 												}
 											}
@@ -2470,7 +2470,7 @@ namespace GalneLor.Lohn.ELM.V4
 										// The records are sorted newest first. So Last() is the
 										// oldest record and the one before it the second oldest,
 										// not the current and previous ones.
-										List<AALStrukTransELMQST> _qstValues = new List<AALStrukTransELMQST>( pListEMAQST.Where( w => w.AMAMQJJahr == pKalenderJahr ).
+										List<AALStrukTransELMQST> _qstValues = new List<AALStrukTransELMQST>( pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr ).
 																OrderByDescending( o => o.MitarbeiterQST.AMAMQJJahr ).
 																ThenByDescending( o => o.MitarbeiterQST.AMAMQPeriodeID ).
 																ThenByDescending( o => o.MitarbeiterQST.AMAMQQSTID ) );
@@ -2486,7 +2486,7 @@ namespace GalneLor.Lohn.ELM.V4
 										var qstEintragen = MonatsmeldungQSTEMAEintritt( pListEMAQST, pMitarbeiterID, _itemMitarbeiterQSTKanton.Key );
 										if( qstEintragen != null )
 										{
-											if( qstEintragen.Reason == GalneLor.Lohn.Version_4.DeclarationCategoryReasonEntryType.cantonChange )
+											if( qstEintragen.Reason == Brirelio.Transmitter._20130514.Reference.DeclarationCategoryReasonEntryType.cantonChange )
 											{
 												// An entry because of a canton change is only added
 												// to the oldest record's canton. A withdrawal
@@ -2510,7 +2510,7 @@ namespace GalneLor.Lohn.ELM.V4
 										var qstAustragen = MonatsmeldungQSTEMAAustritt( pListEMAQST, pMitarbeiterID, _itemMitarbeiterQSTKanton.Key );
 										if( qstAustragen != null )
 										{
-											if( qstAustragen.Reason == GalneLor.Lohn.Version_4.DeclarationCategoryReasonWithdrawalType.cantonChange )
+											if( qstAustragen.Reason == Brirelio.Transmitter._20130514.Reference.DeclarationCategoryReasonWithdrawalType.cantonChange )
 											{
 												if( (item.QSTKantonCD == kantonCDPrevious) )
 												{
@@ -2600,23 +2600,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 									if( item.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1 )
 									{
-										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName			= GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName			= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item					= item.MitarbeiterQST.AMAMQSTCode;
 									}
 									else if( item.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2 )
 									{
-										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName			= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName			= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 										if( item.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 2 )
-											objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item				= GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+											objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item				= Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 										else if( item.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 3 )
-											objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item				= GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+											objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item				= Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 										else if( item.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 1 )
-											objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item				= GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+											objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item				= Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 									}
 									else if( item.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3 )
 									{
-										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName			= GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+										objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.ItemElementName			= Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 										if( !String.IsNullOrEmpty( item.MitarbeiterQST.AMAMQSTOffeneKategorie ) )
 											objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.TaxAtSourceCategory.Item				= item.MitarbeiterQST.AMAMQSTOffeneKategorie;
 									}
@@ -2670,23 +2670,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 									if( item.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1 )
 									{
-										_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+										_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 										_objhistory.TaxAtSourceCategory.Item = item.MitarbeiterQST.AMAMQSTCode;
 									}
 									else if( item.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2 )
 									{
-										_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+										_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 										if( item.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 2 )
-											_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+											_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 										else if( item.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 3 )
-											_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+											_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 										else if( item.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 1 )
-											_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+											_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 									}
 									else if( item.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3 )
 									{
-										_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+										_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 										if( !String.IsNullOrEmpty( item.MitarbeiterQST.AMAMQSTOffeneKategorie ) )
 											_objhistory.TaxAtSourceCategory.Item = item.MitarbeiterQST.AMAMQSTOffeneKategorie;
 									}
@@ -2765,23 +2765,23 @@ namespace GalneLor.Lohn.ELM.V4
 
 												if( qstMitarbeiterGueltig.AMAMQSTAbrechnungsverfahren == 1 )
 												{
-													_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.TaxAtSourceCode;
+													_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.TaxAtSourceCode;
 													_objhistory.TaxAtSourceCategory.Item = qstMitarbeiterGueltig.AMAMQSTCode;
 												}
 												else if( qstMitarbeiterGueltig.AMAMQSTAbrechnungsverfahren == 2 )
 												{
-													_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryPredefined;
+													_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryPredefined;
 
 													if( qstMitarbeiterGueltig.AMAMQSTVordefinierteKategorie == 2 )
-														_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
+														_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad;
 													else if( qstMitarbeiterGueltig.AMAMQSTVordefinierteKategorie == 3 )
-														_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
+														_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.monetaryValuesServicesResidingAbroad;
 													else if( qstMitarbeiterGueltig.AMAMQSTVordefinierteKategorie == 1 )
-														_objhistory.TaxAtSourceCategory.Item = GalneLor.Lohn.Version_4.CategoryPredefinedType.specialAgreement;
+														_objhistory.TaxAtSourceCategory.Item = Brirelio.Transmitter._20130514.Reference.CategoryPredefinedType.specialAgreement;
 												}
 												else if( qstMitarbeiterGueltig.AMAMQSTAbrechnungsverfahren == 3 )
 												{
-													_objhistory.TaxAtSourceCategory.ItemElementName = GalneLor.Lohn.Version_4.ItemChoiceType1.CategoryOpen;
+													_objhistory.TaxAtSourceCategory.ItemElementName = Brirelio.Transmitter._20130514.Reference.ItemChoiceType1.CategoryOpen;
 													if( !String.IsNullOrEmpty( qstMitarbeiterGueltig.AMAMQSTOffeneKategorie ) )
 														_objhistory.TaxAtSourceCategory.Item = qstMitarbeiterGueltig.AMAMQSTOffeneKategorie;
 												}

@@ -1,6 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Lohn.Version_4;
+using Brirelio.Transmitter._20130514.Reference;
 using GalneLor.Model;
 using System;
 using System.Collections.Generic;

@@ -162,10 +162,10 @@ namespace GalneLor.Lohn.ELM.V4
 
                                     if (_uvgSalary.UVGLAAContributorySalary != 0)
                                     {
-                                        // gendertype.Item0 feeds the female totals. Every other
+                                        // SexType.F feeds the female totals. Every other
                                         // value, including unset ones, is counted as male. The
                                         // same split is used in every section below.
-                                        if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                        if (_itemStaff.Particulars.Sex == SexType.F)
                                         {
                                             if (_uvgSalary.UVGLAACode.Substring(1, 1) == "1" || _uvgSalary.UVGLAACode.Substring(1, 1) == "2")
                                             {
@@ -256,7 +256,7 @@ namespace GalneLor.Lohn.ELM.V4
                                         _tmpBranchTotals.MaleTotals.NBUBUANPAPTotal = decimal.Parse(AOUTools.GetNullString());
                                         _tmpBranchTotals.MaleTotals.BUAPTotal = decimal.Parse(AOUTools.GetNullString());
 
-                                        if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                        if (_itemStaff.Particulars.Sex == SexType.F)
                                         {
                                             if (_uvgSalary.UVGLAACode.Substring(1, 1) == "1" || _uvgSalary.UVGLAACode.Substring(1, 1) == "2")
                                             {
@@ -291,7 +291,7 @@ namespace GalneLor.Lohn.ELM.V4
                                     {
                                         if (_uvgSalary.UVGLAAContributorySalary != 0)
                                         {
-                                            if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                            if (_itemStaff.Particulars.Sex == SexType.F)
                                             {
                                                 if (_uvgSalary.UVGLAACode.Substring(1, 1) == "1" || _uvgSalary.UVGLAACode.Substring(1, 1) == "2")
                                                 {
@@ -356,7 +356,7 @@ namespace GalneLor.Lohn.ELM.V4
                                     // follows the same pattern.
                                     _tmpCategoryTotal.CategoryCode = _uvgzSalary.UVGZLAACCode;
 
-                                    if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                    if (_itemStaff.Particulars.Sex == SexType.F)
                                     {
                                         _tmpCategoryTotal.FemaleTotal = AOUTools.FormatDecimal2(_uvgzSalary.UVGZLAACContributorySalary);
                                     }
@@ -389,7 +389,7 @@ namespace GalneLor.Lohn.ELM.V4
                                         _tmpCategoryTotals.MaleTotal = decimal.Parse(AOUTools.GetNullString());
                                         _tmpCategoryTotals.CategoryCode = _uvgzSalary.UVGZLAACCode;
 
-                                        if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                        if (_itemStaff.Particulars.Sex == SexType.F)
                                         {
                                             _tmpCategoryTotals.FemaleTotal = AOUTools.FormatDecimal2(_uvgzSalary.UVGZLAACContributorySalary);
                                         }
@@ -410,7 +410,7 @@ namespace GalneLor.Lohn.ELM.V4
                                         // category. Adding them would not change any total.
                                         if (_uvgzSalary.UVGZLAACContributorySalary != 0)
                                         {
-                                            if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                            if (_itemStaff.Particulars.Sex == SexType.F)
                                             {
                                                 _listCategoriesTotals[_tmpCategoryTotalIndex].FemaleTotal = AOUTools.FormatDecimal2(_listCategoriesTotals[_tmpCategoryTotalIndex].FemaleTotal + _uvgzSalary.UVGZLAACContributorySalary);
                                             }
@@ -454,7 +454,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                                     _tmpCategoryTotal.CategoryCode = _ktgSalary.KTGAMCCode;
 
-                                    if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                    if (_itemStaff.Particulars.Sex == SexType.F)
                                     {
                                         _tmpCategoryTotal.FemaleTotal = AOUTools.FormatDecimal2(_ktgSalary.KTGAMCContributorySalary);
                                     }
@@ -485,7 +485,7 @@ namespace GalneLor.Lohn.ELM.V4
                                         _tmpCategoryTotals.MaleTotal = decimal.Parse(AOUTools.GetNullString());
                                         _tmpCategoryTotals.CategoryCode = _ktgSalary.KTGAMCCode;
 
-                                        if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                        if (_itemStaff.Particulars.Sex == SexType.F)
                                         {
                                             _tmpCategoryTotals.FemaleTotal = AOUTools.FormatDecimal2(_ktgSalary.KTGAMCContributorySalary);
                                         }
@@ -504,7 +504,7 @@ namespace GalneLor.Lohn.ELM.V4
                                     {
                                         if (_ktgSalary.KTGAMCContributorySalary != 0)
                                         {
-                                            if (_itemStaff.Particulars.Sex == gendertype.Item0)
+                                            if (_itemStaff.Particulars.Sex == SexType.F)
                                             {
                                                 _listCategoriesTotals[_tmpCategoryTotalIndex].FemaleTotal = AOUTools.FormatDecimal2(_listCategoriesTotals[_tmpCategoryTotalIndex].FemaleTotal + _ktgSalary.KTGAMCContributorySalary);
                                             }
@@ -788,7 +788,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                             // correction for a month that is already present
                                                             // adds to that entry, so each month appears at most
                                                             // once per institution.
-                                                            int _tmpTotalCorrectionIndex = _tmpTotalIndex.CorrectionMonth.FindIndex(x => x.Month == _itemQSTKorrektur.Month);
+                                                            int _tmpTotalCorrectionIndex = Array.FindIndex(_tmpTotalIndex.CorrectionMonth, x => x.Month == _itemQSTKorrektur.Month);
 
                                                             if (_tmpTotalCorrectionIndex < 0)
                                                             {
@@ -829,7 +829,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                                                         if (_tmpTotalIndex.CorrectionMonth != null)
                                                         {
-                                                            int _tmpTotalCorrectionIndex = _tmpTotalIndex.CorrectionMonth.FindIndex(x => x.Month == _itemQSTKorrekturBestaetigung.Month);
+                                                            int _tmpTotalCorrectionIndex = Array.FindIndex(_tmpTotalIndex.CorrectionMonth, x => x.Month == _itemQSTKorrekturBestaetigung.Month);
 
                                                             if (_tmpTotalCorrectionIndex < 0)
                                                             {
@@ -919,7 +919,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                                                         if (_QSTTotalsList[_tmpTotalsIndex].CorrectionMonth != null)
                                                         {
-                                                            int _tmpTotalCorrectionIndex = _QSTTotalsList[_tmpTotalsIndex].CorrectionMonth.FindIndex(x => x.Month == _itemQSTKorrektur.Month);
+                                                            int _tmpTotalCorrectionIndex = Array.FindIndex(_QSTTotalsList[_tmpTotalsIndex].CorrectionMonth, x => x.Month == _itemQSTKorrektur.Month);
 
                                                             if (_tmpTotalCorrectionIndex < 0)
                                                             {
@@ -957,7 +957,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                                                         if (_QSTTotalsList[_tmpTotalsIndex].CorrectionMonth != null)
                                                         {
-                                                            int _tmpTotalCorrectionIndex = _QSTTotalsList[_tmpTotalsIndex].CorrectionMonth.FindIndex(x => x.Month == _itemQSTKorrekturBestaetigung.Month);
+                                                            int _tmpTotalCorrectionIndex = Array.FindIndex(_QSTTotalsList[_tmpTotalsIndex].CorrectionMonth, x => x.Month == _itemQSTKorrekturBestaetigung.Month);
 
                                                             if (_tmpTotalCorrectionIndex < 0)
                                                             {

@@ -83,7 +83,7 @@ namespace GalneLor.Lohn.ELM.V4
                                             // and 1 May to 31 December. Both parts are marked as
                                             // pension periods so their wages are summed by month
                                             // range.
-                                            _MitarbeiterEinAustritt = austritt.DeepClone();
+                                            _MitarbeiterEinAustritt = austritt.DeepClone<AMAMOLOMitarbeiterEinAustritt>();
                                             _MitarbeiterEinAustritt.AMAAEDatumEintritt = trkAHVPflichtigkeit.AHVALVRenteAbDatum.GetValueOrDefault();
                                             austritt.AMAAEDatumAustritt = trkAHVPflichtigkeit.AHVALVRenteAbDatum.GetValueOrDefault().AddDays(-1);
                                             austritt.Rente = true;
@@ -424,7 +424,7 @@ namespace GalneLor.Lohn.ELM.V4
                 {
                     // At most one registration and one deregistration are used per employee,
                     // whatever the number of insurances.
-                    AALStrukTransELMAHV _transELMAnmeldung = lstMitarbeiterELM.Where(w => w.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Anmeldung).FirstOrDefault();
+                    AALStrukTransELMAHV _transELMAnmeldung = lstMitarbeiterELM.Where(w => w.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Eintritt).FirstOrDefault();
                     if (_transELMAnmeldung != null)
                     {
                         if (lstMitarbeiterELMAHV == null)
@@ -435,7 +435,7 @@ namespace GalneLor.Lohn.ELM.V4
                         lstMitarbeiterELMAHV.Add(_transELMAnmeldung);
                     }
 
-                    AALStrukTransELMAHV _transELMAbmeldung = lstMitarbeiterELM.Where(w => w.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Abmeldung).FirstOrDefault();
+                    AALStrukTransELMAHV _transELMAbmeldung = lstMitarbeiterELM.Where(w => w.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Austritt).FirstOrDefault();
                     if (_transELMAbmeldung != null)
                     {
                         if (lstMitarbeiterELMAHV == null)
@@ -510,7 +510,7 @@ namespace GalneLor.Lohn.ELM.V4
 
 
                                         //Anmeldung
-                                        if (_transELM.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Anmeldung)
+                                        if (_transELM.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Eintritt)
                                         {
                                             if (!blnExists)
                                             {
@@ -527,7 +527,7 @@ namespace GalneLor.Lohn.ELM.V4
                                             }
                                         }
                                         //Abmeldung
-                                        else if (_transELM.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Abmeldung)
+                                        else if (_transELM.ELMAHVTyp == AALStrukTransELMAHV.AALEnumTransELMAHVTyp.Austritt)
                                         {
                                             if (!blnExists)
                                             {

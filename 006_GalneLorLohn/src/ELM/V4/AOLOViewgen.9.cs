@@ -349,7 +349,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                                         // Any value other than m, including an unset one, is
                                         // reported as F.
-                                        if (maKind.AMAMKGeschlecht == (int)AMAMOLOMitarbeiterKind.AMAMOEnumGeschlecht.m)
+                                        if (maKind.AMAMKGeschlecht == (int)AMAMOLOMitarbeiterKind.AMAMOEnumGeschlecht.Maennlich)
                                         {
                                             kind.Sex = GalneLor.Lohn.Version_4.SexType.M;
                                             kind.SexSpecified = true;

@@ -1223,7 +1223,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 							if (tIns != null)
 							{
 								//nur wenn ein Finaler-Status da ist.
-								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung
+								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
 									&& (item.ItemElementName == ItemChoiceType9.SuccessResponse
 									|| item.ItemElementName == ItemChoiceType9.ErrorResponse
 									|| item.ItemElementName == ItemChoiceType9.AttachmentRequest
@@ -1237,7 +1237,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 										if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
 										{
 											ErrorResponseType errResponse = (ErrorResponseType)item.Item;
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 											tIns.AMATIFehlermeldung = errResponse.EndUserInformation;
 											tIns.AMATIFehlermeldungDetail = errResponse.DetailInformation;
 											if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1248,15 +1248,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 										}
 										else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
 										{
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 										}
 										else if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
 										{
 											SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 											tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 											succ = succResponse.ResponseState;
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
-											tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
+											tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt;
 											if (succResponse.CompletionAndResult != null)
 											{
 												tIns.AMATIFreigabeKey = succResponse.CompletionAndResult.Credentials.Key;
@@ -1332,16 +1332,16 @@ namespace GalneLor.Lohn.ELM.V5_1
 									tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 									if (item.ItemElementName == ItemChoiceType9.ProcessingResponse)
 									{
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 									}
 									else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
 									{
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
 									else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)item.Item;
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 										tInsNeu.AMATIFehlermeldung = errResponse.EndUserInformation;
 										tInsNeu.AMATIFehlermeldungDetail = errResponse.DetailInformation;
 										if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1355,8 +1355,8 @@ namespace GalneLor.Lohn.ELM.V5_1
 										SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 										tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 										succ = succResponse.ResponseState;
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
-										tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
+										tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt;
 										if (succResponse.CompletionAndResult != null)
 										{
 											tInsNeu.AMATIFreigabeKey = succResponse.CompletionAndResult.Credentials.Key;
@@ -1437,7 +1437,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 							if (tIns != null)
 							{
 								//nur wenn ein Finaler-Status da ist.
-								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung
+								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
 									&& (item.ItemElementName == ItemChoiceType10.SuccessResponse
 									|| item.ItemElementName == ItemChoiceType10.ErrorResponse
 									|| item.ItemElementName == ItemChoiceType10.AttachmentRequest
@@ -1451,7 +1451,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 										if (item.ItemElementName == ItemChoiceType10.ErrorResponse)
 										{
 											ErrorResponseType errResponse = (ErrorResponseType)item.Item;
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 											tIns.AMATIFehlermeldung = errResponse.EndUserInformation;
 											tIns.AMATIFehlermeldungDetail = errResponse.EndUserInformation;
 											if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1462,20 +1462,20 @@ namespace GalneLor.Lohn.ELM.V5_1
 										}
 										else if (item.ItemElementName == ItemChoiceType10.AttachmentRequest)
 										{
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 										}
 										else if (item.ItemElementName == ItemChoiceType10.SuccessResponse)
 										{
 											TaxStateSuccessType succResponse = (TaxStateSuccessType)item.Item;
 											tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 											succ = succResponse.ResponseState;
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
 											// For tax offices a successful status already counts
 											// as a result: the result status jumps to
 											// Resultatvorhanden and the tag counts are stored.
 											// ShowInstitutionResultatsabfrageButton never shows
 											// for this type.
-											tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+											tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 											if (succResponse.ProcessFinished != null)
 											{
 												tIns.AMATIAnzLohnausweis = (int)succResponse.ProcessFinished.NumberOfTaxSalaryTags;
@@ -1514,16 +1514,16 @@ namespace GalneLor.Lohn.ELM.V5_1
 									tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 									if (item.ItemElementName == ItemChoiceType10.ProcessingResponse)
 									{
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 									}
 									else if (item.ItemElementName == ItemChoiceType10.AttachmentRequest)
 									{
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
 									else if (item.ItemElementName == ItemChoiceType10.ErrorResponse)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)item.Item;
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 										tInsNeu.AMATIFehlermeldung = errResponse.EndUserInformation;
 										tInsNeu.AMATIFehlermeldungDetail = errResponse.DetailInformation;
 										if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1537,8 +1537,8 @@ namespace GalneLor.Lohn.ELM.V5_1
 										TaxStateSuccessType succResponse = (TaxStateSuccessType)item.Item;
 										tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 										succ = succResponse.ResponseState;
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
-										tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
+										tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 										if (succResponse.ProcessFinished != null)
 										{
 											tInsNeu.AMATIAnzLohnausweis = Convert.ToInt32(succResponse.ProcessFinished.NumberOfTaxSalaryTags);
@@ -1606,7 +1606,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						if (tIns != null)
 						{
 							//nur wenn ein Finaler-Status da ist.
-							if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung
+							if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
 								&& (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse
 								|| multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse
 								|| multiWorkingState.ItemElementName == ItemChoiceType9.AttachmentRequest
@@ -1620,7 +1620,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 									if (multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)multiWorkingState.Item;
-										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 										tIns.AMATIFehlermeldung = errResponse.EndUserInformation;
 										tIns.AMATIFehlermeldungDetail = errResponse.EndUserInformation;
 										if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1631,15 +1631,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 									}
 									else if (multiWorkingState.ItemElementName == ItemChoiceType9.AttachmentRequest)
 									{
-										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
 									else if (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse)
 									{
 										SuccessResponseType succResponse = (SuccessResponseType)multiWorkingState.Item;
 										tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 										succ = succResponse.ResponseState;
-										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
-										tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt;
+										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
+										tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt;
 										if (succResponse.CompletionAndResult != null)
 										{
 											tIns.AMATIFreigabeKey = succResponse.CompletionAndResult.Credentials.Key;
@@ -1687,16 +1687,16 @@ namespace GalneLor.Lohn.ELM.V5_1
 								tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 								if (multiWorkingState.ItemElementName == ItemChoiceType9.ProcessingResponse)
 								{
-									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung;
+									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 								}
 								else if (multiWorkingState.ItemElementName == ItemChoiceType9.AttachmentRequest)
 								{
-									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 								}
 								else if (multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse)
 								{
 									ErrorResponseType errResponse = (ErrorResponseType)multiWorkingState.Item;
-									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 									tInsNeu.AMATIFehlermeldung = errResponse.EndUserInformation;
 									tInsNeu.AMATIFehlermeldungDetail = errResponse.EndUserInformation;
 									if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1710,8 +1710,8 @@ namespace GalneLor.Lohn.ELM.V5_1
 									SuccessResponseType succResponse = (SuccessResponseType)multiWorkingState.Item;
 									tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 									succ = succResponse.ResponseState;
-									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
-									tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt;
+									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
+									tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt;
 									if (succResponse.CompletionAndResult != null)
 									{
 										tInsNeu.AMATIFreigabeKey = succResponse.CompletionAndResult.Credentials.Key;
@@ -1788,7 +1788,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 							if (tIns != null)
 							{
 								//nur wenn ein Finaler-Status da ist.
-								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung
+								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
 									&& (item.ItemElementName == ItemChoiceType9.SuccessResponse
 									|| item.ItemElementName == ItemChoiceType9.ErrorResponse
 									|| item.ItemElementName == ItemChoiceType9.AttachmentRequest
@@ -1802,7 +1802,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 										if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
 										{
 											ErrorResponseType errResponse = (ErrorResponseType)item.Item;
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 											tIns.AMATIFehlermeldung = errResponse.EndUserInformation;
 											tIns.AMATIFehlermeldungDetail = errResponse.EndUserInformation;
 											if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1813,15 +1813,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 										}
 										else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
 										{
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 										}
 										else if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
 										{
 											SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 											tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 											succ = succResponse.ResponseState;
-											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
-											tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt;
+											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
+											tIns.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt;
 											if (succResponse.CompletionAndResult != null)
 											{
 												tIns.AMATIFreigabeKey = succResponse.CompletionAndResult.Credentials.Key;
@@ -1867,16 +1867,16 @@ namespace GalneLor.Lohn.ELM.V5_1
 									tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 									if (item.ItemElementName == ItemChoiceType9.ProcessingResponse)
 									{
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 									}
 									else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
 									{
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AnforderungAnhaenge;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
 									else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)item.Item;
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
 										tInsNeu.AMATIFehlermeldung = errResponse.EndUserInformation;
 										tInsNeu.AMATIFehlermeldungDetail = errResponse.DetailInformation;
 										if (errResponse.FaultInformation != null && errResponse.FaultInformation.FaultState != null)
@@ -1890,8 +1890,8 @@ namespace GalneLor.Lohn.ELM.V5_1
 										SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 										tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
 										succ = succResponse.ResponseState;
-										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK;
-										tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt;
+										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK;
+										tInsNeu.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt;
 										if (succResponse.CompletionAndResult != null)
 										{
 											tInsNeu.AMATIFreigabeKey = succResponse.CompletionAndResult.Credentials.Key;
@@ -1989,15 +1989,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 						// their own choice names.
 						if (vsct.ItemElementName == ItemChoiceType14.SuccessResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Nichtunterstuetzt;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
 						else if (vsct.ItemElementName == ItemChoiceType14.ErrorResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
 						else if (vsct.ItemElementName == ItemChoiceType14.ProcessingResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							AHVAVSProcessingType xy = (AHVAVSProcessingType)vsct.Item;
 							if (xy != null && xy.ExpectedAvailabilitySpecified)
 							{
@@ -2007,7 +2007,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (vsct.ItemElementName == ItemChoiceType14.F9)
 						{
 							ErrorResponseType erp = (ErrorResponseType)vsct.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = erp.EndUserInformation;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = erp.DetailInformation;
 							if (erp.FaultInformation != null && erp.FaultInformation.FaultState != null)
@@ -2021,7 +2021,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						{
 							//Erfolgsantwort
 							AHVAVSSuccessType succResponse = (AHVAVSSuccessType)vsct.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 							VerarbeitungGetResultSuccessAHV(pContextMandantLohn, pTransmitterJobInstitution, succResponse);
 						}
 					}//UVGAAA
@@ -2043,15 +2043,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						if (uvILci.ItemElementName == ItemChoiceType16.SuccessResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Nichtunterstuetzt;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
 						else if (uvILci.ItemElementName == ItemChoiceType16.ErrorResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
 						else if (uvILci.ItemElementName == ItemChoiceType16.ProcessingResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							UVGLAAProcessingType xy = (UVGLAAProcessingType)uvILci.Item;
 							if (xy != null && xy.ExpectedAvailabilitySpecified)
 							{
@@ -2061,7 +2061,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (uvILci.ItemElementName == ItemChoiceType16.F11)
 						{
 							ErrorResponseType erp = (ErrorResponseType)uvILci.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = erp.EndUserInformation;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = erp.DetailInformation;
 							if (erp.FaultInformation != null && erp.FaultInformation.FaultState != null)
@@ -2073,7 +2073,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						else if (uvILci.ItemElementName == ItemChoiceType16.F12)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
 					}
 					//UVGZLAAA
@@ -2095,15 +2095,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						if (uvlas.ItemElementName == ItemChoiceType17.SuccessResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Nichtunterstuetzt;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
 						else if (uvlas.ItemElementName == ItemChoiceType17.ErrorResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
 						else if (uvlas.ItemElementName == ItemChoiceType17.ProcessingResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							UVGZLAACProcessingType xy = (UVGZLAACProcessingType)uvlas.Item;
 							if (xy != null && xy.ExpectedAvailabilitySpecified)
 							{
@@ -2113,7 +2113,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (uvlas.ItemElementName == ItemChoiceType17.F13)
 						{
 							ErrorResponseType erp = (ErrorResponseType)uvlas.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = erp.EndUserInformation;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = erp.DetailInformation;
 							if (erp.FaultInformation != null && erp.FaultInformation.FaultState != null)
@@ -2125,7 +2125,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						else if (uvlas.ItemElementName == ItemChoiceType17.F14)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
 					}//KTGAMCA
 					else if (pSalaryResultType.Item.GetType() == typeof(KTGAMCSalaryResultType)
@@ -2146,15 +2146,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						if (ktaga.ItemElementName == ItemChoiceType18.SuccessResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Nichtunterstuetzt;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
 						else if (ktaga.ItemElementName == ItemChoiceType18.ErrorResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
 						else if (ktaga.ItemElementName == ItemChoiceType18.ProcessingResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							KTGAMCProcessingType xy = (KTGAMCProcessingType)ktaga.Item;
 							if (xy != null && xy.ExpectedAvailabilitySpecified)
 							{
@@ -2164,7 +2164,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (ktaga.ItemElementName == ItemChoiceType18.F15)
 						{
 							ErrorResponseType erp = (ErrorResponseType)ktaga.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = erp.EndUserInformation;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = erp.DetailInformation;
 
@@ -2177,7 +2177,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						else if (ktaga.ItemElementName == ItemChoiceType18.F16)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
 					}//BVGLPPA
 					else if (pSalaryResultType.Item.GetType() == typeof(BVGLPPSalaryResultType)
@@ -2217,15 +2217,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						if (faf.ItemElementName == ItemChoiceType15.SuccessResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Nichtunterstuetzt;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
 						else if (faf.ItemElementName == ItemChoiceType15.ErrorResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
 						else if (faf.ItemElementName == ItemChoiceType15.ProcessingResponse)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							FAKCAFProcessingType xy = (FAKCAFProcessingType)faf.Item;
 							if (xy != null && xy.ExpectedAvailabilitySpecified)
 							{
@@ -2235,7 +2235,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (faf.ItemElementName == ItemChoiceType15.F17)
 						{
 							ErrorResponseType erp = (ErrorResponseType)faf.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = erp.EndUserInformation;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = erp.DetailInformation;
 
@@ -2248,7 +2248,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						else if (faf.ItemElementName == ItemChoiceType15.F18)
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
 					}//Statistic
 					else if (pSalaryResultType.Item.GetType() == typeof(StatisticSalaryResultType)
@@ -2272,11 +2272,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 						// result status unchanged.
 						if (staty.Item.GetType() == typeof(ResultStateBaseType))
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
 						else if (staty.Item.GetType() == typeof(StatisticProcessingType))
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							StatisticProcessingType xy = (StatisticProcessingType)staty.Item;
 							if (xy != null && xy.ExpectedAvailabilitySpecified)
 							{
@@ -2286,7 +2286,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (staty.Item.GetType() == typeof(ErrorResponseType))
 						{
 							ErrorResponseType erp = (ErrorResponseType)staty.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = erp.EndUserInformation;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = erp.DetailInformation;
 
@@ -2299,7 +2299,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						else if (staty.Item.GetType() == typeof(StatisticSuccessType))
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
 					}//TaxAtSource
 					else if (pSalaryResultType.Item.GetType() == typeof(TaxAtSourceSalaryResultType)
@@ -2320,11 +2320,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}
 						if (tvos.Item.GetType() == typeof(TaxAtSourceMinimalResultStateType))
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
 						else if (tvos.Item.GetType() == typeof(TaxAtSourceProcessingType))
 						{
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							TaxAtSourceProcessingType xy = (TaxAtSourceProcessingType)tvos.Item;
 							if (xy != null && xy.ExpectedAvailabilitySpecified)
 							{
@@ -2334,7 +2334,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (tvos.Item.GetType() == typeof(ErrorResponseType))
 						{
 							ErrorResponseType erp = (ErrorResponseType)tvos.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldung = erp.EndUserInformation;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIFehlermeldungDetail = erp.DetailInformation;
 
@@ -2348,7 +2348,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						else if (tvos.Item.GetType() == typeof(TaxAtSourceResultSuccessType))
 						{
 							TaxAtSourceResultSuccessType tass = (TaxAtSourceResultSuccessType)tvos.Item;
-							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden;
+							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 							// Only this success type leads to person rows. They are inserted by
 							// VerarbeitungGetResultSuccessQST before the institution row is
 							// updated below.
@@ -2429,7 +2429,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 					// The label switches to the repeat-query text as soon as any result status
 					// other than NichtErfragt is stored.
 					if (pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus
-						== (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt)
+						== (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt)
 					{
 						pTransmitterJobInstitution.ResultatsabfrageButtonText = AOResource.BUT_Resultatsabfrage;
 					}
@@ -2635,7 +2635,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 													// copy of the person template. Canton, municipality,
 													// month and status can then differ per copy while
 													// the person fields are shared.
-													instQST = tQSTPers.DeepClone();
+													instQST = tQSTPers.DeepClone<AMAMOLOTransmitterJobInstQSTResultPers>();
 													instQST.AMATRPQSTKanton = xy.TaxAtSourceCanton.ToString();
 													instQST.AMATRPQSTGemeindeNr = xy.TaxAtSourceMunicipalityID;
 
@@ -2709,7 +2709,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 															// awaited correction give a Stornierung row with 3
 															// and a Korrektur row with 1, both copied from the
 															// same entry, including the status set above.
-															AMAMOLOTransmitterJobInstQSTResultPers storno = instQST.Clone();
+															AMAMOLOTransmitterJobInstQSTResultPers storno = instQST.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
 															storno.AMATRPAnzahlKorrekturen = listRev.Count;
 															storno.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumKorrekturTyp.Stornierung;
 															listPers.Add(storno);
@@ -2719,7 +2719,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 														//Korrektur
 														if (listAwa != null && listAwa.Count > 0)
 														{
-															AMAMOLOTransmitterJobInstQSTResultPers korrektur = instQST.Clone();
+															AMAMOLOTransmitterJobInstQSTResultPers korrektur = instQST.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
 															korrektur.AMATRPAnzahlKorrekturen = listAwa.Count;
 															korrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumKorrekturTyp.Korrektur;
 															listPers.Add(korrektur);
@@ -2888,7 +2888,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 						tInst.ShowResultatAnzeigeButton = ShowResultatAnzeigenButton(ins);
 
 						//Buttontext wegen der erneuten Statusabfrage
-						if (ins.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt)
+						if (ins.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt)
 						{
 							tInst.ResultatsabfrageButtonText = AOResource.BUT_Resultatsabfrage;
 						}
@@ -2932,7 +2932,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 					// EIV jobs get a fixed text without looking at the job state, in line with
 					// Ping and Interoperabilitaet, which report no answer under EIV.
 					if (pTransmitterKopf.AMATKELMVerfahren
-						== (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioVerfahren.eiv)
+						== (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVerfahren.eiv)
 					{
 						result = AOResource.TXT_TransmitterKopf_StatusMeldung01;
 					}
@@ -2964,7 +2964,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								// Resultatvorhanden gives message 06, and all Resultatvorhanden
 								// give message 07. With no institutions the text stays empty.
 								if (item.AMATIGetResultVerarbeitungsStatus
-									== (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten)
+									== (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten)
 								{
 									result = AOResource.TXT_TransmitterKopf_StatusMeldung05;
 									hasInVerarbeitung = true;
@@ -2976,7 +2976,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								foreach (AMAMOLOTransmitterJobInstitution item in pTransmitterKopf.ListJobInstitution)
 								{
 									if (item.AMATIGetResultVerarbeitungsStatus
-										!= (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden)
+										!= (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden)
 									{
 										hasInVerarbeitung = true;
 										break;
@@ -3024,15 +3024,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 					// The status from the last status poll is checked first. The result status
 					// only matters once that status is AbgeschlossenOK. Any combination not named
 					// below gives an empty string.
-					if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Ignoriert)
+					if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert)
 					{
 						result = AOResource.TXT_Ignoriert;
 					}
-					else if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.InVerarbeitung)
+					else if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung)
 					{
 						result = AOResource.TXT_InVerarbeitung + " / " + AOResource.TXT_Erneute_Statusabfrage_Erforderlich;
 					}
-					else if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.Fehler)
+					else if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler)
 					{
 						result = AOResource.TXT_Fehler;
 						if (!string.IsNullOrEmpty(pTransmitterJobInstitution.AMATIFehlermeldung))
@@ -3040,15 +3040,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 							result = result + " / " + pTransmitterJobInstitution.AMATIFehlermeldung;
 						}
 					}
-					else if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+					else if (verarb == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 					{
 						//Nicht unterstützt
-						if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Nichtunterstuetzt)
+						if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt)
 						{
 							result = AOResource.TXT_Nicht_Unterstuetzt;
 						}
-						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten
-							|| resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt)
+						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten
+							|| resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt)
 						{
 							// The release deadline is shown as date and time in the current
 							// culture's short formats. With no deadline and InstitutionMitFreigabe
@@ -3065,7 +3065,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								result = AOResource.TXT_Daten_erhalten + " / " + AOResource.TXT_Resultatsabfage_ausstehend;
 							}
 						}
-						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung)
+						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung)
 						{
 							if (pTransmitterJobInstitution.AMATIInVerarbeitungErwarteteVerfuegbarkeit.HasValue)
 							{
@@ -3077,7 +3077,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								result = AOResource.TXT_InVerarbeitung;
 							}
 						}
-						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden)
+						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden)
 						{
 							result = AOResource.TXT_Fehler;
 							if (!string.IsNullOrEmpty(pTransmitterJobInstitution.AMATIFehlermeldung))
@@ -3085,7 +3085,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								result = result + " / " + pTransmitterJobInstitution.AMATIFehlermeldung;
 							}
 						}
-						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden)
+						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden)
 						{
 							if (pTransmitterJobInstitution.AMATIVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.QuellenSteuerKanton)
 							{
@@ -3096,12 +3096,12 @@ namespace GalneLor.Lohn.ELM.V5_1
 								result = AOResource.TXT_Verarbeitung_abgeschlossen;
 							}
 						}
-						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.SoapFault)
+						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.SoapFault)
 						{
 							result = AOResource.TXT_Fehler + " (SOAP-Fault)";
 						}
 
-						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.WurdeverzichtetbeiResultabfrage)
+						else if (resultvorhanden == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.WurdeverzichtetbeiResultabfrage)
 						{
 							result = AOResource.TXT_Ausnahme_Anwender_verzichtet_Resultatsabfrage;
 						}
@@ -3139,13 +3139,13 @@ namespace GalneLor.Lohn.ELM.V5_1
 					// each other; for Datenerhalten both show.
 					if (pTransmitterJobInstitution.AMATIVersicherungsArt != (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Kantonssteueramt)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten)
 							{
 								result = true;
 							}
-							else if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt
+							else if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt
 								&& (pTransmitterJobInstitution.AMATIInstitutionMitFreigabe == true))
 							{
 								result = true;
@@ -3179,16 +3179,16 @@ namespace GalneLor.Lohn.ELM.V5_1
 				{
 					if (pTransmitterJobInstitution.AMATIVersicherungsArt != (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Kantonssteueramt)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Datenerhalten
-								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Inverarbeitung
-								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.SoapFault
-								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten
+								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung
+								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.SoapFault
+								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden)
 							{
 								result = true;
 							}
-							else if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt
+							else if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt
 								&& pTransmitterJobInstitution.AMATIInstitutionMitFreigabe == false)
 							{
 								result = true;
@@ -3222,12 +3222,12 @@ namespace GalneLor.Lohn.ELM.V5_1
 				{
 					if (pTransmitterJobInstitution.AMATIVersicherungsArt != (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Kantonssteueramt)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
 							// Waiving the result query is offered only after a SOAP fault or an
 							// error answer.
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.SoapFault
-								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Fehlerantwortvorhanden)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.SoapFault
+								|| pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden)
 							{
 								result = true;
 							}
@@ -3262,9 +3262,9 @@ namespace GalneLor.Lohn.ELM.V5_1
 					// the print button.
 					if (pTransmitterJobInstitution.AMATIVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHV)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden)
 							{
 								if (pTransmitterJobInstitution.AMATIAHVVersicherungsnachweisVorhanden == true)
 								{
@@ -3302,9 +3302,9 @@ namespace GalneLor.Lohn.ELM.V5_1
 					// withholding-tax rows.
 					if (pTransmitterJobInstitution.AMATIVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.QuellenSteuerKanton)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden)
 							{
 								if (pTransmitterJobInstitution.AMATIAHVVersicherungsnachweisVorhanden == true)
 								{
@@ -3340,9 +3340,9 @@ namespace GalneLor.Lohn.ELM.V5_1
 				{
 					if (pTransmitterJobInstitution.AMATIVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.QuellenSteuerKanton)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden)
 							{
 								// This opens its own context on each call. Building the list
 								// therefore costs a connection and two queries for every
@@ -3395,9 +3395,9 @@ namespace GalneLor.Lohn.ELM.V5_1
 					// their successful status poll sets directly.
 					if (pTransmitterJobInstitution.AMATIVersicherungsArt != (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Kantonssteueramt)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.NichtErfragt)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NichtErfragt)
 							{
 								result = false;
 							}
@@ -3409,9 +3409,9 @@ namespace GalneLor.Lohn.ELM.V5_1
 					}
 					else if (pTransmitterJobInstitution.AMATIVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Kantonssteueramt)
 					{
-						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTransmitterVerarbeitungsstatus.AbgeschlossenOK)
+						if (pTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AbgeschlossenOK)
 						{
-							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumResultVerarbeitungsStatus.Resultatvorhanden)
+							if (pTransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden)
 							{
 								result = true;
 							}

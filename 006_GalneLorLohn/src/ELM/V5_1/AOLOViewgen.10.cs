@@ -6,6 +6,7 @@ using GalneLor.Utilities;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
@@ -45,7 +46,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                         // Every sum below covers months lVonMonat through 12, so a mid-year entry
                         // such as 1 April gives lVonMonat 4 and months 1 to 3 are left out.
                         int lVonMonat = 1; //  EintrittMonat wenn IN pKalenderJahr
-                        Version_5_1.TimePeriodType lTPT = new Version_5_1.TimePeriodType();
+                        TimePeriodType lTPT = new TimePeriodType();
                         // With no employment record the period keeps its default values and every
                         // sum still starts at month 1.
                         AMAMOLOMitarbeiterEinAustritt? lMEA = AMADBLOMitarbeiterEinAustritt.SelectGesammteBeschaeftigungNeu(pContextMandantLohn, pMitarbeiter.AMAMIMitarbeiterID, pKalenderJahr);
@@ -717,7 +718,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                     {
                                                         // The language comes from the caller's employee
                                                         // object, not from the reloaded copy used elsewhere.
-                                                        Version_5_1.LanguageCodeType lLanguageCodeType = GetSprache(pMitarbeiter.AMAMILohnausweisSprache);
+                                                        LanguageCodeType lLanguageCodeType = GetSprache(pMitarbeiter.AMAMILohnausweisSprache);
 
                                                         foreach (AMAMOLOLohndatenLA lDatLA in lLA_BemerkList2)
                                                         {
@@ -728,28 +729,28 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                                 // empty.
                                                                 string lLA_BemerkText1 = lDatLA.Lohnart.AMALABezeichnung;
 
-                                                                if (lLanguageCodeType == Version_5_1.LanguageCodeType.de)
+                                                                if (lLanguageCodeType == LanguageCodeType.de)
                                                                 {
                                                                     if (!string.IsNullOrEmpty(lDatLA.Lohnart.AMALALohnAusweisZiffer15BezDE))
                                                                     {
                                                                         lLA_BemerkText1 = lDatLA.Lohnart.AMALALohnAusweisZiffer15BezDE;
                                                                     }
                                                                 }
-                                                                else if (lLanguageCodeType == Version_5_1.LanguageCodeType.fr)
+                                                                else if (lLanguageCodeType == LanguageCodeType.fr)
                                                                 {
                                                                     if (!string.IsNullOrEmpty(lDatLA.Lohnart.AMALALohnAusweisZiffer15BezFR))
                                                                     {
                                                                         lLA_BemerkText1 = lDatLA.Lohnart.AMALALohnAusweisZiffer15BezFR;
                                                                     }
                                                                 }
-                                                                else if (lLanguageCodeType == Version_5_1.LanguageCodeType.it)
+                                                                else if (lLanguageCodeType == LanguageCodeType.it)
                                                                 {
                                                                     if (!string.IsNullOrEmpty(lDatLA.Lohnart.AMALALohnAusweisZiffer15BezIT))
                                                                     {
                                                                         lLA_BemerkText1 = lDatLA.Lohnart.AMALALohnAusweisZiffer15BezIT;
                                                                     }
                                                                 }
-                                                                else if (lLanguageCodeType == Version_5_1.LanguageCodeType.en)
+                                                                else if (lLanguageCodeType == LanguageCodeType.en)
                                                                 {
                                                                     if (!string.IsNullOrEmpty(lDatLA.Lohnart.AMALALohnAusweisZiffer15BezEN))
                                                                     {

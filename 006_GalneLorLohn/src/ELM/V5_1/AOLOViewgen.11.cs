@@ -7,6 +7,7 @@ using GalneLor.Lohn.Version_5_1;
 using GalneLor.Lohn.Viewgen.Shared;
 using GalneLor.Model;
 using GalneLor.Utilities;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1;
 

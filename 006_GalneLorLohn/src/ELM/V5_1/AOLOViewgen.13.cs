@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GalneLor.Global;
 using System.Diagnostics;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1;
 public static partial class AOLOViewgen

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.ServiceModel;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {

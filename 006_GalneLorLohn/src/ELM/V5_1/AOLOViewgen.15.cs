@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GalneLor.Model;
 using GalneLor.Lohn.Version_5_1;
 using Brirelio.Transmitter._20200220.Reference;
 
@@ -112,31 +113,31 @@ namespace GalneLor.Lohn.ELM.V5_1
             {
                 switch (pZivilstand)
                 {
-                    case (int)Global.AALEnumLohnZivilstand.ledig:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Ledig:
                         zivilStatus = CivilStatusType.single;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.veheiratet:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Verheiratet:
                         zivilStatus = CivilStatusType.married;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.getrennt:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Getrennt:
                         zivilStatus = CivilStatusType.separated;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.geschieden:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Geschieden:
                         zivilStatus = CivilStatusType.divorced;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.Todeswegen_aufgeloest_Partnerschaft:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.DurchTodAufgeloestePartnerschaft:
                         zivilStatus = CivilStatusType.partnershipDissolvedByDeath;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.Todeserklärung_aufgeloest_Partnerschaft:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.DurchVerschollenAufgeloestePartnerschaft:
                         zivilStatus = CivilStatusType.partnershipDissolvedByDeclarationOfLost;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.eingetragene_Partnerschaft:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.EingetragenePartnerschaft:
                         zivilStatus = CivilStatusType.registeredPartnership;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.gerichtlich_aufgeloest_Partnerschaft:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.GerichtlichAufgeloestePartnerschaft:
                         zivilStatus = CivilStatusType.partnershipDissolvedByLaw;
                         break;
-                    case (int)Global.AALEnumLohnZivilstand.verwitwet:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Verwitwet:
                         zivilStatus = CivilStatusType.widowed;
                         break;
                 }
@@ -173,37 +174,37 @@ namespace GalneLor.Lohn.ELM.V5_1
             {
                 switch (pAufenthaltsKategorie)
                 {
-                    case (int)Global.AALEnumAufentaltsBewilligung.ohne_die:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Andere:
                         aufenthaltsKategorie = ResidenceCategoryType.othersNotSwiss;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.AusweisC_mit_Erwerbstaetigkeit:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.AufenthaltsbewilligungMitErwerbstaetigkeit_KatCi:
                         aufenthaltsKategorie = ResidenceCategoryType.ResidentForeignNationalWithGainfulEmploymentCi;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.vorlaeufig_aufgenommene_Auslaender:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.VorlauufigAufgenommene_KatF:
                         aufenthaltsKategorie = ResidenceCategoryType.ProvisionallyAdmittedForeignersF;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Meldeverfahren_KW:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.MeldeverfahrenKurzfristigeErwerbstaetigkeit_90Tage:
                         aufenthaltsKategorie = ResidenceCategoryType.NotificationProcedureForShorttermWork90Days;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Meldeverfahren_KK2:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.MeldeverfahrenKurzfristigeErwerbstaetigkeit_120Tage:
                         aufenthaltsKategorie = ResidenceCategoryType.NotificationProcedureForShorttermWork120Days;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Asylsuchende:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Asylsuchender_KatN:
                         aufenthaltsKategorie = ResidenceCategoryType.asylumSeekerN;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Grenzgaenger:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Grenzgaenger_KatG:
                         aufenthaltsKategorie = ResidenceCategoryType.crossBorderG;                        
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Jahresaufenthalter:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Jahresaufenthalter_KatB:
                         aufenthaltsKategorie = ResidenceCategoryType.annualB;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Kurzaufenthalter:                        
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Kurzaufenthalter_KatL:                        
                         aufenthaltsKategorie = ResidenceCategoryType.shortTermL;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Niedergelassene:                        
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Niedergelassene_KatC:                        
                         aufenthaltsKategorie = ResidenceCategoryType.settledC;
                         break;
-                    case (int)Global.AALEnumAufentaltsBewilligung.Schutzbeduerftige:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Schutzbeduerftiger_KatS:
                         aufenthaltsKategorie = ResidenceCategoryType.needForProtectionS;
                         break;
                 }
@@ -228,25 +229,25 @@ namespace GalneLor.Lohn.ELM.V5_1
             {
                 switch (pVerwandschaftsGrad)
                 {
-                    case (int)Global.AALEnumLOVerwandschaftsgrad.Blutsverwandter_des_Ehemannes:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Blutsverwandt:
                         verwandschaftsGrad = DegreeOfRelationshipType.OwnerBloodRelation;
                         break;
-                    case (int)Global.AALEnumLOVerwandschaftsgrad.Ehefrau:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Ehefrau:
                         verwandschaftsGrad = DegreeOfRelationshipType.OwnerWife;
                         break;
-                    case (int)Global.AALEnumLOVerwandschaftsgrad.Ehemann:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Ehemann:
                         verwandschaftsGrad = DegreeOfRelationshipType.OwnerHusband;
                         break;
-                    case (int)Global.AALEnumLOVerwandschaftsgrad.Geschwister:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Geschwister:
                         verwandschaftsGrad = DegreeOfRelationshipType.OwnerSiblings;
                         break;
-                    case (int)Global.AALEnumLOVerwandschaftsgrad.ohne_Verwandtschaft:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.NichtVerwandt:
                         verwandschaftsGrad = DegreeOfRelationshipType.unrelated;
                         break;
-                    case (int)Global.AALEnumLOVerwandschaftsgrad.Pflegekind:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Pflegekind:
                         verwandschaftsGrad = DegreeOfRelationshipType.OwnerFosterChild;
                         break;
-                    case (int)Global.AALEnumLOVerwandschaftsgrad.unbekannt:
+                    case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Unbekannt:
                         verwandschaftsGrad = DegreeOfRelationshipType.unknown;
                         break;                    
                 }

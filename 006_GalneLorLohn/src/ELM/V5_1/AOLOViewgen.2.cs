@@ -26,6 +26,7 @@ using Brirelio.Transmitter.Common;
 using GalneLor.Resources.Resources;
 using static GalneLor.Global.AALGlobal;
 using static GalneLor.Report.AORETool;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1;
 
@@ -36,7 +37,7 @@ public static partial class AOLOViewgen {
 	/// </summary>
 	public static void UVGZAbrechnung() {
 		try {
-			if (AOLOTools.CheckVersicherungUndLohndaten(
+			if (GalneLor.Utilities.AOLOTools.CheckVersicherungUndLohndaten(
 					 AALGlobal.GLLOKalenderJahr,
 					 (AMAMOLOVersicherung.AMAMOEnumVersicherungsArt)4)) {
 				AALStrukError lerror = AOLOTools.TestNochNichtKontrollierteLohnabrechungenVorhanden();
@@ -75,7 +76,7 @@ public static partial class AOLOViewgen {
 							 ListELMQST = null,
 							 UebertragungsDatum = DateTime.Now,
 							 ViewgenAuswertungen = { UVGZAbrechnung = true },
-							 ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
+							 ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
 						 });
 					// If the XML build was aborted or produced no request, no report is shown here
 					// and no message is given.
@@ -161,7 +162,7 @@ public static partial class AOLOViewgen {
 	/// </summary>
 	public static void KTGAbrechnung() {
 		try {
-			if (AOLOTools.CheckVersicherungUndLohndaten(
+			if (GalneLor.Utilities.AOLOTools.CheckVersicherungUndLohndaten(
 					 AALGlobal.GLLOKalenderJahr,
 					 (AMAMOLOVersicherung.AMAMOEnumVersicherungsArt)5)) {
 				AALStrukError lerror = AOLOTools.TestNochNichtKontrollierteLohnabrechungenVorhanden();
@@ -196,7 +197,7 @@ public static partial class AOLOViewgen {
 							 ListELMQST = null,
 							 UebertragungsDatum = DateTime.Now,
 							 ViewgenAuswertungen = { KTGAbrechnung = true },
-							 ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
+							 ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
 						 });
 					if (lXmlObject.Verarbeitung.Abbruch == false &&
 						 lXmlObject.SalaryDeclarationRequest != null) {
@@ -269,7 +270,7 @@ public static partial class AOLOViewgen {
 	/// </summary>
 	public static void FAKDetailAbrechnung() {
 		try {
-			if (AOLOTools.CheckVersicherungUndLohndaten(
+			if (GalneLor.Utilities.AOLOTools.CheckVersicherungUndLohndaten(
 					 AALGlobal.GLLOKalenderJahr,
 					 (AMAMOLOVersicherung.AMAMOEnumVersicherungsArt)2)) {
 				AALStrukError lerror = AOLOTools.TestNochNichtKontrollierteLohnabrechungenVorhanden();
@@ -304,7 +305,7 @@ public static partial class AOLOViewgen {
 							 ListELMQST = null,
 							 UebertragungsDatum = DateTime.Now,
 							 ViewgenAuswertungen = { FAKDetailAbrechnung = true },
-							 ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
+							 ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
 						 });
 					if (lXmlObject.Verarbeitung.Abbruch == false &&
 						 lXmlObject.SalaryDeclarationRequest != null) {
@@ -408,7 +409,7 @@ public static partial class AOLOViewgen {
 					 ListELMQST = null,
 					 UebertragungsDatum = DateTime.Now,
 					 ViewgenAuswertungen = { Quellensteuerabrechnung = true },
-					 ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
+					 ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
 				 });
 			if (lXmlObject.Verarbeitung.Abbruch == false &&
 				 lXmlObject.SalaryDeclarationRequest != null) {

@@ -7,6 +7,7 @@ using System.Linq;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using Brirelio.Transmitter._20200220.Reference;
 
 
 #pragma warning disable IDE0007 // Use implicit type
@@ -416,19 +417,19 @@ namespace GalneLor.Lohn.ELM.V5_1
                 // at its default value.
                 if (AALGlobal.GLBenutzerKonfigurationen.Sprache == "de-CH")
                 {
-                    _requestContext.LanguageCode = GalneLor.Lohn.Version_5_1.LanguageCodeType.de;
+                    _requestContext.LanguageCode = LanguageCodeType.de;
                 }
                 else if (AALGlobal.GLBenutzerKonfigurationen.Sprache == "fr-CH")
                 {
-                    _requestContext.LanguageCode = GalneLor.Lohn.Version_5_1.LanguageCodeType.fr;
+                    _requestContext.LanguageCode = LanguageCodeType.fr;
                 }
                 else if (AALGlobal.GLBenutzerKonfigurationen.Sprache == "it-CH")
                 {
-                    _requestContext.LanguageCode = GalneLor.Lohn.Version_5_1.LanguageCodeType.it;
+                    _requestContext.LanguageCode = LanguageCodeType.it;
                 }
                 else if (AALGlobal.GLBenutzerKonfigurationen.Sprache == "en-US")
                 {
-                    _requestContext.LanguageCode = GalneLor.Lohn.Version_5_1.LanguageCodeType.en;
+                    _requestContext.LanguageCode = LanguageCodeType.en;
                 }
 
                 if (pTestmeldung == true)

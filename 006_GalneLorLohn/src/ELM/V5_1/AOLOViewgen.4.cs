@@ -16,6 +16,7 @@ using GalneLor.Utilities;
 using GalneLor.Datenbank;
 using GalneLor.Model;
 using GalneLor.Global;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {

@@ -95,7 +95,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                     // original. The salary sums of both halves are
                                                     // therefore filtered by the same ID and only differ
                                                     // by month range.
-                                                    buMitarbeiter = busMitarbeiter.DeepClone();
+                                                    buMitarbeiter = busMitarbeiter.DeepClone<AMAMOLOMitarbeiterEinAustritt>();
                                                     buMitarbeiter.AMAAEDatumEintritt = strukAHVALVPflichtig.AHVALVRenteAbDatum.GetValueOrDefault();
                                                     busMitarbeiter.AMAAEDatumAustritt = strukAHVALVPflichtig.AHVALVRenteAbDatum.GetValueOrDefault().AddDays(-1);
                                                     // Both halves are flagged as Rente. This makes both

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
@@ -72,7 +73,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                 // Casting a null entry date throws; the catch below
                                                 // logs it, and the method then returns null because
                                                 // lKTGAMCSalaryType has not been assigned yet.
-                                                DateTime? ausserOrdentlicheWechselDatum = AMADBLOLohndatenMitarbeiterVersicherung.GetLetzterVersicherungsCodeWechselDatum(pContextMandantLohn, pKalenderJahr, ((DateTime)lAALStrukViewgenKTGWechsel[0].EinAustritt.AMAAEDatumEintritt).Month, pMitarbeiterID, aMAMOLOVersicherungDetail, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.KTG);
+                                                DateTime? ausserOrdentlicheWechselDatum = AMADBLOLohndatenMitarbeiterVersicherung.GetLetzterVersicherungsCodeWechselDatum(pContextMandantLohn, pKalenderJahr, ((DateTime)lAALStrukViewgenKTGWechsel[0].EinAustritt.AMAAEDatumEintritt).Month, pMitarbeiterID, aMAMOLOVersicherungDetail, (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.KTG);
 
                                                 if (ausserOrdentlicheWechselDatum != null)
                                                 {

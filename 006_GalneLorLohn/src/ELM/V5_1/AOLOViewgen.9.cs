@@ -9,6 +9,7 @@ using GalneLor.Lohn.Viewgen.Shared;
 using GalneLor.Model;
 using GalneLor.Resources;
 using GalneLor.Utilities;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {

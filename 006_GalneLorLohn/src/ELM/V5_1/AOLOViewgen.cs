@@ -13,6 +13,7 @@ using DevExpress.Xpf.WindowsUI;
 using Brirelio.Elm.Viewgen.Plugin.Report.Tax;
 using Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220;
 using Brirelio.Elm.Viewgen.Shared;
+using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
