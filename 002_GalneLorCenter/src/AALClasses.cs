@@ -14,6 +14,14 @@ namespace GalneLor.Center
 		{
 		}
 
+		/// <summary>The IDs of the list below: no protection, password only, user administration.</summary>
+		public enum AALApplikationsZugriffsArtEnum
+		{
+			ohne_kennwort_und_benutzer = 1,
+			ohne_benutzer = 2,
+			benutzer_kennwort = 3
+		}
+
 		public int ID { get; set; }
 		public string Bezeichnung { get; set; }
 
