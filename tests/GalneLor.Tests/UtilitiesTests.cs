@@ -431,5 +431,51 @@ namespace GalneLor.Tests
                 (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString) = (lAltVerzeichnis, lAltSystem);
             }
         }
+
+        /// <summary>
+        /// A client DB at 1075, lacking the two training-allowance columns of the child table, is opened again through
+        /// AALVersion: the migrations bring it to the program's version and migration 1076 adds the columns.
+        /// </summary>
+        [Fact]
+        public void MandantDB_AlteVersion_WirdDurchDieMigrationenAngehoben()
+        {
+            string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
+            try
+            {
+                AALGlobal.GLDatenbankVerzeichnis = mOrdner;
+                AAPMOMandant lMandant = new AAPMOMandant { AAPMAMandantID = 8, AAPMAFirmenname = "Alt AG", AAPMAModulLohnAktiv = true };
+                AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(8), 8);
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    Assert.NotEqual(true, AALVersion.CreateOrUpgraPfaddDBMandantNEU(lContext, lMandant, false).Error);
+                }
+
+                string[] lSpalten = { "AMAMKZulageModusAusbildung", "AMAMKZulageWertAusbildung" };
+                using (SqliteConnection lConnection = new SqliteConnection(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    lConnection.Open();
+                    foreach (string lSpalte in lSpalten)
+                    {
+                        using SqliteCommand lCommand = lConnection.CreateCommand();
+                        lCommand.CommandText = "ALTER TABLE AMALOMitarbeiterKind DROP COLUMN " + lSpalte;
+                        lCommand.ExecuteNonQuery();
+                    }
+                }
+                AMADBParameter.SetMandantDBParameter("MADBVE", "1075", 8);
+                Assert.False(AODBToolsCore.FieldExistMandantDB("AMALOMitarbeiterKind", lSpalten[0]));
+
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    Assert.NotEqual(true, AALVersion.CreateOrUpgraPfaddDBMandantNEU(lContext, lMandant, false).Error);
+                }
+
+                Assert.Equal(AALVersion.GLProgrammDBVersionMandant.ToString(), AMADBParameter.GetMandantDBParameter("MADBVE"));
+                Assert.All(lSpalten, s => Assert.True(AODBToolsCore.FieldExistMandantDB("AMALOMitarbeiterKind", s), s));
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankVerzeichnis = lAltVerzeichnis;
+            }
+        }
     }
 }
