@@ -210,14 +210,14 @@ namespace GalneLor.Lohn
                             // Fixum ok (10) oder Prozent von Referenz/..
                             if (MMitarbeiterLA.Lohnart.AMALALohnartTyp == (int)AALEnumLohnartTyp.LA_Fixum || MMitarbeiterLA.Lohnart.AMALALohnartTyp == (int)AALEnumLohnartTyp.LA_IFCA)
                             {
-                                if (MMitarbeiterLA.Lohnart.AMALABerechnungsTyp == (int)AALEnumBerechnungsTyp.aProzent)
+                                if (MMitarbeiterLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
                                 {
-                                    if (MMitarbeiterLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AALEnumBerechnungsProzentSubTyp.ReferenzTyp)
+                                    if (MMitarbeiterLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert)
                                     {
                                         // Only wage items whose percentage refers to the
                                         // employment percentage take the new value as Ansatz.
                                         // Other percentage references keep their own rate.
-                                        if (MMitarbeiterLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALEnumBerechnungsProzentReferenzTyp.GeschaeftsFall)
+                                        if (MMitarbeiterLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Beschaeftigungsgrad)
                                         {
                                             MMitarbeiterLA.AMAMLAnsatz = BeschaeftigungsGrad;
 
@@ -233,11 +233,11 @@ namespace GalneLor.Lohn
                             // Prozent Geschäftsfall .. (20)
                             if (MMitarbeiterLA.Lohnart.AMALALohnartTyp == (int)AALEnumLohnartTyp.LA_Prozent)
                             {
-                                if (MMitarbeiterLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AALEnumBerechnungIndividuellSubTyp.AnsatzProzent)
+                                if (MMitarbeiterLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent)
                                 {
-                            if (MMitarbeiterLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALEnumBerechnungIndividuellAnsatzTyp.AnsatzProzentGleitklausel)
+                            if (MMitarbeiterLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.ProzentWertVordefinierteProgrammvarable)
                                     {
-                                        if (MMitarbeiterLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALEnumBerechnungsProzentReferenzTyp.GeschaeftsFall)
+                                        if (MMitarbeiterLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Beschaeftigungsgrad)
                                         {
                                             MMitarbeiterLA.AMAMLAnsatz = BeschaeftigungsGrad;
 

@@ -479,7 +479,7 @@ namespace GalneLor.Lohn
             AusgefuehrterBeruf = string.Empty;
             if (ListLohnausweisRenten != null)
             {
-                LohnausweisRentenSelectedItem = ListLohnausweisRenten.Find(f => f.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumLohnausweisRenten.Normale_Rente);
+                LohnausweisRentenSelectedItem = ListLohnausweisRenten.Find(f => f.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumLohnausweisRenten.Lohnausweis);
             }
             LohnausweisSprache = string.Empty;
             UnentgeldlicheBefoerderung = false;

@@ -92,7 +92,7 @@ namespace GalneLor.Lohn
                         #region effektiv ausbezahlte Vorschüsse
                         // Sum over a nullable amount yields null only when no amount is present.
                         // The ?? 0 keeps the totals numeric in that case.
-                        vorschuesseEffektiv = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AOLOVorschuss.Typ.avVorschuss))
+                        vorschuesseEffektiv = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss))
                                                           .Sum(s => s.AMAMVBetrag) ?? 0;
                         if (vorschuesseEffektiv != 0)
                         {
@@ -102,12 +102,12 @@ namespace GalneLor.Lohn
 
                         #region Rückzahlungen 
                         // Verbucht am Lohn
-                        decimal lvrueckzahlungenaktiv = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AOLOVorschuss.Typ.avRueckzahlung &&
-                                                                                 w.AMAMVVorschussStatus == (int)AOLOVorschuss.StatusVorschuss.inLohnVerbucht))
+                        decimal lvrueckzahlungenaktiv = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung &&
+                                                                                 w.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Rueckzahlung_ImLohnlaufVerrechnet))
                                                                     .Sum(s => s.AMAMVBetrag) ?? 0;
                         // Verrechnet mit Bruttolohn
-                        decimal lvrueckzahlungenpassiv = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AOLOVorschuss.Typ.avVerrechnung &&
-                                                                                  w.AMAMVVorschussStatus == (int)AOLOVorschuss.StatusVorschuss.ausStundenyInlohn))
+                        decimal lvrueckzahlungenpassiv = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung &&
+                                                                                  w.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.AusserordentlicheRueckzahlung_InLohnlaufAvisiert))
                                                                      .Sum(s => s.AMAMVBetrag) ?? 0;
                         // Only booked repayments and offsets against gross pay count as done. Open
                         // or pending entries fall under planned repayments further down. Example:
@@ -126,7 +126,7 @@ namespace GalneLor.Lohn
 
                         #region Saldokorrekturen 
                         // Saldo Übertrag
-                        rueckzahlungenSalden = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AOLOVorschuss.Typ.avSaldokorrektur))
+                        rueckzahlungenSalden = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Saldokorrektur))
                                                            .Sum(s => s.AMAMVBetrag) ?? 0;
                         if (rueckzahlungenSalden != 0)
                         {
@@ -148,12 +148,12 @@ namespace GalneLor.Lohn
 
                         #region Ungeregelte Rückzahlungen
                         // ungeregelte Rückzahlungen
-                        decimal lvgeplanteRueckzahlungenauszahlungausstehend = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AOLOVorschuss.Typ.avRueckzahlung &&
-                                                                                  w.AMAMVVorschussStatus == (int)AOLOVorschuss.StatusVorschuss.verbuchtinLohnoffen))
+                        decimal lvgeplanteRueckzahlungenauszahlungausstehend = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung &&
+                                                                                  w.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Rueckzahlung_VerrechnungAustehend))
                                                                     .Sum(s => s.AMAMVBetrag) ?? 0;
 
-                        decimal lvgeplanteRueckzahlungenzahlungsauftragausstehend = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AOLOVorschuss.Typ.avVerrechnung &&
-                                                                                   w.AMAMVVorschussStatus == (int)AOLOVorschuss.StatusVorschuss.zahlungsauftragausstehend))
+                        decimal lvgeplanteRueckzahlungenzahlungsauftragausstehend = lstVorschuss.Where(w => (w.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung &&
+                                                                                   w.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.AusserordentlicheRueckzahlung_AvisierungInLohnabrechnung))
                                                                     .Sum(s => s.AMAMVBetrag) ?? 0;
 
                         geplanteRueckzahlungen = lvgeplanteRueckzahlungenauszahlungausstehend + lvgeplanteRueckzahlungenzahlungsauftragausstehend;
@@ -240,23 +240,23 @@ namespace GalneLor.Lohn
 
                             // These checks are separate ifs. If none matches,
                             // AuszahlungsStatusText stays at its default.
-                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AOLOVorschuss.Auszahlungsstatus.avInZahlungsauftrag)
+                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Erfasst_Ausstehend)
                             {
                                 StrukVorschuss.AuszahlungsStatusText = Resources.Resources.AOResource.TXT_InZahlungsauftrag;
                             }
-                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AOLOVorschuss.Auszahlungsstatus.avAusbezahlt)
+                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Ausbezahlt)
                             {
                                 StrukVorschuss.AuszahlungsStatusText = Resources.Resources.AOResource.TXT_Ausbezahlt;
                             }
-                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AOLOVorschuss.Auszahlungsstatus.avVerbucht)
+                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVAuszahlungsStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussAuszahlungsStatus.Verbucht)
                             {
                                 StrukVorschuss.AuszahlungsStatusText = Resources.Resources.AOResource.TXT_Verbucht;
                             }
                             string periodeBezeichnung = string.Empty;
                             // wenn verbucht dann Buchungsinformationen setzen
-                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVVorschussStatus == (int)AOLOVorschuss.StatusVorschuss.verbuchtAufLohn ||
-                                StrukVorschuss.MitarbeiterVorschuss.AMAMVVorschussStatus == (int)AOLOVorschuss.StatusVorschuss.inLohnVerbucht ||
-                                StrukVorschuss.MitarbeiterVorschuss.AMAMVVorschussStatus == (int)AOLOVorschuss.StatusVorschuss.ausStundenyInlohn ||
+                            if (StrukVorschuss.MitarbeiterVorschuss.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Vorschuss_ImLohnlaufAusgewiessen ||
+                                StrukVorschuss.MitarbeiterVorschuss.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Rueckzahlung_ImLohnlaufVerrechnet ||
+                                StrukVorschuss.MitarbeiterVorschuss.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.AusserordentlicheRueckzahlung_InLohnlaufAvisiert ||
                                 StrukVorschuss.MitarbeiterVorschuss.AMAMVVorschussStatus == 71)
                             {
                                 // All three booking keys are needed. If any one is null, the

@@ -21,6 +21,9 @@ namespace GalneLor.Utilities
         public int ID { get; set; }
         public string Bezeichnung { get; set; }
 
+        /// <summary>No salutation chosen yet (the dialog resets it to null as well).</summary>
+        public static AOLOAnrede Unbestimmt => null;
+
         public static List<AOLOAnrede> GetListAnrede()
         {
             // The converter indexes by position, so ID 1 must stay first and ID 2 second.

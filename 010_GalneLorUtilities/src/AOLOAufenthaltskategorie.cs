@@ -20,6 +20,9 @@ namespace GalneLor.Utilities
         public int ID { get; set; }
         public string Bezeichnung { get; set; }
 
+        /// <summary>Swiss citizens hold no permit, so no category is chosen.</summary>
+        public static AOLOAufenthaltskategorie Schweizer => null;
+
         /// <summary>
         /// Display order differs from the codes: 8 follows 3, and 7 is last. Lookups must search by
         /// ID, never by position.

@@ -11,6 +11,9 @@ namespace GalneLor.Utilities
         public int ID { get; set; }
         public string Bezeichnung { get; set; }
 
+        /// <summary>The conditions of Rz 52 as the company defines them (ID 1, the value a new employee starts with).</summary>
+        public static AOLODefinitionEinstellung EinstellungNachRz_52_ESTA => GetListDefinitionEinstellung().Find(f => f.ID == 1);
+
         /// <summary>
         /// Returns the two options with IDs 1 and 2. The converter looks them up by position, so
         /// the order must stay as it is.

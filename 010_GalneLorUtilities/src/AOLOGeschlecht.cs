@@ -21,6 +21,9 @@ namespace GalneLor.Utilities
         public int ID { get; set; }
         public string Bezeichnung { get; set; }
 
+        /// <summary>No sex chosen yet (the dialog resets it to null as well).</summary>
+        public static AOLOGeschlecht Unbestimmt => null;
+
         public static List<AOLOGeschlecht> GetListGeschlecht()
         {
             return new List<AOLOGeschlecht>()

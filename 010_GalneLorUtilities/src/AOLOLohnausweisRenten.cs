@@ -20,6 +20,9 @@ public class AOLOLohnausweisRenten
     public int ID { get; set; }
     public string Bezeichnung { get; set; }
 
+    /// <summary>No certificate kind chosen yet (stored as 0).</summary>
+    public static AOLOLohnausweisRenten Unbestimmt => null;
+
     /// <summary>
     /// The converter reads element ID - 1, so IDs must stay 1..n in list order.
     /// </summary>

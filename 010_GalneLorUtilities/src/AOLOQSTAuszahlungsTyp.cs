@@ -22,6 +22,9 @@ namespace GalneLor.Utilities
 
         #region Methoden
 
+        /// <summary>The regular payout (ID 10).</summary>
+        public static AOLOQSTAuszahlungsTyp Normal => GetListQSTAuszahlungstypTyp().Find(f => f.ID == 10);
+
         /// <summary>
         /// Builds new entries on every call. The converter looks up by ID, not by position.
         /// </summary>

@@ -23,6 +23,8 @@ namespace GalneLor.Utilities
         public string ID { get; set; }
         public string Bezeichnung { get; set; }
 
+        public static AOLOSprache Deutsch => GetListSprache().Find(f => f.ID == "DE");
+
         public static List<AOLOSprache> GetListSprache()
         {
             return new List<AOLOSprache>()

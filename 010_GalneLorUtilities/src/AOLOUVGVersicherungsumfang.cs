@@ -19,6 +19,9 @@ namespace GalneLor.Utilities
         public int ID { get; set; }
         public string Bezeichnung { get; set; }
 
+        /// <summary>The full cover (BUV and NBUV with NBUV deduction, ID 1) a new employee starts with.</summary>
+        public static AOLOUVGVersicherungsumfang Umfang24 => GetListUVGVersicherungsumfang().Find(f => f.ID == 1);
+
         public static List<AOLOUVGVersicherungsumfang> GetListUVGVersicherungsumfang()
         {
             // IDs 0..3 equal their list positions. No converter is defined for this list.
