@@ -1,4 +1,5 @@
 using CommunityToolkit.Mvvm.Messaging;
+using GalneLor.AALKlassen;
 using GalneLor.BelnoLor.ViewModel;
 using GalneLor.Center;
 using GalneLor.Datenbank;
@@ -12,9 +13,10 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// The program's start (001) on SQLite in a temp folder, without a window: the login (J3), a
-    /// security group (J5) and the user settings (J6).
+    /// The program's start (001) on SQLite in a temp folder, without a window: the first-run
+    /// wizard (J1), the login (J3), a security group (J5) and the user settings (J6).
     /// </summary>
+    [Collection("AALGlobal")]
     public class StartTests : IDisposable
     {
         private const string Kennwort = "Start2024!";
@@ -24,6 +26,8 @@ namespace GalneLor.Tests
         private readonly string mAltApplikation;
         private readonly AAPMOApplKonfiguration mAltKonfiguration;
         private readonly AAPMOBenutzer mAltBenutzer;
+        private readonly string mAltesProgramData;
+        private readonly string mAltSystem;
 
         public StartTests()
         {
@@ -33,6 +37,8 @@ namespace GalneLor.Tests
             mAltApplikation = AALGlobal.GLDatenbankApplikationConnectionString;
             mAltKonfiguration = AALGlobal.GLAppKonfigurationDB;
             mAltBenutzer = AALGlobal.GLAngemeldeterBenutzer;
+            mAltesProgramData = Environment.GetEnvironmentVariable("PROGRAMDATA");
+            mAltSystem = AALGlobal.GLDatenbankSystemConnectionString;
         }
 
         public void Dispose()
@@ -41,6 +47,8 @@ namespace GalneLor.Tests
             AALGlobal.GLDatenbankApplikationConnectionString = mAltApplikation;
             AALGlobal.GLAppKonfigurationDB = mAltKonfiguration;
             AALGlobal.GLAngemeldeterBenutzer = mAltBenutzer;
+            Environment.SetEnvironmentVariable("PROGRAMDATA", mAltesProgramData);
+            AALGlobal.GLDatenbankSystemConnectionString = mAltSystem;
             SqliteConnection.ClearAllPools();
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
@@ -66,6 +74,72 @@ namespace GalneLor.Tests
             lContext.SaveChanges();
             AALGlobal.GLAppKonfigurationDB = new AAPMOApplKonfiguration { AAPAKBenutzerVerwaltungAktiv = true };
             AALGlobal.GLAngemeldeterBenutzer = null;
+        }
+
+        [Fact]
+        public void J1_ErsterStart_WizardSchreibtKonfigurationUndErstelltDatenbanken()
+        {
+            // %ProgramData% holds the application configuration (no such variable on Linux).
+            Environment.SetEnvironmentVariable("PROGRAMDATA", mOrdner + Path.DirectorySeparatorChar);
+            AALGlobal.GLDatenbankSystem = string.Empty;
+            AALGlobal.GLAppKonfigurationDB = new AAPMOApplKonfiguration();
+            AALVersion.AktuelleDatenbankVersionSystem = 0;
+            AALVersion.AktuelleDatenbankVersionApplikation = 0;
+            Assert.True(AALProgrammStart.StartParameterSetzen(new[] { "--config", "test", "--noAutoUpdate" }));
+            // First run: no configuration file. (KonfigurationLesen would write a default one and
+            // open the log, whose error path needs Windows Forms.)
+            AOUKonfigurationsDateien.SetApplikationsKonfigurationenPfad();
+            Assert.False(File.Exists(AALGlobal.GLApplikationsKonfigPfadeUndName));
+
+            WIInitialisierungsWizardViewModel lWizard = new WIInitialisierungsWizardViewModel();
+            UCInitialisierungsWizardDatanbanksystemViewModel lDb = lWizard.SeiteDatenbanksystem;
+            lDb.LoadedCommand.Execute(null);
+            lDb.SelectedDatenbankTyp = lDb.ListDatenbankTyp.Single(t => t.ID == (int)AALGlobal.GLEnumDatenbankSystem.SLTE);
+            lDb.DatenbankTyp = lDb.SelectedDatenbankTyp.ID;
+            lDb.DatenbankVerzeichnis = mOrdner;
+            // The view validates every field it shows; the page may go on once all passed.
+            foreach (string lFeld in new[] { "DatenbankTyp", "DatenbankVerzeichnis", "DatenbankServer", "DatenbankServerPort", "DatenbankUser", "Kennwort", "KennwortBestaetigen" })
+            {
+                Assert.Null(lDb[lFeld]);
+            }
+            Assert.True(lWizard.WeiterCommand.CanExecute(null));
+            lWizard.WeiterCommand.Execute(null);
+            Assert.Same(lWizard.SeiteZugriffskontrolle, lWizard.AktuelleSeite);
+
+            UCInitialisierungsWizardZugriffskontrolleViewModel lZugriff = lWizard.SeiteZugriffskontrolle;
+            lZugriff.LoadedCommand.Execute(null);
+            int lArt = (int)AALApplikationsZugriffsArt.AALApplikationsZugriffsArtEnum.benutzer_kennwort;
+            lZugriff.SelectedApplikationsZugriffsArt = lZugriff.ListApplikationsZugriffsArt.Single(a => a.ID == lArt);
+            lZugriff.ApplikationsZugriffsArt = lArt;
+            // Validating the access type empties the passwords, so they are entered after it.
+            Assert.Null(lZugriff["ApplikationsZugriffsArt"]);
+            lZugriff.Kennwort = Kennwort;
+            lZugriff.KennwortBestaetigen = Kennwort;
+            Assert.Null(lZugriff["Kennwort"]);
+            Assert.Null(lZugriff["KennwortBestaetigen"]);
+            Assert.True(lWizard.FertigstellenCommand.CanExecute(null));
+
+            Assert.Equal(string.Empty, lWizard.Fertigstellen());
+            Assert.True(lWizard.Fertiggestellt);
+
+            // The configuration XML lies in the temp folder and a new start reads it back.
+            Assert.True(File.Exists(AALGlobal.GLApplikationsKonfigPfadeUndName));
+            Assert.StartsWith(mOrdner, AALGlobal.GLApplikationsKonfigPfadeUndName);
+            Assert.Equal(AALVersion.GLProgrammDBVersionSystem, AALVersion.AktuelleDatenbankVersionSystem);
+            Assert.Equal(AALVersion.GLProgrammDBVersionApplikation, AALVersion.AktuelleDatenbankVersionApplikation);
+            Assert.NotEmpty(AALGlobal.GLListKantoneMitEX);
+            using (AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+            {
+                AAPMOBenutzer lAdmin = AAPDBBenutzer.SelectOne(lContext, new AAPMOBenutzer { AAPBEBenutzer = "ADMIN" });
+                Assert.Equal(Kennwort, lAdmin.AAPBEPasswort);
+                AAPMOApplKonfiguration lKonfiguration = Assert.Single(AAPDBApplKonfiguration.SelectAll(lContext));
+                Assert.True(lKonfiguration.AAPAKBenutzerVerwaltungAktiv);
+                Assert.False(lKonfiguration.AAPAKPasswortSchutzAktiv);
+            }
+
+            AALGlobal.GLDatenbankSystem = string.Empty;
+            Assert.True(AALProgrammStart.KonfigurationLesen());
+            Assert.Equal(((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString(), AALGlobal.GLDatenbankSystem);
         }
 
         [Fact]

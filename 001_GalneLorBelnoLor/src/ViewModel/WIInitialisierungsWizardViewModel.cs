@@ -169,14 +169,17 @@ namespace GalneLor.BelnoLor.ViewModel
 				AOApplikationContextCore.CheckDbConnectionOpen(lContext);
 				if (AAPDBApplKonfiguration.SelectAll(lContext).Count == 0)
 				{
-					AALGlobal.GLAppKonfigurationDB = new AAPMOApplKonfiguration
+					// Inserted before it becomes the global row: nobody is logged in yet, so the
+					// history stamps it as ADMIN.
+					AAPMOApplKonfiguration lApplKonfiguration = new AAPMOApplKonfiguration
 					{
 						AAPAKPasswortSchutzAktiv = lPasswortSchutz,
 						AAPAKBenutzerVerwaltungAktiv = lBenutzerVerwaltung,
 						AAPAKPasswort = lPasswortSchutz ? SeiteZugriffskontrolle.Kennwort : string.Empty,
 					};
-					AAPDBApplKonfiguration.Insert(lContext, AALGlobal.GLAppKonfigurationDB);
+					AAPDBApplKonfiguration.Insert(lContext, lApplKonfiguration);
 					lContext.SaveChanges();
+					AALGlobal.GLAppKonfigurationDB = lApplKonfiguration;
 				}
 			}
 
