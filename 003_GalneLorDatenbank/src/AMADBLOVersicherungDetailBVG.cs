@@ -116,7 +116,7 @@ namespace GalneLor.Datenbank
         /// Lists the rows of one detail, optionally for one sex only. A null context or detail
         /// gives an empty collection.
         /// </summary>
-        public static ObservableCollection<AMAMOLOVersicherungDetailBVG> SelectAll(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOVersicherungDetail pVersicherungsDetail, AMAMOLOVersicherungDetailBVG.AMAMOEnumMannOderFrau pMannOderFrau)
+        public static ObservableCollection<AMAMOLOVersicherungDetailBVG> SelectAll(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOVersicherungDetail pVersicherungsDetail, AMAMOLOVersicherungDetailBVG.AMAMOEnumMannOderFrau pMannOderFrau = 0)
         {
             ObservableCollection<AMAMOLOVersicherungDetailBVG> error = new ObservableCollection<AMAMOLOVersicherungDetailBVG>();
             try

@@ -246,6 +246,32 @@ namespace GalneLor.Global
         }
 
         /// <summary>
+        /// Splits an IBAN (spaces allowed) into country code, check digits and the rest. For Swiss and
+        /// Liechtenstein IBANs (21 characters) the rest is the 5-digit bank clearing number and the
+        /// 12-character account number; for other countries the whole rest is the account number.
+        /// </summary>
+        public static AALStrukIBANNummer GetIBANStruktur(this string pIBAN)
+        {
+            AALStrukIBANNummer iban = new AALStrukIBANNummer();
+            string wert = (pIBAN ?? string.Empty).Replace(" ", string.Empty).ToUpperInvariant();
+            if (wert.Length < 4)
+                return iban;
+
+            iban.Laendercode = wert.Substring(0, 2);
+            iban.Pruefziffer = wert.Substring(2, 2);
+            if ((iban.Laendercode == "CH" || iban.Laendercode == "LI") && wert.Length == 21)
+            {
+                iban.Bankidentifikation = wert.Substring(4, 5);
+                iban.Kontonummer = wert.Substring(9);
+            }
+            else
+            {
+                iban.Kontonummer = wert.Substring(4);
+            }
+            return iban;
+        }
+
+        /// <summary>
         /// Text in the SWIFT FIN character set X (letters, digits, / - ? : ( ) . , ' + space),
         /// umlauts written out, other characters left out, cut to the length of the field.
         /// </summary>

@@ -345,6 +345,17 @@ namespace GalneLor.Global
             Lohnlauf = 2
         }
 
+        /// <summary>
+        /// Who starts a payslip calculation from the payroll run (StructLohnabrechnungBerechnen.AufrufAus):
+        /// 1 a new run, which first empties the cached wage types, insurances and periods; 2 a run
+        /// being extended or corrected. The screens pass their own call numbers (0, 10, 20).
+        /// </summary>
+        public enum LOEnumBerechnungAufrufAus
+        {
+            AP_Create = 1,
+            AP_Correction = 2
+        }
+
 
         /// <summary>
         /// Input bundle for calculating one employee's payslip. It holds the current wage lines

@@ -31,7 +31,18 @@ namespace GalneLor.Global
             ISO20022Format = 10,            // Überweisung ISO20022Format
             Anderweitig = 20,               // Auszahlung erfolgt anderswie
             Barauszahlung = 30,             // Barauszahlung
-            Unbekannt = 40                  // artfremd, muss in eigener Category Anderweitig sein
+            Unbekannt = 40,                 // artfremd, muss in eigener Category Anderweitig sein
+
+            // Names under which the payouts screen asks for its rows: list columns only (Keine,
+            // isDatenbank), or with the details of a transfer, another way, an unknown way or cash.
+            Keine = NichtDefiniert, isDatenbank = NichtDefiniert,
+            ISO20022 = ISO20022Format, isISO20022 = ISO20022Format,
+            isExport = Anderweitig,
+            McMond = Unbekannt, isPDF = Unbekannt,
+            Bar = Barauszahlung, isORDMANN = Barauszahlung,
+            // Rows with details but no payment-way text: pending wages, in a payment order, paid
+            // elsewhere (cash), done without a payment order, done without a payment way.
+            Gehalt = 50, Zahlungsauftrag = 60, Extern = 70, ErledigtOhneZahlungsauftrag = 80, ErledigtOhneZahlweg = 90
         }
         #region Class Properties
 

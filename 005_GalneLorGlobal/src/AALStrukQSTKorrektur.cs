@@ -97,6 +97,8 @@ namespace GalneLor.Global
         /// Plain auto-property: screens bound to it are not told when it changes.
         /// </summary>
         public int QSTKorrekturID { get; set; }        
+        /// <summary>Set for a correction that is only shown in the Excel view; the payroll run leaves it out.</summary>
+        public bool AusblendungInExcel { get; set; }
         public System.Windows.Media.ImageSource BildStatus
         {
             get { return _bildStatus; }

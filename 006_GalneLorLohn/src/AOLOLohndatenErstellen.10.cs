@@ -81,7 +81,7 @@ public static partial class AOLOLohndatenErstellen
             if (pLohndatenMitarbeiter != null)
             {
                 if (pListLohndatenMitarbeiterVersicherung != null)
-                    lDialogViewListVersicherungUVGZRechnen = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (int)AOGlobal.ListInCodeVersicherungen.UVGZ);
+                    lDialogViewListVersicherungUVGZRechnen = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVGZ);
 
                 foreach (AMAMOLOLohndatenMitarbeiterVersicherung item in lDialogViewListVersicherungUVGZRechnen)
                 {
@@ -99,7 +99,7 @@ public static partial class AOLOLohndatenErstellen
                         // After this branch, lUVGZAnsatz1M holds the employee rate and
                         // lUVGZAnsatz1F holds the employer rate, chosen by gender. The suffixes do
                         // not mean male and female from this point on.
-                        if (pLohndatenMitarbeiter.AMALMGeschlecht == (int)AOGlobal.ListInCodeAnredeCode.Frau)
+                        if (pLohndatenMitarbeiter.AMALMGeschlecht == (int)AMAMOLOMitarbeiter.AMAMOEnumGeschlecht.Weiblich)
                         {
                             lUVGZAnsatz1M = lUVGZAnsatz1FAN;
                             lUVGZAnsatz1F = lUVGZAnsatz1FAG;
@@ -114,8 +114,8 @@ public static partial class AOLOLohndatenErstellen
                         // Lohnverarbeitung or Sozialberagsgrundlage that are flagged UVGZPflichtig
                         // count. It feeds the cumulative basis and the base record.
                         lLOBetrag = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null &&
-                                                                                    (x.Lohnart.AMALALohnartTyp == (int)AOGlobal.ListInCodeLohnartTypLA.Lohnverarbeitung ||
-                                                                                     x.Lohnart.AMALALohnartTyp == (int)AOGlobal.ListInCodeLohnartTypLA.Sozialberagsgrundlage) &&
+                                                                                    (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn ||
+                                                                                     x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) &&
                                                                                     x.Lohnart.AMALAUVGZPflichtig == true)
                                                                         .Sum(s => s.AMALLBetrag));
 
@@ -124,9 +124,9 @@ public static partial class AOLOLohndatenErstellen
                         // An exit run does not accumulate bases in the usual way. Fixed-sum
                         // insurance gets zero bases and no limits, and every other kind uses the
                         // bases stored after the exit.
-                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AOGlobal.ListAMALKLohnlaufTyp.Austritt)
+                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                         {
-                            if (lUVGZVersicherungDetail.AMAVEDBVGBeitragsArt == (int)AOGlobal.ListInCodeVerrechnungUVGZ.Fix)
+                            if (lUVGZVersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                             {
                                 lSumAlleMonatlichenBezuegeALV.BetragBasis = 0;
                                 lSumAlleMonatlichenBezuegeALV.BetragLohn = 0;
@@ -204,14 +204,14 @@ public static partial class AOLOLohndatenErstellen
                         // 160000 - 148200 - 5000 = 6800.
                         lLOBetragBasis = lSumAlleMonatlichenBezuegeALV.BetragBasis + lLOBetrag;
                         lLOBetragLohn = lSumAlleMonatlichenBezuegeALV.BetragLohn;
-                        if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.AbzugNachAustritt)
+                        if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.NichtVersichert)
                         {
                             // AbzugNachAustritt charges nothing here. Because of the branches
                             // further down, this kind never adds a wage line or an amount base
                             // record.
                             lLOBetragAdditiv = default;
                         }
-                        else if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.HoechstlohnAdditiv)
+                        else if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn)
                         {
                             if (lLOBetragBasis < 0)
                             {
@@ -242,7 +242,7 @@ public static partial class AOLOLohndatenErstellen
                                 lLOBetragAdditiv = lLOBetragLohn * -1;
                             }
                         }
-                        else if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.Fix)
+                        else if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                         {
                             // In a correction run the fixed sum is not recalculated. Instead the
                             // correction flag is set, which stops the wage line and the ceiling
@@ -251,7 +251,7 @@ public static partial class AOLOLohndatenErstellen
                             {
                                 // Only a monthly wage run charges the fixed sum. Every other run
                                 // type charges zero.
-                                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AOGlobal.ListAMALKLohnlaufTyp.Monatslohn)
+                                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 {
                                     AMAMOLOMitarbeiterVersicherung lMAVersicherung = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, new AMAMOLOMitarbeiterVersicherung()
                                     {
@@ -279,7 +279,7 @@ public static partial class AOLOLohndatenErstellen
                                         // A final wage payment charges the full annual sum. Any
                                         // other payment charges the monthly share, and both go
                                         // through the pro-rata calculation.
-                                        if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AOGlobal.ListInCodeArtLohnzahlung.Schlusslohn)
+                                        if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                                             lCalcFixerBetragProRataIN.BeitragAN = lUVGZFixANMA;
                                         else
                                             lCalcFixerBetragProRataIN.BeitragAN = lUVGZFixANMI;
@@ -307,9 +307,9 @@ public static partial class AOLOLohndatenErstellen
                         // from being charged twice. Runs that are not monthly always charge zero.
                         if (!lKorrekturAusfuehren)
                         {
-                            if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.Fix)
+                            if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                             {
-                                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AOGlobal.ListAMALKLohnlaufTyp.Monatslohn)
+                                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 {
                                     if (AMADBLOLohndatenLA.CheckExist(pContextMandantLohn, pLohndatenKopf, pLohndatenMitarbeiter, pLohndatenMitarbeiter.AMAMIMitarbeiterID, lLOKTGAbzugLP.AMALALohnartNr) > 0)
                                         lLOBetragAdditiv = 0;
@@ -348,7 +348,7 @@ public static partial class AOLOLohndatenErstellen
                             // and its employer amount are all zero. A fixed-sum line is always
                             // kept, even at zero, so that the existence check in a later run can
                             // find it.
-                            if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.HoechstlohnAdditiv)
+                            if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn)
                             {
                                 if ((lLOUVGZAbzugZeile.AMALLMengeBasis == 0) &&
                                     (lLOUVGZAbzugZeile.AMALLBetrag == 0) &&
@@ -359,7 +359,7 @@ public static partial class AOLOLohndatenErstellen
                                     lListLA.Add(lLOUVGZAbzugZeile);
                                 }
                             }
-                            else if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.Fix)
+                            else if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                             {
                                 lListLA.Add(lLOUVGZAbzugZeile);
                             }
@@ -412,12 +412,12 @@ public static partial class AOLOLohndatenErstellen
                         // In the additive case the record is written only when something was
                         // insured. In the fixed-sum case it is always written, with an amount of
                         // zero.
-                        if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.HoechstlohnAdditiv)
+                        if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn)
                         {
                             if (lLOBetragAdditiv != 0)
                                 lListLOBasen.Add(lUVGZBetragZeile);
                         }
-                        else if (lUVGZBerechnungsart == (int)AOGlobal.ListInCodeVerrechnungUVGZ.Fix)
+                        else if (lUVGZBerechnungsart == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                         {
                             lUVGZBetragZeile.AMALBBetrag = 0;
                             lListLOBasen.Add(lUVGZBetragZeile);

@@ -39,12 +39,12 @@ namespace GalneLor.Lohn
             {
                 // Es muss immer die UVG-Abrechnungsperiode abgefragt werden, weil Monatslohn und Stundenlohn bereits bei diesem Eintritt
                 // ermittelt wird
-                if (pLohnlaufTyp == (short)AOGLobalNamen.ALOLOHNLAUFTYP.AKORREKTURLAUFEND)
+                if (pLohnlaufTyp == (short)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                 {
-                    // In a correction run with non-annual pay, the start date is moved to the day
+                    // In a regular run (10) with non-annual pay, the start date is moved to the day
                     // after the last final settlement, so periods already settled are not counted
                     // twice.
-                    if (pArtDerLohnzahlung != (short)AOGLobalNamen.AOLOLOHNARTEINTRAG.AJAHRESLOHN)
+                    if (pArtDerLohnzahlung != (short)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                     {
                         // Letztes UVG-End-Abrechnungsdatum aus MA-Lohndaten holen
                         letztesEndAbschlussDatum = AMADBLOLohndatenMitarbeiter.GetLetztesEndAbrechungsdatumPlusEins(pContextMandantLohn, pJahr, pPeriodeID, pMitarbeiterID);                       
@@ -86,11 +86,11 @@ namespace GalneLor.Lohn
                     hoechstlohnberechnungUntereGrenzekumuliertAktuell = CalcHoechstgrenzeKumuliert(pContextMandantLohn, eintritt, austritt
                                                                                        , pJahr, pPeriodeID, pArtDerLohnzahlung, 0, pVersicherungDetail.AMAVEDLohnAb.GetValueOrDefault(), pVersicherungsTage);
 
-                    if (pLohnlaufTyp == (short)AOGLobalNamen.ALOLOHNLAUFTYP.AKORREKTURLAUFEND)
+                    if (pLohnlaufTyp == (short)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                     { 
                         // Es geht hier um den 10er Korrektur-Lohnlauf, wir dürfen nicht von monatlich auf Jahreslohn hochrechnen,
                         // Stundenlohn kann im 10er ohnehin nicht  
-                        if (pArtDerLohnzahlung == (int)AOGLobalNamen.AOLOLOHNARTEINTRAG.AJAHRESLOHN)
+                        if (pArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                         {
                             untereGrenze = hoechstlohnberechnungUntereGrenzekumuliertAktuell.Hoechstlohn;
                         }
@@ -124,9 +124,9 @@ namespace GalneLor.Lohn
                     hoechstlohnberechnung = CalcHoechstgrenzeKumuliert(pContextMandantLohn, eintritt, austritt
                                                                        , pJahr, pPeriodeID, pArtDerLohnzahlung, pVersicherungDetail.AMAVEDLohnAb.GetValueOrDefault(), pVersicherungDetail.AMAVEDLohnBis.GetValueOrDefault(), pVersicherungsTage);
 
-                    if (pLohnlaufTyp == (short)AOGLobalNamen.ALOLOHNLAUFTYP.AKORREKTURLAUFEND)
+                    if (pLohnlaufTyp == (short)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                     {                        
-                        if (pArtDerLohnzahlung == (int)AOGLobalNamen.AOLOLOHNARTEINTRAG.AJAHRESLOHN)
+                        if (pArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                         {
                             hoechstlohnberechnungSummeHoechstlohn = hoechstlohnberechnung.Hoechstlohn;
                         }
@@ -222,7 +222,7 @@ namespace GalneLor.Lohn
                     {
                         // Only pension-insurance lines are kept; with a null list the loop below
                         // gets an empty sequence, so the result holds empty lists.
-                        filteredLohndatenMitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (byte)AOLOLOHNCONST.VERSICHERUNGSART.BVG);
+                        filteredLohndatenMitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (byte)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.BVG);
                     }
 
                     foreach (var versicherung in filteredLohndatenMitarbeiterVersicherung ?? Enumerable.Empty<AMAMOLOLohndatenMitarbeiterVersicherung>())
@@ -260,13 +260,13 @@ namespace GalneLor.Lohn
                             // The base is the sum of all monthly-wage and monthly-wage-share lines
                             // marked as pension-liable; lines without a wage type are skipped, and
                             // an empty list gives a base of zero.
-                            tempBerechnungBVGBasis = Convert.ToDecimal(pListLohdatenLA.Where(x => (x.Lohnart != null && ((x.Lohnart.AMALALohnartTyp == (byte)AOGLobalNamen.AOLOLOHNARTTYP.AMONATSLOHN || x.Lohnart.AMALALohnartTyp == (byte)AOGLobalNamen.AOLOLOHNARTTYP.AMONATSLOHNANTEIL) && x.Lohnart.AMALABVGPflichtig == true)))
+                            tempBerechnungBVGBasis = Convert.ToDecimal(pListLohdatenLA.Where(x => (x.Lohnart != null && ((x.Lohnart.AMALALohnartTyp == (byte)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (byte)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALABVGPflichtig == true)))
                                                                                                      .Sum(s => s.AMALLBetrag));
 
                             versicherungLohnart = GetLohnart(pContextMandantLohn, pLohndatenKopf.AMAKJJahr, versicherungsDetailTmp.AMAVEDLANr ?? 0);
 
                             // Berechnung nach Satztabelle
-                            if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.SatzTabelle)
+                            if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                             {
                                 // When pKorrektur is set, no amounts are calculated here and the
                                 // correction flag suppresses every wage line and base for this
@@ -283,10 +283,10 @@ namespace GalneLor.Lohn
                                     // for the employer.
                                     bvgAnteilAGVomTotal = pRundungsmultiplikator - bvgAnteilANVomTotal;
 
-                                    // Only the correction run takes the fixed amounts from the
+                                    // Only the regular run (10) takes the fixed amounts from the
                                     // employee's insurance record; every other run type sets all
                                     // three amounts to zero.
-                                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AOGLobalNamen.ALOLOHNLAUFTYP.AKORREKTURLAUFEND)
+                                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                     {
                                         // tempBerechnungAnsatzAN was set to null just above, so
                                         // this comparison is false and the else branch always
@@ -307,7 +307,7 @@ namespace GalneLor.Lohn
 
                                         // Ist der MA-Lohndaten-Kopf im Jahreslohn muss an dieser Stelle in den Monatslohn verdichtet werden
                                         // WICHTIG!!!Reihenfolge ist wichtig, hier in den Monatslohn wandeln
-                                        if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AOGLobalNamen.AOLOLOHNARTEINTRAG.AJAHRESLOHN)
+                                        if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                                         {
                                             // This conversion has to run before the pro-rata step,
                                             // because the pro-rata calculation receives the
@@ -356,7 +356,7 @@ namespace GalneLor.Lohn
                                 }
                             }
                             // Berechnung nach "Versicherungstarif"
-                            else if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.Versicherungstarif)
+                            else if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                             {
                                 // in Ergänzung zur "SatzTabelle" ist in diesem Modus noch ein "BVGBasisKumuliert" Sum(BVGBasis) mitzugeben, da der
                                 // MA ja vielleicht mehre Anstellungen hat und da das aliquotierte Total!! gerechnet wird muss die Basis total pro Kumuliert abgefragt werden
@@ -409,17 +409,17 @@ namespace GalneLor.Lohn
                                 // For the rate table and for fixed tariff amounts, the shown
                                 // pension wage is the current period's base instead of the wage
                                 // returned by the tariff.
-                                if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.SatzTabelle || tempBerechnungBVGDetail_FixerBeitrag == true)
+                                if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag || tempBerechnungBVGDetail_FixerBeitrag == true)
                                 {
                                     tempBerechnungBVGLohn = tempBerechnungBVGBasis;
                                 }
 
-                                if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.SatzTabelle)
+                                if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                                 {
                                     tempBerechnungBetragAN = AOUTools.Rundung(tempberechnungBetragAN ?? 0.0M);
                                     tempBerechnungBetragAG = AOUTools.Rundung(tempberechnungBetragAG ?? 0.0M);
                                 }
-                                else if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.Versicherungstarif)
+                                else if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                                 {
                                     tempBerechnungBetragAN = AOUTools.Rundung(tempBerechnungberechnungBeitragAN ?? 0.0M);
                                     tempBerechnungBetragAG = AOUTools.Rundung(tempBerechnungberechnungBeitragAG ?? 0.0M);
@@ -429,9 +429,9 @@ namespace GalneLor.Lohn
                             // For the rate table in a correction run, the flag is set only when a
                             // line of this wage type already exists for the employee; in any other
                             // run type it is always set.
-                            if (korrektur == false && tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.SatzTabelle)
+                            if (korrektur == false && tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                             {
-                                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AOGLobalNamen.ALOLOHNLAUFTYP.AKORREKTURLAUFEND)
+                                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 {
                                     if (AMADBLOLohndatenLA.CheckExist(pContextMandantLohn, pLohndatenKopf, pLohndatenMitarbeiter, pLohndatenMitarbeiter.AMAMIMitarbeiterID, versicherungLohnart.AMALALohnartNr) > 0)
                                     {
@@ -462,7 +462,7 @@ namespace GalneLor.Lohn
                                     lohndatenMitarbeiterVersicherung.AMALALohnartTyp = lohndatenMitarbeiterVersicherung.Lohnart.AMALALohnartTyp;
                                 }
 
-                                if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.SatzTabelle || tempBerechnungBVGDetail_FixerBeitrag == true)
+                                if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag || tempBerechnungBVGDetail_FixerBeitrag == true)
                                 {
                                     lohndatenMitarbeiterVersicherung.AMALLMengeBasis = null;
                                 }
@@ -486,7 +486,7 @@ namespace GalneLor.Lohn
 
                                 // When the flag is set, the rate-table amounts are written as
                                 // zero, so an existing line is not booked a second time.
-                                if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.SatzTabelle && gleichOderUeberBurgergrenze == true)
+                                if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag && gleichOderUeberBurgergrenze == true)
                                 {
                                     lohndatenMitarbeiterVersicherung.AMALLBetrag = 0.0M;
                                 }
@@ -500,7 +500,7 @@ namespace GalneLor.Lohn
                                 lohndatenMitarbeiterVersicherung.AMALLAnsatzAG = tempBerechnungAnsatzAG;
                                 lohndatenMitarbeiterVersicherung.AMALLBVGAnteilAGVomTotal = Convert.ToDouble(bvgAnteilAGVomTotal);
 
-                                if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.SatzTabelle && gleichOderUeberBurgergrenze == true)
+                                if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag && gleichOderUeberBurgergrenze == true)
                                 {
                                     lohndatenMitarbeiterVersicherung.AMALLBetragAG = 0.0M;
                                 }
@@ -509,7 +509,7 @@ namespace GalneLor.Lohn
                                     lohndatenMitarbeiterVersicherung.AMALLBetragAG = tempBerechnungBetragAG;
                                 }
 
-                                if (tempBerechnungBVGBeitragsArt != (int)VersicherungBVGBeitragsArt.Versicherungstarif)
+                                if (tempBerechnungBVGBeitragsArt != (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                                 {
                                     listLohndatenLA.Add(lohndatenMitarbeiterVersicherung);
                                 }
@@ -528,7 +528,7 @@ namespace GalneLor.Lohn
                                     }
                                 }
 
-                                if (tempBerechnungBVGBeitragsArt == (int)VersicherungBVGBeitragsArt.Versicherungstarif)
+                                if (tempBerechnungBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                                 {
                                     tempLohndatenBVGBasis = new AMAMOLOLohndatenBasen();
                                     tempLohndatenBVGBasis.AMAKJJahr = pLohndatenKopf.AMAKJJahr;

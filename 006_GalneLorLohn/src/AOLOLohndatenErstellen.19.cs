@@ -149,8 +149,8 @@ namespace GalneLor.Lohn
                             // for the converted exit situation.
                             bool lcAustrittUmgewandelt = false;
                             //Austritt Monatscarnet
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet
-                                && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt
+                                && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
                             {
                                 lcAustrittUmgewandelt = true;
                             }
@@ -171,11 +171,11 @@ namespace GalneLor.Lohn
                         // An employee not liable for QST is only kept in a monthly run when the
                         // exit reason is ordinary. In every other run type the flag is left
                         // unchanged, so those runs still continue.
-                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AOEnums.AMAMOEnumQSTDeklarationsKategorie.NichtQuellensteuerpflichtig)
+                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt)
                         {
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AOEnums.AMAMOEnumQSTAustrittsGrund.Ordentlich)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.AustrittUnternehmen)
                                 {
                                     lcAbbruch = false;
                                 }
@@ -250,15 +250,15 @@ namespace GalneLor.Lohn
                     if (!lcAbbruch)
                     {
                         //QST Beitrag Lohnart
-                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeStandard)
+                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                         {
                             // The procedure and the rate type choose between the automatic and the
                             // manual wage type. QST_CodeMax always uses the automatic one.
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AOEnums.AMAMOEnumQSTSatzErmittlungsTyp.Automatisch)
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle)
                             {
                                 lcQSTBeitragZeileLohnartNr = lcLOMandantQST.AMAMQAutoErmittlungLANr.GetValueOrDefault();
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AOEnums.AMAMOEnumQSTSatzErmittlungsTyp.Manuell)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.ManuelleErfassung)
                             {
                                 lcQSTBeitragZeileLohnartNr = lcLOMandantQST.AMAMQManuelleErfassungLANr.GetValueOrDefault();
 
@@ -268,11 +268,11 @@ namespace GalneLor.Lohn
                                 }
                             }
                         }
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeMax)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                         {
                             lcQSTBeitragZeileLohnartNr = lcLOMandantQST.AMAMQAutoErmittlungLANr.GetValueOrDefault();
                         }
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_OffeneKategorie)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                         {
                             lcQSTBeitragZeileLohnartNr = lcLOMandantQST.AMAMQManuelleErfassungLANr.GetValueOrDefault();
 
@@ -296,13 +296,13 @@ namespace GalneLor.Lohn
                     {
                         // A carnet run is settled against the period of the exit date, not against
                         // the period of the header.
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet)
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                         {
                             lcAMOAbrechnungsPeriode = GetAbrechnungsPeriode(pContextMandantLohn, pStrukINQSTBetragBerechnung.Austritt.GetValueOrDefault().Year
                                                                                                         , pStrukINQSTBetragBerechnung.Austritt.GetValueOrDefault().Month);
                         }
 
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                         {
                             lcStartDatum = AOLOTools.StartDatumFuerQSTBerechnungErmitteln(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter
                                                                                                 , pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, pStrukINQSTBetragBerechnung.LohndatenKopf.Periode.AMAAPDatumBis.GetValueOrDefault());
@@ -321,7 +321,7 @@ namespace GalneLor.Lohn
                         lcSVTageMonat = AOLOTools.CalcSVTageMonat(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter, pStrukINQSTBetragBerechnung.LohndatenKopf.Periode.AMAAPDatumVon.GetValueOrDefault()
                                     , pStrukINQSTBetragBerechnung.LohndatenKopf.Periode.AMAAPDatumBis.GetValueOrDefault());
 
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet)
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                         {
                             // The default is a full year of SV days when no exit period is found.
                             lcSVTageAustritt = 360;
@@ -362,31 +362,31 @@ namespace GalneLor.Lohn
                         // empty code skips every code-keyed cumulative sum and sets the rate to 0.
                         lcQSTCode = string.Empty;
 
-                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeStandard)
+                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                         {
                             lcQSTCode = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTCode;
                         }
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeMax)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                         {
                             // The code suffix comes from the canton's confession mapping for the
                             // year. For example HE plus the suffix gives the full code.
                             lcQSTCodeZusatz = AOUTools.SetQSTKonfession(pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr
                                                                    , lcQSTKantonCD, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTKonfession.GetValueOrDefault());
 
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AOEnums.AMAMOEnumQSTVordefinierteKategorie.Code_HE)
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTKategorie.VRHonorarWohnsitzAusland)
                             {
                                 lcQSTCode = "HE" + lcQSTCodeZusatz;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AOEnums.AMAMOEnumQSTVordefinierteKategorie.Code_ME)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTKategorie.GeldwertLeistungWohnsitzAusland)
                             {
                                 lcQSTCode = "ME" + lcQSTCodeZusatz;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AOEnums.AMAMOEnumQSTVordefinierteKategorie.Code_TaxInHouse)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTKategorie.Sondervereinbarung)
                             {
                                 lcQSTCode = string.Empty;
                             }
                         }
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_OffeneKategorie)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                         {
                             lcQSTCode = string.Empty;
                         }
@@ -400,7 +400,7 @@ namespace GalneLor.Lohn
                         {
                             //QST Berechnungsbasis
                             lcBerechnungBasis = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                        && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                        && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                         && x.Lohnart.AMALAQSTPflichtig == true)).Sum(s => s.AMALLBetrag));
 
                             #region Basen in bisheriger Abrechnung
@@ -425,7 +425,7 @@ namespace GalneLor.Lohn
 
                             lcIstJahreswechsel = false;
 
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                             {
                                 // When the start date lies in an earlier year, the window is
                                 // closed at period 12 of that year.
@@ -468,7 +468,7 @@ namespace GalneLor.Lohn
                             // For carnet runs, the Swiss working days of the exit period are added
                             // to the shared day list so that the apportionment below can find
                             // them.
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet && lcAMOAbrechnungsPeriode != null)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && lcAMOAbrechnungsPeriode != null)
                             {
                                 AALStrukQSTKumuliertAnzahlArbeitstageCH? lcAnzahlTage = AMADBLOLohndatenMitarbeiter.SumAnzahlEffArbeitstageCH(pContextMandantLohn, lcAMOAbrechnungsPeriode.AMAKJJahr, lcAMOAbrechnungsPeriode.AMAAPPeriodeID, lcAMOAbrechnungsPeriode.AMAAPPeriodeID
                                                                                         , pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID);
@@ -504,9 +504,9 @@ namespace GalneLor.Lohn
                                 if (lcAnzahlTageMitarbeiter != null)
                                 {
                                     decimal? lcLohnChTageAktuellerMonat = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                            && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                            && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                             && x.Lohnart.AMALAQSTPflichtig == true
-                                                            && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AOEnums.AMAMOEnumAQSTAusscheidungAuslandtageTyp.SBEinkommenAktuellerMonat)).Sum(s => s.AMALLBetrag));
+                                                            && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTAusscheidungAuslandtageTyp.AktuellerMonat)).Sum(s => s.AMALLBetrag));
 
                                     if (lcAnzahlTageMitarbeiter.AnzahlTageMax != null && lcAnzahlTageMitarbeiter.AnzahlEffektiveTage != null)
                                     {
@@ -528,9 +528,9 @@ namespace GalneLor.Lohn
 
                                             //SBEinkommen Prozent
                                             decimal? lcLohnSBeinkommenAuslandtageProzent = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                   && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                   && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                    && x.Lohnart.AMALAQSTPflichtig == true
-                                                   && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AOEnums.AMAMOEnumAQSTAusscheidungAuslandtageTyp.SBEinkommenProzent)).Sum(s => s.AMALLBetrag));
+                                                   && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTAusscheidungAuslandtageTyp.AktuellesJahr)).Sum(s => s.AMALLBetrag));
 
                                             decimal lcSBeinkommenAuslandtage = 0;
                                             int lcProzenTageInMonat = 0;
@@ -541,15 +541,15 @@ namespace GalneLor.Lohn
                                             if (lcLohnSBeinkommenAuslandtageProzent != 0)
                                             {
                                                 List<AMAMOLOLohndatenLA>? lcListLOLohndatenLA = new List<AMAMOLOLohndatenLA>(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                        && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                        && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                         && x.Lohnart.AMALAQSTPflichtig == true
-                                                        && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AOEnums.AMAMOEnumAQSTAusscheidungAuslandtageTyp.SBEinkommenProzent)));
+                                                        && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTAusscheidungAuslandtageTyp.AktuellesJahr)));
 
                                                 if (lcListLOLohndatenLA != null && lcListLOLohndatenLA.Count > 0)
                                                 {
                                                     AALStrukQSTKumuliertAnzahlArbeitstageCH? lcLOArbeitstageInMonat = null;
 
-                                                    if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                                                    if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                     {
                                                         lcLOArbeitstageInMonat = AMADBLOLohndatenMitarbeiter.SumAnzahlEffArbeitstageCH(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, lcVonPeriodNr
                                                                 , pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID);
@@ -573,7 +573,7 @@ namespace GalneLor.Lohn
                                                         {
                                                             decimal lcSBLohnBetragInMonat = 0;
 
-                                                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                                                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                             {
                                                                 lcSBLohnBetragInMonat = AMADBLOLohndatenLA.SumQSTBetrag(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, lcVonPeriodNr, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID
                                                                         , pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, lcLOLohndatenLA.AMALALohnartNr);
@@ -591,7 +591,7 @@ namespace GalneLor.Lohn
 
                                                             decimal lcSBLohnBetragAuslandtageInMonat = 0;
 
-                                                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                                                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                             {
                                                                 lcSBLohnBetragAuslandtageInMonat = AMADBLOLohndatenLA.SumQSTAuscheidungAuslandtage(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, lcVonPeriodNr, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID
                                                                         , pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, lcLOLohndatenLA.AMALALohnartNr);
@@ -619,9 +619,9 @@ namespace GalneLor.Lohn
 
                                             //SBEinkommen Vorjahr
                                             decimal? lcLohnSBeinkommenAuslandtage = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                    && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                    && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                     && x.Lohnart.AMALAQSTPflichtig == true
-                                                    && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AOEnums.AMAMOEnumAQSTAusscheidungAuslandtageTyp.SBEinkommenLohnbestandteile)).Sum(s => s.AMALLBetrag));
+                                                    && x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTAusscheidungAuslandtageTyp.Vorjahr)).Sum(s => s.AMALLBetrag));
 
                                             decimal lcOtherCodeSBEinkommenAuslandtage = 0;
                                             decimal lcLohnSBeinkommenAuslandtageAnteil = lcLohnSBeinkommenAuslandtage.GetValueOrDefault() + lcOtherCodeSBEinkommenAuslandtage;
@@ -633,7 +633,7 @@ namespace GalneLor.Lohn
                                             // from the previous-year start month to December.
                                             if (lcLohnSBeinkommenAuslandtageAnteil != 0)
                                             {
-                                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                 {
                                                     AALStrukQSTKumuliertAnzahlArbeitstageCH? lcLOArbeitstage = AMADBLOLohndatenMitarbeiter.SumAnzahlEffArbeitstageCH(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr - 1
                                                         , lcStartDatumVorjahr.Value.Month, 12
@@ -699,13 +699,13 @@ namespace GalneLor.Lohn
                             // Hourly pay with hourly payout takes the average-hourly-rate path.
                             // Hourly pay paid monthly is treated like a monthly wage with its own
                             // degree calculation.
-                            bool lcStundenlohnStundenweise = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AOEnums.AMAMOEnumArtDerLohnzahlung.Stundenlohn
-                                                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (int)AOEnums.AMAMOEnumArtDerAuszahlung.Stundenlohn;
+                            bool lcStundenlohnStundenweise = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn
+                                                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerAuszahlung.Unregelmaessig;
 
-                            bool lcStundenlohnMonatlich = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AOEnums.AMAMOEnumArtDerLohnzahlung.Stundenlohn
-                                                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (int)AOEnums.AMAMOEnumArtDerAuszahlung.Monatlich;
+                            bool lcStundenlohnMonatlich = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn
+                                                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerAuszahlung.Regelmaessig;
 
-                            bool lcMonatslohn = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AOEnums.AMAMOEnumArtDerLohnzahlung.Monatslohn;
+                            bool lcMonatslohn = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn;
 
                             #region SB Lohn periodisch
                             // Hourly-paid staff count only type 100 items as periodic. Everyone
@@ -713,17 +713,17 @@ namespace GalneLor.Lohn
                             if (lcStundenlohnStundenweise)
                             {
                                 lcSBLohnPeriodisch = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                 && x.Lohnart.AMALAQSTPflichtig == true
-                                                && x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AOEnums.AMAMOEnumAQSTSatzBestimmungsTyp.QSTPFLBESTTyp100)).Sum(s => s.AMALLBetrag));
+                                                && x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTSatzbestimmungsTyp.Periodisch)).Sum(s => s.AMALLBetrag));
                             }
                             else
                             {
                                 lcSBLohnPeriodisch = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                 && x.Lohnart.AMALAQSTPflichtig == true
-                                                && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AOEnums.AMAMOEnumAQSTSatzBestimmungsTyp.QSTPFLBESTTyp100
-                                                    || x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AOEnums.AMAMOEnumAQSTSatzBestimmungsTyp.QSTPFLBESTTyp110))).Sum(s => s.AMALLBetrag));
+                                                && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTSatzbestimmungsTyp.Periodisch
+                                                    || x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTSatzbestimmungsTyp.PeriodischErsatzeinkuenfte))).Sum(s => s.AMALLBetrag));
                             }
 
                             // From start year 2021 the periodic cumulative comes from stored
@@ -760,17 +760,17 @@ namespace GalneLor.Lohn
                             if (lcStundenlohnStundenweise)
                             {
                                 lcSBLohnAperiodisch = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                 && x.Lohnart.AMALAQSTPflichtig == true
-                                                && x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AOEnums.AMAMOEnumAQSTSatzBestimmungsTyp.QSTPFLBESTTyp300)).Sum(s => s.AMALLBetrag));
+                                                && x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTSatzbestimmungsTyp.Aperiodisch)).Sum(s => s.AMALLBetrag));
                             }
                             else
                             {
                                 lcSBLohnAperiodisch = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null
-                                                && (x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Ertrag || x.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.Deklarationswert)
+                                                && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                                 && x.Lohnart.AMALAQSTPflichtig == true
-                                                && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AOEnums.AMAMOEnumAQSTSatzBestimmungsTyp.QSTPFLBESTTyp300
-                                                    || x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AOEnums.AMAMOEnumAQSTSatzBestimmungsTyp.QSTPFLBESTTyp310))).Sum(s => s.AMALLBetrag));
+                                                && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTSatzbestimmungsTyp.Aperiodisch
+                                                    || x.Lohnart.AMALAQSTSatzbestimmungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartQSTSatzbestimmungsTyp.AperiodischErsatzeinkuenfte))).Sum(s => s.AMALLBetrag));
                             }
 
                             int lcSBAperiodischLANr = lcQSTBeitragZeileLohnart.AMALABerechnungsQSTSBAperiodischLANr.GetValueOrDefault();
@@ -873,7 +873,7 @@ namespace GalneLor.Lohn
                             {
                                 if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereBeschaeftigungJN == true)
                                 {
-                                    if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == (int)AOEnums.AMAMOEnumQSTWeitereAGErsatzeinkuenfteTyp.Beschaeftigungsgrad100)
+                                    if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == (int)AMAMOLOMitarbeiterQST.AMAMOEnumWeitereAGErsatzeinkuenfteTyp.WeitereAGZusaetzlichesPensumNichtBekannt)
                                     {
                                         if (lcStundenlohnMonatlich)
                                         {
@@ -906,7 +906,7 @@ namespace GalneLor.Lohn
                                             lcSBLohnPeriodisch = lcSBLohnPeriodischVHKum.GetValueOrDefault() / lcBeschaeftigungsGradAktuell * lcBeschaeftigungsGradTotal;
                                         }
                                     }
-                                    else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == (int)AOEnums.AMAMOEnumQSTWeitereAGErsatzeinkuenfteTyp.BeschaeftigungsgradWeitereAG)
+                                    else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == (int)AMAMOLOMitarbeiterQST.AMAMOEnumWeitereAGErsatzeinkuenfteTyp.WeitereAGBeschaeftigungsgradBekannt)
                                     {
                                         if (lcStundenlohnMonatlich)
                                         {
@@ -939,7 +939,7 @@ namespace GalneLor.Lohn
                                             lcSBLohnPeriodisch = lcSBLohnPeriodischVHKum.GetValueOrDefault() / lcBeschaeftigungsGradAktuell * lcBeschaeftigungsGradTotal;
                                         }
                                     }
-                                    else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == (int)AOEnums.AMAMOEnumQSTWeitereAGErsatzeinkuenfteTyp.TotalLohnWeitereAG)
+                                    else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == (int)AMAMOLOMitarbeiterQST.AMAMOEnumWeitereAGErsatzeinkuenfteTyp.WeitereAGBruttolohnsummeBekannt)
                                     {
                                         if (lcStundenlohnMonatlich)
                                         {
@@ -1007,7 +1007,7 @@ namespace GalneLor.Lohn
                                 }
 
                                 //Hochrechnung auf ein Jahr
-                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 {
                                     // This projects to a year. For example 30000 / 180 × 360 +
                                     // 2000 = 62000. With 0 SV days, the cumulative is used
@@ -1021,7 +1021,7 @@ namespace GalneLor.Lohn
                                         lcSBLohnJahr = lcSBLohnPeriodischKum.GetValueOrDefault() + lcSBLohnAperiodischKum.GetValueOrDefault();
                                     }
                                 }
-                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
+                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
                                 {
                                     if (lcSVTageAustritt > 0)
                                     {
@@ -1032,7 +1032,7 @@ namespace GalneLor.Lohn
                                         lcSBLohnJahr = lcSBLohnPeriodischKum.GetValueOrDefault() + lcSBLohnAperiodischKum.GetValueOrDefault();
                                     }
                                 }
-                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
+                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
                                 {
                                     // The summed-after-exit variant adds only the aperiodic amount
                                     // of this run, not the aperiodic cumulative.
@@ -1060,8 +1060,8 @@ namespace GalneLor.Lohn
 
                                 // A manual recalculation after exit looks up the tariff of the
                                 // year of the payslip being corrected when that payslip exists.
-                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet
-                                    && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
+                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt
+                                    && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
                                 {
                                     if (lcLOLohndatenMitarbeiterOLD != null)
                                     {
@@ -1108,9 +1108,9 @@ namespace GalneLor.Lohn
                             // A manual rate overrides the tariff. In correction mode the rate
                             // comes from the existing tax line of the input, and if that line is
                             // missing the tariff rate stays.
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeStandard)
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AOEnums.AMAMOEnumQSTSatzErmittlungsTyp.Manuell)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.ManuelleErfassung)
                                 {
                                     if (!lcKorrekturHand)
                                     {
@@ -1126,15 +1126,15 @@ namespace GalneLor.Lohn
                                     }
                                 }
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeMax)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                             {
                                 // Tax-in-house employees are always taxed at rate 0 here.
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AOEnums.AMAMOEnumQSTVordefinierteKategorie.Code_TaxInHouse)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTKategorie.Sondervereinbarung)
                                 {
                                     lcQSTSatz = 0;
                                 }
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_OffeneKategorie)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                             {
                                 if (!lcKorrekturHand)
                                 {
@@ -1156,17 +1156,17 @@ namespace GalneLor.Lohn
 
                             // Monthly runs and manual after-exit recalculations tax the cumulative
                             // wage. The summed-after-exit variant taxes only this run's basis.
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 lcQSTLohnBerechnung = lcQSTLohnKum;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                             {
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
                                 {
                                     lcQSTLohnBerechnung = lcQSTLohnKum;
                                 }
-                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
+                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
                                 {
                                     lcQSTLohnBerechnung = lcBerechnungBasis.GetValueOrDefault();
                                 }
@@ -1196,8 +1196,8 @@ namespace GalneLor.Lohn
                                 // cases.
                                 lcQSTBetrag = lcQSTMindeststeuerBetrag;
 
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeStandard
-                                    && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AOEnums.AMAMOEnumQSTSatzErmittlungsTyp.Automatisch)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode
+                                    && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle)
                                 {
                                     lcMindeststeuer = true;
                                 }
@@ -1209,7 +1209,7 @@ namespace GalneLor.Lohn
 
                             // Settlement runs only in monthly runs. Its QST records replace the
                             // list, and their settlement amounts add to the line.
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 AALStrukQSTBerechnungAusgleichIN lcAusgleichIN = new AALStrukQSTBerechnungAusgleichIN();
                                 lcAusgleichIN.LohndatenKopf = pStrukINQSTBetragBerechnung.LohndatenKopf;
@@ -1233,7 +1233,7 @@ namespace GalneLor.Lohn
                                 }
                             }
 
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 decimal? lcQSTAbzugKum = 0;
 
@@ -1266,7 +1266,7 @@ namespace GalneLor.Lohn
                             }
                             else
                             {
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
                                 {
                                     decimal? lcQSTAbzugKum = AMADBLOLohndatenLA.SumQSTAbzugKum(pContextMandantLohn, lcStartDatum.Value.Year, lcVonPeriodNr, lcAMOAbrechnungsPeriode.AMAAPPeriodeID
                                                         , pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, lcQSTKantonCD, lcQSTCode);
@@ -1278,7 +1278,7 @@ namespace GalneLor.Lohn
 
                                     lcQSTBetragZeile = lcQSTBetrag - lcQSTAbzugKum.GetValueOrDefault() + lcQSTSummenKorrekturenOUT.QSTBetragAlt - lcQSTSummenKorrekturenOUT.QSTBetragNeu;
                                 }
-                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
+                                else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittSummiert20Tage)
                                 {
                                     // The summed-after-exit variant charges the tax of this run
                                     // alone, with no deduction of earlier amounts.
@@ -1290,7 +1290,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Lohndaten QST
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 AMAMOLOLohndatenQST lcLohndatenQST = new AMAMOLOLohndatenQST();
 
@@ -1471,8 +1471,8 @@ namespace GalneLor.Lohn
                     {
                         // Manual after-exit recalculations create no tax line. Their effect is
                         // booked only through the correction record below.
-                        if (!(pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet
-                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510))
+                        if (!(pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt
+                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510))
                         {
                             if (!lcKorrekturHand)
                             {
@@ -1497,10 +1497,10 @@ namespace GalneLor.Lohn
                                 // Basis and rate are shown on the line except for automatically
                                 // generated QST lines of monthly runs, and never when the minimum
                                 // tax applied.
-                                if (!(lcQuellensteuerZeileLohn.Lohnart.AMALALohnartTyp == (int)AOEnums.AMAMOEnumLohnartTyp.AbzugSVBasis
-                                        && lcQuellensteuerZeileLohn.Lohnart.AMALABerechnungsTyp == (int)AOEnums.AMAMOEnumBerechnungsTyp.BerechnungstypAutoGeneriert
-                                        && lcQuellensteuerZeileLohn.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AOEnums.AMAMOEnumBerechnungsAutoGenSubTyp.AutoGenSubTypQST
-                                        && pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.Monatslauf))
+                                if (!(lcQuellensteuerZeileLohn.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                        && lcQuellensteuerZeileLohn.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST
+                                        && lcQuellensteuerZeileLohn.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.QST
+                                        && pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal))
                                 {
                                     if (!lcMindeststeuer)
                                     {
@@ -1670,8 +1670,8 @@ namespace GalneLor.Lohn
                     {
                         // A manual after-exit recalculation produces a correction entry. It is
                         // appended to the caller's correction list, not to the result.
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AOEnums.AMAMOEnumLohnlaufTyp.MonatslaufCarnet
-                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AOEnums.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt
+                            && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.NachAustrittManuelleBerechnung1510)
                         {
                             AALStrukQSTKorrektur lcQSTKorrektur = new AALStrukQSTKorrektur();
 
@@ -1749,7 +1749,7 @@ namespace GalneLor.Lohn
                                 lcAMOQSTKorrektur.AMAAQQSTKantonCDAlt = lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTKantonCD;
                                 lcAMOQSTKorrektur.AMAQKQSTSteuersatzAlt = Convert.ToDouble(lcLOLohndatenMitarbeiterOLD.AMALMQSTLetzterSatzInProzent);
 
-                                if (lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeStandard)
+                                if (lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                                 {
                                     // The category types 1, 2 and 3 follow the procedure order
                                     // standard code, CodeMax and open category, for both the old
@@ -1759,14 +1759,14 @@ namespace GalneLor.Lohn
                                     lcAMOQSTKorrektur.AMAQKQSTVordefinierteKategorieAlt = null;
                                     lcAMOQSTKorrektur.AMAQKQSTOffeneKategorieAlt = string.Empty;
                                 }
-                                else if (lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeMax)
+                                else if (lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                                 {
                                     lcAMOQSTKorrektur.AMAQSQSTCodeKategorieTypAlt = 2;
                                     lcAMOQSTKorrektur.AMAQKQSTVordefinierteKategorieAlt = lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTVordefinierteKategorie;
                                     lcAMOQSTKorrektur.AMAQKQSTCodeAlt = string.Empty;
                                     lcAMOQSTKorrektur.AMAQKQSTOffeneKategorieAlt = string.Empty;
                                 }
-                                else if (lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_OffeneKategorie)
+                                else if (lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                                 {
                                     lcAMOQSTKorrektur.AMAQSQSTCodeKategorieTypAlt = 3;
                                     lcAMOQSTKorrektur.AMAQKQSTOffeneKategorieAlt = lcLOLohndatenMitarbeiterOLD.MitarbeiterQST.AMAMQSTOffeneKategorie;
@@ -1778,21 +1778,21 @@ namespace GalneLor.Lohn
                             lcAMOQSTKorrektur.AMAAQQSTKantonCDNeu = lcQSTKantonCD;
                             lcAMOQSTKorrektur.AMAQKQSTSteuersatzNeu = Convert.ToDouble(lcQSTSatz);
 
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeStandard)
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
                                 lcAMOQSTKorrektur.AMAQSQSTCodeKategorieTypNeu = 1;
                                 lcAMOQSTKorrektur.AMAQKQSTCodeNeu = lcQSTCode;
                                 lcAMOQSTKorrektur.AMAQKQSTVordefinierteKategorieNeu = null;
                                 lcAMOQSTKorrektur.AMAQKQSTOffeneKategorieNeu = string.Empty;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_CodeMax)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                             {
                                 lcAMOQSTKorrektur.AMAQSQSTCodeKategorieTypNeu = 2;
                                 lcAMOQSTKorrektur.AMAQKQSTVordefinierteKategorieNeu = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie;
                                 lcAMOQSTKorrektur.AMAQKQSTCodeNeu = string.Empty;
                                 lcAMOQSTKorrektur.AMAQKQSTOffeneKategorieNeu = string.Empty;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AOEnums.AMAMOEnumQSTAbrechnungsverfahren.QST_OffeneKategorie)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                             {
                                 lcAMOQSTKorrektur.AMAQSQSTCodeKategorieTypNeu = 3;
                                 lcAMOQSTKorrektur.AMAQKQSTOffeneKategorieNeu = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTOffeneKategorie;

@@ -30,8 +30,8 @@ namespace GalneLor.Lohn
             try
             {
                 //Nur bei QST MA die im Netto bezahlt werden
-                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (short)AMAMOLOMitarbeiter.AOEnumArtDerZahlung.Monatslohn &&
-                    pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (short)AMAMOLOMitarbeiter.AOEnumArtDerAuszahlung.auNetto)
+                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (short)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn &&
+                    pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (short)AMAMOLOMitarbeiter.AMAMOEnumArtDerAuszahlung.Regelmaessig)
                 {
                     // Zero means no weekly hours could be found. In that case no rate is computed,
                     // so the division further down never sees a zero divisor.
@@ -50,7 +50,7 @@ namespace GalneLor.Lohn
                         // With the fully factored model, the hours already recorded for the
                         // periods from pVonPeriode up to the current period are added to the
                         // current payslip's hours.
-                        strIN.QSTBerechnungsModellTyp = AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.VierzehnDrei_VollkommenFakt;
+                        strIN.QSTBerechnungsModellTyp = AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Monatsmodell;
                         AALStrukOUTQSTAnzahlStunden strAnzahlStundenAktuelleLohnabrechnung = LohndatenQSTAnzahlStunden(pContextMandantLohn, strIN);
                         // The hours come back null when the payslip has no wage-type lines. The
                         // rate then stays at its default, and only the monthly working time is
@@ -161,9 +161,9 @@ namespace GalneLor.Lohn
                         // has a non-zero rate. The hour sum below also counts lines with a zero
                         // rate.
                         AMAMOLOLohndatenLA loda = pStrukINQSTAnzahlStunden.ListLohdatenLA.Where(x => x.Lohnart != null &&
-                                                                                                     x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AOEnumLohnartTyp.Stundenlohn &&
-                                                                                                     x.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AOEnumBerechnungsTyp.MengeAnsatz &&
-                                                                                                     x.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == (int)AMAMOLOLohnart.AOEnumBerechnungsTypMengeAnsatzSubTyp.StundenOhneZeitschuld &&
+                                                                                                     x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn &&
+                                                                                                     x.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz &&
+                                                                                                     x.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsMengeAnsatzSubTyp.Stundenlohn &&
                                                                                                      x.AMALLAnsatz != 0 &&
                                                                                                      x.Lohnart.AMALAQSTPflichtig == true)
                                                                                                      .OrderBy(o => o.AMALALohnartNr).FirstOrDefault();
@@ -177,21 +177,21 @@ namespace GalneLor.Lohn
                         }
 
                         summStundenAbrechnung = Convert.ToDecimal(pStrukINQSTAnzahlStunden.ListLohdatenLA.Where(x => x.Lohnart != null &&
-                                                                  x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AOEnumLohnartTyp.Stundenlohn &&
-                                                                  x.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AOEnumBerechnungsTyp.MengeAnsatz &&
-                                                                  x.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == (int)AMAMOLOLohnart.AOEnumBerechnungsTypMengeAnsatzSubTyp.StundenOhneZeitschuld &&
+                                                                  x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn &&
+                                                                  x.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz &&
+                                                                  x.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsMengeAnsatzSubTyp.Stundenlohn &&
                                                                   x.Lohnart.AMALAQSTPflichtig == true)
                                                                   .Sum(s => s.AMALLMengeBasis));
                         strukOUTQSTAnzahlStunden.AnzahlStundenAktuelleLohnabrechnung = summStundenAbrechnung;
 
                         //Bestimmung QST-Beschäftigungsgrad über die letzten mit DE abgeschlossenen Lohnperioden
-                        if (pStrukINQSTAnzahlStunden.QSTBerechnungsModellTyp == AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.VierzehnDrei_VollkommenFakt)
+                        if (pStrukINQSTAnzahlStunden.QSTBerechnungsModellTyp == AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Monatsmodell)
                         {
                             // Both model types read the same stored sum. Any other model type adds
                             // nothing, so the cumulative value then equals the current hours.
                             summStundenKum = AMADBLOLohndatenLA.SumAnzahlStunden(pContextMandantLohn, pStrukINQSTAnzahlStunden.QSTKantonCD, pStrukINQSTAnzahlStunden.LohndatenKopf.AMAKJJahr, pStrukINQSTAnzahlStunden.VonPeriodeID, pStrukINQSTAnzahlStunden.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTAnzahlStunden.LohndatenMitarbeiter.AMAMIMitarbeiterID);
                         }
-                        else if (pStrukINQSTAnzahlStunden.QSTBerechnungsModellTyp == AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.VierzehnDrei_VariabelFakt)
+                        else if (pStrukINQSTAnzahlStunden.QSTBerechnungsModellTyp == AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell)
                         {
                             summStundenKum = AMADBLOLohndatenLA.SumAnzahlStunden(pContextMandantLohn, pStrukINQSTAnzahlStunden.QSTKantonCD, pStrukINQSTAnzahlStunden.LohndatenKopf.AMAKJJahr, pStrukINQSTAnzahlStunden.VonPeriodeID, pStrukINQSTAnzahlStunden.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTAnzahlStunden.LohndatenMitarbeiter.AMAMIMitarbeiterID);
                         }
@@ -399,7 +399,7 @@ namespace GalneLor.Lohn
                                 // Compensation lines are always written with the variable-factor
                                 // model and line type 20, whatever model the original payslips
                                 // used.
-                                loq.AMALAQSTBerechnungsModellTyp = (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.VierzehnDrei_VariabelFakt; //20 VarFakt
+                                loq.AMALAQSTBerechnungsModellTyp = (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell; //20 VarFakt
                                 loq.AMALAZeilenTyp = 20; //B-Zeilen in DAS90-13 Korrekturen
                                 loq.AMAMIMitarbeiterID = pStrukQSTBerechnungAusgleichIN.MitarbeiterID;
                                 loq.AMALAQSTDatumVon = strukMonatQSTCodeBereinigt.DatumVon;

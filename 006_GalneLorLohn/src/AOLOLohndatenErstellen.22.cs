@@ -78,7 +78,7 @@ namespace GalneLor.Lohn
                 {
                     // Only the bar-paid and wage-deducted correction types count; if neither
                     // occurs, no line is booked even when other correction types are present.
-                    if(lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_bar_bezahlt || x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_ab_lohn_bezahlt).FirstOrDefault() == null)
+                    if(lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstBarBezahlt || x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstAbLohnBezahlt).FirstOrDefault() == null)
                     {
                         lCancelledTrigger = true;
                     }
@@ -142,7 +142,7 @@ namespace GalneLor.Lohn
                     // The wage line carries the sum of both counted types, while the tax base
                     // below carries their difference. For example, bar-paid 300 and wage-deducted
                     // 120 give a line amount of 420 and a base of 180.
-                    lSummeQST = (decimal)lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_bar_bezahlt || x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_ab_lohn_bezahlt).Sum(x => x.QSTKorrektur.AMAQKKorrekturBetrag);
+                    lSummeQST = (decimal)lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstBarBezahlt || x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstAbLohnBezahlt).Sum(x => x.QSTKorrektur.AMAQKQSTBetragDifferenz);
 
                     lSummeQST = (decimal)AOUTools.Rundung(lSummeQST);
 
@@ -185,9 +185,9 @@ namespace GalneLor.Lohn
 
                     lListLohndatenLA.Add(lLohndatenLA);
 
-                    decimal lSummeIstAbLohnBezahltQSTKorrektur = (decimal)lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_ab_lohn_bezahlt).Sum(x => x.QSTKorrektur.AMAQKKorrekturBetrag);
+                    decimal lSummeIstAbLohnBezahltQSTKorrektur = (decimal)lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstAbLohnBezahlt).Sum(x => x.QSTKorrektur.AMAQKQSTBetragDifferenz);
 
-                    decimal lSummeIstBarBezahltQSTKorrektur = (decimal)lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_bar_bezahlt).Sum(x => x.QSTKorrektur.AMAQKKorrekturBetrag);
+                    decimal lSummeIstBarBezahltQSTKorrektur = (decimal)lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstBarBezahlt).Sum(x => x.QSTKorrektur.AMAQKQSTBetragDifferenz);
 
                     // Bar-paid minus wage-deducted gives the amount still owed. When this rounds
                     // to zero, no base row is written.
@@ -241,13 +241,13 @@ namespace GalneLor.Lohn
                     // The loop only visits the two counted types, so the Insert branch for newly
                     // created corrections cannot run from here; every visited entry goes through
                     // the update call instead.
-                    foreach (var item in new List<AALStrukQSTKorrektur>(lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_ab_lohn_bezahlt || x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_bar_bezahlt).ToList()))
+                    foreach (var item in new List<AALStrukQSTKorrektur>(lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstAbLohnBezahlt || x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstBarBezahlt).ToList()))
                     {
-                        if (item.QSTKorrektur.AMAQKKorrekturErstellTyp != (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_zu_bezahlende_korrektur_wird_neu_erstellt)
+                        if (item.QSTKorrektur.AMAQKKorrekturErstellTyp != (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.AutomatischNachzahlung)
                         {
                             AMADBLOQSTKorrektur.UpdateBeziehungZuLohnabrechnung(pContextMandantLohn, false, item.QSTKorrektur, lLohndatenMitarbeiter);
                         }
-                        else if (item.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AALGlobalAuswahl.LPQSTKorrekturTyp.ist_zu_bezahlende_korrektur_wird_neu_erstellt)
+                        else if (item.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.AutomatischNachzahlung)
                         {
                             AMADBLOQSTKorrektur.Insert(pContextMandantLohn, item.QSTKorrektur);
                         }
@@ -331,23 +331,23 @@ namespace GalneLor.Lohn
                     lListLohdatenLA = new List<AMAMOLOLohndatenLA>(pListLohdatenLA);
 
                     //Bruttolohn
-                    lLohnartIndex = lListLohdatenLA.FindIndex(_lohnart => _lohnart.Lohnart != null && _lohnart.Lohnart.AMALALohnartTyp == (int)AALGlobalAuswahl.LPLohnartTyp.total_zeile && _lohnart.Lohnart.AMALABerechnungsTyp == (int)AALGlobalAuswahl.LPLohnartTotaleBerechnungstyp.nicht_manuell && _lohnart.Lohnart.AMALABerechnungsTotaleSubTyp == (int)AALGlobalAuswahl.LPLohnartTotaleBerechnungsTypSub.t1_bruttolohn);
+                    lLohnartIndex = lListLohdatenLA.FindIndex(_lohnart => _lohnart.Lohnart != null && _lohnart.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Hilfszeilen && _lohnart.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale && _lohnart.Lohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTotaleSubTyp.Bruttolohn);
 
                     if (lLohnartIndex >= 0)
                     {
                         // Gross is the sum of active wage types, excluding those flagged as not
                         // part of gross; null amounts add nothing.
-                        lSummeBruttolohn = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null  && x.Lohnart.AMALALohnartTyp == (int)AALGlobalAuswahl.LPLohnartTyp.aktiv && x.Lohnart.AMALANichtInBruttolohn != true).Sum(s => s.AMALLBetrag));
+                        lSummeBruttolohn = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null  && x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn && x.Lohnart.AMALANichtInBruttolohn != true).Sum(s => s.AMALLBetrag));
 
                         lListLohdatenLA[lLohnartIndex].AMALLBetrag = lSummeBruttolohn;
                     }
 
                     //Nettolohn, erst kalkulieren, dann hinzubuchen
-                    lLohnartIndex = lListLohdatenLA.FindIndex(_lohnart => _lohnart.Lohnart != null && _lohnart.Lohnart.AMALALohnartTyp == (int)AALGlobalAuswahl.LPLohnartTyp.total_zeile && _lohnart.Lohnart.AMALABerechnungsTyp == (int)AALGlobalAuswahl.LPLohnartTotaleBerechnungstyp.nicht_manuell && _lohnart.Lohnart.AMALABerechnungsTotaleSubTyp == (int)AALGlobalAuswahl.LPLohnartTotaleBerechnungsTypSub.t2_nettolohn);
+                    lLohnartIndex = lListLohdatenLA.FindIndex(_lohnart => _lohnart.Lohnart != null && _lohnart.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Hilfszeilen && _lohnart.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale && _lohnart.Lohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTotaleSubTyp.Nettolohn);
 
                     if (lLohnartIndex >= 0)
                     {
-                        lSummeNettolohn = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null && x.Lohnart.AMALALohnartTyp == (int)AALGlobalAuswahl.LPLohnartTyp.abzug).Sum(s => s.AMALLBetrag));
+                        lSummeNettolohn = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null && x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege).Sum(s => s.AMALLBetrag));
 
                         // Deductions are summed as they are stored, and subtracting their negation
                         // adds them, so deductions must carry negative signs. For example, gross
@@ -358,13 +358,13 @@ namespace GalneLor.Lohn
                     }
 
                     //Auszahlungslohn
-                    lLohnartIndex = lListLohdatenLA.FindIndex(_lohnart => _lohnart.Lohnart != null && _lohnart.Lohnart.AMALALohnartTyp == (int)AALGlobalAuswahl.LPLohnartTyp.total_zeile && _lohnart.Lohnart.AMALABerechnungsTyp == (int)AALGlobalAuswahl.LPLohnartTotaleBerechnungstyp.nicht_manuell && _lohnart.Lohnart.AMALABerechnungsTotaleSubTyp == (int)AALGlobalAuswahl.LPLohnartTotaleBerechnungsTypSub.t3_auszahlungslohn);
+                    lLohnartIndex = lListLohdatenLA.FindIndex(_lohnart => _lohnart.Lohnart != null && _lohnart.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Hilfszeilen && _lohnart.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale && _lohnart.Lohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTotaleSubTyp.Auszahlung);
 
                     if (lLohnartIndex >= 0)
                     {
                         // Payout is the net plus the expense wage types. If no net total row
                         // exists, the net sum stays 0 here, and payout then covers expenses only.
-                        lSummeAuszahlungslohn = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null && x.Lohnart.AMALALohnartTyp == (int)AALGlobalAuswahl.LPLohnartTyp.spesen).Sum(s => s.AMALLBetrag));
+                        lSummeAuszahlungslohn = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null && x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen).Sum(s => s.AMALLBetrag));
 
                         lSummeBasislohn = lSummeNettolohn + lSummeAuszahlungslohn;
 

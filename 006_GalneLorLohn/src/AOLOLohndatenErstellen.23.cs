@@ -117,7 +117,7 @@ namespace GalneLor.Lohn
                                 }
                                 if (!_verlassen)
                                 {
-                                    if (itemMitarbeiterAuszahlung.AMAMAVerteilmodus == (int)AOLOEnumLohn.E_MITARBEITERAUSZAHLUNG.FESTERBETRAG)
+                                    if (itemMitarbeiterAuszahlung.AMAMAVerteilmodus == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumVerteilmodus.FixerBetrag)
                                     {
                                         var _summeAnAuszahlungen = AMADBLOLohndatenMitarbeiterAuszahlung.Sum(pContextMandantLohn, pLohndatenMitarbeiter, itemMitarbeiterAuszahlung.AMAMAAuszahlungsID);
                                         // When the instruction has already reached its fixed
@@ -141,7 +141,7 @@ namespace GalneLor.Lohn
                                             }
                                         }
                                     }
-                                    else if (itemMitarbeiterAuszahlung.AMAMAVerteilmodus == (int)AOLOEnumLohn.E_MITARBEITERAUSZAHLUNG.PROZENT)
+                                    else if (itemMitarbeiterAuszahlung.AMAMAVerteilmodus == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumVerteilmodus.Prozent)
                                     {
                                         decimal _prozentual = Convert.ToDecimal(itemMitarbeiterAuszahlung.AMAMAProzentWert ?? 0);
                                         // The percentage applies to the remaining net pay, not to
@@ -159,7 +159,7 @@ namespace GalneLor.Lohn
                                             _auszahlung = _zuAuszahlen;
                                         }
                                     }
-                                    else if (itemMitarbeiterAuszahlung.AMAMAVerteilmodus == (int)AOLOEnumLohn.E_MITARBEITERAUSZAHLUNG.OFFEN)
+                                    else if (itemMitarbeiterAuszahlung.AMAMAVerteilmodus == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumVerteilmodus.Rest)
                                     {
                                         _auszahlung = _zuAuszahlen;
                                     }
@@ -367,7 +367,7 @@ namespace GalneLor.Lohn
             {
                 if (pContextMandantLohn != null)
                 {
-                    _abrechnungsPeriode = AOLOLohndaten.GetAbrechnungsPeriode(pContextMandantLohn, pJahr, pPeriodeID);
+                    _abrechnungsPeriode = GetAbrechnungsPeriode(pContextMandantLohn, pJahr, pPeriodeID);
                     if (_abrechnungsPeriode != null)
                     {
                         // A missing entry date becomes DateTime's default, January 1, so the count
@@ -376,7 +376,7 @@ namespace GalneLor.Lohn
                         _eintrittmonat = _eintritt.Month;
                         _eintrittstag = _eintritt.Day;
                         _eintrittstagKorrigiert = AOUCalculateDate.SetDayTo30(_eintrittmonat, _eintrittstag);
-                        if (pArtDerLohnzahlung == (int)AOLOEnumLohn.E_ARTDERLOHNZAHLUNG.JAHR)
+                        if (pArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                         {
                             _austritt = new DateTime(pJahr, 12, 31);
                             if (pAustritt < _austritt)
@@ -500,13 +500,13 @@ namespace GalneLor.Lohn
                             _mitLA = null;
                             // Wage type bases and withholding tax after exit are only taken for
                             // leaver runs; in other runs they stay null.
-                            if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AOLOEnumLohn.E_LAUFTYP.ABGANG && pStructLohnlaufStart.ListMitarbeiterLABasenDetail != null
+                            if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStructLohnlaufStart.ListMitarbeiterLABasenDetail != null
                                 && pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Count > 0)
                             {
                                 _mitLA = pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
                             }
                             _qstNachAustrittBerechnung = null;
-                            if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AOLOEnumLohn.E_LAUFTYP.ABGANG && pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp != null
+                            if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp != null
                                 && pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp.Count > 0)
                             {
                                 _qstNachAustrittBerechnung = pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();

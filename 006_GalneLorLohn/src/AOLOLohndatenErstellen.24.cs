@@ -39,7 +39,7 @@ namespace GalneLor.Lohn
 
                     if (oAMAMOLOLohndatenMitarbeiter != null)
                     {
-                        if (pStructLohnabrechnungErstellen.LohndatenKopf.AMALKLohnlaufTyp == (int)AALGlobalLohn.LOEnumLohnlaufTyp.Austrittslohn)
+                        if (pStructLohnabrechnungErstellen.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                         {
                             LohndatenMitarbeiterBasenNachAustrittInsert(pContextMandantLohn, pStructLohnabrechnungErstellen.LohndatenKopf,
                                 pStructLohnabrechnungErstellen.MitarbeiterLABasen);
@@ -129,17 +129,17 @@ namespace GalneLor.Lohn
                 oAMAMOLOLohndatenMitarbeiter.AMAAPPeriodeID = pLohndatenKopf.AMAAPPeriodeID;
                 oAMAMOLOLohndatenMitarbeiter.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                 oAMAMOLOLohndatenMitarbeiter.AMAMIMitarbeiterID = pMitarbeiter.AMAMIMitarbeiterID;
-                oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungTyp = (int)AALGlobalLohn.LOEnumMitarbeiterLohnabrechnungTyp.Individuell;
-                oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungStatus = (int)AALGlobalLohn.LOEnumMitarbeiterLohnabrechnungStatus.Erfasst;
+                oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungTyp = (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.Einfachzahlung;
+                oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungStatus = (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.KontrolleAusstehend;
                 oAMAMOLOLohndatenMitarbeiter.AMALMArtDerLohnzahlung = pMitarbeiter.AMAMIArtDerLohnzahlung;
                 oAMAMOLOLohndatenMitarbeiter.AMALMArtDerAuszahlung = pMitarbeiter.AMAMIArtDerAuszahlung;
                 if (pLohnlaufNeu)
                 {
-                    oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungKennzeichnung = (int)AALGlobalLohn.LOEnumLohndatenMitarbeiterLohnabrechnungKennzeichnung.Normal;
+                    oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungKennzeichnung = (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungKennzeichnung.NichtDefiniert;
                 }
                 else
                 {
-                    oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungKennzeichnung = (int)AALGlobalLohn.LOEnumLohndatenMitarbeiterLohnabrechnungKennzeichnung.NachKorrektur;
+                    oAMAMOLOLohndatenMitarbeiter.AMALMLohnabrechnungKennzeichnung = (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungKennzeichnung.TempHinzugefuegt;
                 }
                 oAMAMOLOLohndatenMitarbeiter.AMALMAbrechnungsdatum = pLohndatenKopf.AMALKAbrechnungsdatum;
                 oAMAMOLOLohndatenMitarbeiter.AMALMAuszahlungsdatum = pLohndatenKopf.AMALKAuszahlungsdatum;
@@ -170,7 +170,7 @@ namespace GalneLor.Lohn
                         // lookup is asked to include entitlement after exit; in every other case
                         // it is not.
                         bool blIncludeQSTLeistungsanspruchNachAustritt = false;
-                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AALGlobalLohn.LOEnumLohnlaufTyp.Austrittslohn)
+                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                         {
                             if (oAMAMOLOLohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == (int)AMAMOLOLohndatenBasenNachAustritt.AMAMOEnumQSTLeistungsanspruchNachAustrittTyp.KeinAbzug)
                             {
@@ -208,10 +208,10 @@ namespace GalneLor.Lohn
                 // other case they come from the tax-at-source record's residence data, so the pay
                 // record reflects the address declared for tax at source.
                 if (oAMAMOLOLohndatenMitarbeiter.MitarbeiterQST == null ||
-                    ((oAMAMOLOLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AALGlobalLohn.LOEnumMitarbeiterQSTDeklarationsKategorie.A &&
-                    oAMAMOLOLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund != (int)AALGlobalLohn.LOEnumMitarbeiterQSTAustrittsGrund.KeinAustritt)
+                    ((oAMAMOLOLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt &&
+                    oAMAMOLOLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund != (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.NichtDefiniert)
                     ||
-                    oAMAMOLOLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AALGlobalLohn.LOEnumMitarbeiterQSTDeklarationsKategorie.D)
+                    oAMAMOLOLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.MutationNachAustritt)
                     )
                 {
                     oAMAMOLOLohndatenMitarbeiter.AMALMZusatz = pMitarbeiter.AMAMIZusatz;
@@ -263,7 +263,7 @@ namespace GalneLor.Lohn
                 oAMAMOLOLohndatenMitarbeiter.AMALMVersicherungsNrUnbekannt = pMitarbeiter.AMAMIVersicherungsNrUnbekannt;
                 oAMAMOLOLohndatenMitarbeiter.AMALMFreierText01 = pMitarbeiter.AMAMIFreierText01;
                 oAMAMOLOLohndatenMitarbeiter.AMALMFreierText02 = pMitarbeiter.AMAMIFreierText02;
-                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AALGlobalLohn.LOEnumLohnlaufTyp.Austrittslohn)
+                if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                 {
                     // In an exit run the entry/exit id and dates are filled only when both dates
                     // are set and an entry/exit record matches them exactly; otherwise they stay
@@ -377,7 +377,7 @@ namespace GalneLor.Lohn
             {
                 if (pContextMandantLohn != null && pLohndatenKopf != null && pMitarbeiterLABasen != null)
                 {
-                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AALGlobalLohn.LOEnumLohnlaufTyp.Austrittslohn)
+                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                     {
                         if (pMitarbeiterLABasen != null && pMitarbeiterLABasen.Mitarbeiter != null && pMitarbeiterLABasen.ListMitarbeiterLABasenDetail != null && pMitarbeiterLABasen.ListMitarbeiterLABasenDetail.Count > 0)
                         {

@@ -250,7 +250,7 @@ namespace GalneLor.Lohn
                         // are linked to this payroll header in the database.
                         if (itemOffeneVorschuss.MitarbeiterVorschuss != null && itemOffeneVorschuss.Selektiert)
                         {
-                            if (itemOffeneVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOVorschussTyp.Lohn || itemOffeneVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOVorschussTyp.Spesen_1)
+                            if (itemOffeneVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss || itemOffeneVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Spesenvorschuss)
                             {
                                 /// Vorschuesse in die Lohnperiode angefuegt
                                 AMAMOLOLohndatenLAVorschuss lohndatenVorschuss1 = new AMAMOLOLohndatenLAVorschuss()
@@ -270,7 +270,7 @@ namespace GalneLor.Lohn
 
                                 AMAMOLohndatenLADetail detailVorschuss = new AMAMOLohndatenLADetail()
                                 {
-                                    DetailTyp = (int)AOLOLohndatenDetailTyp.Vorschuss,
+                                    DetailTyp = (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Vorschuss,
                                     DetailObjekt = lohndatenVorschuss1,
                                     Betrag = lohndatenVorschuss1.AMALVBetrag,
                                     Bezeichnung = string.Empty
@@ -282,7 +282,7 @@ namespace GalneLor.Lohn
                                 // the error.
                                 AMADBLOMitarbeiterVorschuss.UpdateBeziehungZuLohndatenKopfUndStatus(pContextMandantLohn, false, itemOffeneVorschuss.MitarbeiterVorschuss, pLohndatenKopf);
                             }
-                            else if (itemOffeneVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOVorschussTyp.Rueckzahlung)
+                            else if (itemOffeneVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung)
                             {
                                 // Repayments are linked to the header but add no detail entry, so
                                 // they do not change the line total.
@@ -381,8 +381,8 @@ namespace GalneLor.Lohn
                     {
                         /// Lohnart Typ 10 Netto Loenne
                         /// Auszahlungsrelevant == 2 (Sachleistung)  
-                        foreach (AMAMOLOLohndatenLA itemLALohn in pListLohdatenLA.Where(w => (w.Lohnart.AMALALohnartTyp == (int)AOLOLohnartTyp.Netto) &&
-                            (w.Lohnart.AMALAAuszahlungsrelevant == (int)AOLOlohnartAuszahlungsrelevant.Sachleistung)).ToList())
+                        foreach (AMAMOLOLohndatenLA itemLALohn in pListLohdatenLA.Where(w => (w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn) &&
+                            (w.Lohnart.AMALAAuszahlungsrelevant == (int)AMAMOLOLohnart.AMAMOEnumLohnartAuszahlungsrelevant.Nein)).ToList())
                         {
                             // Source lines with no target wage type are skipped, because the new
                             // line is booked under that target number.
@@ -453,12 +453,12 @@ namespace GalneLor.Lohn
                     // alle aktiven LA's lesen die entweder
                     // nettolohn und Ansatz, dann Ansatz suchen und mit Prozentsatz neu berechnen
                     // vordefi und Ansatz, dann Ansatz suchen und neu berechnen
-                    listVarVordefLohn = pListLohdatenLA.Where(w => ((w.Lohnart.AMALALohnartTyp == (int)AOLOLohnartTyp.Netto || w.Lohnart.AMALALohnartTyp == (int)AOLOLohnartTyp.BetriebUndSozialversicherung)
-                                                                             && (w.Lohnart.AMALABerechnungsTyp == (int)AOLOBerechnungsTyp.Formel
-                                                                                && w.Lohnart.AMALABerechnungsProzentSubTyp == (int)AOLOBerechnungsProzentSubTyp.vordefinierteVariable))
-                                                                            || (w.Lohnart.AMALALohnartTyp == (int)AOLOLohnartTyp.Allgemeine
-                                                                                && w.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AOLOBerechnungsIndividuellSubTyp.Formel
-                                                                                && w.Lohnart.AMALABerechIndivAnsatzTyp == (int)AOLOBerechnungsIndividuellAnsatztyp.Formel)
+                    listVarVordefLohn = pListLohdatenLA.Where(w => ((w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege)
+                                                                             && (w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent
+                                                                                && w.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert))
+                                                                            || (w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen
+                                                                                && w.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent
+                                                                                && w.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.ProzentWertVordefinierteProgrammvarable)
                                                                      ).ToList();
                     if (listVarVordefLohn == null || listVarVordefLohn.Count == 0)
                         blnFALOSicherheit = true;
@@ -474,7 +474,7 @@ namespace GalneLor.Lohn
                         {
                             // Only lines whose percentage reference is the employment level are
                             // recalculated. The other selected lines are returned unchanged.
-                            if (itemLAVariabelVordefiniert.Lohnart.AMALABerechnungsProzentReferenz == (int)AOLOLohndatenVordefinierteVariable.Beschaeftigungsgrad)
+                            if (itemLAVariabelVordefiniert.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Beschaeftigungsgrad)
                             {
                                 /// Ansatz setzten
                                 itemLAVariabelVordefiniert.AMALLAnsatz = intArbeitsPensum != null ? (decimal?)intArbeitsPensum : null;
@@ -513,9 +513,9 @@ namespace GalneLor.Lohn
                 if (pMitarbeiter != null && pLohndatenMitarbeiter != null && pListLohdatenLA != null && pListLohndatenBasen != null)
                 {
                     // alle aktive LA suchen die Ansatz nach Lohnart übergreifend hat.
-                    listLohnlaGlobaleLohnbasis = pListLohdatenLA.Where(w => (w.Lohnart.AMALALohnartTyp == (int)AOLOLohnartTyp.Allgemeine
-                                                                             && w.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AOLOBerechnungsIndividuellSubTyp.Formel
-                                                                             && w.Lohnart.AMALABerechIndivMengeBasisTyp == (int)AOLOBerechIndivMengeBasisTyp.Lohn))
+                    listLohnlaGlobaleLohnbasis = pListLohdatenLA.Where(w => (w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen
+                                                                             && w.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent
+                                                                             && w.Lohnart.AMALABerechIndivMengeBasisTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivMengeBasisTyp.GlobaleLohnbasis))
                                                                              .ToList();
                     if (listLohnlaGlobaleLohnbasis == null || listLohnlaGlobaleLohnbasis.Count == 0)
                         blnFALOSicherheit = true;
@@ -542,7 +542,7 @@ namespace GalneLor.Lohn
 
                                     // A fixed rate from the wage type replaces the line's rate.
                                     // For other rate types the rate already on the line is kept.
-                                    if (item.Lohnart.AMALABerechIndivAnsatzTyp == (int)AOLOBerechnungsIndividuellAnsatztyp.Wert)
+                                    if (item.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.FixerProzentWert)
                                     {
                                         item.AMALLAnsatz = Convert.ToDecimal(item.Lohnart.AMALABerechnungsProzentWert);
                                     }

@@ -162,7 +162,7 @@ namespace GalneLor.Lohn
                     // Only the first insurance of the accident insurance type is used; if the
                     // employee has none, no lines are produced and empty lists are returned.
                     if (pListLohndatenMitarbeiterVersicherung != null)
-                        _mitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (int)EnumAMAVEVersicherungsArt.UVG).FirstOrDefault();
+                        _mitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG).FirstOrDefault();
                     if (_mitarbeiterVersicherung != null)
                         {
                         _uvgVersicherung = GetVersicherung(pContextMandantLohn, _mitarbeiterVersicherung.AMAVEJahr, _mitarbeiterVersicherung.AMAVEVersicherungID);
@@ -177,13 +177,13 @@ namespace GalneLor.Lohn
                             // Only maintenance and compensation wage types flagged as subject to
                             // accident insurance feed the surcharge base; lines without a wage
                             // type are skipped. An empty list gives 0.
-                            _zuSchlagsbasenLohnart = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == (int)EnumAMAMOLOLohnartTyp.Unterhalt || x.Lohnart.AMALALohnartTyp == (int)EnumAMAMOLOLohnartTyp.Ausgleich) && x.Lohnart.AMALAUVGPflichtig == true).Sum(s => s.AMALLBetrag));
+                            _zuSchlagsbasenLohnart = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALAUVGPflichtig == true).Sum(s => s.AMALLBetrag));
                             _uvgLohnART = GetLohnart(pContextMandantLohn, pLohndatenKopf.AMAKJJahr, _uvgVersicherungDetail.AMAVEDLANr.GetValueOrDefault());
                             // Final pay after leaving does not re-sum the year; it takes the base,
                             // charged amount, insured period and cap inputs recorded at leaving,
                             // matched on wage type, insurance, insurance detail and coverage
                             // scope.
-                            if (pLohndatenKopf.AMALKLohnlaufTyp == (int)EnumAMALKLohnlaufTyp.Austrittslohn)
+                            if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                                 {
                                 if (pListMitarbeiterLohndatenBasenNachAustritt != null)
                                     {
@@ -257,7 +257,7 @@ namespace GalneLor.Lohn
                             _uvgBetragAGBruttoKMV = AOUTools.Rundung((_uvgMengeLohnberechnung / 100) * _uvgAnsatzAGBruttoKMV);
                             _uvgBetragAGBU = AOUTools.Rundung((_uvgMengeLohnberechnung / 100) * _uvgAnsatzAGBU);
                             //Abzug UVG/NBUV
-                            if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang != (int)EnumAMALMUVGVersicherungsumfang.kein_UVG)
+                            if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang != (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.NichtUVGVersichert)
                                 {
                                 _MitarbeiterLohndatenLA = new AMAMOLOLohndatenLA();
                                 _MitarbeiterLohndatenLA.AMAKJJahr = pLohndatenKopf.AMAKJJahr;
@@ -270,7 +270,7 @@ namespace GalneLor.Lohn
                                 if (_MitarbeiterLohndatenLA.Lohnart != null)
                                     _MitarbeiterLohndatenLA.AMALALohnartTyp = _MitarbeiterLohndatenLA.Lohnart.AMALALohnartTyp;
                                 _MitarbeiterLohndatenLA.AMALLMengeBasis = _uvgMengeLohnberechnung;
-                                if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)EnumAMALMUVGVersicherungsumfang.Alle_UVGN_BUV)
+                                if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.BUVNBUVmitNBUVAbzug)
                                     {
                                     _MitarbeiterLohndatenLA.AMALLAnsatz = _uvgAnsatzANBU;
                                     // The employee share is stored negative because it is a
@@ -285,12 +285,12 @@ namespace GalneLor.Lohn
                                     _MitarbeiterLohndatenLA.AMALLAnsatz = 0;
                                     _MitarbeiterLohndatenLA.AMALLBetrag = 0;
                                     }
-                                if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)EnumAMALMUVGVersicherungsumfang.Alle_UVGN_BUV)
+                                if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.BUVNBUVmitNBUVAbzug)
                                     {
                                     _MitarbeiterLohndatenLA.AMALLAnsatzAG = _uvgAnsatzAGBruttoKMV + _uvgAnsatzAGBU;
                                     _MitarbeiterLohndatenLA.AMALLBetragAG = _uvgBetragAGBruttoKMV + _uvgBetragAGBU;
                                     }
-                                else if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)EnumAMALMUVGVersicherungsumfang.UVG_Brutto_mit_KMV)
+                                else if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.BUVNBUVohneNBUVAbzug)
                                     {
                                     // With no employer share for non-occupational cover, the
                                     // employee rate is added to the employer's gross rate and the
@@ -313,7 +313,7 @@ namespace GalneLor.Lohn
                                         _MitarbeiterLohndatenLA.AMALLBetragAG = _uvgBetragAGBruttoKMV;
                                         }
                                     }
-                                else if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)EnumAMALMUVGVersicherungsumfang.UVGN_und_UVG)
+                                else if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.NurBUVVersichert)
                                     {
                                     _MitarbeiterLohndatenLA.AMALLAnsatzAG = _uvgAnsatzAGBruttoKMV;
                                     _MitarbeiterLohndatenLA.AMALLBetragAG = _uvgBetragAGBruttoKMV;
@@ -347,7 +347,7 @@ namespace GalneLor.Lohn
                             if (_zuSchlagsbasenLohnart != 0)
                                     _lstMitarbeiterLohndatenBasen.Add(_MitarbeiterLohndatenBasen);
 
-                            if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang != (int)EnumAMALMUVGVersicherungsumfang.kein_UVG)
+                            if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang != (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.NichtUVGVersichert)
                                 {
                                 _MitarbeiterLohndatenBasenNBUV = new AMAMOLOLohndatenBasen();
                                 _MitarbeiterLohndatenBasenNBUV.AMAKJJahr = pLohndatenKopf.AMAKJJahr;
@@ -374,7 +374,7 @@ namespace GalneLor.Lohn
                                     }
                                 }
 
-                            if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang != (int)EnumAMALMUVGVersicherungsumfang.kein_UVG)
+                            if (pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang != (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.NichtUVGVersichert)
                                 {
                                 _MitarbeiterVersicherungHL = new AMAMOLOLohndatenVersicherungHL();
                                 _MitarbeiterVersicherungHL.AMAKJJahr = pLohndatenKopf.AMAKJJahr;

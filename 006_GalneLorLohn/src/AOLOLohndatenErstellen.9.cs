@@ -205,7 +205,7 @@ namespace GalneLor.Lohn
                             // The current coverage is one of the two listed cases. The start is
                             // then the first day of the current pay period. If the period is not
                             // found, no date is set.
-                            if (pAktuellerVericherungsumfang == (int)EAALVersicherungDetailUVGVersicherungsfall.UVG_Vmode1_keine_Bagatellfall || pAktuellerVericherungsumfang == (int)EAALVersicherungDetailUVGVersicherungsfall.UVG_Nicht_Pflicht)
+                            if (pAktuellerVericherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.BUVNBUVmitNBUVAbzug || pAktuellerVericherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.NichtUVGVersichert)
                             {
                                 // Vorhandene + aktuelle Perioden waren oder sind Fremder. Start kann mit dem ersten
                                 // Lohnabrechungsmonat des Jahres welcher nicht Versichert ist beginnen
@@ -225,7 +225,7 @@ namespace GalneLor.Lohn
                                 // Falls nein dann Start am nachfolgenden Tag nach letzter vorhandener "external" Periode
                                 foreach (AMAMOLOLohndatenMitarbeiter LA in LodatenListe)
                                 {
-                                    if (LA.AMALMUVGVersicherungsumfang == (int)EAALVersicherungDetailUVGVersicherungsfall.UVG_Vmode1_keine_Bagatellfall || LA.AMALMUVGVersicherungsumfang == (int)EAALVersicherungDetailUVGVersicherungsfall.UVG_Nicht_Pflicht)
+                                    if (LA.AMALMUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.BUVNBUVmitNBUVAbzug || LA.AMALMUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.NichtUVGVersichert)
                                     {
                                         AMAMOLOAbrechnungsPeriode VersicherungsPeriodeEnde = GetAbrechnungsPeriode(pContextMandantLohn, LA.AMAKJJahr, LA.AMAAPPeriodeID);
                                         if (VersicherungsPeriodeEnde == null)
@@ -309,8 +309,8 @@ namespace GalneLor.Lohn
                 // Monat des letzten Endabrechnungsdatum + 1 ist bei vorhandensein
                 // der Eintritt. Wird aber erst nach berechnung des Monatssalärs berücksichtigt
                 if (
-                    pLohnlaufTyp == (int)EAALAblaufDerLohnAbrechnung.LALopo &&
-                    pArtDerLohnzahlung != (int)EAALLohnart.Boniabrechung
+                    pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal &&
+                    pArtDerLohnzahlung != (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn
                     )
                 {
 
@@ -385,11 +385,11 @@ namespace GalneLor.Lohn
                         pVersicherungsTage
                         );
 
-                    if (pLohnlaufTyp == (int)EAALAblaufDerLohnAbrechnung.LALopo)
+                    if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                     {
                         // In a bonus run the ceiling is the period value alone, with no
                         // year-to-date wages added.
-                        if (pArtDerLohnzahlung == (int)EAALLohnart.Boniabrechung)
+                        if (pArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                         {
                             // UVG Höchstlohn
                             HoechstgrenzeKummuliert = strukHoechstlohnBerechnung.Hoechstlohn;
@@ -426,7 +426,7 @@ namespace GalneLor.Lohn
                     // under the other coverage since EintrittKodewchsel.
                     if (strukCodeWechsel.VersicherungsUmfangVon1Auf2 == true)
                     {
-                        if (pArtDerLohnzahlung == (int)EAALLohnart.Boniabrechung)
+                        if (pArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                         {
                             // UVG Höchstlohn
                             HoechstgrenzeKummuliert = strukHoechstlohnBerechnung.Hoechstlohn;

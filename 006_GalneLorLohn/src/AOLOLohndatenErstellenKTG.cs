@@ -56,7 +56,7 @@ namespace GalneLor.Lohn
                 {
                     if (pListLohndatenMitarbeiterVersicherung != null)
                     {
-                        _mitarbeiterVersicherungViewKTG = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (int)EnumAMAMOLOVersicherungsArt.KTG);
+                        _mitarbeiterVersicherungViewKTG = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.KTG);
                     }
 
                     foreach (var _mitarbeiterVersicherung in _mitarbeiterVersicherungViewKTG)
@@ -74,7 +74,7 @@ namespace GalneLor.Lohn
                             _ktgAnsahtzAG_Maenner = Convert.ToDecimal(_ktgVersicherungDetail.AMAVEDBeitragAGMann);
                             _ktgAnsahtzAG_Frauen = Convert.ToDecimal(_ktgVersicherungDetail.AMAVEDBeitragAGFrau);
                             // Any value other than woman, including unknown, uses the men's rates.
-                            if (pLohndatenMitarbeiter.AMALMGeschlecht == (int)EnumMitarbeiterStammdatenGeschlecht.Frau)
+                            if (pLohndatenMitarbeiter.AMALMGeschlecht == (int)AMAMOLOMitarbeiter.AMAMOEnumGeschlecht.Weiblich)
                             {
                                 _ktgAnsahtzAN = _ktgAnsahtzAN_Frauen;
                                 _ktgAnsahtzAG = _ktgAnsahtzAG_Frauen;
@@ -87,16 +87,16 @@ namespace GalneLor.Lohn
                             // Allowances and expenses of this run that are subject to this
                             // insurance are not yet in the stored cumulative bases. They are added
                             // to the basis below and written as their own basis record.
-                            _ktgBetragBasenVorAT = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart is not null && (x.Lohnart.AMALALohnartTyp == (int)LAGrund.Zulagen || x.Lohnart.AMALALohnartTyp == (int)LAGrund.Spesen) && x.Lohnart.AMALAKTGPflichtig == true).Sum(s => s.AMALLBetrag));
+                            _ktgBetragBasenVorAT = Convert.ToDecimal(pListLohdatenLA.Where(x => x.Lohnart is not null && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALAKTGPflichtig == true).Sum(s => s.AMALLBetrag));
 
                             _lohnartKTG = GetLohnart(pContextMandantLohn, pLohndatenKopf.AMAKJJahr, _ktgVersicherungDetail.AMAVEDLANr.GetValueOrDefault());
 
                             // A post-exit run takes its basis, wage and limits from the record
                             // saved for the policy. A fixed-annual-sum policy starts from zero
                             // there because its amount does not depend on wages.
-                            if (pLohndatenKopf.AMALKLohnlaufTyp == (int)EnumLohnlaufTyp.NachAustritt)
+                            if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                             {
-                                if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungAufDatum)
+                                if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                                 {
                                     _ktgBasis = 0;
                                     _ktgLohn = 0;
@@ -172,11 +172,11 @@ namespace GalneLor.Lohn
                             // allowances and expenses on top.
                             _ktgBasis += _ktgBetragBasenVorAT;
 
-                            if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.KeineArretierung)
+                            if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.NichtVersichert)
                             {
                                 _ktgLohnZeileBetrag = 0;
                             }
-                            else if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungZumMonatsersten)
+                            else if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn)
                             {
                                 if (_ktgBasis < 0 && _untereGrenzeKumuliert == 0)
                                 {
@@ -211,14 +211,14 @@ namespace GalneLor.Lohn
                                     _ktgLohnZeileBetrag = _ktgLohn * (-1);
                                 }
                             }
-                            else if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungAufDatum)
+                            else if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                             {
                                 // In a correction run the fixed sum is neither recalculated nor
                                 // written: the flag suppresses the wage line, the HL record and
                                 // the reset below.
                                 if (pKorrektur == false)
                                 {
-                                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)EnumLohnlaufTyp.Lohnlauf)
+                                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                     {
                                         var _ktgMitarbeiterversicherung = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, new AMAMOLOMitarbeiterVersicherung()
                                         {
@@ -245,7 +245,7 @@ namespace GalneLor.Lohn
                                                 AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID
                                             };
                                             _ktgStrukVersFixBetragProRata.VersicherungDetail = _ktgVersicherungDetail;
-                                            if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)EnumLohnartGrupppeArtDerLohnzahlung.Monat)
+                                            if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn)
                                             {
                                                 _ktgStrukVersFixBetragProRata.BeitragAN = _ktgFixerBasisBetrag;
                                             }
@@ -278,9 +278,9 @@ namespace GalneLor.Lohn
                             // charges zero. In other run types it is never charged.
                             if (_fixeLohnsummeAusgenommen == false)
                             {
-                                if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungAufDatum)
+                                if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                                 {
-                                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)EnumLohnlaufTyp.Lohnlauf)
+                                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                     {
                                         if (AMADBLOLohndatenLA.CheckExist(pContextMandantLohn, pLohndatenKopf, pLohndatenMitarbeiter, pLohndatenMitarbeiter.AMAMIMitarbeiterID, _lohnartKTG.AMALALohnartNr) > 0)
                                         {
@@ -321,7 +321,7 @@ namespace GalneLor.Lohn
 
                             if (_fixeLohnsummeAusgenommen == false)
                             {
-                                if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungZumMonatsersten)
+                                if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn)
                                 {
                                     // Under month-start locking, an all-zero line is not written.
                                     // Under locking on a date, the line is always written, even at
@@ -332,7 +332,7 @@ namespace GalneLor.Lohn
                                         _lohndatenLAListKTG.Add(_ktgZeile);
                                     }
                                 }
-                                else if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungAufDatum)
+                                else if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                                 {
                                     _lohndatenLAListKTG.Add(_ktgZeile);
                                 }
@@ -384,14 +384,14 @@ namespace GalneLor.Lohn
                             // Under month-start locking the insured-wage record carries the amount
                             // so later runs can sum it. Under locking on a date it is written with
                             // zero, so fixed sums never add to the cumulative wage.
-                            if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungZumMonatsersten)
+                            if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn)
                             {
                                 if (_ktgLohnZeileBetrag != 0)
                                 {
                                     _lohndatenKTGBasen.Add(_ktglohnZeile);
                                 }
                             }
-                            else if (_ktgVersicherungsRelevanteTage == (int)EnumVersicherungsanzahlTage.ArrettierungAufDatum)
+                            else if (_ktgVersicherungsRelevanteTage == (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme)
                             {
                                 _ktglohnZeile.AMALBBetrag = 0;
                                 _lohndatenKTGBasen.Add(_ktglohnZeile);
@@ -483,7 +483,7 @@ namespace GalneLor.Lohn
             decimal _hoechstlohnAktuell = 0;
             decimal _hoechstlohnKumuliert = 0;
             bool _hoechstLohnAktiv = false;
-            int _versicherungsartKTG = (int)EnumAMAMOLOVersicherungsArt.KTG;
+            int _versicherungsartKTG = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.KTG;
             try
             {
                 // The month of the start date bounds the sum. With no entry date,

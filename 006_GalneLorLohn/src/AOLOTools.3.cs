@@ -43,7 +43,7 @@ public static partial class AOLOTools
 
 				if (objLA.Lohnart != null)
 				{
-					if (objLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Stunden)
+					if (objLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz)
 					{
 						// A missing quantity or rate clears all three amounts, including the
 						// pre-filled display amount, so the line shows no total instead of a stale
@@ -61,7 +61,7 @@ public static partial class AOLOTools
 						}
 					}
 
-					else if (objLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Prozent)
+					else if (objLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
 					{
 						if (objLA.AMAMLMengeBasis == null || objLA.AMAMLAnsatz == null)
 						{
@@ -71,25 +71,25 @@ public static partial class AOLOTools
 						}
 						else
 						{
-							if (objLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsProzentSubTyp.Brutto)
+							if (objLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.IndivProzentBasiswert)
 							{
 								// The base is a percentage: 4000.00 / 100 × 8.3 = 332.00.
 								strukObjekt.BetragDisplay = ((decimal)objLA.AMAMLMengeBasis / 100) * (decimal)objLA.AMAMLAnsatz;
 							}
-							else if (objLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsProzentSubTyp.Netto)
+							else if (objLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert)
 							{
 								// Netto percentage types are computed only when they refer to the
 								// net wage; otherwise the pre-filled display amount stays.
-								if (objLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALGlobalEnum.AMALALohnartBerecnungsProzentReferenz.Nettolohn)
+								if (objLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
 								{
 									strukObjekt.BetragDisplay = ((decimal)objLA.AMAMLMengeBasis / 100) * (decimal)objLA.AMAMLAnsatz;
 								}
 							}
 						}
 					}
-					else if (objLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Individuell)
+					else if (objLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.IndividuellOhneVerknuepfung)
 					{
-						if (objLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellSubTyp.Zeit)
+						if (objLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.MengeMalAnsatz)
 						{
 							if (objLA.AMAMLMengeBasis == null || objLA.AMAMLAnsatz == null)
 							{
@@ -102,7 +102,7 @@ public static partial class AOLOTools
 								strukObjekt.BetragDisplay = (decimal)objLA.AMAMLMengeBasis * (decimal)objLA.AMAMLAnsatz;
 							}
 						}
-						else if (objLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellSubTyp.Ansatz)
+						else if (objLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent)
 						{
 							if (objLA.AMAMLMengeBasis == null || objLA.AMAMLAnsatz == null)
 							{
@@ -115,13 +115,13 @@ public static partial class AOLOTools
 								// For individual rate types, Brutto and Netto are both treated as
 								// a percentage of the base, the same formula as the Prozent
 								// branch.
-								if (objLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Brutto || objLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Netto)
+								if (objLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.IndividuellerProzentWert || objLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.FixerProzentWert)
 								{
 									strukObjekt.BetragDisplay = ((decimal)objLA.AMAMLMengeBasis / 100) * (decimal)objLA.AMAMLAnsatz;
 								}
-								else if (objLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Prozent)
+								else if (objLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.ProzentWertVordefinierteProgrammvarable)
 								{
-									if (objLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALGlobalEnum.AMALALohnartBerecnungsProzentReferenz.Nettolohn)
+									if (objLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
 									{
 										strukObjekt.BetragDisplay = ((decimal)objLA.AMAMLMengeBasis / 100) * (decimal)objLA.AMAMLAnsatz;
 									}
@@ -149,7 +149,7 @@ public static partial class AOLOTools
 
 				if (vorerfassungLA.Lohnart != null)
 				{
-					if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Stunden)
+					if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz)
 					{
 						if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
 						{
@@ -163,7 +163,7 @@ public static partial class AOLOTools
 						}
 					}
 
-					else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Prozent)
+					else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
 					{
 						if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
 						{
@@ -173,22 +173,22 @@ public static partial class AOLOTools
 						}
 						else
 						{
-							if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsProzentSubTyp.Brutto)
+							if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.IndivProzentBasiswert)
 							{
 								strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
 							}
-							else if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsProzentSubTyp.Netto)
+							else if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert)
 							{
-								if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALGlobalEnum.AMALALohnartBerecnungsProzentReferenz.Nettolohn)
+								if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
 								{
 									strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
 								}
 							}
 						}
 					}
-					else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Individuell)
+					else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.IndividuellOhneVerknuepfung)
 					{
-						if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellSubTyp.Zeit)
+						if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.MengeMalAnsatz)
 						{
 							if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
 							{
@@ -201,7 +201,7 @@ public static partial class AOLOTools
 								strukObjekt.BetragDisplay = (decimal)vorerfassungLA.AMAVLMengeBasis * (decimal)vorerfassungLA.AMAVLAnsatz;
 							}
 						}
-						else if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellSubTyp.Ansatz)
+						else if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent)
 						{
 							if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
 							{
@@ -211,13 +211,13 @@ public static partial class AOLOTools
 							}
 							else
 							{
-								if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Brutto || vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Netto)
+								if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.IndividuellerProzentWert || vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.FixerProzentWert)
 								{
 									strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
 								}
-								else if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Prozent)
+								else if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.ProzentWertVordefinierteProgrammvarable)
 								{
-									if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALGlobalEnum.AMALALohnartBerecnungsProzentReferenz.Nettolohn)
+									if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
 									{
 										strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
 									}
@@ -242,7 +242,7 @@ public static partial class AOLOTools
 
 				if (lohndatenLA.Lohnart != null)
 				{
-					if (lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Stunden)
+					if (lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz)
 					{
 						if (lohndatenLA.AMALLMengeBasis == null || lohndatenLA.AMALLAnsatz == null)
 						{
@@ -256,7 +256,7 @@ public static partial class AOLOTools
 						}
 					}
 
-					else if (lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Prozent)
+					else if (lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
 					{
 						if (lohndatenLA.AMALLMengeBasis == null || lohndatenLA.AMALLAnsatz == null)
 						{
@@ -266,13 +266,13 @@ public static partial class AOLOTools
 						}
 						else
 						{
-							if (lohndatenLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsProzentSubTyp.Brutto)
+							if (lohndatenLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.IndivProzentBasiswert)
 							{
 								strukObjekt.BetragDisplay = ((decimal)lohndatenLA.AMALLMengeBasis / 100) * (decimal)lohndatenLA.AMALLAnsatz;
 							}
-							else if (lohndatenLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsProzentSubTyp.Netto)
+							else if (lohndatenLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert)
 							{
-								if (lohndatenLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALGlobalEnum.AMALALohnartBerecnungsProzentReferenz.Nettolohn)
+								if (lohndatenLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
 								{
 									strukObjekt.BetragDisplay = ((decimal)lohndatenLA.AMALLMengeBasis / 100) * (decimal)lohndatenLA.AMALLAnsatz;
 								}
@@ -284,12 +284,12 @@ public static partial class AOLOTools
 						// Only for automatically calculated AHV/IV/UVG wage types. BetragDisplay
 						// keeps the line's DisplayBetrag unless the BV branch recomputes it, and
 						// BetragDatenbank is still set from it further down.
-						if (lohndatenLA.Lohnart.AMALALohnartTyp == (int)AALGlobalEnum.AMALALohnartTyp.AHVIVGUVG && lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Auto)
+						if (lohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Sozialversicherung && lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST)
 						{
 							//AG-Beiträge berechnen/setzen
-							if (lohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsAutoGenSubTyp.AGBeitragSoz)
+							if (lohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.BVGAGAnteil)
 							{
-								if (lohndatenLA.Lohnart.AMALABVGBeitragsArt == (int)AALGlobalEnum.AMALALohnartBVGBeitragsArt.Proz)
+								if (lohndatenLA.Lohnart.AMALABVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
 								{
 									// Avoids division by zero when the employee share of the total
 									// is zero or missing.
@@ -308,9 +308,9 @@ public static partial class AOLOTools
 
 
 							//BV-Beiträge
-							if (lohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsAutoGenSubTyp.AGABV || lohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsAutoGenSubTyp.SOBV)
+							if (lohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.BVGAnteil || lohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.BVG)
 							{
-								if (lohndatenLA.Lohnart.AMALABVGBeitragsArt == (int)AALGlobalEnum.AMALALohnartBVGBeitragsArt.ProzLohn)
+								if (lohndatenLA.Lohnart.AMALABVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
 								{
 									// Percentage-of-wage BV contributions: the display amount is
 									// base / 100 × employee rate, e.g. 5000.00 / 100 × 3.5 =
@@ -347,9 +347,9 @@ public static partial class AOLOTools
 						// This check sits inside the else of the Stunden/Prozent test, so it is
 						// reached for Individuell types and for every other calculation type,
 						// including the automatic one handled above.
-						if (lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsTyp.Individuell)
+						if (lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.IndividuellOhneVerknuepfung)
 						{
-							if (lohndatenLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellSubTyp.Zeit)
+							if (lohndatenLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.MengeMalAnsatz)
 							{
 								if (lohndatenLA.AMALLMengeBasis == null || lohndatenLA.AMALLAnsatz == null)
 								{
@@ -362,7 +362,7 @@ public static partial class AOLOTools
 									strukObjekt.BetragDisplay = (decimal)lohndatenLA.AMALLMengeBasis * (decimal)lohndatenLA.AMALLAnsatz;
 								}
 							}
-							else if (lohndatenLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellSubTyp.Ansatz)
+							else if (lohndatenLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent)
 							{
 								if (lohndatenLA.AMALLMengeBasis == null || lohndatenLA.AMALLAnsatz == null)
 								{
@@ -372,13 +372,13 @@ public static partial class AOLOTools
 								}
 								else
 								{
-									if (lohndatenLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Brutto || lohndatenLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Netto)
+									if (lohndatenLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.IndividuellerProzentWert || lohndatenLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.FixerProzentWert)
 									{
 										strukObjekt.BetragDisplay = ((decimal)lohndatenLA.AMALLMengeBasis / 100) * (decimal)lohndatenLA.AMALLAnsatz;
 									}
-									else if (lohndatenLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AALGlobalEnum.AMALALohnartBerechnungsIndividuellAnsatzTyp.Prozent)
+									else if (lohndatenLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.ProzentWertVordefinierteProgrammvarable)
 									{
-										if (lohndatenLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AALGlobalEnum.AMALALohnartBerecnungsProzentReferenz.Nettolohn)
+										if (lohndatenLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
 										{
 											strukObjekt.BetragDisplay = ((decimal)lohndatenLA.AMALLMengeBasis / 100) * (decimal)lohndatenLA.AMALLAnsatz;
 										}

@@ -27,7 +27,7 @@ namespace GalneLor.Lohn
                 if (pContextMandantLohn != null && pLohndatenMitarbeiter != null)
                 {
                     var tmpListAuszahlungen = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(
-                        AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(pContextMandantLohn, pLohndatenMitarbeiter, AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.ZahlungNetto));
+                        AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(pContextMandantLohn, pLohndatenMitarbeiter, AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung));
 
                     if (tmpListAuszahlungen != null && tmpListAuszahlungen.Count > 0)
                     {
@@ -77,7 +77,7 @@ namespace GalneLor.Lohn
                 if (pContextMandantLohn != null && pLohndatenMitarbeiter != null)
                 {
                     var tmpListAuszahlungen = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(
-                        AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(pContextMandantLohn, pLohndatenMitarbeiter, AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.ZahlungNetto));
+                        AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(pContextMandantLohn, pLohndatenMitarbeiter, AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung));
 
                     if (tmpListAuszahlungen != null && tmpListAuszahlungen.Count > 0)
                     {
@@ -87,7 +87,7 @@ namespace GalneLor.Lohn
                         if (tmpQuery != null && tmpQuery.Count() > 0)
                         {
                             var tmpListAuszahlungenNurKontrolleAusstehende = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(tmpQuery);
-                            if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOEnumLohnabrechnungTyp.Zwischen)
+                            if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOEnumLohnabrechnungTyp.Mehrfachzahlung)
                             {
                                 // For an interim pay slip, only the payouts sharing the latest
                                 // payout date are released. Earlier batches keep their state.
@@ -136,7 +136,7 @@ namespace GalneLor.Lohn
         /// </summary>
         public static AMAMOEnumLohnabrechnungTyp GetTypLohnabrechung(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter)
         {
-            AMAMOEnumLohnabrechnungTyp result = AMAMOEnumLohnabrechnungTyp.Normal;
+            AMAMOEnumLohnabrechnungTyp result = AMAMOEnumLohnabrechnungTyp.Einfachzahlung;
             var tmpListAuszahlungen = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>();
             var tmpListAuszahlungenGruppiert = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>();
             try
@@ -144,16 +144,16 @@ namespace GalneLor.Lohn
                 if (pContextMandantLohn != null && pLohndatenMitarbeiter != null)
                 {
                     tmpListAuszahlungen = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(
-                    AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(pContextMandantLohn, pLohndatenMitarbeiter, AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.ZahlungNetto));
+                    AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(pContextMandantLohn, pLohndatenMitarbeiter, AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung));
 
                     if (tmpListAuszahlungen != null && tmpListAuszahlungen.Count > 0)
                     {
-                        var tmpQuery = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(tmpListAuszahlungen.Where(w => w.AMALMATyp == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.ZahlungNetto)).GroupBy(g => new { g.AMALMAAuszahlungsDatum }).Select(s => new { s.Key }).OrderBy(o => o.Key.AMALMAAuszahlungsDatum).ToList();
+                        var tmpQuery = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(tmpListAuszahlungen.Where(w => w.AMALMATyp == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung)).GroupBy(g => new { g.AMALMAAuszahlungsDatum }).Select(s => new { s.Key }).OrderBy(o => o.Key.AMALMAAuszahlungsDatum).ToList();
                         // More than one distinct net payout date marks the pay slip as interim. A
                         // single date, or no payouts at all, keeps the default Normal.
                         if (tmpQuery != null && tmpQuery.Count > 1)
                         {
-                            result = AMAMOEnumLohnabrechnungTyp.Zwischen;
+                            result = AMAMOEnumLohnabrechnungTyp.Mehrfachzahlung;
                         }
                     }
                 }
@@ -446,13 +446,13 @@ namespace GalneLor.Lohn
 
                             // Cash channels are dropped for debt repayment, so only transfer
                             // channels remain.
-                            tmpListMitarbeiterAuszahlung = new List<AMAMOLOMitarbeiterAuszahlung>(tmpListMitarbeiterAuszahlung.Where(w => w.AMAMAAuszahlungsTyp != (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungTyp.Bar));
+                            tmpListMitarbeiterAuszahlung = new List<AMAMOLOMitarbeiterAuszahlung>(tmpListMitarbeiterAuszahlung.Where(w => w.AMAMAAuszahlungsTyp != (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar));
 
                             tmpListIban = new List<AMAMOLOFinanzInstitutKonto>(AMADBLOFinanzInstitutKonto.SelectAllAktiven(pContextMandantLohn));
 
                             // Only active accounts that carry both IBAN and account number are
                             // offered.
-                            tmpListIban = new List<AMAMOLOFinanzInstitutKonto>(tmpListIban.Where(w => w.AMAFIKArtFinanzInstitutKonto == (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumFinanzinstitutKontoArt.IBANundKontoNr));
+                            tmpListIban = new List<AMAMOLOFinanzInstitutKonto>(tmpListIban.Where(w => w.AMAFIKArtFinanzInstitutKonto == (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Konto));
 
 
                             if (tmpListIban != null)

@@ -98,7 +98,7 @@ namespace GalneLor.Lohn
                 }
 
                 // Validierung nur wenn keine Direct-Verknüpfung
-                if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandant.AMAMOEnumFibuVerknuepfung.Assistent || AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandant.AMAMOEnumFibuVerknuepfung.Keine)
+                if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte || AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.KeineVerknuepfung)
                 {
                     inconsistency = true;
                 }
@@ -127,11 +127,11 @@ namespace GalneLor.Lohn
                                 if (listAllLohndatenLohnart != null && listAllLohndatenLohnart.Count > 0)
                                 {
                                     // Fibu Art 10 und 20
-                                    if (pStrukBuchungsbelegErstellen.Buchungsbeleg.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBeitragsSteuerung.Arbeitnehmer)
+                                    if (pStrukBuchungsbelegErstellen.Buchungsbeleg.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegBeitragssteuerung.NurArbeitnehmerBeitrag)
                                     {
                                         listAllLohndatenLohnart = new List<AMAMOLOLohndatenLA>(listAllLohndatenLohnart.Where(w => w.AMALLBetrag != null && w.AMALLBetrag != 0));
                                     }
-                                    if (pStrukBuchungsbelegErstellen.Buchungsbeleg.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBeitragsSteuerung.Arbeitgeber)
+                                    if (pStrukBuchungsbelegErstellen.Buchungsbeleg.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegBeitragssteuerung.ArbeitnehmerUndArbeitgeberBeitrag)
                                     {
                                         listAllLohndatenLohnart = new List<AMAMOLOLohndatenLA>(listAllLohndatenLohnart.Where(w => (w.AMALLBetrag != null && w.AMALLBetrag != 0) || (w.AMALLBetragAG != null && w.AMALLBetragAG != 0)));
                                     }
@@ -184,7 +184,7 @@ namespace GalneLor.Lohn
                                                 }
 
                                                 // Bei der Lohnart die Steuerung Arbeitgeber angezogen hat und auch Arbeitgeber Anteil hat
-                                                if (pStrukBuchungsbelegErstellen.Buchungsbeleg.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBeitragsSteuerung.Arbeitgeber && itemLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Sozialversicherung && keineFibuAction == false)
+                                                if (pStrukBuchungsbelegErstellen.Buchungsbeleg.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegBeitragssteuerung.ArbeitnehmerUndArbeitgeberBeitrag && itemLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Sozialversicherung && keineFibuAction == false)
                                                 {
                                                     AALStrukFibuKonto struKtoNr1 = new AALStrukFibuKonto
                                                     {
@@ -291,7 +291,7 @@ namespace GalneLor.Lohn
                     AOMandantLohnContextCore.CheckDbConnectionOpen(cntMan);
 
                     // Lohndaten
-                    if (pStrukBuchungsbelegErstellen.BuchungsbelegTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Lohnbuchung)
+                    if (pStrukBuchungsbelegErstellen.BuchungsbelegTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Normal)
                     {
                         // Only wage bookings are validated. Payment documents are inserted without
                         // any account check.
@@ -323,7 +323,7 @@ namespace GalneLor.Lohn
                         cntMan.SaveChanges();
 
                         // Lohndaten
-                        if (pStrukBuchungsbelegErstellen.BuchungsbelegTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Lohnbuchung)
+                        if (pStrukBuchungsbelegErstellen.BuchungsbelegTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Normal)
                         {
                             // Lohndaten
                             if (pStrukBuchungsbelegErstellen.ListSelektLohndatenKopf != null && pStrukBuchungsbelegErstellen.ListSelektLohndatenKopf.Count > 0)
@@ -346,7 +346,7 @@ namespace GalneLor.Lohn
                         }
 
                         // Zahlung
-                        if (pStrukBuchungsbelegErstellen.BuchungsbelegTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Zahlung)
+                        if (pStrukBuchungsbelegErstellen.BuchungsbelegTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Anderweitig)
                         {
                             // Lohndaten
                             if (pStrukBuchungsbelegErstellen.ListSelektLohndatenKopf != null && pStrukBuchungsbelegErstellen.ListSelektLohndatenKopf.Count > 0)
@@ -356,7 +356,7 @@ namespace GalneLor.Lohn
                                     // For a payment document the runs only receive the document ID
                                     // and the status Gebucht. No detail lines are built for them.
                                     itemLohndaten.AMABBBelegID = itemBuchungsbeleg.AMABBBelegID;
-                                    itemLohndaten.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.Gebucht;
+                                    itemLohndaten.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.Verbucht;
                                     AMADBLOLohndatenKopf.Update(cntMan, itemLohndaten);
                                 }
                             }
@@ -366,13 +366,13 @@ namespace GalneLor.Lohn
                                 foreach (AALStrukBuchenAuszahlung itemAuszahlungen in pStrukBuchungsbelegErstellen.ListSelektAuszahlungen)
                                 {
                                     // Extern
-                                    if (itemAuszahlungen.Typ == (int)AALStrukBuchenAuszahlung.Enum_AALSTRUC.TYP_EN.EXEXTERN)
+                                    if (itemAuszahlungen.Typ == (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.Zahlungsauftrag)
                                     {
                                         //Zahlungsauftrag
                                         itemAuszahlungen.Zahlungsauftrag.AMABBBelegID = itemBuchungsbeleg.AMABBBelegID;
                                         // External payment orders get the status Verbucht, and the
                                         // current local time is stored as the posting date.
-                                        itemAuszahlungen.Zahlungsauftrag.AMAZAStatus = (int)AMAMOLOZahlungsAuftrag.AMAMOEnumLOZAStatus.Verbucht;
+                                        itemAuszahlungen.Zahlungsauftrag.AMAZAStatus = (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Verbucht;
                                         itemAuszahlungen.Zahlungsauftrag.AMAZAVerbuchungsDatum =
                                             DateTime.Now;
 
@@ -391,7 +391,7 @@ namespace GalneLor.Lohn
                                     }
 
                                     // Auszahlung Global
-                                    if (itemAuszahlungen.Typ == (int)AALStrukBuchenAuszahlung.Enum_AALSTRUC.TYP_EN.EXGLOBAL)
+                                    if (itemAuszahlungen.Typ == (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.SonstigeAuszahlungen)
                                     {
                                         // Global payouts walk their details and update each source
                                         // record by its origin. Details with any other origin are
@@ -399,7 +399,7 @@ namespace GalneLor.Lohn
                                         foreach (AALStrukBuchenAuszahlungDetail itemAuszahlungenDetail in itemAuszahlungen.ListAuszahlungsDetail)
                                         {
                                             // Lohndaten
-                                            if (itemAuszahlungenDetail.Herkunft == (int)AALStrukBuchenAuszahlungDetail.Enum_AALSTRUC.HERKUNFT_EN.EXLOHNDATENMITARBEITERAUSZAHLUNG)
+                                            if (itemAuszahlungenDetail.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                                             {
                                                 itemAuszahlungenDetail.LohndatenMitarbeiterAuszahlung.AMABBBelegID = itemBuchungsbeleg.AMABBBelegID;
                                                 itemAuszahlungenDetail.LohndatenMitarbeiterAuszahlung.AMALMAStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht;
@@ -408,7 +408,7 @@ namespace GalneLor.Lohn
                                             }
 
                                             // Vorschuss
-                                            if (itemAuszahlungenDetail.Herkunft == (int)AALStrukBuchenAuszahlungDetail.Enum_AALSTRUC.HERKUNFT_EN.EXMITARBEITERVORSCHUSS)
+                                            if (itemAuszahlungenDetail.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
                                             {
                                                 itemAuszahlungenDetail.MitarbeiterVorschuss.AMABBBelegID = itemBuchungsbeleg.AMABBBelegID;
                                                 // Advances use the payroll payout status enum for
@@ -422,14 +422,14 @@ namespace GalneLor.Lohn
                                     }
 
                                     // Intern
-                                    if (itemAuszahlungen.Typ == (int)AALStrukBuchenAuszahlung.Enum_AALSTRUC.TYP_EN.EXINTERN)
+                                    if (itemAuszahlungen.Typ == (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.AusserordentlicheRueckzahlung)
                                     {
                                         // Internal payouts only post advances. Payroll payout
                                         // details in an internal payout are not marked.
                                         foreach (AALStrukBuchenAuszahlungDetail itemAuszahlungenDetail in itemAuszahlungen.ListAuszahlungsDetail)
                                         {
                                             // Vorschuss
-                                            if (itemAuszahlungenDetail.Herkunft == (int)AALStrukBuchenAuszahlungDetail.Enum_AALSTRUC.HERKUNFT_EN.EXMITARBEITERVORSCHUSS)
+                                            if (itemAuszahlungenDetail.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
                                             {
                                                 itemAuszahlungenDetail.MitarbeiterVorschuss.AMABBBelegID = itemBuchungsbeleg.AMABBBelegID;
                                                 itemAuszahlungenDetail.MitarbeiterVorschuss.AMAMVAuszahlungsStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht;

@@ -188,7 +188,7 @@ namespace GalneLor.Lohn
                                         // The line date is the payout date, not the voucher date
                                         // used for the account check.
                                         xBuchungsbelegDetail.AMABBDBelegdatum = iMitarAusz.AMALMAAuszahlungsDatum;
-                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegDetailTyp.Mitarbeiter;
+                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungAuszahlung;
                                         xBuchungsbelegDetail.AMAAPPeriodeID = iMitarAusz.AMAAPPeriodeID;
                                         xBuchungsbelegDetail.AMALKLaufNr = iMitarAusz.AMALKLaufNr;
                                         // Historie
@@ -290,7 +290,7 @@ namespace GalneLor.Lohn
                                         // payout lines of the same order.
                                         xBuchungsbelegDetail.AMABBDBuchungstext = AOResource.TXT_Auszahlung;
                                         xBuchungsbelegDetail.AMABBDBelegdatum = iMitarVorschuss.AMAMVAusRueckZahlungdatum;
-                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegDetailTyp.Vorschuss;
+                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.VorschussAuszahlung;
                                         xBuchungsbelegDetail.AMAAPPeriodeID = null;
                                         xBuchungsbelegDetail.AMALKLaufNr = null;
                                         // Historie
@@ -325,12 +325,12 @@ namespace GalneLor.Lohn
                                 // for that.
                                 AMADBLOLohndatenMitarbeiterAuszahlung.UpdateStatusUndBelegIDEinesZahlungsauftrag(pContextMandantLohn, xZahlungsAuftrag,
                                     pBuchungsbeleg.AMABBBelegID,
-                                    Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.InBuchhaltungVerbucht);
+                                    Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht);
                                 // Advances of the order reuse the payout status enumeration, so
                                 // both record kinds share the same status values.
                                 AMADBLOMitarbeiterVorschuss.UpdateStatusUndBelegIDEinesZahlungsauftrag(pContextMandantLohn, xZahlungsAuftrag,
                                     pBuchungsbeleg.AMABBBelegID,
-                                    Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.InBuchhaltungVerbucht);
+                                    Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht);
                             }
                         }
 
@@ -359,8 +359,8 @@ namespace GalneLor.Lohn
                                         // Bankenkonto oder Mitarbeiter-Konto suchen
                                         // wenn Bank - Banken-FibuKonto, wenn Mitarbeiter-Mitarbeiter-FibuKonto
                                         Model.AMAMOLOFinanzInstitutKonto xFinInstitutKonto = null;
-                                        // Only a payout method of type FinanzAusgliederung leads
-                                        // to a bank account; any other type keeps
+                                        // Only a payout method through a bank (not cash) leads
+                                        // to a bank account; cash keeps
                                         // xFinInstitutKonto null, which gives "Unbekannt" as the
                                         // bank side and a text without bank name.
                                         if (xMitarAusz.AMAMAAuszahlungsID != null)
@@ -371,7 +371,7 @@ namespace GalneLor.Lohn
                                                     AMAMIMitarbeiterID = xMitarAusz.AMAMIMitarbeiterID,
                                                     AMAMAAuszahlungsID = (int)xMitarAusz.AMAMAAuszahlungsID
                                                 });
-                                            if (xMitarbeiterAuszahlung != null && xMitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)Model.AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.FinanzAusgliederung)
+                                            if (xMitarbeiterAuszahlung != null && xMitarbeiterAuszahlung.AMAMAAuszahlungsTyp != (int)Model.AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar)
                                             {
                                                 xFinInstitutKonto = AMADBLOFinanzInstitutKonto.SelectOne(pContextMandantLohn,
                                                     new Model.AMAMOLOFinanzInstitutKonto { AMAFIKID = xMitarbeiterAuszahlung.AMAFIKID.GetValueOrDefault() });
@@ -455,7 +455,7 @@ namespace GalneLor.Lohn
                                             xBuchungsbelegDetail.AMABBDBuchungstext = AOResource.TXT_Auszahlung + ", " + xFinInstitutKonto.AMAFIKKontoBezeichnung;
                                         }
                                         xBuchungsbelegDetail.AMABBDBelegdatum = xMitarAusz.AMALMAAuszahlungsDatum;
-                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegDetailTyp.Mitarbeiter;
+                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungAuszahlung;
                                         xBuchungsbelegDetail.AMAAPPeriodeID = xMitarAusz.AMAAPPeriodeID;
                                         xBuchungsbelegDetail.AMALKLaufNr = xMitarAusz.AMALKLaufNr;
                                         // Historie
@@ -470,7 +470,7 @@ namespace GalneLor.Lohn
                                         {
                                             xListBuchungsbelegDetail.Add(xBuchungsbelegDetail);
                                             // Auszahlung als Verbucht kennzeichnen
-                                            xMitarAusz.AMALMAStatus = (int)Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.InBuchhaltungVerbucht;
+                                            xMitarAusz.AMALMAStatus = (int)Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht;
                                             xMitarAusz.AMABBBelegID = pBuchungsbeleg.AMABBBelegID;
                                             // The false flag defers the save; everything is
                                             // persisted by the single SaveChanges at the end.
@@ -578,7 +578,7 @@ namespace GalneLor.Lohn
                                             xBuchungsbelegDetail.AMABBDBuchungstext = AOResource.TXT_Auszahlung + ", " + xFinInstitutKonto.AMAFIKKontoBezeichnung;
                                         }
                                         xBuchungsbelegDetail.AMABBDBelegdatum = xMitarVorschuss.AMAMVAusRueckZahlungdatum;
-                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegDetailTyp.Vorschuss;
+                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.VorschussAuszahlung;
                                         xBuchungsbelegDetail.AMAAPPeriodeID = null;
                                         xBuchungsbelegDetail.AMALKLaufNr = null;
                                         // Historie
@@ -593,7 +593,7 @@ namespace GalneLor.Lohn
                                         {
                                             xListBuchungsbelegDetail.Add(xBuchungsbelegDetail);
                                             // Mitarbeiter-Vorschuss als Verbucht kennzeichnen
-                                            xMitarVorschuss.AMAMVAuszahlungsStatus = (int)Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.InBuchhaltungVerbucht;
+                                            xMitarVorschuss.AMAMVAuszahlungsStatus = (int)Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht;
                                             xMitarVorschuss.AMABBBelegID = pBuchungsbeleg.AMABBBelegID;
                                             AMADBLOMitarbeiterVorschuss.Update(pContextMandantLohn, xMitarVorschuss, false);
                                         }
@@ -707,7 +707,7 @@ namespace GalneLor.Lohn
                                             xBuchungsbelegDetail.AMABBDBuchungstext = AOResource.TXT_Ausserordentliche_Rueckzahlung + ", " + xFinInstitutKonto.AMAFIKKontoBezeichnung;
                                         }
                                         xBuchungsbelegDetail.AMABBDBelegdatum = xMitarVorschuss.AMAMVAusRueckZahlungdatum;
-                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegDetailTyp.AusserordentlicheRueckzahlung;
+                                        xBuchungsbelegDetail.AMABBDTyp = (int)Model.AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.VorschussAusserordentlicheRueckzahlung;
                                         // Unlike ordinary advances, a repayment keeps the period
                                         // and run number of the advance, so it can be traced back
                                         // to a payroll run.
@@ -725,7 +725,7 @@ namespace GalneLor.Lohn
                                         {
                                             xListBuchungsbelegDetail.Add(xBuchungsbelegDetail);
                                             // Mitarbeiter-Vorschuss als Verbucht kennzeichnen
-                                            xMitarVorschuss.AMAMVAuszahlungsStatus = (int)Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.InBuchhaltungVerbucht;
+                                            xMitarVorschuss.AMAMVAuszahlungsStatus = (int)Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht;
                                             xMitarVorschuss.AMABBBelegID = pBuchungsbeleg.AMABBBelegID;
                                             AMADBLOMitarbeiterVorschuss.Update(pContextMandantLohn, xMitarVorschuss, false);
                                         }

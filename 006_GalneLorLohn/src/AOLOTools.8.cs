@@ -134,12 +134,12 @@ public static partial class AOLOTools
                             // added.
                             if (buchhaltungsdatei.Lohndaten != null && buchhaltungsdatei.Lohndaten.Buchung != null && buchhaltungsdatei.Lohndaten.Buchung.Count > 0)
                             {
-                                buchhaltungsdatei.Lohndaten.BetragTotalSoll = (decimal)listBuchungsbelegDetail.Where(w => (w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.EnumTyp.Lohndatenzeile || w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.EnumTyp.Auszahlung) 
-                                && w.AMABBDDurchlaufKontoSteuerung == (int)AMAMOLOBuchungsbelegDetail.EnumDurchlaufKontoSteuerung.AktivBilanzSoll)
+                                buchhaltungsdatei.Lohndaten.BetragTotalSoll = (decimal)listBuchungsbelegDetail.Where(w => (w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungArbeitnehmer || w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungAuszahlung) 
+                                && w.AMABBDDurchlaufKontoSteuerung == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumDurchlaufkontoSteuerung.Soll)
                                     .Sum(s => s.AMABBDBetrag);
 
-                                buchhaltungsdatei.Lohndaten.BetragTotalHaben = (decimal)listBuchungsbelegDetail.Where(w => (w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.EnumTyp.Lohndatenzeile || w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.EnumTyp.Auszahlung)
-                                && w.AMABBDDurchlaufKontoSteuerung == (int)AMAMOLOBuchungsbelegDetail.EnumDurchlaufKontoSteuerung.PassivBilanzHaben)
+                                buchhaltungsdatei.Lohndaten.BetragTotalHaben = (decimal)listBuchungsbelegDetail.Where(w => (w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungArbeitnehmer || w.AMABBDTyp == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungAuszahlung)
+                                && w.AMABBDDurchlaufKontoSteuerung == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumDurchlaufkontoSteuerung.Haben)
                                     .Sum(s => s.AMABBDBetrag);
                             }
 

@@ -94,7 +94,7 @@ namespace GalneLor.Lohn
                         }
                         else
                         {
-                            _mitarbeiter = pStructMitarbeiterValidierungEin.Mitarbeiter.DeepClone();
+                            _mitarbeiter = pStructMitarbeiterValidierungEin.Mitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
                         }
 
                         // The same temporary list is reused for each sub-check. A null result is
@@ -252,7 +252,7 @@ namespace GalneLor.Lohn
                         {
                             // A clone, so the later EinAustrittID assignment does not touch the
                             // caller's list entry.
-                            _mitarbeiterNeu = _mitarbeiter.DeepClone();
+                            _mitarbeiterNeu = _mitarbeiter.DeepClone<AMAMOLOMitarbeiter>();
                         }
                     }
 
@@ -507,7 +507,7 @@ namespace GalneLor.Lohn
                                     // Code 11030 is raised when the computed obligation is full
                                     // AHV/ALV and no payslip in this year for this employee counts
                                     // as a pensioner payslip per CountRetner.
-                                    if (AOLOLohndatenErstellen.GetAHVPflichtigkeit(pStructMitarbeiterValidierungEin.LohnlaufTyp, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAAPPeriodeID, pMitarbeiter.AMAMIArtDerLohnzahlung.GetValueOrDefault(0), pMitarbeiter.AMAMIGeburtsdatum, pMitarbeiter.AMAMIGeschlecht, false, false, _versicherung, _datumEinAustritt, true).AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.AHV_ALV && AMADBLOLohndatenMitarbeiter.CountRetner(pContextMandantLohn, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pMitarbeiter.AMAMIMitarbeiterID) == 0)
+                                    if (AOLOLohndatenErstellen.GetAHVPflichtigkeit(pStructMitarbeiterValidierungEin.LohnlaufTyp, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAAPPeriodeID, pMitarbeiter.AMAMIArtDerLohnzahlung.GetValueOrDefault(0), pMitarbeiter.AMAMIGeburtsdatum, pMitarbeiter.AMAMIGeschlecht, false, false, _versicherung, _datumEinAustritt, true).AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.Pflichtig && AMADBLOLohndatenMitarbeiter.CountRetner(pContextMandantLohn, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pMitarbeiter.AMAMIMitarbeiterID) == 0)
                                     {
                                         _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(new AALValidierungsMeldungParameter(), 11030);
                                         _listValidierungsInfos.Add(_validierungsInfo);
@@ -555,7 +555,7 @@ namespace GalneLor.Lohn
                     // For an exit payroll the year comes from the exit date and insurances are
                     // re-read for that year. If the exit ID is 0 or no record exists, the year
                     // stays 0 and the list stays empty.
-                    if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Austrittlohn)
+                    if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                     {
                         if (pEinAustrittID > 0)
                         {
@@ -865,7 +865,7 @@ namespace GalneLor.Lohn
                                         // Code 10022: the coverage is BUV or NBUV, but both
                                         // non-occupational rates are 0.00, which the comment above
                                         // describes as coverage missing from the policy.
-                                        if (pMitarbeiter.AMAMIUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOUVGVersicherungsUmfang.BUV || pMitarbeiter.AMAMIUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOUVGVersicherungsUmfang.NBUV)
+                                        if (pMitarbeiter.AMAMIUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.NurBUVVersichert || pMitarbeiter.AMAMIUVGVersicherungsumfang == (int)AMAMOLOMitarbeiter.AMAMOEnumUVGVersicherungsumfang.BUVNBUVmitNBUVAbzug)
                                         {
                                             if (_versicherungDetails.AMAVEDUVGNBUVAnsatzAN == 0.00 && _versicherungDetails.AMAVEDUVGNBUVAnsatzAG == 0.00)
                                             {
@@ -1634,7 +1634,7 @@ namespace GalneLor.Lohn
                 {
                     _einaustritt = AMADBLOMitarbeiterEinAustritt.SelectOne(pContextMandantLohn, new AMAMOLOMitarbeiterEinAustritt() { AMAMIMitarbeiterID = pMitarbeiter.AMAMIMitarbeiterID, AMAAEEinAustrittID = pEinAustrittID });
 
-                    if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Austrittlohn)
+                    if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                     {
                         if (_einaustritt is object)
                         {
@@ -1692,7 +1692,7 @@ namespace GalneLor.Lohn
                     AMAMOLOMitarbeiterQST? _mitarbeiterQST = null;
                     // A normal payroll reads the record of the period. Other run types pass true;
                     // what this flag selects is decided inside SelectOne.
-                    if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Normallohn)
+                    if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                     {
                         _mitarbeiterQST = AMADBLOMitarbeiterQST.SelectOne(pContextMandantLohn, pAbrechnungsperiode, pMitarbeiter.AMAMIMitarbeiterID, false);
                     }
@@ -1715,7 +1715,7 @@ namespace GalneLor.Lohn
                     {
                         #region Quellensteuer ist vor Eintritt gültig.
                         // Beginn der Gültigkeit Quellensteuerdaten liegt nach dem Eintrittsdatum.
-                        if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Normallohn)
+                        if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                         {
                             // Normal payroll only: if the record's year and period are before the
                             // entry year and month, it belongs to an earlier employment. Example:
@@ -1749,7 +1749,7 @@ namespace GalneLor.Lohn
                         if (_austrittDatumMonatAbweichung == false)
                         {
                             #region Quellensteuer ist neuer als Austrittsabrechnung.
-                            if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Normallohn)
+                            if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 // A record from an earlier year that marks a declaration category
                                 // other than a plain yes and a specific exit reason, with nothing
@@ -1758,18 +1758,18 @@ namespace GalneLor.Lohn
                                 // message.
                                 if (_mitarbeiterQST.AMAMQJJahr < pAbrechnungsperiode.AMAKJJahr)
                                 {
-                                    if (_mitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQDeklKateg.Ja && _mitarbeiterQST.AMAMQSTAustrittsGrund != (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQAustrittsgrund.Code_Ja)
+                                    if (_mitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt && _mitarbeiterQST.AMAMQSTAustrittsGrund != (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.AustrittUnternehmen)
                                     {
                                         if (AMADBLOMitarbeiterQST.Count(pContextMandantLohn, pAbrechnungsperiode.AMAKJJahr, pMitarbeiter.AMAMIMitarbeiterID) == 0 && AMADBLOLohndatenMitarbeiter.CountAlleQSTPflichtig(pContextMandantLohn, pAbrechnungsperiode.AMAKJJahr, pMitarbeiter.AMAMIMitarbeiterID) == 0)
                                         {
-                                            if (_mitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQAustrittsgrund.Austritt)
+                                            if (_mitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.TemporaereAnstellung)
                                             {
                                                 _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(_validierungsParameter, 10322);
                                                 _validierungsInfo.ValidierungsMeldung = string.Format(_validierungsInfo.ValidierungsMeldung, _mitarbeiterQST.AMAMQJJahr.ToString());
                                                 _listValidierungsMeldungenGesamt.Add(_validierungsInfo);
                                                 _validierungsInfo = null;
                                             }
-                                            else if (_mitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQAustrittsgrund.Aenderung)
+                                            else if (_mitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.Kantonswechsel)
                                             {
                                                 _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(_validierungsParameter, 10323);
                                                 _validierungsInfo.ValidierungsMeldung = string.Format(_validierungsInfo.ValidierungsMeldung, _mitarbeiterQST.AMAMQJJahr.ToString());
@@ -1792,7 +1792,7 @@ namespace GalneLor.Lohn
                             #region Warnung: Austritt gleich tiefer oder gleich grosser Jahr/Monat - QST-Satz Aktuell/Quartal/Ersatzrate
                             if (AOLOTools.CheckValidierungCancel(MListValidierungCancel, 10317) == false)
                             {
-                                if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Normallohn)
+                                if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 {
                                     if (_einaustritt is object && pAbrechnungsperiode is object)
                                     {
@@ -1804,12 +1804,12 @@ namespace GalneLor.Lohn
                                             if (_einaustritt.AMAAEDatumAustritt.GetValueOrDefault().Year == pAbrechnungsperiode.AMAKJJahr && _einaustritt.AMAAEDatumAustritt.GetValueOrDefault().Month == pAbrechnungsperiode.AMAAPPeriodeID)
                                             {
                                                 #region QST-Daten Normallohn + Austrittsjahr Im Austrittsmonet Mitarbeiter einen aktiven QST-Datensatz
-                                                if (_mitarbeiterQST.AMAMQSTDeklarationsKategorie != (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQDeklKateg.Ja)
+                                                if (_mitarbeiterQST.AMAMQSTDeklarationsKategorie != (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt)
                                                 {
                                                     AMAMOLOMitarbeiterQST? _mitarbeiterQSTAustrittMonat = AMADBLOMitarbeiterQST.SelectOneNaechsterEintrag(pContextMandantLohn, pAbrechnungsperiode, pMitarbeiter.AMAMIMitarbeiterID);
                                                     if (_mitarbeiterQSTAustrittMonat is object)
                                                     {
-                                                        if (_mitarbeiterQSTAustrittMonat.AMAMQSTDeklarationsKategorie == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQDeklKateg.Ja && _mitarbeiterQSTAustrittMonat.AMAMQSTAustrittsGrund == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQAustrittsgrund.Code_Ja)
+                                                        if (_mitarbeiterQSTAustrittMonat.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt && _mitarbeiterQSTAustrittMonat.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.AustrittUnternehmen)
                                                         {
                                                             // Alles OK
                                                         }
@@ -1877,9 +1877,9 @@ namespace GalneLor.Lohn
                                                 _abrechnungsverfahrenAktiv = true;
 
                                                 #region Quellensteuer 
-                                                if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix)
+                                                if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                                                 {
-                                                    if (_mitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQErmittlung.per_Code)
+                                                    if (_mitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle)
                                                     {
                                                         // Code 10325: rate by code under this procedure
                                                         // requires a manual entry wage type for the canton.
@@ -1917,7 +1917,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Code erfasst?
-                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix)
+                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
                                 if (_mitarbeiterQST.AMAMQSTCode is null || string.IsNullOrEmpty(_mitarbeiterQST.AMAMQSTCode.Trim()))
                                 {
@@ -1929,7 +1929,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Tarifgruppe; Prüfung ob Code = "D" oder "O"
-                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix)
+                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
                                 // AMAMQSTTarifgruppe-Feature wird nicht mehr supportet. Kanton Bern: 2021 wird "D" und 2022 "O" durch Kt. BE aktiv eingeführt.
                                 if (pAbrechnungsperiode.AMAKJJahr >= 2021 && string.IsNullOrEmpty(_mitarbeiterQST.AMAMQSTarifgruppe.Trim()) == false)
@@ -1946,12 +1946,12 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Tarifgruppe; Prüfung ob Code = "F"
-                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix)
+                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
                                 // AMAMQSTTarifgruppe-Feature wird nicht mehr supportet. Neuer Artikel 25a.
                                 if (pAbrechnungsperiode.AMAKJJahr >= 2024 && string.IsNullOrEmpty(_mitarbeiterQST.AMAMQSTarifgruppe.Trim()) == false && _mitarbeiterQST.AMAMQSTarifgruppe.Trim() == "F")
                                 {
-                                    if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Normallohn)
+                                    if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                     {
                                         _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(_validierungsParameter, 10326);
                                         _listValidierungsMeldungenGesamt.Add(_validierungsInfo);
@@ -1968,7 +1968,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region QST-Besonderheiten-Code
-                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix && AOLOTools.CheckValidierungCancel(MListValidierungCancel, 10321) == false)
+                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode && AOLOTools.CheckValidierungCancel(MListValidierungCancel, 10321) == false)
                             {
                                 if (_mitarbeiterQST.AMAMQSTSpeziellQSTCode == false && _mitarbeiterQST.AMAMQSTCode is object && string.IsNullOrEmpty(_mitarbeiterQST.AMAMQSTCode.Trim()) == false)
                                 {
@@ -2029,9 +2029,9 @@ namespace GalneLor.Lohn
                             #region Mit Lohndaten synchronisieren: Betrifft alle Lohnsätze die EK-Eintrag Beträge enthält.
                             // Code 10315: an hourly paid employee must use this procedure with
                             // rate by code.
-                            if (pMitarbeiter.AMAMIArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOArtDerLohnzahlungEnum.Stundenlohn)
+                            if (pMitarbeiter.AMAMIArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn)
                             {
-                                if ((_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix && _mitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQErmittlung.per_Code) == false)
+                                if ((_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode && _mitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle) == false)
                                 {
                                     _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(_validierungsParameter, 10315);
                                     _listValidierungsMeldungenGesamt.Add(_validierungsInfo);
@@ -2041,7 +2041,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region QST-Tarif ist auf dem Kanton aktiv oder inaktiv
-                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix)
+                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
                                 // Cached per year and canton. CheckExist is reached only when
                                 // there is no cached entry; code 10311 means no tariffs exist.
@@ -2093,7 +2093,7 @@ namespace GalneLor.Lohn
                             // The comparisons with the employee master data (10307, 10308, 10309,
                             // 10310) apply unless the category is a plain yes without the Code_Ja
                             // exit reason, and never when the category is Nein.
-                            if ((_mitarbeiterQST.AMAMQSTDeklarationsKategorie != (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQDeklKateg.Ja || _mitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQAustrittsgrund.Code_Ja) && _mitarbeiterQST.AMAMQSTDeklarationsKategorie != (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQDeklKateg.Nein)
+                            if ((_mitarbeiterQST.AMAMQSTDeklarationsKategorie != (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt || _mitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.AustrittUnternehmen) && _mitarbeiterQST.AMAMQSTDeklarationsKategorie != (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.NichtDefiniert)
                             {
                                 if (_mitarbeiterQST.AMAMQSTZivilstand != pMitarbeiter.AMAMIZivilstand)
                                 {
@@ -2129,7 +2129,7 @@ namespace GalneLor.Lohn
                                 {
                                     // A foreign person is compared by postcode order number. The
                                     // person's own data is compared by country, postcode and town.
-                                    if (_mitarbeiterQST.AMAMQSTWohnsitzStatus == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQWohnsitz.fremde_Person)
+                                    if (_mitarbeiterQST.AMAMQSTWohnsitzStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTWohnsitz.ImAuslandWochenaufenthalter)
                                     {
                                         if (_mitarbeiterQST.AMAMQSTWohnsitzOrdnungsNrPlz != pMitarbeiter.AMAMIOrdnungsNrPlz)
                                         {
@@ -2138,7 +2138,7 @@ namespace GalneLor.Lohn
                                             _validierungsInfo = null;
                                         }
                                     }
-                                    else if (_mitarbeiterQST.AMAMQSTWohnsitzStatus == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQWohnsitz.eigene_Person)
+                                    else if (_mitarbeiterQST.AMAMQSTWohnsitzStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTWohnsitz.WohnsitzSchweiz)
                                     {
                                         if (_mitarbeiterQST.AMAMQSTWohnsitzLandCD != pMitarbeiter.AMAMILandCD || _mitarbeiterQST.AMAMQSTWohnsitzPlz != pMitarbeiter.AMAMIPlz || _mitarbeiterQST.AMAMQSTWohnsitzOrt != pMitarbeiter.AMAMIOrt)
                                         {
@@ -2218,14 +2218,14 @@ namespace GalneLor.Lohn
 
                             // The child count comparison runs only for a normal payroll and only
                             // when no child entitlement date was missing above.
-                            if (_kindFKErledigt == false && pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Normallohn)
+                            if (_kindFKErledigt == false && pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 // 1. QST-Kind vorhanden > 0 = Validierung-Alter Code?
                                 // 2. QST-Kind oder QST-Kind gültig per Abrechnungsperiode?
                                 int _anzKindA = 0;
                                 int _anzKindB = 0;
 
-                                if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix)
+                                if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                                 {
                                     if (_mitarbeiterQST.AMAMQSTSpeziellQSTCode == false && _mitarbeiterQST.AMAMQSTCode is not null && string.IsNullOrEmpty(_mitarbeiterQST.AMAMQSTCode.Trim()) == false)
                                     {
@@ -2275,7 +2275,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Besonderheitencode 4 = Registrierung der Kinder bei LN-Lohnart
-                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiterQST.AALEnumMitarbeiterQVerfahren.aktix)
+                            if (_mitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
                                 if (AOLOTools.CheckValidierungCancel(MListValidierungCancel, 10313) == false)
                                 {
@@ -2355,7 +2355,7 @@ namespace GalneLor.Lohn
                     // Recurring wage types count only for a normal payroll, or for an exit payroll
                     // that includes the employee's payroll data. Other run types must rely on
                     // pre-entered wage types alone.
-                    if (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Normallohn || (pLohnlaufTyp == (int)AMAMOLOLohndaten.AALEnumLohnlaufTyp.Austrittlohn && pInklMitarbeiterLohndaten == true))
+                    if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal || (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pInklMitarbeiterLohndaten == true))
                     {
                         if (pMitarbeiter.AMAMOListMitarbeiterLA is not null && pMitarbeiter.AMAMOListMitarbeiterLA.Count > 0)
                         {
@@ -2440,13 +2440,13 @@ namespace GalneLor.Lohn
                     {
                         // Open tasks of type Aufgabe, assigned to this employee and due by the end
                         // of the period. Tasks due later do not warn yet.
-                        List<AMAMOLOAufgabe>? _listOffeneAufgabenMitarbeiter = pMitarbeiter.AMAMOListAufgaben.Where(w => w.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID && w.AMAAUFaelligAm <= pAbrechungsPeriode.AMAAPDatumBis && w.AMAAUAufgabeErledigt == false && w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOLOAufgabe.AALEnumAufgabenZuordnung.Mitarbeiter && w.AMAAUAufgabeTyp == (int)AMAMOLOAufgabe.AALEnumAufgabenTyp.Aufgabe).ToList();
+                        List<AMAMOLOAufgabe>? _listOffeneAufgabenMitarbeiter = pMitarbeiter.AMAMOListAufgaben.Where(w => w.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID && w.AMAAUFaelligAm <= pAbrechungsPeriode.AMAAPDatumBis && w.AMAAUAufgabeErledigt == false && w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOLOAufgabe.AMAMOEnumAufgabeZuordnungsTyp.Mitarbeiter && w.AMAAUAufgabeTyp == (int)AMAMOLOAufgabe.AMAMOEnumAufgabeTyp.Lohnverarbeitung).ToList();
 
                         if (_listOffeneAufgabenMitarbeiter is object)
                         {
                             foreach (AMAMOLOAufgabe _offenerMitarbeiter in _listOffeneAufgabenMitarbeiter)
                             {
-                                AMAMOLOAufgabe _aufgabe = _offenerMitarbeiter.Clone();
+                                AMAMOLOAufgabe _aufgabe = _offenerMitarbeiter.Clone<AMAMOLOAufgabe>();
                                 // The clone drops its employee reference, so the message does not
                                 // hold the whole employee object graph.
                                 _aufgabe.Mitarbeiter = null;
@@ -2504,7 +2504,7 @@ namespace GalneLor.Lohn
                         }
                         else
                         {
-                            if (pMitarbeiter.AMAMOListAuszahlung.Where(w => w.AMAMAVerteilmodus == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOVerteilmodus.Prozentueller_Verteilung && w.AMAMAStatusAktiv == true).Count() == 0)
+                            if (pMitarbeiter.AMAMOListAuszahlung.Where(w => w.AMAMAVerteilmodus == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumVerteilmodus.Prozent && w.AMAMAStatusAktiv == true).Count() == 0)
                             {
                                 _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(new AALValidierungsMeldungParameter(), 10201);
                                 _listValidierungsMeldungenGesamt.Add(_validierungsInfo);
@@ -2588,7 +2588,7 @@ namespace GalneLor.Lohn
                     // Art der Lohnzahlung - Stundenlohn
                     AMAMOLOLohndatenMitarbeiter? _lohndatenMitarbeiterSearchStundenlohn = new AMAMOLOLohndatenMitarbeiter();
                     _lohndatenMitarbeiterSearchStundenlohn.AMAKJJahr = pJahr;
-                    _lohndatenMitarbeiterSearchStundenlohn.AMALMArtDerLohnzahlung = (int)AMAMOLOMitarbeiter.AMAMOArtDerLohnzahlungEnum.Stundenlohn;
+                    _lohndatenMitarbeiterSearchStundenlohn.AMALMArtDerLohnzahlung = (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn;
                     _lohndatenMitarbeiterSearchStundenlohn.AMAMIMitarbeiterID = pMitarbeiter.AMAMIMitarbeiterID;
                     _lohndatenMitarbeiterSearchStundenlohn.AMALMEinAustrittID = pEinAustrittID.GetValueOrDefault(0);
 
@@ -2600,7 +2600,7 @@ namespace GalneLor.Lohn
                     {
                         if (_stundenlohnCount == 0)
                         {
-                            if (pMitarbeiter.AMAMIArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOArtDerLohnzahlungEnum.Stundenlohn)
+                            if (pMitarbeiter.AMAMIArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn)
                             {
                                 _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(new AALValidierungsMeldungParameter(), 10181);
                                 _listValidierungsMeldungenGesamt.Add(_validierungsInfo);
@@ -2609,7 +2609,7 @@ namespace GalneLor.Lohn
                         }
                         else
                         {
-                            if (pMitarbeiter.AMAMIArtDerLohnzahlung != (int)AMAMOLOMitarbeiter.AMAMOArtDerLohnzahlungEnum.Stundenlohn)
+                            if (pMitarbeiter.AMAMIArtDerLohnzahlung != (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn)
                             {
                                 _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(new AALValidierungsMeldungParameter(), 10180);
                                 _listValidierungsMeldungenGesamt.Add(_validierungsInfo);

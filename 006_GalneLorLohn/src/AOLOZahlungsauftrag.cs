@@ -443,19 +443,19 @@ namespace GalneLor.Lohn
                                     // transaction is booked singly. For all single-advice variants
                                     // it is true. Any other stored value leaves BtchBookgSpecified
                                     // at its default.
-                                    if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.KEINEAvisierung)
+                                    if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.VorgabenEinstellungenFinanzinstituts)
                                     {
                                         paymentInformation.BtchBookgSpecified = false;
                                     }
-                                    else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.GesammelteAvisierung
-                                          || pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.GesammelteAvisierungMitSammelbuchung)
+                                    else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.EinzelKeineAnzeige
+                                          || pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.EinzelMitAnzeige)
                                     {
                                         paymentInformation.BtchBookgSpecified = true;
                                         paymentInformation.BtchBookg = false; // false bedeutet einzelverbucht
                                     }
-                                    else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.EinzelAvisierung
-                                          || pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.EinzelAvisierungMitSammelbuchung
-                                          || pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.EinzelAvisierungMitSammelbuchungOhneSEPA)
+                                    else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.SammelbuchungKeineAnzeige
+                                          || pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.SammelbuchungOhneDetails
+                                          || pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.SammelbuchungMitDetails)
                                     {
                                         paymentInformation.BtchBookgSpecified = true;
                                         paymentInformation.BtchBookg = true;
@@ -570,7 +570,7 @@ namespace GalneLor.Lohn
                                     // not KEINEAvisierung, so Tp stays absent in the XML in that
                                     // case. A stored value that matches none of the branches below
                                     // leaves an empty Tp object.
-                                    if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung != (Int32?)AONOAvisierungsSteuerung.KEINEAvisierung)
+                                    if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung != (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.VorgabenEinstellungenFinanzinstituts)
                                     {
                                         paymentInformation.DbtrAcct.Tp = new CashAccountType2(); //NOA Normale Buchung; SIA separate, garantierte Avisierung; CND Sammelkonto belastet; CWD Sammelkonto erkannt
 
@@ -579,23 +579,23 @@ namespace GalneLor.Lohn
                                         // advice with collective booking gives SIA, single advice
                                         // with collective booking gives CND, and the variant
                                         // without SEPA gives CWD.
-                                        if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.GesammelteAvisierung)
+                                        if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.EinzelKeineAnzeige)
                                         {
                                             paymentInformation.DbtrAcct.Tp.Item = "NOA";  //NOA           Normale Buchung                        Messages12.202 ISO20022.119
                                         }
-                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.GesammelteAvisierungMitSammelbuchung)
+                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.EinzelMitAnzeige)
                                         {
                                             paymentInformation.DbtrAcct.Tp.Item = "SIA"; //SIA           Separate, garantierte Avisierung       Messages12.202 ISO20022.92
                                         }
-                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.EinzelAvisierung)
+                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.SammelbuchungKeineAnzeige)
                                         {
                                             paymentInformation.DbtrAcct.Tp.Item = "NOA"; //NOA           Normale Buchung                        Messages12.202 ISO20022.119
                                         }
-                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.EinzelAvisierungMitSammelbuchung)
+                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.SammelbuchungOhneDetails)
                                         {
                                             paymentInformation.DbtrAcct.Tp.Item = "CND"; //CND Sammelkonto belastet Messages12.202 ISO20022.93
                                         }
-                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AONOAvisierungsSteuerung.EinzelAvisierungMitSammelbuchungOhneSEPA)
+                                        else if (pZahlungsAuftrag.AMAZAAvisierungsSteuerung == (Int32?)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.SammelbuchungMitDetails)
                                         {
                                             paymentInformation.DbtrAcct.Tp.Item = "CWD"; // CWD Sammelkonto erkannt Messages12.202 ISO20022.94
                                         }
@@ -673,11 +673,11 @@ namespace GalneLor.Lohn
                                             // EndToEndId comes from the GUID of the source record,
                                             // wage payout or advance. Any other origin leaves it
                                             // unset.
-                                            if (item2.Herkunft == (Int32)AONOHerkunftTyp.Lohn)
+                                            if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                                             {
                                                 creditTransferTransactionInformation.PmtId.EndToEndId = item2.LohndatenMitarbeiterAuszahlung.AMALMAISO20022GuidEndToEndID.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN35x);
                                             }
-                                            else if (item2.Herkunft == (Int32)AONOHerkunftTyp.Vorschuss)
+                                            else if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Vorschuss)
                                             {
                                                 creditTransferTransactionInformation.PmtId.EndToEndId = item2.MitarbeiterVorschuss.AMAMVISO20022GuidEndToEndID.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN35x);
                                             }
@@ -696,13 +696,13 @@ namespace GalneLor.Lohn
                                             // record, not from the grouping key. They only agree
                                             // because Waehrung was filled from these same fields
                                             // when the structure was built.
-                                            if (item2.Herkunft == (Int32)AONOHerkunftTyp.Lohn)
+                                            if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                                             {
                                                 activeOrHistoricCurrencyAndAmount.Ccy = item2.LohndatenMitarbeiterAuszahlung.AMALMAWrgISOCode;
                                                 activeOrHistoricCurrencyAndAmount.Value = item2.LohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetragFW.GetValueOrDefault();
                                                 creditTransferTransactionInformation.Amt.Item = activeOrHistoricCurrencyAndAmount;
                                             }
-                                            else if (item2.Herkunft == (Int32)AONOHerkunftTyp.Vorschuss)
+                                            else if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Vorschuss)
                                             {
                                                 activeOrHistoricCurrencyAndAmount.Ccy = item2.MitarbeiterVorschuss.AMAMVKWrgISOCode;
                                                 activeOrHistoricCurrencyAndAmount.Value = item2.MitarbeiterVorschuss.AMAMVBetragFW.GetValueOrDefault();
@@ -794,7 +794,7 @@ namespace GalneLor.Lohn
                     foreach (var pLohndatenMitarbeiterAuszahlung in pZahlungsAuftrag.ListLohndatenMitarbeiterAuszahlung)
                     {
                         AALAuszahlungXML pAuszahlungXML = new AALAuszahlungXML();
-                        pAuszahlungXML.Herkunft = (Int32)AONOHerkunftTyp.Lohn;
+                        pAuszahlungXML.Herkunft = (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Lohnabrechnung;
                         pAuszahlungXML.Waehrung = pLohndatenMitarbeiterAuszahlung.AMALMAWrgISOCode;
                         // The payout date and currency set here form the grouping key and must
                         // come from the same record as the amount written later.
@@ -851,7 +851,7 @@ namespace GalneLor.Lohn
                     foreach (var pMitarbeiterVorschuss in pZahlungsAuftrag.ListMitarbeiterVorschuss)
                     {
                         AALAuszahlungXML pAuszahlungXML = new AALAuszahlungXML();
-                        pAuszahlungXML.Herkunft = (Int32)AONOHerkunftTyp.Vorschuss;
+                        pAuszahlungXML.Herkunft = (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Vorschuss;
                         pAuszahlungXML.Waehrung = pMitarbeiterVorschuss.AMAMVKWrgISOCode;
                         pAuszahlungXML.AuszahlungsDatum = pMitarbeiterVorschuss.AMAMVAusRueckZahlungdatum;
 
@@ -1095,7 +1095,7 @@ namespace GalneLor.Lohn
                 pTest.Verarbeitung.Abbruch = true;
                 if (pAuszahlungXML.MitarbeiterAuszahlung != null)
                 {
-                    if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Inland)
+                    if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANInland)
                     {
                         if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode != "CHF" && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode != "EUR") //Auslandswährung z.B. USD
                         {
@@ -1103,7 +1103,7 @@ namespace GalneLor.Lohn
                             pTest.Verarbeitung.Abbruch = false;
                         }
                     }
-                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Iban)
+                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANAusland)
                     {
                         if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode != "EUR") //Auslandswährung z.B. USD
                         {
@@ -1111,7 +1111,7 @@ namespace GalneLor.Lohn
                             pTest.Verarbeitung.Abbruch = false;
                         }
                     }
-                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Ausland)
+                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.SontigesAusland)
                     {
                         if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode == "CHF") //CHF Schweizer Währung 
                         {
@@ -1152,7 +1152,7 @@ namespace GalneLor.Lohn
                 pTest.Verarbeitung.Abbruch = true;
                 if (pAuszahlungXML.MitarbeiterAuszahlung != null)
                 {
-                    if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Inland)
+                    if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANInland)
                     {
                         if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode != "CHF" && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode != "EUR") //Auslandswährung z.B. USD
                         {
@@ -1160,7 +1160,7 @@ namespace GalneLor.Lohn
                             pTest.Verarbeitung.Abbruch = false;
                         }
                     }
-                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Iban)
+                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANAusland)
                     {
                         if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode != "EUR") //Auslandswährung z.B. USD
                         {
@@ -1181,7 +1181,7 @@ namespace GalneLor.Lohn
                             }
                         }
                     }
-                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Ausland)
+                    else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.SontigesAusland)
                     {
                         if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 1)
                         {
@@ -1227,7 +1227,7 @@ namespace GalneLor.Lohn
                         // For domestic payouts the bank is resolved through the bank identifier
                         // inside the IBAN and the bank master data. The identifier must be numeric
                         // because it is parsed with Convert.ToInt32.
-                        if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Inland) //KONTO
+                        if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANInland) //KONTO
                         {
                             using (AOSystemContextCore contextSystem = new AOSystemContextCore(AALGlobal.GLDatenbankSystemConnectionString))
                             {
@@ -1261,7 +1261,7 @@ namespace GalneLor.Lohn
                                 }
                             }
                         }
-                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Iban)
+                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANAusland)
                         {
                             if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode == "EUR")
                             {
@@ -1272,7 +1272,7 @@ namespace GalneLor.Lohn
                                 creditor.FinInstnId.BIC = pAuszahlungXML.MitarbeiterAuszahlung.AMAMASWIFTAdresse.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN4x35); //REATED20
                             }
                         }
-                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Ausland) //Auslandszahlung ohne einen Sepa oder Schweizer Konto
+                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.SontigesAusland) //Auslandszahlung ohne einen Sepa oder Schweizer Konto
                         {
                             creditor.FinInstnId.BIC = pAuszahlungXML.MitarbeiterAuszahlung.AMAMASWIFTAdresse.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN4x35); //REATED20
                         }
@@ -1455,7 +1455,7 @@ namespace GalneLor.Lohn
                     CashAccount16CH_Id? creditor = null;
                     if (pAuszahlungXML.MitarbeiterAuszahlung != null)
                     {
-                        if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Inland)
+                        if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANInland)
                         {
                             creditor = new CashAccount16CH_Id();
                             creditor.Id = new AccountIdentification4ChoiceCH();
@@ -1463,13 +1463,13 @@ namespace GalneLor.Lohn
                             // IBAN payouts convert it.
                             creditor.Id.Item = pAuszahlungXML.MitarbeiterAuszahlung.AMAMAIBAN;
                         }
-                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Iban)
+                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANAusland)
                         {
                             creditor = new CashAccount16CH_Id();
                             creditor.Id = new AccountIdentification4ChoiceCH();
                             creditor.Id.Item = pAuszahlungXML.MitarbeiterAuszahlung.AMAMAIBAN.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN4x35); // Messages12.512 //                            
                         }
-                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AONOAuszahlungsTyp.Ausland)
+                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.SontigesAusland)
                         {
                             // Foreign payouts without an account number get no creditor account at
                             // all. With one, the number is written as a generic ID instead of an

@@ -836,7 +836,7 @@ namespace GalneLor.Lohn
                         fe.DataContext = vie;
                     }
                     vie.StartBuchungsbeleg = AktuellerBuchungsbeleg.Buchungsbeleg;
-                    vie.StartFibuSchnittstellenTyp = AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegSchnittstelleTyp.GalneLorFibu;
+                    vie.StartFibuSchnittstellenTyp = AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung;
                     fe.Owner = Application.Current.MainWindow;
                     fe.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
                     vie.StartOwnerWindow = fe;
@@ -1023,7 +1023,7 @@ namespace GalneLor.Lohn
                         fe.DataContext = vie;
                     }
                     vie.StartBuchungsbeleg = AktuellerBuchungsbeleg.Buchungsbeleg;
-                    vie.StartFibuSchnittstellenTyp = AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegSchnittstelleTyp.GalneLorFibuStorno;
+                    vie.StartFibuSchnittstellenTyp = AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegSchnittstelleTyp.FibuStorno;
                     fe.Owner = Application.Current.MainWindow;
                     fe.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
                     vie.StartOwnerWindow = fe;
@@ -1540,7 +1540,7 @@ namespace GalneLor.Lohn
         {
             List<AALStrukBuchenAuszahlung> lAuszahlung = new List<AALStrukBuchenAuszahlung>();
             // Only approved payment orders are listed, with their payout details loaded.
-            List<AMAMOLOZahlungsAuftrag> lZahlungsauftrag = new List<AMAMOLOZahlungsAuftrag>(AMADBLOZahlungsAuftrag.SelectAllInklusivAuszahlungsDetails(pContextMandantLohn, AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Freigegeben));
+            List<AMAMOLOZahlungsAuftrag> lZahlungsauftrag = new List<AMAMOLOZahlungsAuftrag>(AMADBLOZahlungsAuftrag.SelectAllInklusivAuszahlungsDetails(pContextMandantLohn, AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Uebermittelt));
             try
             {
                 if (lZahlungsauftrag != null && lZahlungsauftrag.Count > 0)

@@ -1,5 +1,6 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
+using static GalneLor.Global.AOTransStrukELMEinstellungen;
 using GalneLor.Lohn.ELM.V4;
 using GalneLor.Lohn.ELM.V5_1;
 using GalneLor.Model;

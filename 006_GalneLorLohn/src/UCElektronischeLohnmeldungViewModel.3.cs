@@ -28,6 +28,8 @@ using static GalneLor.Utilities.AOUTools;
 using static GalneLor.Model.AMAMOLOTransmitterJobKopf;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobDetail;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobKopf;
+using AMAMOEnumTransBrirelioFunktion = GalneLor.Model.AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp;
+using NotificationType1 = GalneLor.Lohn.Version_4.NotificationType1;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobKopfMeldung;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobInstitution;
 using static GalneLor.Datenbank.AMADBLOTransmitterJobInstitutionMeldung;

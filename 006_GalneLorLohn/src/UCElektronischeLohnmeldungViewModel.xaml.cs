@@ -13,6 +13,7 @@ using GalneLor.Report.Lohn.Transmitter;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
+using Brirelio.Transmitter._20130514.Reference;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Messaging.Messages;
@@ -63,7 +64,7 @@ namespace GalneLor.Lohn
                         foreach (Version_4.NotificationType1 notificationType2 in list2)
                         {
                             Hinweis hinweis2 = new Hinweis();
-                            hinweis2.HinweisTyp = Hinweis.EnumHinweisTyp.Hinweis;
+                            hinweis2.HinweisTyp = Hinweis.EnumHinweisTyp.Information;
                             hinweis2.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType2.QualityLevel);
                             hinweis2.Code = notificationType2.DescriptionCode;
                             hinweis2.Beschreibung = notificationType2.Description;
@@ -302,7 +303,7 @@ namespace GalneLor.Lohn
                                                                         foreach (Version_4.NotificationType notificationType3 in list8)
                                                                         {
                                                                             Hinweis hinweis3 = new Hinweis();
-                                                                            hinweis3.HinweisTyp = Hinweis.EnumHinweisTyp.Bemerkung;
+                                                                            hinweis3.HinweisTyp = Hinweis.EnumHinweisTyp.Kommentar;
                                                                             hinweis3.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType3.QualityLevel);
                                                                             hinweis3.Code = notificationType3.DescriptionCode;
                                                                             // Comments on corrections and rate notices pass
@@ -339,32 +340,32 @@ namespace GalneLor.Lohn
                                                                         // code and free-code branches use Item's text
                                                                         // directly. The predefined branch casts it to the
                                                                         // enum.
-                                                                        if (taxAtSourceCategory.ItemElementName == Version_4.ItemChoiceType1.TaxAtSourceCode)
+                                                                        if (taxAtSourceCategory.ItemElementName == ItemChoiceType1.TaxAtSourceCode)
                                                                         {
                                                                             qstresultatTarifmitteilung.QSTKategorieTyp = AOResource.TXT_QSTCode;
                                                                             qstresultatTarifmitteilung.QSTKategorieWert = taxAtSourceCategory.Item.ToString();
                                                                         }
-                                                                        else if (taxAtSourceCategory.ItemElementName == Version_4.ItemChoiceType1.CategoryPredefined)
+                                                                        else if (taxAtSourceCategory.ItemElementName == ItemChoiceType1.CategoryPredefined)
                                                                         {
-                                                                            Version_4.CategoryPredefinedType categoryPredefinedType = (Version_4.CategoryPredefinedType)taxAtSourceCategory.Item;
+                                                                            CategoryPredefinedType categoryPredefinedType = (CategoryPredefinedType)taxAtSourceCategory.Item;
                                                                             qstresultatTarifmitteilung.QSTKategorieTyp = AOResource.TXT_QST_Kategorie;
                                                                             // Only three predefined categories have a display
                                                                             // text. For any other enum value the type label is
                                                                             // set but the value stays null.
-                                                                            if (categoryPredefinedType == Version_4.CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad)
+                                                                            if (categoryPredefinedType == CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad)
                                                                             {
                                                                                 qstresultatTarifmitteilung.QSTKategorieWert = AOResource.COM_QSTKategorie_VRHonorarWohnsitzAusland;
                                                                             }
-                                                                            else if (categoryPredefinedType == Version_4.CategoryPredefinedType.monetaryValuesServicesResidingAbroad)
+                                                                            else if (categoryPredefinedType == CategoryPredefinedType.monetaryValuesServicesResidingAbroad)
                                                                             {
                                                                                 qstresultatTarifmitteilung.QSTKategorieWert = AOResource.COM_QSTKategorie_GeldwertLeistungWohnsitzAusland;
                                                                             }
-                                                                            else if (categoryPredefinedType == Version_4.CategoryPredefinedType.specialAgreement)
+                                                                            else if (categoryPredefinedType == CategoryPredefinedType.specialAgreement)
                                                                             {
                                                                                 qstresultatTarifmitteilung.QSTKategorieWert = AOResource.COM_QSTKategorie_Sondervereinbarung;
                                                                             }
                                                                         }
-                                                                        else if (taxAtSourceCategory.ItemElementName == Version_4.ItemChoiceType1.TaxAtSourceFreeCode)
+                                                                        else if (taxAtSourceCategory.ItemElementName == ItemChoiceType1.CategoryOpen)
                                                                         {
                                                                             qstresultatTarifmitteilung.QSTKategorieTyp = AOResource.TXT_QSTKategorien_Offene;
                                                                             qstresultatTarifmitteilung.QSTKategorieWert = taxAtSourceCategory.Item.ToString();
@@ -377,7 +378,7 @@ namespace GalneLor.Lohn
                                                                         foreach (Version_4.NotificationType notificationType4 in list9)
                                                                         {
                                                                             Hinweis hinweis4 = new Hinweis();
-                                                                            hinweis4.HinweisTyp = Hinweis.EnumHinweisTyp.Bemerkung;
+                                                                            hinweis4.HinweisTyp = Hinweis.EnumHinweisTyp.Kommentar;
                                                                             hinweis4.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType4.QualityLevel);
                                                                             hinweis4.Code = notificationType4.DescriptionCode;
                                                                             string beschreibung2 = AOUTools.FormatBemerkung(notificationType4.Description);
@@ -426,7 +427,7 @@ namespace GalneLor.Lohn
                                                 foreach (Version_4.NotificationType notificationType6 in list11)
                                                 {
                                                     Hinweis hinweis6 = new Hinweis();
-                                                    hinweis6.HinweisTyp = Hinweis.EnumHinweisTyp.Hinweis;
+                                                    hinweis6.HinweisTyp = Hinweis.EnumHinweisTyp.Information;
                                                     hinweis6.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType6.QualityLevel);
                                                     hinweis6.Code = notificationType6.DescriptionCode;
                                                     hinweis6.Beschreibung = notificationType6.Description;

@@ -590,7 +590,7 @@ public class UCFinanzInstitutViewModel : ObservableRecipient, IAOCleanup
                             // Only payment orders still in progress block the deletion.
                             var lAnzZAuftrag = AMADBLOZahlungsAuftrag.CheckExistFinanzInstitutKonto(mandantLohnContext,
                                                                                                     BelKonto.Belastungskonto.AMAFIKID,
-                                                                                                    AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.InBearbeitung);
+                                                                                                    AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Bereit);
                             if (lAnzZAuftrag > 0)
                             {
                                 AALGlobal.SetMouseCursorToNull();
@@ -901,7 +901,7 @@ public class UCFinanzInstitutViewModel : ObservableRecipient, IAOCleanup
                         if (fi.AMAFIBCNrHauptsitz == DEFUALT_WERT_HAUPTSITZ_BAR)
                         {
                             fiObjTree.NodeBezeichnung = AOResource.COM_FinanzInstitutKontoArt_Bar;
-                            fiObjTree.NodeBitmapImage = AOUImgResources.ImgLohnverarbeitung;
+                            fiObjTree.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)AOUImgResources.ImgLohnverarbeitung;
                         }
                     }
 
@@ -923,12 +923,12 @@ public class UCFinanzInstitutViewModel : ObservableRecipient, IAOCleanup
 
                             if (fik.AMAFIKDefault)
                             {
-                                fibk.NodeBitmapImage = AOUImgResources.ImgFinanzInstitutKontoStandard;
+                                fibk.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)AOUImgResources.ImgFinanzInstitutKontoStandard;
                                 fibk.NodeBezeichnung = fik.AMAFIKKontoBezeichnung + " (" + AOResource.TXT_Standard + ")";
                             }
                             else
                             {
-                                fibk.NodeBitmapImage = AOUImgResources.ImgFinanzInstitutKonto;
+                                fibk.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)AOUImgResources.ImgFinanzInstitutKonto;
                                 fibk.NodeBezeichnung = fik.AMAFIKKontoBezeichnung;
                             }
 
@@ -955,12 +955,12 @@ public class UCFinanzInstitutViewModel : ObservableRecipient, IAOCleanup
 
                             if (fik.AMAFIKDefault)
                             {
-                                fibk.NodeBitmapImage = AOUImgResources.ImgFinanzInstitutKontoStandard;
+                                fibk.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)AOUImgResources.ImgFinanzInstitutKontoStandard;
                                 fibk.NodeBezeichnung = fik.AMAFIKKontoBezeichnung + " (" + AOResource.TXT_Standard + ")";
                             }
                             else
                             {
-                                fibk.NodeBitmapImage = AOUImgResources.ImgFinanzInstitutKonto;
+                                fibk.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)AOUImgResources.ImgFinanzInstitutKonto;
                                 fibk.NodeBezeichnung = fik.AMAFIKKontoBezeichnung;
                             }
 

@@ -218,7 +218,7 @@ namespace GalneLor.Lohn
 			catch (Exception ex)
 			{
 				// Errors are logged, not rethrown, so callers always get a list back.
-				AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelineonly: true);
+				AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
 			}
 			return aListAllAuszahlung;
 		}
@@ -271,7 +271,7 @@ namespace GalneLor.Lohn
 			}
 			catch (Exception ex)
 			{
-				GalneLor.Global.AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelineonly: true);
+				GalneLor.Global.AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
 			}
 			finally
 			{
@@ -395,7 +395,7 @@ namespace GalneLor.Lohn
 			}
 			catch (Exception ex)
 			{
-				GalneLor.Global.AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelineonly: true);
+				GalneLor.Global.AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
 			}
 		}
 
@@ -460,7 +460,7 @@ namespace GalneLor.Lohn
 			}
 			catch (Exception ex)
 			{
-				GalneLor.Global.AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), writelineonly: true);
+				GalneLor.Global.AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
 			}
 			finally
 			{

@@ -5,6 +5,8 @@ using System.Windows;
 using System.Windows.Input;
 using GalneLor.Datenbank;
 using GalneLor.Global;
+using AMEnumAuszahlungsStatus = GalneLor.Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus;
+using AMEnumVorschussAuszahlungsStatus = GalneLor.Model.AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
@@ -181,7 +183,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception? exception)
             {
-                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), showNotification: true);
+                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), true);
             }
             finally
             {
@@ -251,7 +253,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception? exception)
             {
-                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), showNotification: true);
+                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), true);
             }
             finally
             {
@@ -347,7 +349,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception? exception)
             {
-                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), showNotification: true);
+                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), true);
             }
             finally
             {
@@ -444,7 +446,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception? exception)
             {
-                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), showNotification: true);
+                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), true);
             }
             finally
             {
@@ -514,7 +516,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception? exception)
             {
-                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), showNotification: true);
+                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), true);
             }
             finally
             {
@@ -587,7 +589,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception? exception)
             {
-                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), showNotification: true);
+                AALGlobalLog.Write(TraceLevel.Error, exception.GetBaseException().ToString(), true);
             }
             finally
             {

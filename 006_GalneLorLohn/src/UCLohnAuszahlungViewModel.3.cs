@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows;
 using GalneLor.Datenbank;
 using GalneLor.Global;
+using AMESAuszahlungStatus = GalneLor.Model.AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus;
+using AMESVorschussStatus = GalneLor.Model.AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus;
 using GalneLor.Report;
 using GalneLor.Report.Lohn.Auswertungen.Auszahlung;
 using GalneLor.Report.Lohn.Auswertungen.Mitarbeiter;
@@ -211,7 +213,7 @@ namespace GalneLor.Lohn
                     {
                         // The print data is read by calendar year and order, not taken from the
                         // grid rows.
-                        List<AALStrukZahlungsauftragDruck> lDaten = ZahlungsauftragDaten.GetDatenZahlungsauftrag(AALGlobal.GLLOKalenderJahr, AktuellerZahlungsauftrag.ZahlungsAuftrag);
+                        List<ZahlungsauftragDaten> lDaten = ZahlungsauftragDaten.GetDatenZahlungsauftrag(AALGlobal.GLLOKalenderJahr, AktuellerZahlungsauftrag.ZahlungsAuftrag);
 
                         lxtrReport.DataSource = lDaten;
 
@@ -632,7 +634,7 @@ namespace GalneLor.Lohn
                     {
                         // A copy of the selection is passed so that a change of the grid selection
                         // during report creation does not affect the receipt data.
-                        List<AALStrukMitarbeiterBarQuittung> lListMitarbeiterBarQuittung = MitarbeiterBarQuittung.GetDatenMitarbeiterBarQuittung(new List<AALStrukAuszahlung>(ListAuszahlungPendentBarMultiSelected));
+                        List<BarQuittung> lListMitarbeiterBarQuittung = MitarbeiterBarQuittung.GetDatenMitarbeiterBarQuittung(new List<AALStrukAuszahlung>(ListAuszahlungPendentBarMultiSelected));
 
                         lxtrReport.DataSource = lListMitarbeiterBarQuittung;
 

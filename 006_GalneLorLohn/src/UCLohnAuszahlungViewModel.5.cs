@@ -128,7 +128,7 @@ namespace GalneLor.Lohn
             if (pAktuelleAuszahlung is not null)
             {
                 //nur Lohndaten Auszahlungen
-                if (pAktuelleAuszahlung.Herkunft == (int)AALEnumAuszahlungHerkunft.Lohndaten)
+                if (pAktuelleAuszahlung.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                 {
                     if (pAktuelleAuszahlung.LohndatenMitarbeiterAuszahlung is not null)
                     {
@@ -147,7 +147,7 @@ namespace GalneLor.Lohn
                         return false;
                     }
                 }
-                else if (pAktuelleAuszahlung.Herkunft == (int)AALEnumAuszahlungHerkunft.Vorschuss)
+                else if (pAktuelleAuszahlung.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
                 {
                     if (pAktuelleAuszahlung.MitarbeiterVorschuss is not null)
                     {
@@ -197,7 +197,7 @@ namespace GalneLor.Lohn
             {
                 if (pContextMandantLohn is not null && pAktuelleAuszahlung is not null)
                 {
-                    if (pAktuelleAuszahlung.Herkunft == (int)AALEnumAuszahlungHerkunft.Lohndaten)
+                    if (pAktuelleAuszahlung.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                     {
                         if (pAktuelleAuszahlung.LohndatenMitarbeiterAuszahlung is not null)
                         {
@@ -233,7 +233,7 @@ namespace GalneLor.Lohn
                             AMADBLOLohndatenMitarbeiterAuszahlung.Update(pContextMandantLohn, pAktuelleAuszahlung.LohndatenMitarbeiterAuszahlung, false);
                         }
                     }
-                    else if (pAktuelleAuszahlung.Herkunft == (int)AALEnumAuszahlungHerkunft.Vorschuss)
+                    else if (pAktuelleAuszahlung.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
                     {
                         if (pAktuelleAuszahlung.MitarbeiterVorschuss is not null)
                         {
@@ -404,7 +404,7 @@ namespace GalneLor.Lohn
 
                         _Auszahlung.Selektion = false;
 
-                        _Auszahlung.Herkunft = (int)AALEnumAuszahlungHerkunft.Lohndaten;
+                        _Auszahlung.Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung;
 
                         //Alles ohne ZA ist bei der Periode im Lohnlauf
                         _text = AMADBLOAbrechnungsPeriode.GetAbrechnungsPeriodenBezeichnung(_itemLohndatenMitarbeiterAuszahlung.AMAAPPeriodeID);
@@ -555,7 +555,7 @@ namespace GalneLor.Lohn
                                 }
 
                                 //Begünstigter  Konto
-                                if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.IBAN_In_CH || _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.IBAN_In_fremde_Waehrung)
+                                if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBAN_In_CH || _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBAN_In_fremde_Waehrung)
                                 {
                                     if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMABankName is not null)
                                     {
@@ -567,11 +567,11 @@ namespace GalneLor.Lohn
                                     _text1 = _text1 + System.Environment.NewLine + AOResource.TXT_IBAN + ": " + _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAIBAN;
                                     _Auszahlung.AuszahlungsDetail.BeguenstigterKonto = _text1;
                                 }
-                                else if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.Konto_mit_SWIFT_IBAN_USA)
+                                else if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Konto_mit_SWIFT_IBAN_USA)
                                 {
                                     _Auszahlung.AuszahlungsDetail.BeguenstigterKonto = _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAKontoNr + ", " + _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMABankName + ", " + _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMABankLandPlzOrt + " (BIC: " + _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMASWIFTAdresse + ")";
                                 }
-                                else if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.Bar)
+                                else if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar)
                                 {
                                     _Auszahlung.AuszahlungsDetail.BeguenstigterKonto = AOResource.TXT_Barauszahlung;
                                 }

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
@@ -62,7 +63,7 @@ namespace GalneLor.Lohn
                     {
                         lStrukZA.Status = AOResource.TXT_Uebermittelt;
                     }
-                    else if (lZA.AMAZAStatus == (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Storno)
+                    else if (lZA.AMAZAStatus == (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Stoniert)
                     {
                         lStrukZA.Status = AOResource.TXT_Stoniert;
                     }
@@ -133,7 +134,7 @@ namespace GalneLor.Lohn
                             if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null)
                             {
                                 //Auszahlungsdatum und Mitarbeiter
-                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandant.AMAMOEnumMandantLohnListeSortierung.Perso)
+                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                 {
                                     // Currency and payout date stay the leading keys; only the
                                     // order of personnel number and employee name changes.
@@ -316,7 +317,7 @@ namespace GalneLor.Lohn
                             if (lMA != null)
                             {
                                 //PRFILO-10591 - Mitarbeiter Auszahlung / Lohndaten MA Auszahlung - bei nur bar in den Pendenten
-                                if (lMA.AMAMAAuszahlungsTyp != (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.NurBar)
+                                if (lMA.AMAMAAuszahlungsTyp != (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.NurBar)
                                 {
                                     // Payout settings that are not cash only are handled through
                                     // bank orders and are kept out of the cash list.
@@ -391,7 +392,7 @@ namespace GalneLor.Lohn
                         if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null)
                         {
                             //Auszahlungsdatum und Mitarbeiter
-                            if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandant.AMAMOEnumMandantLohnListeSortierung.Perso)
+                            if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                             {
                                 // With the Perso setting the list is sorted by payout date and
                                 // personnel number only, so the name no longer breaks ties.
@@ -460,7 +461,7 @@ namespace GalneLor.Lohn
                         {
                             lStrukZA.Status = AOResource.TXT_Verbucht;
                         }
-                        else if (lZA.AMAZAStatus == (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Storno)
+                        else if (lZA.AMAZAStatus == (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Stoniert)
                         {
                             lStrukZA.Status = AOResource.TXT_Stoniert;
                         }

@@ -166,9 +166,9 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
                     // A null setting or Ascending keeps the order above. Only ByMitarbeiterName
                     // re-sorts, and it swaps the last two keys so that the personnel number comes
                     // before the name. Any other value keeps the default order.
-                    if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AAEnumSortierung.Ascending)
+                    if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                     {
-                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AAEnumSortierung.ByMitarbeiterName)
+                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                         {
                             mLStruk = new List<AALStrukAuszahlung>(mLStruk.OrderBy(o => o.WrgISOCodeSort)
                                                                                    .ThenBy(o => o.AuszahlungsDatum)
@@ -262,7 +262,7 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
                 mAuszahlungStornoStruk = new AALStrukAuszahlung();
                 // Cancellation entries never start selected.
                 mAuszahlungStornoStruk.Selektion = false;
-                mAuszahlungStornoStruk.Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungsArt.Storno;
+                mAuszahlungStornoStruk.Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Storno;
                 mAuszahlungStornoStruk.Quelle = AOResource.TXT_Stornobuchung;
 
                 AMAMOLOMitarbeiter mMitarbeiter = AMADBLOMitarbeiter.SelectOne(pContextMandantLohn, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = pAuszahlungStorno.AMAMIMitarbeiterID ?? 0 });
@@ -477,9 +477,9 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
                     // key.
                     mLStarter = new List<AALStrukAuszahlung>(mLStarter.OrderByDescending(o => o.AuszahlungsDatum)
                                                                        .ThenBy(o => o.MitarbeiterName));
-                    if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AAEnumSortierung.Ascending)
+                    if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                     {
-                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AAEnumSortierung.ByMitarbeiterName)
+                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                         {
                             mLStarter = new List<AALStrukAuszahlung>(mLStarter.OrderByDescending(o => o.AuszahlungsDatum)
                                                                                .ThenBy(o => o.Personalnummer));
@@ -559,9 +559,9 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
                     // uses the personnel number instead of the name as the second key.
                     mLStarter = new List<AALStrukAuszahlung>(mLStarter.OrderBy(o => o.AuszahlungsDatum)
                                                                            .ThenBy(o => o.MitarbeiterName));
-                    if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AAEnumSortierung.Ascending)
+                    if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                     {
-                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AAEnumSortierung.ByMitarbeiterName)
+                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                         {
                             mLStarter = new List<AALStrukAuszahlung>(mLStarter.OrderBy(o => o.AuszahlungsDatum)
                                                                                .ThenBy(o => o.Personalnummer));

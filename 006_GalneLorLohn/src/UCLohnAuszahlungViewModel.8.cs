@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
@@ -71,7 +72,7 @@ namespace GalneLor.Lohn {
                             }
 
                             if (lAuszahlung != null) {
-                                if (lAuszahlung.AMAMAAuszahlungsTyp != (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumLOAuszahlungsTyp.Bar) {
+                                if (lAuszahlung.AMAMAAuszahlungsTyp != (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar) {
                                     lIstOk = true;
                                 }
                             }
@@ -157,7 +158,7 @@ namespace GalneLor.Lohn {
             catch (Exception ex) {
                 // Errors are logged and shown in the log window, not rethrown, so the caller
                 // cannot tell a failed load from an empty result.
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), pLogFenster: true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
         }
 

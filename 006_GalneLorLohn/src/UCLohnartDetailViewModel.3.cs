@@ -1,4 +1,10 @@
 using GalneLor.Datenbank;
+using AOLOLohnartTypEnums = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartTyp;
+using AOLOLohnartBerechnungsTypEnums = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp;
+using AOLOLohnartPlusMinusTypEnums = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartPlusMinusTyp;
+using AOLOLohnartBruttoNettoLohnkomponenteEnums = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBruttoNettoLohnkomponente;
+using AOLOLohnartAuszahlungsrelevantEnums = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartAuszahlungsrelevant;
+using AOLOLohnartPeriodizitaetEnums = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartPeriodizitaet;
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Utilities;
@@ -50,7 +56,7 @@ namespace GalneLor.Lohn
                     {
                         // Gross wage: it counts toward social insurance and withholding tax by
                         // default, and the employer accounting tab is hidden.
-                        case AOLOLohnartTypEnums.BruttolohnEnum:
+                        case (int)AOLOLohnartTypEnums.Bruttolohn:
                             VisibilityFibuTabArbeitgeber = Visibility.Hidden;
                             VisibilityNichtInBruttolohn = true;
 
@@ -60,7 +66,7 @@ namespace GalneLor.Lohn
                             {
                                 // Find returns null when the list has no hourly-rate entry, so the
                                 // selection can end up empty rather than keeping the old method.
-                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == AOLOLohnartBerechnungsTypEnums.StundenansatzEnum);
+                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsTypEnums.MengeAnsatz);
                             }
 
                             // Only a missing value gets a default here. An explicit true or false
@@ -79,7 +85,7 @@ namespace GalneLor.Lohn
                             {
                                 // The sign is always set to plus, overwriting any earlier choice,
                                 // unlike the fields below that are filled only when empty.
-                                this.PlusMinusTypSelectedItem = this.ListPlusMinusTyp.Find(f => f.ID == AOLOLohnartPlusMinusTypEnums.PlusEnum);
+                                this.PlusMinusTypSelectedItem = this.ListPlusMinusTyp.Find(f => f.ID == (int)AOLOLohnartPlusMinusTypEnums.Zunahme);
                             }
 
                             // A short-lived context is opened only for this lookup and disposed
@@ -91,7 +97,7 @@ namespace GalneLor.Lohn
                                 // that are active and liable as filtered here. The wage type being
                                 // edited is passed in, likely so it is not offered as its own
                                 // percentage basis.
-                                this.ListBerechnungsProzentLohnart = AMADBLOLohnart.SelectAll(context, AALGlobal.GLLOKalenderJahr, AOLOLohnartTypEnums.BruttolohnEnum, AOLOPflichtigBerechenbarEnums.PflichtigAL, AOLOAktiverEintragEnums.AktiverEintrag, this.LohnartNr);
+                                this.ListBerechnungsProzentLohnart = new(AMADBLOLohnart.SelectAll(context, AALGlobal.GLLOKalenderJahr).Where(w => w.AMALAStatus && w.AMALALohnartTyp == (int)AOLOLohnartTypEnums.Bruttolohn && w.AMALAAHVALVPflichtig == true && w.AMALALohnartNr != this.LohnartNr));
                             }
 
                             if (this.BerechnungsAutoGenSubTypSelectedItem != null)
@@ -140,17 +146,17 @@ namespace GalneLor.Lohn
                             // kept.
                             if (this.BruttoNettoLohnkomponenteSelectedItem == null && this.ListBruttoNettoLohnkomponente != null)
                             {
-                                this.BruttoNettoLohnkomponenteSelectedItem = this.ListBruttoNettoLohnkomponente.Find(f => f.ID == AOLOLohnartBruttoNettoLohnkomponenteEnums.BruttoEnum);
+                                this.BruttoNettoLohnkomponenteSelectedItem = this.ListBruttoNettoLohnkomponente.Find(f => f.ID == (int)AOLOLohnartBruttoNettoLohnkomponenteEnums.Brutto);
                             }
 
                             if (this.AuszahlungsrelevantSelectedItem == null && this.ListAuszahlungsrelevant != null)
                             {
-                                this.AuszahlungsrelevantSelectedItem = this.ListAuszahlungsrelevant.Find(f => f.ID == AOLOLohnartAuszahlungsrelevantEnums.JaEnum);
+                                this.AuszahlungsrelevantSelectedItem = this.ListAuszahlungsrelevant.Find(f => f.ID == (int)AOLOLohnartAuszahlungsrelevantEnums.Ja);
                             }
 
                             if (this.PeriodizitaetSelectedItem == null && this.ListPeriodizitaet != null)
                             {
-                                this.PeriodizitaetSelectedItem = this.ListPeriodizitaet.Find(f => f.ID == AOLOLohnartPeriodizitaetEnums.FixEnum);
+                                this.PeriodizitaetSelectedItem = this.ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnums.Immer);
                             }
 
                             // This runs after all fields above are set, so the accounting fields
@@ -160,7 +166,7 @@ namespace GalneLor.Lohn
                         // Social deduction: it is calculated automatically, booked as minus, and
                         // shows the employer accounting tab. Most wage-related settings are
                         // cleared here.
-                        case AOLOLohnartTypEnums.SozialabzugEnum:
+                        case (int)AOLOLohnartTypEnums.Abzuege:
                             // The auto-generation subtype list is only loaded for this category
                             // and the component-only category. The two call arguments differ
                             // between them.
@@ -175,7 +181,7 @@ namespace GalneLor.Lohn
                             {
                                 // If the loaded list has no automatic entry, Find leaves the
                                 // calculation method empty.
-                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == AOLOLohnartBerechnungsTypEnums.AutomatischEnum);
+                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsTypEnums.AutoGenVersicherungQST);
                             }
 
                             if (this.FibuKeineAuswirkungAktiv == null)
@@ -185,7 +191,7 @@ namespace GalneLor.Lohn
 
                             if (this.ListPlusMinusTyp != null)
                             {
-                                this.PlusMinusTypSelectedItem = this.ListPlusMinusTyp.Find(f => f.ID == AOLOLohnartPlusMinusTypEnums.MinusEnum);
+                                this.PlusMinusTypSelectedItem = this.ListPlusMinusTyp.Find(f => f.ID == (int)AOLOLohnartPlusMinusTypEnums.Abnahme);
                             }
 
                             // The other calculation subtypes belong to other methods and are
@@ -312,7 +318,7 @@ namespace GalneLor.Lohn
                         // Ancillary wage costs: they are booked as plus, the employer tab is
                         // hidden, and the social insurance and withholding tax liabilities are
                         // explicitly false rather than null.
-                        case AOLOLohnartTypEnums.LohnnebenkostenEnum:
+                        case (int)AOLOLohnartTypEnums.SonstigeZulagen:
                             VisibilityFibuTabArbeitgeber = Visibility.Hidden;
                             VisibilityNichtInBruttolohn = false;
 
@@ -320,7 +326,7 @@ namespace GalneLor.Lohn
 
                             if (this.ListBerechnungsTyp != null)
                             {
-                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == AOLOLohnartBerechnungsTypEnums.StundenansatzEnum);
+                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsTypEnums.MengeAnsatz);
                             }
 
                             if (this.FibuKeineAuswirkungAktiv == null)
@@ -333,7 +339,7 @@ namespace GalneLor.Lohn
 
                             if (this.ListPlusMinusTyp != null)
                             {
-                                this.PlusMinusTypSelectedItem = this.ListPlusMinusTyp.Find(f => f.ID == AOLOLohnartPlusMinusTypEnums.PlusEnum);
+                                this.PlusMinusTypSelectedItem = this.ListPlusMinusTyp.Find(f => f.ID == (int)AOLOLohnartPlusMinusTypEnums.Zunahme);
                             }
 
                             using (AOMandantLohnContextCore context = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
@@ -341,7 +347,7 @@ namespace GalneLor.Lohn
                                 AOMandantLohnContextCore.CheckDbConnectionOpen(context);
                                 // This is the same lookup as for gross wage, but filtered to
                                 // ancillary wage cost types.
-                                this.ListBerechnungsProzentLohnart = AMADBLOLohnart.SelectAll(context, AALGlobal.GLLOKalenderJahr, AOLOLohnartTypEnums.LohnnebenkostenEnum, AOLOPflichtigBerechenbarEnums.PflichtigAL, AOLOAktiverEintragEnums.AktiverEintrag, this.LohnartNr);
+                                this.ListBerechnungsProzentLohnart = new(AMADBLOLohnart.SelectAll(context, AALGlobal.GLLOKalenderJahr).Where(w => w.AMALAStatus && w.AMALALohnartTyp == (int)AOLOLohnartTypEnums.SonstigeZulagen && w.AMALAAHVALVPflichtig == true && w.AMALALohnartNr != this.LohnartNr));
                             }
 
                             if (this.BerechnungsAutoGenSubTypSelectedItem != null)
@@ -448,7 +454,7 @@ namespace GalneLor.Lohn
                             // fixed only when empty.
                             if (this.PeriodizitaetSelectedItem == null && this.ListPeriodizitaet != null)
                             {
-                                this.PeriodizitaetSelectedItem = this.ListPeriodizitaet.Find(f => f.ID == AOLOLohnartPeriodizitaetEnums.FixEnum);
+                                this.PeriodizitaetSelectedItem = this.ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnums.Immer);
                             }
 
                             SetFibuKomponenetenFelderPseudo();
@@ -456,7 +462,7 @@ namespace GalneLor.Lohn
                         // Component-only category: a wage type plus/minus method is used.
                         // Accounting, sign, liabilities, payout settings, periodicity, statistics
                         // and wage certificate fields are all cleared.
-                        case AOLOLohnartTypEnums.LohnkomponenteWartEnum:
+                        case (int)AOLOLohnartTypEnums.Hilfszeilen:
                             // This loads the subtype list with arguments that differ from the
                             // social deduction case.
                             ListBerechnungsAutoGenSubTyp = AOLOLohnartBerechnungsAutoGenSubTyp.GetListLohnartBerechungsAutoGenSubTyp(false, true);
@@ -467,7 +473,7 @@ namespace GalneLor.Lohn
 
                             if (this.ListBerechnungsTyp != null)
                             {
-                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == AOLOLohnartBerechnungsTypEnums.LohnartPalusMinusEnum);
+                                this.BerechnungsTypSelectedItem = this.ListBerechnungsTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsTypEnums.Totale);
                             }
 
                             // All accounting fields, including the sign, are cleared because this

@@ -1,6 +1,18 @@
 #pragma warning disable IDE0060 // Nicht verwendete Parameter entfernen
 #pragma warning disable IDE0059 // Unnötiger Wert: Dem Symbol wurde ein Wert zugewiesen.
 using GalneLor.Datenbank;
+using AOLOLohnartTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartTyp;
+using AOLOLohnartBerechnungsTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp;
+using AOLOLohnartPlusMinusTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartPlusMinusTyp;
+using AOLOLohnartBruttoNettoLohnkomponenteEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBruttoNettoLohnkomponente;
+using AOLOLohnartAuszahlungsrelevantEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartAuszahlungsrelevant;
+using AOLOLohnartPeriodizitaetEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartPeriodizitaet;
+using AOLONLLAProRataMethodeEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLAProRataMethode;
+using AOLOLohnartBerechnungsProzentSubTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp;
+using AOLOLohnartBerechnungsFAKZulageSubTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsFAKZulageSubTyp;
+using AOLOLohnartBerechnungsMengeAnsatzSubTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsMengeAnsatzSubTyp;
+using AOLOLohnartBerechnungsIndividuellSubTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp;
+using AOLOLohnartBerechnungsAutomatischSubTypEnum = GalneLor.Model.AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutomatischSubTyp;
 using GalneLor.Model;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -124,10 +136,10 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     // List.Find returns null when no entry has the ID, so the selection then stays
                     // null.
                     if (PlusMinusTypSelectedItem == null && ListPlusMinusTyp != null)
-                        PlusMinusTypSelectedItem = ListPlusMinusTyp.Find(f => f.ID == (int)AOLOLohnartPlusMinusTypEnum.Plus);
+                        PlusMinusTypSelectedItem = ListPlusMinusTyp.Find(f => f.ID == (int)AOLOLohnartPlusMinusTypEnum.Zunahme);
 
                     if (PeriodizitaetSelectedItem == null && ListPeriodizitaet != null)
-                        PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.monatlich);
+                        PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.Monatlich);
                 }
                 // for Lohn
                 else if (LohnartTypSelectedItem?.ID == 10)
@@ -150,22 +162,22 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     Monatslohn13Pflichtig ??= false;
 
                     if (PlusMinusTypSelectedItem == null && ListPlusMinusTyp != null)
-                        PlusMinusTypSelectedItem = ListPlusMinusTyp.Find(f => f.ID == (int)AOLOLohnartPlusMinusTypEnum.Plus);
+                        PlusMinusTypSelectedItem = ListPlusMinusTyp.Find(f => f.ID == (int)AOLOLohnartPlusMinusTypEnum.Zunahme);
 
                     if (BruttoNettoLohnkomponenteSelectedItem == null && ListBruttoNettoLohnkomponente != null)
-                        BruttoNettoLohnkomponenteSelectedItem = ListBruttoNettoLohnkomponente.Find(f => f.ID == (int)AOLOLohnartBruttoNettoLohnkomponenteEnum.Bruttolohn);
+                        BruttoNettoLohnkomponenteSelectedItem = ListBruttoNettoLohnkomponente.Find(f => f.ID == (int)AOLOLohnartBruttoNettoLohnkomponenteEnum.Brutto);
 
                     if (AuszahlungsrelevantSelectedItem == null && ListAuszahlungsrelevant != null)
-                        AuszahlungsrelevantSelectedItem = ListAuszahlungsrelevant.Find(f => f.ID == (int)AOLOLohnartAuszahlungsrelevantEnum.Ja_AuszahlungStunden);
+                        AuszahlungsrelevantSelectedItem = ListAuszahlungsrelevant.Find(f => f.ID == (int)AOLOLohnartAuszahlungsrelevantEnum.Ja);
 
                     if (PeriodizitaetSelectedItem == null && ListPeriodizitaet != null)
-                        PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.monatlich);
+                        PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.Monatlich);
                 }
 
                 // Only one of these branches applies. A calculation type ID that matches none of
                 // them keeps just the reset state and the defaults above. Several branches set
                 // Vorerfassung to null, which discards the default filled in above.
-                if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.ZeitProzentlohn) // 3
+                if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.Prozent) // 3
                 {
                     #region Reset Visibility
 
@@ -179,14 +191,14 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
 
                     if (LohnartTypSelectedItem is not null)
                     {
-                        if (LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Lohn || LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Individuell)
+                        if (LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Bruttolohn || LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.SonstigeZulagen)
                         {
                             VisibilityLAProRataMethode = Visibility.Visible;
 
                             // A missing pro rata method or Calendar is replaced by Effective. Any
                             // other method already chosen is kept.
-                            if (LAProRataMethodeID is null || LAProRataMethodeID == (int)AOLONLLAProRataMethodeEnum.Calendar)
-                                LAProRataMethodeID = (int)AOLONLLAProRataMethodeEnum.Effective;
+                            if (LAProRataMethodeID is null || LAProRataMethodeID == (int)AOLONLLAProRataMethodeEnum.ProRata30Tage)
+                                LAProRataMethodeID = (int)AOLONLLAProRataMethodeEnum.ProRataEffektiveKalenderTage;
                         }
                     }
                     #endregion
@@ -199,10 +211,10 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     // which overwrites an earlier choice. If the list is null, the empty
                     // placeholder from the reset stays.
                     if (ListBerechnungsProzentSubTyp != null)
-                        BerechnungsProzentSubTypSelectedItem = ListBerechnungsProzentSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsProzentSubTypEnum.Arbeitszeit);
+                        BerechnungsProzentSubTypSelectedItem = ListBerechnungsProzentSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsProzentSubTypEnum.VordefinierterWert);
 
                     // Enabled for Individuell
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Individuell)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.SonstigeZulagen)
                     {
                         // These two visibilities are not part of the reset block. Once switched
                         // on, they stay on after switching to another type, except where the QST
@@ -211,7 +223,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                         VisibilityGroupQSTLohnbasis = true;
                     }
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.FAKZ) // 5
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.FAKZulage) // 5
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -229,7 +241,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
 
                     VisibilityBerechnungsFAKZulageSubTyp = true;
                     if (ListBerechnungsFAKZulageSubTyp != null)
-                        BerechnungsFAKZulageSubTypSelectedItem = ListBerechnungsFAKZulageSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsFAKZulageSubTypEnum.Direkt);
+                        BerechnungsFAKZulageSubTypSelectedItem = ListBerechnungsFAKZulageSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsFAKZulageSubTypEnum.Wiederkehrend);
 
                     // Kinderspezifisch is not cleared in this branch, so an existing value
                     // survives. Only an unset value defaults to true.
@@ -255,12 +267,12 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     VisibilityVorerfassung = false;
                     #endregion
 
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Lohn)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Bruttolohn)
                     {
                         VisibilityBerechnungsMengeAnsatzSubTyp = true;
 
                         if (ListBerechnungsMengeAnsatzSubTyp != null)
-                            BerechnungsMengeAnsatzSubTypSelectedItem = ListBerechnungsMengeAnsatzSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsMengeAnsatzSubTypEnum.AlsArbeitsstunden);
+                            BerechnungsMengeAnsatzSubTypSelectedItem = ListBerechnungsMengeAnsatzSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsMengeAnsatzSubTypEnum.Stundenlohn);
                     }
                     else
                     {
@@ -272,7 +284,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     Vorerfassung ??= false;
 
                     // Enabled for Individuell
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Individuell)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.SonstigeZulagen)
                     {
                         VisibilityGroupAuswirkungLohnbasen = true;
                         VisibilityGroupQSTLohnbasis = true;
@@ -281,10 +293,10 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     // The working time statistics group is only shown for Lohn.
                     // StatistikArbeitszeitSelectedItem is not cleared in this branch, so an
                     // existing value is kept.
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Lohn)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Bruttolohn)
                         VisibilityStatistikArbeitszeit = true;
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.ZeitUndSubsatz) // 1
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.FixerBetrag) // 1
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -296,18 +308,18 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
 
                     if (LohnartTypSelectedItem is not null)
                     {
-                        if (LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Lohn || LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Individuell)
+                        if (LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Bruttolohn || LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.SonstigeZulagen)
                         {
                             VisibilityLAProRataMethode = Visibility.Visible;
 
-                            if (LAProRataMethodeID is null || LAProRataMethodeID == (int)AOLONLLAProRataMethodeEnum.Calendar)
-                                LAProRataMethodeID = (int)AOLONLLAProRataMethodeEnum.Effective;
+                            if (LAProRataMethodeID is null || LAProRataMethodeID == (int)AOLONLLAProRataMethodeEnum.ProRata30Tage)
+                                LAProRataMethodeID = (int)AOLONLLAProRataMethodeEnum.ProRataEffektiveKalenderTage;
                         }
                     }
                     #endregion
 
                     // A null wage type kind is handled like Fixlohn and takes the else path.
-                    if (LohnartTypSelectedItem != null && LohnartTypSelectedItem.ID != (int)AOLOLohnartTypEnum.Fixlohn)
+                    if (LohnartTypSelectedItem != null && LohnartTypSelectedItem.ID != (int)AOLOLohnartTypEnum.Abzuege)
                     {
                         VisibilityVorerfassung = true;
                         Vorerfassung ??= false;
@@ -327,17 +339,17 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                         VisibilityGroupPeriodizitaet = true;
 
                         if (PeriodizitaetSelectedItem == null && ListPeriodizitaet != null)
-                            PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.monatlich);
+                            PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.Monatlich);
                     }
 
                     // Enabled for Individuell
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Individuell)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.SonstigeZulagen)
                     {
                         VisibilityGroupAuswirkungLohnbasen = true;
                         VisibilityGroupQSTLohnbasis = true;
                     }
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.Individuell) // 11
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.IndividuellOhneVerknuepfung) // 11
                 {
                     Kinderspezifisch = null;
 
@@ -356,12 +368,12 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     // An existing individual sub type is kept. SonstigeZahlung is only filled in
                     // when nothing is selected and the list has entries.
                     if (BerechnungsIndividuellSubTypSelectedItem == null && ListBerechnungsIndividuellSubTyp is not null && ListBerechnungsIndividuellSubTyp.Count > 0)
-                        BerechnungsIndividuellSubTypSelectedItem = ListBerechnungsIndividuellSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsIndividuellSubTypEnum.SonstigeZahlung);
+                        BerechnungsIndividuellSubTypSelectedItem = ListBerechnungsIndividuellSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsIndividuellSubTypEnum.FixerBetrag);
 
                     if (PeriodizitaetSelectedItem == null && ListPeriodizitaet != null)
-                        PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.monatlich);
+                        PeriodizitaetSelectedItem = ListPeriodizitaet.Find(f => f.ID == (int)AOLOLohnartPeriodizitaetEnum.Monatlich);
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.NumerischerBereich) // 6
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.AutoGenVersicherungQST) // 6
                 {
                     // Every type except Individuell clears the individual sub type, so it only
                     // survives while Individuell stays selected.
@@ -391,7 +403,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     if (PeriodizitaetSelectedItem is not null)
                         PeriodizitaetSelectedItem = null;
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.SpecialNumerischerBereich12) // 12
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.QSTManuell) // 12
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -417,7 +429,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     if (PeriodizitaetSelectedItem is not null)
                         PeriodizitaetSelectedItem = null;
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.SpecialNumerischerBereich13) // 13
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.QSTKorrektur) // 13
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -443,7 +455,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     if (PeriodizitaetSelectedItem is not null)
                         PeriodizitaetSelectedItem = null;
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.SpecialNumerischerBereich14) // 14
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.QSTKirchensteuer) // 14
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -469,7 +481,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     if (PeriodizitaetSelectedItem is not null)
                         PeriodizitaetSelectedItem = null;
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.QSTDirekt) // 7
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.AutoAusgleichGeldwerterLeistungen) // 7
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -514,7 +526,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     #endregion
 
                     // Disabled for Individuell
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Individuell)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.SonstigeZulagen)
                     {
 
                         #region Reset Visibility
@@ -554,7 +566,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                         #endregion
                     }
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.QSTUnterstellt) // 8
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.Vorschuss) // 8
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -593,7 +605,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                     #endregion
 
                     // Disabled for Individuell
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Individuell)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.SonstigeZulagen)
                     {
                         #region Reset Visibility
 
@@ -627,7 +639,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
                         #endregion
                     }
                 }
-                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.Automatisch) // 4
+                else if (_berechnungsTypSelectedItem.ID == (int)AOLOLohnartBerechnungsTypEnum.AutomatischHilfslohnart) // 4
                 {
                     BerechnungsIndividuellSubTypSelectedItem = null;
 
@@ -642,11 +654,11 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
 
                     // The automatic sub type only applies to Lohn and defaults to Berechnung.
                     // Other wage type kinds get null.
-                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Lohn)
+                    if (LohnartTypSelectedItem is not null && LohnartTypSelectedItem.ID == (int)AOLOLohnartTypEnum.Bruttolohn)
                     {
                         VisibilityBerechnungsAutomatischSubTyp = true;
                         if (ListBerechnungsAutomatischSubTyp != null)
-                            BerechnungsAutomatischSubTypSelectedItem = ListBerechnungsAutomatischSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsAutomatischSubTypEnum.Berechnung);
+                            BerechnungsAutomatischSubTypSelectedItem = ListBerechnungsAutomatischSubTyp.Find(f => f.ID == (int)AOLOLohnartBerechnungsAutomatischSubTypEnum.ZuschlaegeStundenlohn);
                     }
                     else
                         BerechnungsAutomatischSubTypSelectedItem = null;

@@ -499,8 +499,8 @@ namespace GalneLor.Lohn
                             // the hidden defaults set above.
                             if (BerechnungsTypSelectedItem != null)
                             {
-                                if ((BerechnungsTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenTyp.BruttoMinusAHV)
-                                    || (BerechnungsTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenTyp.BruttoMinusAHVMinusQSRentner))
+                                if ((BerechnungsTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST)
+                                    || (BerechnungsTypSelectedItem.ID == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FixerBetrag))
                                 {
                                     VisibilityListLohnartQSTSatzbestimmendesEinkommen = true;
                                     // From calendar year 2021 on, separate periodic and aperiodic

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Datenbank;
 using GalneLor.Report;
 using GalneLor.Utilities;

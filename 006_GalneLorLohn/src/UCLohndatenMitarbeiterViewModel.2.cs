@@ -994,9 +994,9 @@ namespace GalneLor.Lohn
                             // For the full employer share case, the amount is derived, so its
                             // entry is locked; all four type conditions and an employer share of
                             // exactly 100 must hold.
-                            if (_selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOEnumLOHNARTyp.Umrechnung &&
-                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOEnumBERECHNUNGTyp.VGAG &&
-                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOEnumLohnartVGAGSubTyp.VGAGVollanteil &&
+                            if (_selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege &&
+                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST &&
+                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.BVG &&
                                 _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABVGBeitragsArt == 1 && _selectedMitarbeiterLA.LohndatenLA.AMALLBVGAnteilAGVomTotal == 100)
                             {
                                 // bei VG-Vollanteil: die Eingabe vom Betrag sperren
@@ -1006,9 +1006,9 @@ namespace GalneLor.Lohn
                             // For the automatic withholding-tax allowance, the lock depends on
                             // whether the line was entered by hand: automatic lines are locked and
                             // manual lines unlocked, overriding what the wage type itself says.
-                            if (_selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOEnumLOHNARTyp.Zulagen &&
-                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOEnumBERECHNUNGTyp.Auto &&
-                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsAutomatischSubTyp == (int)AMAMOEnumLohnartAutomatischSubTyp.ZulageQuellensteuer)
+                            if (_selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen &&
+                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutomatischHilfslohnart &&
+                                _selectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsAutomatischSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutomatischSubTyp.ZulageQuellensteuer)
                             {
                                 if (_selectedMitarbeiterLA.LohndatenLA.AMALLManuellErfasst == false)
                                 {
@@ -1193,7 +1193,7 @@ namespace GalneLor.Lohn
                 {
                     // LSV deduction details are never editable; the other details follow the same
                     // display-only, locked and validity rules as the main lines.
-                    if (this.NurAnzeigen == true || this.NurAnzeigenOderNichtMutierbar == true || this.AllPropertiesValid == false || _selectedMitarbeiterLADetail.DetailTyp == (int)AMAMOEnumLohndatenLADetailTyp.AbzugLSV)
+                    if (this.NurAnzeigen == true || this.NurAnzeigenOderNichtMutierbar == true || this.AllPropertiesValid == false || _selectedMitarbeiterLADetail.DetailTyp == (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Vorschuss)
                     {
                         this.AllowFocusBetragDetail = false;
                     }

@@ -348,7 +348,7 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
             AALGlobal.SetMouseCursorToWait();
 
             // Validierung
-            MListValiderungMitarbeiterQSTKanton = new List<AOLOValiderungMitarbeiterQSTKanton>();
+            AOLOValidierungMitarbeiter.MListValiderungMitarbeiterQSTKanton = new List<AOLOValiderungMitarbeiterQSTKanton>();
 
             // Soll Enter als Tab funktionieren?
             EnterKeyTraversal = AALGlobal.GLBenutzerKonfigurationen.TastaturSteuerungEnterAlsTabAktiv;

@@ -194,7 +194,7 @@ namespace GalneLor.Lohn
                         // The wage line is deep cloned so that edits in the grid do not reach the
                         // snapshot. The other fields are plain values or shared resources and are
                         // copied directly.
-                        lAALStrukLohndatenZeileALT.LohndatenLA = lAALStrukLohndatenZeile.LohndatenLA.DeepClone();
+                        lAALStrukLohndatenZeileALT.LohndatenLA = lAALStrukLohndatenZeile.LohndatenLA.DeepClone<AMAMOLOLohndatenLA>();
                         lAALStrukLohndatenZeileALT.DetailTyp= lAALStrukLohndatenZeile.DetailTyp;
                         ListMitarbeiterLAALT.Add(lAALStrukLohndatenZeileALT);
                     }

@@ -127,7 +127,7 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
 
                 // DIE KINDERZULAGENHANDELT WIRD DIREKT BERECHNET WENN DIE GESAMTSUMME EINGEGBEN WIRD
 
-                if (ListMitarbeiterLA[i].LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMALMEnumLohnartBerechnungstyp.SozialabzuegeKinder)
+                if (ListMitarbeiterLA[i].LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FAKZulage)
                 {
                     // Only lines whose child allowance is entered in detail get their amount from
                     // the detail rows. Other child-allowance lines keep their stored amount.
@@ -156,14 +156,13 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
             {
                 // Sozialabzuege (mit Kind) KEINE LOHNARTEN
 
-                if (SelectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsTyp != (int)
-                        AMALMEnumLohnartBerechnungstyp.SozialabzuegeKinder ||
+                if (SelectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsTyp != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FAKZulage ||
                     SelectedMitarbeiterLA.LohndatenLA.Lohnart.AMALAFAKMitKindDetail != true)
                 {
                     // Sozialabzuege (pauschale Verpflegung) KEINE LOHNARTEN
 
                     if (SelectedMitarbeiterLA.LohndatenLA.Lohnart.AMALABerechnungsTyp !=
-                        (int)AMALMEnumLohnartBerechnungstyp.VerrechnungKost)
+                        (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoAusgleichGeldwerterLeistungen)
                     {
                         // The new instance is replaced right away by the calculated result. If the
                         // calculation returns null, the amounts below stay unchanged.
@@ -437,7 +436,7 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
                                     // Nettolöhne
 
                                     if (ListMitarbeiterLA[e.ListSourceRowIndex].LohndatenLA.Lohnart.AMALALohnartTyp ==
-                                        (int)AMALMEnumLohnartTyp.Nettolöhne)
+                                        (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                                         if (ListMitarbeiterLA[e.ListSourceRowIndex].LohndatenLA.Lohnart
                                                 .AMALANichtInBruttolohn == true)
                                             e.Value = "1)";

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
@@ -110,7 +111,7 @@ namespace GalneLor.Lohn
                             {
                                 Auszahlungsdatum = lLohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum,
                                 Status = lLohndatenMitarbeiterAuszahlung.AMALMAStatus,
-                                NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgVorschuss,
+                                NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgVorschuss,
                                 NodeBezeichnung = AOResource.TXT_Vorschus_ausbezahlt_am + " " + lLohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy"),
                                 VisibilityButtonZahlungsfreigabeWiderrufen = false,
                                 VisibilityLevel1InformationsText = false,
@@ -168,23 +169,23 @@ namespace GalneLor.Lohn
                                     // filled, so no empty ", " segments appear.
                                     switch (lMOLOMitarbeiterAuszahlung.AMAMAAuszahlungsTyp)
                                     {
-                                        case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.Bar:
+                                        case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar:
                                             {
-                                                lAuszahlungLevel2.NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgLohnverarbeitung;
+                                                lAuszahlungLevel2.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgLohnverarbeitung;
                                                 lStrAuszahlungsBezeichnung = AOResource.TXT_Fr + " " + lStrAuszahlungsBetrag + " " + AOResource.TXT_in + " " + AOResource.COM_FinanzInstitutKontoArt_Bar;
                                                 lAuszahlungLevel2.NodeBezeichnung = lStrAuszahlungsBezeichnung;
                                                 break;
                                             }
-                                        case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.Konto:
+                                        case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Konto:
                                             {
-                                                lAuszahlungLevel2.NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
+                                                lAuszahlungLevel2.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
                                                 lStrAuszahlungsBezeichnung = AOResource.TXT_Fr + " " + lStrAuszahlungsBetrag + " " + AOResource.TXT_auf + " " + AOResource.TXT_Konto + " " + lMOLOMitarbeiterAuszahlung.AMAMAKontoNr + ", " + lMOLOMitarbeiterAuszahlung.AMAMABankName + ", " + lMOLOMitarbeiterAuszahlung.AMAMABankLandPlzOrt + " (BIC: " + lMOLOMitarbeiterAuszahlung.AMAMASWIFTAdresse + ")";
                                                 lAuszahlungLevel2.NodeBezeichnung = lStrAuszahlungsBezeichnung;
                                                 break;
                                             }
                                         default:
                                             {
-                                                lAuszahlungLevel2.NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
+                                                lAuszahlungLevel2.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
                                                 lStrAuszahlungsBezeichnung = AOResource.TXT_Fr + " " + lStrAuszahlungsBetrag + " " + AOResource.TXT_auf + " " + AOResource.TXT_IBAN + " " + lMOLOMitarbeiterAuszahlung.AMAMAIBAN;
                                                 if (!string.IsNullOrEmpty(lMOLOMitarbeiterAuszahlung.AMAMABankName))
                                                 {
@@ -283,12 +284,12 @@ namespace GalneLor.Lohn
                                 {
                                     Auszahlungsdatum = lGroupingAuszahlung.Key.AMALMAAuszahlungsDatum,
                                     Status = lGroupingAuszahlung.Key.AMALMAStatus,
-                                    NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgZahlungslauf
+                                    NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgZahlungslauf
                                 };
 
                                 // Open groups never show the revoke button or an info text. All
                                 // other statuses get the "paid on" label instead.
-                                if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeiterAuszahlungsStatus.Offen)
+                                if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Offen)
                                 {
                                     lAuszahlungLevel1.NodeBezeichnung = AOResource.TXT_Offene_Zahlungen_Auszahlung_am + " " + lGroupingAuszahlung.Key.AMALMAAuszahlungsDatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy");
                                     lAuszahlungLevel1.VisibilityButtonZahlungsfreigabeWiderrufen = false;
@@ -305,9 +306,9 @@ namespace GalneLor.Lohn
                                     {
                                         lAuszahlungLevel1.VisibilityButtonZahlungsfreigabeWiderrufen = false;
                                     }
-                                    else if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeiterAuszahlungsStatus.Freigegeben 
-                                        || lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeiterAuszahlungsStatus.Ausbezahlt
-                                        || lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeiterAuszahlungsStatus.Verbucht)
+                                    else if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Freigegeben 
+                                        || lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Ausbezahlt
+                                        || lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht)
                                     {
                                         lAuszahlungLevel1.VisibilityButtonZahlungsfreigabeWiderrufen = false;
                                     }
@@ -318,17 +319,17 @@ namespace GalneLor.Lohn
                                     // The info text tells the user why the row can no longer be
                                     // changed. Statuses other than these three leave the text
                                     // properties at their defaults.
-                                    if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeiterAuszahlungsStatus.Freigegeben)
+                                    if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Freigegeben)
                                     {
                                         lAuszahlungLevel1.VisibilityLevel1InformationsText = true;
                                         lAuszahlungLevel1.Level1InformationsText = AOResource.TXT_Auszahlung_bereits_in_Zahlungsauftrag;
                                     }
-                                    else if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeiterAuszahlungsStatus.Ausbezahlt)
+                                    else if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Ausbezahlt)
                                     {
                                         lAuszahlungLevel1.VisibilityLevel1InformationsText = true;
                                         lAuszahlungLevel1.Level1InformationsText = AOResource.TXT_Auszahlung_bereits_ausbezahlt;
                                     }
-                                    else if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeiterAuszahlungsStatus.Verbucht)
+                                    else if (lAuszahlungLevel1.Status == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht)
                                     {
                                         lAuszahlungLevel1.VisibilityLevel1InformationsText = true;
                                         lAuszahlungLevel1.Level1InformationsText = AOResource.TXT_Auszahlung_bereits_verbucht;
@@ -392,23 +393,23 @@ namespace GalneLor.Lohn
                                             {
                                                 switch (lMOLOMitarbeiterAuszahlung.AMAMAAuszahlungsTyp)
                                                 {
-                                                    case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.Bar:
+                                                    case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Bar:
                                                         {
-                                                            lAuszahlungLevel2.NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgLohnverarbeitung;
+                                                            lAuszahlungLevel2.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgLohnverarbeitung;
                                                             lStrAuszahlungsBezeichnung = AOResource.TXT_Fr + " " + lStrAuszahlungsBetrag + " " + AOResource.TXT_in + " " + AOResource.COM_FinanzInstitutKontoArt_Bar;
                                                             lAuszahlungLevel2.NodeBezeichnung = lStrAuszahlungsBezeichnung;
                                                             break;
                                                         }
-                                                    case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumMitarbeiterAuszahlungsTyp.Konto:
+                                                    case (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Konto:
                                                         {
-                                                            lAuszahlungLevel2.NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
+                                                            lAuszahlungLevel2.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
                                                             lStrAuszahlungsBezeichnung = AOResource.TXT_Fr + " " + lStrAuszahlungsBetrag + " " + AOResource.TXT_auf + " " + AOResource.TXT_Konto + " " + lMOLOMitarbeiterAuszahlung.AMAMAKontoNr + ", " + lMOLOMitarbeiterAuszahlung.AMAMABankName + ", " + lMOLOMitarbeiterAuszahlung.AMAMABankLandPlzOrt + " (BIC: " + lMOLOMitarbeiterAuszahlung.AMAMASWIFTAdresse + ")";
                                                             lAuszahlungLevel2.NodeBezeichnung = lStrAuszahlungsBezeichnung;
                                                             break;
                                                         }
                                                     default:
                                                         {
-                                                            lAuszahlungLevel2.NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
+                                                            lAuszahlungLevel2.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitut;
                                                             lStrAuszahlungsBezeichnung = AOResource.TXT_Fr + " " + lStrAuszahlungsBetrag + " " + AOResource.TXT_auf + " " + AOResource.TXT_IBAN + " " + lMOLOMitarbeiterAuszahlung.AMAMAIBAN;
                                                             if (!string.IsNullOrEmpty(lMOLOMitarbeiterAuszahlung.AMAMABankName))
                                                             {
@@ -427,7 +428,7 @@ namespace GalneLor.Lohn
                                         else
                                         {
                                             // Unbestimmte Zahlungsadresse
-                                            lAuszahlungLevel2.NodeBitmapImage = GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitutUnbestimmt;
+                                            lAuszahlungLevel2.NodeBitmapImage = (System.Windows.Media.Imaging.BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFinanzInstitutUnbestimmt;
                                             lStrAuszahlungsBetrag = string.Format("{0:n}", lLohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetrag);
                                             lStrAuszahlungsBezeichnung = AOResource.TXT_Fr + " " + lStrAuszahlungsBetrag + " " + AOResource.TXT_Zahladresse_unbestimmt;
                                             lAuszahlungLevel2.NodeBezeichnung = lStrAuszahlungsBezeichnung;

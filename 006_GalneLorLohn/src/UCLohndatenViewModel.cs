@@ -27,7 +27,7 @@ using DevExpress.XtraReports.UI;
 
 namespace GalneLor.Lohn;
 
-public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
+public partial class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
 {
     #region Public Properties
 
@@ -835,11 +835,11 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
                                 // still waits for checking, otherwise back to InBearbeitung.
                                 if (AMADBLOLohndatenMitarbeiterAuszahlung.CountAnzahlKontrolleAusstehend(ContextMandantLohn, StartLohndatenKopf) == 0)
                                 {
-                                    StartLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Kontrolliert;
+                                    StartLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe;
                                 }
                                 else
                                 {
-                                    StartLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.InBearbeitung;
+                                    StartLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.InBearbeitung;
                                 }
                                 AMADBLOLohndatenKopf.Update(ContextMandantLohn, StartLohndatenKopf, false);
                                 ContextMandantLohn.SaveChanges();
@@ -913,7 +913,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
             // Column 6 is "Loeschbar". Deleting also needs a run that is not released.
             if ((bool)SelectedMitarbeiterLA.Row.ItemArray[6])
             {
-                if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Freigabe)
+                if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe)
                 {
                     return true;
                 }
@@ -985,8 +985,8 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
     {
         if (StartLohndatenKopf is not null)
         {
-            if (StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.InBearbeitung ||
-                StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Kontrolliert)
+            if (StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.InBearbeitung ||
+                StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe)
             {
                 return true;
             }
@@ -1015,7 +1015,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
 
                 // Returns null when the user cancels the report choice, and then nothing is
                 // printed.
-                XtraReport Report = AORETool.ShowAuswahlReport((int)ComponentenGruppe.Lohn, (int)LAuswGruppeReportID.UebersichtLohnabrechnung);
+                XtraReport Report = AORETool.ShowAuswahlReport((int)AAPMOSicherheitsGrBerechtigungsObj.SecurityObjects.Lohn, (int)AMAMOLOReport.AMAMOEnumReportTyp.LOLohnabrechung);
 
                 if (Report is not null)
                 {
@@ -1145,7 +1145,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
     {
         if (MitarbeiterLA is not null && MitarbeiterLA.Rows.Count > 0)
         {
-            if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Freigabe)
+            if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe)
             {
                 return true;
             }
@@ -1309,7 +1309,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
     {
         if (MitarbeiterLA is not null && MitarbeiterLA.Rows.Count > 0)
         {
-            if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Freigabe)
+            if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe)
             {
                 return true;
             }
@@ -1337,7 +1337,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
 
         if (MitarbeiterLA is not null && MitarbeiterLA.Rows.Count > 0)
         {
-            if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Freigabe)
+            if (StartLohndatenKopf.AMALKVerarbeitungsStatus != (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe)
             {
                 return true;
             }
@@ -1740,8 +1740,8 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
 
         // Users without write permission, and every released run, get display-only mode. The
         // button column then collapses to Auto width in column 0.
-        if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(ToolSicherheitsGruppe.Value, (int)ComponentenGruppe.Lohn, (int)SGBerectigungsObjectsID.UbersichtLohnabrechnung,
-                                                                (int)SGBerectigungsFeldID.UbersichtLohnabrechnungBearbeiten) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.OhneSchreiben)
+        if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(ToolSicherheitsGruppe.Value, (int)AAPMOSicherheitsGrBerechtigungsObj.SecurityObjects.Lohn, 602000,
+                                                                602030) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.OhneSchreiben)
         {
             NurAnzeigen = true;
             ButtonColumnWidth = GridLength.Auto;
@@ -1750,7 +1750,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
 
         // The run must be set before this point, because StartLohndatenKopf is read without a null
         // check.
-        if (!NurAnzeigen && StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Freigabe)
+        if (!NurAnzeigen && StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe)
         {
             NurAnzeigen = true;
             ButtonColumnWidth = GridLength.Auto;
@@ -1940,22 +1940,22 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
             {
                 if (pLohndatenMitarbeiter.AMALMLohnabrechnungStatus == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.NeuVerarbeitet)
                 {
-                    if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.einfachzahlung)
+                    if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.Einfachzahlung)
                     {
                         StatusLohnabrechnungImage = AOUImgResources.ImgLohnabrechnungEinfachzahlungSmall;
                     }
-                    else if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.mehrfachzahlung)
+                    else if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.Mehrfachzahlung)
                     {
                         StatusLohnabrechnungImage = AOUImgResources.ImgLohnabrechnungMehrfachzahlungSmall;
                     }
                 }
                 else if (pLohndatenMitarbeiter.AMALMLohnabrechnungStatus == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.Verarbeitet)
                 {
-                    if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.einfachzahlung)
+                    if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.Einfachzahlung)
                     {
                         StatusLohnabrechnungImage = AOUImgResources.ImgLohnabrechnungEinfachzahlungOKSmall;
                     }
-                    else if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.mehrfachzahlung)
+                    else if (pLohndatenMitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.Mehrfachzahlung)
                     {
                         StatusLohnabrechnungImage = AOUImgResources.ImgLohnabrechnungMehrfachzahlungOKSmall;
                     }
@@ -1993,7 +1993,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
                 dataRow["Abrechnungsdatum"] = Mitarbeiter.AMALMAbrechnungsdatum;
 
                 // Falsch falls Lohnlauf in Status Freigegeben ist
-                if (StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatusCode.Freigabe)
+                if (StartLohndatenKopf.AMALKVerarbeitungsStatus == (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.KontrolliertZahlungsfreigabe)
                 {
                     dataRow["Mutierbar"] = false;
 
@@ -2026,7 +2026,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
                         dataRow["Loeschbar"] = false;
 
                         // neu verarbeitete Einfachzahlung ist immer löschbar
-                        if (Mitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.einfachzahlung &&
+                        if (Mitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.Einfachzahlung &&
                             Mitarbeiter.AMALMLohnabrechnungStatus == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.NeuVerarbeitet)
                         {
                             dataRow["Loeschbar"] = true;
@@ -2040,7 +2040,7 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
                             }
                             else
                             {
-                                if (Mitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.einfachzahlung)
+                                if (Mitarbeiter.AMALMLohnabrechnungTyp == (int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungTyp.Einfachzahlung)
                                 {
                                     dataRow["Loeschinfo"] = (int)InfoLoeschbarCode.MitarbeiterLohnabrechnungNichtGeloscht;
                                 }
@@ -2254,23 +2254,23 @@ public class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAOCleanup
 
                 // Net-deduction totals of subtype Status, BVG and QST go to fixed positions from
                 // TotalSpaltenindexCode instead of being sorted by number.
-                if ((pLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartenTyp.LohnabzugNetto &&
-                       pLohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartenBerechnungsTyp.Total) &&
-                       pLohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMOMOEnumLohnartenBerechnungsTotaleSubTyp.Status)
+                if ((pLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege &&
+                       pLohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale) &&
+                       pLohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTotaleSubTyp.Status)
                 {
                     _iSmallestValue = (int)TotalSpaltenindexCode.Status;
 
                 }
-                else if ((pLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartenTyp.LohnabzugNetto &&
-                         pLohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartenBerechnungsTyp.Total) &&
-                         pLohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMOMOEnumLohnartenBerechnungsTotaleSubTyp.BVG)
+                else if ((pLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege &&
+                         pLohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale) &&
+                         pLohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTotaleSubTyp.BVG)
                 {
                     _iSmallestValue = (int)TotalSpaltenindexCode.BVG;
 
                 }
-                else if ((pLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartenTyp.LohnabzugNetto &&
-                        pLohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartenBerechnungsTyp.Total) &&
-                        pLohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMOMOEnumLohnartenBerechnungsTotaleSubTyp.QST)
+                else if ((pLohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege &&
+                        pLohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Totale) &&
+                        pLohnart.AMALABerechnungsTotaleSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTotaleSubTyp.QST)
                 {
                     _iSmallestValue = (int)TotalSpaltenindexCode.QST;
 

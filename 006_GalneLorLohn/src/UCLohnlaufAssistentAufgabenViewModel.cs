@@ -1,6 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using static GalneLor.Model.AMAMOLOAufgabe;
 using GalneLor.Resources.Resources;
 using CommunityToolkit.Mvvm.Input;
 using DevExpress.Xpf.Grid;
@@ -402,7 +403,7 @@ namespace GalneLor.Lohn
                         {
                             e.Value = AOUImgResources.ImgAufgabeWarnungSmall;
                         }
-                        else if (this.ListOffeneAufgaben[e.ListSourceRowIndex].AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Mandant)
+                        else if (this.ListOffeneAufgaben[e.ListSourceRowIndex].AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Unternehmen)
                         {
                             e.Value = AOUImgResources.ImgAufgabeFehlerSmall;
                         }
@@ -415,7 +416,7 @@ namespace GalneLor.Lohn
                         {
                             e.Value = AOUImgResources.ImgMitarbeiterSmall;
                         }
-                        else if (this.ListOffeneAufgaben[e.ListSourceRowIndex].AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Mandant)
+                        else if (this.ListOffeneAufgaben[e.ListSourceRowIndex].AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Unternehmen)
                         {
                             e.Value = AOUImgResources.ImgUnternehmenSmall;
                         }
@@ -466,7 +467,7 @@ namespace GalneLor.Lohn
             {
                 if(this.ListOffeneAufgaben != null)
                 {
-                    IEnumerable<AMAMOLOAufgabe> lAufgabenError = this.ListOffeneAufgaben.Where(w => w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Mandant);
+                    IEnumerable<AMAMOLOAufgabe> lAufgabenError = this.ListOffeneAufgaben.Where(w => w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Unternehmen);
                     // Count runs the Where over the whole list. The result of Where is never null.
                     if (lAufgabenError != null && lAufgabenError.Count() > 0)
                     {
@@ -511,7 +512,7 @@ namespace GalneLor.Lohn
                     if (lAufgabenList != null && lAufgabenList.Count > 0)
                     {
                         //Aufgaben welche Mandant sind zuerst in der Liste
-                        List<AMAMOLOAufgabe> lMandantList = new List<AMAMOLOAufgabe>(lAufgabenList.Where(w => w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Mandant).OrderByDescending(o => o.AMAAUFaelligAm));
+                        List<AMAMOLOAufgabe> lMandantList = new List<AMAMOLOAufgabe>(lAufgabenList.Where(w => w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Unternehmen).OrderByDescending(o => o.AMAAUFaelligAm));
                         if (lMandantList != null && lMandantList.Count > 0)
                         {
                             lAufgabenListNeu.AddRange(lMandantList);

@@ -1,6 +1,9 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using AOEnumVersicherungsArtTyp = GalneLor.Model.AMAMOLOVersicherung.AMAMOEnumVersicherungsArt;
+using AOEnumAbrechnungsContentFilterTyp = GalneLor.Model.AMAMOEnumAbrechnungsContentFilterTyp;
+using AOEnumQSTBerechnungsModell = GalneLor.Model.AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -324,7 +327,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
             finally
             {
@@ -434,7 +437,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
             finally
             {
@@ -517,7 +520,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return tab;
@@ -620,7 +623,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return mitarbeiterBasen;
@@ -899,7 +902,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return mitarbeiterVersicherungBasen;
@@ -1059,7 +1062,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return mitarbeiterVersicherungBasen;
@@ -1216,7 +1219,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return summe;
@@ -1395,7 +1398,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return summe;
@@ -1507,7 +1510,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return summe;
@@ -1702,7 +1705,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return summe;
@@ -1845,7 +1848,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return summe;
@@ -2018,7 +2021,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return summe;
@@ -2085,7 +2088,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return table;
@@ -2143,7 +2146,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
         }
 
@@ -2258,10 +2261,10 @@ namespace GalneLor.Lohn
                                 IList<AMAMOLOLohndatenLA> listLohndatenLA = new List<AMAMOLOLohndatenLA>(AMADBLOLohndatenLA.SelectAll(pContextMandantLohn, lohndatenMitarbeiterNeuste, false, false, false));
                                 if (listLohndatenLA != null && listLohndatenLA.Count > 0)
                                 {
-                                    AMAMOLOLohndatenLA lohndatenLAQSTSBEinkommen = listLohndatenLA.Where(w => w.Lohnart.AMALALohnartTyp == (int)AOEnumLohnartTyp.Nominal 
-                                                                                                               && (w.Lohnart.AMALABerechnungsTyp == (int)AOEnumLohndatenLABerechnungsTyp.Sonstiges 
-                                                                                                                || w.Lohnart.AMALABerechnungsTyp == (int)AOEnumLohndatenLABerechnungsTyp.BerechtigteZulagen) 
-                                                                                                               && w.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AOEnumLohnartAutoGenSubTyp.SBQST).FirstOrDefault();
+                                    AMAMOLOLohndatenLA lohndatenLAQSTSBEinkommen = listLohndatenLA.Where(w => w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege 
+                                                                                                               && (w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST 
+                                                                                                                || w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.QSTManuell) 
+                                                                                                               && w.Lohnart.AMALABerechnungsAutoGenSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsAutoGenSubTyp.QST).FirstOrDefault();
                                     if (lohndatenLAQSTSBEinkommen != null)
                                     {
                                         if (lohndatenLAQSTSBEinkommen.Lohnart != null)
@@ -2456,7 +2459,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                _ = AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return mitarbeiterVersicherungBasen;

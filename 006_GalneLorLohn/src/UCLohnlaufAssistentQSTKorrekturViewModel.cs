@@ -1,6 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using EnumValidireungMeldung = GalneLor.Model.AMAMOEnumHinweiseBackend;
 using GalneLor.Resources.Resources;
 using System.Windows;
 using GalneLor.Utilities;
@@ -412,7 +413,7 @@ namespace GalneLor.Lohn
                         // The dialog works on a clone, so edits in the dialog do not change the
                         // grid row directly. The row is only updated through the refresh or add
                         // messages.
-                        tmpDataContext.StartQSTKorrektur = AktuelleQSTKorrektur.QSTKorrektur.Clone();
+                        tmpDataContext.StartQSTKorrektur = AktuelleQSTKorrektur.QSTKorrektur.Clone<AMAMOLOQSTKorrektur>();
                     }
                 }
 
@@ -554,7 +555,7 @@ namespace GalneLor.Lohn
                                 {
                                     if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null)
                                     {
-                                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AOLOGlobal.EnumMA_Sortierung.NachMitarbeiterPerNr)
+                                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                         {
                                             tmpQSTKorrekturList = new ObservableCollection<AALStrukQSTKorrektur>(tmpQSTKorrekturList.OrderBy(o => o.Mitarbeiter.AMAMIPersonalnummer));
                                         }
@@ -693,7 +694,7 @@ namespace GalneLor.Lohn
                 {
                     foreach (AMAMOLOQSTKorrekturDetail pQSTDetail in pListQSTKorrekturDetail)
                     {
-                        if (pQSTDetail.AMAQKDDeklarationsKategorie == (int)AOLOQSTEMACode.DeklarierendeKategorie.Eintritt)
+                        if (pQSTDetail.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt)
                         {
                             if (string.IsNullOrEmpty(strTmp))
                             {
@@ -705,7 +706,7 @@ namespace GalneLor.Lohn
                             // The tag is appended right after each reason, so it ends up inside
                             // the comma-separated sequence.
                             strTmp = strTmp + " (E)";
-                        } else if (pQSTDetail.AMAQKDDeklarationsKategorie == (int)AOLOQSTEMACode.DeklarierendeKategorie.Mutation)
+                        } else if (pQSTDetail.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation)
                         {
                             if (string.IsNullOrEmpty(strTmp))
                             {
@@ -717,7 +718,7 @@ namespace GalneLor.Lohn
                             }
                             strTmp = strTmp + " (M)";
                         }
-                        else if (pQSTDetail.AMAQKDDeklarationsKategorie == (int)AOLOQSTEMACode.DeklarierendeKategorie.Austritt)
+                        else if (pQSTDetail.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt)
                         {
                             if (string.IsNullOrEmpty(strTmp))
                             {
@@ -785,7 +786,7 @@ namespace GalneLor.Lohn
                                 string strTitel = AOResource.VAL_Lohnlauf_Mitarbeiter_300000;
                                 strTitel = string.Format(strTitel, strMA, strPeriode);
 
-                                pItemValidierung = new AALValidierungsMeldung((int)EnumValidireungMeldung.WarnungMANichtEindeutig, (int)AOLOGlobal.EnumValidierungModus.MitarbeiterModus, strTitel, false, "", "", false, null); 
+                                pItemValidierung = new AALValidierungsMeldung((int)EnumValidireungMeldung.WarnungMANichtEindeutig, (int)ETypFehlerLevel.Warnung, strTitel, false, "", "", false, null); 
                                 pListValidierung.Add(pItemValidierung);
                                 pItemValidierung = null;
                             }
@@ -812,7 +813,7 @@ namespace GalneLor.Lohn
                                     string strTitel = AOResource.VAL_Lohnlauf_Mitarbeiter_300001;
                                     strTitel = string.Format(strTitel, strMA, strPeriode);
 
-                                    pItemValidierung = new AALValidierungsMeldung((int)EnumValidireungMeldung.WarnungQSTKorrekturMitPeriodeVergleichExistiert, (int)AOLOGlobal.EnumValidierungModus.MitarbeiterModus, strTitel, false, "", "", false, null);
+                                    pItemValidierung = new AALValidierungsMeldung((int)EnumValidireungMeldung.WarnungQSTKorrekturMitPeriodeVergleichExistiert, (int)ETypFehlerLevel.Warnung, strTitel, false, "", "", false, null);
                                     pListValidierung.Add(pItemValidierung);
                                     pItemValidierung = null;
                                 }
@@ -868,9 +869,9 @@ namespace GalneLor.Lohn
         {
             if (pQSTKorrektur != null && this.ListQSTKorrektur != null)
             {
-                // FindIndex here is the DevExpress extension on collections, and it returns -1
+                // FindIndex on a list copy in the same order returns the collection position, or -1
                 // when nothing matches.
-                int intPosition = this.ListQSTKorrektur.FindIndex(f => f.QSTKorrekturID == pQSTKorrektur.AMAQKKorrekturID);
+                int intPosition = this.ListQSTKorrektur.ToList().FindIndex(f => f.QSTKorrekturID == pQSTKorrektur.AMAQKKorrekturID);
 
                 if (intPosition >= 0)
                 {

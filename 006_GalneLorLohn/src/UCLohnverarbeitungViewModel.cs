@@ -583,7 +583,7 @@ namespace GalneLor.Lohn
                   // The header deletion is saved first. The dependent bases are then removed and
                   // saved in a second step, in the same context.
                   _ = context.SaveChanges();
-                  _ = AMADBLOLohndatenBasenNachAustrittEroeffnung.Loeschen(context, pListeLohndaten);
+                  AMADBLOLohndatenBasenNachAustrittEroeffnung.Loeschen(context, pListeLohndaten);
                   _ = context.SaveChanges();
 
                   // After the deletion, the newest remaining run of the year decides the license

@@ -641,7 +641,7 @@ namespace GalneLor.Lohn
             {
                 try
                 {
-                    var _report = AORETool.ShowAuswahlReport(Global.Enums.Global.EGroupID.LOHNKERN, (int)Global.Enums.Global.ELOID.Lohnmodul_DL_DM);
+                    var _report = AORETool.ShowAuswahlReport((int)AAPMOSicherheitsGrBerechtigungsObj.SecurityObjects.Lohn, (int)AMAMOLOReport.AMAMOEnumReportTyp.LOLohnabrechung);
                     if (_report != null)
                     {
                         // The header is built from the run's own year, period and run number, so
@@ -719,7 +719,7 @@ namespace GalneLor.Lohn
                 DevExpress.XtraReports.UI.XtraReport _zertifikat = null;
                 // The report stays null when the user cancels the selection. In that case nothing
                 // is printed.
-                _zertifikat = AORETool.ShowAuswahlReport(Global.Enums.Global.EGroupID.LOHNKERN, (int)Global.Enums.Global.ELOID.Lohnmodul_LKO_C);
+                _zertifikat = AORETool.ShowAuswahlReport((int)AAPMOSicherheitsGrBerechtigungsObj.SecurityObjects.Lohn, (int)AMAMOLOReport.AMAMOEnumReportTyp.LOMitarbeiterLohnkonto);
                 if (_zertifikat != null)
                 {
                     _zertifikat.DataSource = MitarbeiterLohnkonto.GetDatenMitarbeiterLohnkonto(pSelektion);
@@ -1159,7 +1159,7 @@ namespace GalneLor.Lohn
                             // The wage type is cloned so that the row does not share the instance
                             // read from the database.
                             _mitarbeiterLohnKonto.Lohnart = _item.Lohnart.DeepClone<AMAMOLOLohnart>();
-                            if (_mitarbeiterLohnKonto.Lohnart.AMALALohnartTyp == (int)Global.Enums.Global.ELohnartTyp.NormaleLohnart
+                            if (_mitarbeiterLohnKonto.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn
                                 && _mitarbeiterLohnKonto.Lohnart.AMALANichtInBruttolohn == true)
                             {
                                 // Only normal wage types that are not part of the gross wage get

@@ -698,7 +698,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 						// wenn es sich bei dem Eintrittsgrund um eine Neuanstellung bei UN_45 handelt, dann muss eine gültig ab Eingabe gemacht werden
 						AMAMOLOMitarbeiter m = ParentViewModel.StartMitarbeiter;
 
-						AMAMOLOMitarbeiterEinAustritt miae = AOLOTools.GetMitarbeiterEinAustritt(null, m, ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.SelectedAbrechnungsPeriode.Abrechnungsperiode.AMAAPDatumVon.GetValueOrDefault());
+						AMAMOLOMitarbeiterEinAustritt miae = GalneLor.Utilities.AOLOTools.GetMitarbeiterEinAustritt(null, m, ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.SelectedAbrechnungsPeriode.Abrechnungsperiode.AMAAPDatumVon.GetValueOrDefault());
 						if (miae != null)
 						{
 							// AMAAEDatumEintritt is read through .Value, so a record without an
@@ -861,7 +861,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 						AMAMOLOMitarbeiter m = ParentViewModel.StartMitarbeiter;
 						
 						// wenn es sich bei dem Austrittsgrund um eine Kündigung bei UN_45 handelt, dann muss eine gültig ab Eingabe gemacht werden
-						AMAMOLOMitarbeiterEinAustritt miae = AOLOTools.GetMitarbeiterEinAustritt(null, m, ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.SelectedAbrechnungsPeriode.Abrechnungsperiode.AMAAPDatumVon.GetValueOrDefault());
+						AMAMOLOMitarbeiterEinAustritt miae = GalneLor.Utilities.AOLOTools.GetMitarbeiterEinAustritt(null, m, ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.SelectedAbrechnungsPeriode.Abrechnungsperiode.AMAAPDatumVon.GetValueOrDefault());
 						if (miae != null)
 						{
 							if (miae.AMAAEDatumAustritt.HasValue == true)

@@ -12,6 +12,7 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Utilities;
 using GalneLor.Lohn.Version_4;
+using Brirelio.Transmitter._20130514.Reference;
 using GalneLor.Resources.Resources;
 
 namespace GalneLor.Lohn
@@ -857,7 +858,7 @@ namespace GalneLor.Lohn
                         }
                         else if (_taxAtSourceCategory.ItemElementName == ItemChoiceType1.CategoryPredefined)
                         {
-                          GalneLor.Lohn.Version_4.CategoryPredefinedType _categoryPredefined = (GalneLor.Lohn.Version_4.CategoryPredefinedType)_taxAtSourceCategory.Item;
+                          CategoryPredefinedType _categoryPredefined = (CategoryPredefinedType)_taxAtSourceCategory.Item;
 
                           if (_categoryPredefined == CategoryPredefinedType.honoraryBoardOfDirectorsResidingAbroad)
                           {
@@ -875,7 +876,7 @@ namespace GalneLor.Lohn
                               _generierteKorrektur.SelectedQSTSteuersatzBestimmungNeu = _generierteKorrektur.ListQSTSteuersatzBestimmungNeu.Where(w => w.ID == _generierteKorrektur.QSTSteuersatzBestimmungNeuID).FirstOrDefault();
                             }
                           }
-                          else if (_categoryPredefined == CategoryPredefinedType.withoutWithholdingDomicileSwitzerland)
+                          else if (_categoryPredefined == CategoryPredefinedType.specialAgreement)
                           {
                             _generierteKorrektur.QSTSteuersatzBestimmungNeuID = 200;
                             if (_generierteKorrektur.ListQSTSteuersatzBestimmungNeu != null)
@@ -884,7 +885,7 @@ namespace GalneLor.Lohn
                             }
                           }
                         }
-                        else if (_taxAtSourceCategory.ItemElementName == ItemChoiceType1.Se4a5aIndicator)
+                        else if (_taxAtSourceCategory.ItemElementName == ItemChoiceType1.CategoryOpen)
                         {
                           // Comment is copied into a new list, so a null Comment throws
                           // ArgumentNullException and is handled by the outer catch.

@@ -1,5 +1,6 @@
 using GalneLor.Global;
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using System.Windows.Controls;
 using Label = System.Windows.Controls.Label;

@@ -1,6 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Grid;
 using System;

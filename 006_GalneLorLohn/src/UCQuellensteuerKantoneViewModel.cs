@@ -865,11 +865,11 @@ namespace GalneLor.Lohn
 			{
 				if (pStrukMandantQST != null && pStrukMandantQST.StrukMandantQST != null)
 				{
-					if (pStrukMandantQST.StrukMandantQST.AMAMQBerechnungsModellTyp == (int)AMAMOLOMandantQST.QSTBerechnungsmodelTyp.Monat)
+					if (pStrukMandantQST.StrukMandantQST.AMAMQBerechnungsModellTyp == (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Monatsmodell)
 					{
 						pStrukMandantQST.Berechnungsmodell = AOResource.COM_QSTBerechnungsmodelTyp_Monat;
 					}
-					else if (pStrukMandantQST.StrukMandantQST.AMAMQBerechnungsModellTyp == (int)AMAMOLOMandantQST.QSTBerechnungsmodelTyp.Jahr)
+					else if (pStrukMandantQST.StrukMandantQST.AMAMQBerechnungsModellTyp == (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell)
 					{
 						pStrukMandantQST.Berechnungsmodell = AOResource.COM_QSTBerechnungsmodelTyp_Jahr;
 					}

@@ -380,7 +380,7 @@ namespace GalneLor.Lohn
                 // The rate field is touched only when a message type is selected. Without one, it
                 // keeps whatever visibility it had before.
                 if (QSTKorrekturMeldungsTypSelectedItem != null)
-                    if (QSTKorrekturMeldungsTypSelectedItem.ID == TpboTXT.QSTMeldungsTyp.ID_QSR)
+                    if (QSTKorrekturMeldungsTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Korrekturmeldung)
                         VisibilityQSTSteuersatzAbgerechnet = Visibility.Visible;
                     else
                         VisibilityQSTSteuersatzAbgerechnet = Visibility.Collapsed;
@@ -417,14 +417,14 @@ namespace GalneLor.Lohn
                         VisibilityQSTOffeneKategorieAbgerechnet = Visibility.Collapsed;
 
                         if (QSTKorrekturTypSelectedItem != null)
-                            if (QSTKorrekturTypSelectedItem.ID == TpboTXT.QSTKorrekturTyp.ID_NACHWEIS)
+                            if (QSTKorrekturTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturTyp.Manuell)
                                 IsEnabledQSTSteuersatzAbgerechnet = true;
                     }
                     #endregion //Spezifischer Code
                     #region CodeVordefiniert
-                    else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID_VORDEFINIERT
-                        || _selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID_VORDEFINIERTHEX
-                        || _selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID_VORDEFINIERTMEX)
+                    else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTVordefSonderveinbarung
+                        || _selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTVordefVRHonorar
+                        || _selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTVordefGeldwertLeistungWohnsitzAusland)
                     {
                         VisibilityQSTCodeAbgerechnet = Visibility.Collapsed;
                         VisibilityQSTCodeVordefiniertAbgerechnet = Visibility.Visible;
@@ -432,29 +432,29 @@ namespace GalneLor.Lohn
 
                         // Each predefined type gets a fixed code text: "---", "HEx" or "MEx". The
                         // user does not enter it.
-                        if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID_VORDEFINIERT)
+                        if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTVordefSonderveinbarung)
                             QSTCodeVordefiniertAbgerechnet = "---";
-                        else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID_VORDEFINIERTHEX)
+                        else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTVordefVRHonorar)
                             QSTCodeVordefiniertAbgerechnet = "HEx";
-                        else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID_VORDEFINIERTMEX)
+                        else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTVordefGeldwertLeistungWohnsitzAusland)
                             QSTCodeVordefiniertAbgerechnet = "MEx";
                     }
                     #endregion //CodeVordefiniert
                     #region OffeneKategorie
-                    else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID__OFFENEKATEGORIE__)
+                    else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTOffeneKategorie)
                     {
                         VisibilityQSTCodeAbgerechnet = Visibility.Collapsed;
                         VisibilityQSTCodeVordefiniertAbgerechnet = Visibility.Collapsed;
                         VisibilityQSTOffeneKategorieAbgerechnet = Visibility.Visible;
 
                         if (QSTKorrekturTypSelectedItem != null)
-                            if (QSTKorrekturTypSelectedItem.ID == TpboTXT.QSTKorrekturTyp.ID_NACHWEIS)
+                            if (QSTKorrekturTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturTyp.Manuell)
                                 IsEnabledQSTSteuersatzAbgerechnet = true;
 
                     }
                     #endregion //OffeneKategorie
                     #region SteuersatzLohnAbhängig
-                    else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == TpboTXT.QSTSteuersatzBestimmungTyp.ID_LOHNABHAENGIG)
+                    else if (_selectedQSTSteuersatzBestimmungAbgerechnet.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.OhneQSTAbzug)
                     {
                         // A wage-dependent rate needs none of the billed fields. All of them are
                         // hidden and their values cleared, so no stale canton, code, wage, rate or
@@ -491,7 +491,7 @@ namespace GalneLor.Lohn
                         // Under Nachweis the checkbox can be used only while it is shown. When it
                         // is hidden, it is forced to true and the rate-determining wage follows
                         // the billed wage, so no hidden value keeps the two apart.
-                        if (QSTKorrekturTypSelectedItem.ID == TpboTXT.QSTKorrekturTyp.ID_NACHWEIS)
+                        if (QSTKorrekturTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturTyp.Manuell)
                         {
                             IsEnabledQSTLohnAbgerechnetGleichSatzbestimmend = false;
 
@@ -722,7 +722,7 @@ namespace GalneLor.Lohn
                 // Im Spezialfall 'Nachweis' und 'Lohn' : Wenn gewünscht Sätzebestimmender Lohn gleich wie Lohn,
                 // dann die neue Population vornehmen
                 if (QSTKorrekturTypSelectedItem != null &&
-                    QSTKorrekturTypSelectedItem.ID == TpboTXT.QSTKorrekturTyp.ID_NACHWEIS &&
+                    QSTKorrekturTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturTyp.Manuell &&
                     SelectedQSTSteuersatzBestimmungAbgerechnet != null &&
                     SelectedQSTSteuersatzBestimmungAbgerechnet.ID == 100
                     && QSTLohnAbgerechnetIstGleichSatzbestimmend == false)
@@ -740,9 +740,9 @@ namespace GalneLor.Lohn
                 // The billed amount is derived from wage and rate only for correction type
                 // Nachweis with message type QSR. Otherwise the amount stays as entered.
                 if (QSTKorrekturTypSelectedItem != null &&
-                    QSTKorrekturTypSelectedItem.ID == TpboTXT.QSTKorrekturTyp.ID_NACHWEIS &&
+                    QSTKorrekturTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturTyp.Manuell &&
                     QSTKorrekturMeldungsTypSelectedItem != null &&
-                    QSTKorrekturMeldungsTypSelectedItem.ID == TpboTXT.QSTMeldungsTyp.ID_QSR)
+                    QSTKorrekturMeldungsTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Korrekturmeldung)
                 {
                     // Wenn Lohn oder Steuersatz vorhanden, QST berechnen
                     if (QSTLohnAbgerechnet.HasValue ||
@@ -898,9 +898,9 @@ namespace GalneLor.Lohn
                 // Im Falle Korrekturtyp 'Nachweis' und Meldungstyp 'QSR' die
                 // neue QSTBetragAbgerechnet berechnen
                 if (QSTKorrekturTypSelectedItem != null &&
-                       QSTKorrekturTypSelectedItem.ID == TpboTXT.QSTKorrekturTyp.ID_NACHWEIS &&
+                       QSTKorrekturTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturTyp.Manuell &&
                        QSTKorrekturMeldungsTypSelectedItem != null &&
-                       QSTKorrekturMeldungsTypSelectedItem.ID == TpboTXT.QSTMeldungsTyp.ID_QSR)
+                       QSTKorrekturMeldungsTypSelectedItem.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Korrekturmeldung)
                 {
                     // Betrag = (QSTLohnAbgerechnet.GetValueOrDefault / 100) x QSTSteuersatz.GetValueOrDefault;
                     if (QSTLohnAbgerechnet.HasValue ||

@@ -12,6 +12,7 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Model;
 using GalneLor.Datenbank;
 using GalneLor.Global;
@@ -455,7 +456,7 @@ namespace GalneLor.Lohn {
                     if (AktuelleQSTKorrektur != null && AktuelleQSTKorrektur.QSTKorrektur != null) {
                         // A clone is passed so that edits that are cancelled in the dialog never
                         // change the row shown in the list.
-                        myDetailViewModel.StartQSTKorrektur = AktuelleQSTKorrektur.QSTKorrektur.Clone();
+                        myDetailViewModel.StartQSTKorrektur = AktuelleQSTKorrektur.QSTKorrektur.Clone<AMAMOLOQSTKorrektur>();
                     }
                 }
 
@@ -802,7 +803,7 @@ namespace GalneLor.Lohn {
                 // A row is matched by correction ID, not by object reference, because the message
                 // carries a freshly loaded entity. The row is replaced in place, so its grid
                 // position stays the same.
-                int myIndex = ListQSTKorrektur.FindIndex(f => f.QSTKorrekturID == pQSTKorrektur.AMAQKKorrekturID);
+                int myIndex = ListQSTKorrektur.ToList().FindIndex(f => f.QSTKorrekturID == pQSTKorrektur.AMAQKKorrekturID);
                 if (myIndex >= 0) {
                     using (AOMandantLohnContextCore myContextMandantLohn = new(AALGlobal.GLDatenbankMandantConnectionString)) {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(myContextMandantLohn);

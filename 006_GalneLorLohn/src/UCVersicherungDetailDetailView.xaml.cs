@@ -185,6 +185,7 @@ namespace GalneLor.Lohn
             // Every help button uses the same right-side flyout style. The key must exist in this
             // control's Resources, otherwise the style becomes null.
             flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailDetailViewModel)?.HelpClickUVGZKTGCodeCommand.Execute(e);
         }
 
         /// <summary>
@@ -195,6 +196,7 @@ namespace GalneLor.Lohn
         private void buttonHelpBetriebsteil_Click(object sender, RoutedEventArgs e)
         {
             flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailDetailViewModel)?.HelpClickUVGBetriebsteilCommand.Execute(e);
         }
 
         /// <summary>
@@ -205,6 +207,7 @@ namespace GalneLor.Lohn
         private void buttonHelpBVGCode_Click(object sender, RoutedEventArgs e)
         {
             flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailDetailViewModel)?.HelpClickBVGCodeCommand.Execute(e);
         }
 
         /// <summary>
@@ -215,6 +218,7 @@ namespace GalneLor.Lohn
         private void buttonHelpBVGBerechnungsformel_Click(object sender, RoutedEventArgs e)
         {
             flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailDetailViewModel)?.HelpClickBVGBerechnungsformelCommand.Execute(e);
         }
 
         /// <summary>
@@ -225,6 +229,7 @@ namespace GalneLor.Lohn
         private void buttonHelpBVGProRataMethode_Click(object sender, RoutedEventArgs e)
         {
             flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailDetailViewModel)?.HelpClickBVGProRataMethodeCommand.Execute(e);
         }
 
 

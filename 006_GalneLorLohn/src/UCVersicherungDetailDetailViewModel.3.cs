@@ -8,6 +8,7 @@ using GalneLor.Global;
 using System.Collections.ObjectModel;
 using System.Windows;
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Model;
 using System.Windows.Controls;
 using CommunityToolkit.Mvvm.Messaging;
@@ -398,9 +399,9 @@ namespace GalneLor.Lohn
                 // Only one BVG method column is kept per contribution type: Gesamtbeitrag keeps
                 // the calculation method and Altersstufe keeps the pro-rata method. Any other type
                 // clears both.
-                if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.Gesamtbeitrag)
+                if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                     VersicherungDetail.AMAVEDBVGBerechnungsmethode = BVGBerechnungsmethodeID;
-                else if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.Altersstufe)
+                else if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                     VersicherungDetail.AMAVEDBVGProRataMethode = BVGProRataMethodeID;
                 else
                 {
@@ -410,7 +411,7 @@ namespace GalneLor.Lohn
 
                 // Thresholds, limits and coordinated wage rows belong only to age-step
                 // contributions. For every other BVG type they stay null.
-                if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.Altersstufe)
+                if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                 {
                     VersicherungDetail.AMAVEDBVGEintrittsschwellePJ = BVGEintrittsschwellePJ;
                     VersicherungDetail.AMAVEDBVGKoordinationsabzugPJ = BVGKoordinationsabzugPJ;
@@ -483,7 +484,7 @@ namespace GalneLor.Lohn
                         // MOldBVGAnteilANVomTotal.
                         if (!NeuModus && StartVersicherungsArt == AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.BVG)
                         {
-                            if(VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.Gesamtbeitrag)
+                            if(VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                             {
                                 // If the employee share drops to zero, employees with a fixed
                                 // employee amount would still be charged. The user must agree to

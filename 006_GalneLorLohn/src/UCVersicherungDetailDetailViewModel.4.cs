@@ -121,7 +121,7 @@ namespace GalneLor.Lohn
 
                         // The existing women's rows are deleted before the new ones are inserted,
                         // so the detail never holds the old and the new scale side by side.
-                        _ = AMADBLOVersicherungDetailBVG.Loeschen(lLohnAOMandantContext, StartVersicherungDetail, AMAMOLOVersicherungDetailBVG.AMAMOEnumMannOderFrau.Frau);
+                        AMADBLOVersicherungDetailBVG.Loeschen(lLohnAOMandantContext, StartVersicherungDetail, AMAMOLOVersicherungDetailBVG.AMAMOEnumMannOderFrau.Frau);
 
                         // Zero means no key has been fetched yet. The database is asked for the
                         // current maximum once, and later lines just count up from there. Example:
@@ -412,7 +412,7 @@ namespace GalneLor.Lohn
                         // The screen works on a deep clone, so edits reach the caller's object
                         // only when they are taken over. The instance created on the line before
                         // is replaced at once.
-                        VersicherungDetail = pVersicherungDetail.DeepClone();
+                        VersicherungDetail = pVersicherungDetail.DeepClone<AMAMOLOVersicherungDetail>();
 
                         MOldBetriebsteil = VersicherungDetail.AMAVEDUVGBetriebsteil;
                         Betriebsteil = VersicherungDetail.AMAVEDUVGBetriebsteil;

@@ -200,7 +200,7 @@ namespace GalneLor.Lohn
                                     // Only the first match is removed for each sibling detail,
                                     // which is enough as long as the query returns each wage type
                                     // number once.
-                                    int iFind = ListLohnart.FindIndex(f => f.AMALALohnartNr == _item.AMAVEDLANr);
+                                    int iFind = ListLohnart.ToList().FindIndex(f => f.AMALALohnartNr == _item.AMAVEDLANr);
                                     if (iFind >= 0)
                                         ListLohnart.RemoveAt(iFind);
                                 }
@@ -220,7 +220,7 @@ namespace GalneLor.Lohn
                                 foreach (var _item in StartListVersicherungDetail)
                                 {
 
-                                    int iFind = ListLohnart.FindIndex(f => f.AMALALohnartNr == _item.AMAVEDLANr);
+                                    int iFind = ListLohnart.ToList().FindIndex(f => f.AMALALohnartNr == _item.AMAVEDLANr);
                                     if (iFind >= 0)
                                         ListLohnart.RemoveAt(iFind);
                                 }

@@ -268,7 +268,7 @@ namespace GalneLor.Lohn
                 if (Versicherung != null)
                 {
                     // Tiefe/Deep Kopie des Objekts erstellen und ViewModel-Eigenschaft zuweisen.
-                    TheWeakWIFAKAnsatzDetailViewModel.StartVersicherung = Versicherung.DeepClone();
+                    TheWeakWIFAKAnsatzDetailViewModel.StartVersicherung = Versicherung.DeepClone<AMAMOLOVersicherung>();
                 }
 
                 // The dialog receives two flags: whether the whole insurer is still unsaved, and
@@ -284,7 +284,7 @@ namespace GalneLor.Lohn
                 else
                 {
                     // Tiefe/Deep Kopie des Objekts erstellen und ViewModel-Eigenschaft zuweisen.
-                    TheWeakWIFAKAnsatzDetailViewModel.StartFAKAnsatz = AktuelleFAKAnsatz.DeepClone();
+                    TheWeakWIFAKAnsatzDetailViewModel.StartFAKAnsatz = AktuelleFAKAnsatz.DeepClone<AMAMOLOVersicherungFAKAnsatz>();
                 }
 
                 LWIFAKAnsatzDetailView.Owner = StartOwnerWindow;
@@ -680,7 +680,7 @@ namespace GalneLor.Lohn
             if (Versicherung != null)
             {
                 // Tiefe/Deep Kopie des Objekts erstellen und ViewModel-Eigenschaft zuweisen.
-                TheWeakWIVersicherungDetailDetailViewModel.StartVersicherung = Versicherung.DeepClone();
+                TheWeakWIVersicherungDetailDetailViewModel.StartVersicherung = Versicherung.DeepClone<AMAMOLOVersicherung>();
             }
 
             TheWeakWIVersicherungDetailDetailViewModel.StartListVersicherungDetail = null;
@@ -717,16 +717,16 @@ namespace GalneLor.Lohn
                     case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.VERSicherungsArtUVG:
                         // Only the current row of the active type is cloned. It must not be null
                         // in edit mode.
-                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleUVG.DeepClone();
+                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleUVG.DeepClone<AMAMOLOVersicherungDetail>();
                         break;
                     case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.VERSichungsArtUVGZ:
-                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleUVGZ.DeepClone();
+                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleUVGZ.DeepClone<AMAMOLOVersicherungDetail>();
                         break;
                     case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.VERSicherungsArtKTG:
-                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleKTG.DeepClone();
+                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleKTG.DeepClone<AMAMOLOVersicherungDetail>();
                         break;
                     case AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.VERSicherungsArtBVG:
-                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleBVG.DeepClone();
+                        TheWeakWIVersicherungDetailDetailViewModel.StartVersicherungDetail = AktuelleBVG.DeepClone<AMAMOLOVersicherungDetail>();
                         break;
                 }
             }

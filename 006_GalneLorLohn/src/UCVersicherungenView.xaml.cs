@@ -1,4 +1,5 @@
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;

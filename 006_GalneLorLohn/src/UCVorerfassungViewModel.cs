@@ -1357,7 +1357,7 @@ namespace GalneLor.Lohn
                     using (AOMandantLohnContextCore lAoMandantLohnContextCore = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(lAoMandantLohnContextCore);
-                        lListMitarbeiter = new List<AMAMOLOMitarbeiter>(AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(lAoMandantLohnContextCore, MitarbeiterAuswahlStatusSelectedItem.ID, MitarbeiterAuswahlPerDatum));
+                        lListMitarbeiter = new List<AMAMOLOMitarbeiter>(AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(lAoMandantLohnContextCore, MitarbeiterAuswahlStatusSelectedItem.ID, MitarbeiterAuswahlPerDatum, null, null));
                         if (lListMitarbeiter != null && lListMitarbeiter.Count > 0)
                         {
                             // Same ordering rule as the per-wage-type read: name order first, then
@@ -2387,7 +2387,7 @@ namespace GalneLor.Lohn
                         lListMitarbeiterTmp.Clear();
                         if (lMandantVorerfassungLATMP != null)
                         {
-                            lListMitarbeiterTmp = AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(pContextMandantLohn, MitarbeiterAuswahlStatusSelectedItem.ID, MitarbeiterAuswahlPerDatum);
+                            lListMitarbeiterTmp = AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(pContextMandantLohn, MitarbeiterAuswahlStatusSelectedItem.ID, MitarbeiterAuswahlPerDatum, null, null);
                             foreach (AMAMOLOMitarbeiter _item in lListMitarbeiterTmp)
                             {
                                 if (new List<AALStrukVorerfassungZeile>(lListAALStrukVorerfassungZeileTmp.Where(la => la.VorerfassungLA.AMAMIMitarbeiterID == _item.AMAMIMitarbeiterID && la.VorerfassungLA.AMALALohnartNr == SelectedLohnart.AMALALohnartNr)).Count() == 0)

@@ -6,6 +6,7 @@ using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Input;
 using GalneLor.Global;
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 
 namespace GalneLor.Lohn
 {
@@ -328,26 +329,31 @@ namespace GalneLor.Lohn
             // All five help buttons apply the same right-hand flyout style. The "as Style" cast
             // gives null if the resource key is missing, which clears the style.
             this.flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailViewModel)?.HelpClickVersichererNRCommand.Execute(e);
         }
 
         private void buttonHelpMitgliederNr_Click(object sender, RoutedEventArgs e)
         {
             this.flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailViewModel)?.HelpClickMitgliederNrCommand.Execute(e);
         }
 
         private void buttonHelpSubNr_Click(object sender, RoutedEventArgs e)
         {
             this.flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailViewModel)?.HelpClickSubNrCommand.Execute(e);
         }
 
         private void buttonHelpVertragsNr_Click(object sender, RoutedEventArgs e)
         {
             this.flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailViewModel)?.HelpClickVertragsNrCommand.Execute(e);
         }
 
         private void buttonHelpBuchungskreis_Click(object sender, RoutedEventArgs e)
         {
             this.flyoutControlHilfe.Style = this.Resources["AMOHelpFlyoutControlOnElementRightStyle"] as Style;
+            (DataContext as UCVersicherungDetailViewModel)?.HelpClickBuchungskreisCommand.Execute(e);
         }
     }
 }

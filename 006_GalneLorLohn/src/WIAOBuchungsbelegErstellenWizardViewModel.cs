@@ -3,6 +3,7 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
+using CommunityToolkit.Mvvm.Messaging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -43,7 +44,7 @@ namespace GalneLor.Lohn
 			}
 		}
 		public const string StartFibuSchnittstellenTypPropertyName = "StartFibuSchnittstellenTyp";
-		private AMAMOEnumBuchungsbelegSchnittstelleTyp _startFibuSchnittstellenTyp = AMAMOEnumBuchungsbelegSchnittstelleTyp.Unbekannt;
+		private AMAMOEnumBuchungsbelegSchnittstelleTyp _startFibuSchnittstellenTyp = AMAMOEnumBuchungsbelegSchnittstelleTyp.NichtDefiniert;
 		public AMAMOEnumBuchungsbelegSchnittstelleTyp StartFibuSchnittstellenTyp
 		{
 			get => _startFibuSchnittstellenTyp;
@@ -337,7 +338,7 @@ namespace GalneLor.Lohn
 			{
 				if (SelectedItem == MFibuSchnittstelleGrunddatenViewModel)
 				{
-					if(StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung)
+					if(StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung)
 					{
 						// InitData runs before validation so that messages from an earlier pass do
 						// not remain in the list.
@@ -476,7 +477,7 @@ namespace GalneLor.Lohn
 
 				if (MFibuSchnittstelleGrunddatenViewModel != null)
 				{
-					if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung)
+					if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung)
 					{
 						// With neither payroll data nor payouts selected, there is nothing to
 						// post. If the user asked for the document to be marked as done, only the
@@ -485,14 +486,14 @@ namespace GalneLor.Lohn
 						{
 							if (MFibuSchnittstelleGrunddatenViewModel.IsBuchungsbelegStatusErledigt)
 							{
-								SetBuchungsbelegVerarbeitungsStatus(AMAMOEnumBuchungsbelegStatus.Finanzbuchhaltung_erledigt_Vorkontierung);
+								SetBuchungsbelegVerarbeitungsStatus(AMAMOEnumBuchungsbelegStatus.ErledigtGalneLorFibu);
 
 								DialogResult = true;
 								createFibuSchnittstelle = false;
 							}
 						}
 					}
-					else if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.StornoLohnBuchung)
+					else if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.FibuStorno)
 					{
 						// A reversal that is not taken over can likewise only reset the status. In
 						// that case the document goes back to In_Bearbeitung instead of being
@@ -501,7 +502,7 @@ namespace GalneLor.Lohn
 						{
 							if (MFibuSchnittstelleGrunddatenViewModel.IsBuchungsbelegStatusErledigt)
 							{
-								SetBuchungsbelegVerarbeitungsStatus(AMAMOEnumBuchungsbelegStatus.In_Bearbeitung);
+								SetBuchungsbelegVerarbeitungsStatus(AMAMOEnumBuchungsbelegStatus.Erstellt);
 
 								DialogResult = true;
 								createFibuSchnittstelle = false;
@@ -527,9 +528,9 @@ namespace GalneLor.Lohn
 						}
 
 
-						if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung)
+						if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung)
                         {
-                            inputFibuSchittstelle.SchnittstellenTyp = AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung;
+                            inputFibuSchittstelle.SchnittstellenTyp = AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung;
 							// The booking lists are copied into new lists. Later changes to the
 							// collections on the bookings page do not alter what is handed to the
 							// file creation.
@@ -538,9 +539,9 @@ namespace GalneLor.Lohn
 
 							inputFibuSchittstelle.Sammelbuchung = true;
 						}
-                        else if(StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.StornoLohnBuchung)
+                        else if(StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.FibuStorno)
                         {
-							inputFibuSchittstelle.SchnittstellenTyp = AMAMOEnumBuchungsbelegSchnittstelleTyp.StornoLohnBuchung;
+							inputFibuSchittstelle.SchnittstellenTyp = AMAMOEnumBuchungsbelegSchnittstelleTyp.FibuStorno;
 							// A reversal carries no booking lists of its own. The file creation
 							// has to work from the document alone.
 							inputFibuSchittstelle.ListFibuBuchungenLohndaten = null;
@@ -560,15 +561,15 @@ namespace GalneLor.Lohn
 							{
 								AOMandantLohnContextCore.CheckDbConnectionOpen(contextMandant);
 
-								if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung)
+								if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung)
 								{ 
 									// The status is set on the in-memory document before Update.
 									// Update then writes this value through a fresh context.
-									StartBuchungsbeleg.AMABBStatus = (int)AMAMOEnumBuchungsbelegStatus.Finanzbuchhaltung_verbucht_Vorkontierung;
+									StartBuchungsbeleg.AMABBStatus = (int)AMAMOEnumBuchungsbelegStatus.VerbuchtGalneLorFibu;
 								}
-								else if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.StornoLohnBuchung)
+								else if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.FibuStorno)
 								{
-									StartBuchungsbeleg.AMABBStatus = (int)AMAMOEnumBuchungsbelegStatus.In_Bearbeitung;
+									StartBuchungsbeleg.AMABBStatus = (int)AMAMOEnumBuchungsbelegStatus.Erstellt;
 								}
 
 								AMADBLOBuchungsbeleg.Update(contextMandant, StartBuchungsbeleg);
@@ -576,7 +577,7 @@ namespace GalneLor.Lohn
 							}
 
 							string msg = string.Empty;
-							if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung)
+							if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung)
 							{
 								msg = Resources.Resources.AOResource.MSG_Box_Schnittstellendatei_erfolgreich_erstellt;
 							}
@@ -659,22 +660,22 @@ namespace GalneLor.Lohn
 		{
 			try
 			{
-				if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOMandantLohn.AMAMOMandantLohnFibuVerknuepfung.lohnBuchhaltung_besteht)
+				if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungMitGalneLorFinanz)
 				{
 					AALStrukLOHNBenutzerMandantKonfigurationenFibuSchnittstelle struktFibuSchnittstelleBenutzerMandantKonfigurationen = new AALStrukLOHNBenutzerMandantKonfigurationenFibuSchnittstelle();
 
-					if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung)
+					if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung)
 					{
 						// The payroll data flag is taken over only for documents that contain a
 						// payroll run. A payout-only document therefore leaves the user's saved
 						// payroll preference unchanged, and the payout flag below follows the same
 						// rule.
-						if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnabrechnung || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnabrechnung_mit_Lohnzahlung)
+						if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.NurLohndaten || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.LohndatenUndAuszahlungen)
 						{ 
 							struktFibuSchnittstelleBenutzerMandantKonfigurationen.LohndatenUebernehmen = MFibuSchnittstelleGrunddatenViewModel.LohndatenUebernehmen;
 						}
 
-						if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnzahlung_Vorschuss_Rueckzahlung || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnabrechnung_mit_Lohnzahlung)
+						if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.NurAuszahlungen || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.LohndatenUndAuszahlungen)
 						{
 							struktFibuSchnittstelleBenutzerMandantKonfigurationen.AuszahlungenUebernehmen = MFibuSchnittstelleGrunddatenViewModel.AuszahlungenUebernehmen;
 						}
@@ -695,7 +696,7 @@ namespace GalneLor.Lohn
 								// keeps the default of the new structure.
 								if (MFibuSchnittstelleVerdichtungViewModel.IsCheckedVerdichtungFibuKonto == true)
 								{
-									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungLohndaten.Fibu_Konto__Buchungstext;
+									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypLohndaten.FibuKonto;
 
 									if (String.IsNullOrEmpty(MFibuSchnittstelleVerdichtungViewModel.BuchungstextFibuKonto) == false)
 									{
@@ -704,7 +705,7 @@ namespace GalneLor.Lohn
 								}
 								else if (MFibuSchnittstelleVerdichtungViewModel.IsCheckedVerdichtungLohnart == true)
 								{
-									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungLohndaten.Lohnart;
+									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypLohndaten.Lohnart;
 
 									if (MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenLohnartSelectedItem != null)
 									{ 
@@ -713,15 +714,15 @@ namespace GalneLor.Lohn
 										// Booking by company wage number uses no free text, so any
 										// stored text is cleared. The other two booking types keep
 										// the text from the page, even when it is empty.
-										if(MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenLohnartSelectedItem.ID == (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungLohndatenLohnart_BuchungsTyp.Firmenlohnnummer)
+										if(MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenLohnartSelectedItem.ID == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuBuchungstextTypLohndatenLohnart.Lohnart)
 										{ 
 											struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.LohnartFreierText = String.Empty;
 										}
-										else if (MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenLohnartSelectedItem.ID == (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungLohndatenLohnart_BuchungsTyp.Lohnbeschreibung)
+										else if (MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenLohnartSelectedItem.ID == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuBuchungstextTypLohndatenLohnart.LohnartFreierText)
 										{
 											struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.LohnartFreierText = MFibuSchnittstelleVerdichtungViewModel.FreierTextLohndatenLohnart;
 										}
-										else if (MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenLohnartSelectedItem.ID == (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungLohndatenLohnart_BuchungsTyp.freierText)
+										else if (MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenLohnartSelectedItem.ID == (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuBuchungstextTypLohndatenLohnart.FreierTextLohnart)
 										{
 											struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.LohnartFreierText = MFibuSchnittstelleVerdichtungViewModel.FreierTextLohndatenLohnart;
 										}
@@ -729,7 +730,7 @@ namespace GalneLor.Lohn
 								}
 								else if (MFibuSchnittstelleVerdichtungViewModel.IsCheckedVerdichtungMitarbeiterLohnart == true)
 								{
-									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungLohndaten.Mitarbeiter__Lohnart;
+									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypLohndaten.MitarbeiterLohnart;
 
 									if (MFibuSchnittstelleVerdichtungViewModel.BuchngstextLohndatenMitarbeiterLohnartSelectedItem != null)
 									{
@@ -738,7 +739,7 @@ namespace GalneLor.Lohn
 								}
 								else if (MFibuSchnittstelleVerdichtungViewModel.IsCheckedVerdichtungKeine == true)
 								{
-									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungLohndaten.keine;
+									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Lohndaten.VerdichtungsTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypLohndaten.KeineVerdichtung;
 								}
 							}
 
@@ -752,7 +753,7 @@ namespace GalneLor.Lohn
 								// the default of the new structure.
 								if (MFibuSchnittstelleVerdichtungViewModel.IsCheckedVerdichtungAuszahlungWrg == true)
 								{
-									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Auszahlungen.VerdichtungsTyp = (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungAuszahlung.Fibu_Konto_Buchungstext;
+									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Auszahlungen.VerdichtungsTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypAuszahlung.FibuKonto;
 
 									if (String.IsNullOrEmpty(MFibuSchnittstelleVerdichtungViewModel.BuchungstextAuszahlungFibuKontoLohn) == false)
 									{
@@ -771,7 +772,7 @@ namespace GalneLor.Lohn
 								}
 								else if (MFibuSchnittstelleVerdichtungViewModel.IsCheckedVerdichtungAuszahlungMitarbeiter == true)
 								{
-									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Auszahlungen.VerdichtungsTyp = (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungAuszahlung.Mitarbeiter_Text__freier_Text;
+									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Auszahlungen.VerdichtungsTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypAuszahlung.Mitarbeiter;
 
 									if (MFibuSchnittstelleVerdichtungViewModel.BuchngstextAuszahlungMitarbeiterSelectedItem != null)
 									{
@@ -795,12 +796,12 @@ namespace GalneLor.Lohn
 								}
 								else if (MFibuSchnittstelleVerdichtungViewModel.IsCheckedVerdichtungAuszahlungKeine == true)
 								{
-									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Auszahlungen.VerdichtungsTyp = (int)AMAMOMandantLohn.AMAMOEnumMandantLohnFibuSchnittstelleVerdichtungAuszahlung.keine;
+									struktFibuSchnittstelleBenutzerMandantKonfigurationen.Auszahlungen.VerdichtungsTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumFibuVerdichtungsTypAuszahlung.KeineVerdichtung;
 								}
 							}
 						}
 					}
-                    else if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.StornoLohnBuchung)
+                    else if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.FibuStorno)
                     {
 						// For a reversal only the target directory is remembered. Condensing and
 						// take-over flags do not apply to it.
@@ -815,10 +816,10 @@ namespace GalneLor.Lohn
 
 					if (struktFibuSchnittstelleBenutzerMandantKonfigurationen != null)
 					{
-						if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.Vorkontierung)
+						if (StartFibuSchnittstellenTyp == AMAMOEnumBuchungsbelegSchnittstelleTyp.LohndatenBuchung)
 						{
 
-							if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnabrechnung || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnabrechnung_mit_Lohnzahlung)
+							if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.NurLohndaten || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.LohndatenUndAuszahlungen)
 							{ 
 								// Each take-over flag is written only for the matching document
 								// content, so the earlier value survives for the other kind of
@@ -831,7 +832,7 @@ namespace GalneLor.Lohn
 								AALGlobal.GLBenutzerMandantKonfigurationen.LOHNBenutzerMandantKonfigurationen.FibuSchnittstelle.LohndatenUebernehmen = struktFibuSchnittstelleBenutzerMandantKonfigurationen.LohndatenUebernehmen;
 							}
 
-							if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnzahlung_Vorschuss_Rueckzahlung || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOBuchungsbeleg.AMAMOBuchungsbelegInhalt.Lohnabrechnung_mit_Lohnzahlung)
+							if (StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.NurAuszahlungen || StartBuchungsbeleg.AMABBBelegInhalt == (int)AMAMOEnumBuchungsbelegInhaltsTyp.LohndatenUndAuszahlungen)
 							{
 								if (AALGlobal.GLBenutzerMandantKonfigurationen.LOHNBenutzerMandantKonfigurationen.FibuSchnittstelle == null)
 								{

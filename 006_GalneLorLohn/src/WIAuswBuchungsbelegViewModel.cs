@@ -5,6 +5,8 @@ using GalneLor.Report;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
+using BBBelegInhalt = GalneLor.Model.AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegInhaltsTyp;
+using BBTypBeitragssteuerung = GalneLor.Model.AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegBeitragssteuerung;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
@@ -765,7 +767,7 @@ namespace GalneLor.Lohn
         // Vouchers with social-insurance contribution control always use debit/credit column mode
         // 1, whatever is selected. In that case the column selector is hidden and
         // SetVisibilityEingaben shows it only for LODirekt.
-        if(StartBuchungsbeleg.AMABBBeitragsSteuerung == (short)BBTypBeitragssteuerung.Sozialversicherung)
+        if(StartBuchungsbeleg.AMABBBeitragsSteuerung == (short)BBTypBeitragssteuerung.ArbeitnehmerUndArbeitgeberBeitrag)
           {
           menuParameter.LohndatenSollHabenSpalten = 1;
           }
@@ -858,11 +860,11 @@ namespace GalneLor.Lohn
                   // The debit/credit parameter is hidden in the preview for payout-only vouchers
                   // and for social-insurance vouchers, because the choice does not apply to
                   // either.
-                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Auszahlung)
+                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.NurAuszahlungen)
                     {
                     report.Parameters["parameterLohndatenSollHaben"].Visible = false;
                     }
-                  else if (StartBuchungsbeleg.AMABBBeitragsSteuerung == (short)BBTypBeitragssteuerung.Sozialversicherung)
+                  else if (StartBuchungsbeleg.AMABBBeitragsSteuerung == (short)BBTypBeitragssteuerung.ArbeitnehmerUndArbeitgeberBeitrag)
                     {
                     report.Parameters["parameterLohndatenSollHaben"].Visible = false;
                     }
@@ -887,7 +889,7 @@ namespace GalneLor.Lohn
 
                   report.Parameters["parameterLohndatenDarstellungsart"].Visible = true;
 
-                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Auszahlung)
+                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.NurAuszahlungen)
                     {
                     report.Parameters["parameterLohndatenDarstellungsart"].Visible = false;
                     }
@@ -914,7 +916,7 @@ namespace GalneLor.Lohn
 
                   report.Parameters["parameterAuszahlungInhalt"].Visible = true;
 
-                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Lohndaten)
+                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.NurLohndaten)
                     {
                     report.Parameters["parameterAuszahlungInhalt"].Visible = false;
                     }
@@ -934,7 +936,7 @@ namespace GalneLor.Lohn
                   // wage data and payouts. That matches VisibilityAuszahlungenNeueSeite.
                   report.Parameters["parameterAuszahlungNeueSeite"].Visible = false;
 
-                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Lohndaten_und_Auszahlung)
+                  if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.LohndatenUndAuszahlungen)
                     {
                     report.Parameters["parameterAuszahlungNeueSeite"].Visible = true;
                     }
@@ -1086,22 +1088,22 @@ namespace GalneLor.Lohn
           {
           // Wage-data options appear for the Lohndaten and the combined content types. The column
           // selector additionally requires LODirekt contribution control.
-          if(StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Lohndaten || StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Lohndaten_und_Auszahlung)
+          if(StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.NurLohndaten || StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.LohndatenUndAuszahlungen)
             {
             VisibilityLohndaten = Visibility.Visible;
             
-            if(StartBuchungsbeleg.AMABBBeitragsSteuerung == (short)BBTypBeitragssteuerung.LODirekt)
+            if(StartBuchungsbeleg.AMABBBeitragsSteuerung == (short)BBTypBeitragssteuerung.NurArbeitnehmerBeitrag)
               {
               VisibilitySpaltenanzeige = Visibility.Visible;
               }
             }
 
-          if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Auszahlung || StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Lohndaten_und_Auszahlung)
+          if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.NurAuszahlungen || StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.LohndatenUndAuszahlungen)
             {
             VisibilityAuszahlungen = Visibility.Visible;
             }
 
-          if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.Lohndaten_und_Auszahlung)
+          if (StartBuchungsbeleg.AMABBBelegInhalt == (short)BBBelegInhalt.LohndatenUndAuszahlungen)
             {
             VisibilityAuszahlungenNeueSeite = Visibility.Visible;
             }

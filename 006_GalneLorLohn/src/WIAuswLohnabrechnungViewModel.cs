@@ -19,6 +19,7 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Datenbank;
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using GalneLor.Report;
 using GalneLor.Report.Lohn.Auswertungen.Lohnabrechnung;
 using GalneLor.Lohn;
@@ -576,7 +577,7 @@ namespace GalneLor.Lohn
                 }
                 else  // kein Report ausgewählt (passiert bei Datenbank-Problemen)
                 {
-                    rep = AORETool.GetStandardReport(6210);
+                    rep = AORETool.GetStandardReport(6010);
                 }
 
                 if (rep != null)

@@ -502,7 +502,7 @@ namespace GalneLor.Lohn
                 // the data query.
                 if (pReport != null)
                 {
-                    List<MitarbeiterLohnkontoDST0001> pListLohnkonto = MitarbeiterLohnkonto.GetDatenMitarbeiterLohnkonto(pStrukRepSelektionLohnkonto);
+                    List<MitarbeiterLohnkonto> pListLohnkonto = MitarbeiterLohnkonto.GetDatenMitarbeiterLohnkonto(pStrukRepSelektionLohnkonto);
                     pReport.DataSource = pListLohnkonto;
                     AORETool.ShowRibbonPrintPreview(pReport, (Window)null);
                 }

@@ -117,7 +117,7 @@ namespace GalneLor.Lohn
                             #endregion
 
                             #region Fault
-                            else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType2.Fault)
+                            else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType2.Error)
                             {
                                 sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFehler;
                                 sNodeInstitution.NodeImageTooltipText = AOResource.TXT_Verarbeitung_nicht_erfolgreich;
@@ -354,7 +354,7 @@ namespace GalneLor.Lohn
                         #endregion
 
                         #region Fault
-                        else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType3.Fault)
+                        else if (vLO.ItemElementName == Brirelio.Transmitter._20130514.Reference.ItemChoiceType3.Error)
                         {
                             sNodeInstitution.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgFehler;
                             sNodeInstitution.NodeImageTooltipText = AOResource.TXT_Verarbeitung_nicht_erfolgreich;

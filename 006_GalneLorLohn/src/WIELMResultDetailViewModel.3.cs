@@ -565,7 +565,7 @@ namespace GalneLor.Lohn
 
                             /// Endbnutzer fehlt
                         }
-                        else if (vRespone.ItemElementName == ItemChoiceType4.InformEnduser)
+                        else if (vRespone.ItemElementName == ItemChoiceType4.CompletionReleaseIsMissing)
                         {
                             vResultItem.NodeTextTooltipText = AOResource.TXT_Eine_Freigabe_durch_Endbenutzer_fehlt;
                             vResultItem.NodeImageTooltipText = AOResource.TXT_Eine_Freigabe_durch_Endbenutzer_fehlt;

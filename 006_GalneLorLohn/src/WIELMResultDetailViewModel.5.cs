@@ -334,7 +334,7 @@ namespace GalneLor.Lohn
                                 
                                 #endregion
                             }
-                            else if (tUVGZ.ItemElementName == ItemChoiceType6.WaitingState)
+                            else if (tUVGZ.ItemElementName == ItemChoiceType6.CompletionReleaseIsMissing)
                             {
                                 #region Warte auf aktion
 
@@ -684,7 +684,7 @@ namespace GalneLor.Lohn
 
                                 #endregion
                             }
-                            else if (tKTG.ItemElementName == ItemChoiceType7.WaitingState)
+                            else if (tKTG.ItemElementName == ItemChoiceType7.CompletionReleaseIsMissing)
                             {
                                 #region Warte auf aktion
 

@@ -318,7 +318,7 @@ namespace GalneLor.Lohn
 
                             }
                             //---------------------------------------------------------------------
-                            else if (xFKasCafSalaryResultTyp.ItemElementName == ItemChoiceType8.NoFinalRelease) //Um die Verarbeitung anzustossen, müssen Sie noch den Befehl zur Freigabe schicken."
+                            else if (xFKasCafSalaryResultTyp.ItemElementName == ItemChoiceType8.CompletionReleaseIsMissing) //Um die Verarbeitung anzustossen, müssen Sie noch den Befehl zur Freigabe schicken."
                             {
                                 xNodeRootFAK.NodeTextTooltipText = AOResource.TXT_Eine_Freigabe_durch_Endbenutzer_fehlt;
                                 xNodeRootFAK.NodeImageTooltipText = AOResource.TXT_Eine_Freigabe_durch_Endbenutzer_fehlt;

@@ -659,12 +659,12 @@ namespace GalneLor.Lohn
                                                                                 {
                                                                                     nodeCategory.NodeText = nodeCategory.NodeText + AOResource.COM_QSTKategorie_GeldwertLeistungWohnsitzAusland;
                                                                                 }
-                                                                                else if (categoryPredefinedType == CategoryPredefinedType.special)
+                                                                                else if (categoryPredefinedType == CategoryPredefinedType.specialAgreement)
                                                                                 {
                                                                                     nodeCategory.NodeText = nodeCategory.NodeText + AOResource.COM_QSTKategorie_Sondervereinbarung;
                                                                                 }
                                                                             }
-                                                                            else if (taxAtSourceCategoryType.ItemElementName == ItemChoiceType1.Name)
+                                                                            else if (taxAtSourceCategoryType.ItemElementName == ItemChoiceType1.CategoryOpen)
                                                                             {
                                                                                 nodeCategory.NodeText = AOResource.TXT_QSTKategorien_Offene + ": " +
                                                                                      taxAtSourceCategoryType.Item?.ToString();

@@ -62,7 +62,7 @@ namespace GalneLor.Lohn
                         {
                             vMeldung = AOResource.TXT_Plausibilisierungsfehler;
                         }
-                        if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_subjectToCheck)
+                        if (pTransStrukGetResultXML.SalaryDeclarationFault.FaultState.Code == FaultCodeType.NOT_accepted)
                         {
                             vMeldung = AOResource.TXT_Nicht_akzeptiert;
                         }

@@ -2,6 +2,7 @@ using GalneLor.Global;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

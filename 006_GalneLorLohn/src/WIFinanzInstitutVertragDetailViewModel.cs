@@ -4,6 +4,7 @@ using GalneLor.Model;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
@@ -292,19 +293,19 @@ public class WIFinanzInstitutVertragDetailViewModel : ObservableRecipient, IAOCl
       }
 
       MDataChanged = false;
-      // An existing contract is sent with AddOrReplace, a new one with ReplaceOnly.
+      // An existing contract is sent with ReplaceOnly, a new one with AddOrReplace.
       if (!MNeuModus)
       {
         WeakReferenceMessenger.Default.Send<SetOrAddInListWIFinanzInstitutVertragDetailViewModelMessage>(
           new SetOrAddInListWIFinanzInstitutVertragDetailViewModelMessage(Vertrag,
-            AOMessage.MessageEnumListAction.AddOrReplace, true));
+            AOMessage.MessageEnumListAction.ReplaceOnly, true));
       }
       else
       {
         {
           WeakReferenceMessenger.Default.Send<SetOrAddInListWIFinanzInstitutVertragDetailViewModelMessage>(
             new SetOrAddInListWIFinanzInstitutVertragDetailViewModelMessage(Vertrag,
-              AOMessage.MessageEnumListAction.ReplaceOnly, false));
+              AOMessage.MessageEnumListAction.AddOrReplace, false));
         }
       }
 

@@ -28,6 +28,9 @@ namespace GalneLor.Lohn
         {
             if (ViewModel == null) return;
             ViewModel.Kennwort = pwdKennwort.Password;
+            // The PasswordBox has no binding, so the check a binding with ValidatesOnDataErrors would
+            // run is asked for here; it sets AllPropertiesValid, which OK's CanExecute returns.
+            txtFehler.Text = ViewModel[nameof(ViewModel.Kennwort)];
             if (ViewModel.OKCommand.CanExecute(null))
             {
                 ViewModel.OKCommand.Execute(null);

@@ -1,3 +1,4 @@
+using AOMessage = GalneLor.Utilities.AOMessage;
 using System.Windows.Controls;
 using System.Windows;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -270,11 +271,11 @@ public class WILohnNachAustrittMitarbeiterViewModel : ObservableRecipient, IAOCl
         // Der Opacity-Wert wird waehrend der Messagebox reduziert, um den Hintergrund abzudunkeln.
         if (AktuellerContent != null &&
             AktuellerContent.DataContext != null &&
-            AktuellerContent.DataContext.GetType() == typeof(UCKalenderjahrDetailViewModel))
+            AktuellerContent.DataContext.GetType() == typeof(WIKalenderjahrDetailViewModel))
         {
             // The exact type check above makes this cast succeed whenever it is reached.
-            var lUCKalenderjahrDetailViewModel = (UCKalenderjahrDetailViewModel)AktuellerContent.DataContext;
-            if (lUCKalenderjahrDetailViewModel != null && lUCKalenderjahrDetailViewModel.MDataChanged)
+            var lWIKalenderjahrDetailViewModel = (WIKalenderjahrDetailViewModel)AktuellerContent.DataContext;
+            if (lWIKalenderjahrDetailViewModel != null && lWIKalenderjahrDetailViewModel.MDataChanged)
             {
                 // The window is dimmed only for as long as the message box is open.
                 SetOpacity(AALGlobal.GLAktuellerOpacityValue);

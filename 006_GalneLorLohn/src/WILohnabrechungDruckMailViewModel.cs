@@ -1,3 +1,4 @@
+using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Resources.Resources;

@@ -538,7 +538,7 @@ namespace GalneLor.Lohn
             {
                 // The exception is logged and not rethrown, so the caller may receive null or a
                 // view model that is only partly filled.
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), shallFullExceptionWrittenInEventLog: true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return vViewModel;

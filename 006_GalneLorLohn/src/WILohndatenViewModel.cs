@@ -457,7 +457,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 // The exception is logged and not rethrown, so the result may be null.
-                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), shallFullExceptionWrittenInEventLog: true);
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
             return vViewModel;

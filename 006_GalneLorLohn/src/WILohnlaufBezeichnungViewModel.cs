@@ -6,6 +6,7 @@ using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using System;
 using System.Diagnostics;
 using System.Windows;

@@ -28,6 +28,49 @@ public partial class WILohnverarbeitungErstellungView : IAOCleanup
     WeakReferenceMessenger.Default.Register<SetFocusedRowUCLohnlaufAssistentLohnNachAustrittViewMessage>((object)this, (r, m) => this.SetFocusedRowLohnNachAustritt(m.Index));
     WeakReferenceMessenger.Default.Register<SetFocusedRowUCLohndatenViewWizardMessage>((object)this, (r, m) => this.SetFocusedLohndaten(m.Index));
     this.InitializeComponent();
+    // The view model builds its pages on Loaded (LoadedCommand, attached first); the wizard then
+    // opens on the first page.
+    this.Loaded += (s, e) =>
+    {
+      if (this.ViewModel != null && this.ViewModel.SelectedItem == null && this.ViewModel.ListeWizardSeiten?.Count > 0)
+        this.ViewModel.SelectedItem = this.ViewModel.ListeWizardSeiten[0];
+    };
+  }
+
+  private WILohnverarbeitungErstellungViewModel ViewModel => this.DataContext as WILohnverarbeitungErstellungViewModel;
+
+  // Next, back and finish ask the view model first: it may cancel the move or pick another page
+  // itself (then it cancels the default step to the neighbouring page).
+  private void Blaettern(int pRichtung)
+  {
+    WILohnverarbeitungErstellungViewModel lViewModel = this.ViewModel;
+    if (lViewModel == null || lViewModel.ListeWizardSeiten == null)
+      return;
+    int lIndex = lViewModel.ListeWizardSeiten.IndexOf(lViewModel.SelectedItem) + pRichtung;
+    if (lIndex >= 0 && lIndex < lViewModel.ListeWizardSeiten.Count)
+      lViewModel.SelectedItem = lViewModel.ListeWizardSeiten[lIndex];
+  }
+
+  private void ButtonWeiter_Click(object sender, RoutedEventArgs e)
+  {
+    System.ComponentModel.CancelEventArgs lArgs = new System.ComponentModel.CancelEventArgs();
+    this.ViewModel?.WeiterCommand.Execute(lArgs);
+    if (!lArgs.Cancel)
+      this.Blaettern(1);
+  }
+
+  private void ButtonZurueck_Click(object sender, RoutedEventArgs e)
+  {
+    System.ComponentModel.CancelEventArgs lArgs = new System.ComponentModel.CancelEventArgs();
+    this.ViewModel?.ZurueckCommand.Execute(lArgs);
+    if (!lArgs.Cancel)
+      this.Blaettern(-1);
+  }
+
+  private void ButtonBeenden_Click(object sender, RoutedEventArgs e)
+  {
+    this.ViewModel?.BeendenCommand.Execute(new System.ComponentModel.CancelEventArgs());
+    this.Close();
   }
 
   private void CloseExecute(MessageEnumCloseAction pAction) => this.Close();

@@ -23,15 +23,14 @@ namespace GalneLor.Lohn
             try
             {
                 // Tab indices used here: 0 is the default tab, 1 is the partner tab, 2 is the
-                // children tab and 3 is reached only for a one-off record without church tax. With
+                // children tab and 3 is reached only for a leaving record with a leaving reason. With
                 // no current record or no tax record, the selected tab stays as it is.
                 if (AktuelleQSTMitarbeiter != null && AktuelleQSTMitarbeiter.MitarbeiterQST != null)
                 {
-                    // A one-off record without church tax forces tab 3, unless its leaving reason
-                    // is also the one-off value. That combination falls through to the
-                    // new-employee and visibility checks below.
-                    if (AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOMitarbeiterQST.AMAMOEnumQSTType.EinmaligOhneKirchensteuer
-                        && AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund != (int)AMAMOLOMitarbeiterQST.AMAMOEnumQSTAustrittsGrund.EinmaligOhneKirchensteuer)
+                    // A leaving record forces tab 3 when it carries a leaving reason; without one
+                    // it falls through to the new-employee and visibility checks below.
+                    if (AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt
+                        && AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund != (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.NichtDefiniert)
                     {
                         // The index is compared first so the property setter, and any change
                         // notification it raises, runs only when the tab really changes.

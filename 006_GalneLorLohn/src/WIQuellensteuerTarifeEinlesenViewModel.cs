@@ -1,7 +1,9 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
+using GalneLor.Model;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
+using AOMessage = GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;

@@ -1,3 +1,4 @@
+using AMSSOMBereich = GalneLor.Model.AAPMOSicherheitsGrBerechtigungsObj.SecurityObjects;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;

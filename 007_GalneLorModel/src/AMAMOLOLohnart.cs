@@ -94,6 +94,8 @@ public class AMAMOLOLohnart : IAOCloneable
         Beschaeftigungsgrad = 10,
         Geschaeftsfall20 = 20,
         Geschaeftsfall30 = 30,
+        /// <summary>Net wage as the reference of a net percentage (payroll line display); its own number.</summary>
+        Nettolohn = 40,
     }
 
     public enum AMAMOEnumLohnartBerechnungsProzentSubTyp
@@ -152,6 +154,9 @@ public class AMAMOLOLohnart : IAOCloneable
         Stundenlohn = ZuschlaegeStundenlohn,
         Nachzahlung = NettoBruttoAufrechnung,
         LGVerdienst = Monatslohn13,
+        // The automatic withholding-tax allowance the payroll data screen locks unless entered by
+        // hand; appended, no stored value had it.
+        ZulageQuellensteuer = 4,
     }
 
     public enum AMAMOEnumLohnartBerechnungsStundenlohnTyp
@@ -183,6 +188,11 @@ public class AMAMOLOLohnart : IAOCloneable
         Bruttolohn = 1,
         Nettolohn = 2,
         Auszahlung = 3,
+        // Totals of the deductions that the payroll overview places in their own columns
+        // (social insurance status, BVG, withholding tax); appended, no stored value had them.
+        Status = 4,
+        BVG = 5,
+        QST = 6,
     }
 
     public enum AMAMOEnumBerechnungsIndividuellSubTyp

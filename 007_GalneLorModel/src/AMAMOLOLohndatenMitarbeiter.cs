@@ -62,6 +62,8 @@ namespace GalneLor.Model
    NichtDefiniert = 0,
 
    TempHinzugefuegt = 10,
+   // Name the run wizard resets the added payslips to after an extension: the normal state.
+   ZustellungNotwendig = NichtDefiniert,
   }
 
   /// <summary>
@@ -81,6 +83,21 @@ namespace GalneLor.Model
 
    /// <summary>Name under which the code reads the undefined state.</summary>
    ENUMAHVALVPFLICHTIG_UNDEFINIERT = NichtDefiniert,
+
+   // Names the AHV calculation reads (full deduction; youth: no contribution; pensioner: deduction
+   // above the allowance; special case: no deduction) and the ALV calculation reads (liable; not
+   // liable; pensioner: exempt; special case: no deduction).
+   AbzugVoll = Pflichtig,
+   AbzugTeil = Jugendlich,
+   AbzugTeilAbRente = Retenbezueger,
+   AbzugNichtPflichtig = Sonderfall,
+   NichtPflichtig = Jugendlich,
+   Teilweisebefreit = Retenbezueger,
+   OhneAbzug = Sonderfall,
+   // Names the wage-after-exit page and the employee validation read: liable for AHV and ALV, and
+   // liable for AHV only (a pensioner: AHV above the allowance, no ALV).
+   AHV_ALV = Pflichtig,
+   AHV = Retenbezueger,
   }
 
   #endregion

@@ -156,6 +156,8 @@ namespace GalneLor.Model
 
             // Name the database layer reads for a wage payout.
             Lohn = NormaleAuszahlung,
+            // Names the payroll data screens read: the net wage payout of a payslip, and the advance set off in it.
+            LohnabrechnungStandard = NormaleAuszahlung, Netto = NormaleAuszahlung, VorschussVerrechnung = Vorschuss,
         }
 
         /// <summary>
@@ -233,6 +235,13 @@ namespace GalneLor.Model
             Ausgezahlt = Ausbezahlt,
             AusgezahltKontrolle = Ausbezahlt,
             Erledigt_Ausbezahlt = Ausbezahlt,
+            // Names the payroll data screens read: new from the run (open), released.
+            NeuVerarbeitet = KontrolleAusstehend, Offen = KontrolleAusstehend, Freigegeben = KontrolliertZahlungsfreigabe,
+            // Names the payouts screen reads: released and pending a payment order, ready in an
+            // order (also after an order is reset), paid (done), booked.
+            Pendent = KontrolliertZahlungsfreigabe, aAusUebernommen = KontrolliertZahlungsfreigabe,
+            Bereit = InZahlauftrag, InZahlungsAuftrag = InZahlauftrag, Auszahlung = InZahlauftrag,
+            Erledigt = Ausbezahlt, Endverbucht = Verbucht,
         }
 
         /// <summary>

@@ -226,7 +226,10 @@ namespace GalneLor.Model
             Jahresmodell = 20,
 
             /// <summary>Name under which the code reads the annual model.</summary>
-            AnnualIncome = Jahresmodell
+            AnnualIncome = Jahresmodell,
+
+            // Names the wage-after-exit page reads: the monthly (summing) and the annual model.
+            Summationsmodell = Monatsmodell, Jahresclustermodell = Jahresmodell
         }
 
 

@@ -23,7 +23,14 @@ namespace GalneLor.Model {
 		/// Enum values are stored as their int position in the int columns below, so members must
 		/// only be appended, never reordered or removed.
 		/// </summary>
-		public enum AMAMOEnumAuszahlungsTyp { NichtDefiniert, IBANInland, IBANAusland, SontigesAusland, Bar }
+		public enum AMAMOEnumAuszahlungsTyp { NichtDefiniert, IBANInland, IBANAusland, SontigesAusland, Bar,
+			// Name the payroll data screen reads for an account with number and BIC (other than by IBAN).
+			Konto = SontigesAusland,
+			// Names the payouts screen reads: IBAN in Switzerland, IBAN in a foreign currency, account with SWIFT (IBAN/USA), cash only.
+			IBAN_In_CH = IBANInland, IBAN_In_fremde_Waehrung = IBANAusland, Konto_mit_SWIFT_IBAN_USA = SontigesAusland, NurBar = Bar,
+			// A payment way kept for advances only (the payouts screen leaves its payouts out of the
+			// finished list); appended after the stored values.
+			Vorschuss = 5 }
 		public enum AMAMOEnumGebuehrenregelung { NichtDefiniert, Gebuehrenteilung, ZuLastenAuftraggeber, ZuLastenBeguenstigter }
 		public enum AMAMOEnumVerteilmodus { NichtDefiniert, Prozent, FixerBetrag, Rest }
 		#endregion

@@ -323,6 +323,10 @@ namespace GalneLor.Model
             // reversal), and open again once its payout is reversed.
             Endverbucht = Vorschuss_ImLohnlaufAusgewiessen,
             Offen = Vorschuss_AuszahlungAustehend,
+            // Names the payouts screen reads: paid out (11), deferred (12, kept in the advance list),
+            // repayment by deduction (20).
+            TeilweiseErledigt = Vorschuss_AuszahlungBestaetigt, Auszahlung = Vorschuss_AuszahlungBestaetigt,
+            PendentZurueckstellen = Vorschuss_ImLohnlaufAusgewiessen, Abbuchung = Rueckzahlung_VerrechnungAustehend,
         }
 
         /// <summary>
@@ -380,6 +384,8 @@ namespace GalneLor.Model
             /// 7 Saldokorrektur
             /// </summary>
             Saldokorrektur = 7,
+            /// <summary>Expense advance the payroll run books like a wage advance; no screen offers it (its own number).</summary>
+            Spesenvorschuss = 4,
 
             // Names the database layer reads for the same types.
             Rueckzahlung_Automatisch = Rueckzahlung,

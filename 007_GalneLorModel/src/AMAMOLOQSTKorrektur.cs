@@ -58,6 +58,9 @@ namespace GalneLor.Model
         {
             NichtDefiniert = 0,
             AutomatischNachzahlung = 10,
+            // Corrections the payroll run books into the payslip: paid in cash, or deducted from the wage.
+            IstBarBezahlt = 20,
+            IstAbLohnBezahlt = 30,
         }
 
         /// <summary>

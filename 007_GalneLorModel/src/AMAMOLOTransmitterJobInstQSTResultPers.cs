@@ -205,5 +205,14 @@ namespace GalneLor.Model
             AutoErledigt = 20,
             ManuellErledigt = 30
         }
+
+        /// <summary>
+        /// AMATRPZivilstand: the civil status of the reply is taken as the one the AHV holds (tariff use allowed).
+        /// </summary>
+        public enum AMAMOEnumZivilstand
+        {
+            NichtDefiniert = 0,
+            wieAHV = 10
+        }
     }
 }

@@ -143,6 +143,8 @@ namespace GalneLor.Model
             // PFL institutions are named by their withholding-tax canton.
             KantonaleQuellensteuerVerwaltung = QST, QuellenSteuerKanton = QST, QSTKanton = QST, QSTSchweiz = QST,
             TaxAtSource = QST, TAXATSOURCE = QST, PFL = QST, EnumVersicherungsArt_QST = QST,
+            // Names the wage-after-exit page reads for the supplementary insurances.
+            ZVG_UVG = UVG, ZVG_UVGZ = UVGZ, ZVG_KTG = KTG,
             // 0 selects all kinds of the year (AMADBLOVersicherung.SelectAll).
             Alle = NichtDefiniert, NaN = NichtDefiniert, AMAMOEnumVersicherungArtNichtExistent = NichtDefiniert,
             // A criminal-record-extract institution: the ELM screens skip it in the result

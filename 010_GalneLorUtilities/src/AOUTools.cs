@@ -119,6 +119,11 @@ namespace GalneLor.Utilities
             return FormatDecimal2((decimal?)Convert.ToDecimal(pWert.GetValueOrDefault()));
         }
 
+        public static decimal FormatDecimal2(int? pWert)
+        {
+            return FormatDecimal2((decimal?)pWert.GetValueOrDefault());
+        }
+
         /// <summary>
         /// Rounds an amount by the rounding of the client's payroll settings: to 5 Rappen
         /// (AMAMOEnumRundung.Rappen05, also when nothing is set) or to 1 Rappen.

@@ -69,6 +69,8 @@ namespace DevExpress.Xpf.Grid
     public class RowDoubleClickEventArgs : RoutedEventArgs
     {
         public TableViewHitInfo HitInfo { get; set; }
+        /// <summary>The view that was double-clicked (its grid is Source.DataControl).</summary>
+        public new DataViewBase Source => base.Source as DataViewBase;
     }
 
     public class ItemsSourceChangedEventArgs : RoutedEventArgs
@@ -185,6 +187,8 @@ namespace DevExpress.Xpf.Grid
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(DataControlBase),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        /// <summary>The rows the user marked (a list the view model holds; the grid fills it).</summary>
+        public static readonly DependencyProperty SelectedItemsProperty = DependencyProperty.Register(nameof(SelectedItems), typeof(IList), typeof(DataControlBase));
         public static readonly DependencyProperty ViewProperty = DependencyProperty.Register(nameof(View), typeof(DataViewBase), typeof(DataControlBase),
             new PropertyMetadata(null, (d, e) => { if (e.NewValue is DataViewBase v) v.DataControl = (DataControlBase)d; }));
 
@@ -194,6 +198,7 @@ namespace DevExpress.Xpf.Grid
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public object CurrentItem { get => GetValue(CurrentItemProperty); set => SetValue(CurrentItemProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+        public IList SelectedItems { get => (IList)GetValue(SelectedItemsProperty); set => SetValue(SelectedItemsProperty, value); }
         public DataViewBase View { get => (DataViewBase)GetValue(ViewProperty); set => SetValue(ViewProperty, value); }
 
         public event ItemsSourceChangedEventHandler ItemsSourceChanged;
@@ -421,6 +426,7 @@ namespace DevExpress.Xpf.Grid
 
         public event CellValueChangedEventHandler CellValueChanging;
         public event CellValueChangedEventHandler CellValueChanged;
+        public event System.EventHandler<RowEventArgs> RowUpdated;
         public event RowDoubleClickEventHandler RowDoubleClick;
         public event EditorEventHandler ShownEditor;
 
@@ -568,7 +574,14 @@ namespace DevExpress.Xpf.Grid.TreeList
 
 namespace DevExpress.Xpf.Grid.LookUp
 {
-    public class LookUpEdit : LookUpEditBase { }
+    /// <summary>DisplayMember/ValueMember name the shown text and the value (EditValue) of an item.</summary>
+    public class LookUpEdit : LookUpEditBase
+    {
+        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(nameof(DisplayMember), typeof(string), typeof(LookUpEdit));
+        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(LookUpEdit));
+        public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
+        public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
+    }
 }
 
 namespace DevExpress.Xpf.Grid.DragDrop

@@ -323,7 +323,7 @@ public class BVGLPPSalaryResultType:EntityBase<BVGLPPSalaryResultType>{
     public object Item { get; set; }
     [XmlElement(Order=3)]
     [XmlIgnore]
-    public ItemChoiceType8 ItemElementName { get; set; }
+    public ItemChoiceType9 ItemElementName { get; set; }
 }
 [XmlInclude(typeof(BVGLPPSuccessType))]
 [XmlInclude(typeof(BVGLPPProcessingType))]
@@ -381,7 +381,7 @@ public class FAKCAFSalaryResultType:EntityBase<FAKCAFSalaryResultType>{
     public object Item { get; set; }
     [XmlElement(Order=3)]
     [XmlIgnore]
-    public ItemChoiceType9 ItemElementName { get; set; }
+    public ItemChoiceType8 ItemElementName { get; set; }
 }
 [XmlInclude(typeof(FAKCAFSuccessType))]
 [XmlInclude(typeof(FAKCAFProcessingType))]
@@ -405,8 +405,9 @@ public class FAKCAFProcessingType:FAKCAFMinimalResultStateType{
 [Serializable]
 [DesignerCategory("code")]
 public class FAKCAFSuccessType:FAKCAFMinimalResultStateType{
-    [XmlElement("FAK-CAF-QuittanceWithoutCompletion", Order=0)]
-    public FAKCAFTotalsConsumerType FAKCAFQuittanceWithoutCompletion { get; set; }
+    [XmlArray("FAK-CAF-QuittanceWithoutCompletion", Order=0)]
+    [XmlArrayItem("Total-FAK-CAF-PerCanton", IsNullable=false)]
+    public TotalFAKCAFPerCantonType[] FAKCAFQuittanceWithoutCompletion { get; set; }
     [XmlElement(Order=1)]
     public CompletionAndResultType CompletionAndResult { get; set; }
 }
@@ -548,7 +549,7 @@ public class TaxAtSourcePersonType:EntityBase<TaxAtSourcePersonType>{
     [XmlIgnore]
     public bool DateOfBirthSpecified { get; set; }
     [XmlElement(Order=6)]
-    public CivilStatusType CivilStatus { get; set; }
+    public CivilStatusAndDateType CivilStatus { get; set; }
     [XmlArray(Order=7)]
     [XmlArrayItem("TaxAtSourceSalary", IsNullable=false)]
     public TaxAtSourceSalaryConsumerType[] TaxAtSourceSalaries { get; set; }
@@ -564,6 +565,8 @@ public class TaxAtSourcePersonType:EntityBase<TaxAtSourcePersonType>{
 public class TaxAtSourceSummaryType:EntityBase<TaxAtSourceSummaryType>{
     [XmlElement("TaxAtSourceTotals", Order=0)]
     public TaxAtSourceTotalsConsumerType[] TaxAtSourceTotals { get; set; }
+    [XmlElement(DataType="nonNegativeInteger", Order=1)]
+    public string NumberOfTaxAtSourceSalaryTags { get; set; }
 }
 [XmlType("UVG-LAA-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer")]
 [Serializable]

@@ -287,6 +287,8 @@ public class AHVAVSSuccessType : AHVAVSMinimalResultStateType {
     [XmlElement("AHV-AVS-QuittanceWithoutCompletion", typeof(AHVAVSTotalsConsumerType), Order=0)]
     [XmlElement("ChangesConsideredUpTo", typeof(DateTime), DataType="date", Order=0)]
     [XmlElement("CompletionAndResult", typeof(CompletionAndResultType), Order=0)]
+    [XmlElement("Staff", typeof(AHVAVSPersonsType), Order=0)]
+    [XmlElement("Summary", typeof(AHVAVSSummaryType), Order=0)]
     public List<object> Items { get; set; }
 }
 [XmlType("AHV-AVS-SuccessDialogType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
@@ -373,6 +375,8 @@ public class TaxAtSourceResultSuccessType : TaxAtSourceMinimalResultStateType {
     [XmlElement("ChangesConsideredUpTo", typeof(DateTime), DataType="date", Order=0)]
     [XmlElement("TaxAtSourceQuittanceWithoutCompletion", typeof(TaxAtSourceTotalsConsumerType), Order=0)]
     [XmlElement("CompletionAndResult", typeof(CompletionAndResultType), Order=0)]
+    [XmlElement("Staff", typeof(TaxAtSourcePersonsType), Order=0)]
+    [XmlElement("Summary", typeof(TaxAtSourceSummaryType), Order=0)]
     public List<object> Items { get; set; }
 }
 [XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
@@ -447,6 +451,33 @@ public class StatisticPersonType : EntityBase<StatisticPersonType> {
 [Serializable]
 [DesignerCategory("code")]
 public class ParticularsBaseType : EntityBase<ParticularsBaseType> {
+    [XmlElement(Order=0)]
+    public SocialInsuranceIdentificationType SocialInsuranceIdentification { get; set; }
+    [XmlElement(Order=1)]
+    public string EmployeeNumber { get; set; }
+    [XmlElement(Order=2)]
+    public string Lastname { get; set; }
+    [XmlElement(Order=3)]
+    public string Firstname { get; set; }
+    [XmlElement(Order=4)]
+    public SexType Sex { get; set; }
+    [XmlElement(DataType="date", Order=5)]
+    public DateTime DateOfBirth { get; set; }
+    [XmlElement(DataType="NMTOKEN", Order=6)]
+    public string Nationality { get; set; }
+    [XmlElement(Order=7)]
+    public CivilStatusAndDateType CivilStatus { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/common/20200220/Common")]
+[Serializable]
+[DesignerCategory("code")]
+public class CivilStatusAndDateType : EntityBase<CivilStatusAndDateType> {
+    [XmlElement(Order=0)]
+    public CivilStatusType Status { get; set; }
+    [XmlElement(DataType="date", Order=1)]
+    public DateTime ValidAsOf { get; set; }
+    [XmlIgnore]
+    public bool ValidAsOfSpecified { get; set; }
 }
 [XmlType(Namespace="http://www.brirelio.ch/schema/common/20200220/Common")]
 [Serializable]
@@ -455,4 +486,150 @@ public enum QualityLevelType {
     plausibilisation,
     acception,
     commentary,
+}
+
+// The GetResult success contents (staff with their results) and the reduced result types, as in the 20130514
+// schema (021) under the 20200220 namespace: the members AOLOELMV5_1 reads.
+[XmlType("AHV-AVS-PersonsType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSPersonsType : EntityBase<AHVAVSPersonsType> {
+    [XmlElement("Person", Order=0)]
+    public List<AHVAVSPersonType> Person { get; set; }
+}
+[XmlType("AHV-AVS-SummaryType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSSummaryType : EntityBase<AHVAVSSummaryType> {
+    [XmlElement(Order=0)]
+    public uint NumberOfPersonTags { get; set; }
+}
+[XmlType("AHV-AVS-ProofOfInsuranceType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSProofOfInsuranceType : EntityBase<AHVAVSProofOfInsuranceType> {
+}
+[XmlType("AHV-AVS-PersonType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSPersonType : EntityBase<AHVAVSPersonType> {
+    [XmlElement(Order=0)]
+    public SocialInsuranceIdentificationType SocialInsuranceIdentification { get; set; }
+    [XmlElement(Order=1)]
+    public string EmployeeNumber { get; set; }
+    [XmlElement(Order=2)]
+    public string Lastname { get; set; }
+    [XmlElement(Order=3)]
+    public string Firstname { get; set; }
+    [XmlElement(Order=4)]
+    public AHVAVSProofOfInsuranceType ProofOfInsurance { get; set; }
+    [XmlArray(Order=5)]
+    [XmlArrayItem("Notification", IsNullable=false)]
+    public List<NotificationType> Warning { get; set; }
+    [XmlArray(Order=6)]
+    [XmlArrayItem("Notification", IsNullable=false)]
+    public List<NotificationType> Info { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class TaxAtSourcePersonsType : EntityBase<TaxAtSourcePersonsType> {
+    [XmlElement("Person", Order=0)]
+    public List<TaxAtSourcePersonType> Person { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class TaxAtSourceSummaryType : EntityBase<TaxAtSourceSummaryType> {
+    [XmlElement(DataType="nonNegativeInteger", Order=0)]
+    public string NumberOfTaxAtSourceSalaryTags { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class TaxAtSourcePersonType : EntityBase<TaxAtSourcePersonType> {
+    [XmlElement(Order=0)]
+    public SocialInsuranceIdentificationType SocialInsuranceIdentification { get; set; }
+    [XmlElement(Order=1)]
+    public string EmployeeNumber { get; set; }
+    [XmlElement(Order=2)]
+    public string Lastname { get; set; }
+    [XmlElement(Order=3)]
+    public string Firstname { get; set; }
+    [XmlElement(Order=4)]
+    public SexType Sex { get; set; }
+    [XmlIgnore]
+    public bool SexSpecified { get; set; }
+    [XmlElement(DataType="date", Order=5)]
+    public DateTime DateOfBirth { get; set; }
+    [XmlIgnore]
+    public bool DateOfBirthSpecified { get; set; }
+    [XmlElement(Order=6)]
+    public CivilStatusAndDateType CivilStatus { get; set; }
+    [XmlArray(Order=7)]
+    [XmlArrayItem("TaxAtSourceSalary", IsNullable=false)]
+    public List<TaxAtSourceSalaryConsumerType> TaxAtSourceSalaries { get; set; }
+    [XmlArray(Order=8)]
+    [XmlArrayItem("Notification", IsNullable=false)]
+    public List<NotificationType> Warning { get; set; }
+    [XmlArray(Order=9)]
+    [XmlArrayItem("Notification", IsNullable=false)]
+    public List<NotificationType> Info { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class TaxAtSourceSalaryConsumerType : EntityBase<TaxAtSourceSalaryConsumerType> {
+    [XmlElement(Order=0)]
+    public CantonAddressType TaxAtSourceCanton { get; set; }
+    [XmlElement(Order=1)]
+    public int TaxAtSourceMunicipalityID { get; set; }
+    [XmlElement(DataType="gYearMonth", Order=2)]
+    public string CurrentMonth { get; set; }
+    [XmlElement(Order=3)]
+    public EmptyType CurrentConfirmed { get; set; }
+    [XmlElement("Correction", Order=4)]
+    public List<CorrectionResultType> Correction { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class CorrectionResultType : EntityBase<CorrectionResultType> {
+    [XmlElement("AwaitCorrectionFromCompany", typeof(AwaitCorrectionFromCompanyType), Order=0)]
+    [XmlElement("Reversal", typeof(ReversalResultType), Order=0)]
+    public object Item { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class ReversalResultType : EntityBase<ReversalResultType> {
+    [XmlElement(DataType="gYearMonth", Order=0)]
+    public string Month { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class AwaitCorrectionFromCompanyType : EntityBase<AwaitCorrectionFromCompanyType> {
+    [XmlElement(DataType="gYearMonth", Order=0)]
+    public string ValidAsOf { get; set; }
+}
+[XmlType("KTG-AMC-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class KTGAMCReducedSalaryResultType : KTGAMCSalaryResultType {
+}
+[XmlType("BVG-LPP-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class BVGLPPReducedSalaryResultType : BVGLPPSalaryResultType {
+}
+[XmlType("FAK-CAF-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class FAKCAFReducedSalaryResultType : FAKCAFSalaryResultType {
+}
+[XmlType("Statistic-ReducedSalaryResultType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+[DesignerCategory("code")]
+public class StatisticReducedSalaryResultType : StatisticSalaryResultType {
 }

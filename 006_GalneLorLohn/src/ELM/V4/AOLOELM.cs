@@ -1440,20 +1440,20 @@ namespace GalneLor.Lohn.ELM.V4
 
                             if (vJobInstitution != null)
                             {
-                                // The tax branches use a different choice enum. StateSuccess means
-                                // still in processing, StateError is an error, Success is
-                                // finished, and Error is stored as Ignoriert.
+                                // The tax branches use a different choice enum. Processing means
+                                // still in processing, Error is an error, Success is
+                                // finished, and Ignored is stored as Ignoriert.
                                 if (vJobInstitution.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung && (
-                                    vTaxWorkingState.ItemElementName == ItemChoiceType3.StateSuccess || vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError || vTaxWorkingState.ItemElementName == ItemChoiceType3.Success || vTaxWorkingState.ItemElementName == ItemChoiceType3.Error
+                                    vTaxWorkingState.ItemElementName == ItemChoiceType3.Processing || vTaxWorkingState.ItemElementName == ItemChoiceType3.Error || vTaxWorkingState.ItemElementName == ItemChoiceType3.Success || vTaxWorkingState.ItemElementName == ItemChoiceType3.Ignored
                                     ))
                                 {
                                     vJobInstitution.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 
-                                    // StateSuccess on an existing tax office only updates the
+                                    // Processing on an existing tax office only updates the
                                     // query date, just as Processing does for the insurances.
-                                    if (vTaxWorkingState.ItemElementName != ItemChoiceType3.StateSuccess)
+                                    if (vTaxWorkingState.ItemElementName != ItemChoiceType3.Processing)
                                     {
-                                        if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError)
+                                        if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
                                         {
                                             ErrorResponseType vErrorResponse = (ErrorResponseType)vTaxWorkingState.Item;
                                             vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1466,7 +1466,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                 vLastFaultState = vErrorResponse.FaultInformation.FaultState;
                                             }
                                         }
-                                        else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
+                                        else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Ignored)
                                         {
                                             vJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                         }
@@ -1501,7 +1501,7 @@ namespace GalneLor.Lohn.ELM.V4
                                     {
                                         InsertInstitutionMeldung(vJobInstitution, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
-                                    else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError)
+                                    else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
                                     {
                                         InsertInstitutionMeldung(vJobInstitution, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                     }
@@ -1509,7 +1509,7 @@ namespace GalneLor.Lohn.ELM.V4
                             }
                             else
                             {
-                                if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateSuccess || vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError || vTaxWorkingState.ItemElementName == ItemChoiceType3.Success || vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
+                                if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Processing || vTaxWorkingState.ItemElementName == ItemChoiceType3.Error || vTaxWorkingState.ItemElementName == ItemChoiceType3.Success || vTaxWorkingState.ItemElementName == ItemChoiceType3.Ignored)
                                 {
                                     AMAMOLOTransmitterJobInstitution vTransmitterJobInstitution = new AMAMOLOTransmitterJobInstitution();
                                     vTransmitterJobInstitution.AMAKJJahr = pTransmitterJobKopf.AMAKJJahr;
@@ -1518,18 +1518,18 @@ namespace GalneLor.Lohn.ELM.V4
                                     vTransmitterJobInstitution.AMATIKanton = Enum.GetName(typeof(CantonAndEXType), vTaxWorkingState.canton);
                                     vTransmitterJobInstitution.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 
-                                    // For a new tax office, Error is stored as Ignoriert and
-                                    // StateSuccess as InVerarbeitung, in line with the update
+                                    // For a new tax office, Ignored is stored as Ignoriert and
+                                    // Processing as InVerarbeitung, in line with the update
                                     // branch above.
-                                    if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
+                                    if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Ignored)
                                     {
                                         vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Ignoriert;
                                     }
-                                    else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateSuccess)
+                                    else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Processing)
                                     {
                                         vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
                                     }
-                                    else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError)
+                                    else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
                                     {
                                         ErrorResponseType vErrorResponse = (ErrorResponseType)vTaxWorkingState.Item;
                                         vTransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1569,7 +1569,7 @@ namespace GalneLor.Lohn.ELM.V4
                                         {
                                             InsertInstitutionMeldung(vJobInstitutionNeu, vLastResponseState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                         }
-                                        else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.StateError)
+                                        else if (vTaxWorkingState.ItemElementName == ItemChoiceType3.Error)
                                         {
                                             InsertInstitutionMeldung(vJobInstitutionNeu, vLastFaultState, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.DeklareSalaryAntwort);
                                         }
@@ -1985,13 +1985,13 @@ namespace GalneLor.Lohn.ELM.V4
                         }
 
                         // The choice element decides the result status. NotSupported,
-                        // ResponseState, Processing, Error and Success each map to their own
+                        // CompletionReleaseIsMissing, Processing, Error and Success each map to their own
                         // status value.
                         if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.NotSupported)
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
-                        else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.ResponseState)
+                        else if (vAHVAVSSalaryResultType.ItemElementName == ItemChoiceType4.CompletionReleaseIsMissing)
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
@@ -2051,7 +2051,7 @@ namespace GalneLor.Lohn.ELM.V4
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
-                        else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.ResponseState)
+                        else if (vUVGLAASalaryResultType.ItemElementName == ItemChoiceType5.CompletionReleaseIsMissing)
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
@@ -2103,7 +2103,7 @@ namespace GalneLor.Lohn.ELM.V4
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
-                        else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.ResponseState)
+                        else if (vUVGZLAACSalaryResultType.ItemElementName == ItemChoiceType6.CompletionReleaseIsMissing)
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
@@ -2155,7 +2155,7 @@ namespace GalneLor.Lohn.ELM.V4
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
-                        else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.ResponseState)
+                        else if (vKTGAMCSalaryResultType.ItemElementName == ItemChoiceType7.CompletionReleaseIsMissing)
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
@@ -2224,7 +2224,7 @@ namespace GalneLor.Lohn.ELM.V4
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.NotSupported;
                         }
-                        else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.ResponseState)
+                        else if (vFAKCAFSalaryResultType.ItemElementName == ItemChoiceType8.CompletionReleaseIsMissing)
                         {
                             pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten;
                         }
@@ -2541,7 +2541,7 @@ namespace GalneLor.Lohn.ELM.V4
                                             // Every person row starts as "answer received, still
                                             // to be processed". Only the check further down can
                                             // move it to completed.
-                                            mResultPers.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOElmQSTResultStatus.AntwortErhaltenNochBearbeiten;
+                                            mResultPers.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.NichtErledigt;
                                             mResultPers.AMATRPXMLEmployeeNumber = vTaxAtSourcePersonType.EmployeeNumber;
 
                                             // An empty insurance identification marks the number
@@ -2587,7 +2587,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                 // A civil status counts as allowed for tariff use
                                                 // whenever it is present. Its content is not
                                                 // evaluated beyond the optional valid-from date.
-                                                mResultPers.AMATRPZivilstand = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOElmZivilstand.TarifAnwendungErlaubt;
+                                                mResultPers.AMATRPZivilstand = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumZivilstand.wieAHV;
 
                                                 if (vTaxAtSourcePersonType.CivilStatus.ValidAsOfSpecified)
                                                 {
@@ -2648,7 +2648,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                         // person has no warnings at all.
                                                         if (vTaxAtSourcePersonType.Warning == null || vTaxAtSourcePersonType.Warning.Count() == 0)
                                                         {
-                                                            mResultPersKanton.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOElmQSTResultStatus.ErledigtAbrechnungAbgeschlossen;
+                                                            mResultPersKanton.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.AutoErledigt;
                                                         }
                                                     }
 
@@ -2684,7 +2684,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                             // correction give two rows, with counts 2 and 1.
                                                             AMAMOLOTransmitterJobInstQSTResultPers mResultPersKantonKorrektur = mResultPersKanton.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
                                                             mResultPersKantonKorrektur.AMATRPAnzahlKorrekturen = vListReversalResultType.Count;
-                                                            mResultPersKantonKorrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOElmQSTResultPersKorrektur.TypReversalResult;
+                                                            mResultPersKantonKorrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitStorno;
                                                             vListInsert.Add(mResultPersKantonKorrektur);
                                                             mResultPersKantonKorrektur = null;
 
@@ -2694,7 +2694,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                         {
                                                             AMAMOLOTransmitterJobInstQSTResultPers mResultPersKantonKorrektur = mResultPersKanton.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
                                                             mResultPersKantonKorrektur.AMATRPAnzahlKorrekturen = vListAwaitCorrectionFromCompanyType.Count;
-                                                            mResultPersKantonKorrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOElmQSTResultPersKorrektur.TypAwaitCorrectionFromCompany;
+                                                            mResultPersKantonKorrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitTarifmitteilung;
                                                             vListInsert.Add(mResultPersKantonKorrektur);
                                                             mResultPersKantonKorrektur = null;
                                                         }

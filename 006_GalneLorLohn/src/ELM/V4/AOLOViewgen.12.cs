@@ -467,7 +467,7 @@ namespace GalneLor.Lohn.ELM.V4
 								}
 								else if( pListEMAQST != null && 
 									pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr	 && 
-									                   w.AMAMQSTNewKantonCD == _itemQSTKanton.QSTKantonCD ).FirstOrDefault() != null )
+									                   w.QSTKantonCD == _itemQSTKanton.QSTKantonCD ).FirstOrDefault() != null )
 								{
 									//
 									// ---------------------------------------------------------------------------
@@ -1884,12 +1884,12 @@ namespace GalneLor.Lohn.ELM.V4
 											itemQSTHistrory2.LastTax = Decimal.Parse( AOUTools.GetNullString() );
 											// The last rate comes from the newest run in the range
 											// whose settlement method is not 10. If there is none,
-											// it falls back to a run with a special setting
-											// greater than 0.
+											// it falls back to a run with a withholding-tax
+											// record.
 											AMAMOLOLohndatenMitarbeiter _lohndatenHolen = listAMAMOLOLohndatenMitarbeiter.Where( w => w.AMAAPPeriodeID >= _periodeRekapVon && w.AMAAPPeriodeID <= _periodeRekapBis && w.MitarbeiterQST.AMAMQSTAbrechnungsverfahren != 10 ).LastOrDefault();
 											if( _lohndatenHolen == null )
 											{
-												_lohndatenHolen = listAMAMOLOLohndatenMitarbeiter.Where( w => w.AMAAPPeriodeID >= _periodeRekapVon && w.AMAAPPeriodeID <= _periodeRekapBis && w.AMAMIMitarbeiterQSTSonderideal > 0 ).LastOrDefault();
+												_lohndatenHolen = listAMAMOLOLohndatenMitarbeiter.Where( w => w.AMAAPPeriodeID >= _periodeRekapVon && w.AMAAPPeriodeID <= _periodeRekapBis && w.AMAMQQSTID > 0 ).LastOrDefault();
 											}
 
 											if( _lohndatenHolen != null )

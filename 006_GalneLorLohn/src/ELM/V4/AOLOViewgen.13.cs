@@ -41,21 +41,21 @@ namespace GalneLor.Lohn.ELM.V4
                         // When the type is the same, only the field that belongs to that type is
                         // compared. Values in the other two fields are ignored, so stale leftovers
                         // there never show up as a change.
-                        if (pQSTKategrieGeaendert.QSTKategorieALT.QSTCodeKategorieTyp == (int)AAEnumGlobalELMQSTCodeKategorieTyp.Type1)
+                        if (pQSTKategrieGeaendert.QSTKategorieALT.QSTCodeKategorieTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTCodeKategorieTypKorrektur.QSTCodeAutomatisch)
                         {
                             if (pQSTKategrieGeaendert.QSTKategorieALT.QSTCode != pQSTKategrieGeaendert.QSTKategorieNEU.QSTCode)
                             {
                                 bRetGeaendert = true;
                             }
                         }
-                        else if (pQSTKategrieGeaendert.QSTKategorieALT.QSTCodeKategorieTyp == (int)AAEnumGlobalELMQSTCodeKategorieTyp.Type2)
+                        else if (pQSTKategrieGeaendert.QSTKategorieALT.QSTCodeKategorieTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTCodeKategorieTypKorrektur.QSTVordefinierteKategorie)
                         {
                             if (pQSTKategrieGeaendert.QSTKategorieALT.QSTVordefinierteKategorie != pQSTKategrieGeaendert.QSTKategorieNEU.QSTVordefinierteKategorie)
                             {
                                 bRetGeaendert = true;
                             }
                         }
-                        else if (pQSTKategrieGeaendert.QSTKategorieALT.QSTCodeKategorieTyp == (int)AAEnumGlobalELMQSTCodeKategorieTyp.Type3)
+                        else if (pQSTKategrieGeaendert.QSTKategorieALT.QSTCodeKategorieTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTCodeKategorieTypKorrektur.QSTOffeneKategorie)
                         {
                             if (pQSTKategrieGeaendert.QSTKategorieALT.QSTOffeneKategorie != pQSTKategrieGeaendert.QSTKategorieNEU.QSTOffeneKategorie)
                             {
@@ -117,15 +117,15 @@ namespace GalneLor.Lohn.ELM.V4
                                         };
                                         // A reason value not covered below leaves Reason at its
                                         // enum default, and the record is still returned.
-                                        if (objEMQSTMitarbeiterQSTEintritt.MitarbeiterQST.AMAMQSTEintrittsGrund == (int)AAEnumGlobalQSTEintrittsGrund.NeuerMitarbeiter)
+                                        if (objEMQSTMitarbeiterQSTEintritt.MitarbeiterQST.AMAMQSTEintrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund.EintrittUnternehmen)
                                         {
                                             objRetDeclarationCategoryDetailEntryType.Reason = DeclarationCategoryReasonEntryType.entryCompany;
                                         }
-                                        else if (objEMQSTMitarbeiterQSTEintritt.MitarbeiterQST.AMAMQSTEintrittsGrund == (int)AAEnumGlobalQSTEintrittsGrund.AndereEintrittGrund)
+                                        else if (objEMQSTMitarbeiterQSTEintritt.MitarbeiterQST.AMAMQSTEintrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund.Andere)
                                         {
                                             objRetDeclarationCategoryDetailEntryType.Reason = DeclarationCategoryReasonEntryType.others;
                                         }
-                                        else if (objEMQSTMitarbeiterQSTEintritt.MitarbeiterQST.AMAMQSTEintrittsGrund == (int)AAEnumGlobalQSTEintrittsGrund.WohnsitznahmeInKanton)
+                                        else if (objEMQSTMitarbeiterQSTEintritt.MitarbeiterQST.AMAMQSTEintrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund.Kantonswechsel)
                                         {
                                             objRetDeclarationCategoryDetailEntryType.Reason = DeclarationCategoryReasonEntryType.cantonChange;
                                         }
@@ -185,27 +185,27 @@ namespace GalneLor.Lohn.ELM.V4
                                         };
                                         // An unmapped withdrawal reason leaves Reason at its enum
                                         // default.
-                                        if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AAEnumGlobalQSTAustrittsGrund.MitarbeiterKuendigung)
+                                        if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.AustrittUnternehmen)
                                         {
                                             objRetDeclarationCategoryDetailWithdrawalType.Reason = DeclarationCategoryReasonWithdrawalType.withdrawalCompany;
                                         }
-                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AAEnumGlobalQSTAustrittsGrund.Einbuergerung)
+                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.Einbuergerung)
                                         {
                                             objRetDeclarationCategoryDetailWithdrawalType.Reason = DeclarationCategoryReasonWithdrawalType.naturalization;
                                         }
-                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AAEnumGlobalQSTAustrittsGrund.AufenthalterMitC)
+                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.NiederlassungC)
                                         {
                                             objRetDeclarationCategoryDetailWithdrawalType.Reason = DeclarationCategoryReasonWithdrawalType.settledC;
                                         }
-                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AAEnumGlobalQSTAustrittsGrund.AufenthaniM)
+                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.TemporaereAnstellung)
                                         {
                                             objRetDeclarationCategoryDetailWithdrawalType.Reason = DeclarationCategoryReasonWithdrawalType.temporary;
                                         }
-                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AAEnumGlobalQSTAustrittsGrund.AndereAustrittGrund)
+                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.Andere)
                                         {
                                             objRetDeclarationCategoryDetailWithdrawalType.Reason = DeclarationCategoryReasonWithdrawalType.others;
                                         }
-                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AAEnumGlobalQSTAustrittsGrund.NeuerKanton)
+                                        else if (objEMQSTMitarbeiterQSTAustritt.MitarbeiterQST.AMAMQSTAustrittsGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.Kantonswechsel)
                                         {
                                             objRetDeclarationCategoryDetailWithdrawalType.Reason = DeclarationCategoryReasonWithdrawalType.cantonChange;
                                         }
@@ -368,7 +368,7 @@ namespace GalneLor.Lohn.ELM.V4
                     // Only details of the monthly-declaration type are used, and the entry part
                     // selects the Pflicht category. Details of other types are ignored in all
                     // three parts.
-                    List<AMAMOLOQSTKorrekturDetail> listKorrekturMutationEntry = new List<AMAMOLOQSTKorrekturDetail>(pListKorrekturDetail.Where(w => w.AMAQKDMutationsTyp == (int)AAEnumGlobalQSTKorrekturDetailTyp.MonatsmeldungSchluessel && w.AMAQKDDeklarationsKategorie == (int)AAEnumGlobalQSTKorrekturDetailKategorie.Pflicht));
+                    List<AMAMOLOQSTKorrekturDetail> listKorrekturMutationEntry = new List<AMAMOLOQSTKorrekturDetail>(pListKorrekturDetail.Where(w => w.AMAQKDMutationsTyp == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur && w.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt));
                     if (listKorrekturMutationEntry != null && listKorrekturMutationEntry.Count > 0)
                     {
                         // A single entry object is shared across all matching details. Each detail
@@ -381,23 +381,23 @@ namespace GalneLor.Lohn.ELM.V4
                             objRetEntry.ValidAsOf = objKorrekturDetailEntry.AMAQKDGueltigAb.GetValueOrDefault();
                             // The correction reason is compared against the entry-reason enum. The
                             // stored value must therefore use the same numbering as
-                            // AAEnumGlobalQSTEintrittsGrund.
-                            if (objKorrekturDetailEntry.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTEintrittsGrund.NeuerMitarbeiter)
+                            // AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund.
+                            if (objKorrekturDetailEntry.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund.EintrittUnternehmen)
                             {
                                 objRetEntry.Reason = DeclarationCategoryReasonEntryType.entryCompany;
                             }
-                            else if (objKorrekturDetailEntry.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTEintrittsGrund.AndereEintrittGrund)
+                            else if (objKorrekturDetailEntry.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund.Andere)
                             {
                                 objRetEntry.Reason = DeclarationCategoryReasonEntryType.others;
                             }
-                            else if (objKorrekturDetailEntry.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTEintrittsGrund.WohnsitznahmeInKanton)
+                            else if (objKorrekturDetailEntry.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund.Kantonswechsel)
                             {
                                 objRetEntry.Reason = DeclarationCategoryReasonEntryType.cantonChange;
                             }
                         }
                         objRetCategory.Entry = objRetEntry;
                     }
-                    List<AMAMOLOQSTKorrekturDetail> listKorrekturEntryWithdrawal = new List<AMAMOLOQSTKorrekturDetail>(pListKorrekturDetail.Where(w => w.AMAQKDMutationsTyp == (int)AAEnumGlobalQSTKorrekturDetailTyp.MonatsmeldungSchluessel && w.AMAQKDDeklarationsKategorie == (int)AAEnumGlobalQSTKorrekturDetailKategorie.Austritt));
+                    List<AMAMOLOQSTKorrekturDetail> listKorrekturEntryWithdrawal = new List<AMAMOLOQSTKorrekturDetail>(pListKorrekturDetail.Where(w => w.AMAQKDMutationsTyp == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur && w.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt));
                     if (listKorrekturEntryWithdrawal != null && listKorrekturEntryWithdrawal.Count > 0)
                     {
                         // Like the entry, a single withdrawal object is shared. The date comes
@@ -409,34 +409,34 @@ namespace GalneLor.Lohn.ELM.V4
                             objRetWithdrawal.ValidAsOf = objKorrekturDetailWithdrawal.AMAQKDGueltigAb.GetValueOrDefault();
                             // The correction reason here is read against the withdrawal-reason
                             // enum, which is the same field interpreted by category.
-                            if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTAustrittsGrund.MitarbeiterKuendigung)
+                            if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.AustrittUnternehmen)
                             {
                                 objRetWithdrawal.Reason = DeclarationCategoryReasonWithdrawalType.withdrawalCompany;
                             }
-                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTAustrittsGrund.Einbuergerung)
+                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.Einbuergerung)
                             {
                                 objRetWithdrawal.Reason = DeclarationCategoryReasonWithdrawalType.naturalization;
                             }
-                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTAustrittsGrund.AufenthalterMitC)
+                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.NiederlassungC)
                             {
                                 objRetWithdrawal.Reason = DeclarationCategoryReasonWithdrawalType.settledC;
                             }
-                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTAustrittsGrund.AufenthaniM)
+                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.TemporaereAnstellung)
                             {
                                 objRetWithdrawal.Reason = DeclarationCategoryReasonWithdrawalType.temporary;
                             }
-                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTAustrittsGrund.AndereAustrittGrund)
+                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.Andere)
                             {
                                 objRetWithdrawal.Reason = DeclarationCategoryReasonWithdrawalType.others;
                             }
-                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTAustrittsGrund.NeuerKanton)
+                            else if (objKorrekturDetailWithdrawal.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.Kantonswechsel)
                             {
                                 objRetWithdrawal.Reason = DeclarationCategoryReasonWithdrawalType.cantonChange;
                             }
                         }
                         objRetCategory.Withdrawal = objRetWithdrawal;
                     }
-                    List<AMAMOLOQSTKorrekturDetail> listKorrekturMutationMutation = new List<AMAMOLOQSTKorrekturDetail>(pListKorrekturDetail.Where(w => w.AMAQKDMutationsTyp == (int)AAEnumGlobalQSTKorrekturDetailTyp.MonatsmeldungSchluessel && w.AMAQKDDeklarationsKategorie == (int)AAEnumGlobalQSTKorrekturDetailKategorie.Mutation));
+                    List<AMAMOLOQSTKorrekturDetail> listKorrekturMutationMutation = new List<AMAMOLOQSTKorrekturDetail>(pListKorrekturDetail.Where(w => w.AMAQKDMutationsTyp == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur && w.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation));
                     if (listKorrekturMutationMutation != null && listKorrekturMutationMutation.Count > 0)
                     {
                         // Each mutation detail yields its own record, in list order, so duplicates
@@ -451,39 +451,39 @@ namespace GalneLor.Lohn.ELM.V4
                             // These are separate ifs rather than else-if. If the reason matches
                             // none of them, Reason stays at its enum default and the record is
                             // still added.
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.Zivilstand)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Zivilstand)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.civilstate;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.ArbeitPartner)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.ArbeitPartner)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.partnerWork;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.ArbeitPartnerIT)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.ArbeitPartnerItalien)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.partnerWorkIT;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.Nebenerwerb)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Nebenerwerb)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.sideline;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.Wohnsitz)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Wohnadresse)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.residence;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.KinderAbzug)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Kinderabzug)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.childrenDeduction;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.Kirchensteuer)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Kirchensteuer)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.churchTax;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.Beschaeftigungsgrad)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Beschaeftigungsgrad)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.activityRate;
                             }
-                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AAEnumGlobalQSTKorrekturDetailMutationKorrekturGrund.Andere)
+                            if (objKorrekturDetailMutation.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Andere)
                             {
                                 objRetMutation.Reason = DeclarationCategoryReasonMutationType.others;
                             }

@@ -436,7 +436,7 @@ namespace GalneLor.Lohn.ELM.V5_1
             EinAustrittID = 0;
         }
 
-        public Lohn.Version_4.FAKCAFSalaryType FAKSalary { get; set; }
+        public Lohn.Version_5_1.FAKCAFSalaryType FAKSalary { get; set; }
 
         public int EinAustrittID { get; set; }
     }

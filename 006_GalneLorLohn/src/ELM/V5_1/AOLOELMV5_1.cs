@@ -1224,17 +1224,17 @@ namespace GalneLor.Lohn.ELM.V5_1
 							{
 								//nur wenn ein Finaler-Status da ist.
 								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
-									&& (item.ItemElementName == ItemChoiceType9.SuccessResponse
-									|| item.ItemElementName == ItemChoiceType9.ErrorResponse
-									|| item.ItemElementName == ItemChoiceType9.AttachmentRequest
-									|| item.ItemElementName == ItemChoiceType9.ProcessingResponse))
+									&& (item.ItemElementName == ItemChoiceType9.Success
+									|| item.ItemElementName == ItemChoiceType9.Error
+									|| item.ItemElementName == ItemChoiceType9.Ignored
+									|| item.ItemElementName == ItemChoiceType9.Processing))
 								{
 									tIns.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 									//prüfen ob ProcessingResponse
-									if (item.ItemElementName != ItemChoiceType9.ProcessingResponse)
+									if (item.ItemElementName != ItemChoiceType9.Processing)
 									{
 										//ErrorResponse
-										if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+										if (item.ItemElementName == ItemChoiceType9.Error)
 										{
 											ErrorResponseType errResponse = (ErrorResponseType)item.Item;
 											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1246,11 +1246,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 												fault = errResponse.FaultInformation.FaultState;
 											}
 										}
-										else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
+										else if (item.ItemElementName == ItemChoiceType9.Ignored)
 										{
 											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 										}
-										else if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+										else if (item.ItemElementName == ItemChoiceType9.Success)
 										{
 											SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 											tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1284,14 +1284,14 @@ namespace GalneLor.Lohn.ELM.V5_1
 									pContextMandantLohn.SaveChanges();
 
 									//nur diese Statusmeldungen weitergeben
-									if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+									if (item.ItemElementName == ItemChoiceType9.Success)
 									{
 										// Messages are written only after SaveChanges, and only
 										// for success and error replies. Attachment and processing
 										// replies store no messages.
 										InsertInstitutionMeldung(tIns, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
-									else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+									else if (item.ItemElementName == ItemChoiceType9.Error)
 									{
 										InsertInstitutionMeldung(tIns, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
@@ -1299,10 +1299,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 							}
 							else
 							{
-								if (item.ItemElementName == ItemChoiceType9.SuccessResponse
-									|| item.ItemElementName == ItemChoiceType9.ErrorResponse
-									|| item.ItemElementName == ItemChoiceType9.AttachmentRequest
-									|| item.ItemElementName == ItemChoiceType9.ProcessingResponse)
+								if (item.ItemElementName == ItemChoiceType9.Success
+									|| item.ItemElementName == ItemChoiceType9.Error
+									|| item.ItemElementName == ItemChoiceType9.Ignored
+									|| item.ItemElementName == ItemChoiceType9.Processing)
 								{
 									// If no row exists yet, any of the four states creates one,
 									// even a ProcessingResponse. Later polls then find it and take
@@ -1330,15 +1330,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 										}
 									}
 									tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
-									if (item.ItemElementName == ItemChoiceType9.ProcessingResponse)
+									if (item.ItemElementName == ItemChoiceType9.Processing)
 									{
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 									}
-									else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
+									else if (item.ItemElementName == ItemChoiceType9.Ignored)
 									{
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
-									else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+									else if (item.ItemElementName == ItemChoiceType9.Error)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)item.Item;
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1350,7 +1350,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 											fault = errResponse.FaultInformation.FaultState;
 										}
 									}
-									else if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+									else if (item.ItemElementName == ItemChoiceType9.Success)
 									{
 										SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 										tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1382,11 +1382,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 									if (tTemp != null)
 									{
 										//nur diese Statusmeldungen weitergeben
-										if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+										if (item.ItemElementName == ItemChoiceType9.Success)
 										{
 											InsertInstitutionMeldung(tTemp, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 										}
-										else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+										else if (item.ItemElementName == ItemChoiceType9.Error)
 										{
 											InsertInstitutionMeldung(tTemp, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 										}
@@ -1438,17 +1438,17 @@ namespace GalneLor.Lohn.ELM.V5_1
 							{
 								//nur wenn ein Finaler-Status da ist.
 								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
-									&& (item.ItemElementName == ItemChoiceType10.SuccessResponse
-									|| item.ItemElementName == ItemChoiceType10.ErrorResponse
-									|| item.ItemElementName == ItemChoiceType10.AttachmentRequest
-									|| item.ItemElementName == ItemChoiceType10.ProcessingResponse))
+									&& (item.ItemElementName == ItemChoiceType10.Success
+									|| item.ItemElementName == ItemChoiceType10.Error
+									|| item.ItemElementName == ItemChoiceType10.Ignored
+									|| item.ItemElementName == ItemChoiceType10.Processing))
 								{
 									tIns.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 									//prüfen ob ProcessingResponse
-									if (item.ItemElementName != ItemChoiceType10.ProcessingResponse)
+									if (item.ItemElementName != ItemChoiceType10.Processing)
 									{
 										//ErrorResponse
-										if (item.ItemElementName == ItemChoiceType10.ErrorResponse)
+										if (item.ItemElementName == ItemChoiceType10.Error)
 										{
 											ErrorResponseType errResponse = (ErrorResponseType)item.Item;
 											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1460,11 +1460,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 												fault = errResponse.FaultInformation.FaultState;
 											}
 										}
-										else if (item.ItemElementName == ItemChoiceType10.AttachmentRequest)
+										else if (item.ItemElementName == ItemChoiceType10.Ignored)
 										{
 											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 										}
-										else if (item.ItemElementName == ItemChoiceType10.SuccessResponse)
+										else if (item.ItemElementName == ItemChoiceType10.Success)
 										{
 											TaxStateSuccessType succResponse = (TaxStateSuccessType)item.Item;
 											tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1487,11 +1487,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 									pContextMandantLohn.SaveChanges();
 
 									//nur diese Statusmeldungen weitergeben
-									if (item.ItemElementName == ItemChoiceType10.SuccessResponse)
+									if (item.ItemElementName == ItemChoiceType10.Success)
 									{
 										InsertInstitutionMeldung(tIns, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
-									else if (item.ItemElementName == ItemChoiceType10.ErrorResponse)
+									else if (item.ItemElementName == ItemChoiceType10.Error)
 									{
 										InsertInstitutionMeldung(tIns, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
@@ -1499,10 +1499,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 							}
 							else
 							{
-								if (item.ItemElementName == ItemChoiceType10.SuccessResponse
-									|| item.ItemElementName == ItemChoiceType10.ErrorResponse
-									|| item.ItemElementName == ItemChoiceType10.AttachmentRequest
-									|| item.ItemElementName == ItemChoiceType10.ProcessingResponse)
+								if (item.ItemElementName == ItemChoiceType10.Success
+									|| item.ItemElementName == ItemChoiceType10.Error
+									|| item.ItemElementName == ItemChoiceType10.Ignored
+									|| item.ItemElementName == ItemChoiceType10.Processing)
 								{
 									AMAMOLOTransmitterJobInstitution tInsNeu = new AMAMOLOTransmitterJobInstitution();
 									tInsNeu.AMAKJJahr = pTransmitterJobKopf.AMAKJJahr;
@@ -1512,15 +1512,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 									tInsNeu.AMATIVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Kantonssteueramt;
 									tInsNeu.AMATIKanton = Enum.GetName(typeof(CantonAndEXType), item.canton);
 									tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
-									if (item.ItemElementName == ItemChoiceType10.ProcessingResponse)
+									if (item.ItemElementName == ItemChoiceType10.Processing)
 									{
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 									}
-									else if (item.ItemElementName == ItemChoiceType10.AttachmentRequest)
+									else if (item.ItemElementName == ItemChoiceType10.Ignored)
 									{
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
-									else if (item.ItemElementName == ItemChoiceType10.ErrorResponse)
+									else if (item.ItemElementName == ItemChoiceType10.Error)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)item.Item;
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1532,7 +1532,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 											fault = errResponse.FaultInformation.FaultState;
 										}
 									}
-									else if (item.ItemElementName == ItemChoiceType10.SuccessResponse)
+									else if (item.ItemElementName == ItemChoiceType10.Success)
 									{
 										TaxStateSuccessType succResponse = (TaxStateSuccessType)item.Item;
 										tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1553,11 +1553,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 									if (tTemp != null)
 									{
 										//nur diese Statusmeldungen weitergeben
-										if (item.ItemElementName == ItemChoiceType10.SuccessResponse)
+										if (item.ItemElementName == ItemChoiceType10.Success)
 										{
 											InsertInstitutionMeldung(tTemp, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 										}
-										else if (item.ItemElementName == ItemChoiceType10.ErrorResponse)
+										else if (item.ItemElementName == ItemChoiceType10.Error)
 										{
 											InsertInstitutionMeldung(tTemp, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 										}
@@ -1607,17 +1607,17 @@ namespace GalneLor.Lohn.ELM.V5_1
 						{
 							//nur wenn ein Finaler-Status da ist.
 							if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
-								&& (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse
-								|| multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse
-								|| multiWorkingState.ItemElementName == ItemChoiceType9.AttachmentRequest
-								|| multiWorkingState.ItemElementName == ItemChoiceType9.ProcessingResponse))
+								&& (multiWorkingState.ItemElementName == ItemChoiceType9.Success
+								|| multiWorkingState.ItemElementName == ItemChoiceType9.Error
+								|| multiWorkingState.ItemElementName == ItemChoiceType9.Ignored
+								|| multiWorkingState.ItemElementName == ItemChoiceType9.Processing))
 							{
 								tIns.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 								//prüfen ob ProcessingResponse
-								if (multiWorkingState.ItemElementName != ItemChoiceType9.ProcessingResponse)
+								if (multiWorkingState.ItemElementName != ItemChoiceType9.Processing)
 								{
 									//ErrorResponse
-									if (multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse)
+									if (multiWorkingState.ItemElementName == ItemChoiceType9.Error)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)multiWorkingState.Item;
 										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1629,11 +1629,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 											fault = errResponse.FaultInformation.FaultState;
 										}
 									}
-									else if (multiWorkingState.ItemElementName == ItemChoiceType9.AttachmentRequest)
+									else if (multiWorkingState.ItemElementName == ItemChoiceType9.Ignored)
 									{
 										tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
-									else if (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse)
+									else if (multiWorkingState.ItemElementName == ItemChoiceType9.Success)
 									{
 										SuccessResponseType succResponse = (SuccessResponseType)multiWorkingState.Item;
 										tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1660,11 +1660,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 								pContextMandantLohn.SaveChanges();
 
 								//nur diese Statusmeldungen weitergeben
-								if (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse)
+								if (multiWorkingState.ItemElementName == ItemChoiceType9.Success)
 								{
 									InsertInstitutionMeldung(tIns, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 								}
-								else if (multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse)
+								else if (multiWorkingState.ItemElementName == ItemChoiceType9.Error)
 								{
 									InsertInstitutionMeldung(tIns, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 								}
@@ -1672,10 +1672,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 						}//es ist noch keine Statistik Institution vorhanden.
 						else
 						{
-							if (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse
-								|| multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse
-								|| multiWorkingState.ItemElementName == ItemChoiceType9.AttachmentRequest
-								|| multiWorkingState.ItemElementName == ItemChoiceType9.ProcessingResponse)
+							if (multiWorkingState.ItemElementName == ItemChoiceType9.Success
+								|| multiWorkingState.ItemElementName == ItemChoiceType9.Error
+								|| multiWorkingState.ItemElementName == ItemChoiceType9.Ignored
+								|| multiWorkingState.ItemElementName == ItemChoiceType9.Processing)
 							{
 								AMAMOLOTransmitterJobInstitution tInsNeu = new AMAMOLOTransmitterJobInstitution();
 								tInsNeu.AMAKJJahr = pTransmitterJobKopf.AMAKJJahr;
@@ -1685,15 +1685,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 								tInsNeu.AMAVEVersicherungID = null;
 								tInsNeu.AMATIVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.BundesamtStatistik;
 								tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
-								if (multiWorkingState.ItemElementName == ItemChoiceType9.ProcessingResponse)
+								if (multiWorkingState.ItemElementName == ItemChoiceType9.Processing)
 								{
 									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 								}
-								else if (multiWorkingState.ItemElementName == ItemChoiceType9.AttachmentRequest)
+								else if (multiWorkingState.ItemElementName == ItemChoiceType9.Ignored)
 								{
 									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 								}
-								else if (multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse)
+								else if (multiWorkingState.ItemElementName == ItemChoiceType9.Error)
 								{
 									ErrorResponseType errResponse = (ErrorResponseType)multiWorkingState.Item;
 									tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1705,7 +1705,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 										fault = errResponse.FaultInformation.FaultState;
 									}
 								}
-								else if (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse)
+								else if (multiWorkingState.ItemElementName == ItemChoiceType9.Success)
 								{
 									SuccessResponseType succResponse = (SuccessResponseType)multiWorkingState.Item;
 									tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1735,11 +1735,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 								if (tTemp != null)
 								{
 									//nur diese Statusmeldungen weitergeben
-									if (multiWorkingState.ItemElementName == ItemChoiceType9.SuccessResponse)
+									if (multiWorkingState.ItemElementName == ItemChoiceType9.Success)
 									{
 										InsertInstitutionMeldung(tTemp, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
-									else if (multiWorkingState.ItemElementName == ItemChoiceType9.ErrorResponse)
+									else if (multiWorkingState.ItemElementName == ItemChoiceType9.Error)
 									{
 										InsertInstitutionMeldung(tTemp, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
@@ -1789,17 +1789,17 @@ namespace GalneLor.Lohn.ELM.V5_1
 							{
 								//nur wenn ein Finaler-Status da ist.
 								if (tIns.AMATIGetStatusVerarbeitungsStatus == (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung
-									&& (item.ItemElementName == ItemChoiceType9.SuccessResponse
-									|| item.ItemElementName == ItemChoiceType9.ErrorResponse
-									|| item.ItemElementName == ItemChoiceType9.AttachmentRequest
-									|| item.ItemElementName == ItemChoiceType9.ProcessingResponse))
+									&& (item.ItemElementName == ItemChoiceType9.Success
+									|| item.ItemElementName == ItemChoiceType9.Error
+									|| item.ItemElementName == ItemChoiceType9.Ignored
+									|| item.ItemElementName == ItemChoiceType9.Processing))
 								{
 									tIns.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
 									//prüfen ob ProcessingResponse
-									if (item.ItemElementName != ItemChoiceType9.ProcessingResponse)
+									if (item.ItemElementName != ItemChoiceType9.Processing)
 									{
 										//ErrorResponse
-										if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+										if (item.ItemElementName == ItemChoiceType9.Error)
 										{
 											ErrorResponseType errResponse = (ErrorResponseType)item.Item;
 											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1811,11 +1811,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 												fault = errResponse.FaultInformation.FaultState;
 											}
 										}
-										else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
+										else if (item.ItemElementName == ItemChoiceType9.Ignored)
 										{
 											tIns.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 										}
-										else if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+										else if (item.ItemElementName == ItemChoiceType9.Success)
 										{
 											SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 											tIns.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1842,11 +1842,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 									pContextMandantLohn.SaveChanges();
 
 									//nur diese Statusmeldungen weitergeben
-									if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+									if (item.ItemElementName == ItemChoiceType9.Success)
 									{
 										InsertInstitutionMeldung(tIns, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
-									else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+									else if (item.ItemElementName == ItemChoiceType9.Error)
 									{
 										InsertInstitutionMeldung(tIns, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 									}
@@ -1854,10 +1854,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 							}
 							else
 							{
-								if (item.ItemElementName == ItemChoiceType9.SuccessResponse
-									|| item.ItemElementName == ItemChoiceType9.ErrorResponse
-									|| item.ItemElementName == ItemChoiceType9.AttachmentRequest
-									|| item.ItemElementName == ItemChoiceType9.ProcessingResponse)
+								if (item.ItemElementName == ItemChoiceType9.Success
+									|| item.ItemElementName == ItemChoiceType9.Error
+									|| item.ItemElementName == ItemChoiceType9.Ignored
+									|| item.ItemElementName == ItemChoiceType9.Processing)
 								{
 									AMAMOLOTransmitterJobInstitution tInsNeu = new AMAMOLOTransmitterJobInstitution();
 									tInsNeu.AMAKJJahr = pTransmitterJobKopf.AMAKJJahr;
@@ -1865,15 +1865,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 									tInsNeu.AMATIVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.QuellenSteuerKanton;
 									tInsNeu.AMATIKanton = institutionKanton;
 									tInsNeu.AMATILetzteStatusAbfrageDatum = pVerarbeitungsDatum;
-									if (item.ItemElementName == ItemChoiceType9.ProcessingResponse)
+									if (item.ItemElementName == ItemChoiceType9.Processing)
 									{
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung;
 									}
-									else if (item.ItemElementName == ItemChoiceType9.AttachmentRequest)
+									else if (item.ItemElementName == ItemChoiceType9.Ignored)
 									{
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.AnforderungAnhaenge;
 									}
-									else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+									else if (item.ItemElementName == ItemChoiceType9.Error)
 									{
 										ErrorResponseType errResponse = (ErrorResponseType)item.Item;
 										tInsNeu.AMATIGetStatusVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehler;
@@ -1885,7 +1885,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 											fault = errResponse.FaultInformation.FaultState;
 										}
 									}
-									else if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+									else if (item.ItemElementName == ItemChoiceType9.Success)
 									{
 										SuccessResponseType succResponse = (SuccessResponseType)item.Item;
 										tInsNeu.AMATIResponseFaultCode = AOUTools.EnumToDescription(succResponse.ResponseState.Code);
@@ -1915,11 +1915,11 @@ namespace GalneLor.Lohn.ELM.V5_1
 									if (tTemp != null)
 									{
 										//nur diese Statusmeldungen weitergeben
-										if (item.ItemElementName == ItemChoiceType9.SuccessResponse)
+										if (item.ItemElementName == ItemChoiceType9.Success)
 										{
 											InsertInstitutionMeldung(tTemp, succ, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 										}
-										else if (item.ItemElementName == ItemChoiceType9.ErrorResponse)
+										else if (item.ItemElementName == ItemChoiceType9.Error)
 										{
 											InsertInstitutionMeldung(tTemp, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.IstNachricht);
 										}
@@ -1981,21 +1981,21 @@ namespace GalneLor.Lohn.ELM.V5_1
 							InsertListInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, notifikationsWarning,
 							AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.warnung, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 						}
-						// Mapping of the item choice to the result status: SuccessResponse gives
-						// Nichtunterstuetzt, ErrorResponse gives Datenerhalten, ProcessingResponse
-						// gives Inverarbeitung, F9 (an ErrorResponseType) gives
-						// Fehlerantwortvorhanden with its texts, and F10 (the success type) gives
+						// Mapping of the item choice to the result status: NotSupported gives
+						// Nichtunterstuetzt, CompletionReleaseIsMissing gives Datenerhalten, Processing
+						// gives Inverarbeitung, Error (an ErrorResponseType) gives
+						// Fehlerantwortvorhanden with its texts, and Success (the success type) gives
 						// Resultatvorhanden. The same scheme repeats for the other insurances with
-						// their own choice names.
-						if (vsct.ItemElementName == ItemChoiceType14.SuccessResponse)
+						// their own choice enums.
+						if (vsct.ItemElementName == ItemChoiceType14.NotSupported)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
-						else if (vsct.ItemElementName == ItemChoiceType14.ErrorResponse)
+						else if (vsct.ItemElementName == ItemChoiceType14.CompletionReleaseIsMissing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
-						else if (vsct.ItemElementName == ItemChoiceType14.ProcessingResponse)
+						else if (vsct.ItemElementName == ItemChoiceType14.Processing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							AHVAVSProcessingType xy = (AHVAVSProcessingType)vsct.Item;
@@ -2004,7 +2004,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								pTransmitterJobInstitution.TransmitterJobInstitution.AMATIInVerarbeitungErwarteteVerfuegbarkeit = xy.ExpectedAvailability;
 							}
 						}
-						else if (vsct.ItemElementName == ItemChoiceType14.F9)
+						else if (vsct.ItemElementName == ItemChoiceType14.Error)
 						{
 							ErrorResponseType erp = (ErrorResponseType)vsct.Item;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
@@ -2017,7 +2017,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 							}
 						}
-						else if (vsct.ItemElementName == ItemChoiceType14.F10)
+						else if (vsct.ItemElementName == ItemChoiceType14.Success)
 						{
 							//Erfolgsantwort
 							AHVAVSSuccessType succResponse = (AHVAVSSuccessType)vsct.Item;
@@ -2041,15 +2041,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 							InsertListInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, notifikationsWarning,
 							AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.warnung, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 						}
-						if (uvILci.ItemElementName == ItemChoiceType16.SuccessResponse)
+						if (uvILci.ItemElementName == ItemChoiceType16.NotSupported)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
-						else if (uvILci.ItemElementName == ItemChoiceType16.ErrorResponse)
+						else if (uvILci.ItemElementName == ItemChoiceType16.CompletionReleaseIsMissing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
-						else if (uvILci.ItemElementName == ItemChoiceType16.ProcessingResponse)
+						else if (uvILci.ItemElementName == ItemChoiceType16.Processing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							UVGLAAProcessingType xy = (UVGLAAProcessingType)uvILci.Item;
@@ -2058,7 +2058,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								pTransmitterJobInstitution.TransmitterJobInstitution.AMATIInVerarbeitungErwarteteVerfuegbarkeit = xy.ExpectedAvailability;
 							}
 						}
-						else if (uvILci.ItemElementName == ItemChoiceType16.F11)
+						else if (uvILci.ItemElementName == ItemChoiceType16.Error)
 						{
 							ErrorResponseType erp = (ErrorResponseType)uvILci.Item;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
@@ -2071,7 +2071,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 							}
 						}
-						else if (uvILci.ItemElementName == ItemChoiceType16.F12)
+						else if (uvILci.ItemElementName == ItemChoiceType16.Success)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
@@ -2093,15 +2093,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 							InsertListInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, notifikationsWarning,
 							AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.warnung, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 						}
-						if (uvlas.ItemElementName == ItemChoiceType17.SuccessResponse)
+						if (uvlas.ItemElementName == ItemChoiceType17.NotSupported)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
-						else if (uvlas.ItemElementName == ItemChoiceType17.ErrorResponse)
+						else if (uvlas.ItemElementName == ItemChoiceType17.CompletionReleaseIsMissing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
-						else if (uvlas.ItemElementName == ItemChoiceType17.ProcessingResponse)
+						else if (uvlas.ItemElementName == ItemChoiceType17.Processing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							UVGZLAACProcessingType xy = (UVGZLAACProcessingType)uvlas.Item;
@@ -2110,7 +2110,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								pTransmitterJobInstitution.TransmitterJobInstitution.AMATIInVerarbeitungErwarteteVerfuegbarkeit = xy.ExpectedAvailability;
 							}
 						}
-						else if (uvlas.ItemElementName == ItemChoiceType17.F13)
+						else if (uvlas.ItemElementName == ItemChoiceType17.Error)
 						{
 							ErrorResponseType erp = (ErrorResponseType)uvlas.Item;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
@@ -2123,7 +2123,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 							}
 						}
-						else if (uvlas.ItemElementName == ItemChoiceType17.F14)
+						else if (uvlas.ItemElementName == ItemChoiceType17.Success)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
@@ -2144,15 +2144,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 							InsertListInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, notifikationsWarning,
 							AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.warnung, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 						}
-						if (ktaga.ItemElementName == ItemChoiceType18.SuccessResponse)
+						if (ktaga.ItemElementName == ItemChoiceType18.NotSupported)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
-						else if (ktaga.ItemElementName == ItemChoiceType18.ErrorResponse)
+						else if (ktaga.ItemElementName == ItemChoiceType18.CompletionReleaseIsMissing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
-						else if (ktaga.ItemElementName == ItemChoiceType18.ProcessingResponse)
+						else if (ktaga.ItemElementName == ItemChoiceType18.Processing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							KTGAMCProcessingType xy = (KTGAMCProcessingType)ktaga.Item;
@@ -2161,7 +2161,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								pTransmitterJobInstitution.TransmitterJobInstitution.AMATIInVerarbeitungErwarteteVerfuegbarkeit = xy.ExpectedAvailability;
 							}
 						}
-						else if (ktaga.ItemElementName == ItemChoiceType18.F15)
+						else if (ktaga.ItemElementName == ItemChoiceType18.Error)
 						{
 							ErrorResponseType erp = (ErrorResponseType)ktaga.Item;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
@@ -2175,7 +2175,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 							}
 						}
-						else if (ktaga.ItemElementName == ItemChoiceType18.F16)
+						else if (ktaga.ItemElementName == ItemChoiceType18.Success)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
@@ -2215,15 +2215,15 @@ namespace GalneLor.Lohn.ELM.V5_1
 							InsertListInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, notifikationsWarning,
 							AMAMOLOTransmitterJobKopfMeldung.AMAMOEnumTransmitterMeldungsTyp.warnung, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 						}
-						if (faf.ItemElementName == ItemChoiceType15.SuccessResponse)
+						if (faf.ItemElementName == ItemChoiceType15.NotSupported)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Nichtunterstuetzt;
 						}
-						else if (faf.ItemElementName == ItemChoiceType15.ErrorResponse)
+						else if (faf.ItemElementName == ItemChoiceType15.CompletionReleaseIsMissing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Datenerhalten;
 						}
-						else if (faf.ItemElementName == ItemChoiceType15.ProcessingResponse)
+						else if (faf.ItemElementName == ItemChoiceType15.Processing)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Inverarbeitung;
 							FAKCAFProcessingType xy = (FAKCAFProcessingType)faf.Item;
@@ -2232,7 +2232,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								pTransmitterJobInstitution.TransmitterJobInstitution.AMATIInVerarbeitungErwarteteVerfuegbarkeit = xy.ExpectedAvailability;
 							}
 						}
-						else if (faf.ItemElementName == ItemChoiceType15.F17)
+						else if (faf.ItemElementName == ItemChoiceType15.Error)
 						{
 							ErrorResponseType erp = (ErrorResponseType)faf.Item;
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Fehlerantwortvorhanden;
@@ -2246,7 +2246,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 								InsertInstitutionMeldung(pTransmitterJobInstitution.TransmitterJobInstitution, fault, AMAMOLOTransmitterJobInstitutionMeldung.AMAMOEnumTransmitterQuellenTyp.Resultat);
 							}
 						}
-						else if (faf.ItemElementName == ItemChoiceType15.F18)
+						else if (faf.ItemElementName == ItemChoiceType15.Success)
 						{
 							pTransmitterJobInstitution.TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus = (int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.Resultatvorhanden;
 						}
@@ -2569,10 +2569,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 											tQSTPers.AMAKJJahr = tJob.AMAKJJahr;
 											tQSTPers.AMATKJobID = tJob.AMATKJobID;
 											tQSTPers.AMATDJobDetailID = tJob.AMATDJobDetailID;
-											// NeuAngelegt is the default. A row becomes Offen only
+											// NichtErledigt is the default. A row becomes AutoErledigt only
 											// when its current month is confirmed and the person
 											// carries no warnings.
-											tQSTPers.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumStatusErledigt.NeuAngelegt;
+											tQSTPers.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.NichtErledigt;
 											tQSTPers.AMATRPXMLEmployeeNumber = pers.EmployeeNumber;
 
 											// An EmptyType item marks the social insurance number
@@ -2676,7 +2676,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 														if (pers.Warning == null || pers.Warning.Count() == 0)
 														{
 															//Instanz fertigstellen
-															instQST.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumStatusErledigt.Offen;
+															instQST.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.AutoErledigt;
 														}
 													}
 
@@ -2711,7 +2711,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 															// same entry, including the status set above.
 															AMAMOLOTransmitterJobInstQSTResultPers storno = instQST.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
 															storno.AMATRPAnzahlKorrekturen = listRev.Count;
-															storno.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumKorrekturTyp.Stornierung;
+															storno.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitStorno;
 															listPers.Add(storno);
 															storno = null;
 														}
@@ -2721,7 +2721,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 														{
 															AMAMOLOTransmitterJobInstQSTResultPers korrektur = instQST.Clone<AMAMOLOTransmitterJobInstQSTResultPers>();
 															korrektur.AMATRPAnzahlKorrekturen = listAwa.Count;
-															korrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumKorrekturTyp.Korrektur;
+															korrektur.AMATRPKorrekturTyp = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitTarifmitteilung;
 															listPers.Add(korrektur);
 															korrektur = null;
 														}

@@ -12,6 +12,8 @@ using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
+    using AHVAVSSalaryType = GalneLor.Lohn.Version_5_1.AHVAVSSalaryType;
+    using FAKCAFSalaryType = GalneLor.Lohn.Version_5_1.FAKCAFSalaryType;
     /// <summary>
     /// Klasse für die Grundlagen der Kommunikation über Viewgen ELM
     /// </summary>
@@ -167,9 +169,9 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                                     if (_uvgSalary.UVGLAAContributorySalary != 0)
                                     {
-                                        // Any sex other than f, including an unset value, is
+                                        // Any sex other than F, including an unset value, is
                                         // booked under the male totals.
-                                        if (_person.Particulars.Sex == SexValType.f)
+                                        if (_person.Particulars.Sex == SexType.F)
                                         {
                                             if (_uvgSalary.UVGLAACode.Substring(1, 1) == "1" || _uvgSalary.UVGLAACode.Substring(1, 1) == "2")
                                             {
@@ -211,7 +213,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                     // an institution's totals are first created. Every accident
                                     // insurer therefore gets the same company-wide counts.
                                     DateTime _stichtag = new DateTime(pKalenderJahr, 9, 30);
-                                    List<AMAMOLOMitarbeiter> _listMitarbeiterAll = new List<AMAMOLOMitarbeiter>(AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(pContextMandantLohn, 2, _stichtag));
+                                    List<AMAMOLOMitarbeiter> _listMitarbeiterAll = new List<AMAMOLOMitarbeiter>(AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(pContextMandantLohn, 2, _stichtag, null, null));
                                     int _malePersonsCount = 0;
                                     int _femalePersonsCount = 0;
 
@@ -260,7 +262,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                         _branchTotal.MaleTotals.NBUBUANPAPTotal = decimal.Parse(AOUTools.GetNullString());
                                         _branchTotal.MaleTotals.BUAPTotal = decimal.Parse(AOUTools.GetNullString());
 
-                                        if (_person.Particulars.Sex == SexValType.f)
+                                        if (_person.Particulars.Sex == SexType.F)
                                         {
                                             if (_uvgSalary.UVGLAACode.Substring(1, 1) == "1" || _uvgSalary.UVGLAACode.Substring(1, 1) == "2")
                                             {
@@ -299,7 +301,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                         // difference for zero.
                                         if (_uvgSalary.UVGLAAContributorySalary != 0)
                                         {
-                                            if (_person.Particulars.Sex == SexValType.f)
+                                            if (_person.Particulars.Sex == SexType.F)
                                             {
                                                 if (_uvgSalary.UVGLAACode.Substring(1, 1) == "1" || _uvgSalary.UVGLAACode.Substring(1, 1) == "2")
                                                 {
@@ -367,7 +369,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                     // differ only in letter case count as separate categories.
                                     _categoryTotal.CategoryCode = _uvgzSalary.UVGZLAACCode;
 
-                                    if (_person.Particulars.Sex == SexValType.f)
+                                    if (_person.Particulars.Sex == SexType.F)
                                     {
                                         _categoryTotal.FemaleTotal = AOUTools.FormatDecimal2(_uvgzSalary.UVGZLAACContributorySalary);
                                     }
@@ -403,7 +405,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                                         _categoryTotal.CategoryCode = _uvgzSalary.UVGZLAACCode;
 
-                                        if (_person.Particulars.Sex == SexValType.f)
+                                        if (_person.Particulars.Sex == SexType.F)
                                         {
                                             _categoryTotal.FemaleTotal = AOUTools.FormatDecimal2(_uvgzSalary.UVGZLAACContributorySalary);
                                         }
@@ -423,7 +425,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                         // category nor the master total.
                                         if (_uvgzSalary.UVGZLAACContributorySalary != 0)
                                         {
-                                            if (_person.Particulars.Sex == SexValType.f)
+                                            if (_person.Particulars.Sex == SexType.F)
                                             {
                                                 _currentUVGZCategoryTotals[_currentUVGZCategoryIndex].FemaleTotal = AOUTools.FormatDecimal2(_currentUVGZCategoryTotals[_currentUVGZCategoryIndex].FemaleTotal + _uvgzSalary.UVGZLAACContributorySalary);
                                             }
@@ -473,7 +475,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                     // for later matches.
                                     _categoryTotal.CategoryCode = _ktgSalary.KTGAMCCode;
 
-                                    if (_person.Particulars.Sex == SexValType.f)
+                                    if (_person.Particulars.Sex == SexType.F)
                                     {
                                         _categoryTotal.FemaleTotal = AOUTools.FormatDecimal2(_ktgSalary.KTGAMCContributorySalary);
                                     }
@@ -507,7 +509,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                                         _categoryTotal.CategoryCode = _ktgSalary.KTGAMCCode;
 
-                                        if (_person.Particulars.Sex == SexValType.f)
+                                        if (_person.Particulars.Sex == SexType.F)
                                         {
                                             _categoryTotal.FemaleTotal = AOUTools.FormatDecimal2(_ktgSalary.KTGAMCContributorySalary);
                                         }
@@ -527,7 +529,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                         // they never trigger FormatDecimal2 on the stored values.
                                         if (_ktgSalary.KTGAMCContributorySalary != 0)
                                         {
-                                            if (_person.Particulars.Sex == SexValType.f)
+                                            if (_person.Particulars.Sex == SexType.F)
                                             {
                                                 _currentKTGCategoryTotals[_currentKTGCategoryIndex].FemaleTotal = AOUTools.FormatDecimal2(_currentKTGCategoryTotals[_currentKTGCategoryIndex].FemaleTotal + _ktgSalary.KTGAMCContributorySalary);
                                             }

@@ -1,0 +1,102 @@
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Model;
+using GalneLor.Resources.Resources;
+using GalneLor.Utilities;
+using CommunityToolkit.Mvvm.Input;
+using MimeKit;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+
+namespace GalneLor.Lohn
+{
+    /// <summary>
+    /// Last page of the payslip print/mail wizard. Start sends the payslips marked for mail through
+    /// the user's outgoing mail server (AOUEMailSenden), with the run's payslip mail template of
+    /// the client (subject, text, copy addresses, sender), and lists what was refused.
+    /// </summary>
+    public class UCLohnabrechnungDruckMailStartViewModel : WizardSeiteBaseDruckMail
+    {
+        public UCLohnabrechnungDruckMailStartViewModel()
+        {
+            StartCommand = new RelayCommand(StartExecute);
+        }
+
+        public WILohnabrechungDruckMailViewModel ParentViewModel { get; set; }
+
+        public RelayCommand StartCommand { get; private set; }
+
+        public override string Header
+        { get { return AOResource.TXT_EMail_senden; } }
+
+        public override string Description
+        { get { return AOResource.TXT_EMail_senden_Lohnabrechnung_drucken; } }
+
+        /// <summary>Result of the last send: null before Start.</summary>
+        public AALStrukEMailSendenError Ergebnis { get; private set; }
+
+        /// <summary>The mails built for the chosen payslips; Start sends them.</summary>
+        public List<AALStrukEMailSenden> ListEMail { get; private set; } = new List<AALStrukEMailSenden>();
+
+        private IEnumerable<AALStrukMitarbeiterLohnabrechnungDruckMail> GewaehlteMitarbeiter()
+        {
+            UCLohnabrechnungDruckMailSelektionViewModel lSelektion = ParentViewModel?.MLohnabrechnungDruckMailSelektionViewModel;
+            if (lSelektion == null)
+                return Enumerable.Empty<AALStrukMitarbeiterLohnabrechnungDruckMail>();
+            if (lSelektion.IsCheckedEinMitarbeiter)
+                return lSelektion.SelectedMitarbeiter == null ? Enumerable.Empty<AALStrukMitarbeiterLohnabrechnungDruckMail>() : new[] { lSelektion.SelectedMitarbeiter };
+            return lSelektion.ListMitarbeiter ?? Enumerable.Empty<AALStrukMitarbeiterLohnabrechnungDruckMail>();
+        }
+
+        /// <summary>
+        /// Builds one mail per chosen payslip that goes by mail.
+        /// </summary>
+        public void EMailsErstellen()
+        {
+            ListEMail = new List<AALStrukEMailSenden>();
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AOMandantLohnContextCore.CheckDbConnectionOpen(lContext);
+            AMAMOMandantEMailVorlage lVorlage = AMADBMandantEMailVorlage.SelectAll(lContext, 60, (int)AMAMOMandantEMailVorlage.AMAMOMandantEMailVorlagenTyp.LOLohnabrechnung)
+                .OrderByDescending(o => o.AMAAUVDefaultAktiv).FirstOrDefault();
+            AMAMOMandantEMailAdresse lAbsender = lVorlage?.AMAMEVAbsenderID == null ? null
+                : AMADBMandantEMailAdresse.SelectOne(lContext, new AMAMOMandantEMailAdresse { AMAMEMailID = lVorlage.AMAMEVAbsenderID.Value });
+
+            foreach (AALStrukMitarbeiterLohnabrechnungDruckMail lItem in GewaehlteMitarbeiter().Where(w => w.MailAktiv == true && !string.IsNullOrEmpty(w.EMailAdresseEmpfaenger)))
+            {
+                MimeMessage lMessage = new MimeMessage();
+                if (lAbsender != null)
+                    lMessage.From.Add(new MailboxAddress(lAbsender.AMAMEEMailAnzeigename ?? string.Empty, lAbsender.AMAMEEMailAdresse));
+                lMessage.To.Add(new MailboxAddress(lItem.DisplayText ?? string.Empty, lItem.EMailAdresseEmpfaenger));
+                if (!string.IsNullOrEmpty(lVorlage?.AMAMEVKopieEMailAdresseCC))
+                    lMessage.Cc.Add(MailboxAddress.Parse(lVorlage.AMAMEVKopieEMailAdresseCC));
+                if (!string.IsNullOrEmpty(lVorlage?.AMAMEVBlindKopieEMailAdresseBCC))
+                    lMessage.Bcc.Add(MailboxAddress.Parse(lVorlage.AMAMEVBlindKopieEMailAdresseBCC));
+                lMessage.Subject = lVorlage?.AMAMEVBetreffzeile ?? AOResource.TXT_Lohnabrechnung;
+                lMessage.Body = new TextPart("plain") { Text = lVorlage?.AMAMEVMailText ?? string.Empty };
+                ListEMail.Add(new AALStrukEMailSenden { Mitarbeiter = lItem.Mitarbeiter, MimeMessage = lMessage });
+            }
+        }
+
+        public void StartExecute()
+        {
+            try
+            {
+                AALGlobal.SetMouseCursorToWait();
+                EMailsErstellen();
+                if (ListEMail.Count > 0)
+                    Ergebnis = AOUEMailSenden.Senden(AALGlobal.GLBenutzerKonfigurationen.KonfigurationPostausgangsserver, ListEMail);
+                OnPropertyChanged(nameof(Ergebnis));
+            }
+            catch (Exception ex)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+            }
+            finally
+            {
+                AALGlobal.SetMouseCursorToNull();
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using GalneLor.Global;
+using GalneLor.Utilities;
+using GalneLor.Utilities.AOMessage;
+using CommunityToolkit.Mvvm.Messaging;
+using DevExpress.Xpf.Core;
+using System.Windows;
+
+namespace GalneLor.Lohn
+{
+    /// <summary>
+    /// Salary certificate dialog; closes on CloseWIAuswLohnausweisViewMessage and focuses the element the view model names.
+    /// </summary>
+    public partial class WIAuswLohnausweisView : DXWindow, IAOCleanup
+    {
+        public WIAuswLohnausweisView()
+        {
+            WeakReferenceMessenger.Default.Register<CloseWIAuswLohnausweisViewMessage>(this, (r, m) => Close());
+            WeakReferenceMessenger.Default.Register<SetFocusEelementWIAuswLohnausweisViewMessage>(this, (r, m) =>
+            {
+                if (FindName(m.ControlName) is System.Windows.Controls.Control lElement)
+                {
+                    AALGlobal.PutFocusOnControl(buttonAbbruch);
+                    AALGlobal.PutFocusOnControl(lElement);
+                }
+            });
+            InitializeComponent();
+        }
+
+        public void AOCleanup()
+        {
+            if (DataContext == null)
+                return;
+            ((IAOCleanup)DataContext).AOCleanup();
+            WeakReferenceMessenger.Default.UnregisterAll(this);
+            DataContext = null;
+        }
+    }
+}

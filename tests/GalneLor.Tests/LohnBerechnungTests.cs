@@ -1,0 +1,273 @@
+using System.ComponentModel;
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Lohn;
+using GalneLor.Model;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace GalneLor.Tests
+{
+    // Issue 8, the payroll calculation of 006 (AOLOLohndatenErstellen) on a SQLite client DB made
+    // through the program's own DB classes: wage types, AHV/ALV, UVG and BVG insurances, two
+    // employees (one with QST at a manual rate, one with a fixed BVG contribution), January 2024.
+    [Collection("AALGlobal")]
+    public class LohnBerechnungTests : IDisposable
+    {
+        private const int JAHR = 2024;
+        private const int LA_MONATSLOHN = 1000, LA_AHV = 5000, LA_ALV = 5010, LA_UVG = 5020, LA_BVG = 5030, LA_QST = 5040;
+        private const int LA_BRUTTO = 8000, LA_NETTO = 8001, LA_AUSZAHLUNG = 8002;
+
+        private readonly string mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorLohnBerechnung_" + Guid.NewGuid().ToString("N"));
+        private readonly string mAltesSystem = AALGlobal.GLDatenbankSystem;
+        private readonly string mAlterCS = AALGlobal.GLDatenbankMandantConnectionString;
+        private readonly string mAlterSysCS = AALGlobal.GLDatenbankSystemConnectionString;
+        private readonly int mAltesJahr = AALGlobal.GLLOKalenderJahr;
+        private readonly AMAMOLOMandantLohn mAlterMandantLohn = AALGlobal.GLMandantLohn;
+
+        public LohnBerechnungTests()
+        {
+            Directory.CreateDirectory(mOrdner);
+            TestSetup.LogOff();
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
+            AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Mandant.sqlite") }.ToString();
+            AALGlobal.GLLOKalenderJahr = JAHR;
+            AALGlobal.GLMandantLohn = new AMAMOLOMandantLohn { AMAMLMandantLohnID = 1, AMAMLQSTAktiv = true, AMAMLRundung = (int)AMAMOLOMandantLohn.AMAMOEnumRundung.Rappen01 };
+            AALGlobal.GLDatenbankSystemConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "System.sqlite") }.ToString();
+            using (AOSystemRepositoryCore lSystem = new AOSystemRepositoryCore(AALGlobal.GLDatenbankSystemConnectionString))
+                lSystem.DatabaseCreate();
+            using AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString);
+            lRepository.DatabaseCreate();
+            StammdatenAnlegen();
+        }
+
+        public void Dispose()
+        {
+            AALGlobal.GLDatenbankSystem = mAltesSystem;
+            AALGlobal.GLDatenbankMandantConnectionString = mAlterCS;
+            AALGlobal.GLDatenbankSystemConnectionString = mAlterSysCS;
+            AALGlobal.GLLOKalenderJahr = mAltesJahr;
+            AALGlobal.GLMandantLohn = mAlterMandantLohn;
+            SqliteConnection.ClearAllPools();
+            try { Directory.Delete(mOrdner, true); } catch (IOException) { }
+        }
+
+        // J20: a new January run for both employees writes the header (status 20), one payslip per
+        // employee and the deductions that follow from the rates set up.
+        [Fact]
+        public void Lohnlauf_ZweiMitarbeiter_ErgibtKopfZeilenUndAbzuege()
+        {
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+
+            Assert.NotNull(lKopf);
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOLohndatenKopf lGespeichert = Assert.Single(new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenKopf>(k => k.AMAKJJahr == JAHR));
+            Assert.Equal(20, lGespeichert.AMALKVerarbeitungsStatus);
+            Assert.Equal(2, new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR).Count());
+
+            // QST employee: 6000 gross; AHV 5.3 %, ALV 1.1 %, NBU 1.5 % (employee), QST 10 % of 6000.
+            Dictionary<int, AMAMOLOLohndatenLA> lQst = Zeilen(lContext, 1);
+            Assert.Equal(6000m, lQst[LA_MONATSLOHN].AMALLBetrag);
+            Assert.Equal(-318m, lQst[LA_AHV].AMALLBetrag);
+            Assert.Equal(318m, lQst[LA_AHV].AMALLBetragAG);
+            Assert.Equal(-66m, lQst[LA_ALV].AMALLBetrag);
+            Assert.Equal(-90m, lQst[LA_UVG].AMALLBetrag);
+            Assert.Equal(-600m, lQst[LA_QST].AMALLBetrag);
+            Assert.False(lQst.ContainsKey(LA_BVG));
+            Assert.Equal(6000m, lQst[LA_BRUTTO].AMALLBetrag);
+            Assert.Equal(6000m - 318m - 66m - 90m - 600m, lQst[LA_NETTO].AMALLBetrag);
+
+            // BVG employee: 5000 gross, fixed BVG contribution 250 (employer the same), no QST.
+            Dictionary<int, AMAMOLOLohndatenLA> lBvg = Zeilen(lContext, 2);
+            Assert.Equal(-265m, lBvg[LA_AHV].AMALLBetrag);
+            Assert.Equal(-55m, lBvg[LA_ALV].AMALLBetrag);
+            Assert.Equal(-75m, lBvg[LA_UVG].AMALLBetrag);
+            Assert.Equal(-250m, lBvg[LA_BVG].AMALLBetrag);
+            Assert.Equal(250m, lBvg[LA_BVG].AMALLBetragAG);
+            Assert.False(lBvg.ContainsKey(LA_QST));
+            Assert.Equal(5000m - 265m - 55m - 75m - 250m, lBvg[LA_NETTO].AMALLBetrag);
+        }
+
+        // AHV/ALV liability by age: a pensioner (reference age 65 reached in 2020) pays AHV only on
+        // the wage above the monthly allowance (16800 / 12 = 1400) and no ALV; a 16-year-old pays
+        // neither (liable from 1 January after the 17th birthday).
+        [Fact]
+        public void Lohnlauf_RentnerUndJugendlicher_AHVNachAlter()
+        {
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                foreach (AMAMOLOMitarbeiter lMitarbeiter in new AOMandantRepositoryCore(lContext).Select<AMAMOLOMitarbeiter>(m => true).ToList())
+                {
+                    lMitarbeiter.AMAMIGeburtsdatum = lMitarbeiter.AMAMIMitarbeiterID == 1 ? new DateTime(2008, 3, 1) : new DateTime(1955, 5, 10);
+                    lContext.Update(lMitarbeiter);
+                }
+                lContext.SaveChanges();
+            }
+
+            LohnlaufStarten();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Dictionary<int, AMAMOLOLohndatenLA> lJugendlich = Zeilen(lPruef, 1);
+            Assert.False(lJugendlich.ContainsKey(LA_AHV));
+            Assert.False(lJugendlich.ContainsKey(LA_ALV));
+            Dictionary<int, AMAMOLOLohndatenLA> lRentner = Zeilen(lPruef, 2);
+            Assert.Equal(3600m, lRentner[LA_AHV].AMALLMengeBasis);
+            Assert.Equal(-190.80m, lRentner[LA_AHV].AMALLBetrag);
+            Assert.False(lRentner.ContainsKey(LA_ALV));
+        }
+
+        // J21: after the monthly wage line of one payslip is changed, recalculating that employee
+        // recomputes the wage-based deductions from the new wage and keeps the fixed BVG line.
+        [Fact]
+        public void Mitarbeiter_NachGeaenderterLohnzeile_NeuBerechnet()
+        {
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+
+            // As the payslip screen does: the run's stored rows of the employee are deleted, the
+            // edited lines are passed in and the employee is calculated again.
+            AALStrukLohndatenBerechnung lErgebnis;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMAMOLOLohndatenMitarbeiter lLohndatenMitarbeiter = new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR && m.AMAMIMitarbeiterID == 2).Single();
+                List<AMAMOLOLohndatenLA> lZeilen = AMADBLOLohndatenLA.SelectAll(lContext, lLohndatenMitarbeiter, false, false, false).ToList();
+                lZeilen.Single(z => z.AMALALohnartNr == LA_MONATSLOHN).AMALLBetrag = 4000m;
+                AMADBLOLohndatenLA.Loeschen(lContext, lLohndatenMitarbeiter);
+                AMADBLOLohndatenBasen.Loeschen(lContext, lLohndatenMitarbeiter);
+                AMADBLOLohndatenMitarbeiterAuszahlung.Loeschen(lContext, lLohndatenMitarbeiter);
+                AMADBLOLohndatenVersicherungHL.Loeschen(lContext, lLohndatenMitarbeiter);
+                lContext.SaveChanges();
+                lErgebnis = AOLOLohndatenErstellen.MitarbeiterLohndatenBerechnen(lContext, new AALGlobalLohn.StructLohnabrechnungBerechnen
+                {
+                    LohndatenKopf = lKopf,
+                    LohndatenMitarbeiter = lLohndatenMitarbeiter,
+                    Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }),
+                    ListMitarbeiterLohndatenLA = new System.Collections.ObjectModel.ObservableCollection<AMAMOLOLohndatenLA>(lZeilen),
+                    ListFremdwaehrungsKurs = new System.Collections.ObjectModel.ObservableCollection<AALStrukKursFW>(),
+                });
+                lContext.SaveChanges();
+            }
+
+            Assert.Equal(-212m, lErgebnis.ListLohndatenLA.Single(z => z.AMALALohnartNr == LA_AHV).AMALLBetrag);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Dictionary<int, AMAMOLOLohndatenLA> lNeu = Zeilen(lPruef, 2);
+            Assert.Equal(4000m, lNeu[LA_MONATSLOHN].AMALLBetrag);
+            Assert.Equal(-212m, lNeu[LA_AHV].AMALLBetrag);
+            Assert.Equal(-44m, lNeu[LA_ALV].AMALLBetrag);
+            Assert.Equal(-250m, lNeu[LA_BVG].AMALLBetrag);
+            Assert.Equal(4000m, lNeu[LA_BRUTTO].AMALLBetrag);
+        }
+
+        private static Dictionary<int, AMAMOLOLohndatenLA> Zeilen(AOMandantLohnContextCore pContext, int pMitarbeiterID)
+        {
+            return new AOMandantRepositoryCore(pContext).Select<AMAMOLOLohndatenLA>(z => z.AMAKJJahr == JAHR && z.AMAMIMitarbeiterID == pMitarbeiterID)
+                .ToDictionary(z => z.AMALALohnartNr);
+        }
+
+        private static AMAMOLOLohndatenKopf LohnlaufStarten()
+        {
+            List<AMAMOLOMitarbeiter> lMitarbeiter;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                lMitarbeiter = new List<AMAMOLOMitarbeiter> { AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 }), AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }) };
+            }
+            return AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
+            {
+                LohnlaufNeu = true,
+                LohndatenKopf = new AMAMOLOLohndatenKopf
+                {
+                    AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal,
+                    AMALKAbrechnungsdatum = new DateTime(JAHR, 1, 25), AMALKAuszahlungsdatum = new DateTime(JAHR, 1, 25), AMALKBezeichnung = "Januar",
+                    AMALKVerarbeitungsStatus = 10,
+                },
+                ListMitarbeiter = lMitarbeiter,
+                ListFremdwaehrungsKurs = new List<AALStrukKursFW>(),
+            }, new BackgroundWorker { WorkerReportsProgress = true });
+        }
+
+        private static void StammdatenAnlegen()
+        {
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+            lRepo.Insert(new AMAMOLOKalenderjahr { AMAKJJahr = JAHR, AMAKJBezeichnung = JAHR.ToString() });
+            lRepo.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMAAPBezeichnungDE = "Januar", AMAAPDatumVon = new DateTime(JAHR, 1, 1), AMAAPDatumBis = new DateTime(JAHR, 1, 31) });
+
+            // Wage types: the monthly wage is liable everywhere; each deduction names its basis records.
+            lRepo.Insert(Lohnart(LA_MONATSLOHN, "Monatslohn", 10, 1, l => { l.AMALAAHVALVPflichtig = true; l.AMALAUVGPflichtig = true; l.AMALABVGPflichtig = true; l.AMALAQSTPflichtig = true; l.AMALAQSTNichtInLohnbasis = false; l.AMALAQSTSatzbestimmungsTyp = 100; }));
+            lRepo.Insert(Abzug(LA_AHV, "AHV", 1));
+            lRepo.Insert(Abzug(LA_ALV, "ALV", 2));
+            lRepo.Insert(Abzug(LA_UVG, "NBU", 4));
+            AMAMOLOLohnart lBVG = Abzug(LA_BVG, "BVG", 7);
+            lBVG.AMALABVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag;
+            lRepo.Insert(lBVG);
+            AMAMOLOLohnart lQST = Abzug(LA_QST, "Quellensteuer", 8, 12);
+            lQST.AMALABerechnungsQSTSatzEinkommenLANr = 9043;
+            lQST.AMALABerechnungsQSTSBPeriodischLANr = 9044;
+            lQST.AMALABerechnungsQSTSBAperiodischLANr = 9045;
+            lRepo.Insert(lQST);
+            for (int lNr = 9000; lNr <= 9052; lNr++)
+                lRepo.Insert(Lohnart(lNr, "Basis " + lNr, 40, 10));
+            lRepo.Insert(Lohnart(LA_BRUTTO, "Bruttolohn", 40, 9, l => l.AMALABerechnungsTotaleSubTyp = 1));
+            lRepo.Insert(Lohnart(LA_NETTO, "Nettolohn", 40, 9, l => l.AMALABerechnungsTotaleSubTyp = 2));
+            lRepo.Insert(Lohnart(LA_AUSZAHLUNG, "Auszahlung", 40, 9, l => l.AMALABerechnungsTotaleSubTyp = 3));
+
+            // Insurances: AHV/ALV 5.3 % / 1.1 % each side; UVG BU 0.8 % employer, NBU 1.5 % employee;
+            // BVG with a fixed contribution half paid by the employer.
+            lRepo.Insert(new AMAMOLOVersicherung
+            {
+                AMAKJJahr = JAHR, AMAVEVersicherungID = 1, AMAVEVersicherungsArt = 1, AMAVEName = "Ausgleichskasse",
+                AMAVEAHVMannAlterAb = 17, AMAVEAHVMannAlterBis = 65, AMAVEAHVFrauAlterAb = 17, AMAVEAHVFrauAlterBis = 64, AMAVEAHVFreiBetragProJahr = 16800,
+                AMAVEAHVBeitragAN = 5.3, AMAVEAHVBeitragAG = 5.3, AMAVEAHVLANr = LA_AHV,
+                AMAVEALVBeitragAN = 1.1, AMAVEALVBeitragAG = 1.1, AMAVEALVHoechstLohnBisProJahr = 148200, AMAVEALVLANr = LA_ALV, AMAVEALVZBeitragAktiv = false,
+            });
+            lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 2, AMAVEVersicherungsArt = 3, AMAVEName = "Unfallversicherung" });
+            lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 2, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "A1", AMAVEDUVGBUVAnsatzAG = 0.8, AMAVEDUVGNBUVAnsatzAN = 1.5, AMAVEDUVGNBUVAnsatzAG = 0, AMAVEDLANr = LA_UVG });
+            lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEVersicherungsArt = 6, AMAVEName = "Pensionskasse" });
+            lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "B1", AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag, AMAVEDBVGAnteilANVomTotal = 50, AMAVEDLANr = LA_BVG });
+            lRepo.Insert(new AMAMOLOMandantQST { AMAKJJahr = JAHR, AMAMQQSTKantonCD = "ZH", AMAMQStatusAktiv = true, AMAMQBerechnungsModellTyp = 10, AMAMQManuelleErfassungLANr = LA_QST, AMAMQAutoErmittlungLANr = LA_QST });
+
+            // Employee 1 with QST (manual rate 10 %), employee 2 with BVG.
+            Mitarbeiter(lRepo, 1, "Steuer", true, 6000m);
+            lRepo.Insert(new AMAMOLOMitarbeiterQST
+            {
+                AMAMIMitarbeiterID = 1, AMAMQQSTID = 1, AMAMQJJahr = JAHR, AMAMQPeriodeID = 1, AMAMQSTDeklarationsKategorie = 100,
+                AMAMQSTKantonCD = "ZH", AMAMQSTGemeindeNr = 261, AMAMQSTAbrechnungsverfahren = 1, AMAMQSTSatzErmittlungsTyp = 2, AMAMQSTSatzInProzent = 10,
+                AMAMQBeschaeftigungsGrad = 100,
+            });
+            Mitarbeiter(lRepo, 2, "Vorsorge", false, 5000m);
+            lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 2, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 6, AMAMVBVGFixerBetragAN = 250 });
+            lContext.SaveChanges();
+        }
+
+        private static void Mitarbeiter(AOMandantRepositoryCore pRepo, int pID, string pName, bool pQST, decimal pLohn)
+        {
+            pRepo.Insert(new AMAMOLOMitarbeiter
+            {
+                AMAMIMitarbeiterID = pID, AMAMIPersonalnummer = pID, AMAMIName = pName, AMAMIVorname = "Test", AMAMIGeschlecht = 1, AMAMIGeburtsdatum = new DateTime(1985, 5, 10),
+                AMAMIArtDerLohnzahlung = 10, AMAMIArtDerAuszahlung = 10, AMAMIQSTPlichtig = pQST, AMAMIUVGVersicherungsumfang = 1, AMAMINichtBVGUnterstellt = pQST,
+            });
+            pRepo.Insert(new AMAMOLOMitarbeiterEinAustritt { AMAMIMitarbeiterID = pID, AMAAEEinAustrittID = 1, AMAAEDatumEintritt = new DateTime(2020, 1, 1) });
+            pRepo.Insert(new AMAMOLOMitarbeiterLA { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMALALohnartNr = LA_MONATSLOHN, AMAMLBetrag = pLohn });
+            pRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMAVEVersicherungID = 1, AMAVEDVersicherungDetailID = 0, AMAMVVersicherungsArt = 1 });
+            pRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMAVEVersicherungID = 2, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 3 });
+        }
+
+        private static AMAMOLOLohnart Abzug(int pNr, string pBezeichnung, int pAutoGenSubTyp, int pBerechnungsTyp = 6)
+        {
+            int lBasis = 9000 + (pNr - 5000);
+            return Lohnart(pNr, pBezeichnung, 20, pBerechnungsTyp, l =>
+            {
+                l.AMALABerechnungsAutoGenSubTyp = pAutoGenSubTyp;
+                l.AMALABerechnungsBasisLANr = lBasis;
+                l.AMALABerechnungsLohnLANr = lBasis + 1;
+                l.AMALABerechnungsNichtPflichtigLANr = lBasis + 2;
+            });
+        }
+
+        private static AMAMOLOLohnart Lohnart(int pNr, string pBezeichnung, int pTyp, int pBerechnungsTyp, Action<AMAMOLOLohnart> pSetzen = null)
+        {
+            AMAMOLOLohnart lLohnart = new AMAMOLOLohnart { AMAKJJahr = JAHR, AMALALohnartNr = pNr, AMALABezeichnung = pBezeichnung, AMALALohnartTyp = pTyp, AMALABerechnungsTyp = pBerechnungsTyp, AMALAStatus = true };
+            pSetzen?.Invoke(lLohnart);
+            return lLohnart;
+        }
+    }
+}

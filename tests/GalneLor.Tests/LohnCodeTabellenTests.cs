@@ -1,0 +1,219 @@
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Lohn;
+using GalneLor.Model;
+using GalneLor.Utilities;
+using GalneLor.Utilities.AOMessage;
+using CommunityToolkit.Mvvm.Messaging;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace GalneLor.Tests
+{
+    // Issue 9, code tables (J16), company data with its finance institutions (J13) and the import of
+    // pre-entered wage lines (J19), on a SQLite client DB; the view models are driven without views.
+    [Collection("AALGlobal")]
+    public class LohnCodeTabellenTests : IDisposable
+    {
+        private readonly string mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorLohnCode_" + Guid.NewGuid().ToString("N"));
+        private readonly string mAltesSystem = AALGlobal.GLDatenbankSystem;
+        private readonly string mAlterCS = AALGlobal.GLDatenbankMandantConnectionString;
+        private readonly string mAlterAppCS = AALGlobal.GLDatenbankApplikationConnectionString;
+        private readonly string mAlterSysCS = AALGlobal.GLDatenbankSystemConnectionString;
+        private readonly int mAltesJahr = AALGlobal.GLLOKalenderJahr;
+        private readonly object mEmpfaenger = new object();
+
+        public LohnCodeTabellenTests()
+        {
+            Directory.CreateDirectory(mOrdner);
+            TestSetup.LogOff();
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
+            AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Mandant.sqlite") }.ToString();
+            AALGlobal.GLDatenbankApplikationConnectionString = null;
+            AALGlobal.GLDatenbankSystemConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "System.sqlite") }.ToString();
+            using AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString);
+            lRepository.DatabaseCreate();
+        }
+
+        public void Dispose()
+        {
+            WeakReferenceMessenger.Default.UnregisterAll(mEmpfaenger);
+            AALGlobal.GLDatenbankSystem = mAltesSystem;
+            AALGlobal.GLDatenbankMandantConnectionString = mAlterCS;
+            AALGlobal.GLDatenbankApplikationConnectionString = mAlterAppCS;
+            AALGlobal.GLDatenbankSystemConnectionString = mAlterSysCS;
+            AALGlobal.GLLOKalenderJahr = mAltesJahr;
+            SqliteConnection.ClearAllPools();
+            try { Directory.Delete(mOrdner, true); } catch (IOException) { }
+        }
+
+        // J16: a new department is stored and handed to the code tables as a new row; an exchange
+        // rate is stored and then read by the currency conversion.
+        [Fact]
+        public void Abteilung_UndUmrechnungskurs_Gespeichert()
+        {
+            SetOrAddInListUCEAbteilungDetailViewModelMessage lNachricht = null;
+            WeakReferenceMessenger.Default.Register<SetOrAddInListUCEAbteilungDetailViewModelMessage>(mEmpfaenger, (r, m) => lNachricht = m);
+            UCAbteilungDetailViewModel lVM = new UCAbteilungDetailViewModel { StartAbteilung = null };
+            lVM.Bezeichnung = "Verkauf";
+
+            lVM.SpeichernExecute();
+
+            Assert.False(lVM.MDataChanged);
+            Assert.Equal(MessageEnumListAction.Add_in_Messenger, lNachricht?.ListAction);
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                Assert.Equal("Verkauf", Assert.Single(AMADBLOAbteilung.SelectAll(lContext)).AMAABBezeichnung);
+                AMADBLOUmrechnungsKurs.Insert(lContext, new AMAMOLOUmrechnungsKurs { AMAUKISOCode = "EUR", AMAUKKurs = 0.95m });
+                lContext.SaveChanges();
+            }
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Equal(0.95m, AOUTools.GetUmrechnungsKurs(lPruef, "EUR"));
+            Assert.Equal(1m, AOUTools.GetUmrechnungsKurs(lPruef, "CHF"));
+        }
+
+        // J16: a changed department replaces the selected row; without a description, or a language
+        // whose code exists already, the save is refused and nothing is written.
+        [Fact]
+        public void Abteilung_OhneBezeichnung_Und_SpracheDoppelt_WirdAbgelehnt()
+        {
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMADBLOAbteilung.Insert(lContext, new AMAMOLOAbteilung { AMAABBezeichnung = "Alt" });
+                AMADBLOSprache.Insert(lContext, new AMAMOLOSprache { AMASPCode = "DE", AMASPBezeichnung = "Deutsch" });
+                lContext.SaveChanges();
+            }
+            AMAMOLOAbteilung lAlt;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                lAlt = Assert.Single(AMADBLOAbteilung.SelectAll(lContext));
+
+            UCAbteilungDetailViewModel lVM = new UCAbteilungDetailViewModel { StartAbteilung = lAlt };
+            lVM.Bezeichnung = " ";
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Bezeichnung_Muss, lVM[nameof(lVM.Bezeichnung)]);
+            Assert.False(lVM.SpeichernCanExecute());
+            lVM.SpeichernExecute();
+
+            UCSpracheDetailViewModel lSprache = new UCSpracheDetailViewModel { StartSprache = null };
+            lSprache.Code = "DE";
+            lSprache.Bezeichnung = "Deutsch 2";
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Sprachcode_BereitsVorhanden, lSprache[nameof(lSprache.Code)]);
+            Assert.False(lSprache.SpeichernCanExecute());
+
+            SetOrAddInListUCEAbteilungDetailViewModelMessage lNachricht = null;
+            WeakReferenceMessenger.Default.Register<SetOrAddInListUCEAbteilungDetailViewModelMessage>(mEmpfaenger, (r, m) => lNachricht = m);
+            lVM.Bezeichnung = "Neu";
+            lVM.SpeichernExecute();
+            Assert.Equal(MessageEnumListAction.Set_in_Messenger, lNachricht?.ListAction);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Equal("Neu", Assert.Single(AMADBLOAbteilung.SelectAll(lPruef)).AMAABBezeichnung);
+            Assert.Equal("Deutsch", AMADBLOSprache.SelectOne(lPruef, new AMAMOLOSprache { AMASPCode = "DE" })?.AMASPBezeichnung);
+        }
+
+        // J13: the company's payroll settings are stored (a first save creates the row), and a bank
+        // account entered with its IBAN brings its finance institution into the client.
+        [Fact]
+        public void Unternehmen_MitFinanzInstitut_Gespeichert()
+        {
+            UCUnternehmensdatenViewModel lVM = new UCUnternehmensdatenViewModel();
+            lVM.Lesen();
+            lVM.KontaktPersName = "Muster";
+            lVM.QSTAktiv = true;
+            lVM.SpeichernExecute();
+            Assert.False(lVM.MDataChanged);
+
+            object lRefresh = null;
+            WeakReferenceMessenger.Default.Register<RefreshUCFinanzInstitutViewModelMessage>(mEmpfaenger, (r, m) => lRefresh = m);
+            UCFinanzInstitutKontoDetailViewModel lKonto = new UCFinanzInstitutKontoDetailViewModel { StartFinanzInstitutKonto = null };
+            lKonto.KontoBezeichnung = "Lohnkonto";
+            lKonto.IBAN = "CH93 0076 2011 6238 5295 7";
+            Assert.Null(lKonto[nameof(lKonto.IBAN)]);
+            lKonto.SpeichernExecute();
+
+            Assert.NotNull(lRefresh);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOMandantLohn lLohn = AMADBLOMandantLohn.SelectOne(lPruef, new AMAMOLOMandantLohn { AMAMLMandantLohnID = 1 });
+            Assert.Equal("Muster", lLohn?.AMAMLKontaktPersName);
+            Assert.True(lLohn.AMAMLQSTAktiv);
+            Assert.Equal(1, AMADBLOFinanzInstitut.CheckExist(lPruef, new AMAMOLOFinanzInstitut { AMAFIBCNrHauptsitz = 762 }));
+            AMAMOLOFinanzInstitutKonto lGespeichert = Assert.Single(AMADBLOFinanzInstitutKonto.SelectAll(lPruef));
+            Assert.Equal("CH9300762011623852957", lGespeichert.AMAFIKIBAN);
+            Assert.Equal(762, lGespeichert.AMAFIBCNrHauptsitz);
+        }
+
+        // J13: an IBAN with wrong check digits, or a foreign one, is refused; so is a deputy switched
+        // on without a name.
+        [Fact]
+        public void FinanzInstitutKonto_IbanFalsch_WirdAbgelehnt()
+        {
+            UCFinanzInstitutKontoDetailViewModel lKonto = new UCFinanzInstitutKontoDetailViewModel { StartFinanzInstitutKonto = null };
+            lKonto.KontoBezeichnung = "Lohnkonto";
+            lKonto.IBAN = "CH94 0076 2011 6238 5295 7";
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_IBAN_NichtGueltig, lKonto[nameof(lKonto.IBAN)]);
+            lKonto.IBAN = "DE89370400440532013000";
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_IBAN_LandCD, lKonto[nameof(lKonto.IBAN)]);
+            Assert.False(lKonto.SpeichernCanExecute());
+            lKonto.SpeichernExecute();
+
+            UCUnternehmensdatenViewModel lVM = new UCUnternehmensdatenViewModel();
+            lVM.Lesen();
+            lVM.StellvertreterAktiv = true;
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Firmenname_UndOder_Name_Muss, lVM[nameof(lVM.StvFirmenname)]);
+            Assert.False(lVM.SpeichernCanExecute());
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Empty(AMADBLOFinanzInstitutKonto.SelectAll(lPruef));
+        }
+
+        // J19: an AbaConnect file is read; its line, assigned to the employee of its personnel
+        // number, is written to the employee's pre-entry of the period.
+        [Fact]
+        public void Import_ZeileDemMitarbeiterZugeteilt()
+        {
+            WIKalenderjahrDetailViewModel lJahr = new WIKalenderjahrDetailViewModel();
+            lJahr.SetKalenderjahr(null);
+            lJahr.Jahr = 2024;
+            lJahr.SpeichernExecute();
+            int lLohnartNr;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                lLohnartNr = AMADBLOLohnart.SelectAll(lContext, 2024).First().AMALALohnartNr;
+            string lDatei = Path.Combine(mOrdner, "Import.xml");
+            File.WriteAllText(lDatei, "<AbaConnectContainer><Task><Parameter><Application>LOHN</Application><Id>Vorerfassung</Id><MapId>1</MapId><Version>2015.00</Version></Parameter>"
+                + "<Transaction id=\"1\"><Record mode=\"SAVE\"><Personalnummer>7</Personalnummer><Jahr>2024</Jahr><Periode>3</Periode><LohnartNr>" + lLohnartNr
+                + "</LohnartNr><MengeBasis>8.5</MengeBasis><Ansatz>30</Ansatz><Information>Überzeit</Information></Record></Transaction></Task></AbaConnectContainer>");
+            AALStrukVorerfassungImport lImport = WIVorerfassungImportDetailViewModel.DateiLesen(lDatei);
+            Assert.False(lImport.Error.Error == true);
+            Assert.Equal("LOHN", lImport.AbaParameter.Application);
+            AALStrukVorerfassungImportTransaction lZeile = Assert.Single(lImport.AbaListTransaction);
+            Assert.Equal("SAVE", lZeile.Mode);
+            Assert.Equal(8.5m, lZeile.MengeBasis);
+
+            AMAMOLOMitarbeiter lMitarbeiter;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+                lContext.SaveChanges();
+                lMitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 });
+            }
+            lZeile.Mitarbeiter = lMitarbeiter;
+            WIVorerfassungImportDetailViewModel lVM = new WIVorerfassungImportDetailViewModel { ListTransaktion = new() { lZeile } };
+            lVM.UebernehmenExecute();
+
+            Assert.True(lVM.DialogResult, lVM.Meldung);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOVorerfassungLA lLA = AMADBLOVorerfassungLA.SelectOne(lPruef, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID, AMALALohnartNr = lLohnartNr });
+            Assert.Equal(30m, lLA?.AMAVLAnsatz);
+            Assert.Equal("Überzeit", lLA.AMAVLMemoText);
+        }
+
+        // J19: a file that is no AbaConnect file is refused before any line is read.
+        [Fact]
+        public void Import_FalscheDatei_WirdAbgelehnt()
+        {
+            string lDatei = Path.Combine(mOrdner, "Falsch.xml");
+            File.WriteAllText(lDatei, "kein xml");
+            AALStrukVorerfassungImport lImport = WIVorerfassungImportDetailViewModel.DateiLesen(lDatei);
+            Assert.True(lImport.Error.Error == true);
+            Assert.Empty(lImport.AbaListTransaction);
+        }
+    }
+}

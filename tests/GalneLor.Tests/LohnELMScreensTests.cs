@@ -1,0 +1,194 @@
+using System.Net;
+using System.Reflection;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using Brirelio.Elm.Viewgen.Plugin.Report.Ahv.sd20130514;
+using Brirelio.Elm.Viewgen.Shared;
+using Brirelio.Transmitter._20130514;
+using ElmDistributor;
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Lohn.ELM.V4;
+using GalneLor.Model;
+using GalneLor.Utilities;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace GalneLor.Tests
+{
+    // Issue 11, ELM screens (J27): the settings the ELM configuration screen keeps (target system, endpoint URL,
+    // monitoring ID in AMAMOLOTransmitterKonfiguration; certificate files of the ELM configuration) are read back
+    // with AOUTools.GetTransmitterKonfiguration, as the screens do, and drive AOLOELM against the distributor stand-in.
+    [Collection("AALGlobal")]
+    public class LohnELMScreensTests : IDisposable
+    {
+        private readonly string mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorLohnELM_" + Guid.NewGuid().ToString("N"));
+        private readonly string mAltesSystem = AALGlobal.GLDatenbankSystem;
+        private readonly string mAlterCS = AALGlobal.GLDatenbankMandantConnectionString;
+        private readonly AALELMKonfiguration mAlteELM = AALGlobal.GLELMKonfiguration_Version_4_0;
+        private readonly DistributorServer mServer;
+
+        public LohnELMScreensTests()
+        {
+            Directory.CreateDirectory(mOrdner);
+            TestSetup.LogOff();
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
+            AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Mandant.sqlite") }.ToString();
+            using (AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                lRepository.DatabaseCreate();
+            }
+
+            X509Certificate2 lClient = Zertifikat("CN=GalneLor test client");
+            X509Certificate2 lService = Zertifikat("CN=Distributor test service");
+            AALGlobal.GLELMKonfiguration_Version_4_0 = new AALELMKonfiguration
+            {
+                TEST_ClientCertificateFile = Path.Combine(mOrdner, "client.pfx"),
+                TEST_ClientCertificateFilePwd = "pw",
+                TEST_ServiceCertificateFile = Path.Combine(mOrdner, "service.cer"),
+            };
+            File.WriteAllBytes(AALGlobal.GLELMKonfiguration_Version_4_0.TEST_ClientCertificateFile, lClient.Export(X509ContentType.Pfx, "pw"));
+            File.WriteAllBytes(AALGlobal.GLELMKonfiguration_Version_4_0.TEST_ServiceCertificateFile, lService.Export(X509ContentType.Cert));
+
+            mServer = new DistributorServer($"http://127.0.0.1:{FreierPort()}/elm/", lService, X509CertificateLoader.LoadCertificate(lClient.Export(X509ContentType.Cert)));
+            mServer.Start();
+            KonfigurationSpeichern(mServer.Url);
+        }
+
+        public void Dispose()
+        {
+            mServer.Dispose();
+            AALGlobal.GLDatenbankSystem = mAltesSystem;
+            AALGlobal.GLDatenbankMandantConnectionString = mAlterCS;
+            AALGlobal.GLELMKonfiguration_Version_4_0 = mAlteELM;
+            SqliteConnection.ClearAllPools();
+            try { Directory.Delete(mOrdner, true); } catch (IOException) { }
+        }
+
+        private static X509Certificate2 Zertifikat(string pName)
+        {
+            using RSA lRsa = RSA.Create(2048);
+            CertificateRequest lRequest = new CertificateRequest(pName, lRsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            lRequest.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(lRequest.PublicKey, false));
+            using X509Certificate2 lZertifikat = lRequest.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(30));
+            return X509CertificateLoader.LoadPkcs12(lZertifikat.Export(X509ContentType.Pfx), null, X509KeyStorageFlags.Exportable);
+        }
+
+        private static int FreierPort()
+        {
+            TcpListener lListener = new TcpListener(IPAddress.Loopback, 0);
+            lListener.Start();
+            int lPort = ((IPEndPoint)lListener.LocalEndpoint).Port;
+            lListener.Stop();
+            return lPort;
+        }
+
+        // The row the configuration screen keeps: own URL with test certificates (target system 40).
+        private static void KonfigurationSpeichern(string pUrl)
+        {
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOTransmitterKonfiguration lKonfiguration = AMADBLOTransmitterKonfiguration.SelectOne(lContext, new AMAMOLOTransmitterKonfiguration { AMATKVersionID = (int)AALGlobal.IOP.VersionID1 });
+            if (lKonfiguration == null)
+            {
+                AMADBLOTransmitterKonfiguration.Insert(lContext, new AMAMOLOTransmitterKonfiguration
+                {
+                    AMATKVersionID = (int)AALGlobal.IOP.VersionID1,
+                    AMATDZielsystem = AALGlobal.AALELMKonfigurationZielSystem.ID40.DefaultInt,
+                    AMATKEndpointUrl = pUrl,
+                    AMATKMonitoringID = "TEST-MONITOR",
+                });
+            }
+            else
+            {
+                lKonfiguration.AMATKEndpointUrl = pUrl;
+                AMADBLOTransmitterKonfiguration.Update(lContext, lKonfiguration, false);
+            }
+            lContext.SaveChanges();
+        }
+
+        // J27 configuration: ping and interoperability check from the stored settings reach the distributor.
+        [Fact]
+        public void Konfiguration_PingUndInteroperabilitaet_GegenDistributor()
+        {
+            AOTransStrukELMEinstellungen lEinstellungen = AOUTools.GetTransmitterKonfiguration();
+            lEinstellungen.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.ELM;
+            Assert.Equal(mServer.Url, lEinstellungen.URLDistributor);
+
+            AOTransStrukELMPing lPing = AOLOELM.Ping(lEinstellungen);
+            Assert.True(lPing.PingOK, lPing.Fehlermeldung);
+            Assert.NotNull(lPing.SystemzeitServer);
+
+            lEinstellungen.IOPOperand2 = 12.5m;
+            AOTransStrukELMInteroperabilitaet lIOP = AOLOELM.Interoperabilitaet(lEinstellungen);
+            Assert.True(lIOP.InteroperabilitaetOK, lIOP.Fehlermeldung);
+            Assert.Equal(999000000012.50m, lIOP.Response.AdditionResult);
+            Assert.Equal("TEST-MONITOR", mServer.Received[0].SelectSingleNode("//*[local-name()='MonitoringID']").InnerText);
+        }
+
+        // J27 send: with a distributor URL nobody answers the declaration is not sent, and the result says why.
+        [Fact]
+        public void Senden_FalscheDistributorUrl_MeldetFehler()
+        {
+            KonfigurationSpeichern($"http://127.0.0.1:{FreierPort()}/elm/");
+            AOTransStrukELMEinstellungen lEinstellungen = AOUTools.GetTransmitterKonfiguration();
+            lEinstellungen.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Lohn;
+            const string lSdc = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer";
+            lEinstellungen.XMLStream = new MemoryStream(Encoding.UTF8.GetBytes(
+                "<DeclareSalary xmlns='http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationServiceTypes'>"
+                + $"<RequestContext xmlns='{lSdc}'><TransmissionDate>{DateTime.Now:yyyy-MM-ddTHH:mm:ss}</TransmissionDate><RequestID>R1</RequestID><LanguageCode>de</LanguageCode></RequestContext>"
+                + $"<Job xmlns='{lSdc}' /><SalaryDeclaration xmlns='{lSdc}' /></DeclareSalary>"));
+
+            AOTransStrukELMDeclareSalary lSenden = AOLOELM.DeclareSalary(lEinstellungen);
+
+            Assert.False(lSenden.DeclareSalaryOK);
+            Assert.False(string.IsNullOrEmpty(lSenden.Fehlermeldung));
+            Assert.Null(lSenden.Response);
+            Assert.Empty(mServer.Received);
+        }
+        // J28: the AHV salary statement of the Auswertungen ribbon, built from the year's XML after a payroll run
+        // (the client DB and run of LohnBerechnungTests) and rendered by the Viewgen plugin to a PDF.
+        [Fact]
+        public void Auswertung_AHVLohnbescheinigung_ErgibtPdf()
+        {
+            using LohnBerechnungTests lLohnlauf = new LohnBerechnungTests();
+            typeof(LohnBerechnungTests).GetMethod("LohnlaufStarten", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            string lAltApp = AALGlobal.GLDatenbankApplikationConnectionString;
+            AALGlobal.GLDatenbankApplikationConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Applikation.sqlite") }.ToString();
+            try
+            {
+                using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    lRepository.DatabaseCreate();
+                }
+                using (AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 1, AAPMAFirmenname = "Muster AG", AAPMAName = "", AAPMAVorname = "", AAPMAStrasse = "Bahnhofstrasse 1", AAPMAPlz = "8001", AAPMAOrt = "Zürich" });
+                    lContext.SaveChanges();
+                }
+
+                AALTestGetSalaryDeclarationRequest lXML = AOLOViewgen.CreateXML_Version_4(new AALStrukCreateBrirelioXML
+                {
+                    MeldungsArt = AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt.Auswertung,
+                    Kalenderjahr = AALGlobal.GLLOKalenderJahr,
+                    MandantID = 1,
+                    UebertragungsDatum = DateTime.Now,
+                    ErsatzUrsprungDeclareID = string.Empty,
+                    ViewgenAuswertungen = { AHVLohnbescheinigung = true },
+                    ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr),
+                });
+                Assert.False(lXML.Verarbeitung.Abbruch == true, string.Join(Environment.NewLine, lXML.Verarbeitung.ListMessages));
+
+                MemoryStream lPdf = new AhvReport().GenerateAsPdf(new ViewgenDocument(new StringReader(lXML.SalaryDeclarationRequest.Serialize())),
+                    new ReportInfo { Viewer = false, OutputFilename = null, TempDirectory = mOrdner });
+                Assert.True(lPdf.Length > 0);
+                Assert.StartsWith("%PDF", Encoding.ASCII.GetString(lPdf.ToArray(), 0, 4));
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankApplikationConnectionString = lAltApp;
+            }
+        }
+    }
+}

@@ -1,0 +1,192 @@
+using GalneLor.Datenbank;
+using GalneLor.Global;
+using GalneLor.Model;
+using GalneLor.Utilities.AOMessage;
+using CommunityToolkit.Mvvm.Messaging;
+using Microsoft.Data.Sqlite;
+using Xunit;
+using AOLOTools = GalneLor.Lohn.AOLOTools;
+
+namespace GalneLor.Tests
+{
+    // Issue 9, employee and wage type screens (J12, J15). Their view models hold WPF types
+    // (Window, Visibility) and cannot load on Linux, so these tests run the calls their save and
+    // delete paths make, in the same order, on a SQLite client DB.
+    [Collection("AALGlobal")]
+    public class LohnMitarbeiterTests : IDisposable
+    {
+        private readonly string mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorLohnMA_" + Guid.NewGuid().ToString("N"));
+        private readonly string mAltesSystem = AALGlobal.GLDatenbankSystem;
+        private readonly string mAlterCS = AALGlobal.GLDatenbankMandantConnectionString;
+        private readonly int mAltesJahr = AALGlobal.GLLOKalenderJahr;
+
+        public LohnMitarbeiterTests()
+        {
+            Directory.CreateDirectory(mOrdner);
+            TestSetup.LogOff();
+            AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
+            AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Mandant.sqlite") }.ToString();
+            AALGlobal.GLLOKalenderJahr = 2024;
+            using AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString);
+            lRepository.DatabaseCreate();
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOKalenderjahr { AMAKJJahr = 2024, AMAKJBezeichnung = "2024" });
+            lContext.SaveChanges();
+        }
+
+        public void Dispose()
+        {
+            AALGlobal.GLDatenbankSystem = mAltesSystem;
+            AALGlobal.GLDatenbankMandantConnectionString = mAlterCS;
+            AALGlobal.GLLOKalenderJahr = mAltesJahr;
+            SqliteConnection.ClearAllPools();
+            try { Directory.Delete(mOrdner, true); } catch (IOException) { }
+        }
+
+        // The employee dialog's save path for a new employee (WIMitarbeiterDetailNeuViewModel.12):
+        // employee, wage year, entries/exits with the last exit, children, one SaveChanges.
+        private static AMAMOLOMitarbeiter NeuenMitarbeiterSpeichern(AMAMOLOMitarbeiterEinAustritt pEintritt, AMAMOLOMitarbeiterKind pKind)
+        {
+            AMAMOLOMitarbeiter lMitarbeiter = new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" };
+            List<AMAMOLOMitarbeiterEinAustritt> lEinAustritte = new() { pEintritt };
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AOMandantLohnContextCore.CheckDbConnectionOpen(lContext);
+
+            AMADBLOMitarbeiter.InsertOderUpdate(lContext, lMitarbeiter, true);
+            AMADBLOMitarbeiterLohnjahr.InsertFuerAlleLohnjahre(lContext, new AMAMOLOMitarbeiterLohnjahr { AMAKJJahr = AALGlobal.GLLOKalenderJahr, AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID });
+
+            pEintritt.AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID;
+            pEintritt.AMAAEEinAustrittID = 1;
+            AMADBLOMitarbeiterEinAustritt.InsertList(lContext, lEinAustritte, true);
+            AOLOTools.SetMitarbeiterLetzterAustritt(lContext, lMitarbeiter.AMAMIMitarbeiterID, lEinAustritte);
+
+            pKind.AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID;
+            AMADBLOMitarbeiterKind.InsertList(lContext, new List<AMAMOLOMitarbeiterKind> { pKind }, true);
+
+            lContext.SaveChanges();
+            return lMitarbeiter;
+        }
+
+        // J12: an employee created with a child and an entry date, then changed as the dialog
+        // changes it: the entry dialog writes the exit, the last exit is derived from the list and
+        // reported to the dialog, and the dialog's save writes the employee with it.
+        [Fact]
+        public void Mitarbeiter_NeuMitKindUndEintritt_DannGeaendert()
+        {
+            AMAMOLOMitarbeiter lMitarbeiter = NeuenMitarbeiterSpeichern(
+                new AMAMOLOMitarbeiterEinAustritt { AMAAEDatumEintritt = new DateTime(2024, 1, 1) },
+                new AMAMOLOMitarbeiterKind { AMAMKName = "Muster", AMAMKVorname = "Lea", AMAMKGeburtsdatum = new DateTime(2015, 5, 1) });
+
+            DateTime? lGemeldet = new DateTime(1900, 1, 1);
+            object lEmpfaenger = new object();
+            WeakReferenceMessenger.Default.Register<OnChangedLOMitarbeiterLetzterAustrittToolsMessage>(lEmpfaenger, (r, m) => lGemeldet = m.LetzterAustritt);
+            try
+            {
+                // Entry dialog of an existing employee: the changed entry is written, then the
+                // last exit is derived with its context.
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    AMAMOLOMitarbeiterEinAustritt lEintritt = Assert.Single(AMADBLOMitarbeiterEinAustritt.SelectAll(lContext, lMitarbeiter));
+                    lEintritt.AMAAEDatumAustritt = new DateTime(2024, 6, 30);
+                    lEintritt.Mitarbeiter = null;
+                    AMADBLOMitarbeiterEinAustritt.InsertOderUpdate(lContext, lEintritt, false);
+                    lContext.SaveChanges();
+                    AOLOTools.SetMitarbeiterLetzterAustritt(lContext, lEintritt.AMAMIMitarbeiterID, new List<AMAMOLOMitarbeiterEinAustritt> { lEintritt });
+                }
+            }
+            finally
+            {
+                WeakReferenceMessenger.Default.UnregisterAll(lEmpfaenger);
+            }
+            Assert.Equal(new DateTime(2024, 6, 30), lGemeldet);
+
+            // The dialog's save of an existing employee (it took the reported last exit).
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMAMOLOMitarbeiter lGelesen = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID });
+                lGelesen.AMAMIName = "Muster-Meier";
+                lGelesen.AMAMILetzterAustritt = lGemeldet;
+                AMADBLOMitarbeiter.InsertOderUpdate(lContext, lGelesen, false);
+                AMADBLOMitarbeiterLohnjahr.Update(lContext, new AMAMOLOMitarbeiterLohnjahr { AMAKJJahr = 2024, AMAMIMitarbeiterID = lGelesen.AMAMIMitarbeiterID });
+                lContext.SaveChanges();
+            }
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOMitarbeiter lNeu = AMADBLOMitarbeiter.SelectOne(lPruef, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID });
+            Assert.Equal("Muster-Meier", lNeu.AMAMIName);
+            Assert.Equal(new DateTime(2024, 6, 30), lNeu.AMAMILetzterAustritt);
+            Assert.Equal("Lea", Assert.Single(AMADBLOMitarbeiterKind.SelectAll(lPruef, lNeu)).AMAMKVorname);
+            AMAMOLOMitarbeiterEinAustritt lGespeichert = Assert.Single(AMADBLOMitarbeiterEinAustritt.SelectAll(lPruef, lNeu));
+            Assert.Equal(new DateTime(2024, 1, 1), lGespeichert.AMAAEDatumEintritt);
+            Assert.Equal(new DateTime(2024, 6, 30), lGespeichert.AMAAEDatumAustritt);
+            Assert.NotEmpty(AMADBLOMitarbeiterLohnjahr.SelectEinLohnjahr(lPruef, lNeu.AMAMIMitarbeiterID, 2024));
+        }
+
+        // J12: the employee dialog's save needs a name; without one no employee row is written
+        // and the dependent rows are not saved either.
+        [Fact]
+        public void Mitarbeiter_OhneName_WirdNichtGespeichert()
+        {
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOMitarbeiter lMitarbeiter = new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 8, AMAMIName = string.Empty, AMAMIVorname = "Ohne" };
+            AMADBLOMitarbeiter.InsertOderUpdate(lContext, lMitarbeiter, true);
+            lContext.SaveChanges();
+            Assert.Equal(0, lMitarbeiter.AMAMIMitarbeiterID);
+            Assert.Empty(new AOMandantRepositoryCore(lContext).Select<AMAMOLOMitarbeiter>(m => true));
+        }
+
+        // J15: a wage type created with a language text, copied as the detail dialog copies
+        // (clone without texts, new number, texts written again), then the copy deleted with its
+        // texts through the list screen's delete.
+        [Fact]
+        public void Lohnart_ErstelltKopiertGeloescht_MitSprachtexten()
+        {
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMADBLOSprache.Insert(lContext, new AMAMOLOSprache { AMASPCode = "FR", AMASPBezeichnung = "Französisch" });
+                AMADBLOLohnart.Insert(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1000, AMALABezeichnung = "Monatslohn", AMALALohnartTyp = 10, AMALABerechnungsTyp = 1, AMALAStatus = true });
+                AMADBLOLohnartSprache.Insert(lContext, new AMAMOLOLohnartSprache { AMAKJJahr = 2024, AMALALohnartNr = 1000, AMASPCode = "FR", AMALSBezeichnung = "Salaire mensuel" });
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMAMOLOLohnart lQuelle = AMADBLOLohnart.SelectOne(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1000 });
+                List<AMAMOLOLohnartSprache> lTexte = AMADBLOLohnartSprache.SelectAll(lContext, lQuelle).ToList();
+                AMAMOLOLohnart lKopie = lQuelle.DeepClone<AMAMOLOLohnart>();
+                lKopie.LohnartSprache = null;
+                lKopie.AMALALohnartNr = 1001;
+                lKopie.AMALABezeichnung = "Monatslohn 2";
+                AMADBLOLohnart.Insert(lContext, lKopie);
+                foreach (AMAMOLOLohnartSprache lText in lTexte)
+                {
+                    AMADBLOLohnartSprache.Insert(lContext, new AMAMOLOLohnartSprache { AMAKJJahr = 2024, AMALALohnartNr = 1001, AMASPCode = lText.AMASPCode, AMALSBezeichnung = lText.AMALSBezeichnung });
+                }
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMAMOLOLohnart lKopie = AMADBLOLohnart.SelectOne(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1001 });
+                Assert.Equal(10, lKopie.AMALALohnartTyp);
+                Assert.Equal("Salaire mensuel", Assert.Single(AMADBLOLohnartSprache.SelectAll(lContext, lKopie)).AMALSBezeichnung);
+                Assert.Equal(string.Empty, AMADBLOLohnart.Loeschen(lContext, lKopie));
+                lContext.SaveChanges();
+            }
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Null(AMADBLOLohnart.SelectOne(lPruef, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 1001 }));
+            Assert.Equal(new[] { 1000 }, AMADBLOLohnartSprache.SelectAll(lPruef).Select(s => s.AMALALohnartNr));
+        }
+
+        // Mandatory field: a wage type without a number is not written.
+        [Fact]
+        public void Lohnart_OhneNummer_WirdNichtGespeichert()
+        {
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Null(AMADBLOLohnart.Insert(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = 0, AMALABezeichnung = "Ohne Nummer" }));
+            lContext.SaveChanges();
+            Assert.Empty(AMADBLOLohnart.SelectAll(lContext, 2024));
+        }
+    }
+}
