@@ -37,6 +37,15 @@ namespace GalneLor.Lohn
         /// <summary>Result of the last send: null before Start.</summary>
         public AALStrukEMailSendenError Ergebnis { get; private set; }
 
+        /// <summary>
+        /// What the last send reports: the general error, or the sent count and the refused
+        /// recipients.
+        /// </summary>
+        public string ErgebnisText => Ergebnis == null ? string.Empty
+            : Ergebnis.AllgemeinFehler == true ? Ergebnis.AllgemeinMessage
+            : (ListEMail.Count - (Ergebnis.ListFehlerProEMailSenden?.Count ?? 0)) + " / " + ListEMail.Count + " " + AOResource.TXT_EMail_senden
+              + string.Concat((Ergebnis.ListFehlerProEMailSenden ?? new List<AALStrukTest>()).Select(s => Environment.NewLine + s.Mitarbeiter?.AMAMIName + " " + s.Mitarbeiter?.AMAMIVorname + ": " + s.Message));
+
         /// <summary>The mails built for the chosen payslips; Start sends them.</summary>
         public List<AALStrukEMailSenden> ListEMail { get; private set; } = new List<AALStrukEMailSenden>();
 
@@ -70,9 +79,9 @@ namespace GalneLor.Lohn
                     lMessage.From.Add(new MailboxAddress(lAbsender.AMAMEEMailAnzeigename ?? string.Empty, lAbsender.AMAMEEMailAdresse));
                 lMessage.To.Add(new MailboxAddress(lItem.DisplayText ?? string.Empty, lItem.EMailAdresseEmpfaenger));
                 if (!string.IsNullOrEmpty(lVorlage?.AMAMEVKopieEMailAdresseCC))
-                    lMessage.Cc.Add(MailboxAddress.Parse(lVorlage.AMAMEVKopieEMailAdresseCC));
+                    lMessage.Cc.AddRange(InternetAddressList.Parse(lVorlage.AMAMEVKopieEMailAdresseCC.Replace(';', ',')));
                 if (!string.IsNullOrEmpty(lVorlage?.AMAMEVBlindKopieEMailAdresseBCC))
-                    lMessage.Bcc.Add(MailboxAddress.Parse(lVorlage.AMAMEVBlindKopieEMailAdresseBCC));
+                    lMessage.Bcc.AddRange(InternetAddressList.Parse(lVorlage.AMAMEVBlindKopieEMailAdresseBCC.Replace(';', ',')));
                 lMessage.Subject = lVorlage?.AMAMEVBetreffzeile ?? AOResource.TXT_Lohnabrechnung;
                 lMessage.Body = new TextPart("plain") { Text = lVorlage?.AMAMEVMailText ?? string.Empty };
                 ListEMail.Add(new AALStrukEMailSenden { Mitarbeiter = lItem.Mitarbeiter, MimeMessage = lMessage });
@@ -88,6 +97,7 @@ namespace GalneLor.Lohn
                 if (ListEMail.Count > 0)
                     Ergebnis = AOUEMailSenden.Senden(AALGlobal.GLBenutzerKonfigurationen.KonfigurationPostausgangsserver, ListEMail);
                 OnPropertyChanged(nameof(Ergebnis));
+                OnPropertyChanged(nameof(ErgebnisText));
             }
             catch (Exception ex)
             {

@@ -181,15 +181,6 @@ namespace GalneLor.Lohn
 
                     if (MNeuModus)
                     {
-                        // A number that already stands in the year is refused.
-                        if (AMADBLOLohnart.SelectOne(lContext, lLohnart) != null)
-                        {
-                            ValidProperties[LohnartNrPropertyName] = false;
-                            ValidateProperties();
-                            AALGlobalLog.Write(TraceLevel.Warning, AOResource.VAL_Lohnartnummer_Eindeutig, true, "");
-                            return;
-                        }
-
                         AMADBLOLohnart.Insert(lContext, lLohnart);
                     }
                     else

@@ -65,12 +65,20 @@ public class UCQSTKorrekturGrunddaten01ViewModel : WizardSeiteBaseQuellensteuerK
     private bool IsELM => Start?.AufrufArt == AOLOStrukturen.EnumAufrufArtQSTKorrekturWizard.QSTKorrekturELM;
 
     /// <summary>
-    /// Employees of the call; a correction message is the default. From an ELM result the
-    /// employee of the result is chosen.
+    /// Employees of the call (all employees when the call names none); a correction message is
+    /// the default. From an ELM result the employee of the result is chosen.
     /// </summary>
     public void InitGrunddaten01Daten()
     {
-        ListMitarbeiter = Start?.ListMitarbeiter ?? new List<AMAMOLOMitarbeiter>();
+        if (Start?.ListMitarbeiter != null)
+        {
+            ListMitarbeiter = Start.ListMitarbeiter;
+        }
+        else
+        {
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            ListMitarbeiter = AMADBLOMitarbeiter.SelectAllOhneInclude(lContext).ToList();
+        }
         QSTKorrekturMeldungsTypSelectedItem = ListQSTKorrekturMeldungsTyp.Find(f => f.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Korrekturmeldung);
         SelectedMitarbeiter = IsELM ? ListMitarbeiter.Find(f => f.AMAMIMitarbeiterID == Start.TransmitterJobInstQSTResultPers?.AMAMIMitarbeiterID)
             : ListMitarbeiter.Count == 1 ? ListMitarbeiter[0] : null;

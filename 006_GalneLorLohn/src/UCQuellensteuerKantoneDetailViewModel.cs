@@ -10,6 +10,7 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -72,6 +73,9 @@ public class UCQuellensteuerKantoneDetailViewModel : ObservableRecipient, IAOCle
 
     public ObservableCollection<ASYMOKantone> ListKantone { get; private set; } = new();
     public ObservableCollection<AMAMOLOLohnart> ListLohnarten { get; private set; } = new();
+    public List<AOLOQSTBerechnugsmodellTyp> ListBerechnungsmodell { get; } = AOLOQSTBerechnugsmodellTyp.GetListQSTBerechnungsmodellTyp();
+    public List<AOLOQSTBezugsprovisionTyp> ListBezugsprovision { get; } = AOLOQSTBezugsprovisionTyp.GetListQSTBezugsprovisionTyp();
+    public List<AOLOQSTProRataMethodenTyp> ListProRataMethoden { get; } = AOLOQSTProRataMethodenTyp.GetListQSTProRataMethodenTyp();
 
     private string _kantonCD = string.Empty;
     public string KantonCD { get => _kantonCD; set { if (SetProperty(ref _kantonCD, value)) MDataChanged = true; } }

@@ -401,7 +401,7 @@ namespace GalneLor.Lohn
         #region Speichern
         public bool SpeichernCanExecute()
         {
-            return !NurAnzeigen && MDataChanged && AllPropertiesValid && QSTKorrektur != null;
+            return !NurAnzeigen && MDataChanged && QSTKorrektur != null;
         }
 
         /// <summary>

@@ -35,6 +35,10 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
         SpeichernCommand = new RelayCommand(SpeichernExecute, SpeichernCanExecute);
         AbbruchCommand = new RelayCommand(AbbruchExecute);
         ArbeitsstaetteAktualisierenCommand = new RelayCommand(ArbeitsstaettenLesen);
+        ArbeitsstaetteNeuCommand = new RelayCommand(() => ArbeitsstaetteDetail(null), () => !NurAnzeigen);
+        ArbeitsstaetteAendernCommand = new RelayCommand(() => { if (AktuelleArbeitsstaette != null) ArbeitsstaetteDetail(AktuelleArbeitsstaette); });
+        ArbeitsstaetteLoeschenCommand = new RelayCommand(ArbeitsstaetteLoeschenExecute, () => !NurAnzeigen);
+        WeakReferenceMessenger.Default.Register<SetOrAddInListUCArbeitsstaetteDetailViewModelMessage>(this, (r, m) => ArbeitsstaetteInListe(m.Arbeitsstaette, m.ListAction));
     }
 
     private bool MNeuModusLohn;
@@ -43,6 +47,9 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
     public RelayCommand SpeichernCommand { get; }
     public RelayCommand AbbruchCommand { get; }
     public RelayCommand ArbeitsstaetteAktualisierenCommand { get; }
+    public RelayCommand ArbeitsstaetteNeuCommand { get; }
+    public RelayCommand ArbeitsstaetteAendernCommand { get; }
+    public RelayCommand ArbeitsstaetteLoeschenCommand { get; }
 
     public AAPMOMandant Mandant { get; private set; }
     public AMAMOLOMandantLohn MandantLohn { get; private set; }
@@ -368,6 +375,53 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
         ListArbeitsstaetten = AMADBLOMandantArbeitsstaette.SelectAll(lContext);
         if (ListArbeitsstaetten.Count > 0)
             WeakReferenceMessenger.Default.Send(new SetFocusedOnGridArbeitsstaetteRowUCUnternehmesdatenViewMessage(0));
+    }
+
+    /// <summary>
+    /// Opens the editor of a place of work (null: a new one) as a modal dialog.
+    /// </summary>
+    private void ArbeitsstaetteDetail(AMAMOLOMandantArbeitsstaette pArbeitsstaette)
+    {
+        WIArbeitsstaetteDetailView lView = new WIArbeitsstaetteDetailView { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner };
+        lView.ucArbeitsstaetteDetail.DataContext = new UCArbeitsstaetteDetailViewModel { StartOwnerWindow = lView, StartArbeitsstaette = pArbeitsstaette?.DeepClone<AMAMOLOMandantArbeitsstaette>() };
+        lView.ShowDialog();
+        lView.AOCleanup();
+    }
+
+    /// <summary>
+    /// A saved place of work: Add appends it, Update replaces the current row.
+    /// </summary>
+    public void ArbeitsstaetteInListe(AMAMOLOMandantArbeitsstaette pArbeitsstaette, MessageEnumListAction pListAction)
+    {
+        int lIndex = ListArbeitsstaetten.IndexOf(AktuelleArbeitsstaette);
+        if (pListAction == MessageEnumListAction.Update && lIndex >= 0)
+            ListArbeitsstaetten[lIndex] = pArbeitsstaette;
+        else if (pListAction == MessageEnumListAction.Add)
+            ListArbeitsstaetten.Add(pArbeitsstaette);
+        AktuelleArbeitsstaette = pArbeitsstaette;
+        WeakReferenceMessenger.Default.Send(new SetFocuseRowArbeitsstaetteRowUCUnternehmesdatenViewMessage(ListArbeitsstaetten.IndexOf(pArbeitsstaette)));
+    }
+
+    /// <summary>
+    /// Deletes the current place of work after asking; one that employees or payroll data use
+    /// stays, and the reason is shown.
+    /// </summary>
+    private void ArbeitsstaetteLoeschenExecute()
+    {
+        if (AktuelleArbeitsstaette == null || DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(System.Windows.Application.Current.MainWindow, AOResource.MSG_Box_Arbeitsstaette_Loeschen_Text,
+                AOResource.MSG_Box_Arbeitsstaette_Loeschen_Titel, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No) != System.Windows.MessageBoxResult.Yes)
+            return;
+        using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+        string lMeldung = AMADBLOMandantArbeitsstaette.Loeschen(lContext, AktuelleArbeitsstaette);
+        if (string.IsNullOrEmpty(lMeldung))
+        {
+            lContext.SaveChanges();
+            ListArbeitsstaetten.Remove(AktuelleArbeitsstaette);
+        }
+        else
+        {
+            DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(System.Windows.Application.Current.MainWindow, lMeldung, AOResource.TXT_Hinweis, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+        }
     }
 
     public bool SpeichernCanExecute()

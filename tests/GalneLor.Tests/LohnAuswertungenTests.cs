@@ -69,6 +69,14 @@ namespace GalneLor.Tests
             return lContext;
         }
 
+        /// <summary>The system DB (bank master data).</summary>
+        private void SystemDatenbank()
+        {
+            AALGlobal.GLDatenbankSystemConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "System.sqlite") }.ToString();
+            using AOSystemRepositoryCore lRepository = new AOSystemRepositoryCore(AALGlobal.GLDatenbankSystemConnectionString);
+            lRepository.DatabaseCreate();
+        }
+
         /// <summary>January with two runs: the monthly run of the 25th (two employees) and a
         /// supplementary run of the 31st (employee 1 only).</summary>
         private static void LohndatenJanuar()
@@ -152,9 +160,7 @@ namespace GalneLor.Tests
         [Fact]
         public void J23_Zahlungsauftrag_Pain001MitBetraegenUndIBAN()
         {
-            AALGlobal.GLDatenbankSystemConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "System.sqlite") }.ToString();
-            using (AOSystemRepositoryCore lRepository = new AOSystemRepositoryCore(AALGlobal.GLDatenbankSystemConnectionString))
-                lRepository.DatabaseCreate();
+            SystemDatenbank();
             using (AOSystemContextCore lContext = new AOSystemContextCore(AALGlobal.GLDatenbankSystemConnectionString))
             {
                 lContext.Add(new ASYMOBCBankenstamm { ASYBCBBCNr = 762, ASYBCBHauptsitz = 762, ASYBCBSWIFT = "POFICHBEXXX" });

@@ -130,6 +130,12 @@ namespace GalneLor.Tests
             lKonto.SpeichernExecute();
 
             Assert.NotNull(lRefresh);
+            UCArbeitsstaetteDetailViewModel lOrt = new UCArbeitsstaetteDetailViewModel { StartArbeitsstaette = null };
+            lOrt.InterneNr = "Hof";
+            lOrt.Ort = "Bern";
+            lOrt.KantonCD = "BE";
+            lOrt.SpeichernExecute();
+            Assert.Equal("Hof", Assert.Single(lVM.ListArbeitsstaetten).AMAASInterneNr);
             using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
             AMAMOLOMandantLohn lLohn = AMADBLOMandantLohn.SelectOne(lPruef, new AMAMOLOMandantLohn { AMAMLMandantLohnID = 1 });
             Assert.Equal("Muster", lLohn?.AMAMLKontaktPersName);
@@ -138,6 +144,7 @@ namespace GalneLor.Tests
             AMAMOLOFinanzInstitutKonto lGespeichert = Assert.Single(AMADBLOFinanzInstitutKonto.SelectAll(lPruef));
             Assert.Equal("CH9300762011623852957", lGespeichert.AMAFIKIBAN);
             Assert.Equal(762, lGespeichert.AMAFIBCNrHauptsitz);
+            Assert.Equal("Bern", Assert.Single(AMADBLOMandantArbeitsstaette.SelectAll(lPruef)).AMAASOrt);
         }
 
         // J13: an IBAN with wrong check digits, or a foreign one, is refused; so is a deputy switched
@@ -160,8 +167,15 @@ namespace GalneLor.Tests
             Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Firmenname_UndOder_Name_Muss, lVM[nameof(lVM.StvFirmenname)]);
             Assert.False(lVM.SpeichernCanExecute());
 
+            UCArbeitsstaetteDetailViewModel lOrt = new UCArbeitsstaetteDetailViewModel { StartArbeitsstaette = null };
+            lOrt.InterneNr = "Hof";
+            lOrt.Ort = "Bern";
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Kanton_Muss, lOrt[nameof(lOrt.KantonCD)]);
+            lOrt.SpeichernExecute();
+
             using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
             Assert.Empty(AMADBLOFinanzInstitutKonto.SelectAll(lPruef));
+            Assert.Empty(AMADBLOMandantArbeitsstaette.SelectAll(lPruef));
         }
 
         // J19: an AbaConnect file is read; its line, assigned to the employee of its personnel

@@ -115,7 +115,7 @@ namespace GalneLor.Tests
             AMAMOLOMitarbeiter lNeu = AMADBLOMitarbeiter.SelectOne(lPruef, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID });
             Assert.Equal("Muster-Meier", lNeu.AMAMIName);
             Assert.Equal(new DateTime(2024, 6, 30), lNeu.AMAMILetzterAustritt);
-            Assert.Equal("Lea", Assert.Single(AMADBLOMitarbeiterKind.SelectAll(lPruef, lNeu)).AMAMKVorname);
+            Assert.Equal("Lea", Assert.Single(new AOMandantRepositoryCore(lPruef).Select<AMAMOLOMitarbeiterKind>(k => k.AMAMIMitarbeiterID == lNeu.AMAMIMitarbeiterID)).AMAMKVorname);
             AMAMOLOMitarbeiterEinAustritt lGespeichert = Assert.Single(AMADBLOMitarbeiterEinAustritt.SelectAll(lPruef, lNeu));
             Assert.Equal(new DateTime(2024, 1, 1), lGespeichert.AMAAEDatumEintritt);
             Assert.Equal(new DateTime(2024, 6, 30), lGespeichert.AMAAEDatumAustritt);

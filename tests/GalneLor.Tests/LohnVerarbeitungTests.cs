@@ -134,13 +134,13 @@ namespace GalneLor.Tests
             Assert.True(lDokument.Verarbeitung.Abbruch != true, string.Join("; ", lDokument.Verarbeitung.ListMessages));
             string lDatei = Path.Combine(mOrdner, "Zahlungsauftrag.xml");
             lDokument.PaymentDocument.SaveToFile(lDatei);
-            System.Xml.Linq.XDocument lXml = System.Xml.Linq.XDocument.Load(lDatei);
-            System.Xml.Linq.XNamespace lNs = "http://www.six-interbank-clearing.com/de/pain.001.001.03.ch.02.xsd";
+            XDocument lXml = XDocument.Load(lDatei);
+            XNamespace lNs = "http://www.six-interbank-clearing.com/de/pain.001.001.03.ch.02.xsd";
             Assert.Equal(lNs, lXml.Root.Name.Namespace);
             Assert.Equal("1", lXml.Descendants(lNs + "NbOfTxs").Single().Value);
             Assert.Equal(IBAN_UNTERNEHMEN, lXml.Descendants(lNs + "DbtrAcct").Descendants(lNs + "IBAN").Single().Value);
             Assert.Equal(IBAN_MITARBEITER, lXml.Descendants(lNs + "CdtrAcct").Descendants(lNs + "IBAN").Single().Value);
-            System.Xml.Linq.XElement lBetrag = lXml.Descendants(lNs + "InstdAmt").Single();
+            XElement lBetrag = lXml.Descendants(lNs + "InstdAmt").Single();
             Assert.Equal("CHF", (string)lBetrag.Attribute("Ccy"));
             Assert.Equal(500m, decimal.Parse(lBetrag.Value, System.Globalization.CultureInfo.InvariantCulture));
 
