@@ -53,7 +53,13 @@ namespace GalneLor.Utilities
                 ListAbsender.Add(lAbsender);
             }
 
-            EMailVorlage = StartEMailVorlage ?? new AMAMOMandantEMailVorlage
+            EMailVorlage = StartEMailVorlage ?? NeueVorlage();
+        }
+
+        /// <summary>The template shown when StartEMailVorlage is null: here a new, empty one.</summary>
+        protected virtual AMAMOMandantEMailVorlage NeueVorlage()
+        {
+            return new AMAMOMandantEMailVorlage
             {
                 AMAMEVModulID = StartModulID,
                 AMAMEVVorlagenTyp = (int)AMAMOMandantEMailVorlage.AMAMOMandantEMailVorlagenTyp.LOLohnabrechnung,

@@ -519,7 +519,7 @@ namespace GalneLor.BelnoLor.View
                     // window is opened.
                     case AALAlleFunktionen
                     .LOUnternehmenKontenVerwaltungDritte:
-                        AOLOTools.KontenplanDritteVerwalten();
+                        Lohn.AOLOTools.KontenplanDritteVerwalten();
                         break;
 
                     case AALAlleFunktionen
