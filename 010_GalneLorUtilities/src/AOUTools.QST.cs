@@ -47,8 +47,8 @@ namespace GalneLor.Utilities
 
         /// <summary>
         /// Reads a canton's tariff file (fixed-width records: 00 header with the canton, 06 one
-        /// tariff step each, 99 closing record with the number of steps) into the application
-        /// database for the calendar year. The client must hold the canton in its QST settings of
+        /// tariff step each, 99 closing record with the number of steps) into ReturnList, the rows
+        /// for the application database of the calendar year. The client must hold the canton in its QST settings of
         /// the year, and the canton's tariffs of the year must not be there yet (they are deleted
         /// on their own screen). Message tells why nothing was read.
         /// </summary>
@@ -124,8 +124,8 @@ namespace GalneLor.Utilities
                     return result;
                 }
 
-                AAPDBQuellensteuerTarife.DoBulkCopy(true, tarife);
-
+                // The read-in dialog writes the rows (AAPDBQuellensteuerTarife.DoBulkCopy) once the file is accepted.
+                result.ReturnList = tarife;
                 result.Kanton = kanton;
                 result.AnzahlRecords = tarife.Count;
                 result.Count = tarife.Count;

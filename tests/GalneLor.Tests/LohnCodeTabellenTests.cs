@@ -31,6 +31,8 @@ namespace GalneLor.Tests
             AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Mandant.sqlite") }.ToString();
             AALGlobal.GLDatenbankApplikationConnectionString = null;
             AALGlobal.GLDatenbankSystemConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "System.sqlite") }.ToString();
+            using (AOSystemRepositoryCore lSystem = new AOSystemRepositoryCore(AALGlobal.GLDatenbankSystemConnectionString))
+                lSystem.DatabaseCreate();
             using AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString);
             lRepository.DatabaseCreate();
         }

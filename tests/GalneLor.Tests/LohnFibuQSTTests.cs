@@ -227,6 +227,7 @@ namespace GalneLor.Tests
             Assert.True(string.IsNullOrEmpty(lResult.Message), lResult.Message);
             lResult = AOUTools.QuellensteuerTarifeEinlesen(lContext, Path.Combine(lEntpackt, "tar24be.txt"), 2024);
             Assert.True(string.IsNullOrEmpty(lResult.Message), lResult.Message);
+            AAPDBQuellensteuerTarife.DoBulkCopy(true, lResult.ReturnList);
 
             using AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
             Assert.Equal("BE", Assert.Single(AAPDBQuellensteuerTarife.SelectGroupBy(lApplikation, 2024)).ASYKAKantonCode);

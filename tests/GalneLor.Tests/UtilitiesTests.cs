@@ -106,6 +106,7 @@ namespace GalneLor.Tests
             Assert.True(string.IsNullOrEmpty(lResult.Message), lResult.Message);
             Assert.Equal("ZH", lResult.Kanton);
             Assert.Equal(3, lResult.AnzahlRecords);
+            AAPDBQuellensteuerTarife.DoBulkCopy(true, lResult.ReturnList); // as WIQuellensteuerTarifeEinlesenViewModel does
 
             using AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
             List<AAPMOQuellensteuerTarife> lTarife = AAPDBQuellensteuerTarife.SelectAll(lApplikation, 2024, "ZH").OrderBy(o => o.AAPQTID).ToList();
