@@ -82,7 +82,7 @@
   </xsl:template>
 
   <!-- A whole report of one domain: nothing when the declaration has no such salary; else the header and one
-       group per institution (salaries referring to it by institutionIDRef), or one group without institutions. -->
+       group per institution (salaries referring to it by institutionIDRef, with or without a leading #), or one group without institutions. -->
   <xsl:template name="report">
     <xsl:param name="institution"/>
     <xsl:param name="salary"/>
@@ -98,7 +98,7 @@
         <xsl:call-template name="values"><xsl:with-param name="nodes" select="."/></xsl:call-template>
         <xsl:value-of select="$nl"/>
         <xsl:call-template name="group">
-          <xsl:with-param name="salaries" select="$all[not(@institutionIDRef) or @institutionIDRef = concat('#', current()/@institutionID)]"/>
+          <xsl:with-param name="salaries" select="$all[not(@institutionIDRef) or @institutionIDRef = current()/@institutionID or @institutionIDRef = concat('#', current()/@institutionID)]"/>
           <xsl:with-param name="details" select="$details"/>
         </xsl:call-template>
       </xsl:for-each>

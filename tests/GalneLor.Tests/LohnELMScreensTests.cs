@@ -147,8 +147,10 @@ namespace GalneLor.Tests
             Assert.Null(lSenden.Response);
             Assert.Empty(mServer.Received);
         }
+
         // J28: the AHV salary statement of the Auswertungen ribbon, built from the year's XML after a payroll run
-        // (the client DB and run of LohnBerechnungTests) and rendered by the Viewgen plugin to a PDF.
+        // (the client DB and run of LohnBerechnungTests) and rendered by the Viewgen plugin to a PDF that lists the
+        // persons and AHV incomes of the run.
         [Fact]
         public void Auswertung_AHVLohnbescheinigung_ErgibtPdf()
         {
@@ -182,8 +184,11 @@ namespace GalneLor.Tests
 
                 MemoryStream lPdf = new AhvReport().GenerateAsPdf(new ViewgenDocument(new StringReader(lXML.SalaryDeclarationRequest.Serialize())),
                     new ReportInfo { Viewer = false, OutputFilename = null, TempDirectory = mOrdner });
-                Assert.True(lPdf.Length > 0);
-                Assert.StartsWith("%PDF", Encoding.ASCII.GetString(lPdf.ToArray(), 0, 4));
+                string lText = Encoding.Latin1.GetString(lPdf.ToArray());
+                Assert.StartsWith("%PDF", lText);
+                Assert.Contains("Steuer", lText);
+                Assert.Contains("6000.00", lText);
+                Assert.Contains("11000.00", lText);
             }
             finally
             {
