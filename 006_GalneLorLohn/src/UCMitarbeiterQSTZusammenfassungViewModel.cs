@@ -8,6 +8,11 @@ using System.Windows;
 using GalneLor.Global;
 using GalneLor.Utilities;
 using GalneLor.Resources.Resources;
+using EnumQSTSteuersatzBestimmung = GalneLor.Model.AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur;
+using EnumPartnerEinkommen = GalneLor.Model.AMAMOLOMitarbeiter.AMAMOEnumPartnerEinkommen;
+using EnumMitarbeiterQSTWohnsitzStatus = GalneLor.Model.AMAMOLOMitarbeiter.AMAMOEnumQSTWohnsitz;
+using EnumQSTGrundEintrittTyp = GalneLor.Model.AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTEintrittsGrund;
+using EnumQSTGrundAustrittTyp = GalneLor.Model.AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund;
 
 /// <summary>
 /// viewmodel of the summary page of the employee QST wizard
@@ -691,7 +696,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 					// entry/exit record, but only if it falls in the current calendar year.
 					// Otherwise the date stays null and must be entered by hand. Any other entry
 					// reason uses the first day of the selected period.
-					if (ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.QSTSelectedGrundEintrittTyp.ID == (int)EnumQSTGrundEintrittTyp.NeuanstellungUnternehmen)
+					if (ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.QSTSelectedGrundEintrittTyp.ID == (int)EnumQSTGrundEintrittTyp.EintrittUnternehmen)
 					{
 						// Mitarbeiter-QST-MeldungenArea-QSTEMAEintrittsGrundGueltigAb
 
@@ -855,7 +860,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 					// A dismissal by the company takes the recorded exit date, if it exists and
 					// falls in the current calendar year. Otherwise the user enters it. Any other
 					// exit reason uses the period start.
-					if (ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.QSTSelectedGrundAustrittTyp.ID == (int)EnumQSTGrundAustrittTyp.KuendigungUnternehmen)
+					if (ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.QSTSelectedGrundAustrittTyp.ID == (int)EnumQSTGrundAustrittTyp.AustrittUnternehmen)
 					{
 						// Mitarbeiter-QST-MeldungenArea-QSTEMAAustrittsGrundGueltigAb
 						AMAMOLOMitarbeiter m = ParentViewModel.StartMitarbeiter;
@@ -1901,8 +1906,8 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 						// Only the table-based and manually-entered methods show the override
 						// option. The manual method also shows its preset percentage, for example
 						// 12.5 gives "12.5 %".
-						if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertTabellen ||
-							ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertManuellErfasst)
+						if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTCodeAutomatisch ||
+							ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTCodeManuell)
 						{
 							this.VisibilityQSTCodeFelder = Visibility.Visible;
 
@@ -1913,7 +1918,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 							this.VisibilityQSTVorgabewertQSTAbzug = Visibility.Collapsed;
 
 							this.QSTAbrechnungsverfahrenText = AOResource.COM_QSTSatzErmittlungsTyp_AutoTarifTabelle;
-							if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertManuellErfasst)
+							if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTCodeManuell)
 							{
 								this.QSTAbrechnungsverfahrenText = AOResource.COM_QSTSatzErmittlungsTyp_ManuelleErfassung;
 
@@ -1968,9 +1973,9 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 								this.QSTCodeGemaessStammdaten = this.QSTCodeGemaessStammdaten + "?";
 							}
 						}
-						else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertSondervereinbarung ||
-							ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertVR_Honorare ||
-							ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertBeteiligungen)
+						else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTVordefSonderveinbarung ||
+							ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTVordefVRHonorar ||
+							ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTVordefGeldwertLeistungWohnsitzAusland)
 						{
 							this.VisibilityQSTCodeFelder = Visibility.Visible;
 
@@ -1982,26 +1987,26 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 
 							// The three predefined special methods show a fixed placeholder code
 							// instead of one built from the master data.
-							if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertSondervereinbarung)
+							if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTVordefSonderveinbarung)
 							{
 								this.QSTAbrechnungsverfahrenText = AOResource.COM_QSTSteuersatzBestimmungTyp_Vordef_Sondervereinbarung;
 
 								this.QSTCodeGemaessStammdaten = "---";
 							}
-							else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertVR_Honorare)
+							else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTVordefVRHonorar)
 							{
 								this.QSTAbrechnungsverfahrenText = AOResource.COM_QSTSteuersatzBestimmungTyp_Vordef_VRHonorar;
 
 								this.QSTCodeGemaessStammdaten = "HEx";
 							}
-							else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.VordefiniertBeteiligungen)
+							else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTVordefGeldwertLeistungWohnsitzAusland)
 							{
 								this.QSTAbrechnungsverfahrenText = AOResource.COM_QSTSteuersatzBestimmungTyp_Vordef_Beteiligungen;
 
 								this.QSTCodeGemaessStammdaten = "MEx";
 							}
 						}
-						else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)AALQST.EnumQSTSteuersatzBestimmung.OffeneKategorie)
+						else if (ParentViewModel.MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung.ID == (int)EnumQSTSteuersatzBestimmung.QSTOffeneKategorie)
 						{
 							this.VisibilityQSTCodeFelder = Visibility.Collapsed;
 
@@ -2091,7 +2096,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 
 							switch(ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.QSTSelectedGrundEintrittTyp.ID)
 							{
-								case (int)EnumQSTGrundEintrittTyp.NeuanstellungUnternehmen:
+								case (int)EnumQSTGrundEintrittTyp.EintrittUnternehmen:
 									this.QSTEMAGroupBoxTextEintrittGrundMelden = AOResource.TXT_QST_Eintrittsgrund_Unternehmen_an_KSTV_melden;
 									break;
 								default:
@@ -2146,7 +2151,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 
 							switch (ParentViewModel.MMitarbeiterQSTErfassungsGrundViewModel.QSTSelectedGrundAustrittTyp.ID)
 							{
-								case (int)EnumQSTGrundAustrittTyp.KuendigungUnternehmen:
+								case (int)EnumQSTGrundAustrittTyp.AustrittUnternehmen:
 									this.QSTEMAGroupBoxTextAustrittGrundMelden = AOResource.TXT_QST_Austrittsgrund_Unternehmen_an_KSTV_melden;
 									break;
 								default:
@@ -2255,10 +2260,10 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 
 							// wenn IT dann auch die anderen Einkommen anschauen
 							if (localArbeitPartner == false &&
-								(ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTPartnerEinkommen == (int)EnumPartnerEinkommen.Milfull ||
-								ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTPartnerEinkommen == (int)EnumPartnerEinkommen.Milreduziert) &&
-								(ParentViewModel.MMitarbeiterQSTPartnerAngabenViewModel.QSTPartnerEinkommenSelectedItem.ID == (int)EnumPartnerEinkommen.Milreduziert ||
-								ParentViewModel.MMitarbeiterQSTPartnerAngabenViewModel.QSTPartnerEinkommenSelectedItem.ID == (int)EnumPartnerEinkommen.Milfull))
+								(ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTPartnerEinkommen == (int)EnumPartnerEinkommen.LohnOderErstazeinkommen ||
+								ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTPartnerEinkommen == (int)EnumPartnerEinkommen.LohnOderErstazeinkommenUndRente) &&
+								(ParentViewModel.MMitarbeiterQSTPartnerAngabenViewModel.QSTPartnerEinkommenSelectedItem.ID == (int)EnumPartnerEinkommen.LohnOderErstazeinkommenUndRente ||
+								ParentViewModel.MMitarbeiterQSTPartnerAngabenViewModel.QSTPartnerEinkommenSelectedItem.ID == (int)EnumPartnerEinkommen.LohnOderErstazeinkommen))
 							{
 								if (ParentViewModel.MMitarbeiterQSTPartnerAngabenViewModel.QSTPartnerBeschaeftigungSelectedItem != null)
 								{
@@ -2381,7 +2386,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 									localWohnadresse = true;
 								}
 							}
-							else if (ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTWohnsitzStatus == (int)EnumMitarbeiterQSTWohnsitzStatus.WohnsitzAusland)
+							else if (ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTWohnsitzStatus == (int)EnumMitarbeiterQSTWohnsitzStatus.ImAuslandTagesaufenthalter)
 							{
 								if (ParentViewModel.MMitarbeiterQSTGemeindeViewModel.QSTWohnsitzAuslandSelectedAdressStaat != null)
 								{
@@ -2399,7 +2404,7 @@ public class UCMitarbeiterQSTZusammenfassungViewModel : WizardSeiteBaseMitarbeit
 									}
 								}
 							}
-							else if (ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTWohnsitzStatus == (int)EnumMitarbeiterQSTWohnsitzStatus.WochenAufenthalter)
+							else if (ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTWohnsitzStatus == (int)EnumMitarbeiterQSTWohnsitzStatus.ImAuslandWochenaufenthalter)
 							{
 								if (ParentViewModel.MMitarbeiterQSTKopie.AMAMQSTWochenAufAdrZusatz != ParentViewModel.MMitarbeiterQSTGemeindeViewModel.QSTWochenAufAdrZusatz)
 								{

@@ -34,6 +34,9 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         LoadedCommand = new RelayCommand(OnLoaded);
         CloseCommand = new RelayCommand<CancelEventArgs>(OnClose);
         AbbruchCommand = new RelayCommand(AbbruchExecute);
+        WeiterCommand = new RelayCommand<CancelEventArgs>(WeiterExecute);
+        ZurueckCommand = new RelayCommand<CancelEventArgs>(ZurueckExecute);
+        BeendenCommand = new RelayCommand<CancelEventArgs>(BeendenExecute);
     }
 
     #region Start values (set by the employee dialog before the window opens)
@@ -76,11 +79,43 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
 
     #endregion
 
+    #region Pages
+
+    public UCMitarbeiterQSTErfassungsGrundViewModel MMitarbeiterQSTErfassungsGrundViewModel { get; private set; }
+    public UCMitarbeiterQSTAbrechnungsverfahrenViewModel MMitarbeiterQSTAbrechnungsverfahrenViewModel { get; private set; }
+    public UCMitarbeiterQSTDetailAngabenViewModel MMitarbeiterQSTDetailAngabenViewModel { get; private set; }
+    public UCMitarbeiterQSTGemeindeViewModel MMitarbeiterQSTGemeindeViewModel { get; private set; }
+    public UCMitarbeiterQSTKinderViewModel MMitarbeiterQSTKinderViewModel { get; private set; }
+    public UCMitarbeiterQSTPartnerAngabenViewModel MMitarbeiterQSTPartnerAngabenViewModel { get; private set; }
+    public UCMitarbeiterQSTZusammenfassungViewModel MMitarbeiterQSTZusammenfassungViewModel { get; private set; }
+
+    private ObservableCollection<WizardSeiteBaseMitarbeiterQST> _listeWizardSeiten = new();
+
+    /// <summary>The pages in wizard order; the window shows the selected one.</summary>
+    public ObservableCollection<WizardSeiteBaseMitarbeiterQST> ListeWizardSeiten
+    {
+        get => _listeWizardSeiten;
+        set => SetProperty(ref _listeWizardSeiten, value);
+    }
+
+    private WizardSeiteBaseMitarbeiterQST _selectedItem;
+
+    public WizardSeiteBaseMitarbeiterQST SelectedItem
+    {
+        get => _selectedItem;
+        set => SetProperty(ref _selectedItem, value);
+    }
+
+    #endregion
+
     #region Commands
 
     public RelayCommand LoadedCommand { get; private set; }
     public RelayCommand<CancelEventArgs> CloseCommand { get; private set; }
     public RelayCommand AbbruchCommand { get; private set; }
+    public RelayCommand<CancelEventArgs> WeiterCommand { get; private set; }
+    public RelayCommand<CancelEventArgs> ZurueckCommand { get; private set; }
+    public RelayCommand<CancelEventArgs> BeendenCommand { get; private set; }
 
     #endregion
 
@@ -121,6 +156,144 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
             w != StartMitarbeiterQST &&
             w.AMAMQJJahr == MMitarbeiterQST.AMAMQJJahr &&
             w.AMAMQPeriodeID == MMitarbeiterQST.AMAMQPeriodeID);
+
+        // The order of the pages is the order of the wizard; each page gets this view model as
+        // parent before it is added. The summary comes last and reads all others.
+        MMitarbeiterQSTErfassungsGrundViewModel = new UCMitarbeiterQSTErfassungsGrundViewModel { ParentViewModel = this };
+        MMitarbeiterQSTAbrechnungsverfahrenViewModel = new UCMitarbeiterQSTAbrechnungsverfahrenViewModel { ParentViewModel = this };
+        MMitarbeiterQSTDetailAngabenViewModel = new UCMitarbeiterQSTDetailAngabenViewModel { ParentViewModel = this };
+        MMitarbeiterQSTGemeindeViewModel = new UCMitarbeiterQSTGemeindeViewModel { ParentViewModel = this };
+        MMitarbeiterQSTKinderViewModel = new UCMitarbeiterQSTKinderViewModel { ParentViewModel = this };
+        MMitarbeiterQSTPartnerAngabenViewModel = new UCMitarbeiterQSTPartnerAngabenViewModel { ParentViewModel = this };
+        MMitarbeiterQSTZusammenfassungViewModel = new UCMitarbeiterQSTZusammenfassungViewModel { ParentViewModel = this };
+        ListeWizardSeiten = new ObservableCollection<WizardSeiteBaseMitarbeiterQST>
+        {
+            MMitarbeiterQSTErfassungsGrundViewModel,
+            MMitarbeiterQSTAbrechnungsverfahrenViewModel,
+            MMitarbeiterQSTDetailAngabenViewModel,
+            MMitarbeiterQSTGemeindeViewModel,
+            MMitarbeiterQSTKinderViewModel,
+            MMitarbeiterQSTPartnerAngabenViewModel,
+            MMitarbeiterQSTZusammenfassungViewModel,
+        };
+        SelectedItem = MMitarbeiterQSTErfassungsGrundViewModel;
+    }
+
+    /// <summary>
+    /// A page may be left forward only when its entries are complete.
+    /// </summary>
+    public void WeiterExecute(CancelEventArgs e)
+    {
+        e.Cancel = SelectedItem == null || !SelectedItem.CanNext;
+
+        // The summary's reporting flags depend on the category chosen on the first page, so they
+        // are set up again from the record each time that page is left.
+        if (!e.Cancel && SelectedItem == MMitarbeiterQSTErfassungsGrundViewModel)
+        {
+            MMitarbeiterQSTZusammenfassungViewModel.InitQSTZusammenfassungDaten();
+        }
+    }
+
+    public void ZurueckExecute(CancelEventArgs e)
+    {
+        e.Cancel = SelectedItem == null || !SelectedItem.CanBack;
+    }
+
+    /// <summary>
+    /// Writes the entries of all pages into the record, hands it to the employee dialog (added,
+    /// or replacing the changed one) and closes the wizard with DialogResult true.
+    /// </summary>
+    public void BeendenExecute(CancelEventArgs e)
+    {
+        if (MMitarbeiterQSTZusammenfassungViewModel == null || !MMitarbeiterQSTZusammenfassungViewModel.CanFinish)
+        {
+            e.Cancel = true;
+            return;
+        }
+
+        MitarbeiterQSTUebernehmen();
+        MDataChanged = true;
+        DialogResult = true;
+        WeakReferenceMessenger.Default.Send(new SetOrAddInListQSTWIMitarbeiterDetailViewModelMessage(MMitarbeiterQST,
+            MVearbeitungsModus == EnumVerarbeitungsModus.Aendern ? MessageEnumListAction.Update : MessageEnumListAction.Add, false));
+        WeakReferenceMessenger.Default.Send(new CloseWIMitarbeiterQSTErstellenViewMessage(MessageEnumCloseAction.Save));
+    }
+
+    private void MitarbeiterQSTUebernehmen()
+    {
+        AMAMOLOMitarbeiterQST q = MMitarbeiterQST;
+        UCMitarbeiterQSTErfassungsGrundViewModel g = MMitarbeiterQSTErfassungsGrundViewModel;
+        q.AMAMQJJahr = g.SelectedAbrechnungsPeriode?.Abrechnungsperiode?.AMAKJJahr ?? q.AMAMQJJahr;
+        q.AMAMQPeriodeID = g.SelectedAbrechnungsPeriode?.Abrechnungsperiode?.AMAAPPeriodeID ?? q.AMAMQPeriodeID;
+        q.AMAMQSTDeklarationsKategorie = (int)(g.IsCheckedQSTEintritt == true ? AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt
+            : g.IsCheckedQSTAustritt == true ? AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt
+            : g.IsCheckedQSTMutationNachAustritt == true ? AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.MutationNachAustritt
+            : AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation);
+        q.AMAMQSTEintrittsGrund = g.IsCheckedQSTEintritt == true ? g.QSTSelectedGrundEintrittTyp?.ID : 0;
+        q.AMAMQSTAustrittsGrund = g.IsCheckedQSTAustritt == true ? g.QSTSelectedGrundAustrittTyp?.ID : 0;
+
+        AOLOQSTSteuersatzBestimmungTyp b = MMitarbeiterQSTAbrechnungsverfahrenViewModel.SelectedQSTSteuersatzBestimmung;
+        bool lManuell = b?.ID == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTSteuersatzBestimmungTypKorrektur.QSTCodeManuell;
+        q.AMAMQSTAbrechnungsverfahren = lManuell ? (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode : b?.QSTCodeKategorieID;
+        q.AMAMQSTVordefinierteKategorie = b?.QSTVordefiniertKategorieID ?? 0;
+        q.AMAMQSTSatzErmittlungsTyp = (int)(lManuell ? AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.ManuelleErfassung : AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle);
+        q.AMAMQSTarifgruppe = MMitarbeiterQSTAbrechnungsverfahrenViewModel.QSTTarifgruppeSelectedItem?.Code ?? string.Empty;
+        q.AMAMQSTSatzInProzent = MMitarbeiterQSTAbrechnungsverfahrenViewModel.QSTVorgabeSatz;
+        q.AMAMQSTOffeneKategorie = MMitarbeiterQSTAbrechnungsverfahrenViewModel.QSTOffeneKategorie;
+
+        UCMitarbeiterQSTDetailAngabenViewModel d = MMitarbeiterQSTDetailAngabenViewModel;
+        q.AMAMQSTZivilstand = d.ZivilstandID;
+        q.AMAMQSTKonfession = d.QSTKonfessionSelectedItem?.ID;
+        q.AMAMQSTBeschaeftigung = d.QSTBeschaeftigungSelectedItem?.ID;
+        q.AMAMQBeschaeftigungsGrad = d.BeschaeftigungsGrad;
+
+        UCMitarbeiterQSTGemeindeViewModel w = MMitarbeiterQSTGemeindeViewModel;
+        q.AMAMQSTWohnsitzStatus = w.QSTAufenthaltsStatusSelectedItem?.ID;
+        q.AMAMQSTWohnsitzOrdnungsNrPlz = w.QSTWohnsitzSchweizOrdnungsNrPlz;
+        q.AMAMQSTWohnsitzLandCD = w.QSTWohnsitzAuslandSelectedAdressStaat?.ASYSTStaatCode ?? string.Empty;
+        q.AMAMQSTWohnsitzPlz = w.QSTWohnsitzAuslandPlz;
+        q.AMAMQSTWohnsitzOrt = w.QSTWohnsitzAuslandOrt;
+        q.AMAMQSTWochenAufAdrZusatz = w.QSTWochenAufAdrZusatz;
+        q.AMAMQSTWochenAufAdrStrasse = w.QSTWochenAufAdrStrasse;
+        q.AMAMQSTWochenAufAdrPostfach = w.QSTWochenAufAdrPostfach;
+        q.AMAMQSTWochenAufAdrOrdnungsNrPlz = w.QSTWochenAufAdrOrdnungsNrPlz;
+        q.AMAMQSTGemeindeNr = w.QSTGemeindeNr;
+        q.AMAMQSTKantonCD = w.QSTKantonCD;
+
+        UCMitarbeiterQSTPartnerAngabenViewModel p = MMitarbeiterQSTPartnerAngabenViewModel;
+        q.AMAMQSTPartnerEinkommenAuswahl = p.QSTPartnerEinkommenAuswahl;
+        q.AMAMQSTPartnerEinkommen = p.QSTPartnerEinkommenSelectedItem?.ID ?? 0;
+        q.AMAMQSTPartnerBeschaeftigung = p.QSTPartnerBeschaeftigungSelectedItem?.ID ?? 0;
+        q.AMAMQSTPartnerArbeitsortkantonCD = p.SelectedPartnerArbeitsortkanton?.ASYKAKantonCode ?? string.Empty;
+        q.AMAMQSTPartnerArbeitsortLandCD = p.SelectedPartnerArbeitsortLand?.ASYSTStaatCode ?? string.Empty;
+        q.AMAMQSTPartnerTaetigkeitBeginn = p.PartnerTaetigkeitBeginn;
+        q.AMAMQSTPartnerTaetigkeitEnde = p.PartnerTaetigkeitEnde;
+
+        UCMitarbeiterQSTZusammenfassungViewModel z = MMitarbeiterQSTZusammenfassungViewModel;
+        q.AMAMQSTSpeziellQSTCode = z.QSTCodeManuellUebersteuertAktiv;
+        q.AMAMQSTCode = z.QSTCodeManuellUebersteuertAktiv == true ? z.QSTCodeManuellUebersteuert : z.QSTCodeGemaessStammdaten;
+        q.AMAMQSTEMAEintrittsGrundMelden = z.QSTEMAEintrittGrundMelden;
+        q.AMAMQSTEMAEintrittsGrundGueltigAb = z.QSTEMAEintrittsGrundGueltigAb;
+        q.AMAMQSTEMAAustrittsGrundMelden = z.QSTEMAAustrittGrundMelden;
+        q.AMAMQSTEMAAustrittsGrundGueltigAb = z.QSTEMAAustrittsGrundGueltigAb;
+        q.AMAMQSTEMAMutZivilstandMelden = z.QSTEMAMutZivilstandMelden;
+        q.AMAMQSTEMAMutZivilstandGueltigAb = z.QSTEMAMutZivilstandGueltigAb;
+        q.AMAMQSTEMAMutArbeitPartnerMelden = z.QSTEMAMutArbeitPartnerMelden;
+        q.AMAMQSTEMAMutArbeitPartnerGueltigAb = z.QSTEMAMutArbeitPartnerGueltigAb;
+        q.AMAMQSTEMAMutNebenerwerbMelden = z.QSTEMAMutNebenerwerbMelden;
+        q.AMAMQSTEMAMutNebenerwerbGueltigAb = z.QSTEMAMutNebenerwerbGueltigAb;
+        q.AMAMQSTEMAMutArbeitPartnerITMelden = z.QSTEMAMutArbeitPartnerITMelden;
+        q.AMAMQSTEMAMutArbeitPartnerITGueltigAb = z.QSTEMAMutArbeitPartnerITGueltigAb;
+        q.AMAMQSTEMAMutWohnadresseMelden = z.QSTEMAMutWohnadresseMelden;
+        q.AMAMQSTEMAMutWohnadresseGueltigAb = z.QSTEMAMutWohnadresseGueltigAb;
+        q.AMAMQSTEMAMutKinderabzugMelden = z.QSTEMAMutKinderabzugMelden;
+        q.AMAMQSTEMAMutKinderabzugGueltigAb = z.QSTEMAMutKinderabzugGueltigAb;
+        q.AMAMQSTEMAMutKirchensteuerMelden = z.QSTEMAMutKirchensteuerMelden;
+        q.AMAMQSTEMAMutKirchensteuerGueltigAb = z.QSTEMAMutKirchensteuerGueltigAb;
+        q.AMAMQSTEMAMutBeschaeftigungsgradMelden = z.QSTEMAMutBeschaeftigungsgradMelden;
+        q.AMAMQSTEMAMutBeschaeftigungsgradGueltigAb = z.QSTEMAMutBeschaeftigungsgradGueltigAb;
+        q.AMAMQSTEMAMutAndereMelden = z.QSTEMAMutAndereMelden;
+        q.AMAMQSTEMAMutAndereGueltigAb = z.QSTEMAMutAndereGueltigAb;
     }
 
     private void OnClose(CancelEventArgs e)
