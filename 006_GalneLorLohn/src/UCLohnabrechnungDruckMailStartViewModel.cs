@@ -69,7 +69,8 @@ namespace GalneLor.Lohn
             AOMandantLohnContextCore.CheckDbConnectionOpen(lContext);
             AMAMOMandantEMailVorlage lVorlage = AMADBMandantEMailVorlage.SelectAll(lContext, 60, (int)AMAMOMandantEMailVorlage.AMAMOMandantEMailVorlagenTyp.LOLohnabrechnung)
                 .OrderByDescending(o => o.AMAAUVDefaultAktiv).FirstOrDefault();
-            AMAMOMandantEMailAdresse lAbsender = lVorlage?.AMAMEVAbsenderID == null ? null
+            // Sender IDs of 10000 and above are the user's own addresses (SelectAll resolves them into DisplayTextAbsenderEmailAdresse).
+            AMAMOMandantEMailAdresse lAbsender = lVorlage?.AMAMEVAbsenderID == null || lVorlage.AMAMEVAbsenderID >= 10000 ? null
                 : AMADBMandantEMailAdresse.SelectOne(lContext, new AMAMOMandantEMailAdresse { AMAMEMailID = lVorlage.AMAMEVAbsenderID.Value });
 
             foreach (AALStrukMitarbeiterLohnabrechnungDruckMail lItem in GewaehlteMitarbeiter().Where(w => w.MailAktiv == true && !string.IsNullOrEmpty(w.EMailAdresseEmpfaenger)))
@@ -77,6 +78,8 @@ namespace GalneLor.Lohn
                 MimeMessage lMessage = new MimeMessage();
                 if (lAbsender != null)
                     lMessage.From.Add(new MailboxAddress(lAbsender.AMAMEEMailAnzeigename ?? string.Empty, lAbsender.AMAMEEMailAdresse));
+                else if (!string.IsNullOrEmpty(lVorlage?.DisplayTextAbsenderEmailAdresse))
+                    lMessage.From.Add(MailboxAddress.Parse(lVorlage.DisplayTextAbsenderEmailAdresse));
                 lMessage.To.Add(new MailboxAddress(lItem.DisplayText ?? string.Empty, lItem.EMailAdresseEmpfaenger));
                 if (!string.IsNullOrEmpty(lVorlage?.AMAMEVKopieEMailAdresseCC))
                     lMessage.Cc.AddRange(InternetAddressList.Parse(lVorlage.AMAMEVKopieEMailAdresseCC.Replace(';', ',')));
