@@ -163,7 +163,7 @@ namespace GalneLor.Tests
                 .ToDictionary(z => z.AMALALohnartNr);
         }
 
-        private static AMAMOLOLohndatenKopf LohnlaufStarten()
+        internal static AMAMOLOLohndatenKopf LohnlaufStarten()
         {
             List<AMAMOLOMitarbeiter> lMitarbeiter;
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))

@@ -1,5 +1,4 @@
 using System.Net;
-using System.Reflection;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -148,6 +147,19 @@ namespace GalneLor.Tests
             Assert.Empty(mServer.Received);
         }
 
+        // The application DB with client 1, whose address the evaluations print.
+        internal static void MandantAnlegen(string pOrdner)
+        {
+            AALGlobal.GLDatenbankApplikationConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(pOrdner, "Applikation.sqlite") }.ToString();
+            using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
+            {
+                lRepository.DatabaseCreate();
+            }
+            using AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
+            AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 1, AAPMAFirmenname = "Muster AG", AAPMAName = "", AAPMAVorname = "", AAPMAStrasse = "Bahnhofstrasse 1", AAPMAPlz = "8001", AAPMAOrt = "Zürich" });
+            lContext.SaveChanges();
+        }
+
         // J28: the AHV salary statement of the Auswertungen ribbon, built from the year's XML after a payroll run
         // (the client DB and run of LohnBerechnungTests) and rendered by the Viewgen plugin to a PDF that lists the
         // persons and AHV incomes of the run.
@@ -155,21 +167,11 @@ namespace GalneLor.Tests
         public void Auswertung_AHVLohnbescheinigung_ErgibtPdf()
         {
             using LohnBerechnungTests lLohnlauf = new LohnBerechnungTests();
-            typeof(LohnBerechnungTests).GetMethod("LohnlaufStarten", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            LohnBerechnungTests.LohnlaufStarten();
             string lAltApp = AALGlobal.GLDatenbankApplikationConnectionString;
-            AALGlobal.GLDatenbankApplikationConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Applikation.sqlite") }.ToString();
             try
             {
-                using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
-                {
-                    lRepository.DatabaseCreate();
-                }
-                using (AOApplikationContextCore lContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
-                {
-                    AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 1, AAPMAFirmenname = "Muster AG", AAPMAName = "", AAPMAVorname = "", AAPMAStrasse = "Bahnhofstrasse 1", AAPMAPlz = "8001", AAPMAOrt = "Zürich" });
-                    lContext.SaveChanges();
-                }
-
+                MandantAnlegen(mOrdner);
                 AALTestGetSalaryDeclarationRequest lXML = AOLOViewgen.CreateXML_Version_4(new AALStrukCreateBrirelioXML
                 {
                     MeldungsArt = AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt.Auswertung,
