@@ -163,7 +163,7 @@ namespace GalneLor.Tests
                 .ToDictionary(z => z.AMALALohnartNr);
         }
 
-        internal static AMAMOLOLohndatenKopf LohnlaufStarten()
+        internal static AMAMOLOLohndatenKopf LohnlaufStarten(int pMonat = 1, string pBezeichnung = "Januar")
         {
             List<AMAMOLOMitarbeiter> lMitarbeiter;
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
@@ -175,8 +175,8 @@ namespace GalneLor.Tests
                 LohnlaufNeu = true,
                 LohndatenKopf = new AMAMOLOLohndatenKopf
                 {
-                    AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal,
-                    AMALKAbrechnungsdatum = new DateTime(JAHR, 1, 25), AMALKAuszahlungsdatum = new DateTime(JAHR, 1, 25), AMALKBezeichnung = "Januar",
+                    AMAKJJahr = JAHR, AMAAPPeriodeID = pMonat, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal,
+                    AMALKAbrechnungsdatum = new DateTime(JAHR, pMonat, 25), AMALKAuszahlungsdatum = new DateTime(JAHR, pMonat, 25), AMALKBezeichnung = pBezeichnung,
                     AMALKVerarbeitungsStatus = 10,
                 },
                 ListMitarbeiter = lMitarbeiter,
@@ -251,7 +251,7 @@ namespace GalneLor.Tests
             pRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMAVEVersicherungID = 2, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 3 });
         }
 
-        private static AMAMOLOLohnart Abzug(int pNr, string pBezeichnung, int pAutoGenSubTyp, int pBerechnungsTyp = 6)
+        internal static AMAMOLOLohnart Abzug(int pNr, string pBezeichnung, int pAutoGenSubTyp, int pBerechnungsTyp = 6)
         {
             int lBasis = 9000 + (pNr - 5000);
             return Lohnart(pNr, pBezeichnung, 20, pBerechnungsTyp, l =>
@@ -263,7 +263,7 @@ namespace GalneLor.Tests
             });
         }
 
-        private static AMAMOLOLohnart Lohnart(int pNr, string pBezeichnung, int pTyp, int pBerechnungsTyp, Action<AMAMOLOLohnart> pSetzen = null)
+        internal static AMAMOLOLohnart Lohnart(int pNr, string pBezeichnung, int pTyp, int pBerechnungsTyp, Action<AMAMOLOLohnart> pSetzen = null)
         {
             AMAMOLOLohnart lLohnart = new AMAMOLOLohnart { AMAKJJahr = JAHR, AMALALohnartNr = pNr, AMALABezeichnung = pBezeichnung, AMALALohnartTyp = pTyp, AMALABerechnungsTyp = pBerechnungsTyp, AMALAStatus = true };
             pSetzen?.Invoke(lLohnart);
