@@ -24,6 +24,7 @@ namespace GalneLor.Tests
         private readonly string mAlterSysCS = AALGlobal.GLDatenbankSystemConnectionString;
         private readonly int mAltesJahr = AALGlobal.GLLOKalenderJahr;
         private readonly AMAMOLOMandantLohn mAlterMandantLohn = AALGlobal.GLMandantLohn;
+        private readonly string mAlterAppCS = AALGlobal.GLDatenbankApplikationConnectionString;
 
         public LohnBerechnungTests()
         {
@@ -48,6 +49,7 @@ namespace GalneLor.Tests
             AALGlobal.GLDatenbankSystemConnectionString = mAlterSysCS;
             AALGlobal.GLLOKalenderJahr = mAltesJahr;
             AALGlobal.GLMandantLohn = mAlterMandantLohn;
+            AALGlobal.GLDatenbankApplikationConnectionString = mAlterAppCS;
             SqliteConnection.ClearAllPools();
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
@@ -157,6 +159,100 @@ namespace GalneLor.Tests
             Assert.Equal(4000m, lNeu[LA_BRUTTO].AMALLBetrag);
         }
 
+        // J20 on a new client: the year is opened by the program (the standard wage types of its seed), the
+        // insurances and the QST canton name the seeded deduction wage types, three employees (monthly with BVG,
+        // hourly, QST by the canton's tariff) are paid in March.
+        [Fact]
+        public void Lohnlauf_NeuesJahrMitStandardLohnarten_BerechnetAbzuege()
+        {
+            const int AHV = 5000, ALV = 5010, NBU = 5030, BVG = 5060, QST = 5070;
+            AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Neu.sqlite") }.ToString();
+            AALGlobal.GLDatenbankApplikationConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Applikation.sqlite") }.ToString();
+            using (AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString))
+                lRepository.DatabaseCreate();
+            using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                lRepository.DatabaseCreate();
+            WIKalenderjahrDetailViewModel lJahr = new WIKalenderjahrDetailViewModel();
+            lJahr.SetKalenderjahr(null);
+            lJahr.Jahr = JAHR;
+            lJahr.SpeichernExecute();
+            Assert.False(lJahr.Verarbeitung.Abbruch == true);
+
+            using (AOApplikationContextCore lApp = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+            {
+                // ZH tariff A0N: 0 % up to 4000, 7.5 % from 4000 to 6000, 9 % above.
+                decimal[] lAb = { 0m, 4000m, 6000m }, lBis = { 4000m, 6000m, 1000000m };
+                double[] lProzent = { 0, 7.5, 9 };
+                for (int i = 0; i < 3; i++)
+                    lApp.Add(new AAPMOQuellensteuerTarife { AAPKJJahr = JAHR, AAPQTKantonCD = "ZH", AAPQTID = i + 1, AAPQTCode = "A0N", AAPQTSteuerbaresEinkommenAb = lAb[i], AAPQTSteuerbaresEinkommenBis = lBis[i], AAPQTSteuerProzent = lProzent[i], AAPQTSteuerBetrag = 0 });
+                lApp.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(new AMAMOLOVersicherung
+                {
+                    AMAKJJahr = JAHR, AMAVEVersicherungID = 1, AMAVEVersicherungsArt = 1, AMAVEName = "Ausgleichskasse",
+                    AMAVEAHVMannAlterAb = 17, AMAVEAHVMannAlterBis = 65, AMAVEAHVFrauAlterAb = 17, AMAVEAHVFrauAlterBis = 64, AMAVEAHVFreiBetragProJahr = 16800,
+                    AMAVEAHVBeitragAN = 5.3, AMAVEAHVBeitragAG = 5.3, AMAVEAHVLANr = AHV,
+                    AMAVEALVBeitragAN = 1.1, AMAVEALVBeitragAG = 1.1, AMAVEALVHoechstLohnBisProJahr = 148200, AMAVEALVLANr = ALV, AMAVEALVZBeitragAktiv = false,
+                });
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 2, AMAVEVersicherungsArt = 3, AMAVEName = "Unfallversicherung" });
+                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 2, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "A1", AMAVEDUVGBUVAnsatzAG = 0.8, AMAVEDUVGNBUVAnsatzAN = 1.5, AMAVEDUVGNBUVAnsatzAG = 0, AMAVEDLANr = NBU });
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEVersicherungsArt = 6, AMAVEName = "Pensionskasse" });
+                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "B1", AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag, AMAVEDBVGAnteilANVomTotal = 50, AMAVEDLANr = BVG });
+                lRepo.Insert(new AMAMOLOMandantQST { AMAKJJahr = JAHR, AMAMQQSTKantonCD = "ZH", AMAMQStatusAktiv = true, AMAMQBerechnungsModellTyp = 10, AMAMQManuelleErfassungLANr = QST, AMAMQAutoErmittlungLANr = QST });
+
+                Mitarbeiter(lRepo, 1, "Vorsorge", false, 6000m);
+                lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 1, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 6, AMAMVBVGFixerBetragAN = 250 });
+                (AMAMOLOMitarbeiter lStunde, AMAMOLOMitarbeiterLA lStunden) = Mitarbeiter(lRepo, 2, "Stunde", false, 3000m, 1010);
+                lStunde.AMAMIArtDerLohnzahlung = (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn;
+                lStunde.AMAMINichtBVGUnterstellt = true;
+                lStunden.AMAMLMengeBasis = 100;
+                lStunden.AMAMLAnsatz = 30;
+                Mitarbeiter(lRepo, 3, "Steuer", true, 5000m);
+                lRepo.Insert(new AMAMOLOMitarbeiterQST
+                {
+                    AMAMIMitarbeiterID = 3, AMAMQQSTID = 1, AMAMQJJahr = JAHR, AMAMQPeriodeID = 1, AMAMQSTDeklarationsKategorie = 100,
+                    AMAMQSTKantonCD = "ZH", AMAMQSTGemeindeNr = 261, AMAMQSTAbrechnungsverfahren = 1, AMAMQSTSatzErmittlungsTyp = 1, AMAMQSTCode = "A0N", AMAMQBeschaeftigungsGrad = 100,
+                });
+                lContext.SaveChanges();
+            }
+
+            List<AMAMOLOMitarbeiter> lMitarbeiter;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                lMitarbeiter = Enumerable.Range(1, 3).Select(i => AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = i })).ToList();
+            AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
+            {
+                LohnlaufNeu = true,
+                LohndatenKopf = new AMAMOLOLohndatenKopf
+                {
+                    AMAKJJahr = JAHR, AMAAPPeriodeID = 3, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal,
+                    AMALKAbrechnungsdatum = new DateTime(JAHR, 3, 25), AMALKAuszahlungsdatum = new DateTime(JAHR, 3, 25), AMALKBezeichnung = "März", AMALKVerarbeitungsStatus = 10,
+                },
+                ListMitarbeiter = lMitarbeiter,
+                ListFremdwaehrungsKurs = new List<AALStrukKursFW>(),
+            }, new BackgroundWorker { WorkerReportsProgress = true });
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Equal(20, Assert.Single(new AOMandantRepositoryCore(lPruef).Select<AMAMOLOLohndatenKopf>(k => k.AMAKJJahr == JAHR)).AMALKVerarbeitungsStatus);
+            Assert.Equal(3, new AOMandantRepositoryCore(lPruef).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR).Count());
+            Dictionary<int, AMAMOLOLohndatenLA> lBvg = Zeilen(lPruef, 1), lStd = Zeilen(lPruef, 2), lQst = Zeilen(lPruef, 3);
+            Assert.Equal(-318m, lBvg[AHV].AMALLBetrag);
+            Assert.Equal(-66m, lBvg[ALV].AMALLBetrag);
+            Assert.Equal(-90m, lBvg[NBU].AMALLBetrag);
+            Assert.Equal(-250m, lBvg[BVG].AMALLBetrag);
+            Assert.Equal(6000m - 318m - 66m - 90m - 250m, lBvg[9500].AMALLBetrag);
+            Assert.Equal(3000m, lStd[1010].AMALLBetrag);
+            Assert.Equal(-159m, lStd[AHV].AMALLBetrag);
+            Assert.Equal(-33m, lStd[ALV].AMALLBetrag);
+            // QST: 5000 rate-determining income falls in the 7.5 % bracket.
+            Assert.Equal(-375m, lQst[QST].AMALLBetrag);
+            Assert.Equal(7.5m, lQst[QST].AMALLAnsatz);
+            Assert.Equal(-265m, lQst[AHV].AMALLBetrag);
+        }
+
         private static Dictionary<int, AMAMOLOLohndatenLA> Zeilen(AOMandantLohnContextCore pContext, int pMitarbeiterID)
         {
             return new AOMandantRepositoryCore(pContext).Select<AMAMOLOLohndatenLA>(z => z.AMAKJJahr == JAHR && z.AMAMIMitarbeiterID == pMitarbeiterID)
@@ -238,17 +334,18 @@ namespace GalneLor.Tests
             lContext.SaveChanges();
         }
 
-        private static void Mitarbeiter(AOMandantRepositoryCore pRepo, int pID, string pName, bool pQST, decimal pLohn)
+        private static (AMAMOLOMitarbeiter, AMAMOLOMitarbeiterLA) Mitarbeiter(AOMandantRepositoryCore pRepo, int pID, string pName, bool pQST, decimal pLohn, int pLohnart = LA_MONATSLOHN)
         {
-            pRepo.Insert(new AMAMOLOMitarbeiter
+            AMAMOLOMitarbeiter lMitarbeiter = pRepo.Insert(new AMAMOLOMitarbeiter
             {
                 AMAMIMitarbeiterID = pID, AMAMIPersonalnummer = pID, AMAMIName = pName, AMAMIVorname = "Test", AMAMIGeschlecht = 1, AMAMIGeburtsdatum = new DateTime(1985, 5, 10),
                 AMAMIArtDerLohnzahlung = 10, AMAMIArtDerAuszahlung = 10, AMAMIQSTPlichtig = pQST, AMAMIUVGVersicherungsumfang = 1, AMAMINichtBVGUnterstellt = pQST,
             });
             pRepo.Insert(new AMAMOLOMitarbeiterEinAustritt { AMAMIMitarbeiterID = pID, AMAAEEinAustrittID = 1, AMAAEDatumEintritt = new DateTime(2020, 1, 1) });
-            pRepo.Insert(new AMAMOLOMitarbeiterLA { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMALALohnartNr = LA_MONATSLOHN, AMAMLBetrag = pLohn });
+            AMAMOLOMitarbeiterLA lLohnart = pRepo.Insert(new AMAMOLOMitarbeiterLA { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMALALohnartNr = pLohnart, AMAMLBetrag = pLohn });
             pRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMAVEVersicherungID = 1, AMAVEDVersicherungDetailID = 0, AMAMVVersicherungsArt = 1 });
             pRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMAVEVersicherungID = 2, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 3 });
+            return (lMitarbeiter, lLohnart);
         }
 
         internal static AMAMOLOLohnart Abzug(int pNr, string pBezeichnung, int pAutoGenSubTyp, int pBerechnungsTyp = 6)
