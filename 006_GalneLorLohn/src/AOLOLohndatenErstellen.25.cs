@@ -25,6 +25,26 @@ namespace GalneLor.Lohn
 
         #region Insert, List und Select
 
+        /// <summary>
+        /// Deletes what the calculation writes for a payslip (lines, child and advance lines, bases,
+        /// maximum wages, withholding tax, bases after exit and the payouts not yet released), so that
+        /// a recalculation starts clean. The payslip row and its insurances, which the run took from
+        /// the employee and the calculation reads, stay.
+        /// </summary>
+        public static void LohndatenLoeschen(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter)
+        {
+            if (pLohndatenMitarbeiter == null)
+                return;
+            AMADBLOLohndatenLAKind.Loeschen(pContextMandantLohn, pLohndatenMitarbeiter);
+            AMADBLOLohndatenLAVorschuss.Loeschen(pContextMandantLohn, pLohndatenMitarbeiter);
+            AMADBLOLohndatenLA.Loeschen(pContextMandantLohn, pLohndatenMitarbeiter);
+            AMADBLOLohndatenBasen.Loeschen(pContextMandantLohn, pLohndatenMitarbeiter);
+            AMADBLOLohndatenVersicherungHL.Loeschen(pContextMandantLohn, pLohndatenMitarbeiter);
+            AMADBLOLohndatenQST.Loeschen(pContextMandantLohn, pLohndatenMitarbeiter);
+            AMADBLOLohndatenBasenNachAustritt.Loeschen(pContextMandantLohn, pLohndatenMitarbeiter);
+            AMADBLOLohndatenMitarbeiterAuszahlung.LoeschenNurProvisorische(pContextMandantLohn, pLohndatenMitarbeiter);
+        }
+
         private static void LohndatenLAInsert(AOMandantLohnContextCore pContextMandantLohn, List<AMAMOLOLohndatenLA> pListLohndatenLA)
         {
             AMAMOLOLohndatenLA l_LohndatenLA = new AMAMOLOLohndatenLA();

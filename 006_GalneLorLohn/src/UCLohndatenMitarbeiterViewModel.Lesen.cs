@@ -252,24 +252,13 @@ namespace GalneLor.Lohn
         }
 
         /// <summary>
-        /// Deletes what the calculation writes for this payslip (lines, child and advance lines,
-        /// bases, maximum wages, insurances, withholding tax, bases after exit and the payouts not
-        /// yet released), so that a recalculation starts clean. The payslip row itself stays.
+        /// Deletes what the calculation writes for this payslip, so that a recalculation starts
+        /// clean (AOLOLohndatenErstellen.LohndatenLoeschen).
         /// </summary>
         private void LohndatenLoeschen(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenKopf pLohndatenKopf)
         {
-            AMAMOLOLohndatenMitarbeiter lLohndatenMitarbeiter = LohndatenMitarbeiter;
-            if (pLohndatenKopf == null || lLohndatenMitarbeiter == null)
-                return;
-            AMADBLOLohndatenLAKind.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenLAVorschuss.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenLA.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenBasen.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenVersicherungHL.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenMitarbeiterVersicherung.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenQST.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenBasenNachAustritt.Loeschen(pContextMandantLohn, lLohndatenMitarbeiter);
-            AMADBLOLohndatenMitarbeiterAuszahlung.LoeschenNurProvisorische(pContextMandantLohn, lLohndatenMitarbeiter);
+            if (pLohndatenKopf != null)
+                AOLOLohndatenErstellen.LohndatenLoeschen(pContextMandantLohn, LohndatenMitarbeiter);
         }
 
         /// <summary>

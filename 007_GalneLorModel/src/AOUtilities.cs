@@ -1,5 +1,7 @@
-using System.IO;
-using System.Xml.Serialization;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace GalneLor.Model
 {
@@ -9,21 +11,64 @@ namespace GalneLor.Model
     public static class AOUtilities
     {
         /// <summary>
-        /// Deep copy through an XML serialization round trip of the object's own type: members marked
-        /// XmlIgnore (the navigations) are not carried over and stay as the constructor sets them.
+        /// Deep copy of the object with all it holds, the members marked XmlIgnore (navigations, loaded
+        /// child lists, runtime values) included: the program's own objects are copied field by field,
+        /// lists and arrays element by element, a shared object stays shared in the copy. Event
+        /// subscribers are not carried over; framework objects other than lists (images, strings) are
+        /// taken over as they are.
         /// </summary>
         public static T CloneObject<T>(object source)
         {
-            if (source == null)
-                return default;
+            return (T)Kopieren(source, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
+        }
 
-            XmlSerializer serializer = new XmlSerializer(source.GetType());
-            using (MemoryStream stream = new MemoryStream())
+        private static object Kopieren(object pQuelle, Dictionary<object, object> pKopien)
+        {
+            if (pQuelle == null)
+                return null;
+
+            Type lTyp = pQuelle.GetType();
+            if (lTyp.IsValueType || pQuelle is string || pQuelle is Delegate)
+                return pQuelle;
+            if (pKopien.TryGetValue(pQuelle, out object lVorhanden))
+                return lVorhanden;
+
+            if (pQuelle is Array lArray)
             {
-                serializer.Serialize(stream, source);
-                stream.Position = 0;
-                return (T)serializer.Deserialize(stream);
+                Array lKopie = (Array)lArray.Clone();
+                pKopien[pQuelle] = lKopie;
+                if (!lTyp.GetElementType().IsValueType)
+                {
+                    for (int i = 0; i < lArray.Length; i++)
+                        lKopie.SetValue(Kopieren(lArray.GetValue(i), pKopien), i);
+                }
+                return lKopie;
             }
+
+            bool lFramework = lTyp.Namespace != null && (lTyp.Namespace.StartsWith("System") || lTyp.Namespace.StartsWith("Microsoft"));
+            if (lFramework)
+            {
+                if (pQuelle is IList lListe && lTyp.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    IList lKopie = (IList)Activator.CreateInstance(lTyp);
+                    pKopien[pQuelle] = lKopie;
+                    foreach (object lElement in lListe)
+                        lKopie.Add(Kopieren(lElement, pKopien));
+                    return lKopie;
+                }
+                return pQuelle;
+            }
+
+            object lObjekt = RuntimeHelpers.GetUninitializedObject(lTyp);
+            pKopien[pQuelle] = lObjekt;
+            for (Type lEbene = lTyp; lEbene != null && lEbene != typeof(object); lEbene = lEbene.BaseType)
+            {
+                foreach (FieldInfo lFeld in lEbene.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    lFeld.SetValue(lObjekt, typeof(Delegate).IsAssignableFrom(lFeld.FieldType) ? null : Kopieren(lFeld.GetValue(pQuelle), pKopien));
+                }
+            }
+            return lObjekt;
         }
     }
 }

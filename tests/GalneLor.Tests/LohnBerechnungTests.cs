@@ -119,24 +119,22 @@ namespace GalneLor.Tests
         }
 
         // J21: after the monthly wage line of one payslip is changed, recalculating that employee
-        // recomputes the wage-based deductions from the new wage and keeps the fixed BVG line.
+        // recomputes the wage-based deductions (AHV, ALV, NBU from the payslip's insurances) from the
+        // new wage and keeps the fixed BVG line.
         [Fact]
         public void Mitarbeiter_NachGeaenderterLohnzeile_NeuBerechnet()
         {
             AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
 
-            // As the payslip screen does: the run's stored rows of the employee are deleted, the
-            // edited lines are passed in and the employee is calculated again.
+            // As the payslip screen does: what the run calculated for the employee is deleted (its
+            // insurances stay), the edited lines are passed in and the employee is calculated again.
             AALStrukLohndatenBerechnung lErgebnis;
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
             {
                 AMAMOLOLohndatenMitarbeiter lLohndatenMitarbeiter = new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR && m.AMAMIMitarbeiterID == 2).Single();
                 List<AMAMOLOLohndatenLA> lZeilen = AMADBLOLohndatenLA.SelectAll(lContext, lLohndatenMitarbeiter, false, false, false).ToList();
                 lZeilen.Single(z => z.AMALALohnartNr == LA_MONATSLOHN).AMALLBetrag = 4000m;
-                AMADBLOLohndatenLA.Loeschen(lContext, lLohndatenMitarbeiter);
-                AMADBLOLohndatenBasen.Loeschen(lContext, lLohndatenMitarbeiter);
-                AMADBLOLohndatenMitarbeiterAuszahlung.Loeschen(lContext, lLohndatenMitarbeiter);
-                AMADBLOLohndatenVersicherungHL.Loeschen(lContext, lLohndatenMitarbeiter);
+                AOLOLohndatenErstellen.LohndatenLoeschen(lContext, lLohndatenMitarbeiter);
                 lContext.SaveChanges();
                 lErgebnis = AOLOLohndatenErstellen.MitarbeiterLohndatenBerechnen(lContext, new AALGlobalLohn.StructLohnabrechnungBerechnen
                 {
@@ -155,17 +153,20 @@ namespace GalneLor.Tests
             Assert.Equal(4000m, lNeu[LA_MONATSLOHN].AMALLBetrag);
             Assert.Equal(-212m, lNeu[LA_AHV].AMALLBetrag);
             Assert.Equal(-44m, lNeu[LA_ALV].AMALLBetrag);
+            Assert.Equal(-60m, lNeu[LA_UVG].AMALLBetrag);
             Assert.Equal(-250m, lNeu[LA_BVG].AMALLBetrag);
             Assert.Equal(4000m, lNeu[LA_BRUTTO].AMALLBetrag);
         }
 
-        // J20 on a new client: the year is opened by the program (the standard wage types of its seed), the
-        // insurances and the QST canton name the seeded deduction wage types, three employees (monthly with BVG,
-        // hourly, QST by the canton's tariff) are paid in March.
-        [Fact]
-        public void Lohnlauf_NeuesJahrMitStandardLohnarten_BerechnetAbzuege()
+        private const int STD_AHV = 5000, STD_ALV = 5010, STD_NBU = 5030, STD_BVG = 5060, STD_QST = 5070, STD_NETTO = 9500;
+
+        /// <summary>
+        /// A new client: the year opened by the program (the standard wage types of its seed), the insurances
+        /// and the QST canton naming the seeded deduction wage types, three employees (monthly with BVG,
+        /// hourly, QST by the canton's tariff).
+        /// </summary>
+        private List<AMAMOLOMitarbeiter> NeuerMandant()
         {
-            const int AHV = 5000, ALV = 5010, NBU = 5030, BVG = 5060, QST = 5070;
             AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Neu.sqlite") }.ToString();
             AALGlobal.GLDatenbankApplikationConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Applikation.sqlite") }.ToString();
             using (AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(AALGlobal.GLDatenbankMandantConnectionString))
@@ -195,14 +196,14 @@ namespace GalneLor.Tests
                 {
                     AMAKJJahr = JAHR, AMAVEVersicherungID = 1, AMAVEVersicherungsArt = 1, AMAVEName = "Ausgleichskasse",
                     AMAVEAHVMannAlterAb = 17, AMAVEAHVMannAlterBis = 65, AMAVEAHVFrauAlterAb = 17, AMAVEAHVFrauAlterBis = 64, AMAVEAHVFreiBetragProJahr = 16800,
-                    AMAVEAHVBeitragAN = 5.3, AMAVEAHVBeitragAG = 5.3, AMAVEAHVLANr = AHV,
-                    AMAVEALVBeitragAN = 1.1, AMAVEALVBeitragAG = 1.1, AMAVEALVHoechstLohnBisProJahr = 148200, AMAVEALVLANr = ALV, AMAVEALVZBeitragAktiv = false,
+                    AMAVEAHVBeitragAN = 5.3, AMAVEAHVBeitragAG = 5.3, AMAVEAHVLANr = STD_AHV,
+                    AMAVEALVBeitragAN = 1.1, AMAVEALVBeitragAG = 1.1, AMAVEALVHoechstLohnBisProJahr = 148200, AMAVEALVLANr = STD_ALV, AMAVEALVZBeitragAktiv = false,
                 });
                 lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 2, AMAVEVersicherungsArt = 3, AMAVEName = "Unfallversicherung" });
-                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 2, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "A1", AMAVEDUVGBUVAnsatzAG = 0.8, AMAVEDUVGNBUVAnsatzAN = 1.5, AMAVEDUVGNBUVAnsatzAG = 0, AMAVEDLANr = NBU });
+                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 2, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "A1", AMAVEDUVGBUVAnsatzAG = 0.8, AMAVEDUVGNBUVAnsatzAN = 1.5, AMAVEDUVGNBUVAnsatzAG = 0, AMAVEDLANr = STD_NBU });
                 lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEVersicherungsArt = 6, AMAVEName = "Pensionskasse" });
-                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "B1", AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag, AMAVEDBVGAnteilANVomTotal = 50, AMAVEDLANr = BVG });
-                lRepo.Insert(new AMAMOLOMandantQST { AMAKJJahr = JAHR, AMAMQQSTKantonCD = "ZH", AMAMQStatusAktiv = true, AMAMQBerechnungsModellTyp = 10, AMAMQManuelleErfassungLANr = QST, AMAMQAutoErmittlungLANr = QST });
+                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "B1", AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag, AMAVEDBVGAnteilANVomTotal = 50, AMAVEDLANr = STD_BVG });
+                lRepo.Insert(new AMAMOLOMandantQST { AMAKJJahr = JAHR, AMAMQQSTKantonCD = "ZH", AMAMQStatusAktiv = true, AMAMQBerechnungsModellTyp = 10, AMAMQManuelleErfassungLANr = STD_QST, AMAMQAutoErmittlungLANr = STD_QST });
 
                 Mitarbeiter(lRepo, 1, "Vorsorge", false, 6000m);
                 lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 1, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 6, AMAMVBVGFixerBetragAN = 250 });
@@ -220,9 +221,18 @@ namespace GalneLor.Tests
                 lContext.SaveChanges();
             }
 
-            List<AMAMOLOMitarbeiter> lMitarbeiter;
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
-                lMitarbeiter = Enumerable.Range(1, 3).Select(i => AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = i })).ToList();
+                return Enumerable.Range(1, 3).Select(i => AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = i })).ToList();
+        }
+
+        // J20 on a new client: the year is opened by the program (the standard wage types of its seed), the
+        // insurances and the QST canton name the seeded deduction wage types, three employees (monthly with BVG,
+        // hourly, QST by the canton's tariff) are paid in March.
+        [Fact]
+        public void Lohnlauf_NeuesJahrMitStandardLohnarten_BerechnetAbzuege()
+        {
+            const int AHV = STD_AHV, ALV = STD_ALV, NBU = STD_NBU, BVG = STD_BVG, QST = STD_QST;
+            List<AMAMOLOMitarbeiter> lMitarbeiter = NeuerMandant();
             AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
             {
                 LohnlaufNeu = true,
@@ -243,7 +253,7 @@ namespace GalneLor.Tests
             Assert.Equal(-66m, lBvg[ALV].AMALLBetrag);
             Assert.Equal(-90m, lBvg[NBU].AMALLBetrag);
             Assert.Equal(-250m, lBvg[BVG].AMALLBetrag);
-            Assert.Equal(6000m - 318m - 66m - 90m - 250m, lBvg[9500].AMALLBetrag);
+            Assert.Equal(6000m - 318m - 66m - 90m - 250m, lBvg[STD_NETTO].AMALLBetrag);
             Assert.Equal(3000m, lStd[1010].AMALLBetrag);
             Assert.Equal(-159m, lStd[AHV].AMALLBetrag);
             Assert.Equal(-33m, lStd[ALV].AMALLBetrag);

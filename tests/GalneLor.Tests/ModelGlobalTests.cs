@@ -112,7 +112,7 @@ namespace GalneLor.Tests
         }
 
         [Fact]
-        public void Model_DeepClone_istUnabhaengig_undNavigationenBleibenZurueck()
+        public void Model_DeepClone_istUnabhaengig_mitNavigationen()
         {
             AMAMOLOUmrechnungsKurs kurs = new AMAMOLOUmrechnungsKurs
             {
@@ -126,8 +126,9 @@ namespace GalneLor.Tests
             Assert.Same(kurs.Waehrung, flach.Waehrung);
             Assert.NotSame(kurs, tief);
             Assert.Equal("EUR", tief.AMAUKISOCode);
-            // The navigation is XmlIgnore: the deep copy does not carry it.
-            Assert.Null(tief.Waehrung);
+            // The navigation (XmlIgnore) is carried as a copy of its own: callers read it.
+            Assert.NotSame(kurs.Waehrung, tief.Waehrung);
+            Assert.Equal("Euro", tief.Waehrung.ASYWRBezeichnungDE);
             tief.AMAUKISOCode = "USD";
             Assert.Equal("EUR", kurs.AMAUKISOCode);
         }
