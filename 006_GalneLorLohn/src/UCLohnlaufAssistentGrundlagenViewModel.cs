@@ -208,7 +208,9 @@ namespace GalneLor.Lohn
                 {
                     NurAnzeigen = false;
                     LohnlaufTypSelectedItem = ListLohnlaufTyp.FirstOrDefault(f => f.ID == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal);
-                    SelectedAbrechnungsPeriode = ListAbrechnungsPeriode.FirstOrDefault(f => f.AMAAPStatus < (int)AMAMOLOKalenderjahr.AMAMOEnumGJStatus.Gesperrt);
+                    // The list comes latest first: the proposal is the earliest open period.
+                    SelectedAbrechnungsPeriode = ListAbrechnungsPeriode.Where(f => f.AMAAPStatus < (int)AMAMOLOKalenderjahr.AMAMOEnumGJStatus.Gesperrt)
+                        .OrderBy(o => o.AMAAPDatumVon).ThenBy(o => o.AMAAPPeriodeID).FirstOrDefault();
                 }
                 else
                 {

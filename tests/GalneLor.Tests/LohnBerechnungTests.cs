@@ -233,6 +233,11 @@ namespace GalneLor.Tests
         {
             const int AHV = STD_AHV, ALV = STD_ALV, NBU = STD_NBU, BVG = STD_BVG, QST = STD_QST;
             List<AMAMOLOMitarbeiter> lMitarbeiter = NeuerMandant();
+            // The wizard's basics page proposes the year's first open period and a normal run.
+            UCLohnlaufAssistentGrundlagenViewModel lGrundlagen = new UCLohnlaufAssistentGrundlagenViewModel();
+            lGrundlagen.LoadedCommand.Execute(null);
+            Assert.Equal(1, lGrundlagen.SelectedAbrechnungsPeriode.AMAAPPeriodeID);
+            Assert.Equal((int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal, lGrundlagen.LohnlaufTypSelectedItem.ID);
             AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
             {
                 LohnlaufNeu = true,
