@@ -3,11 +3,15 @@ using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
+using GalneLor.Report;
+using GalneLor.Report.Lohn.Auswertungen.Lohnabrechnung;
 using CommunityToolkit.Mvvm.Input;
+using DevExpress.XtraReports.UI;
 using MimeKit;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 
 namespace GalneLor.Lohn
@@ -15,7 +19,8 @@ namespace GalneLor.Lohn
     /// <summary>
     /// Last page of the payslip print/mail wizard. Start sends the payslips marked for mail through
     /// the user's outgoing mail server (AOUEMailSenden), with the run's payslip mail template of
-    /// the client (subject, text, copy addresses, sender), and lists what was refused.
+    /// the client (subject, text, copy addresses, sender, report and attachment name), each with the
+    /// employee's payslip (report 6010) as PDF attached, and lists what was refused.
     /// </summary>
     public class UCLohnabrechnungDruckMailStartViewModel : WizardSeiteBaseDruckMail
     {
@@ -60,7 +65,41 @@ namespace GalneLor.Lohn
         }
 
         /// <summary>
-        /// Builds one mail per chosen payslip that goes by mail.
+        /// The employee's payslip of the run as a PDF file in a folder of its own, as attachment: the
+        /// template's report, else the client's default payslip report (standard layout when none).
+        /// </summary>
+        private AALStrukEMailAnhang LohnabrechnungAnhang(AMAMOMandantEMailVorlage pVorlage, AMAMOLOMitarbeiter pMitarbeiter, string pOrdner)
+        {
+            AMAMOLOReport lAuswahl = pVorlage?.AMAMEVReportID > 0 ? new AMAMOLOReport { AMAREReportID = pVorlage.AMAMEVReportID.Value }
+                : AORETools.GetListReport(60, 6010).AuswahlReport;
+            XtraReport lReport = lAuswahl != null && lAuswahl.AMAREReportID > 0 ? AORETool.GetReport(lAuswahl.AMAREReportID).Report : null;
+            lReport ??= AORETool.GetStandardReport(6010);
+            if (lReport.Parameters["PositionierungZusatztextZuLohnart"] is DevExpress.XtraReports.Parameters.Parameter lParameter)
+            {
+                lParameter.Value = AALGlobal.GLMandantLohn?.AMAMLTextZuLohnabrechungsZeile ?? 1;
+                lReport.RequestParameters = false;
+            }
+            lReport.DataSource = Lohnabrechnung.GetDatenLohnabrechnung(new AALStrukAufrufDatenLohnabrechnung
+            {
+                LohndatenKopf = ParentViewModel.StartLohndatenKopf,
+                Mitarbeiter = pMitarbeiter,
+            });
+            string lName = string.IsNullOrWhiteSpace(pVorlage?.AMAMEVBezeichnungAnhang) ? AOResource.TXT_Lohnabrechnung : pVorlage.AMAMEVBezeichnungAnhang.Trim();
+            string lDateiname = string.Concat((lName + " " + pMitarbeiter.AMAMIName + " " + pMitarbeiter.AMAMIVorname).Split(Path.GetInvalidFileNameChars())) + ".pdf";
+            string lDatei = Path.Combine(pOrdner, pMitarbeiter.AMAMIMitarbeiterID.ToString(), lDateiname);
+            Directory.CreateDirectory(Path.GetDirectoryName(lDatei));
+            lReport.ExportToPdf(lDatei);
+            return new AALStrukEMailAnhang
+            {
+                EMailAnhangPfadUndDateiname = lDatei,
+                EMailAnhangDateiname = lDateiname,
+                EMailFileSize = new FileInfo(lDatei).Length,
+                EMailDisplay = lDateiname,
+            };
+        }
+
+        /// <summary>
+        /// Builds one mail per chosen payslip that goes by mail, the payslip attached.
         /// </summary>
         public void EMailsErstellen()
         {
@@ -73,6 +112,7 @@ namespace GalneLor.Lohn
             AMAMOMandantEMailAdresse lAbsender = lVorlage?.AMAMEVAbsenderID == null || lVorlage.AMAMEVAbsenderID >= 10000 ? null
                 : AMADBMandantEMailAdresse.SelectOne(lContext, new AMAMOMandantEMailAdresse { AMAMEMailID = lVorlage.AMAMEVAbsenderID.Value });
 
+            string lOrdner = Path.Combine(Path.GetTempPath(), "GalneLor", "Lohnabrechnungen", Guid.NewGuid().ToString("N"));
             foreach (AALStrukMitarbeiterLohnabrechnungDruckMail lItem in GewaehlteMitarbeiter().Where(w => w.MailAktiv == true && !string.IsNullOrEmpty(w.EMailAdresseEmpfaenger)))
             {
                 MimeMessage lMessage = new MimeMessage();
@@ -86,7 +126,10 @@ namespace GalneLor.Lohn
                 if (!string.IsNullOrEmpty(lVorlage?.AMAMEVBlindKopieEMailAdresseBCC))
                     lMessage.Bcc.AddRange(InternetAddressList.Parse(lVorlage.AMAMEVBlindKopieEMailAdresseBCC.Replace(';', ',')));
                 lMessage.Subject = lVorlage?.AMAMEVBetreffzeile ?? AOResource.TXT_Lohnabrechnung;
-                lMessage.Body = new TextPart("plain") { Text = lVorlage?.AMAMEVMailText ?? string.Empty };
+                AALStrukEMailAnhang lAnhang = LohnabrechnungAnhang(lVorlage, lItem.Mitarbeiter, lOrdner);
+                BodyBuilder lInhalt = new BodyBuilder { TextBody = lVorlage?.AMAMEVMailText ?? string.Empty };
+                lInhalt.Attachments.Add(lAnhang.EMailAnhangDateiname, File.ReadAllBytes(lAnhang.EMailAnhangPfadUndDateiname), new ContentType("application", "pdf"));
+                lMessage.Body = lInhalt.ToMessageBody();
                 ListEMail.Add(new AALStrukEMailSenden { Mitarbeiter = lItem.Mitarbeiter, MimeMessage = lMessage });
             }
         }

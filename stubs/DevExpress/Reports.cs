@@ -1,9 +1,15 @@
 // Stand-in for DevExpress XtraReports (DevExpress.XtraReports.UI / .Parameters) and DevExpress.Xpf.Printing.PrintHelper,
 // written from the callers: a report keeps its data source, data member and parameters, and its "layout" is an XML
-// file of those (name, data member, parameters). No rendering: the preview call only records the report.
+// file of those (name, data member, parameters). No layout rendering: the preview call only records the report; the PDF
+// export writes the report's rows (their values, a row's lists as lines) as plain A4 text pages with PDFsharp.
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Reflection;
 using System.Xml.Linq;
+using PdfSharp.Drawing;
+using PdfSharp.Fonts;
+using PdfSharp.Pdf;
 
 namespace DevExpress.XtraReports.Parameters
 {
@@ -101,7 +107,134 @@ namespace DevExpress.XtraReports.UI
             return report;
         }
 
+        /// <summary>The report's rows as a plain PDF file.</summary>
+        public void ExportToPdf(string path)
+        {
+            using FileStream stream = File.Create(path);
+            ExportToPdf(stream);
+        }
+
+        /// <summary>The report's rows as a plain PDF: a page per row of the data source (through DataMember) with its
+        /// values, each list of a row as a line per item.</summary>
+        public void ExportToPdf(Stream stream) => ReportPdf.Write(this, stream);
+
         public void Dispose() { }
+    }
+
+    internal static class ReportPdf
+    {
+        private const double Left = 40, Top = 50, Bottom = 800, LineHeight = 12, Column = 110;
+
+        static ReportPdf()
+        {
+            // Where the platform has no fonts (Linux), the fonts shipped with PDFsharp are used.
+            if (GlobalFontSettings.FallbackFontResolver == null)
+                GlobalFontSettings.FallbackFontResolver = new ShippedFontResolver();
+        }
+
+        public static void Write(XtraReport report, Stream output)
+        {
+            var document = new PdfDocument();
+            document.Options.CompressContentStreams = false;
+            var options = new XPdfFontOptions(PdfFontEncoding.WinAnsi);
+            var font = new XFont("Arial", 9, XFontStyleEx.Regular, options);
+            var heading = new XFont("Arial", 11, XFontStyleEx.Bold, options);
+            foreach (object row in Rows(report))
+            {
+                XGraphics g = NewPage(document);
+                double y = Top;
+                foreach ((bool isHeading, string[] cells) in Lines(report.Name, row))
+                {
+                    if (y > Bottom)
+                    {
+                        g.Dispose();
+                        g = NewPage(document);
+                        y = Top;
+                    }
+                    for (int i = 0; i < cells.Length; i++)
+                        g.DrawString(cells[i], isHeading ? heading : font, XBrushes.Black, Left + i * Column, y);
+                    y += isHeading ? LineHeight * 1.5 : LineHeight;
+                }
+                g.Dispose();
+            }
+            if (document.PageCount == 0)
+                NewPage(document).Dispose();
+            document.Save(output, false);
+        }
+
+        private static IEnumerable<object> Rows(XtraReport report)
+        {
+            foreach (object source in Items(report.DataSource))
+            {
+                object rows = source;
+                foreach (string part in (report.DataMember ?? string.Empty).Split('.', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    PropertyInfo property = rows?.GetType().GetProperty(part);
+                    rows = property == null ? rows : property.GetValue(rows);
+                }
+                foreach (object row in Items(rows))
+                    yield return row;
+            }
+        }
+
+        private static IEnumerable<(bool, string[])> Lines(string title, object row)
+        {
+            yield return (true, new[] { title ?? string.Empty });
+            List<PropertyInfo> lists = new List<PropertyInfo>();
+            foreach (PropertyInfo property in Properties(row))
+            {
+                object value = property.GetValue(row);
+                if (IsScalar(property.PropertyType))
+                    yield return (false, new[] { property.Name, Text(value) });
+                else if (value is IEnumerable)
+                    lists.Add(property);
+                else if (value != null)
+                    foreach (PropertyInfo inner in Properties(value).Where(p => IsScalar(p.PropertyType)))
+                        yield return (false, new[] { property.Name + "." + inner.Name, Text(inner.GetValue(value)) });
+            }
+            foreach (PropertyInfo list in lists)
+            {
+                yield return (true, new[] { list.Name });
+                foreach (object item in Items(list.GetValue(row)))
+                    yield return (false, IsScalar(item.GetType()) ? new[] { Text(item) }
+                        : Properties(item).Where(p => IsScalar(p.PropertyType)).Select(p => Text(p.GetValue(item))).ToArray());
+            }
+        }
+
+        private static IEnumerable<object> Items(object value) =>
+            value == null ? Enumerable.Empty<object>() : value is IEnumerable items && value is not string ? items.Cast<object>().Where(i => i != null) : new[] { value };
+
+        private static IEnumerable<PropertyInfo> Properties(object value) =>
+            value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.PropertyType != typeof(byte[]));
+
+        private static bool IsScalar(Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid);
+        }
+
+        private static string Text(object value) => value switch
+        {
+            null => string.Empty,
+            DateTime date => date.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture),
+            decimal or double or float => Convert.ToDecimal(value).ToString("0.00", CultureInfo.InvariantCulture),
+            IFormattable formattable => formattable.ToString(null, CultureInfo.InvariantCulture),
+            _ => value.ToString(),
+        };
+
+        private static XGraphics NewPage(PdfDocument document)
+        {
+            PdfPage page = document.AddPage();
+            page.Size = PdfSharp.PageSize.A4;
+            return XGraphics.FromPdfPage(page);
+        }
+
+        private class ShippedFontResolver : IFontResolver
+        {
+            public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic) => new FontResolverInfo(bold ? "SegoeWPBold" : "SegoeWP");
+
+            public byte[] GetFont(string faceName) => faceName == "SegoeWPBold" ? PdfSharp.WPFonts.FontDataHelper.SegoeWPBold : PdfSharp.WPFonts.FontDataHelper.SegoeWP;
+        }
     }
 }
 

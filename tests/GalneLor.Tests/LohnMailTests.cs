@@ -95,6 +95,14 @@ namespace GalneLor.Tests
                 Assert.Equal("anna.muster@firma.example", Assert.Single(lMail.To.Mailboxes).Address);
                 Assert.Equal("lohn@muster.example", Assert.Single(lMail.From.Mailboxes).Address);
                 Assert.Contains("anbei Ihre Lohnabrechnung", lMail.TextBody);
+                // Her payslip (report 6010) is attached as a PDF named after her. (Its rows can't be built here: the
+                // payslip data use WPF converters.)
+                MimePart lAnhang = Assert.Single(lMail.Attachments.OfType<MimePart>());
+                Assert.Equal("application/pdf", lAnhang.ContentType.MimeType);
+                Assert.Equal("Lohnabrechnung Muster Anna.pdf", lAnhang.FileName);
+                using MemoryStream lPdf = new MemoryStream();
+                lAnhang.Content.DecodeTo(lPdf);
+                Assert.StartsWith("%PDF", Encoding.ASCII.GetString(lPdf.ToArray(), 0, 4));
 
                 // The refused recipient is reported with its employee.
                 AALStrukTest lFehler = Assert.Single(lStart.Ergebnis.ListFehlerProEMailSenden);
