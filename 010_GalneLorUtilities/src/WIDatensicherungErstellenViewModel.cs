@@ -65,6 +65,9 @@ namespace GalneLor.Utilities
                 {
                     bool selektiert = pArt != AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant || m.AAPMAMandantID == AALGlobal.GLAktuelleMandantenID;
                     var item = new AALStrukDatensicherungErstellenAuswahlMandant() { Mandant = m, Selektion = selektiert, Bezeichnung = m.AAPMAFirmenname };
+                    // The multi-client backup reads each client's DB version in its preparation pass; the single
+                    // backup reads the open client's here, else only its header row is saved.
+                    if (pArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant && selektiert) item.MandantDBVersion = AMADBParameter.GetMandantDBParameter("MADBVE");
                     if (m.AAPMAModulLohnAktiv == true) item.ListModule.Add(new AALStrukDatensicherungErstellenAuswahlModul() { Modul = AALGlobal.AALModul.Lohn, Selektion = selektiert, Bezeichnung = AALGlobal.AALModul.Lohn.ToString() });
                     if (m.AAPMAModulFibuAktiv == true) item.ListModule.Add(new AALStrukDatensicherungErstellenAuswahlModul() { Modul = AALGlobal.AALModul.Fibu, Selektion = selektiert, Bezeichnung = AALGlobal.AALModul.Fibu.ToString() });
                     list.Add(item);

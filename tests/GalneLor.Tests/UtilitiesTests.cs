@@ -359,11 +359,15 @@ namespace GalneLor.Tests
 
         /// <summary>
         /// J7: a client DB created through AALVersion as the wait dialog does is saved into the password zip of a
-        /// multi-client backup; after its database is deleted, restoring that zip brings back the same rows.
+        /// multi-client backup (Center) or of the open client (module ribbon); after its database is deleted, or its
+        /// rows for the single backup, restoring that zip brings back the same rows.
         /// </summary>
-        [Fact]
-        public void Mandant_SichernUndInLeereDBZurueckholen_GibtDieselbenZeilen()
+        [Theory]
+        [InlineData(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)]
+        [InlineData(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.EinMandant)]
+        public void Mandant_SichernUndInLeereDBZurueckholen_GibtDieselbenZeilen(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt pArt)
         {
+            int lAltMandantID = AALGlobal.GLAktuelleMandantenID;
             string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis, lAltSystem = AALGlobal.GLDatenbankSystemConnectionString;
             try
             {
@@ -390,28 +394,40 @@ namespace GalneLor.Tests
                     Assert.Equal(AALVersion.GLProgrammDBVersionMandant.ToString(), AMADBParameter.GetMandantDBParameter("MADBVE"));
                     lContext.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2024, AMAKJBezeichnung = "Jahr 2024" });
                     lContext.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2025, AMAKJBezeichnung = "Jahr 2025" });
+                    AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" });
                     lContext.SaveChanges();
                 }
 
-                var lAuswahl = WIDatensicherungErstellenViewModel.GetListAuswahlMandant(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);
+                AALGlobal.GLAktuelleMandantenID = 7;
+                var lAuswahl = WIDatensicherungErstellenViewModel.GetListAuswahlMandant(pArt).Where(w => w.Selektion == true).ToList();
                 AALStrukError lFehler = AOUDatensicherung.DatensicherungXMLErstellen(new AALStrukDatensicherungErstellen
                 {
                     DatenSicherungsPfad = mOrdner,
                     DatenSicherungsDateiName = "Sicherung",
-                    DatenSicherungsArt = (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant,
+                    DatenSicherungsArt = (int)pArt,
                     ListAuswahlMandant = lAuswahl,
                 }, new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true });
                 Assert.NotEqual(true, lFehler.Error);
                 string lZip = Path.Combine(mOrdner, "Sicherung.zip");
                 Assert.True(File.Exists(lZip));
 
-                AALVersion.DeleteDBMandant(lMandant);
+                if (pArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)
+                {
+                    AALVersion.DeleteDBMandant(lMandant);
+                }
+                else
+                {
+                    using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+                    lContext.RemoveRange(lContext.Set<AMAMOLOKalenderjahr>());
+                    lContext.RemoveRange(lContext.Set<AMAMOLOMitarbeiter>());
+                    lContext.SaveChanges();
+                }
                 SqliteConnection.ClearAllPools();
 
-                int lArt = (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant;
+                int lArt = (int)pArt;
                 var lInfoStream = AOUDatensicherung.GetStreamFromDatenSicherung(lZip, "Info.xml", "<backup-archive-password>", lArt, true);
                 Assert.NotEqual(true, lInfoStream.StrukError.Error);
-                var lInfo = AOUDatensicherung.DatensicherungInfoDateiZurueckHolen(lInfoStream.XMLStream, AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant);
+                var lInfo = AOUDatensicherung.DatensicherungInfoDateiZurueckHolen(lInfoStream.XMLStream, pArt);
                 var lDaten = AOUDatensicherung.GetStreamFromDatenSicherung(lZip, "Sicherung.xml", "<backup-archive-password>", lArt, false);
                 lFehler = AOUDatensicherung.DatasicherungAusXMLEinlesen(new AALStrukDatensicherungZurueckHolen
                 {
@@ -425,11 +441,12 @@ namespace GalneLor.Tests
                 using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(7), 7)))
                 {
                     Assert.Equal(new[] { "Jahr 2024", "Jahr 2025" }, lContext.Set<AMAMOLOKalenderjahr>().OrderBy(o => o.AMAKJJahr).Select(s => s.AMAKJBezeichnung).ToArray());
+                    Assert.Equal("Anna", lContext.Set<AMAMOLOMitarbeiter>().Single().AMAMIVorname);
                 }
             }
             finally
             {
-                (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString) = (lAltVerzeichnis, lAltSystem);
+                (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString, AALGlobal.GLAktuelleMandantenID) = (lAltVerzeichnis, lAltSystem, lAltMandantID);
             }
         }
 
