@@ -199,5 +199,22 @@ namespace GalneLor.Tests
             Assert.Equal("Monatslohn", Assert.Single(lDaten.ListeLohnarten).Bezeichnung);
             Assert.NotNull(typeof(Lohnartenstamm).GetProperty(lReport.DataMember));
         }
+
+        /// <summary>
+        /// The transmitter-result layout (6500) the ELM screen chooses gets the ResultQST rows; its data member is a
+        /// path of those rows, list by list, so the layout shows the persons of the result.
+        /// </summary>
+        [Fact]
+        public void TransmitterResultLayout_DataMember_IstPfadDerQSTResultate()
+        {
+            Type lTyp = typeof(GalneLor.Report.Lohn.Auswertungen.Transmitter.ResultQST);
+            foreach (string lTeil in AORETool.GetStandardReport(6500).DataMember.Split('.'))
+            {
+                lTyp = lTyp.GetProperty(lTeil)?.PropertyType;
+                Assert.True(lTyp != null, lTeil);
+                lTyp = lTyp.IsGenericType ? lTyp.GetGenericArguments().Single() : lTyp;
+            }
+            Assert.Equal(typeof(GalneLor.Report.Lohn.Transmitter.Person), lTyp);
+        }
     }
 }

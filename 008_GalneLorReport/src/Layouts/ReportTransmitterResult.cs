@@ -4,14 +4,14 @@ namespace GalneLor.Report
 {
     /// <summary>
     /// Built-in layout of report type 6500 (transmitter result), given by AORETool.GetStandardReport. Its data
-    /// source is the ResultQST list of the report's data provider; the rows are QSTResult.ListPerson.
+    /// source is the ResultQST list of the report's data provider; the rows are QSTResult.QSTPersonen.ListPerson.
     /// </summary>
     public class ReportTransmitterResult : XtraReport
     {
         public ReportTransmitterResult()
         {
             Name = "ReportTransmitterResult";
-            DataMember = "QSTResult.ListPerson";
+            DataMember = "QSTResult.QSTPersonen.ListPerson";
         }
     }
 }
