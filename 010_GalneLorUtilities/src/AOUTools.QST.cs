@@ -94,7 +94,7 @@ namespace GalneLor.Utilities
                         AAPMOQuellensteuerTarife tarif = LeseTarifZeile(zeile, kanton, pKalenderjahr, tarife.Count + 1);
                         if (tarif.AAPQTGueltigAb?.Year != pKalenderjahr)
                         {
-                            result.Message = AOResource.TXT_QST_Einlesen_Tarife_in_Kalenderjahr;
+                            result.Message = AOResource.TXT_QST_Einlesen_Tarife_Abbruch_falsche_Datei;
                             return result;
                         }
 

@@ -132,7 +132,7 @@ namespace GalneLor.Tests
 
             Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_Anzahl_stimmt_nicht,
                          AOUTools.QuellensteuerTarifeEinlesen(lContext, SchreibeTarifdatei(4), 2024).Message);
-            Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_in_Kalenderjahr,
+            Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_Abbruch_falsche_Datei,
                          AOUTools.QuellensteuerTarifeEinlesen(lContext, SchreibeTarifdatei(3, "2023"), 2024).Message);
             Assert.Equal(GalneLor.Resources.Resources.AOResource.TXT_QST_Einlesen_Tarife_Datei_nicht_gefunden,
                          AOUTools.QuellensteuerTarifeEinlesen(lContext, Path.Combine(mOrdner, "fehlt.txt"), 2024).Message);
