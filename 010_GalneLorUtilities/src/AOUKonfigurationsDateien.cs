@@ -488,6 +488,13 @@ namespace GalneLor.Utilities
                                 AALGlobal.GLLogFileTraceLevel = Convert.ToInt32(lLFTraceLevel.InnerText);
                             }                           
                         }
+
+                        // Ermittelung des Lizenzservers (ohne Eintrag bleibt dieser Rechner)
+                        XmlNode lKeygenServer = lDoc.SelectSingleNode("configuration/appSettings/lizenzierung/keygenServer");
+                        if (lKeygenServer != null && (!string.IsNullOrEmpty(lKeygenServer.InnerText)))
+                        {
+                            Lizenzierung.KeyGenKlassenV1.KGTools.MKEYGEN_SERVER = lKeygenServer.InnerText;
+                        }
                     }
                     else
                     {

@@ -39,7 +39,8 @@ namespace GalneLor.Utilities.Lizenzierung.KeyGenKlassenV1
         public const string MKEYGEN_CURRENT_ACCOUNT_ID = "<KEYGEN_ACCOUNT_ID>";
 
         /// <summary>
-        /// The licence server (a setting; this machine unless the configuration sets it).
+        /// The licence server: AOUKonfigurationsDateien.GetApplikationsKonfigurationen reads it from the application
+        /// configuration (configuration/appSettings/lizenzierung/keygenServer); without that entry, this machine.
         /// </summary>
         public static string MKEYGEN_SERVER { get; set; } = "http://127.0.0.1:8091";
 
