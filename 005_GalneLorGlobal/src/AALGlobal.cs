@@ -211,20 +211,27 @@ namespace GalneLor.Global
     }
 
     /// <summary>
-    /// Endpoints and test certificates of one ELM version. Every endpoint points at this machine
-    /// unless the configuration sets it (the distributor is not called at a fixed address).
+    /// Endpoints and certificate files of one ELM version. Every endpoint points at this machine
+    /// unless the configuration sets it (the distributor is not called at a fixed address), each
+    /// target system at its own address, so that the own-URL targets (30, 40) can tell them apart.
+    /// The production certificates serve the targets 10, 20 and 30, the test certificates the
+    /// target 40 (AOUTools.GetTransmitterKonfiguration); the files lie in the program's ELM folder.
     /// </summary>
     public class AALELMKonfiguration
     {
-        public const string LokalerDistributor = "http://127.0.0.1:8089/elm";
+        public const string LokalerDistributor = "http://127.0.0.1:8089/elm/";
+        public static readonly string ZertifikatPfad = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GalneLor", "ELM");
 
-        public string Prod_EndpointUrl { get; set; } = LokalerDistributor;
-        public string Showcase_EndpointUrl { get; set; } = LokalerDistributor;
-        public string RefApps2_EndpointURL { get; set; } = LokalerDistributor;
-        public string Qulitytool_EndpointURL { get; set; } = LokalerDistributor;
+        public string Prod_EndpointUrl { get; set; } = LokalerDistributor + "prod/";
+        public string Showcase_EndpointUrl { get; set; } = LokalerDistributor + "showcase/";
+        public string RefApps2_EndpointURL { get; set; } = LokalerDistributor + "refapps/";
+        public string Qulitytool_EndpointURL { get; set; } = LokalerDistributor + "qualitytool/";
         public string MonitoringID { get; set; } = string.Empty;
-        public string TEST_ClientCertificateFile { get; set; } = string.Empty;
+        public string Prod_ClientCertificateFile { get; set; } = Path.Combine(ZertifikatPfad, "Prod", "ClientCertificate.p12");
+        public string Prod_ClientCertificateFilePwd { get; set; } = string.Empty;
+        public string Prod_ServiceCertificateFile { get; set; } = Path.Combine(ZertifikatPfad, "Prod", "ServiceCertificate.cer");
+        public string TEST_ClientCertificateFile { get; set; } = Path.Combine(ZertifikatPfad, "Test", "ClientCertificate.p12");
         public string TEST_ClientCertificateFilePwd { get; set; } = string.Empty;
-        public string TEST_ServiceCertificateFile { get; set; } = string.Empty;
+        public string TEST_ServiceCertificateFile { get; set; } = Path.Combine(ZertifikatPfad, "Test", "ServiceCertificate.cer");
     }
 }

@@ -1714,6 +1714,13 @@ public class UCElektronischeLohnmeldungKonfigurationViewModel : ObservableRecipi
             AMAMOLOTransmitterKonfiguration? LTransmitterKonfigurationSingle = AMADBLOTransmitterKonfiguration
                 .SelectOne(LMandantContext, new() { AMATKVersionID = (int)AALGlobal.IOP.VersionID1 });
 
+            // A client without a configuration row gets it with the first target chosen.
+            if (LTransmitterKonfigurationSingle == null)
+            {
+                LTransmitterKonfigurationSingle = AMADBLOTransmitterKonfiguration.Insert(LMandantContext, new() { AMATKVersionID = (int)AALGlobal.IOP.VersionID1 });
+                _ = LMandantContext.SaveChanges();
+            }
+
             if (LTransmitterKonfigurationSingle != null)
             {
                 //10 - Produktivsystem

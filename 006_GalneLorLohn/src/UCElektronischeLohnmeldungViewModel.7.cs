@@ -106,7 +106,15 @@ namespace GalneLor.Lohn
                     }
                     else if (pRowData.TransmitterJobInstitution.JobHeader.AMATKELMVersion == "5.0")
                     {
-                        AALGlobal.MsgBoxFunktionNochNichtRealisiert();
+                        // A tax office's result is its receipt (the counts of its status answer).
+                        if (pRowData.TransmitterJobInstitution.AMATIVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.Kantonssteueramt)
+                        {
+                            StartQuittung(pRowData);
+                        }
+                        else
+                        {
+                            AALGlobal.MsgBoxFunktionNochNichtRealisiert();
+                        }
                     }
 
                 }

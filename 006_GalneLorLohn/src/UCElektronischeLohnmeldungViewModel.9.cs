@@ -358,6 +358,38 @@ namespace GalneLor.Lohn
         }
 
         /// <summary>
+        /// Opens the receipt dialog of one institution.
+        /// </summary>
+        private void StartQuittung(AOTransStrukELMJobInstitution pELMJobInstitution)
+        {
+            try
+            {
+                WeakReferenceMessenger.Default.Send(new OpacityChangedUCMainModuleViewModelMessage(AALGlobal.GLAktuellerOpacityValue));
+                WIELMQuittungView view = new WIELMQuittungView();
+                if (view.DataContext is not WIELMQuittungViewModel viewModel)
+                {
+                    viewModel = new WIELMQuittungViewModel();
+                    view.DataContext = viewModel;
+                }
+
+                viewModel.StartELMJobInstitution = pELMJobInstitution;
+                view.Owner = Application.Current.MainWindow;
+                view.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                viewModel.StartOwnerWindow = view;
+                view.ShowDialog();
+                viewModel.AOCleanup();
+            }
+            catch (Exception mException)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, mException.GetBaseException().ToString());
+            }
+            finally
+            {
+                WeakReferenceMessenger.Default.Send(new OpacityChangedUCMainModuleViewModelMessage(100));
+            }
+        }
+
+        /// <summary>
         /// Opens the result detail dialog; the parameter is passed on unchanged to the dialog view
         /// model.
         /// </summary>

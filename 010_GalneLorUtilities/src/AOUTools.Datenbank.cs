@@ -406,8 +406,10 @@ namespace GalneLor.Utilities
         #region ELM transmitter
 
         /// <summary>
-        /// The client's transmitter settings (target system, URL, monitoring ID) with the
-        /// certificates of the configuration; null without a client database row.
+        /// The client's transmitter settings (target system, URL, monitoring ID) with the certificates of
+        /// the configuration: the test certificates for the target 40, else the production ones. A client
+        /// without a configuration row has the default target, production (the row is written when the
+        /// configuration screen sets a target). Null when the client database can't be read.
         /// </summary>
         public static AOTransStrukELMEinstellungen GetTransmitterKonfiguration()
         {
@@ -416,20 +418,18 @@ namespace GalneLor.Utilities
                 using AOMandantLohnContextCore context = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
                 AOMandantLohnContextCore.CheckDbConnectionOpen(context);
 
-                AMAMOLOTransmitterKonfiguration konfiguration = AMADBLOTransmitterKonfiguration.SelectOne(context, new AMAMOLOTransmitterKonfiguration { AMATKVersionID = (int)AALGlobal.IOP.VersionID1 });
-                if (konfiguration == null)
-                {
-                    return null;
-                }
+                AMAMOLOTransmitterKonfiguration konfiguration = AMADBLOTransmitterKonfiguration.SelectOne(context, new AMAMOLOTransmitterKonfiguration { AMATKVersionID = (int)AALGlobal.IOP.VersionID1 })
+                    ?? new AMAMOLOTransmitterKonfiguration { AMATDZielsystem = AALGlobal.AALELMKonfigurationZielSystem.ID10.DefaultInt };
 
                 AALELMKonfiguration elm = AALGlobal.GLELMKonfiguration_Version_4_0;
+                bool test = konfiguration.AMATDZielsystem == AALGlobal.AALELMKonfigurationZielSystem.ID40.DefaultInt;
                 AOTransStrukELMEinstellungen result = new AOTransStrukELMEinstellungen
                 {
                     Zielsystem = konfiguration.AMATDZielsystem,
                     MonitoringID = string.IsNullOrEmpty(konfiguration.AMATKMonitoringID) ? null : konfiguration.AMATKMonitoringID,
-                    ClientCertificationFile = elm.TEST_ClientCertificateFile,
-                    ClientCertificationPW = elm.TEST_ClientCertificateFilePwd,
-                    ServiceCertificationFile = elm.TEST_ServiceCertificateFile,
+                    ClientCertificationFile = test ? elm.TEST_ClientCertificateFile : elm.Prod_ClientCertificateFile,
+                    ClientCertificationPW = test ? elm.TEST_ClientCertificateFilePwd : elm.Prod_ClientCertificateFilePwd,
+                    ServiceCertificationFile = test ? elm.TEST_ServiceCertificateFile : elm.Prod_ServiceCertificateFile,
                 };
 
                 if (konfiguration.AMATDZielsystem == AALGlobal.AALELMKonfigurationZielSystem.ID10.DefaultInt)
@@ -447,12 +447,12 @@ namespace GalneLor.Utilities
 
                 if (File.Exists(result.ClientCertificationFile))
                 {
-                    result.ClientCertification = X509CertificateLoader.LoadPkcs12FromFile(result.ClientCertificationFile, result.ClientCertificationPW, X509KeyStorageFlags.Exportable);
+                    result.ClientCertification = ELMZertifikatInstallieren(X509CertificateLoader.LoadPkcs12FromFile(result.ClientCertificationFile, result.ClientCertificationPW, X509KeyStorageFlags.Exportable));
                 }
 
                 if (File.Exists(result.ServiceCertificationFile))
                 {
-                    result.ServiceCertification = X509CertificateLoader.LoadCertificateFromFile(result.ServiceCertificationFile);
+                    result.ServiceCertification = ELMZertifikatInstallieren(X509CertificateLoader.LoadCertificateFromFile(result.ServiceCertificationFile));
                 }
 
                 return result;
@@ -462,6 +462,35 @@ namespace GalneLor.Utilities
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Installs an ELM certificate in the certificate store the application settings name
+        /// (AAPAKELMInstallZertifikate: 1 current user, 2 local machine; else none) when it is not there
+        /// yet. The certificate is used as loaded; a store that can't be written is logged.
+        /// </summary>
+        private static X509Certificate2 ELMZertifikatInstallieren(X509Certificate2 pZertifikat)
+        {
+            int ort = AALGlobal.GLAppKonfigurationDB?.AAPAKELMInstallZertifikate ?? 0;
+            if (ort == 1 || ort == 2)
+            {
+                try
+                {
+                    using X509Store store = new X509Store(StoreName.My, ort == 1 ? StoreLocation.CurrentUser : StoreLocation.LocalMachine);
+                    store.Open(OpenFlags.ReadWrite);
+                    if (store.Certificates.Find(X509FindType.FindByThumbprint, pZertifikat.Thumbprint, false).Count == 0)
+                    {
+                        store.Add(pZertifikat);
+                        AALGlobalLog.Write(TraceLevel.Info, AOResource.MSG_Box_Brirelio_Zertifikate_Erfolgreich_Installiert_Text + ": " + pZertifikat.Subject);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    AALGlobalLog.Write(TraceLevel.Warning, ex.GetBaseException().Message);
+                }
+            }
+
+            return pZertifikat;
         }
 
         /// <summary>

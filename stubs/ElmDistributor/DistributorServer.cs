@@ -4,7 +4,11 @@
 // the checks 006 makes on the answers (AOLOELM / AOLOELMV5_1). It listens on the address it is given (a setting of
 // the ELM configuration, 127.0.0.1 here), decrypts and verifies each request, and answers Ping, CheckInteroperability,
 // DeclareSalary, GetStatusFromDeclareSalary and GetResultFromDeclareSalary of the 20130514 and 20200220 interfaces
-// from what it received, signed with the service certificate and encrypted for the client certificate.
+// from what it received, signed with the service certificate and encrypted for the client certificate: a declaration
+// without company or staff is refused; the job state names the addressees of that declaration, in progress at the
+// first status request and finished from the second on, where an addressee the distributor does not process alone
+// needs the user's release (a GET on its completion address with the key and password of the status answer); the
+// result of a domain follows from that (not declared, in progress, release missing, or success).
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Net;
@@ -28,7 +32,30 @@ namespace ElmDistributor
         private readonly HttpListener listener = new HttpListener();
         private readonly X509Certificate2 serviceCertificate;
         private readonly X509Certificate2 clientCertificate;
-        private readonly ConcurrentDictionary<string, (XmlElement Element, DateTime Received)> declarations = new ConcurrentDictionary<string, (XmlElement, DateTime)>();
+        private readonly ConcurrentDictionary<string, Declaration> declarations = new ConcurrentDictionary<string, Declaration>();
+
+        /// <summary>A declaration received: its request element, when it came, the status requests so far and the
+        /// domains the user released.</summary>
+        private sealed class Declaration
+        {
+            public XmlElement Element;
+            public DateTime Received;
+            public int StatusRequests;
+            public readonly string Key = Guid.NewGuid().ToString("N"), Password = Guid.NewGuid().ToString("N").Substring(0, 12);
+            public readonly ConcurrentDictionary<string, bool> Released = new ConcurrentDictionary<string, bool>();
+            public bool Finished => StatusRequests > 1;
+
+            /// <summary>The addressees of the job: element name, institution reference, whether the distributor
+            /// processes it alone (else the user releases it).</summary>
+            public IEnumerable<(string Name, string IdRef, bool ByDistributor)> Addressees
+                => Child(Child(Element, "Job"), "Addressees")?.ChildNodes.OfType<XmlElement>()
+                       .Select(a => (a.LocalName, a.GetAttribute("institutionIDRef"), Text(a, "ProcessByDistributor") == "true"))
+                   ?? Enumerable.Empty<(string, string, bool)>();
+
+            public IEnumerable<XmlElement> Persons
+                => Child(Child(Child(Element, "SalaryDeclaration"), "Company"), "Staff")?.ChildNodes.OfType<XmlElement>().Where(e => e.LocalName == "Person")
+                   ?? Enumerable.Empty<XmlElement>();
+        }
 
         /// <param name="url">listening prefix, e.g. http://127.0.0.1:5080/elm/ (the URLDistributor setting)</param>
         /// <param name="serviceCertificate">the distributor's key pair</param>
@@ -79,8 +106,15 @@ namespace ElmDistributor
                 string reply;
                 try
                 {
+                    if (context.Request.HttpMethod == "GET")
+                    {
+                        context.Response.StatusCode = Release(context.Request.Url);
+                        context.Response.Close();
+                        continue;
+                    }
                     string body = await new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEndAsync();
-                    reply = Answer(body);
+                    reply = Answer(body, out int status);
+                    context.Response.StatusCode = status;
                 }
                 catch (Exception ex)
                 {
@@ -108,7 +142,23 @@ namespace ElmDistributor
             return ns;
         }
 
-        private string Answer(string requestText)
+        /// <summary>The user's release of a domain: GET completion/{jobKey}/{domain}?key=..&amp;password=.. with the
+        /// credentials of the status answer; 200 when they match, else 403.</summary>
+        private int Release(Uri url)
+        {
+            string[] parts = url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            int at = Array.IndexOf(parts, "completion");
+            System.Collections.Specialized.NameValueCollection query = System.Web.HttpUtility.ParseQueryString(url.Query);
+            if (at < 0 || at + 2 >= parts.Length || !declarations.TryGetValue(parts[at + 1], out Declaration declaration)
+                || query["key"] != declaration.Key || query["password"] != declaration.Password)
+            {
+                return 403;
+            }
+            declaration.Released[parts[at + 2]] = true;
+            return 200;
+        }
+
+        private string Answer(string requestText, out int status)
         {
             XmlDocument request = new XmlDocument { PreserveWhitespace = true };
             request.LoadXml(requestText);
@@ -125,6 +175,9 @@ namespace ElmDistributor
             bool v2020 = st.Contains("/20200220/");
             string sdc = st.Replace("SalaryDeclarationServiceTypes", "SalaryDeclarationContainer");
             string common = v2020 ? "http://www.brirelio.ch/schema/common/20200220/Common" : st;
+            // Credentials and access addresses: in the common schema of 2020, in the container of 2013.
+            string access = v2020 ? common : sdc;
+            status = 200;
 
             StringBuilder xml = new StringBuilder();
             switch (operation.LocalName)
@@ -134,14 +187,16 @@ namespace ElmDistributor
                     break;
                 case "CheckInteroperability":
                     string umlauts = Text(operation, "UmlautString");
-                    decimal first = decimal.Parse(Text(operation, "FirstOperand"), CultureInfo.InvariantCulture);
+                    string firstText = Text(operation, "FirstOperand");
+                    decimal first = decimal.Parse(firstText, CultureInfo.InvariantCulture);
                     decimal second = decimal.Parse(Text(operation, "SecondOperand"), CultureInfo.InvariantCulture);
                     // The request's umlaut string has to arrive intact (non-ASCII letters kept), and is sent back in
-                    // lower case; the operands come back added and subtracted.
+                    // lower case; the first operand is the agreed one, written with its two decimals; the operands
+                    // come back added and subtracted.
                     bool umlautsCorrect = umlauts.Length > 0 && umlauts.Any(c => "äöüÄÖÜ".IndexOf(c) >= 0);
                     xml.Append($"<CheckInteroperabilityResponse xmlns=\"{st}\">");
                     foreach ((string name, string value) in new[] {
-                        ("UmlautStringIsCorrect", umlautsCorrect ? "true" : "false"), ("FirstOperandIsCorrect", "true"),
+                        ("UmlautStringIsCorrect", umlautsCorrect ? "true" : "false"), ("FirstOperandIsCorrect", firstText == "999000000000.00" ? "true" : "false"),
                         ("UmlautString", SecurityElement(umlauts.ToLowerInvariant())),
                         ("AdditionResult", (first + second).ToString(CultureInfo.InvariantCulture)),
                         ("SubtractionResult", (first - second).ToString(CultureInfo.InvariantCulture)), ("SystemDateTime", Now()) })
@@ -151,16 +206,27 @@ namespace ElmDistributor
                     xml.Append("</CheckInteroperabilityResponse>");
                     break;
                 case "DeclareSalary":
+                    Declaration declaration = new Declaration { Element = operation, Received = DateTime.Now };
+                    if (Child(Child(operation, "SalaryDeclaration"), "Company") == null || !declaration.Persons.Any())
+                    {
+                        status = 500;
+                        return Reply("<soap:Fault xmlns:soap=\"" + SOAP + "\"><faultcode>Client</faultcode><faultstring>The declaration has no "
+                            + (Child(Child(operation, "SalaryDeclaration"), "Company") == null ? "company" : "staff") + ": not accepted</faultstring></soap:Fault>");
+                    }
                     string jobKey = Guid.NewGuid().ToString();
-                    declarations[jobKey] = (operation, DateTime.Now);
+                    declarations[jobKey] = declaration;
                     xml.Append($"<DeclareSalaryResponse xmlns=\"{st}\">{ResponseContext(operation, sdc, jobKey)}<JobKey xmlns=\"{sdc}\">{jobKey}</JobKey></DeclareSalaryResponse>");
                     break;
                 case "GetStatusFromDeclareSalary":
-                    xml.Append($"<GetStatusFromDeclareSalaryResponse xmlns=\"{st}\">{ResponseContext(operation, sdc, JobOf(operation))}"
-                        + $"<PlausibilityState xmlns=\"{sdc}\"><Plausible /></PlausibilityState><JobFinished xmlns=\"{sdc}\">true</JobFinished></GetStatusFromDeclareSalaryResponse>");
+                    string statusJob = JobOf(operation);
+                    Declaration stated = declarations[statusJob];
+                    Interlocked.Increment(ref stated.StatusRequests);
+                    xml.Append($"<GetStatusFromDeclareSalaryResponse xmlns=\"{st}\">{ResponseContext(operation, sdc, statusJob)}"
+                        + $"<PlausibilityState xmlns=\"{sdc}\"><Plausible>{JobState(stated, statusJob, v2020, access)}</Plausible></PlausibilityState>"
+                        + $"<JobFinished xmlns=\"{sdc}\">{(stated.Finished ? "true" : "false")}</JobFinished></GetStatusFromDeclareSalaryResponse>");
                     break;
                 case "GetResultFromDeclareSalary":
-                    xml.Append($"<GetResultFromDeclareSalaryResponse xmlns=\"{st}\">{ResponseContext(operation, sdc, JobOf(operation))}{SalaryResult(operation, sdc, v2020 ? common : sdc, JobOf(operation))}</GetResultFromDeclareSalaryResponse>");
+                    xml.Append($"<GetResultFromDeclareSalaryResponse xmlns=\"{st}\">{ResponseContext(operation, sdc, JobOf(operation))}{SalaryResult(operation, sdc, access, JobOf(operation))}</GetResultFromDeclareSalaryResponse>");
                     break;
                 default:
                     throw new InvalidOperationException("Operation not supported: " + operation.LocalName);
@@ -171,19 +237,26 @@ namespace ElmDistributor
         private static string Now() => DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture);
 
         private static string Text(XmlElement parent, string localName)
-            => parent.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.LocalName == localName)?.InnerText ?? "";
+            => Child(parent, localName)?.InnerText ?? "";
 
         private static XmlElement Child(XmlElement parent, string localName)
             => parent?.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.LocalName == localName);
 
         /// <summary>Job key of the stored declaration a request names: by JobKey (GetStatus), else (GetResult, which
-        /// reuses the declaration's RequestContext) the last declaration of the same company.</summary>
+        /// reuses the declaration's RequestContext) by the key of the status answer its domain carries, else the last
+        /// declaration of the same company.</summary>
         private string JobOf(XmlElement operation)
         {
             string jobKey = Text(operation, "JobKey");
             if (jobKey.Length > 0)
             {
                 return declarations.ContainsKey(jobKey) ? jobKey : throw new InvalidOperationException("Unknown JobKey " + jobKey);
+            }
+            string key = Text(Child(operation, "Domain")?.ChildNodes.OfType<XmlElement>().FirstOrDefault(), "Key");
+            if (key.Length > 0)
+            {
+                return declarations.Where(d => d.Value.Key == key).Select(d => d.Key).FirstOrDefault()
+                       ?? throw new InvalidOperationException("Unknown key " + key);
             }
             string company = Child(Child(operation, "RequestContext"), "CompanyName")?.InnerText;
             return declarations.Where(d => Child(Child(d.Value.Element, "RequestContext"), "CompanyName")?.InnerText == company)
@@ -199,17 +272,77 @@ namespace ElmDistributor
                 + $"<RequestID>{SecurityElement(Text(requestContext, "RequestID"))}</RequestID></ResponseContext>";
         }
 
-        /// <summary>Result of the domain asked for: success with the completion address of the declaration's job, valid
-        /// 30 days from when the declaration came in.</summary>
-        private string SalaryResult(XmlElement operation, string sdc, string access, string jobKey)
+        /// <summary>Job state of every addressee of the declaration (in the schema's order of its version): in
+        /// progress, or finished with success; the tax offices one per residence canton of the persons with a tax
+        /// salary, with their count.</summary>
+        private string JobState(Declaration declaration, string jobKey, bool v2020, string common)
+        {
+            string[] order = v2020
+                ? new[] { "AHV-AVS", "FAK-CAF", "UVG-LAA", "UVGZ-LAAC", "KTG-AMC", "BVG-LPP", "Tax", "TaxAtSource", "TaxCrossborder", "Statistic" }
+                : new[] { "AHV-AVS", "UVG-LAA", "UVGZ-LAAC", "KTG-AMC", "BVG-LPP", "FAK-CAF", "Tax", "Statistic", "TaxAtSource" };
+            const string responseState = "<ResponseState><Code>success</Code></ResponseState>";
+            StringBuilder xml = new StringBuilder("<JobState>");
+            foreach ((string name, string idRef, bool byDistributor) in declaration.Addressees.OrderBy(a => Array.IndexOf(order, a.Name)))
+            {
+                if (name == "Tax")
+                {
+                    foreach (IGrouping<string, XmlElement> canton in declaration.Persons.Where(p => Child(p, "TaxSalaries") != null)
+                                 .GroupBy(p => Text(Child(p, "Particulars"), "ResidenceCanton")))
+                    {
+                        int salaries = canton.Sum(p => Child(p, "TaxSalaries").ChildNodes.OfType<XmlElement>().Count(e => e.LocalName == "TaxSalary"));
+                        xml.Append($"<Tax canton=\"{canton.Key}\">" + (declaration.Finished
+                            ? $"<Success>{responseState}<ProcessFinished><NumberOf-TaxAnnuity-Tags>0</NumberOf-TaxAnnuity-Tags><NumberOf-TaxSalary-Tags>{salaries}</NumberOf-TaxSalary-Tags></ProcessFinished></Success>"
+                            : "<Processing />") + "</Tax>");
+                    }
+                    continue;
+                }
+                string attribute = idRef.Length > 0 ? $" institutionIDRef=\"{SecurityElement(idRef)}\"" : "";
+                xml.Append($"<{name}{attribute}>" + (!declaration.Finished ? "<Processing />"
+                    : $"<Success>{responseState}" + (byDistributor ? $"<Result>{Credentials(declaration, common)}</Result>" : Completion(declaration, jobKey, name, common)) + "</Success>")
+                    + $"</{name}>");
+            }
+            return xml.Append("</JobState>").ToString();
+        }
+
+        private static string Credentials(Declaration declaration, string common)
+            => $"<Credentials><Key xmlns=\"{common}\">{declaration.Key}</Key><Password xmlns=\"{common}\">{declaration.Password}</Password></Credentials>";
+
+        /// <summary>Credentials and completion address of a domain of the job, valid 30 days from when the
+        /// declaration came in.</summary>
+        private string Completion(Declaration declaration, string jobKey, string domain, string common)
+            => $"<CompletionAndResult>{Credentials(declaration, common)}<Completion><Url xmlns=\"{common}\">{Url}completion/{jobKey}/{domain}</Url>"
+               + $"<ExpiryDate xmlns=\"{common}\">{declaration.Received.AddDays(30).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}</ExpiryDate></Completion></CompletionAndResult>";
+
+        /// <summary>Result of the domain asked for, from the declaration: not supported when it has no addressee of
+        /// that domain, in progress until the job is finished, release missing until the user released a domain
+        /// that needs it, else success (for tax at source up to the declaration's date, else with the completion).</summary>
+        private string SalaryResult(XmlElement operation, string sdc, string common, string jobKey)
         {
             XmlElement domain = Child(operation, "Domain")?.ChildNodes.OfType<XmlElement>().FirstOrDefault()
                 ?? throw new InvalidOperationException("No domain");
             string name = domain.LocalName.Replace("-Identification", "").Replace("Identification", "");
-            string url = Url + "completion/" + jobKey + "/" + name;
-            return $"<SalaryResult xmlns=\"{sdc}\"><{name}><Success><CompletionAndResult><Completion><Url xmlns=\"{access}\">{url}</Url>"
-                + $"<ExpiryDate xmlns=\"{access}\">{declarations[jobKey].Received.AddDays(30).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}</ExpiryDate>"
-                + $"</Completion></CompletionAndResult></Success></{name}></SalaryResult>";
+            Declaration declaration = declarations[jobKey];
+            (string Name, string IdRef, bool ByDistributor)[] addressees = declaration.Addressees.Where(a => a.Name == name).ToArray();
+            string state;
+            if (addressees.Length == 0)
+            {
+                state = "<NotSupported />";
+            }
+            else if (!declaration.Finished)
+            {
+                state = "<Processing />";
+            }
+            else if (!addressees.All(a => a.ByDistributor) && !declaration.Released.ContainsKey(name))
+            {
+                state = "<CompletionReleaseIsMissing />";
+            }
+            else
+            {
+                state = "<Success>" + (name == "TaxAtSource"
+                    ? $"<ChangesConsideredUpTo>{declaration.Received:yyyy-MM-dd}</ChangesConsideredUpTo>"
+                    : Completion(declaration, jobKey, name, common)) + "</Success>";
+            }
+            return $"<SalaryResult xmlns=\"{sdc}\"><{name}>{state}</{name}></SalaryResult>";
         }
 
         private void DecryptRequest(XmlDocument request, XmlNamespaceManager ns)

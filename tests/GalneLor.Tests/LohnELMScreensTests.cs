@@ -14,6 +14,7 @@ using GalneLor.Model;
 using GalneLor.Utilities;
 using Microsoft.Data.Sqlite;
 using Xunit;
+using V5 = GalneLor.Lohn.Version_5_1;
 
 namespace GalneLor.Tests
 {
@@ -28,6 +29,7 @@ namespace GalneLor.Tests
         private readonly string mAlterCS = AALGlobal.GLDatenbankMandantConnectionString;
         private readonly AALELMKonfiguration mAlteELM = AALGlobal.GLELMKonfiguration_Version_4_0;
         private readonly DistributorServer mServer;
+        private readonly X509Certificate2 mProdClient = Zertifikat("CN=GalneLor production client");
 
         public LohnELMScreensTests()
         {
@@ -53,7 +55,6 @@ namespace GalneLor.Tests
 
             mServer = new DistributorServer($"http://127.0.0.1:{FreierPort()}/elm/", lService, X509CertificateLoader.LoadCertificate(lClient.Export(X509ContentType.Cert)));
             mServer.Start();
-            KonfigurationSpeichern(mServer.Url);
         }
 
         public void Dispose()
@@ -111,6 +112,7 @@ namespace GalneLor.Tests
         [Fact]
         public void Konfiguration_PingUndInteroperabilitaet_GegenDistributor()
         {
+            KonfigurationSpeichern(mServer.Url);
             AOTransStrukELMEinstellungen lEinstellungen = AOUTools.GetTransmitterKonfiguration();
             lEinstellungen.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.ELM;
             Assert.Equal(mServer.Url, lEinstellungen.URLDistributor);
@@ -124,6 +126,124 @@ namespace GalneLor.Tests
             Assert.True(lIOP.InteroperabilitaetOK, lIOP.Fehlermeldung);
             Assert.Equal(999000000012.50m, lIOP.Response.AdditionResult);
             Assert.Equal("TEST-MONITOR", mServer.Received[0].SelectSingleNode("//*[local-name()='MonitoringID']").InnerText);
+        }
+
+        // J27 configuration: a new client (no configuration row) has the default target, production, at its own
+        // address (the own-URL targets must differ from it) with the production certificates; the screen's row for
+        // the test target (40) gives its URL and the test certificates.
+        [Fact]
+        public void Konfiguration_NeuerMandant_ProduktionDannTestzertifikate()
+        {
+            AALELMKonfiguration lELM = AALGlobal.GLELMKonfiguration_Version_4_0;
+            lELM.Prod_ClientCertificateFile = Path.Combine(mOrdner, "prod.p12");
+            lELM.Prod_ServiceCertificateFile = lELM.TEST_ServiceCertificateFile;
+            File.WriteAllBytes(lELM.Prod_ClientCertificateFile, mProdClient.Export(X509ContentType.Pfx, ""));
+
+            AOTransStrukELMEinstellungen lNeu = AOUTools.GetTransmitterKonfiguration();
+            Assert.Equal((AALGlobal.AALELMKonfigurationZielSystem.ID10.DefaultInt, lELM.Prod_EndpointUrl), (lNeu.Zielsystem, lNeu.URLDistributor));
+            Assert.Equal(mProdClient.Thumbprint, lNeu.ClientCertification?.Thumbprint);
+            Assert.NotNull(lNeu.ServiceCertification);
+            Assert.NotEqual(lELM.Prod_EndpointUrl, lELM.RefApps2_EndpointURL);
+
+            KonfigurationSpeichern(mServer.Url);
+            AOTransStrukELMEinstellungen lTest = AOUTools.GetTransmitterKonfiguration();
+            Assert.Equal((AALGlobal.AALELMKonfigurationZielSystem.ID40.DefaultInt, mServer.Url), (lTest.Zielsystem, lTest.URLDistributor));
+            Assert.True(lTest.ClientCertification.HasPrivateKey);
+            Assert.NotEqual(mProdClient.Thumbprint, lTest.ClientCertification.Thumbprint);
+        }
+
+        // J27 with the calls of the module screen (ELM 5.0): the declaration of a payroll run sent and stored as the
+        // transmission page stores it; the status asked with the stored (signed) request, in progress, then finished
+        // with a row per addressee; the AHV office released through its completion address (the release dialog's
+        // link); then the result per domain: AHV there, the accident insurer still waiting for its release.
+        [Fact]
+        public void Meldung_SendenStatusFreigabeResultat()
+        {
+            using LohnBerechnungTests lLohnlauf = new LohnBerechnungTests();
+            LohnBerechnungTests.LohnlaufStarten();
+            string lAltApp = AALGlobal.GLDatenbankApplikationConnectionString;
+            try
+            {
+                MandantAnlegen(mOrdner);
+                KonfigurationSpeichern(mServer.Url);
+                int lJahr = AALGlobal.GLLOKalenderJahr;
+                GalneLor.Lohn.ELM.V5_1.AALTestGetSalaryDeclarationRequest lXML = GalneLor.Lohn.ELM.V5_1.AOLOViewgen.CreateXML_Version_5(new GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML
+                {
+                    MeldungsArt = GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt.Auswertung,
+                    Kalenderjahr = lJahr, MandantID = 1, UebertragungsDatum = DateTime.Now, ErsatzUrsprungDeclareID = string.Empty,
+                    ViewgenAuswertungen = { AHVLohnbescheinigung = true, UVGAbrechnung = true },
+                    ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, lJahr),
+                });
+
+                AOTransStrukELMEinstellungen lSenden = AOUTools.GetTransmitterKonfiguration();
+                lSenden.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Lohn;
+                lSenden.XMLStream = new MemoryStream(Encoding.UTF8.GetBytes(lXML.SalaryDeclarationRequest.Serialize()));
+                Brirelio.Transmitter._20200220.AOTransStrukELMDeclareSalary lMeldung = GalneLor.Lohn.ELM.V5_1.AOLOELMV5_1.DeclareSalary(lSenden);
+                Assert.True(lMeldung.DeclareSalaryOK, lMeldung.Fehlermeldung);
+                AMAMOLOTransmitterJobKopf lKopf;
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    lKopf = AMADBLOTransmitterJobKopf.Insert(lContext, new AMAMOLOTransmitterJobKopf { AMAKJJahr = lJahr, AMATKELMVersion = "5.0", AMATKVorgangsTyp = 200, AMAMTKJobKey = lMeldung.Response.JobKey, AMAMTKDeclareID = string.Empty, AMATKInterneBezeichnung = string.Empty });
+                    lContext.SaveChanges();
+                    AMADBLOTransmitterJobDetail.Insert(lContext, new AMAMOLOTransmitterJobDetail { AMAKJJahr = lJahr, AMATKJobID = lKopf.AMATKJobID, AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.DeclareSalary, AMATDRequest = AALGlobal.GLRequest, AMATDResponse = AALGlobal.GLResponse });
+                    lContext.SaveChanges();
+                }
+
+                bool Status()
+                {
+                    AOTransStrukELMEinstellungen lEinstellungen = AOUTools.GetTransmitterKonfiguration();
+                    lEinstellungen.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Verfahren_51;
+                    using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                    {
+                        lEinstellungen.XMLStream = new MemoryStream(Encoding.UTF8.GetBytes(AMADBLOTransmitterJobDetail.SelectJahreslohnmeldung(lContext, lJahr, lKopf.AMATKJobID).AMATDRequest));
+                    }
+                    Brirelio.Transmitter._20200220.AOTransStrukELMGetStatusFromDeclareSalary lStatus = GalneLor.Lohn.ELM.V5_1.AOLOELMV5_1.GetStatusFromDeclareSalary(lEinstellungen, lKopf.AMAMTKJobKey);
+                    Assert.True(lStatus.GetStatusFromDeclareSalaryOK, lStatus.Fehlermeldung);
+                    GalneLor.Lohn.ELM.V5_1.AOLOELMV5_1.VerarbeitungGetStatusAlleInstitutionen(lKopf, (V5.PlausibleNotificationsType)lStatus.Response.PlausibilityState.Item, lStatus.Response.ResponseContext.TransmissionDate);
+                    return lStatus.Response.JobFinished;
+                }
+                List<AOTransStrukELMJobInstitution> Zeilen()
+                {
+                    using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+                    return GalneLor.Lohn.ELM.V5_1.AOLOELMV5_1.TransmitterInstitutionInStruktur(lContext, AMADBLOTransmitterJobInstitution.SelectAll(lContext, lKopf).ToList(), true);
+                }
+                AOTransStrukELMJobInstitution Zeile(AMAMOLOVersicherung.AMAMOEnumVersicherungsArt pArt) => Zeilen().Single(z => z.TransmitterJobInstitution.AMATIVersicherungsArt == (int)pArt);
+
+                Assert.False(Status());
+                Assert.All(Zeilen(), z => Assert.Equal((int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung, z.TransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus));
+                Assert.True(Status());
+                Assert.Equal(2, Zeilen().Count);
+                AOTransStrukELMJobInstitution lAHV = Zeile(AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV);
+                Assert.True(lAHV.ShowFreigebenButton);
+
+                UriBuilder lLink = new UriBuilder(lAHV.TransmitterJobInstitution.AMATIFreigabeURL) { Query = $"key={lAHV.FreigabeKey}&password={lAHV.FreigabePasswort}" };
+                using (HttpClient lBrowser = new HttpClient())
+                {
+                    Assert.True(lBrowser.GetAsync(lLink.Uri).Result.IsSuccessStatusCode);
+                }
+
+                AOTransStrukELMJobInstitution Resultat(AOTransStrukELMJobInstitution pZeile, V5.RequestIdentificationBaseType pDomaene, Brirelio.Transmitter._20200220.Reference.ItemChoiceType11 pElement)
+                {
+                    pDomaene.Key = pZeile.FreigabeKey;
+                    pDomaene.Password = pZeile.FreigabePasswort;
+                    AOTransStrukELMEinstellungen lEinstellungen = AOUTools.GetTransmitterKonfiguration();
+                    lEinstellungen.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.AAL_EMV_ELM50;
+                    using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+                    lEinstellungen.XMLStream = new MemoryStream(Encoding.UTF8.GetBytes(AMADBLOTransmitterJobDetail.SelectJahreslohnmeldung(lContext, lJahr, lKopf.AMATKJobID).AMATDRequest));
+                    Brirelio.Transmitter._20200220.AOTransStrukELMGetResultFromDeclareSalary lResultat = GalneLor.Lohn.ELM.V5_1.AOLOELMV5_1.GetResultFromDeclareSalary(lEinstellungen, new V5.DomainIdentificationType { Item = pDomaene, ItemElementName = pElement });
+                    Assert.True(lResultat.GetResultFromDeclareSalaryOK, lResultat.Fehlermeldung);
+                    GalneLor.Lohn.ELM.V5_1.AOLOELMV5_1.VerarbeitungGetResultAlleInstitutionen(lContext, pZeile, lResultat.Response.SalaryResult, DateTime.Now);
+                    return pZeile;
+                }
+                Assert.Equal((int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.OK,
+                    Resultat(lAHV, new V5.AHVAVSIdentificationType(), Brirelio.Transmitter._20200220.Reference.ItemChoiceType11.AHVAVSIdentification).TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus);
+                Assert.Equal((int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.ResponseStateErhalten,
+                    Resultat(Zeile(AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG), new V5.UVGLAAIdentificationType(), Brirelio.Transmitter._20200220.Reference.ItemChoiceType11.UVGLAAIdentification).TransmitterJobInstitution.AMATIGetResultVerarbeitungsStatus);
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankApplikationConnectionString = lAltApp;
+            }
         }
 
         // J27 send: with a distributor URL nobody answers the declaration is not sent, and the result says why.

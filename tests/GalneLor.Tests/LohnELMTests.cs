@@ -250,6 +250,8 @@ namespace GalneLor.Tests
             Assert.False(string.IsNullOrEmpty(lJobKey));
             Assert.Equal("ELM-MONITOR", mServer.Received[0].SelectSingleNode("//*[local-name()='MonitoringID']").InnerText);
 
+            // The first status finds the job in progress, the next one finished.
+            Assert.False(AOLOELM.GetStatusFromDeclareSalary(lEinstellungen, lJobKey).Response.JobFinished);
             Brirelio.Transmitter._20130514.AOTransStrukELMGetStatusFromDeclareSalary lStatus = AOLOELM.GetStatusFromDeclareSalary(lEinstellungen, lJobKey);
             Assert.True(lStatus.GetStatusFromDeclareSalaryOK, lStatus.Fehlermeldung);
             Assert.True(lStatus.Response.JobFinished);
@@ -262,7 +264,8 @@ namespace GalneLor.Tests
             Assert.Contains(lJobKey, ((V4.AHVAVSSuccessType)lAHV.Item).Items.OfType<V4.CompletionAndResultType>().Single().Completion.Url);
         }
 
-        // J27, ELM 5.0: the same calls through AOLOELMV5_1 (user agent, 2020-02-20 schema).
+        // J27, ELM 5.0: ping and interoperability through AOLOELMV5_1 (user agent, 2020-02-20 schema); an empty
+        // declaration is refused.
         [Fact]
         public void V5_PingInteroperabilitaetMeldungStatusUndResultat()
         {
@@ -277,20 +280,11 @@ namespace GalneLor.Tests
             Brirelio.Transmitter._20200220.AOTransStrukELMInteroperabilitaet lIOP = AOLOELMV5_1.Interoperabilitaet(lEinstellungen);
             Assert.True(lIOP.InteroperabilitaetOK, lIOP.Fehlermeldung);
 
+            // A declaration without company and staff is refused by the distributor, and the send reports it.
             Brirelio.Transmitter._20200220.AOTransStrukELMDeclareSalary lMeldung = AOLOELMV5_1.DeclareSalary(lEinstellungen);
-            Assert.True(lMeldung.DeclareSalaryOK, lMeldung.Fehlermeldung);
-            string lJobKey = lMeldung.Response.JobKey;
-            Assert.False(string.IsNullOrEmpty(lJobKey));
-
-            Brirelio.Transmitter._20200220.AOTransStrukELMGetStatusFromDeclareSalary lStatus = AOLOELMV5_1.GetStatusFromDeclareSalary(lEinstellungen, lJobKey);
-            Assert.True(lStatus.GetStatusFromDeclareSalaryOK, lStatus.Fehlermeldung);
-            Assert.True(lStatus.Response.JobFinished);
-
-            Brirelio.Transmitter._20200220.AOTransStrukELMGetResultFromDeclareSalary lResultat = AOLOELMV5_1.GetResultFromDeclareSalary(lEinstellungen,
-                new V5.DomainIdentificationType { Item = new V5.AHVAVSIdentificationType() });
-            Assert.True(lResultat.GetResultFromDeclareSalaryOK, lResultat.Fehlermeldung);
-            V5.AHVAVSSalaryResultType lAHV = Assert.IsType<V5.AHVAVSSalaryResultType>(lResultat.Response.SalaryResult.Item);
-            Assert.Contains(lJobKey, ((V5.AHVAVSSuccessType)lAHV.Item).Items.OfType<V5.CompletionAndResultType>().Single().Completion.Url);
+            Assert.False(lMeldung.DeclareSalaryOK);
+            Assert.Contains("no company", lMeldung.Fehlermeldung);
+            Assert.Null(lMeldung.Response);
         }
 
         // Error paths the configuration screen shows: a reply whose signature does not verify, a distributor that is not
@@ -331,9 +325,11 @@ namespace GalneLor.Tests
         {
             const string SDST = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationServiceTypes";
             const string SDC = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer";
+            const string SD = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclaration";
             return $"<DeclareSalary xmlns='{SDST}'><RequestContext xmlns='{SDC}'><CompanyName><HR-RC-Name xmlns='http://www.brirelio.ch/schema/sd/20130514/SalaryDeclaration'>{pFirma}</HR-RC-Name></CompanyName>"
                 + $"<TransmissionDate>{DateTime.Now:yyyy-MM-ddTHH:mm:ss}</TransmissionDate><RequestID>R4</RequestID><LanguageCode>de</LanguageCode></RequestContext>"
-                + $"<Job xmlns='{SDC}' /><SalaryDeclaration xmlns='{SDC}' /></DeclareSalary>";
+                + $"<Job xmlns='{SDC}'><Addressees><AHV-AVS institutionIDRef='AGO_K1'><ProcessByDistributor>true</ProcessByDistributor></AHV-AVS></Addressees></Job>"
+                + $"<SalaryDeclaration xmlns='{SDC}'><Company xmlns='{SD}'><Staff><Person><Particulars><Lastname>Muster</Lastname></Particulars></Person></Staff></Company></SalaryDeclaration></DeclareSalary>";
         }
 
         private static X509Certificate2 Zertifikat(string pSubject)

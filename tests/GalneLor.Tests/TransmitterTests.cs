@@ -77,43 +77,99 @@ public sealed class TransmitterTests : IDisposable
     private const string Sdst13 = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationServiceTypes";
     private const string Sdc13 = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationContainer";
 
+    private const string Sd13 = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclaration";
+
+    /// <summary>A declaration of Muster AG with one person, to the AHV office AGO_K1 (released by the user) and
+    /// the accident insurer AGO_K2 (processed by the distributor alone).</summary>
+    private static XmlDocument Declaration13(bool withStaff = true) => Xml(
+        $"<DeclareSalary xmlns='{Sdst13}'><RequestContext xmlns='{Sdc13}'><CompanyName><HR-RC-Name xmlns='{Sd13}'>Muster AG</HR-RC-Name></CompanyName>"
+        + $"<TransmissionDate>{DateTime.Now:yyyy-MM-ddTHH:mm:ss}</TransmissionDate><RequestID>R1</RequestID><LanguageCode>de</LanguageCode></RequestContext>"
+        + $"<Job xmlns='{Sdc13}'><Addressees><AHV-AVS institutionIDRef='AGO_K1'><ProcessByDistributor>false</ProcessByDistributor></AHV-AVS>"
+        + "<UVG-LAA institutionIDRef='AGO_K2'><ProcessByDistributor>true</ProcessByDistributor></UVG-LAA></Addressees></Job>"
+        + $"<SalaryDeclaration xmlns='{Sdc13}'><Company xmlns='{Sd13}'>"
+        + (withStaff ? "<Staff><Person><Particulars><Lastname>Muster</Lastname><Firstname>Anna</Firstname></Particulars></Person></Staff>" : "")
+        + "</Company></SalaryDeclaration></DeclareSalary>");
+
+    private static GalneLor.Lohn.Version_4.DomainIdentificationType Domain13(GalneLor.Lohn.Version_4.RequestIdentificationBaseType identification, GalneLor.Lohn.Version_4.CredentialsType credentials)
+    {
+        identification.Key = credentials?.Key;
+        identification.Password = credentials?.Password;
+        return new GalneLor.Lohn.Version_4.DomainIdentificationType { Item = identification };
+    }
+
     [Fact]
-    public void Version4_PingInteroperabilityDeclareStatusAndResult()
+    public void Version4_PingInteroperabilityDeclareStatusReleaseAndResult()
     {
         DateTime now = DateTime.Now;
         R13.PingResponse ping = Transmitter13().Ping(new R13.PingRequest(now), settings);
         Assert.InRange((ping.SystemDateTime - now).TotalMinutes, -1, 1);
 
         R13.CheckInteroperabilityResponse interoperability = Transmitter13().CheckInteroperability(
-            new R13.CheckInteroperabilityRequest("ÄÖÜ äöü", 1234.56m, settings.IOPOperand2 + 1, now, settings.MonitoringID), settings);
+            new R13.CheckInteroperabilityRequest("ÄÖÜ äöü", 999000000000.00m, settings.IOPOperand2 + 1, now, settings.MonitoringID), settings);
         Assert.True(interoperability.UmlautStringIsCorrect && interoperability.FirstOperandIsCorrect);
         Assert.Equal("äöü äöü", interoperability.UmlautString);
-        Assert.Equal(1235.56m, interoperability.AdditionResult);
-        Assert.Equal(1233.56m, interoperability.SubtractionResult);
+        Assert.Equal(999000000001.00m, interoperability.AdditionResult);
+        Assert.Equal(998999999999.00m, interoperability.SubtractionResult);
 
         // The declaration as 006 stores it, read back with Utils20130514 and sent under the configured monitoring ID.
-        R13.DeclareSalaryRequest declaration = new Utils20130514().GetType<R13.DeclareSalaryRequest>(Xml(
-            $"<DeclareSalary xmlns='{Sdst13}'><RequestContext xmlns='{Sdc13}'><CompanyName><HR-RC-Name xmlns='http://www.brirelio.ch/schema/sd/20130514/SalaryDeclaration'>Muster AG</HR-RC-Name></CompanyName>"
-            + $"<TransmissionDate>{now:yyyy-MM-ddTHH:mm:ss}</TransmissionDate><RequestID>R1</RequestID><LanguageCode>de</LanguageCode></RequestContext>"
-            + $"<Job xmlns='{Sdc13}' /><SalaryDeclaration xmlns='{Sdc13}' /></DeclareSalary>"));
+        R13.DeclareSalaryRequest declaration = new Utils20130514().GetType<R13.DeclareSalaryRequest>(Declaration13());
         declaration.RequestContext.MonitoringID = settings.MonitoringID;
         R13.DeclareSalaryResponse declared = Transmitter13().DeclareSalary(declaration, settings);
         Assert.False(string.IsNullOrEmpty(declared.JobKey));
         Assert.Equal("TEST-MONITOR", server.Received[0].SelectSingleNode("//*[local-name()='MonitoringID']").InnerText);
 
+        // The job moves on: its two addressees in progress, then finished, the AHV office with the completion the
+        // user has to release, the accident insurer with its result only.
         declaration.RequestContext.RequestID = Guid.NewGuid().ToString();
-        R13.GetStatusFromDeclareSalaryResponse status = Transmitter13().GetStatusFromDeclareSalary(
-            new R13.GetStatusFromDeclareSalaryRequest(declaration.RequestContext, declared.JobKey), settings);
-        Assert.True(status.JobFinished);
-        Assert.IsType<GalneLor.Lohn.Version_4.PlausibleNotificationsType>(status.PlausibilityState.Item);
-        Assert.Equal(declaration.RequestContext.RequestID, status.ResponseContext.RequestID);
+        R13.GetStatusFromDeclareSalaryRequest statusRequest = new R13.GetStatusFromDeclareSalaryRequest(declaration.RequestContext, declared.JobKey);
+        R13.GetStatusFromDeclareSalaryResponse inProgress = Transmitter13().GetStatusFromDeclareSalary(statusRequest, settings);
+        Assert.False(inProgress.JobFinished);
+        GalneLor.Lohn.Version_4.JobStateType state = Assert.IsType<GalneLor.Lohn.Version_4.PlausibleNotificationsType>(inProgress.PlausibilityState.Item).JobState;
+        Assert.Equal(R13.ItemChoiceType2.Processing, Assert.Single(state.AHVAVS).ItemElementName);
+        Assert.Equal(declaration.RequestContext.RequestID, inProgress.ResponseContext.RequestID);
 
-        R13.GetResultFromDeclareSalaryResponse result = Transmitter13().GetResultFromDeclareSalary(new R13.GetResultFromDeclareSalaryRequest(
-            declaration.RequestContext, new GalneLor.Lohn.Version_4.DomainIdentificationType { Item = new GalneLor.Lohn.Version_4.AHVAVSIdentificationType() }), settings);
-        GalneLor.Lohn.Version_4.AHVAVSSalaryResultType ahv = Assert.IsType<GalneLor.Lohn.Version_4.AHVAVSSalaryResultType>(result.SalaryResult.Item);
-        Assert.Equal(R13.ItemChoiceType4.Success, ahv.ItemElementName);
-        GalneLor.Lohn.Version_4.CompletionAndResultType completion = ((GalneLor.Lohn.Version_4.AHVAVSSuccessType)ahv.Item).Items.OfType<GalneLor.Lohn.Version_4.CompletionAndResultType>().Single();
+        state = ((GalneLor.Lohn.Version_4.PlausibleNotificationsType)Transmitter13().GetStatusFromDeclareSalary(statusRequest, settings).PlausibilityState.Item).JobState;
+        GalneLor.Lohn.Version_4.WorkingStateMultiType ahvState = Assert.Single(state.AHVAVS);
+        Assert.Equal(("AGO_K1", R13.ItemChoiceType2.Success), (ahvState.institutionIDRef, ahvState.ItemElementName));
+        GalneLor.Lohn.Version_4.CompletionAndResultType completion = ((GalneLor.Lohn.Version_4.SuccessResponseType)ahvState.Item).CompletionAndResult;
         Assert.Contains(declared.JobKey, completion.Completion.Url);
+        GalneLor.Lohn.Version_4.SuccessResponseType uvgState = (GalneLor.Lohn.Version_4.SuccessResponseType)Assert.Single(state.UVGLAA).Item;
+        Assert.Null(uvgState.CompletionAndResult);
+        Assert.Equal(completion.Credentials.Key, uvgState.Result.Credentials.Key);
+
+        // The result of each domain: AHV needs the release first, UVG is there, KTG was not declared.
+        GalneLor.Lohn.Version_4.AHVAVSSalaryResultType Ahv() => (GalneLor.Lohn.Version_4.AHVAVSSalaryResultType)Transmitter13().GetResultFromDeclareSalary(new R13.GetResultFromDeclareSalaryRequest(
+            declaration.RequestContext, Domain13(new GalneLor.Lohn.Version_4.AHVAVSIdentificationType(), completion.Credentials)), settings).SalaryResult.Item;
+        Assert.Equal(R13.ItemChoiceType4.CompletionReleaseIsMissing, Ahv().ItemElementName);
+        using (HttpClient browser = new HttpClient())
+        {
+            Assert.Equal(System.Net.HttpStatusCode.Forbidden, browser.GetAsync(completion.Completion.Url + "?key=x&password=y").Result.StatusCode);
+            Assert.True(browser.GetAsync($"{completion.Completion.Url}?key={completion.Credentials.Key}&password={completion.Credentials.Password}").Result.IsSuccessStatusCode);
+        }
+        GalneLor.Lohn.Version_4.AHVAVSSalaryResultType ahv = Ahv();
+        Assert.Equal(R13.ItemChoiceType4.Success, ahv.ItemElementName);
+        Assert.Contains(declared.JobKey, ((GalneLor.Lohn.Version_4.AHVAVSSuccessType)ahv.Item).Items.OfType<GalneLor.Lohn.Version_4.CompletionAndResultType>().Single().Completion.Url);
+        object Result(GalneLor.Lohn.Version_4.RequestIdentificationBaseType identification) => Transmitter13().GetResultFromDeclareSalary(
+            new R13.GetResultFromDeclareSalaryRequest(declaration.RequestContext, Domain13(identification, completion.Credentials)), settings).SalaryResult.Item;
+        Assert.Equal(R13.ItemChoiceType5.Success, Assert.IsType<GalneLor.Lohn.Version_4.UVGLAASalaryResultType>(Result(new GalneLor.Lohn.Version_4.UVGLAAIdentificationType())).ItemElementName);
+        Assert.Equal("NotSupported", Assert.IsType<GalneLor.Lohn.Version_4.KTGAMCSalaryResultType>(Result(new GalneLor.Lohn.Version_4.KTGAMCIdentificationType())).ItemElementName.ToString());
+    }
+
+    // The distributor refuses a declaration without staff or company (the transmitter raises its fault), and
+    // reports a first operand other than the agreed one.
+    [Fact]
+    public void EmptyDeclarationRefused_WrongFirstOperandReported()
+    {
+        R13.DeclareSalaryRequest declaration = new Utils20130514().GetType<R13.DeclareSalaryRequest>(Declaration13(withStaff: false));
+        AggregateException refused = Assert.Throws<AggregateException>(() => Transmitter13().DeclareSalary(declaration, settings));
+        Assert.Contains("no staff", Assert.IsType<System.ServiceModel.FaultException>(refused.InnerException).Message);
+        declaration.SalaryDeclaration.Company = null;
+        refused = Assert.Throws<AggregateException>(() => Transmitter13().DeclareSalary(declaration, settings));
+        Assert.Contains("no company", refused.InnerException.Message);
+
+        R13.CheckInteroperabilityResponse interoperability = Transmitter13().CheckInteroperability(
+            new R13.CheckInteroperabilityRequest("ÄÖÜ", 1234.56m, 1m, DateTime.Now, settings.MonitoringID), settings);
+        Assert.False(interoperability.FirstOperandIsCorrect);
     }
 
     [Fact]
@@ -129,18 +185,25 @@ public sealed class TransmitterTests : IDisposable
             new R20.CheckInteroperabilityRequest(agent, "Ü-Test", 10m, 2m, now, settings.MonitoringID), settings);
         Assert.Equal((true, "ü-test", 12m, 8m), (interoperability.UmlautStringIsCorrect, interoperability.UmlautString, interoperability.AdditionResult, interoperability.SubtractionResult));
 
+        const string Sdc20 = "http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer";
         R20.DeclareSalaryRequest declaration = new Utils20200220().GetType<R20.DeclareSalaryRequest>(Xml(
             "<DeclareSalary xmlns='http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationServiceTypes'>"
-            + "<RequestContext xmlns='http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer'><RequestID xmlns='http://www.brirelio.ch/schema/common/20200220/Common'>R2</RequestID></RequestContext></DeclareSalary>"));
+            + $"<RequestContext xmlns='{Sdc20}'><RequestID xmlns='http://www.brirelio.ch/schema/common/20200220/Common'>R2</RequestID></RequestContext>"
+            + $"<Job xmlns='{Sdc20}'><Addressees><AHV-AVS institutionIDRef='AGO_K1'><ProcessByDistributor>true</ProcessByDistributor></AHV-AVS></Addressees></Job>"
+            + $"<SalaryDeclaration xmlns='{Sdc20}'><Company xmlns='http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration'><Staff><Person><EmployeeNumber>1</EmployeeNumber></Person></Staff></Company></SalaryDeclaration></DeclareSalary>"));
         declaration.RequestContext.MonitoringID = settings.MonitoringID;
         R20.DeclareSalaryResponse declared = transmitter.DeclareSalary(declaration, settings);
         Assert.False(string.IsNullOrEmpty(declared.JobKey));
 
-        R20.GetStatusFromDeclareSalaryResponse status = transmitter.GetStatusFromDeclareSalary(new R20.GetStatusFromDeclareSalaryRequest(declaration.RequestContext, declared.JobKey), settings);
+        R20.GetStatusFromDeclareSalaryRequest statusRequest = new R20.GetStatusFromDeclareSalaryRequest(declaration.RequestContext, declared.JobKey);
+        Assert.False(transmitter.GetStatusFromDeclareSalary(statusRequest, settings).JobFinished);
+        R20.GetStatusFromDeclareSalaryResponse status = transmitter.GetStatusFromDeclareSalary(statusRequest, settings);
         Assert.True(status.JobFinished);
+        GalneLor.Lohn.Version_5_1.WorkingStateMultiType ahvState = Assert.Single(((GalneLor.Lohn.Version_5_1.PlausibleNotificationsType)status.PlausibilityState.Item).JobState.AHVAVS);
+        GalneLor.Lohn.Version_5_1.CredentialsType credentials = ((GalneLor.Lohn.Version_5_1.SuccessResponseType)ahvState.Item).Result.Credentials;
 
         R20.GetResultFromDeclareSalaryResponse result = transmitter.GetResultFromDeclareSalary(new R20.GetResultFromDeclareSalaryRequest(
-            declaration.RequestContext, new GalneLor.Lohn.Version_5_1.DomainIdentificationType { Item = new GalneLor.Lohn.Version_5_1.AHVAVSIdentificationType() }), settings);
+            declaration.RequestContext, new GalneLor.Lohn.Version_5_1.DomainIdentificationType { Item = new GalneLor.Lohn.Version_5_1.AHVAVSIdentificationType { Key = credentials.Key, Password = credentials.Password } }), settings);
         GalneLor.Lohn.Version_5_1.AHVAVSSalaryResultType ahv = Assert.IsType<GalneLor.Lohn.Version_5_1.AHVAVSSalaryResultType>(result.SalaryResult.Item);
         Assert.Contains(declared.JobKey, ((GalneLor.Lohn.Version_5_1.AHVAVSSuccessType)ahv.Item).Items.OfType<GalneLor.Lohn.Version_5_1.CompletionAndResultType>().Single().Completion.Url);
     }

@@ -31,11 +31,16 @@ namespace Brirelio.Transmitter.Common
         }
 
         /// <summary>
-        /// Reads a message or schema object of type T from an XML document or element (its root names T's XmlRoot).
+        /// Reads a message or schema object of type T from an XML document or element (its root names T's XmlRoot),
+        /// or from the body of a SOAP envelope as the transmitter sent and stored it (AMATDRequest).
         /// </summary>
         public T GetType<T>(XmlNode xmlNode)
         {
             XmlNode element = xmlNode is XmlDocument document ? document.DocumentElement : xmlNode;
+            if (element.LocalName == "Envelope" && element.NamespaceURI == NS_SOAP)
+            {
+                element = element.SelectSingleNode("soap:Body/*", GetXmlNamespaceManager(element));
+            }
             using (XmlNodeReader reader = new XmlNodeReader(element))
             {
                 return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
