@@ -1,16 +1,94 @@
 // Stand-in for DevExpress.Xpf.Core / .Core.Native / .WindowsUI / .Dialogs (DevExpress WPF 23.1), written from the callers:
-// DX windows and tab controls are the plain WPF classes, WinUIMessageBox is the WPF MessageBox, the DX file dialogs
-// are the Microsoft.Win32 dialogs.
+// DXWindow is the WPF Window drawing its own title bar (with the template parts the views look up), tab controls are
+// the plain WPF classes, WinUIMessageBox is the WPF MessageBox, the DX file dialogs are the Microsoft.Win32 dialogs.
 using System.Collections;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Media;
+using System.Windows.Shell;
 
 namespace DevExpress.Xpf.Core
 {
-    public class DXWindow : Window { }
+    /// <summary>A WPF Window that draws its own title bar (WindowChrome): the title and the buttons PART_Minimize,
+    /// PART_Maximize and PART_CloseButton, which the views find by name (LayoutHelper.FindElementByName) to hide.</summary>
+    public class DXWindow : Window
+    {
+        private static readonly ControlTemplate ChromeTemplate = CreateTemplate();
+
+        public DXWindow()
+        {
+            WindowChrome.SetWindowChrome(this, new WindowChrome
+            {
+                CaptionHeight = 28, ResizeBorderThickness = new Thickness(5), GlassFrameThickness = new Thickness(0), UseAeroCaptionButtons = false,
+            });
+            Template = ChromeTemplate;
+        }
+
+        private static ControlTemplate CreateTemplate()
+        {
+            var buttons = new FrameworkElementFactory(typeof(StackPanel));
+            buttons.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            buttons.SetValue(DockPanel.DockProperty, Dock.Right);
+            foreach ((string name, string sign) in new[] { ("PART_Minimize", "\u2014"), ("PART_Maximize", "\u25A1"), ("PART_CloseButton", "\u2715") })
+            {
+                var button = new FrameworkElementFactory(typeof(Button), name);
+                button.SetValue(ContentControl.ContentProperty, sign);
+                button.SetValue(WidthProperty, 40.0);
+                button.SetValue(FocusableProperty, false);
+                button.SetValue(BorderThicknessProperty, new Thickness(0));
+                button.SetValue(BackgroundProperty, Brushes.Transparent);
+                button.SetValue(WindowChrome.IsHitTestVisibleInChromeProperty, true);
+                buttons.AppendChild(button);
+            }
+            var title = new FrameworkElementFactory(typeof(TextBlock));
+            title.SetBinding(TextBlock.TextProperty, new Binding(nameof(Title)) { RelativeSource = RelativeSource.TemplatedParent });
+            title.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+            title.SetValue(MarginProperty, new Thickness(8, 0, 8, 0));
+            var bar = new FrameworkElementFactory(typeof(DockPanel));
+            bar.SetValue(HeightProperty, 28.0);
+            bar.SetValue(DockPanel.DockProperty, Dock.Top);
+            bar.SetValue(Panel.BackgroundProperty, SystemColors.ControlBrush);
+            bar.AppendChild(buttons);
+            bar.AppendChild(title);
+            var content = new FrameworkElementFactory(typeof(System.Windows.Documents.AdornerDecorator));
+            content.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            var panel = new FrameworkElementFactory(typeof(DockPanel));
+            panel.AppendChild(bar);
+            panel.AppendChild(content);
+            var root = new FrameworkElementFactory(typeof(Border), "PART_Root");
+            root.SetBinding(Border.BackgroundProperty, new Binding(nameof(Background)) { RelativeSource = RelativeSource.TemplatedParent });
+            root.SetValue(Border.BorderBrushProperty, SystemColors.ActiveBorderBrush);
+            root.SetValue(Border.BorderThicknessProperty, new Thickness(1));
+            root.AppendChild(panel);
+            return new ControlTemplate(typeof(DXWindow)) { VisualTree = root };
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART_Minimize") is Button minimize)
+            {
+                minimize.Click += (s, e) => SystemCommands.MinimizeWindow(this);
+                minimize.Visibility = ResizeMode == ResizeMode.NoResize ? Visibility.Collapsed : Visibility.Visible;
+            }
+            if (GetTemplateChild("PART_Maximize") is Button maximize)
+            {
+                maximize.Click += (s, e) => { if (WindowState == WindowState.Maximized) SystemCommands.RestoreWindow(this); else SystemCommands.MaximizeWindow(this); };
+                maximize.Visibility = ResizeMode is ResizeMode.NoResize or ResizeMode.CanMinimize ? Visibility.Collapsed : Visibility.Visible;
+            }
+            if (GetTemplateChild("PART_CloseButton") is Button close) close.Click += (s, e) => SystemCommands.CloseWindow(this);
+        }
+
+        /// <summary>A maximized window reaches over the screen edge by its resize border; the border keeps the content in.</summary>
+        protected override void OnStateChanged(EventArgs e)
+        {
+            base.OnStateChanged(e);
+            if (GetTemplateChild("PART_Root") is Border root) root.Padding = new Thickness(WindowState == WindowState.Maximized ? 6 : 0);
+        }
+    }
 
     public class DXTabControl : TabControl
     {

@@ -1,8 +1,10 @@
 // Stand-in for DevExpress.Xpf.Editors (+ .Settings, .Flyout) of DevExpress WPF 23.1, written from the callers.
-// Every editor holds its value in EditValue; the text editors show a WPF TextBox, CheckEdit a CheckBox,
-// ComboBoxEdit a ComboBox and DateEdit a DatePicker bound to it.
+// Every editor holds its value in EditValue; the text editors show a WPF TextBox, CheckEdit and ToggleSwitch a
+// CheckBox, ComboBoxEdit and LookUpEdit a ComboBox, ListBoxEdit a ListBox and DateEdit a DatePicker bound to it;
+// ButtonEdit draws its buttons beside the TextBox. IsReadOnly makes the TextBox read-only and disables the others.
 using System.Collections;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -36,12 +38,37 @@ namespace DevExpress.Xpf.Editors
 
     public enum GlyphKind { None, User, Apply, Cancel, Down, DropDown, Edit, Left, Minus, Plus, Redo, Refresh, Right, Search, Undo, Up, Regular }
 
+    /// <summary>A button of a ButtonEdit: drawn as a WPF Button that runs Command and raises Click.</summary>
     public class ButtonInfo : FrameworkContentElement
     {
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register(nameof(Content), typeof(object), typeof(ButtonInfo));
         public static readonly DependencyProperty GlyphKindProperty = DependencyProperty.Register(nameof(GlyphKind), typeof(GlyphKind), typeof(ButtonInfo));
+        public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(nameof(Command), typeof(System.Windows.Input.ICommand), typeof(ButtonInfo));
+        public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(ButtonInfo));
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public GlyphKind GlyphKind { get => (GlyphKind)GetValue(GlyphKindProperty); set => SetValue(GlyphKindProperty, value); }
+        public System.Windows.Input.ICommand Command { get => (System.Windows.Input.ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
+        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
+
+        public event RoutedEventHandler Click;
+
+        /// <summary>The WPF Button that draws this button: Content, else a sign for the GlyphKind.</summary>
+        internal Button CreateButton()
+        {
+            var button = new Button { MinWidth = 22, Padding = new Thickness(4, 0, 4, 0), Focusable = false };
+            button.SetBinding(ContentControl.ContentProperty, new Binding(nameof(Content)) { Source = this, TargetNullValue = GlyphText(GlyphKind) });
+            button.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(Command)) { Source = this });
+            button.SetBinding(ButtonBase.CommandParameterProperty, new Binding(nameof(CommandParameter)) { Source = this });
+            button.Click += (s, e) => Click?.Invoke(this, new RoutedEventArgs(ButtonBase.ClickEvent, this));
+            return button;
+        }
+
+        internal static string GlyphText(GlyphKind kind) => kind switch
+        {
+            GlyphKind.Apply => "\u2713", GlyphKind.Cancel => "\u2715", GlyphKind.Down or GlyphKind.DropDown => "\u25BE", GlyphKind.Up => "\u25B4",
+            GlyphKind.Left => "\u25C2", GlyphKind.Right => "\u25B8", GlyphKind.Plus => "+", GlyphKind.Minus => "\u2212", GlyphKind.Edit => "\u270E",
+            GlyphKind.Search => "\u2315", GlyphKind.Refresh => "\u21BB", GlyphKind.Redo => "\u21B7", GlyphKind.Undo => "\u21B6", _ => "\u2026",
+        };
     }
 
     public class ButtonInfoCollection : ObservableCollection<ButtonInfo> { }
@@ -53,6 +80,9 @@ namespace DevExpress.Xpf.Editors
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(nameof(IsReadOnly), typeof(bool), typeof(BaseEdit));
 
+        /// <summary>No theme style replaces the editors' templates.</summary>
+        static BaseEdit() => DefaultStyleKeyProperty.OverrideMetadata(typeof(BaseEdit), new FrameworkPropertyMetadata(typeof(BaseEdit)));
+
         public object EditValue { get => GetValue(EditValueProperty); set => SetValue(EditValueProperty, value); }
         public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
 
@@ -63,10 +93,53 @@ namespace DevExpress.Xpf.Editors
 
         /// <summary>A template holding one element whose <paramref name="property"/> is bound two-way to EditValue.</summary>
         protected static ControlTemplate TemplateOf(Type elementType, DependencyProperty property, Type targetType)
+            => new ControlTemplate(targetType) { VisualTree = EditorFactory(elementType, property) };
+
+        /// <summary>The element PART_Editor: <paramref name="property"/> bound two-way to EditValue, read-only (a TextBox) or
+        /// disabled (any other element) while IsReadOnly.</summary>
+        protected static FrameworkElementFactory EditorFactory(Type elementType, DependencyProperty property)
         {
             var factory = new FrameworkElementFactory(elementType, "PART_Editor");
             factory.SetBinding(property, new Binding(nameof(EditValue)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
-            return new ControlTemplate(targetType) { VisualTree = factory };
+            BindReadOnly(factory, elementType);
+            return factory;
+        }
+
+        protected static void BindReadOnly(FrameworkElementFactory factory, Type elementType)
+        {
+            if (typeof(TextBoxBase).IsAssignableFrom(elementType))
+                factory.SetBinding(TextBoxBase.IsReadOnlyProperty, new Binding(nameof(IsReadOnly)) { RelativeSource = RelativeSource.TemplatedParent });
+            else
+                factory.SetBinding(UIElement.IsEnabledProperty, new Binding(nameof(IsReadOnly)) { RelativeSource = RelativeSource.TemplatedParent, Converter = NotConverter.Instance });
+        }
+    }
+
+    /// <summary>Negates a bool (IsReadOnly to IsEnabled).</summary>
+    internal sealed class NotConverter : IValueConverter
+    {
+        public static readonly NotConverter Instance = new();
+        public object Convert(object value, Type t, object p, System.Globalization.CultureInfo c) => !(value is bool b && b);
+        public object ConvertBack(object value, Type t, object p, System.Globalization.CultureInfo c) => !(value is bool b && b);
+    }
+
+    /// <summary>The value of an item (its ValueMember, or the item itself) and the item of a value, for the list editors.</summary>
+    internal static class ItemValues
+    {
+        public static object ValueOf(object item, string valueMember)
+        {
+            if (item == null || string.IsNullOrEmpty(valueMember)) return item;
+            object value = item;
+            foreach (string part in valueMember.Split('.'))
+                value = value == null ? null : System.ComponentModel.TypeDescriptor.GetProperties(value)[part]?.GetValue(value);
+            return value;
+        }
+
+        public static object ItemOf(object items, object value, string valueMember)
+        {
+            if (value != null && items is IEnumerable list)
+                foreach (object item in list)
+                    if (Equals(ValueOf(item, valueMember), value)) return item;
+            return null;
         }
     }
 
@@ -85,8 +158,12 @@ namespace DevExpress.Xpf.Editors
     {
         private PasswordBox box;
 
-        static PasswordBoxEdit() => TemplateProperty.OverrideMetadata(typeof(PasswordBoxEdit),
-            new FrameworkPropertyMetadata(new ControlTemplate(typeof(PasswordBoxEdit)) { VisualTree = new FrameworkElementFactory(typeof(PasswordBox), "PART_Editor") }));
+        static PasswordBoxEdit()
+        {
+            var factory = new FrameworkElementFactory(typeof(PasswordBox), "PART_Editor");
+            BindReadOnly(factory, typeof(PasswordBox));
+            TemplateProperty.OverrideMetadata(typeof(PasswordBoxEdit), new FrameworkPropertyMetadata(new ControlTemplate(typeof(PasswordBoxEdit)) { VisualTree = factory }));
+        }
 
         public override void OnApplyTemplate()
         {
@@ -107,11 +184,57 @@ namespace DevExpress.Xpf.Editors
         }
     }
 
+    /// <summary>A TextBox with its Buttons beside it, and the default button (raising DefaultButtonClick) while
+    /// AllowDefaultButton is set. The buttons are logical children, so their bindings see the DataContext.</summary>
     public class ButtonEdit : TextEdit
     {
-        public static readonly DependencyProperty AllowDefaultButtonProperty = DependencyProperty.Register(nameof(AllowDefaultButton), typeof(bool), typeof(ButtonEdit), new PropertyMetadata(true));
+        public static readonly DependencyProperty AllowDefaultButtonProperty = DependencyProperty.Register(nameof(AllowDefaultButton), typeof(bool), typeof(ButtonEdit),
+            new PropertyMetadata(true, (d, e) => ((ButtonEdit)d).DrawButtons()));
+
+        static ButtonEdit()
+        {
+            var grid = new FrameworkElementFactory(typeof(DockPanel));
+            var buttons = new FrameworkElementFactory(typeof(StackPanel), "PART_Buttons");
+            buttons.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            buttons.SetValue(DockPanel.DockProperty, Dock.Right);
+            grid.AppendChild(buttons);
+            grid.AppendChild(EditorFactory(typeof(TextBox), TextBox.TextProperty));
+            TemplateProperty.OverrideMetadata(typeof(ButtonEdit), new FrameworkPropertyMetadata(new ControlTemplate(typeof(ButtonEdit)) { VisualTree = grid }));
+        }
+
+        public ButtonEdit()
+        {
+            Buttons.CollectionChanged += (s, e) =>
+            {
+                foreach (object old in e.OldItems ?? Array.Empty<object>()) RemoveLogicalChild(old);
+                foreach (object item in e.NewItems ?? Array.Empty<object>()) AddLogicalChild(item);
+                DrawButtons();
+            };
+        }
+
         public bool AllowDefaultButton { get => (bool)GetValue(AllowDefaultButtonProperty); set => SetValue(AllowDefaultButtonProperty, value); }
         public ButtonInfoCollection Buttons { get; } = new ButtonInfoCollection();
+
+        public event RoutedEventHandler DefaultButtonClick;
+
+        protected override IEnumerator LogicalChildren => Buttons.GetEnumerator();
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            DrawButtons();
+        }
+
+        private void DrawButtons()
+        {
+            if (GetTemplateChild("PART_Buttons") is not StackPanel panel) return;
+            panel.Children.Clear();
+            foreach (ButtonInfo info in Buttons) panel.Children.Add(info.CreateButton());
+            if (!AllowDefaultButton) return;
+            var button = new Button { Content = ButtonInfo.GlyphText(GlyphKind.Regular), MinWidth = 22, Focusable = false };
+            button.Click += (s, e) => DefaultButtonClick?.Invoke(this, new RoutedEventArgs(ButtonBase.ClickEvent, this));
+            panel.Children.Add(button);
+        }
     }
 
     public class PopupBaseEdit : ButtonEdit
@@ -142,58 +265,40 @@ namespace DevExpress.Xpf.Editors
         static DateEdit() => TemplateProperty.OverrideMetadata(typeof(DateEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(DatePicker), DatePicker.SelectedDateProperty, typeof(DateEdit))));
     }
 
-    public class LookUpEditBase : PopupBaseEdit
-    {
-        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(LookUpEditBase));
-        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
-    }
-
     /// <summary>A WPF ComboBox over ItemsSource showing DisplayMember. SelectedItem is the chosen item; EditValue is its
     /// ValueMember (the item itself when ValueMember is empty), and setting EditValue selects the item with that value.</summary>
-    public class ComboBoxEdit : LookUpEditBase
+    public class LookUpEditBase : PopupBaseEdit
     {
-        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(nameof(DisplayMember), typeof(string), typeof(ComboBoxEdit));
-        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(ComboBoxEdit),
-            new PropertyMetadata(null, (d, e) => ((ComboBoxEdit)d).SyncEditValue()));
-        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(ComboBoxEdit),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ComboBoxEdit)d).SyncEditValue()));
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(LookUpEditBase),
+            new PropertyMetadata(null, (d, e) => ((LookUpEditBase)d).SyncSelectedItem()));
+        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(nameof(DisplayMember), typeof(string), typeof(LookUpEditBase));
+        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(LookUpEditBase),
+            new PropertyMetadata(null, (d, e) => ((LookUpEditBase)d).SyncEditValue()));
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(LookUpEditBase),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).SyncEditValue()));
 
         private bool syncing;
 
-        static ComboBoxEdit()
-        {
-            TemplateProperty.OverrideMetadata(typeof(ComboBoxEdit), new FrameworkPropertyMetadata(ComboTemplate()));
-            ItemsSourceProperty.OverrideMetadata(typeof(ComboBoxEdit), new PropertyMetadata(null, (d, e) => ((ComboBoxEdit)d).SyncSelectedItem()));
-        }
-
-        public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
-        public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
-        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
-
-        private static ControlTemplate ComboTemplate()
+        static LookUpEditBase()
         {
             var factory = new FrameworkElementFactory(typeof(ComboBox), "PART_Editor");
             factory.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(SelectedItem)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
             factory.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { RelativeSource = RelativeSource.TemplatedParent });
             factory.SetBinding(ItemsControl.DisplayMemberPathProperty, new Binding(nameof(DisplayMember)) { RelativeSource = RelativeSource.TemplatedParent });
-            return new ControlTemplate(typeof(ComboBoxEdit)) { VisualTree = factory };
+            BindReadOnly(factory, typeof(ComboBox));
+            TemplateProperty.OverrideMetadata(typeof(LookUpEditBase), new FrameworkPropertyMetadata(new ControlTemplate(typeof(LookUpEditBase)) { VisualTree = factory }));
         }
 
-        /// <summary>The ValueMember of <paramref name="item"/>, or the item itself when there is no ValueMember.</summary>
-        private object ValueOf(object item)
-        {
-            if (item == null || string.IsNullOrEmpty(ValueMember)) return item;
-            object value = item;
-            foreach (string part in ValueMember.Split('.'))
-                value = value?.GetType().GetProperty(part)?.GetValue(value);
-            return value;
-        }
+        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+        public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
+        public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
+        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
 
         private void SyncEditValue()
         {
             if (syncing) return;
             syncing = true;
-            try { EditValue = ValueOf(SelectedItem); }
+            try { SetCurrentValue(EditValueProperty, ItemValues.ValueOf(SelectedItem, ValueMember)); }
             finally { syncing = false; }
         }
 
@@ -201,14 +306,7 @@ namespace DevExpress.Xpf.Editors
         {
             if (syncing) return;
             syncing = true;
-            try
-            {
-                object found = null;
-                if (EditValue != null && ItemsSource is IEnumerable items)
-                    foreach (object item in items)
-                        if (Equals(ValueOf(item), EditValue)) { found = item; break; }
-                SelectedItem = found;
-            }
+            try { SetCurrentValue(SelectedItemProperty, ItemValues.ItemOf(ItemsSource, EditValue, ValueMember)); }
             finally { syncing = false; }
         }
 
@@ -218,6 +316,9 @@ namespace DevExpress.Xpf.Editors
             base.OnEditValueChanged(oldValue, newValue);
         }
     }
+
+    /// <summary>The pick list of LookUpEditBase.</summary>
+    public class ComboBoxEdit : LookUpEditBase { }
 
     [ContentProperty(nameof(Content))]
     public class CheckEdit : BaseEdit
@@ -233,7 +334,7 @@ namespace DevExpress.Xpf.Editors
             var factory = new FrameworkElementFactory(typeof(CheckBox));
             factory.SetBinding(ToggleButton.IsCheckedProperty, new Binding(nameof(IsChecked)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
             factory.SetBinding(ContentControl.ContentProperty, new Binding(nameof(Content)) { RelativeSource = RelativeSource.TemplatedParent });
-            factory.SetBinding(UIElement.IsEnabledProperty, new Binding(nameof(IsReadOnly)) { RelativeSource = RelativeSource.TemplatedParent, Converter = new NotConverter() });
+            BindReadOnly(factory, typeof(CheckBox));
             TemplateProperty.OverrideMetadata(typeof(CheckEdit), new FrameworkPropertyMetadata(new ControlTemplate(typeof(CheckEdit)) { VisualTree = factory }));
         }
 
@@ -255,27 +356,66 @@ namespace DevExpress.Xpf.Editors
             IsChecked = newValue as bool?;
             base.OnEditValueChanged(oldValue, newValue);
         }
-
-        private sealed class NotConverter : IValueConverter
-        {
-            public object Convert(object value, Type t, object p, System.Globalization.CultureInfo c) => !(value is bool b && b);
-            public object ConvertBack(object value, Type t, object p, System.Globalization.CultureInfo c) => !(value is bool b && b);
-        }
     }
 
+    /// <summary>A WPF ListBox over ItemsSource showing DisplayMember; SelectedItem and EditValue (its ValueMember) follow
+    /// each other as in ComboBoxEdit.</summary>
     public class ListBoxEdit : BaseEdit
     {
-        public static readonly DependencyProperty ShowBorderProperty = DependencyProperty.Register(nameof(ShowBorder), typeof(bool), typeof(ListBoxEdit), new PropertyMetadata(true));
+        public static readonly DependencyProperty ShowBorderProperty = DependencyProperty.Register(nameof(ShowBorder), typeof(bool), typeof(ListBoxEdit),
+            new PropertyMetadata(true, (d, e) => ((ListBoxEdit)d).OnApplyTemplate()));
         public bool ShowBorder { get => (bool)GetValue(ShowBorderProperty); set => SetValue(ShowBorderProperty, value); }
-        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(ListBoxEdit));
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(ListBoxEdit),
+            new PropertyMetadata(null, (d, e) => ((ListBoxEdit)d).SyncSelectedItem()));
         public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(nameof(DisplayMember), typeof(string), typeof(ListBoxEdit));
-        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(ListBoxEdit));
+        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(ListBoxEdit),
+            new PropertyMetadata(null, (d, e) => ((ListBoxEdit)d).SyncEditValue()));
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(ListBoxEdit),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ListBoxEdit)d).SyncEditValue()));
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
         public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+
+        private bool syncing;
+
+        static ListBoxEdit()
+        {
+            var factory = new FrameworkElementFactory(typeof(ListBox), "PART_Editor");
+            factory.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(SelectedItem)) { RelativeSource = RelativeSource.TemplatedParent, Mode = BindingMode.TwoWay });
+            factory.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ItemsSource)) { RelativeSource = RelativeSource.TemplatedParent });
+            factory.SetBinding(ItemsControl.DisplayMemberPathProperty, new Binding(nameof(DisplayMember)) { RelativeSource = RelativeSource.TemplatedParent });
+            BindReadOnly(factory, typeof(ListBox));
+            TemplateProperty.OverrideMetadata(typeof(ListBoxEdit), new FrameworkPropertyMetadata(new ControlTemplate(typeof(ListBoxEdit)) { VisualTree = factory }));
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART_Editor") is ListBox box) box.BorderThickness = new Thickness(ShowBorder ? 1 : 0);
+        }
+
+        private void SyncEditValue()
+        {
+            if (syncing) return;
+            syncing = true;
+            try { SetCurrentValue(EditValueProperty, ItemValues.ValueOf(SelectedItem, ValueMember)); }
+            finally { syncing = false; }
+        }
+
+        private void SyncSelectedItem()
+        {
+            if (syncing) return;
+            syncing = true;
+            try { SetCurrentValue(SelectedItemProperty, ItemValues.ItemOf(ItemsSource, EditValue, ValueMember)); }
+            finally { syncing = false; }
+        }
+
+        protected override void OnEditValueChanged(object oldValue, object newValue)
+        {
+            SyncSelectedItem();
+            base.OnEditValueChanged(oldValue, newValue);
+        }
     }
 
     public class ImageEdit : BaseEdit { }
@@ -298,25 +438,38 @@ namespace DevExpress.Xpf.Editors
         public double Maximum { get => (double)GetValue(MaximumProperty); set => SetValue(MaximumProperty, value); }
     }
 
-    public class ToggleSwitch : BaseEdit { }
+    /// <summary>A WPF CheckBox whose IsChecked is the edit value.</summary>
+    public class ToggleSwitch : BaseEdit
+    {
+        static ToggleSwitch() => TemplateProperty.OverrideMetadata(typeof(ToggleSwitch), new FrameworkPropertyMetadata(TemplateOf(typeof(CheckBox), ToggleButton.IsCheckedProperty, typeof(ToggleSwitch))));
+    }
 }
 
 namespace DevExpress.Xpf.Editors.Settings
 {
     public enum EditSettingsHorizontalAlignment { Default, Left, Right, Center, Stretch }
 
-    public abstract class BaseEditSettings : DependencyObject
+    /// <summary>How a grid column or bar item edits its value. A Freezable, so bindings set on it see the DataContext of
+    /// the element that holds it.</summary>
+    public abstract class BaseEditSettings : Freezable
     {
         public string DisplayFormat { get; set; }
         public EditSettingsHorizontalAlignment HorizontalContentAlignment { get; set; }
+        protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
     }
 
     public class TextEditSettings : BaseEditSettings { }
 
+    /// <summary>A pick list: a bar edit item with these settings is drawn as a ComboBoxEdit.</summary>
     public class ComboBoxEditSettings : TextEditSettings
     {
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(ComboBoxEditSettings));
+        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(nameof(DisplayMember), typeof(string), typeof(ComboBoxEditSettings));
+        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(ComboBoxEditSettings));
         public bool IsTextEditable { get; set; } = true;
-        public object ItemsSource { get; set; }
+        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+        public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
+        public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
     }
 
     public class ToggleSwitchEditSettings : BaseEditSettings { }
@@ -355,6 +508,7 @@ namespace DevExpress.Xpf.Editors.Flyout
             border.AppendChild(content);
             popup.AppendChild(border);
             TemplateProperty.OverrideMetadata(typeof(FlyoutControl), new FrameworkPropertyMetadata(new ControlTemplate(typeof(FlyoutControl)) { VisualTree = popup }));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(FlyoutControl), new FrameworkPropertyMetadata(typeof(FlyoutControl)));
         }
 
         public bool IsOpen { get => (bool)GetValue(IsOpenProperty); set => SetValue(IsOpenProperty, value); }

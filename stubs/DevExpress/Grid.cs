@@ -1,6 +1,8 @@
 // Stand-in for DevExpress.Xpf.Grid (+ .TreeList, .LookUp, .DragDrop) of DevExpress WPF 23.1, written from the callers.
-// A row handle is the index of the row in the ItemsSource list; cell values are read and written through the
-// column's FieldName by reflection. The stand-in draws no grid of its own.
+// A row handle is the index of the row in the ItemsSource list (in a tree list: in the list of all its nodes, depth
+// first); cell values are read and written through the column's FieldName by reflection. A grid shows its view, and
+// the view draws the rows with a WPF DataGrid (GridView.cs). Its columns, view and DataContext-bound settings are
+// logical children of the grid, so their bindings see the grid's DataContext.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -23,12 +25,22 @@ namespace DevExpress.Xpf.Grid
     public enum ColumnSortMode { Default, Value, DisplayText, Custom }
     public enum FixedStyle { None, Left, Right }
 
+    [TypeConverter(typeof(GridColumnWidthConverter))]
     public struct GridColumnWidth
     {
         public GridColumnWidth(double value) { Value = value; }
         public double Value { get; }
         public static implicit operator GridColumnWidth(double value) => new GridColumnWidth(value);
         public override string ToString() => Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Reads a column width written in XAML: a number of pixels; "Auto" or "*" leave the width to the view.</summary>
+    public class GridColumnWidthConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => sourceType == typeof(string) || sourceType == typeof(double);
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+            => new GridColumnWidth(value is double d ? d
+                : double.TryParse((string)value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double w) ? w : double.NaN);
     }
 
     // ---------------------------------------------------------------- event args and delegates
@@ -65,6 +77,8 @@ namespace DevExpress.Xpf.Grid
     {
         public object NewRow { get; set; }
     }
+
+    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
     public class RowDoubleClickEventArgs : RoutedEventArgs
     {
@@ -133,6 +147,14 @@ namespace DevExpress.Xpf.Grid
         public GridColumnWidth Width { get => (GridColumnWidth)GetValue(WidthProperty); set => SetValue(WidthProperty, value); }
         public FixedStyle Fixed { get => (FixedStyle)GetValue(FixedProperty); set => SetValue(FixedProperty, value); }
         public HorizontalAlignment HorizontalHeaderContentAlignment { get => (HorizontalAlignment)GetValue(HorizontalHeaderContentAlignmentProperty); set => SetValue(HorizontalHeaderContentAlignmentProperty, value); }
+
+        /// <summary>A change of the column's own settings redraws the view's columns.</summary>
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property.OwnerType == typeof(BaseColumn) || e.Property.OwnerType == typeof(ColumnBase))
+                (this as ColumnBase)?.View?.InvalidateColumns();
+        }
     }
 
     public abstract class ColumnBase : BaseColumn
@@ -141,22 +163,35 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty CellTemplateProperty = DependencyProperty.Register(nameof(CellTemplate), typeof(DataTemplate), typeof(ColumnBase));
         public static readonly DependencyProperty EditSettingsProperty = DependencyProperty.Register(nameof(EditSettings), typeof(BaseEditSettings), typeof(ColumnBase));
         public static readonly DependencyProperty SortModeProperty = DependencyProperty.Register(nameof(SortMode), typeof(ColumnSortMode), typeof(ColumnBase));
+        public static readonly DependencyProperty ReadOnlyProperty = DependencyProperty.Register(nameof(ReadOnly), typeof(bool), typeof(ColumnBase));
 
         public string FieldName { get => (string)GetValue(FieldNameProperty); set => SetValue(FieldNameProperty, value); }
         public DataTemplate CellTemplate { get => (DataTemplate)GetValue(CellTemplateProperty); set => SetValue(CellTemplateProperty, value); }
         public BaseEditSettings EditSettings { get => (BaseEditSettings)GetValue(EditSettingsProperty); set => SetValue(EditSettingsProperty, value); }
         public ColumnSortMode SortMode { get => (ColumnSortMode)GetValue(SortModeProperty); set => SetValue(SortModeProperty, value); }
+        public bool ReadOnly { get => (bool)GetValue(ReadOnlyProperty); set => SetValue(ReadOnlyProperty, value); }
 
         /// <summary>The view of the grid the column belongs to.</summary>
         public DataViewBase View => Owner?.View;
         internal DataControlBase Owner { get; set; }
     }
 
-    public class GridColumn : ColumnBase { }
+    public class GridColumn : ColumnBase
+    {
+        /// <summary>A copy of the column's settings (for the grids drawn in detail rows).</summary>
+        internal GridColumn Copy() => new()
+        {
+            FieldName = FieldName, Header = Header, HeaderTemplate = HeaderTemplate, Visible = Visible, Width = Width, Fixed = Fixed,
+            CellTemplate = CellTemplate, EditSettings = EditSettings, SortMode = SortMode, ReadOnly = ReadOnly,
+        };
+    }
 
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
         public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
+
+        /// <summary>Removes the columns one by one, so the grid hears of each.</summary>
+        protected override void ClearItems() { while (Count > 0) RemoveAt(Count - 1); }
     }
 
     /// <summary>The header cell of a column (used as a binding ancestor in header templates).</summary>
@@ -179,52 +214,133 @@ namespace DevExpress.Xpf.Grid
     }
 
     // ---------------------------------------------------------------- data controls
+    /// <summary>A grid or tree list: shows its View, which draws the rows. SelectedItem, CurrentItem and the view's
+    /// FocusedRowHandle/FocusedRow follow each other and the row the user selects; SelectedItems is filled with the
+    /// rows the user marks.</summary>
     public abstract class DataControlBase : Control, INotifyPropertyChanged
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(DataControlBase),
             new PropertyMetadata(null, (d, e) => ((DataControlBase)d).OnItemsSourceChanged(e.OldValue, e.NewValue)));
         public static readonly DependencyProperty CurrentItemProperty = DependencyProperty.Register(nameof(CurrentItem), typeof(object), typeof(DataControlBase),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((DataControlBase)d).FocusRow(e.NewValue)));
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(DataControlBase),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((DataControlBase)d).FocusRow(e.NewValue)));
         /// <summary>The rows the user marked (a list the view model holds; the grid fills it).</summary>
-        public static readonly DependencyProperty SelectedItemsProperty = DependencyProperty.Register(nameof(SelectedItems), typeof(IList), typeof(DataControlBase));
+        public static readonly DependencyProperty SelectedItemsProperty = DependencyProperty.Register(nameof(SelectedItems), typeof(IList), typeof(DataControlBase),
+            new PropertyMetadata(null, (d, e) => ((DataControlBase)d).View?.OnSelectedItemsChanged(e.OldValue as IList, e.NewValue as IList)));
         public static readonly DependencyProperty ViewProperty = DependencyProperty.Register(nameof(View), typeof(DataViewBase), typeof(DataControlBase),
-            new PropertyMetadata(null, (d, e) => { if (e.NewValue is DataViewBase v) v.DataControl = (DataControlBase)d; }));
+            new PropertyMetadata(null, (d, e) => ((DataControlBase)d).OnViewChanged((DataViewBase)e.OldValue, (DataViewBase)e.NewValue)));
+        public static readonly DependencyProperty DetailHeaderContentProperty = DependencyProperty.Register(nameof(DetailHeaderContent), typeof(object), typeof(DataControlBase));
+
+        private bool focusing;
+
+        static DataControlBase()
+        {
+            var presenter = new FrameworkElementFactory(typeof(ContentPresenter));
+            presenter.SetBinding(ContentPresenter.ContentProperty, new Binding(nameof(View)) { RelativeSource = RelativeSource.TemplatedParent });
+            TemplateProperty.OverrideMetadata(typeof(DataControlBase), new FrameworkPropertyMetadata(new ControlTemplate(typeof(DataControlBase)) { VisualTree = presenter }));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(DataControlBase), new FrameworkPropertyMetadata(typeof(DataControlBase)));
+        }
+
+        protected DataControlBase()
+        {
+            Columns = new GridColumnCollection();
+            Columns.CollectionChanged += OnColumnsChanged;
+        }
 
         /// <summary>Lets grids take all the room they are given (global switch).</summary>
         public static bool AllowInfiniteGridSize { get; set; }
 
+        public GridColumnCollection Columns { get; }
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public object CurrentItem { get => GetValue(CurrentItemProperty); set => SetValue(CurrentItemProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public IList SelectedItems { get => (IList)GetValue(SelectedItemsProperty); set => SetValue(SelectedItemsProperty, value); }
         public DataViewBase View { get => (DataViewBase)GetValue(ViewProperty); set => SetValue(ViewProperty, value); }
+        /// <summary>The tab header of this grid where it is drawn in a detail row.</summary>
+        public object DetailHeaderContent { get => GetValue(DetailHeaderContentProperty); set => SetValue(DetailHeaderContentProperty, value); }
 
         public event ItemsSourceChangedEventHandler ItemsSourceChanged;
 
         /// <summary>Reports changes of VisibleRowCount.</summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
+        protected override IEnumerator LogicalChildren
+            => (View == null ? Columns.Cast<object>() : Columns.Cast<object>().Prepend(View)).GetEnumerator();
+
+        private void OnColumnsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (GridColumn c in e.OldItems ?? Array.Empty<GridColumn>()) { c.Owner = null; RemoveLogicalChild(c); }
+            foreach (GridColumn c in e.NewItems ?? Array.Empty<GridColumn>())
+            {
+                if (LogicalTreeHelper.GetParent(c) == null) AddLogicalChild(c);
+                c.Owner = this;
+            }
+            View?.InvalidateColumns();
+        }
+
+        private void OnViewChanged(DataViewBase oldView, DataViewBase newView)
+        {
+            if (oldView != null) { RemoveLogicalChild(oldView); oldView.DataControl = null; }
+            if (newView == null) return;
+            if (LogicalTreeHelper.GetParent(newView) == null) AddLogicalChild(newView);
+            newView.DataControl = this;
+        }
+
         protected virtual void OnItemsSourceChanged(object oldValue, object newValue)
         {
             if (oldValue is INotifyCollectionChanged oldItems) oldItems.CollectionChanged -= OnRowsChanged;
             if (newValue is INotifyCollectionChanged newItems) newItems.CollectionChanged += OnRowsChanged;
             ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs { NewItemsSource = newValue });
-            OnRowsChanged(this, null);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(VisibleRowCount)));
+            View?.OnSourceChanged();
         }
 
         private void OnRowsChanged(object sender, NotifyCollectionChangedEventArgs e)
-            => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(VisibleRowCount)));
+        {
+            View?.OnRowsChanged();
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(VisibleRowCount)));
+        }
 
-        /// <summary>The rows of the ItemsSource as a list.</summary>
-        protected IList Rows => ItemsSource switch
+        /// <summary>The rows of the ItemsSource as a list (a tree list: the rows of all its nodes, depth first).</summary>
+        protected IList Rows => View?.NodeRows ?? ItemsSource switch
         {
             IList list => list,
             IListSource source => source.GetList(),
             IEnumerable items => items.Cast<object>().ToList(),
             _ => Array.Empty<object>(),
         };
+
+        internal IList RowList => Rows;
+
+        /// <summary>The handle of a row; int.MinValue where the grid does not hold it.</summary>
+        internal int IndexOf(object row)
+        {
+            int index = row == null ? -1 : Rows.IndexOf(row);
+            return index < 0 ? int.MinValue : index;
+        }
+
+        internal bool IsFocusing => focusing;
+
+        /// <summary>Makes <paramref name="row"/> the selected, current and focused row, and selects it in the view
+        /// unless the view's own selection brought it (<paramref name="fromView"/>).</summary>
+        internal void FocusRow(object row, bool fromView = false)
+        {
+            if (focusing) return;
+            focusing = true;
+            try
+            {
+                object old = View?.FocusedRow;
+                SetCurrentValue(SelectedItemProperty, row);
+                SetCurrentValue(CurrentItemProperty, row);
+                if (View == null) return;
+                View.SetCurrentValue(DataViewBase.FocusedRowHandleProperty, IndexOf(row));
+                View.SetCurrentValue(DataViewBase.FocusedRowProperty, row);
+                if (!fromView) View.SelectInTable(row);
+                if (!ReferenceEquals(old, row)) View.RaiseFocusedRowChanged(row);
+            }
+            finally { focusing = false; }
+        }
 
         public int VisibleRowCount => Rows.Count;
 
@@ -253,25 +369,65 @@ namespace DevExpress.Xpf.Grid
             return value;
         }
 
-        public void RefreshData() => View?.RefreshFocusedRow();
-        public void RefreshRow(int rowHandle) { }
+        /// <summary>The property a field path ends in on this row, or null where a part is missing or null.</summary>
+        internal static PropertyDescriptor PathProperty(object row, string fieldName)
+        {
+            if (string.IsNullOrEmpty(fieldName)) return null;
+            PropertyDescriptor property = null;
+            object value = row;
+            foreach (string part in fieldName.Split('.'))
+            {
+                if (value == null) return null;
+                if (property != null) value = property.GetValue(value);
+                property = value == null ? null : TypeDescriptor.GetProperties(value)[part];
+                if (property == null) return null;
+            }
+            return property;
+        }
+
+        /// <summary>The fields of the rows: the list's own (a DataView), else those of its item type or of its first row.</summary>
+        internal PropertyDescriptorCollection Fields()
+        {
+            object source = ItemsSource is IListSource listSource ? listSource.GetList() : ItemsSource;
+            if (source is ITypedList typed) return typed.GetItemProperties(null);
+            Type itemType = source?.GetType().GetInterfaces().Append(source.GetType())
+                .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))?.GetGenericArguments()[0];
+            if (itemType != null && itemType != typeof(object)) return TypeDescriptor.GetProperties(itemType);
+            object first = (source as IEnumerable)?.Cast<object>().FirstOrDefault();
+            return first == null ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(first);
+        }
+
+        /// <summary>The property a field path ends in, by the rows' type; null where the type does not have it.</summary>
+        internal PropertyDescriptor FieldProperty(string fieldName)
+        {
+            if (string.IsNullOrEmpty(fieldName)) return null;
+            PropertyDescriptorCollection properties = Fields();
+            PropertyDescriptor property = null;
+            foreach (string part in fieldName.Split('.'))
+            {
+                property = properties[part];
+                if (property == null) return null;
+                properties = TypeDescriptor.GetProperties(property.PropertyType);
+            }
+            return property;
+        }
+
+        public void RefreshData() { View?.RefreshFocusedRow(); View?.RefreshRows(); }
+        public void RefreshRow(int rowHandle) => View?.RefreshRows();
     }
 
     [ContentProperty(nameof(Columns))]
     public class GridControl : DataControlBase
     {
-        public static readonly DependencyProperty AutoGenerateColumnsProperty = DependencyProperty.Register(nameof(AutoGenerateColumns), typeof(AutoGenerateColumnsMode), typeof(GridControl));
-        public static readonly DependencyProperty DetailDescriptorProperty = DependencyProperty.Register(nameof(DetailDescriptor), typeof(DetailDescriptorBase), typeof(GridControl));
+        public static readonly DependencyProperty AutoGenerateColumnsProperty = DependencyProperty.Register(nameof(AutoGenerateColumns), typeof(AutoGenerateColumnsMode), typeof(GridControl),
+            new PropertyMetadata(AutoGenerateColumnsMode.None, (d, e) => ((GridControl)d).GenerateColumns()));
+        public static readonly DependencyProperty DetailDescriptorProperty = DependencyProperty.Register(nameof(DetailDescriptor), typeof(DetailDescriptorBase), typeof(GridControl),
+            new PropertyMetadata(null, (d, e) => ((GridControl)d).View?.InvalidateColumns()));
 
         private readonly HashSet<int> expandedMasterRows = new();
 
-        public GridControl()
-        {
-            Columns = new GridColumnCollection();
-            Columns.CollectionChanged += (s, e) => { foreach (GridColumn c in e.NewItems ?? Array.Empty<GridColumn>()) c.Owner = this; };
-        }
+        public GridControl() { View = new TableView(); }
 
-        public GridColumnCollection Columns { get; }
         public AutoGenerateColumnsMode AutoGenerateColumns { get => (AutoGenerateColumnsMode)GetValue(AutoGenerateColumnsProperty); set => SetValue(AutoGenerateColumnsProperty, value); }
         public DetailDescriptorBase DetailDescriptor { get => (DetailDescriptorBase)GetValue(DetailDescriptorProperty); set => SetValue(DetailDescriptorProperty, value); }
 
@@ -295,6 +451,32 @@ namespace DevExpress.Xpf.Grid
 
         public void SetCellValue(int rowHandle, GridColumn column, object value) => SetCellValue(rowHandle, column?.FieldName, value);
 
+        /// <summary>Whether CustomUnboundColumnData gives the values of the columns whose field the rows lack.</summary>
+        internal bool HasUnboundData => CustomUnboundColumnData != null;
+
+        internal bool HasCustomSort => CustomColumnSort != null;
+
+        /// <summary>Compares two rows by a column: CustomColumnSort where it handles the pair, else by the values.</summary>
+        internal int CompareRows(GridColumn column, object row1, object row2)
+        {
+            var e = new CustomColumnSortEventArgs { Column = column, Value1 = ReadField(row1, column.FieldName), Value2 = ReadField(row2, column.FieldName) };
+            CustomColumnSort?.Invoke(this, e);
+            if (e.Handled) return e.Result;
+            try { return Comparer.Default.Compare(e.Value1, e.Value2); }
+            catch (ArgumentException) { return string.CompareOrdinal(Convert.ToString(e.Value1), Convert.ToString(e.Value2)); }
+        }
+
+        /// <summary>Adds a column for each field of the rows that has none (RemoveOld first removes all), then raises
+        /// AutoGeneratedColumns; nothing while AutoGenerateColumns is None.</summary>
+        private void GenerateColumns()
+        {
+            if (AutoGenerateColumns == AutoGenerateColumnsMode.None || ItemsSource == null) return;
+            if (AutoGenerateColumns == AutoGenerateColumnsMode.RemoveOld) Columns.Clear();
+            foreach (PropertyDescriptor field in Fields())
+                if (Columns[field.Name] == null) Columns.Add(new GridColumn { FieldName = field.Name, Header = field.DisplayName });
+            AutoGeneratedColumns?.Invoke(this, new RoutedEventArgs());
+        }
+
         public bool IsMasterRowExpanded(int rowHandle, DetailDescriptorBase descriptor = null) => expandedMasterRows.Contains(rowHandle);
 
         public bool ExpandMasterRow(int rowHandle, DetailDescriptorBase descriptor = null)
@@ -303,17 +485,23 @@ namespace DevExpress.Xpf.Grid
             MasterRowExpanding?.Invoke(this, allow);
             if (!allow.Allow) return false;
             expandedMasterRows.Add(rowHandle);
+            View?.ShowDetails(allow.Row, true);
             MasterRowExpanded?.Invoke(this, new RowEventArgs(rowHandle, allow.Row));
             return true;
         }
 
-        public bool CollapseMasterRow(int rowHandle, DetailDescriptorBase descriptor = null) => expandedMasterRows.Remove(rowHandle);
+        public bool CollapseMasterRow(int rowHandle, DetailDescriptorBase descriptor = null)
+        {
+            View?.ShowDetails(GetRow(rowHandle), false);
+            return expandedMasterRows.Remove(rowHandle);
+        }
 
         public void UpdateTotalSummary() { }
 
         protected override void OnItemsSourceChanged(object oldValue, object newValue)
         {
             expandedMasterRows.Clear();
+            GenerateColumns();
             base.OnItemsSourceChanged(oldValue, newValue);
         }
 
@@ -343,17 +531,19 @@ namespace DevExpress.Xpf.Grid
 
     public class TreeListControl : DataControlBase
     {
-        private readonly HashSet<int> selected = new();
+        public TreeListControl() { View = new TreeListView(); }
 
         public new TreeListView View { get => (TreeListView)base.View; set => base.View = value; }
 
+        /// <summary>The handles of the rows selected in the view; the focused row where none is.</summary>
         public int[] GetSelectedRowHandles()
         {
-            if (selected.Count == 0 && View != null && View.FocusedRowHandle >= 0) return new[] { View.FocusedRowHandle };
-            return selected.OrderBy(h => h).ToArray();
+            int[] handles = View?.SelectedRows().Select(IndexOf).Where(h => h >= 0).OrderBy(h => h).ToArray() ?? Array.Empty<int>();
+            if (handles.Length == 0 && View != null && View.FocusedRowHandle >= 0) return new[] { View.FocusedRowHandle };
+            return handles;
         }
 
-        public void UnselectAll() => selected.Clear();
+        public void UnselectAll() => View?.UnselectAll();
     }
 
     // ---------------------------------------------------------------- detail descriptors
@@ -372,103 +562,6 @@ namespace DevExpress.Xpf.Grid
         public ObservableCollection<DetailDescriptorBase> DetailDescriptors { get; } = new();
     }
 
-    // ---------------------------------------------------------------- views
-    public abstract class DataViewBase : Control
-    {
-        public static readonly DependencyProperty FocusedRowProperty = DependencyProperty.Register(nameof(FocusedRow), typeof(object), typeof(DataViewBase),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
-        public static readonly DependencyProperty FocusedRowHandleProperty = DependencyProperty.Register(nameof(FocusedRowHandle), typeof(int), typeof(DataViewBase),
-            new FrameworkPropertyMetadata(int.MinValue, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-                (d, e) => ((DataViewBase)d).RefreshFocusedRow()));
-        public static readonly DependencyProperty AllowEditingProperty = DependencyProperty.Register(nameof(AllowEditing), typeof(bool), typeof(DataViewBase), new PropertyMetadata(true));
-
-        public object FocusedRow { get => GetValue(FocusedRowProperty); set => SetValue(FocusedRowProperty, value); }
-        public int FocusedRowHandle { get => (int)GetValue(FocusedRowHandleProperty); set => SetValue(FocusedRowHandleProperty, value); }
-        public bool AllowEditing { get => (bool)GetValue(AllowEditingProperty); set => SetValue(AllowEditingProperty, value); }
-
-        /// <summary>The grid or tree list that shows this view.</summary>
-        public DataControlBase DataControl { get; internal set; }
-
-        /// <summary>The search box; the stand-in has none.</summary>
-        public Control SearchControl { get; protected set; }
-
-        internal void RefreshFocusedRow()
-        {
-            if (DataControl != null) FocusedRow = DataControl.GetRow(FocusedRowHandle);
-        }
-
-        public void MoveFocusedRow(int rowHandle) => FocusedRowHandle = rowHandle;
-        public bool CommitEditing() => true;
-        public bool CommitEditing(bool force, bool cleanup = false) => true;
-        public bool PostEditor() => true;
-        public void ShowSearchPanel(bool moveFocusToSearchPanel) { }
-    }
-
-    public abstract class GridViewBase : DataViewBase
-    {
-        public static readonly DependencyProperty ShowGroupPanelProperty = DependencyProperty.Register(nameof(ShowGroupPanel), typeof(bool), typeof(GridViewBase), new PropertyMetadata(true));
-        public bool ShowGroupPanel { get => (bool)GetValue(ShowGroupPanelProperty); set => SetValue(ShowGroupPanelProperty, value); }
-
-        public GridControl Grid => DataControl as GridControl;
-    }
-
-    public class TableViewHitInfo
-    {
-        public int RowHandle { get; set; } = int.MinValue;
-        public GridColumn Column { get; set; }
-        public bool InRowCell { get; set; }
-    }
-
-    public class TableView : GridViewBase
-    {
-        public static readonly DependencyProperty AutoWidthProperty = DependencyProperty.Register(nameof(AutoWidth), typeof(bool), typeof(TableView));
-        public bool AutoWidth { get => (bool)GetValue(AutoWidthProperty); set => SetValue(AutoWidthProperty, value); }
-
-        public event CellValueChangedEventHandler CellValueChanging;
-        public event CellValueChangedEventHandler CellValueChanged;
-        public event System.EventHandler<RowEventArgs> RowUpdated;
-        public event RowDoubleClickEventHandler RowDoubleClick;
-        public event EditorEventHandler ShownEditor;
-
-        /// <summary>What lies under an element of the view: the focused row, no cell (the stand-in draws no cells).</summary>
-        public TableViewHitInfo CalcHitInfo(DependencyObject d) => new TableViewHitInfo { RowHandle = FocusedRowHandle };
-
-        public FrameworkElement GetCellElementByRowHandleAndColumn(int rowHandle, ColumnBase column) => null;
-
-        public void ShowPrintPreviewDialog(Window owner) { }
-
-        /// <summary>Writes the visible columns and all rows as an Excel workbook (one sheet, inline strings).</summary>
-        public void ExportToXlsx(string filePath)
-        {
-            GridControl grid = Grid;
-            List<GridColumn> columns = grid?.Columns.Where(c => c.Visible).ToList() ?? new List<GridColumn>();
-            var sheet = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?><worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData>");
-            void Row(IEnumerable<object> cells)
-            {
-                sheet.Append("<row>");
-                foreach (object cell in cells)
-                    sheet.Append("<c t=\"inlineStr\"><is><t>").Append(SecurityElement.Escape(Convert.ToString(cell) ?? string.Empty)).Append("</t></is></c>");
-                sheet.Append("</row>");
-            }
-            Row(columns.Select(c => c.Header ?? c.FieldName));
-            for (int h = 0; grid != null && h < grid.VisibleRowCount; h++)
-                Row(columns.Select(c => grid.GetCellValue(h, c)));
-            sheet.Append("</sheetData></worksheet>");
-
-            using FileStream file = File.Create(filePath);
-            using var zip = new ZipArchive(file, ZipArchiveMode.Create);
-            void Part(string name, string text) { using var w = new StreamWriter(zip.CreateEntry(name).Open(), new UTF8Encoding(false)); w.Write(text); }
-            Part("[Content_Types].xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>");
-            Part("_rels/.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");
-            Part("xl/workbook.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><workbook xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"><sheets><sheet name=\"Sheet1\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
-            Part("xl/_rels/workbook.xml.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>");
-            Part("xl/worksheets/sheet1.xml", sheet.ToString());
-        }
-    }
-
-    /// <summary>A table view with a selection column.</summary>
-    public class SelectionView : TableView { }
-
     // ---------------------------------------------------------------- tree list
     public interface IChildNodesSelector
     {
@@ -482,9 +575,17 @@ namespace DevExpress.Xpf.Grid
 
     public class TreeListNode
     {
+        private bool isExpanded;
+
         public TreeListNode() { Nodes = new TreeListNodeCollection(this); }
         public object Content { get; set; }
-        public bool IsExpanded { get; set; }
+        /// <summary>Expanding or collapsing a node redraws the rows of the tree list that holds it.</summary>
+        public bool IsExpanded
+        {
+            get => isExpanded;
+            set { if (isExpanded == value) return; isExpanded = value; Owner?.ScheduleShowRows(); }
+        }
+        internal TreeListView Owner { get; set; }
         public int RowHandle { get; set; }
         public TreeListNode ParentNode { get; internal set; }
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
@@ -524,26 +625,6 @@ namespace DevExpress.Xpf.Grid
             return true;
         }
     }
-
-    public class TreeListView : DataViewBase
-    {
-        public static readonly DependencyProperty KeyFieldNameProperty = DependencyProperty.Register(nameof(KeyFieldName), typeof(string), typeof(TreeListView));
-        public string KeyFieldName { get => (string)GetValue(KeyFieldNameProperty); set => SetValue(KeyFieldNameProperty, value); }
-
-        public TreeListNodeCollection Nodes { get; } = new TreeListNodeCollection(null);
-
-        private IEnumerable<TreeListNode> AllNodes()
-        {
-            var it = new TreeListNodeIterator(Nodes, false);
-            while (it.MoveNext()) yield return it.Current;
-        }
-
-        public void ExpandAllNodes() { foreach (TreeListNode n in AllNodes()) n.IsExpanded = true; }
-        public void CollapseAllNodes() { foreach (TreeListNode n in AllNodes()) n.IsExpanded = false; }
-
-        public TreeListNode GetNodeByKeyValue(object keyValue)
-            => AllNodes().FirstOrDefault(n => Equals(DataControlBase.ReadField(n.Content, KeyFieldName), keyValue));
-    }
 }
 
 namespace DevExpress.Xpf.Grid.TreeList
@@ -570,18 +651,14 @@ namespace DevExpress.Xpf.Grid.TreeList
     {
         public object OldValue { get; set; }
     }
+
+    public delegate void TreeListCellValueChangedEventHandler(object sender, TreeListCellValueChangedEventArgs e);
 }
 
 namespace DevExpress.Xpf.Grid.LookUp
 {
-    /// <summary>DisplayMember/ValueMember name the shown text and the value (EditValue) of an item.</summary>
-    public class LookUpEdit : LookUpEditBase
-    {
-        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register(nameof(DisplayMember), typeof(string), typeof(LookUpEdit));
-        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register(nameof(ValueMember), typeof(string), typeof(LookUpEdit));
-        public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
-        public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
-    }
+    /// <summary>A pick list as ComboBoxEdit: DisplayMember/ValueMember name the shown text and the value (EditValue) of an item.</summary>
+    public class LookUpEdit : LookUpEditBase { }
 }
 
 namespace DevExpress.Xpf.Grid.DragDrop
