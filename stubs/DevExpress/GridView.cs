@@ -100,6 +100,7 @@ namespace DevExpress.Xpf.Grid
             Table.LoadingRow += OnLoadingRow;
             Table.LoadingRowDetails += OnLoadingRowDetails;
             Table.Sorting += OnTableSorting;
+            Table.AutoGeneratingColumn += (s, e) => e.Column.CanUserSort = typeof(IComparable).IsAssignableFrom(e.PropertyType);
             OnSourceChanged();
         }
 
@@ -124,6 +125,8 @@ namespace DevExpress.Xpf.Grid
         internal virtual void OnSourceChanged()
         {
             if (Table == null || dataControl == null) return;
+            if (endingEdit) { Dispatcher.BeginInvoke(new Action(OnSourceChanged)); return; }
+            EndEdit();
             syncing = true;
             try
             {
@@ -144,6 +147,7 @@ namespace DevExpress.Xpf.Grid
         internal void ShowTableRows()
         {
             if (Table == null) return;
+            EndEdit();
             syncing = true;
             try { Table.ItemsSource = ShownRows(); SelectListInTable(); }
             finally { syncing = false; }
@@ -180,7 +184,7 @@ namespace DevExpress.Xpf.Grid
         {
             columnsPending = false;
             if (Table == null || dataControl == null) return;
-            if (!Table.CommitEdit(DataGridEditingUnit.Row, true)) Table.CancelEdit(DataGridEditingUnit.Row);
+            EndEdit();
             Table.AutoGenerateColumns = false;
             Table.Columns.Clear();
             columnOf.Clear();
@@ -199,6 +203,12 @@ namespace DevExpress.Xpf.Grid
             Table.AutoGenerateColumns = dataControl.Columns.Count == 0;
             Table.RowDetailsTemplate = (dataControl as GridControl)?.DetailDescriptor == null ? null
                 : new DataTemplate { VisualTree = new FrameworkElementFactory(typeof(ContentControl)) };
+        }
+
+        /// <summary>Ends a row's edit (committed where it can be) before the rows or columns change.</summary>
+        private void EndEdit()
+        {
+            if (!endingEdit && !Table.CommitEdit(DataGridEditingUnit.Row, true)) Table.CancelEdit(DataGridEditingUnit.Row);
         }
 
         /// <summary>The columns in front of the grid's own: the detail toggle of a master-detail grid.</summary>
@@ -230,12 +240,13 @@ namespace DevExpress.Xpf.Grid
             if (c.CellTemplate != null) column = new CellColumn(row => TemplateCell(row, c, readOnly));
             else if (unbound) column = new CellColumn(row => new TextBlock { Margin = CellMargin, Text = Format(grid.GetCellValue(grid.IndexOf(row), c), c) });
             else if (type == typeof(bool) || c.EditSettings is ToggleSwitchEditSettings) column = new CellColumn(row => CheckCell(row, c, readOnly));
+            else if (type != null && typeof(ImageSource).IsAssignableFrom(type)) column = new CellColumn(row => ImageCell(c));
             else column = new CellColumn(row => TextCell(c, type), readOnly ? null : row => EditCell(row, c));
             column.Header = new GridColumnHeader { Content = c.Header ?? field, ContentTemplate = c.HeaderTemplate, DataContext = c };
             column.Width = !double.IsNaN(c.Width.Value) ? new DataGridLength(c.Width.Value)
                 : this is TableView { AutoWidth: true } ? new DataGridLength(1, DataGridLengthUnitType.Star) : DataGridLength.Auto;
             column.SortMemberPath = unbound ? null : field;
-            column.CanUserSort = !string.IsNullOrEmpty(column.SortMemberPath);
+            column.CanUserSort = !string.IsNullOrEmpty(column.SortMemberPath) && (type == null || typeof(IComparable).IsAssignableFrom(type));
             return column;
         }
 
@@ -244,6 +255,13 @@ namespace DevExpress.Xpf.Grid
             string format = c.EditSettings?.DisplayFormat;
             return string.IsNullOrEmpty(format) ? Convert.ToString(value, CultureInfo.CurrentCulture)
                 : string.Format(CultureInfo.CurrentCulture, format.Contains('{') ? format : "{0:" + format + "}", value);
+        }
+
+        private static FrameworkElement ImageCell(GridColumn c)
+        {
+            var image = new Image { MaxHeight = 20, Stretch = Stretch.Uniform };
+            image.SetBinding(Image.SourceProperty, new Binding(c.FieldName) { Mode = BindingMode.OneWay });
+            return image;
         }
 
         private static FrameworkElement TextCell(GridColumn c, Type type)
