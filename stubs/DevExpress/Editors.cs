@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.Xpf.Editors (+ .Settings, .Flyout) of DevExpress WPF 23.1, written from the callers.
 // Every editor holds its value in EditValue; the text editors show a WPF TextBox, CheckEdit and ToggleSwitch a
-// CheckBox, ComboBoxEdit and LookUpEdit a ComboBox, ListBoxEdit a ListBox and DateEdit a DatePicker bound to it;
-// ButtonEdit draws its buttons beside the TextBox. IsReadOnly makes the TextBox read-only and disables the others.
+// CheckBox, ComboBoxEdit and LookUpEdit a ComboBox, ListBoxEdit a ListBox, DateEdit a DatePicker and ImageEdit an
+// Image bound to it; ButtonEdit draws its buttons beside the TextBox. IsReadOnly makes the TextBox read-only and
+// disables the others.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -418,7 +419,11 @@ namespace DevExpress.Xpf.Editors
         }
     }
 
-    public class ImageEdit : BaseEdit { }
+    /// <summary>A WPF Image showing the edit value (an ImageSource, or the bytes of an image).</summary>
+    public class ImageEdit : BaseEdit
+    {
+        static ImageEdit() => TemplateProperty.OverrideMetadata(typeof(ImageEdit), new FrameworkPropertyMetadata(TemplateOf(typeof(Image), Image.SourceProperty, typeof(ImageEdit))));
+    }
 
     /// <summary>A WPF Slider from Minimum to Maximum whose value is the edit value.</summary>
     public class TrackBarEdit : BaseEdit
