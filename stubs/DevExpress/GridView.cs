@@ -70,6 +70,12 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The DataGrid that draws the rows.</summary>
         internal DataGrid Table { get; private set; }
 
+        /// <summary>For the grid drawn in a detail row: the view declared in the detail descriptor, whose handlers hear
+        /// this view's events.</summary>
+        internal DataViewBase Declared { get; set; }
+
+        private DataViewBase Handlers => Declared ?? this;
+
         public event RowDoubleClickEventHandler RowDoubleClick;
         public event EditorEventHandler ShownEditor;
         public event FocusedRowChangedEventHandler FocusedRowChanged;
@@ -406,7 +412,7 @@ namespace DevExpress.Xpf.Grid
             if (row != null || FocusedRowHandle == int.MinValue) dataControl.FocusRow(row);
         }
 
-        internal void RaiseFocusedRowChanged(object row) => FocusedRowChanged?.Invoke(this, Sourced(new FocusedRowChangedEventArgs { NewRow = row }, this));
+        internal void RaiseFocusedRowChanged(object row) => Handlers.FocusedRowChanged?.Invoke(this, Sourced(new FocusedRowChangedEventArgs { NewRow = row }, this));
 
         private void OnTableRightButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -447,13 +453,13 @@ namespace DevExpress.Xpf.Grid
         private void OnTableDoubleClick(object sender, MouseButtonEventArgs e)
         {
             if (e.ChangedButton != MouseButton.Left || HitRow(e.OriginalSource as DependencyObject, out _) == null) return;
-            RowDoubleClick?.Invoke(this, Sourced(new RowDoubleClickEventArgs { HitInfo = HitInfo(e.OriginalSource as DependencyObject) }, this));
+            Handlers.RowDoubleClick?.Invoke(this, Sourced(new RowDoubleClickEventArgs { HitInfo = HitInfo(e.OriginalSource as DependencyObject) }, this));
         }
 
         private void OnPreparingCellForEdit(object sender, DataGridPreparingCellForEditEventArgs e)
         {
             if (e.EditingElement is BaseEdit edit && columnOf.TryGetValue(e.Column, out GridColumn column))
-                ShownEditor?.Invoke(this, Sourced(new EditorEventArgs { Editor = edit, Column = column, RowHandle = dataControl.IndexOf(e.Row.Item) }, this));
+                Handlers.ShownEditor?.Invoke(this, Sourced(new EditorEventArgs { Editor = edit, Column = column, RowHandle = dataControl.IndexOf(e.Row.Item) }, this));
         }
 
         /// <summary>Commits the editor's value to the row between CellValueChanging and CellValueChanged.</summary>
@@ -504,7 +510,8 @@ namespace DevExpress.Xpf.Grid
         }
 
         /// <summary>The detail of a row (its DataContext): the grid of a DataControlDetailDescriptor with its columns and
-        /// view copied and its ItemsSourceBinding applied, or a tab per descriptor of a TabViewDetailDescriptor.</summary>
+        /// view copied (the declared view's handlers hear the copy's events) and its ItemsSourceBinding applied, or a tab
+        /// per descriptor of a TabViewDetailDescriptor.</summary>
         private static object Detail(DetailDescriptorBase descriptor)
         {
             switch (descriptor)
@@ -519,7 +526,7 @@ namespace DevExpress.Xpf.Grid
                         });
                     return tabControl;
                 case DataControlDetailDescriptor { DataControl: GridControl source } detail:
-                    var grid = new GridControl { AutoGenerateColumns = source.AutoGenerateColumns, View = new TableView { AllowEditing = source.View?.AllowEditing ?? true } };
+                    var grid = new GridControl { AutoGenerateColumns = source.AutoGenerateColumns, View = new TableView { AllowEditing = source.View?.AllowEditing ?? true, Declared = source.View } };
                     foreach (GridColumn c in source.Columns) grid.Columns.Add(c.Copy());
                     if (detail.ItemsSourceBinding != null) grid.SetBinding(DataControlBase.ItemsSourceProperty, detail.ItemsSourceBinding);
                     return grid;
@@ -586,10 +593,11 @@ namespace DevExpress.Xpf.Grid
         internal override void RaiseCellValue(bool changed, object row, GridColumn column, object value, object oldValue)
         {
             var e = Sourced(new CellValueChangedEventArgs(DataControl?.IndexOf(row) ?? int.MinValue, row, column, value, oldValue), this);
-            (changed ? CellValueChanged : CellValueChanging)?.Invoke(this, e);
+            TableView handlers = Declared as TableView ?? this;
+            (changed ? handlers.CellValueChanged : handlers.CellValueChanging)?.Invoke(this, e);
         }
 
-        internal override void RaiseRowUpdated(object row) => RowUpdated?.Invoke(this, Sourced(new RowEventArgs(DataControl?.IndexOf(row) ?? int.MinValue, row), this));
+        internal override void RaiseRowUpdated(object row) => (Declared as TableView ?? this).RowUpdated?.Invoke(this, Sourced(new RowEventArgs(DataControl?.IndexOf(row) ?? int.MinValue, row), this));
 
         /// <summary>Writes the visible columns and all rows as an Excel workbook (one sheet, inline strings).</summary>
         public void ExportToXlsx(string filePath)
