@@ -4,6 +4,7 @@ using System.Windows;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
+using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
 using GalneLor.Utilities;
@@ -200,8 +201,9 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
     }
 
     /// <summary>
-    /// Writes the entries of all pages into the record, hands it to the employee dialog (added,
-    /// or replacing the changed one) and closes the wizard with DialogResult true.
+    /// Writes the entries of all pages into the record, stores it for an employee that is already
+    /// saved, hands it to the employee dialog (added, or replacing the changed one) and closes the
+    /// wizard with DialogResult true.
     /// </summary>
     public void BeendenExecute(CancelEventArgs e)
     {
@@ -212,11 +214,38 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         }
 
         MitarbeiterQSTUebernehmen();
+        MitarbeiterQSTSpeichern();
         MDataChanged = true;
         DialogResult = true;
         WeakReferenceMessenger.Default.Send(new SetOrAddInListQSTWIMitarbeiterDetailViewModelMessage(MMitarbeiterQST,
             MVearbeitungsModus == EnumVerarbeitungsModus.Aendern ? MessageEnumListAction.Update : MessageEnumListAction.Add, false));
         WeakReferenceMessenger.Default.Send(new CloseWIMitarbeiterQSTErstellenViewMessage(MessageEnumCloseAction.Save));
+    }
+
+    /// <summary>
+    /// The record of an employee that is already saved is written here: a new or copied record
+    /// gets the employee's next ID, a changed one is updated. Only the record itself is written,
+    /// its child rows stay. A new employee's records are written with the employee by its dialog.
+    /// </summary>
+    public void MitarbeiterQSTSpeichern()
+    {
+        if (StartMitarbeiterNeuModus || StartMitarbeiter == null)
+        {
+            return;
+        }
+
+        // The navigations stay out of the context, so SaveChanges writes the record alone.
+        var lKinder = MMitarbeiterQST.ListMitarbeiterQSTKind;
+        MMitarbeiterQST.Mitarbeiter = null;
+        MMitarbeiterQST.ListMitarbeiterQSTKind = null;
+        MMitarbeiterQST.AMAMIMitarbeiterID = StartMitarbeiter.AMAMIMitarbeiterID;
+        using (AOMandantLohnContextCore lContext = new(AALGlobal.GLDatenbankMandantConnectionString))
+        {
+            AOMandantLohnContextCore.CheckDbConnectionOpen(lContext);
+            AMADBLOMitarbeiterQST.InsertOderUpdate(lContext, MMitarbeiterQST, MVearbeitungsModus != EnumVerarbeitungsModus.Aendern);
+            lContext.SaveChanges();
+        }
+        MMitarbeiterQST.ListMitarbeiterQSTKind = lKinder;
     }
 
     private void MitarbeiterQSTUebernehmen()
