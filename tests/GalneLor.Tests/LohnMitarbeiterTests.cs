@@ -6,6 +6,8 @@ using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Data.Sqlite;
 using Xunit;
 using AOLOTools = GalneLor.Lohn.AOLOTools;
+using UCMitarbeiterAuszahlungDetailViewModel = GalneLor.Lohn.UCMitarbeiterAuszahlungDetailViewModel;
+using WIMitarbeiterQSTErstellenViewModel = GalneLor.Lohn.WIMitarbeiterQSTErstellenViewModel;
 
 namespace GalneLor.Tests
 {
@@ -133,6 +135,77 @@ namespace GalneLor.Tests
             lContext.SaveChanges();
             Assert.Equal(0, lMitarbeiter.AMAMIMitarbeiterID);
             Assert.Empty(new AOMandantRepositoryCore(lContext).Select<AMAMOLOMitarbeiter>(m => true));
+        }
+
+        // J12: the QST wizard of an employee already stored writes its record itself (the
+        // employee dialog stores records only with a new employee): a new record gets the
+        // employee's next ID, a changed one is updated in place.
+        [Fact]
+        public void MitarbeiterQST_BestehenderMitarbeiter_WirdVomAssistentenGespeichert()
+        {
+            AMAMOLOMitarbeiter lMitarbeiter = NeuenMitarbeiterSpeichern(
+                new AMAMOLOMitarbeiterEinAustritt { AMAAEDatumEintritt = new DateTime(2024, 1, 1) },
+                new AMAMOLOMitarbeiterKind { AMAMKName = "Muster", AMAMKVorname = "Lea", AMAMKGeburtsdatum = new DateTime(2015, 5, 1) });
+            WIMitarbeiterQSTErstellenViewModel lAssistent = new WIMitarbeiterQSTErstellenViewModel
+            {
+                StartMitarbeiter = lMitarbeiter,
+                StartMitarbeiterNeuModus = false,
+                MVearbeitungsModus = WIMitarbeiterQSTErstellenViewModel.EnumVerarbeitungsModus.Neu,
+                MMitarbeiterQST = new AMAMOLOMitarbeiterQST { AMAMQJJahr = 2024, AMAMQPeriodeID = 1, AMAMQSTCode = "A0N", AMAMQSTKantonCD = "ZH" },
+            };
+
+            lAssistent.MitarbeiterQSTSpeichern();
+            Assert.Equal(1, lAssistent.MMitarbeiterQST.AMAMQQSTID);
+
+            lAssistent.MVearbeitungsModus = WIMitarbeiterQSTErstellenViewModel.EnumVerarbeitungsModus.Aendern;
+            lAssistent.MMitarbeiterQST.AMAMQSTCode = "B1N";
+            lAssistent.MitarbeiterQSTSpeichern();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOMitarbeiterQST lGespeichert = Assert.Single(AMADBLOMitarbeiterQST.SelectAll(lPruef, lMitarbeiter));
+            Assert.Equal((1, "B1N", "ZH"), (lGespeichert.AMAMQQSTID, lGespeichert.AMAMQSTCode, lGespeichert.AMAMQSTKantonCD));
+        }
+
+        // J12: the payout dialog of an employee already stored writes the account, cash desk,
+        // receipt, beneficiary and fee entries of its screen (before, only IBAN, bank, name and
+        // split were taken over, the rest was lost).
+        [Fact]
+        public void MitarbeiterAuszahlung_AlleAngabenGespeichert()
+        {
+            AMAMOLOMitarbeiter lMitarbeiter = NeuenMitarbeiterSpeichern(
+                new AMAMOLOMitarbeiterEinAustritt { AMAAEDatumEintritt = new DateTime(2024, 1, 1) },
+                new AMAMOLOMitarbeiterKind { AMAMKName = "Muster", AMAMKVorname = "Lea", AMAMKGeburtsdatum = new DateTime(2015, 5, 1) });
+            UCMitarbeiterAuszahlungDetailViewModel lVM = new UCMitarbeiterAuszahlungDetailViewModel
+            {
+                StartMitarbeiter = lMitarbeiter,
+                StartMitarbeiterNeuModus = false,
+                StartMitarbeiterAuszahlungNeuModus = true,
+                StartMitarbeiterAuszahlung = new AMAMOLOMitarbeiterAuszahlung { AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID },
+            };
+            lVM.SelectedAuszahlungsTyp = lVM.ListAuszahlungsTyp.Find(f => f.ID == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.SontigesAusland);
+            lVM.LandCD = "US";
+            lVM.KontoNr = "12-345";
+            lVM.SWIFTAdresse = "BANKUS33";
+            lVM.BankLandPlzOrt = "US-10001 New York";
+            lVM.WrgISOCode = "USD";
+            lVM.GebuehrenRegelung = (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.ZuLastenBeguenstigter;
+            lVM.AdresseVonMitarbeiter = false;
+            lVM.BeguenstigteName = "Anna Muster";
+            lVM.BeguenstigteStrasse = "Main Street 1";
+            lVM.BeguenstigteLandCD = "US";
+            lVM.BeguenstigtePlz = "10001";
+            lVM.BeguenstigteOrt = "New York";
+            lVM.Quittungszeile = true;
+            lVM.QuittungszeileText = "Erhalten";
+            lVM.HinweisLohnabrechnung = "Konto USA";
+
+            lVM.SpeichernExecute();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOMitarbeiterAuszahlung lA = Assert.Single(new AOMandantRepositoryCore(lPruef).Select<AMAMOLOMitarbeiterAuszahlung>(a => a.AMAMIMitarbeiterID == lMitarbeiter.AMAMIMitarbeiterID));
+            Assert.Equal((3, "US", "12-345", "BANKUS33", "US-10001 New York", "USD", 3), (lA.AMAMAAuszahlungsTyp, lA.AMAMALandCD, lA.AMAMAKontoNr, lA.AMAMASWIFTAdresse, lA.AMAMABankLandPlzOrt, lA.AMAMAWrgISOCode, lA.AMAMAGebuehrenRegelung));
+            Assert.Equal((false, "Main Street 1", "US", "10001", "New York"), (lA.AMAMAAdresseVonMitarbeiter, lA.AMAMABeguenstigteStrasse, lA.AMAMABeguenstigteLandCD, lA.AMAMABeguenstigtePlz, lA.AMAMABeguenstigteOrt));
+            Assert.Equal((true, "Erhalten", "Konto USA"), (lA.AMAMAQuittungszeile, lA.AMAMAQuittungszeileText, lA.AMAMAHinweisLohnabrechung));
         }
 
         // J15: a wage type created with a language text, copied as the detail dialog copies
