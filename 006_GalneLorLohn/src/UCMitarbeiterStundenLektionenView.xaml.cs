@@ -27,7 +27,7 @@ namespace GalneLor.Lohn
             {
                 ((IAOCleanup)DataContext).AOCleanup();
                 WeakReferenceMessenger.Default.UnregisterAll(this);
-                // Clearing DataContext drops the grid's binding to StundenLektionenListe, so the
+                // Clearing DataContext drops the grid's binding to ListStundenLektionen, so the
                 // view no longer holds the view model.
                 DataContext = null;
             }

@@ -629,6 +629,15 @@ namespace GalneLor.Lohn
             }
 
         /// <summary>
+        /// Opens the button's menu of the employees whose wage types can be copied.
+        /// </summary>
+        private void buttonMitarbeiterLAKopieren_Click(object sender, RoutedEventArgs e)
+            {
+            buttonMitarbeiterLAKopieren.ContextMenu.PlacementTarget = buttonMitarbeiterLAKopieren;
+            buttonMitarbeiterLAKopieren.ContextMenu.IsOpen = true;
+            }
+
+        /// <summary>
         /// The first time, the search panel does not exist yet and is only shown. Focus is put into
         /// the search field on later expansions, once the control exists.
         /// </summary>

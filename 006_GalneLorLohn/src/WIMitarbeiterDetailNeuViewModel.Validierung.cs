@@ -26,11 +26,22 @@ namespace GalneLor.Lohn
                 if (Geburtsdatum.Value.Date > DateTime.Today)
                     return AOResource.VAL_Geburtsdatum_Groesser_Tagesdatum;
             }
+            if (name == GeschlechtSelectedItemPropertyName && GeschlechtSelectedItem == null)
+                return AOResource.VAL_Geschlecht_Muss;
+            // The save takes the workplace and its detail from the chosen entry.
+            if (name == ArbeitsstaetteDetailKeyComboboxPropertyName && (string.IsNullOrEmpty(ArbeitsstaetteDetailKeyCombobox) || SelectedArbeitsstaetteDetail == null))
+                return AOResource.VAL_Arbeitsort_Muss;
             if (name == SozialversicherungsNrPropertyName && !SozialUndAHVNrUnbekannt && string.IsNullOrWhiteSpace(SozialversicherungsNr))
                 return AOResource.VAL_SozialversicherungsNummer_Muss;
-            if (name == PlzPropertyName && string.IsNullOrWhiteSpace(Plz))
+            if (name == LandCDPropertyName && string.IsNullOrEmpty(LandCD))
+                return AOResource.VAL_Land_Muss;
+            // A Swiss address takes postcode and town from the postcode entry (the country's
+            // setter empties the free fields); any other address needs the free fields.
+            if (name == OrdnungsNrPlzPropertyName && LandCD == "CH" && (OrdnungsNrPlz ?? 0) <= 0)
+                return AOResource.VAL_Plz_und_Ort_Muss;
+            if (name == PlzPropertyName && LandCD != "CH" && string.IsNullOrWhiteSpace(Plz))
                 return AOResource.VAL_Plz_Muss;
-            if (name == OrtPropertyName && string.IsNullOrWhiteSpace(Ort))
+            if (name == OrtPropertyName && LandCD != "CH" && string.IsNullOrWhiteSpace(Ort))
                 return AOResource.VAL_Ort_Muss;
             if (name == EMailGeschaeftPropertyName && !string.IsNullOrWhiteSpace(EMailGeschaeft) && !AOUValidate.IsEmailFormat(EMailGeschaeft))
                 return AOResource.VAL_EMail_FormatUngueltig;
