@@ -445,15 +445,8 @@ namespace GalneLor.Utilities
                     result.URLDistributor = konfiguration.AMATKEndpointUrl;
                 }
 
-                if (File.Exists(result.ClientCertificationFile))
-                {
-                    result.ClientCertification = ELMZertifikatInstallieren(X509CertificateLoader.LoadPkcs12FromFile(result.ClientCertificationFile, result.ClientCertificationPW, X509KeyStorageFlags.Exportable));
-                }
-
-                if (File.Exists(result.ServiceCertificationFile))
-                {
-                    result.ServiceCertification = ELMZertifikatInstallieren(X509CertificateLoader.LoadCertificateFromFile(result.ServiceCertificationFile));
-                }
+                result.ClientCertification = ELMZertifikat(result.ClientCertificationFile, result.ClientCertificationPW ?? string.Empty);
+                result.ServiceCertification = ELMZertifikat(result.ServiceCertificationFile, null);
 
                 return result;
             }
@@ -465,23 +458,34 @@ namespace GalneLor.Utilities
         }
 
         /// <summary>
-        /// Installs an ELM certificate in the certificate store the application settings name
-        /// (AAPAKELMInstallZertifikate: 1 current user, 2 local machine; else none) when it is not there
-        /// yet. The certificate is used as loaded; a store that can't be written is logged.
+        /// An ELM certificate file (with its password: the client's key pair; without: the service's public
+        /// certificate), null when it is not there. It is installed in the certificate store the application
+        /// settings name (AAPAKELMInstallZertifikate: 1 current user, 2 local machine; else none) when it is not
+        /// there yet; a store that can't be written is logged.
         /// </summary>
-        private static X509Certificate2 ELMZertifikatInstallieren(X509Certificate2 pZertifikat)
+        private static X509Certificate2 ELMZertifikat(string pDatei, string pKennwort)
         {
+            if (!File.Exists(pDatei))
+            {
+                return null;
+            }
+
             int ort = AALGlobal.GLAppKonfigurationDB?.AAPAKELMInstallZertifikate ?? 0;
+            X509KeyStorageFlags schluessel = X509KeyStorageFlags.Exportable
+                | (ort == 1 ? X509KeyStorageFlags.PersistKeySet : ort == 2 ? X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.MachineKeySet : 0);
+            X509Certificate2 zertifikat = pKennwort != null
+                ? X509CertificateLoader.LoadPkcs12FromFile(pDatei, pKennwort, schluessel)
+                : X509CertificateLoader.LoadCertificateFromFile(pDatei);
             if (ort == 1 || ort == 2)
             {
                 try
                 {
                     using X509Store store = new X509Store(StoreName.My, ort == 1 ? StoreLocation.CurrentUser : StoreLocation.LocalMachine);
                     store.Open(OpenFlags.ReadWrite);
-                    if (store.Certificates.Find(X509FindType.FindByThumbprint, pZertifikat.Thumbprint, false).Count == 0)
+                    if (store.Certificates.Find(X509FindType.FindByThumbprint, zertifikat.Thumbprint, false).Count == 0)
                     {
-                        store.Add(pZertifikat);
-                        AALGlobalLog.Write(TraceLevel.Info, AOResource.MSG_Box_Brirelio_Zertifikate_Erfolgreich_Installiert_Text + ": " + pZertifikat.Subject);
+                        store.Add(zertifikat);
+                        AALGlobalLog.Write(TraceLevel.Info, AOResource.MSG_Box_Brirelio_Zertifikate_Erfolgreich_Installiert_Text + ": " + zertifikat.Subject);
                     }
                 }
                 catch (Exception ex)
@@ -490,7 +494,7 @@ namespace GalneLor.Utilities
                 }
             }
 
-            return pZertifikat;
+            return zertifikat;
         }
 
         /// <summary>

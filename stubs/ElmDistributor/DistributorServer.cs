@@ -109,6 +109,9 @@ namespace ElmDistributor
                     if (context.Request.HttpMethod == "GET")
                     {
                         context.Response.StatusCode = Release(context.Request.Url);
+                        byte[] page = Encoding.UTF8.GetBytes(context.Response.StatusCode == 200 ? "Released." : "Not released: unknown job or wrong key.");
+                        context.Response.ContentType = "text/plain; charset=utf-8";
+                        await context.Response.OutputStream.WriteAsync(page);
                         context.Response.Close();
                         continue;
                     }
