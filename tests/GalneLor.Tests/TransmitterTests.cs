@@ -79,15 +79,16 @@ public sealed class TransmitterTests : IDisposable
 
     private const string Sd13 = "http://www.brirelio.ch/schema/sd/20130514/SalaryDeclaration";
 
-    /// <summary>A declaration of Muster AG with one person, to the AHV office AGO_K1 (released by the user) and
-    /// the accident insurer AGO_K2 (processed by the distributor alone).</summary>
+    /// <summary>A declaration of Muster AG with one person living in Zurich, to the AHV office AGO_K1 (released by
+    /// the user), the accident insurer AGO_K2 and the tax offices (processed by the distributor alone).</summary>
     private static XmlDocument Declaration13(bool withStaff = true) => Xml(
         $"<DeclareSalary xmlns='{Sdst13}'><RequestContext xmlns='{Sdc13}'><CompanyName><HR-RC-Name xmlns='{Sd13}'>Muster AG</HR-RC-Name></CompanyName>"
         + $"<TransmissionDate>{DateTime.Now:yyyy-MM-ddTHH:mm:ss}</TransmissionDate><RequestID>R1</RequestID><LanguageCode>de</LanguageCode></RequestContext>"
         + $"<Job xmlns='{Sdc13}'><Addressees><AHV-AVS institutionIDRef='AGO_K1'><ProcessByDistributor>false</ProcessByDistributor></AHV-AVS>"
-        + "<UVG-LAA institutionIDRef='AGO_K2'><ProcessByDistributor>true</ProcessByDistributor></UVG-LAA></Addressees></Job>"
+        + "<UVG-LAA institutionIDRef='AGO_K2'><ProcessByDistributor>true</ProcessByDistributor></UVG-LAA><Tax><ProcessByDistributor>true</ProcessByDistributor></Tax></Addressees></Job>"
         + $"<SalaryDeclaration xmlns='{Sdc13}'><Company xmlns='{Sd13}'>"
-        + (withStaff ? "<Staff><Person><Particulars><Lastname>Muster</Lastname><Firstname>Anna</Firstname></Particulars></Person></Staff>" : "")
+        + (withStaff ? "<Staff><Person><Particulars><Lastname>Muster</Lastname><Firstname>Anna</Firstname><ResidenceCanton>ZH</ResidenceCanton></Particulars>"
+            + "<TaxSalaries><TaxSalary /></TaxSalaries></Person></Staff>" : "")
         + "</Company></SalaryDeclaration></DeclareSalary>");
 
     private static GalneLor.Lohn.Version_4.DomainIdentificationType Domain13(GalneLor.Lohn.Version_4.RequestIdentificationBaseType identification, GalneLor.Lohn.Version_4.CredentialsType credentials)
@@ -118,8 +119,9 @@ public sealed class TransmitterTests : IDisposable
         Assert.False(string.IsNullOrEmpty(declared.JobKey));
         Assert.Equal("TEST-MONITOR", server.Received[0].SelectSingleNode("//*[local-name()='MonitoringID']").InnerText);
 
-        // The job moves on: its two addressees in progress, then finished, the AHV office with the completion the
-        // user has to release, the accident insurer with its result only.
+        // The job moves on: its addressees in progress, then finished, the AHV office with the completion the user
+        // has to release, the accident insurer with its result only, the tax office of the person's canton with
+        // its count of salary certificates.
         declaration.RequestContext.RequestID = Guid.NewGuid().ToString();
         R13.GetStatusFromDeclareSalaryRequest statusRequest = new R13.GetStatusFromDeclareSalaryRequest(declaration.RequestContext, declared.JobKey);
         R13.GetStatusFromDeclareSalaryResponse inProgress = Transmitter13().GetStatusFromDeclareSalary(statusRequest, settings);
@@ -136,6 +138,9 @@ public sealed class TransmitterTests : IDisposable
         GalneLor.Lohn.Version_4.SuccessResponseType uvgState = (GalneLor.Lohn.Version_4.SuccessResponseType)Assert.Single(state.UVGLAA).Item;
         Assert.Null(uvgState.CompletionAndResult);
         Assert.Equal(completion.Credentials.Key, uvgState.Result.Credentials.Key);
+        GalneLor.Lohn.Version_4.TaxWorkingStateType taxState = Assert.Single(state.Tax);
+        Assert.Equal(R13.CantonAndEXType.ZH, taxState.canton);
+        Assert.Equal(1u, ((GalneLor.Lohn.Version_4.TaxStateSuccessType)taxState.Item).ProcessFinished.NumberOfTaxSalaryTags);
 
         // The result of each domain: AHV needs the release first, UVG is there, KTG was not declared.
         GalneLor.Lohn.Version_4.AHVAVSSalaryResultType Ahv() => (GalneLor.Lohn.Version_4.AHVAVSSalaryResultType)Transmitter13().GetResultFromDeclareSalary(new R13.GetResultFromDeclareSalaryRequest(
