@@ -10,6 +10,7 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows;
@@ -17,9 +18,11 @@ using System.Windows;
 namespace GalneLor.Lohn;
 
 /// <summary>
-/// Editor of one place of work of the company (internal name, BUR number, address, canton, working
-/// time). StartArbeitsstaette null means a new one. Saving tells the company data screen through
-/// SetOrAddInListUCArbeitsstaetteDetailViewModelMessage and closes the dialog.
+/// Editor of one place of work of the company (internal name, BUR number, address, canton) with its
+/// working times (AMAMOLOMandantArbeitsstaetteDetail rows, edited in WIArbeitsstaetteDetailDetailView;
+/// the employee dialog offers each row). StartArbeitsstaette null means a new one. Saving tells the
+/// company data screen through SetOrAddInListUCArbeitsstaetteDetailViewModelMessage and closes the
+/// dialog.
 /// </summary>
 public class UCArbeitsstaetteDetailViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
 {
@@ -28,6 +31,10 @@ public class UCArbeitsstaetteDetailViewModel : ObservableRecipient, IAOCleanup, 
         LoadedCommand = new RelayCommand(OnLoaded);
         SpeichernCommand = new RelayCommand(SpeichernExecute, SpeichernCanExecute);
         AbbruchCommand = new RelayCommand(AbbruchExecute);
+        DetailNeuCommand = new RelayCommand(() => ArbeitsstaetteDetailDetail(null), () => !NurAnzeigen);
+        DetailAendernCommand = new RelayCommand(() => { if (AktuellesArbeitsstaetteDetail != null) ArbeitsstaetteDetailDetail(AktuellesArbeitsstaetteDetail); });
+        DetailLoeschenCommand = new RelayCommand(DetailLoeschenExecute, () => !NurAnzeigen);
+        WeakReferenceMessenger.Default.Register<SetOrAddInListUCArbeitsstaetteDetailDetailViewModelMessage>(this, (r, m) => ArbeitsstaetteDetailInListe(m.ArbeitsstaetteDetail, m.ListAction));
     }
 
     private bool MNeuModus = true;
@@ -35,6 +42,15 @@ public class UCArbeitsstaetteDetailViewModel : ObservableRecipient, IAOCleanup, 
     public RelayCommand LoadedCommand { get; }
     public RelayCommand SpeichernCommand { get; }
     public RelayCommand AbbruchCommand { get; }
+    public RelayCommand DetailNeuCommand { get; }
+    public RelayCommand DetailAendernCommand { get; }
+    public RelayCommand DetailLoeschenCommand { get; }
+
+    /// <summary>The working times of this place of work.</summary>
+    public ObservableCollection<AMAMOLOMandantArbeitsstaetteDetail> ListArbeitsstaetteDetail { get; } = new();
+
+    private AMAMOLOMandantArbeitsstaetteDetail _aktuellesArbeitsstaetteDetail;
+    public AMAMOLOMandantArbeitsstaetteDetail AktuellesArbeitsstaetteDetail { get => _aktuellesArbeitsstaetteDetail; set => SetProperty(ref _aktuellesArbeitsstaetteDetail, value); }
 
     public Window StartOwnerWindow { get; set; }
 
@@ -58,9 +74,14 @@ public class UCArbeitsstaetteDetailViewModel : ObservableRecipient, IAOCleanup, 
             LandCD = a.AMAASLandCD;
             GemeindeNr = a.AMAASGemeindeNr;
             KantonCD = a.AMAASKantonCD;
-            ArbeitsZeitProWoche = a.AMAASArbeitsZeitProWoche;
-            LektionenProWoche = a.AMAASLektionenProWoche;
             FerientagProJahr = a.AMAASFerientagProJahr;
+            ListArbeitsstaetteDetail.Clear();
+            if (a.AMAASArbeitsstaetteID > 0)
+            {
+                using AOMandantLohnContextCore context = new(AALGlobal.GLDatenbankMandantConnectionString);
+                foreach (AMAMOLOMandantArbeitsstaetteDetail d in AMADBLOMandantArbeitsstaetteDetail.SelectAll(context).Where(w => w.AMAASArbeitsstaetteID == a.AMAASArbeitsstaetteID))
+                    ListArbeitsstaetteDetail.Add(d);
+            }
             MDataChanged = false;
         }
     }
@@ -115,12 +136,6 @@ public class UCArbeitsstaetteDetailViewModel : ObservableRecipient, IAOCleanup, 
     private string _kantonCD;
     public string KantonCD { get => _kantonCD; set { if (SetProperty(ref _kantonCD, value)) MDataChanged = true; } }
 
-    private decimal? _arbeitsZeitProWoche;
-    public decimal? ArbeitsZeitProWoche { get => _arbeitsZeitProWoche; set { if (SetProperty(ref _arbeitsZeitProWoche, value)) MDataChanged = true; } }
-
-    private int? _lektionenProWoche;
-    public int? LektionenProWoche { get => _lektionenProWoche; set { if (SetProperty(ref _lektionenProWoche, value)) MDataChanged = true; } }
-
     private int? _ferientagProJahr;
     public int? FerientagProJahr { get => _ferientagProJahr; set { if (SetProperty(ref _ferientagProJahr, value)) MDataChanged = true; } }
 
@@ -154,14 +169,24 @@ public class UCArbeitsstaetteDetailViewModel : ObservableRecipient, IAOCleanup, 
             a.AMAASLandCD = LandCD;
             a.AMAASGemeindeNr = GemeindeNr;
             a.AMAASKantonCD = KantonCD;
-            a.AMAASArbeitsZeitProWoche = ArbeitsZeitProWoche;
-            a.AMAASLektionenProWoche = LektionenProWoche;
             a.AMAASFerientagProJahr = FerientagProJahr;
+            a.AMAASMehrereArbeitszeiten = ListArbeitsstaetteDetail.Count > 1;
+            // The working times are written as rows of their own, not through the place of work.
+            a.AMAMOListMandantArbeitsstaetteDetail = null;
             using (AOMandantLohnContextCore context = new(AALGlobal.GLDatenbankMandantConnectionString))
             {
                 AMADBLOMandantArbeitsstaette.InsertOderUpdate(context, a, MNeuModus);
                 context.SaveChanges();
+                // Rows entered before the place of work had its number are written now; each
+                // insert numbers its row from the stored ones.
+                foreach (AMAMOLOMandantArbeitsstaetteDetail d in ListArbeitsstaetteDetail.Where(w => w.AMAADDetailID == 0))
+                {
+                    d.AMAASArbeitsstaetteID = a.AMAASArbeitsstaetteID;
+                    AMADBLOMandantArbeitsstaetteDetail.Insert(context, d);
+                    context.SaveChanges();
+                }
             }
+            a.AMAMOListMandantArbeitsstaetteDetail = ListArbeitsstaetteDetail.ToList();
             MDataChanged = false;
             WeakReferenceMessenger.Default.Send(new SetOrAddInListUCArbeitsstaetteDetailViewModelMessage(a,
                 MNeuModus ? MessageEnumListAction.Add : MessageEnumListAction.Update, true));
@@ -174,6 +199,61 @@ public class UCArbeitsstaetteDetailViewModel : ObservableRecipient, IAOCleanup, 
         finally
         {
             AALGlobal.SetMouseCursorToNull();
+        }
+    }
+
+    /// <summary>
+    /// Opens the editor of one working time (null: a new one) as a modal dialog; it writes the row
+    /// of a stored place of work itself and hands the row back through
+    /// SetOrAddInListUCArbeitsstaetteDetailDetailViewModelMessage.
+    /// </summary>
+    private void ArbeitsstaetteDetailDetail(AMAMOLOMandantArbeitsstaetteDetail pDetail)
+    {
+        WIArbeitsstaetteDetailDetailView lView = new WIArbeitsstaetteDetailDetailView { Owner = StartOwnerWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+        lView.DataContext = new UCArbeitsstaetteDetailDetailViewModel { StartArbeitsstaetteID = MNeuModus ? 0 : StartArbeitsstaette.AMAASArbeitsstaetteID, StartArbeitsstaetteDetail = pDetail?.Clone<AMAMOLOMandantArbeitsstaetteDetail>() };
+        lView.ShowDialog();
+        lView.AOCleanup();
+    }
+
+    /// <summary>
+    /// A saved working time: Add appends it, Update replaces the current row.
+    /// </summary>
+    public void ArbeitsstaetteDetailInListe(AMAMOLOMandantArbeitsstaetteDetail pDetail, MessageEnumListAction pListAction)
+    {
+        int lIndex = ListArbeitsstaetteDetail.IndexOf(AktuellesArbeitsstaetteDetail);
+        if (pListAction == MessageEnumListAction.Update && lIndex >= 0)
+            ListArbeitsstaetteDetail[lIndex] = pDetail;
+        else if (pListAction == MessageEnumListAction.Add)
+            ListArbeitsstaetteDetail.Add(pDetail);
+        AktuellesArbeitsstaetteDetail = pDetail;
+        MDataChanged = true;
+    }
+
+    /// <summary>
+    /// Deletes the current working time after asking; one that employees or payroll data use
+    /// stays, and the reason is shown.
+    /// </summary>
+    private void DetailLoeschenExecute()
+    {
+        if (AktuellesArbeitsstaetteDetail == null || DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(StartOwnerWindow, AOResource.MSG_Box_Arbeitsstaette_Loeschen_Text,
+                AOResource.MSG_Box_Arbeitsstaette_Loeschen_Titel, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) != MessageBoxResult.Yes)
+            return;
+        string lMeldung = string.Empty;
+        if (AktuellesArbeitsstaetteDetail.AMAADDetailID > 0)
+        {
+            using AOMandantLohnContextCore context = new(AALGlobal.GLDatenbankMandantConnectionString);
+            lMeldung = AMADBLOMandantArbeitsstaetteDetail.Loeschen(context, AktuellesArbeitsstaetteDetail);
+            if (string.IsNullOrEmpty(lMeldung))
+                context.SaveChanges();
+        }
+        if (string.IsNullOrEmpty(lMeldung))
+        {
+            ListArbeitsstaetteDetail.Remove(AktuellesArbeitsstaetteDetail);
+            MDataChanged = true;
+        }
+        else
+        {
+            DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(StartOwnerWindow, lMeldung, AOResource.TXT_Hinweis, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
     }
 

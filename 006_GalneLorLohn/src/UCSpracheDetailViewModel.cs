@@ -153,7 +153,7 @@ public class UCSpracheDetailViewModel : ObservableRecipient, IAOCleanup, IDataEr
                 {
                     using AOMandantLohnContextCore context = new(AALGlobal.GLDatenbankMandantConnectionString);
                     if (AMADBLOSprache.SelectOne(context, new AMAMOLOSprache { AMASPCode = Code }) != null)
-                        return AOResource.VAL_Sprachcode_BereitsVorhanden;
+                        return string.Format(AOResource.VAL_Sprachcode_BereitsVorhanden, Code);
                 }
             }
             if (name == nameof(Bezeichnung) && string.IsNullOrWhiteSpace(Bezeichnung))

@@ -1,6 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using GalneLor.Report;
 using GalneLor.Resources.Resources;
 using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
@@ -22,7 +23,8 @@ namespace GalneLor.Lohn;
 /// (application DB, AAPMOMandant), and from the client DB its payroll settings (AMAMOLOMandantLohn:
 /// deputy, contact person, salary certificate, statistics, settings), its places of work and, in
 /// the Zahlstellen tab, its finance institutions (UCFinanzInstitutView). Saving writes both rows
-/// and tells the other screens through OnChangedLOUnternehmenEinstellungenMessage.
+/// and tells the other screens through OnChangedLOUnternehmenEinstellungenMessage and the module
+/// through OnChangedLOUnternehmenEinstellungen (AALGlobal.GLMandantLohn holds the saved settings).
 /// </summary>
 public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
 {
@@ -39,6 +41,15 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
         ArbeitsstaetteAendernCommand = new RelayCommand(() => { if (AktuelleArbeitsstaette != null) ArbeitsstaetteDetail(AktuelleArbeitsstaette); });
         ArbeitsstaetteLoeschenCommand = new RelayCommand(ArbeitsstaetteLoeschenExecute, () => !NurAnzeigen);
         WeakReferenceMessenger.Default.Register<SetOrAddInListUCArbeitsstaetteDetailViewModelMessage>(this, (r, m) => ArbeitsstaetteInListe(m.Arbeitsstaette, m.ListAction));
+        KontenplanBearbeitenCommand = new RelayCommand(AOLOTools.KontenplanDritteVerwalten, () => FibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte);
+        UnternehmensdatenCommand = new RelayCommand(UnternehmensdatenExecute);
+        // The module content view asks before it closes this window: the answer is whether
+        // unsaved changes exist, and then the user is asked.
+        WeakReferenceMessenger.Default.Register<AONotificationMessageAction>(this, (r, m) =>
+        {
+            if (m.Notification == "UCUnternehmensdatenViewModelCanClose")
+                m.CallBack(MDataChanged);
+        });
     }
 
     private bool MNeuModusLohn;
@@ -50,6 +61,30 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
     public RelayCommand ArbeitsstaetteNeuCommand { get; }
     public RelayCommand ArbeitsstaetteAendernCommand { get; }
     public RelayCommand ArbeitsstaetteLoeschenCommand { get; }
+    public RelayCommand KontenplanBearbeitenCommand { get; }
+    public RelayCommand UnternehmensdatenCommand { get; }
+
+    // Choices of the settings and the address and canton lookups (system DB).
+    public List<AOLOUnternemenDarstellungNachnameVorname> ListDarstellungNameVorname { get; } = AOLOUnternemenDarstellungNachnameVorname.GetListUnterhmenDarstellungVornameNachname();
+    public List<AOLOUnternemenStandardSoertierung> ListStandardSortierung { get; } = AOLOUnternemenStandardSoertierung.GetListUnterhmenStandardSortierung();
+    public List<AOLOUnternemenRundung> ListRundung { get; } = AOLOUnternemenRundung.GetListUnterhmenRundung();
+    public List<AOLOUnternemenFibuVerknuepfung> ListFibuVerknuepfung { get; } = AOLOUnternemenFibuVerknuepfung.GetListUnternehmenFibuVerknuepfung();
+    public List<AOLOBuchungsbelegBeitragssteuerung> ListBeitragssteuerung { get; } = AOLOBuchungsbelegBeitragssteuerung.GetListBuchungsbelegBeitragssteuerung();
+    public List<AOLOUnternehmenZahlungsauftragSort> ListZahlungsauftragSort { get; } = AOLOUnternehmenZahlungsauftragSort.GetListZahlungsauftragSort();
+    public List<AOLOUnternehmenTextZuLohnabrechungsZeile> ListTextZuLohnabrechungsZeile { get; } = AOLOUnternehmenTextZuLohnabrechungsZeile.GetListTextLohnabrechungsZeile();
+    public List<AOLOSteuerverwaltungGenehmigung> ListSteuerverwaltungGenehmigung { get; } = AOLOSteuerverwaltungGenehmigung.GetListSteuerverwaltungGenehmigung();
+
+    private ObservableCollection<ASYMOStaaten> _listAdressStaaten = new();
+    public ObservableCollection<ASYMOStaaten> ListAdressStaaten { get => _listAdressStaaten; set => SetProperty(ref _listAdressStaaten, value); }
+
+    private ObservableCollection<ASYMOPlz> _listPlz = new();
+    public ObservableCollection<ASYMOPlz> ListPlz { get => _listPlz; set => SetProperty(ref _listPlz, value); }
+
+    private ObservableCollection<ASYMOKantone> _listKantone = new();
+    public ObservableCollection<ASYMOKantone> ListKantone { get => _listKantone; set => SetProperty(ref _listKantone, value); }
+
+    private ObservableCollection<AALStrukFibuKonto> _listFibuKonten = new();
+    public ObservableCollection<AALStrukFibuKonto> ListFibuKonten { get => _listFibuKonten; set => SetProperty(ref _listFibuKonten, value); }
 
     public AAPMOMandant Mandant { get; private set; }
     public AMAMOLOMandantLohn MandantLohn { get; private set; }
@@ -141,7 +176,7 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
     public int? BuchungsbelegBeitragssteuerung { get => _buchungsbelegBeitragssteuerung; set { if (SetProperty(ref _buchungsbelegBeitragssteuerung, value)) MDataChanged = true; } }
 
     private int _fibuVerknuepfung;
-    public int FibuVerknuepfung { get => _fibuVerknuepfung; set { if (SetProperty(ref _fibuVerknuepfung, value)) MDataChanged = true; } }
+    public int FibuVerknuepfung { get => _fibuVerknuepfung; set { if (SetProperty(ref _fibuVerknuepfung, value)) { MDataChanged = true; KontenplanBearbeitenCommand.NotifyCanExecuteChanged(); } } }
 
     private string _fibuKonto;
     public string FibuKonto { get => _fibuKonto; set { if (SetProperty(ref _fibuKonto, value)) MDataChanged = true; } }
@@ -296,6 +331,12 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
             using AOApplikationContextCore lAppContext = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
             Mandant = AAPDBMandant.SelectOne(lAppContext, new AAPMOMandant { AAPMAMandantID = AALGlobal.GLAktuelleMandantenID });
         }
+        using (AOSystemContextCore lSystem = new AOSystemContextCore(AALGlobal.GLDatenbankSystemConnectionString))
+        {
+            ListAdressStaaten = ASYDBStaaten.SelectAllFromListOrDB(lSystem, AALGlobal.GLBenutzerKonfigurationen.Sprache, false);
+            ListPlz = ASYDBPlz.SelectAllFromListOrDB(lSystem);
+            ListKantone = ASYDBKantone.SelectAllFromListOrDB(lSystem, AALGlobal.GLBenutzerKonfigurationen.Sprache, false);
+        }
         if (Mandant != null)
         {
             Firmenname = Mandant.AAPMAFirmenname;
@@ -313,7 +354,10 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
             UIDBFSUnbekannt = Mandant.AAPMAUIDBFSUnbekannt;
         }
         using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+        {
             MandantLohn = AMADBLOMandantLohn.SelectOne(lContext, new AMAMOLOMandantLohn { AMAMLMandantLohnID = MANDANTLOHN_ID });
+            ListFibuKonten = new ObservableCollection<AALStrukFibuKonto>(AOUTools.GetListFibuKonten(lContext, MandantLohn?.AMAMLFibuVerknuepfung ?? 0, new DateTime(AALGlobal.GLLOKalenderJahr, 1, 1)));
+        }
         MNeuModusLohn = MandantLohn == null;
         MandantLohn ??= new AMAMOLOMandantLohn { AMAMLMandantLohnID = MANDANTLOHN_ID };
         QSTAktiv = MandantLohn.AMAMLQSTAktiv;
@@ -451,6 +495,13 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
             Mandant.AAPMAPlz = Plz;
             Mandant.AAPMAOrt = Ort;
             Mandant.AAPMAOrdnungsNrPlz = OrdnungsNrPlz;
+            // A postcode chosen from the list gives Plz and Ort.
+            ASYMOPlz lPlz = ListPlz.FirstOrDefault(f => f.ASYPZONrp == OrdnungsNrPlz);
+            if (lPlz != null)
+            {
+                Mandant.AAPMAPlz = lPlz.ASYPZPlz.ToString();
+                Mandant.AAPMAOrt = lPlz.ASYPZOrt27;
+            }
             Mandant.AAPMALandCD = LandCD;
             Mandant.AAPMAUIDBFS = UIDBFS;
             Mandant.AAPMAUIDBFSUnbekannt = UIDBFSUnbekannt;
@@ -461,6 +512,7 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
             SpeichernLohn();
             MDataChanged = false;
             WeakReferenceMessenger.Default.Send(new OnChangedLOUnternehmenEinstellungenMessage());
+            WeakReferenceMessenger.Default.Send(new OnChangedLOUnternehmenEinstellungen());
         }
         catch (Exception ex)
         {
@@ -498,6 +550,12 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
         MandantLohn.AMAMLStvPlz = StvPlz;
         MandantLohn.AMAMLStvOrt = StvOrt;
         MandantLohn.AMAMLStvOrdnungsNrPlz = StvOrdnungsNrPlz;
+        ASYMOPlz lStvPlz = ListPlz.FirstOrDefault(f => f.ASYPZONrp == StvOrdnungsNrPlz);
+        if (lStvPlz != null)
+        {
+            MandantLohn.AMAMLStvPlz = lStvPlz.ASYPZPlz.ToString();
+            MandantLohn.AMAMLStvOrt = lStvPlz.ASYPZOrt27;
+        }
         MandantLohn.AMAMLStvLandCD = StvLandCD;
         MandantLohn.AMAMLStvUIDEHRAPraefix = StvUIDEHRAPraefix;
         MandantLohn.AMAMLStvUIDEHRA = StvUIDEHRA;
@@ -527,6 +585,34 @@ public class UCUnternehmensdatenViewModel : ObservableRecipient, IAOCleanup, IDa
         AMADBLOMandantLohn.InsertOderUpdate(lContext, MandantLohn, MNeuModusLohn);
         lContext.SaveChanges();
         MNeuModusLohn = false;
+        // The module reads the settings from here (e.g. the Fibu link that shows the third-party
+        // chart of accounts).
+        AALGlobal.GLMandantLohn = MandantLohn;
+    }
+
+    /// <summary>
+    /// Prints the company data (report 6150) in the layout the user picks.
+    /// </summary>
+    private void UnternehmensdatenExecute()
+    {
+        try
+        {
+            AALGlobal.SetMouseCursorToWait();
+            DevExpress.XtraReports.UI.XtraReport lReport = AORETool.ShowAuswahlReport(60, (int)AMAMOLOReport.AMAMOEnumReportTyp.LOUnternehmensDaten);
+            if (lReport != null)
+            {
+                lReport.DataSource = GalneLor.Report.Lohn.Auswertungen.Unternehmen.Unternehmensdaten.GetDatenUnternehmensdaten(AALGlobal.GLLOKalenderJahr, new AAPMOMandant { AAPMAMandantID = AALGlobal.GLAktuelleMandantenID });
+                AORETool.ShowRibbonPrintPreview(lReport);
+            }
+        }
+        catch (Exception ex)
+        {
+            AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+        }
+        finally
+        {
+            AALGlobal.SetMouseCursorToNull();
+        }
     }
 
     private void AbbruchExecute()

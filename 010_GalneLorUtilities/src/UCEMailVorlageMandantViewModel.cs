@@ -47,6 +47,8 @@ namespace GalneLor.Utilities
             // The double click reuses the change action without a CanExecute check, so it also
             // opens the detail window for view-only users.
             EMailVorlageGridMouseDoubleClickCommand = new RelayCommand(EMailVorlageAendernExecute);
+            // The "Mailvorlage" button opens the selected template like the change button.
+            EMailVorlageCommand = new RelayCommand(EMailVorlageAendernExecute, EMailVorlageAendernCanExecute);
             // The default buttons are shown or hidden through VisibilityButtonVorlageAktiv and
             // VisibilityButtonVorlageInaktiv instead of their CanExecute, which always returns
             // true.
@@ -381,9 +383,10 @@ namespace GalneLor.Utilities
                     }
                 }
 
-                // Only these two commands depend on the selection; the others keep their state.
+                // Only these commands depend on the selection; the others keep their state.
                 EMailVorlageAendernCommand.NotifyCanExecuteChanged();
                 EMailVorlageLoeschenCommand.NotifyCanExecuteChanged();
+                EMailVorlageCommand.NotifyCanExecuteChanged();
             }
         }
 

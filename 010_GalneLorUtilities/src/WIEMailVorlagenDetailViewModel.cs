@@ -79,6 +79,7 @@ namespace GalneLor.Utilities
             {
                 AOMandantLohnContextCore.CheckDbConnectionOpen(lContext);
                 AMADBMandantEMailVorlage.InsertOderUpdate(lContext, EMailVorlage, lNeu);
+                lContext.SaveChanges();
             }
 
             EMailVorlage.DisplayTextAbsenderEmailAdresse = ListAbsender.FirstOrDefault(f => f.AbsenderEMailAdresseID == EMailVorlage.AMAMEVAbsenderID)?.EMailAdresse ?? string.Empty;

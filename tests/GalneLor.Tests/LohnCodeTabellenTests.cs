@@ -21,6 +21,7 @@ namespace GalneLor.Tests
         private readonly string mAlterAppCS = AALGlobal.GLDatenbankApplikationConnectionString;
         private readonly string mAlterSysCS = AALGlobal.GLDatenbankSystemConnectionString;
         private readonly int mAltesJahr = AALGlobal.GLLOKalenderJahr;
+        private readonly AMAMOLOMandantLohn mAlterMandantLohn = AALGlobal.GLMandantLohn;
         private readonly object mEmpfaenger = new object();
 
         public LohnCodeTabellenTests()
@@ -45,6 +46,7 @@ namespace GalneLor.Tests
             AALGlobal.GLDatenbankApplikationConnectionString = mAlterAppCS;
             AALGlobal.GLDatenbankSystemConnectionString = mAlterSysCS;
             AALGlobal.GLLOKalenderJahr = mAltesJahr;
+            AALGlobal.GLMandantLohn = mAlterMandantLohn;
             SqliteConnection.ClearAllPools();
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
@@ -98,7 +100,8 @@ namespace GalneLor.Tests
             UCSpracheDetailViewModel lSprache = new UCSpracheDetailViewModel { StartSprache = null };
             lSprache.Code = "DE";
             lSprache.Bezeichnung = "Deutsch 2";
-            Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Sprachcode_BereitsVorhanden, lSprache[nameof(lSprache.Code)]);
+            Assert.Equal(string.Format(GalneLor.Resources.Resources.AOResource.VAL_Sprachcode_BereitsVorhanden, "DE"), lSprache[nameof(lSprache.Code)]);
+            Assert.DoesNotContain("{0}", lSprache[nameof(lSprache.Code)]);
             Assert.False(lSprache.SpeichernCanExecute());
 
             SetOrAddInListUCEAbteilungDetailViewModelMessage lNachricht = null;
@@ -109,6 +112,24 @@ namespace GalneLor.Tests
             using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
             Assert.Equal("Neu", Assert.Single(AMADBLOAbteilung.SelectAll(lPruef)).AMAABBezeichnung);
             Assert.Equal("Deutsch", AMADBLOSprache.SelectOne(lPruef, new AMAMOLOSprache { AMASPCode = "DE" })?.AMASPBezeichnung);
+        }
+
+        // J16: a new mail template is written to the client DB and handed to the template list.
+        [Fact]
+        public void EMailVorlage_Gespeichert()
+        {
+            SetOrAddInListUCEMailVorlageMandantViewModelMessage lNachricht = null;
+            WeakReferenceMessenger.Default.Register<SetOrAddInListUCEMailVorlageMandantViewModelMessage>(mEmpfaenger, (r, m) => lNachricht = m);
+            WIEMailVorlagenDetailViewModel lVM = new WIEMailVorlagenDetailViewModel { StartModulID = 60 };
+            lVM.LoadedCommand.Execute(null);
+            lVM.EMailVorlage.AMAMEVBezeichnung = "Lohnabrechnung";
+            lVM.EMailVorlage.AMAMEVBetreffzeile = "Ihre Lohnabrechnung";
+            lVM.SpeichernCommand.Execute(null);
+
+            Assert.Equal(MessageEnumListAction.Add, lNachricht?.ListAction);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOMandantEMailVorlage lVorlage = Assert.Single(AMADBMandantEMailVorlage.SelectAll(lPruef, 60));
+            Assert.Equal("Ihre Lohnabrechnung", lVorlage.AMAMEVBetreffzeile);
         }
 
         // J13: the company's payroll settings are stored (a first save creates the row), and a bank
@@ -147,6 +168,66 @@ namespace GalneLor.Tests
             Assert.Equal("CH9300762011623852957", lGespeichert.AMAFIKIBAN);
             Assert.Equal(762, lGespeichert.AMAFIBCNrHauptsitz);
             Assert.Equal("Bern", Assert.Single(AMADBLOMandantArbeitsstaette.SelectAll(lPruef)).AMAASOrt);
+        }
+
+        // J13, J18: closing the company screen asks only while changes are unsaved (the module
+        // content view sends the question); saved settings reach the module, so a Fibu link to a
+        // third party offers the third-party chart of accounts.
+        [Fact]
+        public void Unternehmen_SchliessenFragtBeiAenderung_FibuVerknuepfungDritteGilt()
+        {
+            List<bool> lAntworten = new List<bool>();
+            int Fragen()
+            {
+                lAntworten.Clear();
+                WeakReferenceMessenger.Default.Send(new AONotificationMessageAction("UCUnternehmensdatenViewModelCanClose", b => lAntworten.Add(b)));
+                return lAntworten.Count(b => b);
+            }
+            UCUnternehmensdatenViewModel lVM = new UCUnternehmensdatenViewModel();
+            lVM.Lesen();
+            int lOhneAenderung = Fragen();
+            lVM.FibuVerknuepfung = (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte;
+            Assert.Equal(lOhneAenderung + 1, Fragen());
+
+            object lGemeldet = null;
+            WeakReferenceMessenger.Default.Register<OnChangedLOUnternehmenEinstellungen>(mEmpfaenger, (r, m) => lGemeldet = m);
+            lVM.SpeichernExecute();
+
+            Assert.Equal(lOhneAenderung, Fragen());
+            Assert.NotNull(lGemeldet);
+            Assert.Equal((int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte, AALGlobal.GLMandantLohn?.AMAMLFibuVerknuepfung);
+            Assert.True(lVM.KontenplanBearbeitenCommand.CanExecute(null));
+        }
+
+        // J13: working times entered for a new place of work are written with it, one added to the
+        // stored place is written by its own dialog, and the employee dialog offers both; a
+        // working time without hours or lessons is refused.
+        [Fact]
+        public void Arbeitsstaette_Arbeitszeiten_Geschrieben_UndImMitarbeiterdialogAngeboten()
+        {
+            UCArbeitsstaetteDetailViewModel lOrt = new UCArbeitsstaetteDetailViewModel { StartArbeitsstaette = null };
+            lOrt.InterneNr = "Hof";
+            lOrt.Ort = "Bern";
+            lOrt.KantonCD = "BE";
+            UCArbeitsstaetteDetailDetailViewModel lZeit = new UCArbeitsstaetteDetailDetailViewModel { StartArbeitsstaetteID = 0, StartArbeitsstaetteDetail = null };
+            Assert.False(lZeit.SpeichernCanExecute());
+            lZeit.ArbeitsZeitProWoche = 42;
+            lZeit.SpeichernExecute();
+            Assert.Single(lOrt.ListArbeitsstaetteDetail);
+            lOrt.SpeichernExecute();
+
+            AMAMOLOMandantArbeitsstaette lGespeichert;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                lGespeichert = Assert.Single(AMADBLOMandantArbeitsstaette.SelectAll(lContext));
+            UCArbeitsstaetteDetailDetailViewModel lZweite = new UCArbeitsstaetteDetailDetailViewModel { StartArbeitsstaetteID = lGespeichert.AMAASArbeitsstaetteID, StartArbeitsstaetteDetail = null };
+            lZweite.LektionenProWoche = 10;
+            lZweite.SpeichernExecute();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            List<AMAMOLOMandantArbeitsstaetteDetail> lAngebot = AMADBLOMandantArbeitsstaetteDetail.SelectAllForCombobox(lPruef).ToList();
+            Assert.Equal(2, lAngebot.Count);
+            Assert.Contains(lAngebot, d => d.AMAADDetailID == 1 && d.AMAADArbeitsZeitProWoche == 42 && d.DisplayTextCombobox.StartsWith("Hof"));
+            Assert.Contains(lAngebot, d => d.AMAADDetailID == 2 && d.AMAADLektionenProWoche == 10);
         }
 
         // J13: an IBAN with wrong check digits, or a foreign one, is refused; so is a deputy switched
