@@ -57,6 +57,7 @@ public class UCFAKAnsatzDetailViewModel : ObservableRecipient, IAOCleanup, IData
 
     public ObservableCollection<ASYMOKantone> ListKantone { get; private set; } = new();
     public ObservableCollection<AMAMOLOLohnart> ListLohnart { get; private set; } = new();
+    public List<AOLOFAKZulagenAnsatzart> ListFAKZulagenAnsatzart { get; } = AOLOFAKZulagenAnsatzart.GetListFAKZulagenAnsatzart();
 
     private bool _mDataChanged;
     public bool MDataChanged

@@ -113,6 +113,10 @@ public class UCQuellensteuerKantoneDetailViewModel : ObservableRecipient, IAOCle
     private int? _kirchensteuerLANr;
     public int? KirchensteuerLANr { get => _kirchensteuerLANr; set { if (SetProperty(ref _kirchensteuerLANr, value)) MDataChanged = true; } }
 
+    /// <summary>The church tax rate in percent that the payroll deducts.</summary>
+    private double? _kirchensteuerSatz;
+    public double? KirchensteuerSatz { get => _kirchensteuerSatz; set { if (SetProperty(ref _kirchensteuerSatz, value)) MDataChanged = true; } }
+
     private void OnLoaded()
     {
         try
@@ -162,6 +166,7 @@ public class UCQuellensteuerKantoneDetailViewModel : ObservableRecipient, IAOCle
         KorrekturLANr = pMandantQST.AMAMQKorrekturLANr;
         KirchensteuerAktiv = pMandantQST.AMAMQKirchensteuerAktiv ?? false;
         KirchensteuerLANr = pMandantQST.AMAMQKirchensteuerLANr;
+        KirchensteuerSatz = pMandantQST.AMAMIQSTKirchensteuerSatz;
         OnPropertyChanged(nameof(KantonAenderbar));
         MDataChanged = false;
     }
@@ -193,6 +198,7 @@ public class UCQuellensteuerKantoneDetailViewModel : ObservableRecipient, IAOCle
             lQST.AMAMQKorrekturLANr = KorrekturLANr;
             lQST.AMAMQKirchensteuerAktiv = KirchensteuerAktiv;
             lQST.AMAMQKirchensteuerLANr = KirchensteuerLANr;
+            lQST.AMAMIQSTKirchensteuerSatz = KirchensteuerSatz;
 
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
             {

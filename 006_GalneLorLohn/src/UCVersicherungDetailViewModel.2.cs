@@ -737,8 +737,8 @@ namespace GalneLor.Lohn
         }
 
         /// <summary>
-        /// This property does not set MDataChanged. Only OrdnungsNrPlzSelectedItem marks a postcode
-        /// change.
+        /// This property does not set MDataChanged itself. OrdnungsNrPlzSelectedItem, which follows
+        /// the number chosen in the postcode lookup, marks a postcode change.
         /// </summary>
         public int? OrdnungsNrPlz
         {
@@ -753,6 +753,7 @@ namespace GalneLor.Lohn
 
                 _ordnungsNrPlz = value;
                 OnPropertyChanged(OrdnungsNrPlzPropertyName);
+                OrdnungsNrPlzSelectedItem = ListPlz?.FirstOrDefault(f => f.ASYPZONrp == value);
             }
         }
 
@@ -829,7 +830,7 @@ namespace GalneLor.Lohn
 
         /// <summary>
         /// LandCD and TextLand do not mark the record as changed. The country is tracked through
-        /// SelectedAdressStaat.
+        /// SelectedAdressStaat, which follows the code chosen in the country lookup.
         /// </summary>
         public string LandCD
         {
@@ -844,6 +845,7 @@ namespace GalneLor.Lohn
 
                 _landCD = value;
                 OnPropertyChanged(LandCDPropertyName);
+                SelectedAdressStaat = ListAdressStaaten.FirstOrDefault(f => f.ASYSTStaatCode == value);
             }
         }
 

@@ -799,7 +799,7 @@ namespace GalneLor.Lohn
             BVGDetailExportCommand = new RelayCommand(BVGDetailExportExecute, BVGDetailExportCanExecute);
             BVGGridMouseDoubleClickCommand = new RelayCommand(BVGAendernExecute);
 
-            // The postcode list is read from the system database inside the constructor, so
+            // The postcode and country lists are read from the system database inside the constructor, so
             // creating this view model costs a database round trip. It also needs
             // AALGlobal.GLDatenbankSystemConnectionString to be set beforehand. The context is
             // disposed right after the read, so the ASYMOPlz entries in ListPlz are detached and
@@ -810,6 +810,7 @@ namespace GalneLor.Lohn
                 // does not depend on the context opening it lazily.
                 AOSystemContextCore.CheckDbConnectionOpen(context);
                 ListPlz = ASYDBPlz.SelectAllInclude(context);
+                ListAdressStaaten = ASYDBStaaten.SelectAllFromListOrDB(context, AALGlobal.GLBenutzerKonfigurationen.Sprache, false);
             }
 
             // The dictionary must exist before InitValidateDictonary fills it. Validation through
