@@ -184,9 +184,10 @@ namespace GalneLor.Tests
             return lDatei;
         }
 
-        // J25: the canton's QST settings are saved through the detail page (QST-ID required), the
-        // ESTV tariff zip is read the way the read-in dialog does it (unzip, then read into the
-        // application DB), and the delete dialog's step removes the canton's tariffs of the year.
+        // J25: the canton's QST settings (with the church tax rate the payroll deducts) are saved
+        // through the detail page (QST-ID required), the ESTV tariff zip is read the way the
+        // read-in dialog does it (unzip, then read into the application DB), and the delete
+        // dialog's step removes the canton's tariffs of the year.
         [Fact]
         public void QSTKanton_TarifeEinlesenUndLoeschen()
         {
@@ -197,6 +198,7 @@ namespace GalneLor.Tests
             lDetail.KantonCD = "BE";
             Assert.False(lDetail.SpeichernCanExecute());
             lDetail.QSTID = "BE-42";
+            lDetail.KirchensteuerSatz = 1.5;
             lDetail.SpeichernExecute();
             WeakReferenceMessenger.Default.UnregisterAll(lEmpfaenger);
             Assert.Equal(MessageEnumListAction.AddInList, lNachricht?.ListAction);
@@ -207,7 +209,9 @@ namespace GalneLor.Tests
                 lKalender.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2024, AMAKJBezeichnung = "2024" });
                 lKalender.SaveChanges();
             }
-            Assert.Equal("BE-42", lContext.Set<AMAMOLOMandantQST>().Single(q => q.AMAKJJahr == 2024 && q.AMAMQQSTKantonCD == "BE").AMAMQQSTID);
+            AMAMOLOMandantQST lQST = lContext.Set<AMAMOLOMandantQST>().Single(q => q.AMAKJJahr == 2024 && q.AMAMQQSTKantonCD == "BE");
+            Assert.Equal("BE-42", lQST.AMAMQQSTID);
+            Assert.Equal(1.5, lQST.AMAMIQSTKirchensteuerSatz);
 
             // The delete dialog lists the cantons with tariffs by their system DB entry.
             AALGlobal.GLDatenbankSystemConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "System.sqlite") }.ToString();
