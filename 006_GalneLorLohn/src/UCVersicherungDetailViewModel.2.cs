@@ -737,8 +737,8 @@ namespace GalneLor.Lohn
         }
 
         /// <summary>
-        /// This property does not set MDataChanged itself. OrdnungsNrPlzSelectedItem, which follows
-        /// the number chosen in the postcode lookup, marks a postcode change.
+        /// This property does not set MDataChanged. Only OrdnungsNrPlzSelectedItem marks a postcode
+        /// change.
         /// </summary>
         public int? OrdnungsNrPlz
         {
@@ -753,7 +753,6 @@ namespace GalneLor.Lohn
 
                 _ordnungsNrPlz = value;
                 OnPropertyChanged(OrdnungsNrPlzPropertyName);
-                OrdnungsNrPlzSelectedItem = ListPlz?.FirstOrDefault(f => f.ASYPZONrp == value);
             }
         }
 
@@ -830,7 +829,7 @@ namespace GalneLor.Lohn
 
         /// <summary>
         /// LandCD and TextLand do not mark the record as changed. The country is tracked through
-        /// SelectedAdressStaat, which follows the code chosen in the country lookup.
+        /// SelectedAdressStaat.
         /// </summary>
         public string LandCD
         {
@@ -845,7 +844,6 @@ namespace GalneLor.Lohn
 
                 _landCD = value;
                 OnPropertyChanged(LandCDPropertyName);
-                SelectedAdressStaat = ListAdressStaaten.FirstOrDefault(f => f.ASYSTStaatCode == value);
             }
         }
 
