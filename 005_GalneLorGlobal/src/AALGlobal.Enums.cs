@@ -162,14 +162,18 @@ namespace GalneLor.Global
             ODT = 8,
         }
 
-        /// <summary>Where the program was started from, which decides where "close" returns to.</summary>
+        /// <summary>
+        /// Where the program was started from, which decides where "close" returns to: a module
+        /// opened from a Center tile (Center) returns to the Center, one opened from the client
+        /// administration (Wirtschaftsjahr) to that list.
+        /// </summary>
         public enum AALStartModule
         {
             Center = 0,
-            ACENetworkCenter = 1,
+            ACENetworkCenter = Center,
             ACEMandant = 2,
+            Wirtschaftsjahr = ACEMandant,
             ACEModulNurLesend = 3,
-            Wirtschaftsjahr = 4,
         }
 
         /// <summary>Window layouts of the content view; stored by name (AALStrukBenutzerKonfigurationen.FensterDarstellung).</summary>

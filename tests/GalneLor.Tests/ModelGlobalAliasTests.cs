@@ -31,6 +31,17 @@ namespace GalneLor.Tests
             Assert.Equal(new AMAMOLOLohnart().AMALALohnAusweis, AOUTools.EnumToDescription(Ziffer.OhneAuswahl));
         }
 
+        /// <summary>
+        /// J11 Schliessen returns by the start module: a module opened from a Center tile sets Center, one opened
+        /// from the client administration sets Wirtschaftsjahr; the close reads ACENetworkCenter and ACEMandant.
+        /// </summary>
+        [Fact]
+        public void StartModulesSetWhereAModuleOpensAreTheOnesItsCloseReturnsBy()
+        {
+            Assert.Equal(GalneLor.Global.AALGlobal.AALStartModule.ACENetworkCenter, GalneLor.Global.AALGlobal.AALStartModule.Center);
+            Assert.Equal(GalneLor.Global.AALGlobal.AALStartModule.ACEMandant, GalneLor.Global.AALGlobal.AALStartModule.Wirtschaftsjahr);
+        }
+
         [Fact]
         public void StatisticsNamesOfTheOlderExportGiveTheStoredFieldLetters()
         {

@@ -14,7 +14,8 @@ namespace GalneLor.Tests
 {
     /// <summary>
     /// The program's start (001) on SQLite in a temp folder, without a window: the first-run
-    /// wizard (J1), the login (J3), a security group (J5) and the user settings (J6).
+    /// wizard (J1), an unreachable DB server (J2), the login and logout (J3), a security group
+    /// (J5) and the user settings (J6).
     /// </summary>
     [Collection("AALGlobal")]
     public class StartTests : IDisposable
@@ -142,6 +143,28 @@ namespace GalneLor.Tests
             Assert.Equal(((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString(), AALGlobal.GLDatenbankSystem);
         }
 
+        /// <summary>J2 with a DB server nobody answers on: the start gets the error text to show instead of an exception.</summary>
+        [Fact]
+        public void J2_Start_DatenbankServerNichtErreichbar_GibtFehlertext()
+        {
+            (string, string, string, string) lAlt = (AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort);
+            System.Net.Sockets.TcpListener lListener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            lListener.Start();
+            int lPort = ((System.Net.IPEndPoint)lListener.LocalEndpoint).Port;
+            lListener.Stop();
+            try
+            {
+                AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.MYSQ).ToString();
+                (AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort) = ("127.0.0.1", lPort.ToString(), "galnelor", "Start2024!");
+
+                Assert.False(string.IsNullOrEmpty(AALProgrammStart.DatenbankenErstellenOderUpgraden()));
+            }
+            finally
+            {
+                (AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort) = lAlt;
+            }
+        }
+
         [Fact]
         public void J3_Anmelden_RichtigesUndFalschesKennwort()
         {
@@ -171,6 +194,10 @@ namespace GalneLor.Tests
                 lLogin.AnmeldenCommand.Execute(null);
                 Assert.Equal(new[] { "center" }, lAktionen);
                 Assert.Equal("ADMIN", AALGlobal.GLAngemeldeterBenutzer.AAPBEBenutzer);
+
+                // Abmelden shows the login again: loaded, it leaves nobody logged in.
+                lLogin.LoadedCommand.Execute(null);
+                Assert.Null(AALGlobal.GLAngemeldeterBenutzer);
             }
             finally
             {

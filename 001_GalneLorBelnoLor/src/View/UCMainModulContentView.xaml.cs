@@ -240,6 +240,15 @@ namespace GalneLor.BelnoLor.View
                         mFIKontenVerwaltung.MFPanel.Focus();
                         break;
 
+                    // The import badge opens the chart-of-accounts import wizard, the dialog of
+                    // the chart of accounts' own import button; no module window is opened.
+                    case AALAlleFunktionen
+                    .FIKontenplanImport:
+                        UCKontenVerwaltungViewModel kontenImport = new UCKontenVerwaltungViewModel();
+                        kontenImport.KontoImportCommand.Execute(null);
+                        kontenImport.AOCleanup();
+                        break;
+
                     // This function only shows a "not implemented yet" message.
                     case AALAlleFunktionen
                     .FIKontenfibuSchnellErfassung:

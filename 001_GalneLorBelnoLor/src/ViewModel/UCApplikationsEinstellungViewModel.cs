@@ -1,3 +1,4 @@
+using GalneLor.BelnoLor.View;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
@@ -9,6 +10,7 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 
 namespace GalneLor.BelnoLor.ViewModel
 {
@@ -21,16 +23,46 @@ namespace GalneLor.BelnoLor.ViewModel
 	{
 		public UCApplikationsEinstellungViewModel()
 		{
-			SpeichernCommand = new RelayCommand(SpeichernExecute);
+			SpeichernCommand = new RelayCommand(SpeichernExecute, SpeichernCanExecute);
 			AbbruchCommand = new RelayCommand(AbbruchExecute);
+			KennwortAendernCommand = new RelayCommand(KennwortAendernExecute);
 
 			ListELMInstallZertifikate = AOLOELMInstallZertifikate.GetListELMInstallZertifikate();
 			// The screen edits a copy; only Speichern writes it back.
 			Konfiguration = AOUtilities.CloneObject<AAPMOApplKonfiguration>(AALGlobal.GLAppKonfigurationDB);
+			_kennwortBestaetigen = Konfiguration.AAPAKPasswort;
 		}
 
 		public RelayCommand SpeichernCommand { get; private set; }
 		public RelayCommand AbbruchCommand { get; private set; }
+		public RelayCommand KennwortAendernCommand { get; private set; }
+
+		/// <summary>The password of the password protection (AAPAKPasswort).</summary>
+		public string Kennwort
+		{
+			get => Konfiguration.AAPAKPasswort;
+			set
+			{
+				if (Konfiguration.AAPAKPasswort == value) return;
+				Konfiguration.AAPAKPasswort = value;
+				OnPropertyChanged(nameof(Kennwort));
+				SpeichernCommand.NotifyCanExecuteChanged();
+			}
+		}
+
+		private string _kennwortBestaetigen;
+		/// <summary>The password typed again; the row is saved only while both are the same.</summary>
+		public string KennwortBestaetigen
+		{
+			get => _kennwortBestaetigen;
+			set
+			{
+				if (_kennwortBestaetigen == value) return;
+				_kennwortBestaetigen = value;
+				OnPropertyChanged(nameof(KennwortBestaetigen));
+				SpeichernCommand.NotifyCanExecuteChanged();
+			}
+		}
 
 		public string Titel => AOResource.ACE_KonfigurationsVerwaltung_Titel;
 
@@ -58,10 +90,31 @@ namespace GalneLor.BelnoLor.ViewModel
 			}
 		}
 
+		public bool SpeichernCanExecute() => (Kennwort ?? string.Empty) == (KennwortBestaetigen ?? string.Empty);
+
 		private void SpeichernExecute()
 		{
+			if (!SpeichernCanExecute()) return;
 			Speichern();
 			AbbruchExecute();
+		}
+
+		/// <summary>
+		/// Kennwort ändern: the change-password dialog asks for the current password and the new
+		/// one twice; the new one goes into both fields and is saved with Speichern.
+		/// </summary>
+		private void KennwortAendernExecute()
+		{
+			WIKennwortAendernView lView = new WIKennwortAendernView { Owner = Application.Current.MainWindow };
+			WIKennwortAendernViewModel lViewModel = (WIKennwortAendernViewModel)lView.DataContext;
+			lViewModel.InputAltesKennwort = Kennwort ?? string.Empty;
+			lView.ShowDialog();
+			if (!string.IsNullOrEmpty(lViewModel.ResultKennwort))
+			{
+				Kennwort = lViewModel.ResultKennwort;
+				KennwortBestaetigen = lViewModel.ResultKennwort;
+			}
+			lViewModel.AOCleanup();
 		}
 
 		private void AbbruchExecute()

@@ -256,6 +256,10 @@ public class UCLoginViewModel : ObservableRecipient, IAOCleanup, IDataErrorInfo
 
         // Anzeige Benutzerverwaltung & TastaturSteuerung
         BenutzerVerwaltungAktiv = AALGlobal.GLAppKonfigurationDB.AAPAKBenutzerVerwaltungAktiv;
+        // With user management the login sets the user (CheckLogin): until then, as after a
+        // logout, nobody is logged in.
+        if (BenutzerVerwaltungAktiv)
+            AALGlobal.GLAngemeldeterBenutzer = null;
         // Read again on every load, because the initializer value was taken only when the instance
         // was created.
         EnterKeyTraversal = AALGlobal.GLBenutzerKonfigurationen.TastaturSteuerungEnterAlsTabAktiv;

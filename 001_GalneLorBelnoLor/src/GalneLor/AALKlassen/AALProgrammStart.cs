@@ -63,19 +63,27 @@ namespace GalneLor.AALKlassen
         /// <summary>
         /// Builds the connection strings of the system and application database from the
         /// configuration and creates or upgrades both. Returns the message of an upgrade that
-        /// was not possible, else an empty string.
+        /// was not possible or of a database that can't be reached (logged by AALVersion), else
+        /// an empty string.
         /// </summary>
         public static string DatenbankenErstellenOderUpgraden()
         {
             AALGlobal.GLDatenbankSystemConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameSystem, 0);
             AALGlobal.GLDatenbankApplikationConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameApplikation, 0);
 
-            AALStrukTest lResult = AALVersion.CreateOrUpgradDBSystem();
-            if (lResult.Flag == true)
-                return lResult.Message;
+            try
+            {
+                AALStrukTest lResult = AALVersion.CreateOrUpgradDBSystem();
+                if (lResult.Flag == true)
+                    return lResult.Message;
 
-            lResult = AALVersion.CreateOrUpgradDBApplikation();
-            return lResult.Flag == true ? lResult.Message : string.Empty;
+                lResult = AALVersion.CreateOrUpgradDBApplikation();
+                return lResult.Flag == true ? lResult.Message : string.Empty;
+            }
+            catch (Exception ex)
+            {
+                return ex.GetBaseException().Message;
+            }
         }
 
         /// <summary>
