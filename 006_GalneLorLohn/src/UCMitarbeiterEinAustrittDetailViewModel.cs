@@ -127,6 +127,21 @@ public class UCMitarbeiterEinAustrittDetailViewModel : ObservableRecipient, IAOC
         set { if (SetProperty(ref _austrittAnAHVMelden, value)) MDataChanged = true; }
     }
 
+    // "nochmals melden": the next ELM declaration reports the entry/exit again (its reported date is cleared).
+    private bool _eintrittNochmalsMelden;
+    public bool EintrittNochmalsMelden
+    {
+        get => _eintrittNochmalsMelden;
+        set { if (SetProperty(ref _eintrittNochmalsMelden, value)) MDataChanged = true; }
+    }
+
+    private bool _austrittNochmalsMelden;
+    public bool AustrittNochmalsMelden
+    {
+        get => _austrittNochmalsMelden;
+        set { if (SetProperty(ref _austrittNochmalsMelden, value)) MDataChanged = true; }
+    }
+
     private void OnLoaded()
     {
         NurAnzeigen = AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, (int)AAPMOSicherheitsGrBerechtigungsObj.SecurityObjects.Lohn, 601000, 601010) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.AnzeigeGenerell;
@@ -169,6 +184,16 @@ public class UCMitarbeiterEinAustrittDetailViewModel : ObservableRecipient, IAOC
             einAustritt.AMAAEBemerkung = Bemerkung;
             einAustritt.AMAAEEintrittAnAHVMelden = EintrittAnAHVMelden;
             einAustritt.AMAAEAustrittAnAHVMelden = AustrittAnAHVMelden;
+            if (EintrittNochmalsMelden)
+            {
+                einAustritt.AMAAEEintrittAnAHVMelden = true;
+                einAustritt.AMAAEEintrittAHVGemeldetAm = null;
+            }
+            if (AustrittNochmalsMelden)
+            {
+                einAustritt.AMAAEAustrittAnAHVMelden = true;
+                einAustritt.AMAAEAustrittAHVGemeldetAm = null;
+            }
             einAustritt.Mitarbeiter = null;
 
             using (AOMandantLohnContextCore context = new(AALGlobal.GLDatenbankMandantConnectionString))

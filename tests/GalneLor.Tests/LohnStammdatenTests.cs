@@ -112,6 +112,30 @@ namespace GalneLor.Tests
             Assert.Equal(new DateTime(2024, 1, 1), Assert.Single(AMADBLOMitarbeiterEinAustritt.SelectAll(lPruef, lMitarbeiter)).AMAAEDatumEintritt);
         }
 
+        // J12/J27: "Eintritt nochmals melden" clears the reported date, so the next AHV declaration lists the entry again.
+        [Fact]
+        public void Mitarbeiter_EintrittNochmalsMelden_WirdWiederGemeldet()
+        {
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+                lContext.SaveChanges();
+                AMADBLOMitarbeiterEinAustritt.Insert(lContext, new AMAMOLOMitarbeiterEinAustritt { AMAMIMitarbeiterID = 1, AMAAEEinAustrittID = 1, AMAAEDatumEintritt = new DateTime(2024, 1, 1),
+                    AMAAEEintrittAnAHVMelden = true, AMAAEEintrittAHVGemeldetAm = new DateTime(2024, 2, 1) });
+                lContext.SaveChanges();
+                Assert.Empty(AMADBLOMitarbeiterEinAustritt.SelectAllELMAHV(lContext));
+            }
+            AMAMOLOMitarbeiterEinAustritt lGemeldet;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                lGemeldet = Assert.Single(new AOMandantRepositoryCore(lContext).Select<AMAMOLOMitarbeiterEinAustritt>(e => e.AMAMIMitarbeiterID == 1));
+            UCMitarbeiterEinAustrittDetailViewModel lVM = new UCMitarbeiterEinAustrittDetailViewModel { StartMitarbeiterEinAustritt = lGemeldet };
+            lVM.EintrittNochmalsMelden = true;
+            lVM.SpeichernExecute();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Null(Assert.Single(AMADBLOMitarbeiterEinAustritt.SelectAllELMAHV(lPruef)).AMAAEEintrittAHVGemeldetAm);
+        }
+
         // J12: an exit before the entry, or a period overlapping an earlier one, is refused.
         [Fact]
         public void Mitarbeiter_EintrittUeberschneidend_WirdAbgelehnt()
