@@ -243,7 +243,7 @@ namespace GalneLor.Tests
             pRepo.Insert(new AMAMOLOMitarbeiter
             {
                 AMAMIMitarbeiterID = pID, AMAMIPersonalnummer = pID, AMAMIName = pName, AMAMIVorname = "Test", AMAMIGeschlecht = 1, AMAMIGeburtsdatum = new DateTime(1985, 5, 10),
-                AMAMIArtDerLohnzahlung = 10, AMAMIArtDerAuszahlung = 10, AMAMIQSTPlichtig = pQST, AMAMIUVGVersicherungsumfang = 1, AMAMINichtBVGUnterstellt = pQST,
+                AMAMIArtDerLohnzahlung = 10, AMAMIArtDerAuszahlung = 10, AMAMIQSTPlichtig = pQST, AMAMILohnausweisRenten = 1, AMAMIUVGVersicherungsumfang = 1, AMAMINichtBVGUnterstellt = pQST,
             });
             pRepo.Insert(new AMAMOLOMitarbeiterEinAustritt { AMAMIMitarbeiterID = pID, AMAAEEinAustrittID = 1, AMAAEDatumEintritt = new DateTime(2020, 1, 1) });
             pRepo.Insert(new AMAMOLOMitarbeiterLA { AMAKJJahr = JAHR, AMAMIMitarbeiterID = pID, AMALALohnartNr = LA_MONATSLOHN, AMAMLBetrag = pLohn });

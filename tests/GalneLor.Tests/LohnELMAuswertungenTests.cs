@@ -15,7 +15,8 @@ namespace GalneLor.Tests
     // the data of LohnBerechnungTests plus FAK, UVGZ and KTG insurances and an AHV-free (16-year-old)
     // employee: each builds the year's XML with its evaluation flag and renders it through its Viewgen
     // plugin, as the AOLOViewgen methods do before they hand the PDF to the viewer; XMLErstellen writes
-    // the annual declaration to a file. The QST evaluation passes no period and is left out.
+    // the annual declaration to a file. The QST evaluation passes no period: it lists the year's tax-at-source
+    // salaries, also in the per-canton report of a tax office.
     [Collection("AALGlobal")]
     public class LohnELMAuswertungenTests
     {
@@ -30,21 +31,14 @@ namespace GalneLor.Tests
         [InlineData("KTGAbrechnung")]
         [InlineData("UVGZAbrechnung")]
         [InlineData("BfsReport")]
+        [InlineData("Quellensteuerabrechnung")]
         public void Auswertung_NachLohnlauf_ErgibtPdfOderXml(string pAuswertung)
         {
             using LohnBerechnungTests lLohnlauf = new LohnBerechnungTests();
-            VersicherungenErgaenzen();
-            LohnBerechnungTests.LohnlaufStarten(10, "Oktober");
-            string lOrdner = Path.GetDirectoryName(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(AALGlobal.GLDatenbankMandantConnectionString).DataSource);
             string lAltApp = AALGlobal.GLDatenbankApplikationConnectionString;
             try
             {
-                LohnELMScreensTests.MandantAnlegen(lOrdner);
-                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
-                {
-                    new AOMandantRepositoryCore(lContext).Insert(AALGlobal.GLMandantLohn);
-                    lContext.SaveChanges();
-                }
+                string lOrdner = Oktoberlauf();
                 AALStrukCreateBrirelioXML lParameter = new AALStrukCreateBrirelioXML
                 {
                     MeldungsArt = pAuswertung == "XMLErstellen" ? AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt.Jahresmeldung : AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt.Auswertung,
@@ -81,12 +75,20 @@ namespace GalneLor.Tests
                     "UVGZAbrechnung" => new Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.sd20130514.UvgzReport().GenerateAsPdf(lDocument, lInfo),
                     "BfsReport" => new Brirelio.Elm.Viewgen.Plugin.Report.Statistic.sd20130514.StatisticReport().GenerateAsPdf(lDocument, lInfo),
                     "UVGAbrechnung" => new Brirelio.Elm.Viewgen.Plugin.Report.Uvg.sd20130514.UvgReport().GenerateAsPdf(lDocument, lInfo),
+                    "Quellensteuerabrechnung" => new Brirelio.Elm.Viewgen.Plugin.Report.Qst.sd20130514.QstReport().GenerateAsPdf(lDocument, lInfo),
                     _ => new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20130514.TaxAccountingReport().GenerateAsPdf(lDocument,
                         new TaxReportInfo { Viewer = false, OutputFilename = null, TempDirectory = lOrdner, Alignment = Alignment.Right }),
                 };
                 string lText = Encoding.Latin1.GetString(lPdf.ToArray());
                 Assert.StartsWith("%PDF", lText);
                 Assert.Contains(pAuswertung == "AHVFreiePersonen" ? "Vorsorge" : "Steuer", lText);
+                if (pAuswertung == "Quellensteuerabrechnung")
+                {
+                    // As AOLOViewgen.QuellensteuerNEU: one report per tax office, reduced to its institution.
+                    MemoryStream lKanton = new MemoryStream();
+                    new Brirelio.Elm.Viewgen.Plugin.Report.Qst.sd20130514.QstReport().GenerateAsPdf(lDocument, lInfo, lKanton, Brirelio.Elm.Viewgen.Plugin.Report.Qst.QstUtils.GetKantone(lDocument).Single());
+                    Assert.Contains("Steuer", Encoding.Latin1.GetString(lKanton.ToArray()));
+                }
             }
             finally
             {
@@ -94,7 +96,62 @@ namespace GalneLor.Tests
             }
         }
 
-        // FAK, UVGZ (0.5 % each side) and KTG (0.75 % each side) for both employees, the monthly wage
+        // J28 on an ELM 5.0 client (AOLOViewgen V5_1): the declaration of all evaluations stands in the 20200220
+        // namespaces only; its salary certificates render, and the Tax facade's canton filter (-C) keeps the persons
+        // resident in that canton (both live in AG).
+        [Fact]
+        public void V5_Auswertungen_Ohne2013Namespace_LohnausweisNachWohnkanton()
+        {
+            using LohnBerechnungTests lLohnlauf = new LohnBerechnungTests();
+            string lAltApp = AALGlobal.GLDatenbankApplikationConnectionString;
+            try
+            {
+                string lOrdner = Oktoberlauf();
+                GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML lParameter = new GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML
+                {
+                    MeldungsArt = GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt.Auswertung,
+                    Kalenderjahr = AALGlobal.GLLOKalenderJahr, MandantID = 1, UebertragungsDatum = DateTime.Now, ErsatzUrsprungDeclareID = string.Empty,
+                    ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr),
+                };
+                foreach (System.Reflection.PropertyInfo lAuswertung in typeof(GalneLor.Lohn.ELM.V5_1.AALStrukViewgenAuswertung).GetProperties())
+                    lAuswertung.SetValue(lParameter.ViewgenAuswertungen, true);
+                string lXML = GalneLor.Lohn.ELM.V5_1.AOLOViewgen.CreateXML_Version_5(lParameter).SalaryDeclarationRequest.Serialize();
+
+                ViewgenDocument lDocument = new ViewgenDocument(new StringReader(lXML));
+                List<XmlElement> lElemente = lDocument.SelectNodes("//*").Cast<XmlElement>().ToList();
+                Assert.Contains(lElemente, e => e.LocalName == "UVG-LAA-ContributorySalary");
+                Assert.Contains(lElemente, e => e.LocalName == "SV-AS-Number");
+                Assert.DoesNotContain(lElemente, e => !e.NamespaceURI.Contains("/20200220/"));
+
+                string lText = Encoding.Latin1.GetString(((AbstractReport)new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220.TaxAccountingReport())
+                    .GenerateAsPdf(lDocument, new TaxReportInfo { Viewer = false, OutputFilename = null, TempDirectory = lOrdner }).ToArray());
+                Assert.Contains("Lohnausweis", lText);
+                Assert.Contains("Steuer", lText);
+                foreach (string lKanton in new[] { "AG", "ZH" })
+                    new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220.TaxAccountingReportFacade().Invoke(lDocument, ["-C", lKanton, "-o", Path.Combine(lOrdner, lKanton, "tax.pdf"), "-t", lOrdner]);
+                Assert.True(File.Exists(Path.Combine(lOrdner, "AG", "tax.pdf")));
+                Assert.False(File.Exists(Path.Combine(lOrdner, "ZH", "tax.pdf")));
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankApplikationConnectionString = lAltApp;
+            }
+        }
+
+        // The October run of both employees, the client in the application DB; gives the test's folder.
+        private static string Oktoberlauf()
+        {
+            VersicherungenErgaenzen();
+            LohnBerechnungTests.LohnlaufStarten(10, "Oktober");
+            string lOrdner = Path.GetDirectoryName(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(AALGlobal.GLDatenbankMandantConnectionString).DataSource);
+            LohnELMScreensTests.MandantAnlegen(lOrdner);
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            new AOMandantRepositoryCore(lContext).Insert(AALGlobal.GLMandantLohn);
+            lContext.SaveChanges();
+            return lOrdner;
+        }
+
+        // The year's periods; FAK, UVGZ (0.5 % each side) and KTG (0.75 % each side) for both employees, the monthly wage
         // liable to both; employee 2 16 years old, so AHV-free.
         private static void VersicherungenErgaenzen()
         {
@@ -106,7 +163,8 @@ namespace GalneLor.Tests
             lMonatslohn.AMALAKTGPflichtig = true;
             lMonatslohn.AMALAStatistikOktober = "I";
             lContext.Update(lMonatslohn);
-            lRepo.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = lJahr, AMAAPPeriodeID = 10, AMAAPBezeichnungDE = "Oktober", AMAAPDatumVon = new DateTime(lJahr, 10, 1), AMAAPDatumBis = new DateTime(lJahr, 10, 31) });
+            for (int lMonat = 2; lMonat <= 12; lMonat++)
+                lRepo.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = lJahr, AMAAPPeriodeID = lMonat, AMAAPBezeichnungDE = "Monat " + lMonat, AMAAPDatumVon = new DateTime(lJahr, lMonat, 1), AMAAPDatumBis = new DateTime(lJahr, lMonat, 1).AddMonths(1).AddDays(-1) });
             lRepo.Insert(LohnBerechnungTests.Abzug(5060, "UVGZ", 5));
             lRepo.Insert(LohnBerechnungTests.Abzug(5070, "KTG", 6));
             for (int lNr = 9060; lNr <= 9072; lNr++)

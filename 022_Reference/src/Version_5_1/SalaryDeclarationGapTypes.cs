@@ -633,3 +633,64 @@ public class FAKCAFReducedSalaryResultType : FAKCAFSalaryResultType {
 [DesignerCategory("code")]
 public class StatisticReducedSalaryResultType : StatisticSalaryResultType {
 }
+
+// The codes of the person, contract and response that the 20200220 service types (022 Reference.cs) leave out, as in
+// the 20130514 schema (021) under the 20200220 namespace.
+[XmlType(Namespace="http://www.brirelio.ch/schema/common/20200220/Common")]
+[Serializable]
+public enum LanguageCodeType {
+    de,
+    fr,
+    it,
+    en,
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+public enum ResidenceCategoryType {
+    othersNotSwiss,
+    [XmlEnum("shortTerm-L")] shortTermL,
+    [XmlEnum("annual-B")] annualB,
+    [XmlEnum("settled-C")] settledC,
+    [XmlEnum("crossBorder-G")] crossBorderG,
+    [XmlEnum("needForProtection-S")] needForProtectionS,
+    [XmlEnum("asylumSeeker-N")] asylumSeekerN,
+    [XmlEnum("ProvisionallyAdmittedForeigners-F")] ProvisionallyAdmittedForeignersF,
+    [XmlEnum("ResidentForeignNationalWithGainfulEmployment-Ci")] ResidentForeignNationalWithGainfulEmploymentCi,
+    NotificationProcedureForShorttermWork90Days,
+    NotificationProcedureForShorttermWork120Days,
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+public enum PayAgreementType {
+    CLAAssociation,
+    CLABusinessOrGovernment,
+    collectiveContractOutsideCLA,
+    individualContract,
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+public enum PositionType {
+    highestCadre,
+    middleCadre,
+    lowerCadre,
+    lowestCadre,
+    noCadre,
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
+[Serializable]
+public enum ResponseCodeType {
+    success,
+    acceptedWithWarning,
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+public enum Location2Type {
+    Switzerland,
+    abroad,
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+public enum Location3Type {
+    Switzerland,
+    abroad,
+}

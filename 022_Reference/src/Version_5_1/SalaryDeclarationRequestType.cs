@@ -22,6 +22,14 @@ namespace GalneLor.Lohn.Version_5_1
 
         [System.Xml.Serialization.XmlElementAttribute(Order=3)]
         public SalaryDeclarationType SalaryDeclaration { get; set; }
+
+        // Declared once on the root, so the elements of the other namespaces carry a prefix and no xmlns of their own
+        // (the Tax facade's canton filter reads <ResidenceCanton>..</ResidenceCanton> as text).
+        [System.Xml.Serialization.XmlNamespaceDeclarationsAttribute()]
+        public XmlSerializerNamespaces Xmlns { get; set; } = new XmlSerializerNamespaces(new[] {
+            new System.Xml.XmlQualifiedName("sdc", "http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer"),
+            new System.Xml.XmlQualifiedName("sd", "http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration"),
+            new System.Xml.XmlQualifiedName("cmn", "http://www.brirelio.ch/schema/common/20200220/Common") });
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]

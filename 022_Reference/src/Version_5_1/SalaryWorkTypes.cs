@@ -1,7 +1,8 @@
 // Person salary and work types of the 20200220 salary declaration (Version_5_1) that no file holds: written from the
 // 20130514 classes (021) and the members the ELM 5.0 XML builder (006 ELM/V5_1) fills: the working time with its
 // steady choice, the AHV salary with the degree of relationship, the FAK salary with its family income supplement
-// per child and the workplace canton of the 20200220 enum.
+// per child and the workplace canton of the 20200220 enum; the period, social insurance number, declaration category
+// and the UVG, UVGZ and KTG salaries, in the 20200220 namespace.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -49,7 +50,7 @@ public class WorkTypeWorkingTimeSteady : EntityBase<WorkTypeWorkingTimeSteady> {
 [DesignerCategory("code")]
 public class AHVAVSSalaryType : EntityBase<AHVAVSSalaryType> {
     [XmlElement(Order=0)]
-    public GalneLor.Lohn.Version_4.AHVAVSDeclarationCategoryType DeclarationCategory { get; set; }
+    public AHVAVSDeclarationCategoryType DeclarationCategory { get; set; }
     [XmlElement(Order=1)]
     public TimePeriodType AccountingTime { get; set; }
     [XmlElement("AHV-AVS-Income", Order=2)]
@@ -135,4 +136,116 @@ public class FamilyIncomePerChildType : EntityBase<FamilyIncomePerChildType> {
     public decimal FamilyIncomeSupplementSingular { get; set; }
     [XmlIgnore]
     public bool FamilyIncomeSupplementSingularSpecified { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class TimePeriodType : EntityBase<TimePeriodType> {
+    [XmlElement(DataType="date", Order=0)]
+    public DateTime from { get; set; }
+    [XmlElement(DataType="date", Order=1)]
+    public DateTime until { get; set; }
+}
+[XmlType("Social-InsuranceIdentificationType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class SocialInsuranceIdentificationType : EntityBase<SocialInsuranceIdentificationType> {
+    [XmlElement("SV-AS-Number", typeof(string), DataType="NMTOKEN", Order=0)]
+    [XmlElement("unknown", typeof(EmptyType), Order=0)]
+    public object Item { get; set; }
+}
+[XmlType("AHV-AVS-DeclarationCategoryType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class AHVAVSDeclarationCategoryType : DeclarationCategoryGeneralType {
+}
+[XmlInclude(typeof(AHVAVSDeclarationCategoryType))]
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class DeclarationCategoryGeneralType : EntityBase<DeclarationCategoryGeneralType> {
+    [XmlElement(Order=0)]
+    public DeclarationCategoryDetailBaseType Entry { get; set; }
+    [XmlElement("Mutation", Order=1)]
+    public DeclarationCategoryDetailBaseType[] Mutation { get; set; }
+    [XmlElement(Order=2)]
+    public DeclarationCategoryDetailBaseType Withdrawal { get; set; }
+}
+[XmlInclude(typeof(DeclarationCategoryDetailWithdrawalType))]
+[XmlInclude(typeof(DeclarationCategoryDetailMutationType))]
+[XmlInclude(typeof(DeclarationCategoryDetailEntryType))]
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class DeclarationCategoryDetailBaseType : EntityBase<DeclarationCategoryDetailBaseType> {
+    [XmlElement(DataType="date", Order=0)]
+    public DateTime ValidAsOf { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class DeclarationCategoryDetailWithdrawalType : DeclarationCategoryDetailBaseType {
+    [XmlElement(Order=0)]
+    public DeclarationCategoryReasonWithdrawalType Reason { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class DeclarationCategoryDetailMutationType : DeclarationCategoryDetailBaseType {
+    [XmlElement(Order=0)]
+    public DeclarationCategoryReasonMutationType Reason { get; set; }
+}
+[XmlType(Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class DeclarationCategoryDetailEntryType : DeclarationCategoryDetailBaseType {
+    [XmlElement(Order=0)]
+    public DeclarationCategoryReasonEntryType Reason { get; set; }
+}
+[XmlType("UVG-LAA-SalaryType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class UVGLAASalaryType : EntityBase<UVGLAASalaryType> {
+    [XmlElement(Order=0)]
+    public TimePeriodType AccountingTime { get; set; }
+    [XmlElement("UVG-LAA-Code", DataType="NMTOKEN", Order=1)]
+    public string UVGLAACode { get; set; }
+    [XmlElement("UVG-LAA-GrossSalary", Order=2)]
+    public decimal UVGLAAGrossSalary { get; set; }
+    [XmlElement("UVG-LAA-BaseSalary", Order=3)]
+    public decimal UVGLAABaseSalary { get; set; }
+    [XmlElement("UVG-LAA-ContributorySalary", Order=4)]
+    public decimal UVGLAAContributorySalary { get; set; }
+    [XmlAttribute]
+    public string institutionIDRef { get; set; }
+}
+[XmlType("UVGZ-LAAC-SalaryType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class UVGZLAACSalaryType : EntityBase<UVGZLAACSalaryType> {
+    [XmlElement(Order=0)]
+    public TimePeriodType AccountingTime { get; set; }
+    [XmlElement("UVGZ-LAAC-Code", DataType="NMTOKEN", Order=1)]
+    public string UVGZLAACCode { get; set; }
+    [XmlElement("UVGZ-LAAC-BaseSalary", Order=2)]
+    public decimal UVGZLAACBaseSalary { get; set; }
+    [XmlElement("UVGZ-LAAC-ContributorySalary", Order=3)]
+    public decimal UVGZLAACContributorySalary { get; set; }
+    [XmlAttribute]
+    public string institutionIDRef { get; set; }
+}
+[XmlType("KTG-AMC-SalaryType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclaration")]
+[Serializable]
+[DesignerCategory("code")]
+public class KTGAMCSalaryType : EntityBase<KTGAMCSalaryType> {
+    [XmlElement(Order=0)]
+    public TimePeriodType AccountingTime { get; set; }
+    [XmlElement("KTG-AMC-Code", DataType="NMTOKEN", Order=1)]
+    public string KTGAMCCode { get; set; }
+    [XmlElement("Reference-AHV-AVS-Salary", Order=2)]
+    public decimal ReferenceAHVAVSSalary { get; set; }
+    [XmlElement("KTG-AMC-ContributorySalary", Order=3)]
+    public decimal KTGAMCContributorySalary { get; set; }
+    [XmlAttribute]
+    public string institutionIDRef { get; set; }
 }

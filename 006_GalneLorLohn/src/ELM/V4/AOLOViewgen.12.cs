@@ -37,6 +37,11 @@ namespace GalneLor.Lohn.ELM.V4
 				// A year or employee ID of 0 or less gives null without any database access.
 				if( pKalenderJahr > 0 && pMitarbeiterID > 0 )
 				{
+					// An evaluation passes no period (0), and period 0 stands for the previous December (see
+					// below): the year is taken up to the employee's newest run in it.
+					if( pPeriodeID == 0 )
+						pPeriodeID = AMADBLOLohndatenMitarbeiter.SelectNeusteLohnabrechnungMitarbeierImLohnjahr( pContextMandantLohn, pKalenderJahr, pMitarbeiterID )?.AMAAPPeriodeID ?? 0;
+
 					List<AMAMOLOLohndatenMitarbeiter> listAMAMOLOLohndatenMitarbeiter = null;
 					listAMAMOLOLohndatenMitarbeiter = AMADBLOLohndatenMitarbeiter.SelectAlleNeustenLohnabrechnungProPeriode( pContextMandantLohn, pMitarbeiterID, pKalenderJahr, pPeriodeID );
 

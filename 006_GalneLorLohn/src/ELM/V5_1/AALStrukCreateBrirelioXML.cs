@@ -420,7 +420,7 @@ namespace GalneLor.Lohn.ELM.V5_1
             EinAustrittID = 0;
         }
 
-        public Lohn.Version_4.KTGAMCSalaryType KTGSalary { get; set; }
+        public Lohn.Version_5_1.KTGAMCSalaryType KTGSalary { get; set; }
 
         public int EinAustrittID { get; set; }
     }

@@ -2,6 +2,7 @@ using System;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using GalneLor.Lohn.Version_5_1;
 using GalneLor.Utilities;
 using System.Collections.Generic;
 using System.Linq;

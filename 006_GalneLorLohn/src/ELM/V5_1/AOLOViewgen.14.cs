@@ -12,8 +12,6 @@ using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
-    using AHVAVSSalaryType = GalneLor.Lohn.Version_5_1.AHVAVSSalaryType;
-    using FAKCAFSalaryType = GalneLor.Lohn.Version_5_1.FAKCAFSalaryType;
     /// <summary>
     /// Klasse für die Grundlagen der Kommunikation über Viewgen ELM
     /// </summary>

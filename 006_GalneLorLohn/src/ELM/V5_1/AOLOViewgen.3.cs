@@ -7,6 +7,7 @@ using System.Linq;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using GalneLor.Lohn.Version_5_1;
 using Brirelio.Transmitter._20200220.Reference;
 
 

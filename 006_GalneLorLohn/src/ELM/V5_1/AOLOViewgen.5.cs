@@ -13,9 +13,6 @@ using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
-    using WorkType = GalneLor.Lohn.Version_5_1.WorkType;
-    using AHVAVSSalaryType = GalneLor.Lohn.Version_5_1.AHVAVSSalaryType;
-    using FAKCAFSalaryType = GalneLor.Lohn.Version_5_1.FAKCAFSalaryType;
 
     /// <summary>
     /// Statische Klasse AOLOViewgen

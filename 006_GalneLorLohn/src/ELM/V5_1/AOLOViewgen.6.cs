@@ -1,8 +1,5 @@
 namespace GalneLor.Lohn.ELM.V5_1
 {
-    using AHVAVSSalaryType = GalneLor.Lohn.Version_5_1.AHVAVSSalaryType;
-    using AHVAVSDeclarationCategoryType = GalneLor.Lohn.Version_4.AHVAVSDeclarationCategoryType;
-    using DeclarationCategoryDetailBaseType = GalneLor.Lohn.Version_4.DeclarationCategoryDetailBaseType;
     using GalneLor.Datenbank;
     using GalneLor.Global;
     using GalneLor.Lohn.Version_5_1;

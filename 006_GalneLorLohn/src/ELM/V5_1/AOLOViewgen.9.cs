@@ -13,7 +13,6 @@ using Brirelio.Transmitter._20200220.Reference;
 
 namespace GalneLor.Lohn.ELM.V5_1
 {
-    using FAKCAFSalaryType = GalneLor.Lohn.Version_5_1.FAKCAFSalaryType;
     public static partial class AOLOViewgen
     {
 
