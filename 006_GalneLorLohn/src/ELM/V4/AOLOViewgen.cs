@@ -62,7 +62,7 @@ public static partial class AOLOViewgen
           ErsatzMeldung = false,
           ErsatzUrsprungDeclareID = String.Empty,
           EndbenutzerBenachrichtigung = null,
-          ListInstitution = null,
+          ListInstitution = GetEmpfaengerJahresmeldung(AALGlobal.GLLOKalenderJahr),
           ListELMAHV = null,
           ListELMQST = null,
           ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
@@ -86,6 +86,30 @@ public static partial class AOLOViewgen
       AALGlobal.SetMouseCursorToNull();
       AALGlobalLog.Write(TraceLevel.Error, tException.GetBaseException().ToString());
     }
+  }
+
+  /// <summary>
+  /// The recipients of the annual declaration as the recipient choice of the ELM wizard ticks them: every insurance
+  /// the year's salaries refer to (a FAK only when not everyone is exempt from it; no BVG) and the tax offices.
+  /// </summary>
+  public static List<AALStrukEmpfaengerInstitution> GetEmpfaengerJahresmeldung(int pKalenderjahr)
+  {
+    AALStrukEmpfaengerInstitution tEmpfaenger = new AALStrukEmpfaengerInstitution();
+    using (AOMandantLohnContextCore tContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+    {
+      foreach (AMAMOLOVersicherung tVersicherung in AMADBLOVersicherung.SelectAll(tContext, pKalenderjahr))
+      {
+        AMAMOLOVersicherung.AMAMOEnumVersicherungsArt tArt = (AMAMOLOVersicherung.AMAMOEnumVersicherungsArt)tVersicherung.AMAVEVersicherungsArt;
+        if (tArt != AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.BVG
+            && AMADBLOLohndatenMitarbeiterVersicherung.CheckExist(tContext, pKalenderjahr, tVersicherung.AMAVEVersicherungID) > 0
+            && (tArt != AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK || AMADBLOLohndatenMitarbeiterVersicherung.CheckExistNichtFAKBefreit(tContext, pKalenderjahr, tVersicherung.AMAVEVersicherungID) > 0))
+        {
+          tEmpfaenger.ListEmpfaengerDetail.Add(new AALStrukEmpfaengerInstitutionDetail { Versicherung = tVersicherung, VersicherungArt = (int)tArt, Uebermitteln = true });
+        }
+      }
+    }
+    tEmpfaenger.ListEmpfaengerDetail.Add(new AALStrukEmpfaengerInstitutionDetail { VersicherungArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.TAX, Uebermitteln = true });
+    return new List<AALStrukEmpfaengerInstitution> { tEmpfaenger };
   }
 
   /// <summary>
