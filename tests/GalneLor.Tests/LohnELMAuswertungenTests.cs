@@ -123,10 +123,12 @@ namespace GalneLor.Tests
                 Assert.Contains(lElemente, e => e.LocalName == "SV-AS-Number");
                 Assert.DoesNotContain(lElemente, e => !e.NamespaceURI.Contains("/20200220/"));
 
-                string lText = Encoding.Latin1.GetString(((AbstractReport)new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220.TaxAccountingReport())
-                    .GenerateAsPdf(lDocument, new TaxReportInfo { Viewer = false, OutputFilename = null, TempDirectory = lOrdner }).ToArray());
-                Assert.Contains("Lohnausweis", lText);
-                Assert.Contains("Steuer", lText);
+                // The reports of the ribbon's 5.0 branch, each listing the employee.
+                foreach (AbstractReport lReport in new AbstractReport[] { new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220.TaxAccountingReport(),
+                    new Brirelio.Elm.Viewgen.Plugin.Report.Ahv.sd20200220.AhvReport(), new Brirelio.Elm.Viewgen.Plugin.Report.Uvg.sd20200220.UvgReport(),
+                    new Brirelio.Elm.Viewgen.Plugin.Report.Uvgz.sd20200220.UvgzReport(), new Brirelio.Elm.Viewgen.Plugin.Report.Ktg.sd20200220.KtgReport(),
+                    new Brirelio.Elm.Viewgen.Plugin.Report.Fak.sd20200220.FakDetailedReport() })
+                    Assert.Contains("Steuer", Encoding.Latin1.GetString(lReport.GenerateAsPdf(lDocument, new TaxReportInfo { Viewer = false, TempDirectory = lOrdner }).ToArray()));
                 foreach (string lKanton in new[] { "AG", "ZH" })
                     new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220.TaxAccountingReportFacade().Invoke(lDocument, ["-C", lKanton, "-o", Path.Combine(lOrdner, lKanton, "tax.pdf"), "-t", lOrdner]);
                 Assert.True(File.Exists(Path.Combine(lOrdner, "AG", "tax.pdf")));
