@@ -504,10 +504,8 @@ namespace GalneLor.Lohn
                                         _datumEinAustritt = _mitarbeiterEinAustritt.AMAAEDatumAustritt;
                                     }
 
-                                    // Code 11030 is raised when the computed obligation is full
-                                    // AHV/ALV and no payslip in this year for this employee counts
-                                    // as a pensioner payslip per CountRetner.
-                                    if (AOLOLohndatenErstellen.GetAHVPflichtigkeit(pStructMitarbeiterValidierungEin.LohnlaufTyp, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAAPPeriodeID, pMitarbeiter.AMAMIArtDerLohnzahlung.GetValueOrDefault(0), pMitarbeiter.AMAMIGeburtsdatum, pMitarbeiter.AMAMIGeschlecht, false, false, _versicherung, _datumEinAustritt, true).AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.Pflichtig && AMADBLOLohndatenMitarbeiter.CountRetner(pContextMandantLohn, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pMitarbeiter.AMAMIMitarbeiterID) == 0)
+                                    // Code 11030: see AALEnumAHVALVPflichtig.AHV_ALV.
+                                    if (AOLOLohndatenErstellen.GetAHVPflichtigkeit(pStructMitarbeiterValidierungEin.LohnlaufTyp, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAAPPeriodeID, pMitarbeiter.AMAMIArtDerLohnzahlung.GetValueOrDefault(0), pMitarbeiter.AMAMIGeburtsdatum, pMitarbeiter.AMAMIGeschlecht, false, false, _versicherung, _datumEinAustritt, true).AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.AHV_ALV && AMADBLOLohndatenMitarbeiter.CountRetner(pContextMandantLohn, pStructMitarbeiterValidierungEin.Abrechnungsperiode.AMAKJJahr, pMitarbeiter.AMAMIMitarbeiterID) == 0)
                                     {
                                         _validierungsInfo = AOLOTools.GetLohnlaufValidierungsMeldungen(new AALValidierungsMeldungParameter(), 11030);
                                         _listValidierungsInfos.Add(_validierungsInfo);

@@ -94,10 +94,12 @@ namespace GalneLor.Model
    NichtPflichtig = Jugendlich,
    Teilweisebefreit = Retenbezueger,
    OhneAbzug = Sonderfall,
-   // Names the wage-after-exit page and the employee validation read: liable for AHV and ALV, and
-   // liable for AHV only (a pensioner: AHV above the allowance, no ALV).
-   AHV_ALV = Pflichtig,
+   // Name the wage-after-exit page reads: liable for AHV only (a pensioner: AHV above the allowance, no ALV).
    AHV = Retenbezueger,
+   // Read only by the employee validation's check 11030 (from 2024, no special case, no pensioner payslip in the
+   // year); no liability the calculation computes carries it. Joined to Pflichtig, that check refused every
+   // employee liable as usual, so no payroll run could pass the validation.
+   AHV_ALV = 5,
   }
 
   #endregion
