@@ -22,6 +22,8 @@ namespace DevExpress.Xpf.Editors
         public object NewValue { get; }
     }
 
+    public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
+
     public class EditValueChangingEventArgs : RoutedEventArgs
     {
         public EditValueChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
@@ -78,7 +80,11 @@ namespace DevExpress.Xpf.Editors
     public abstract class BaseEdit : Control
     {
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(nameof(EditValue), typeof(object), typeof(BaseEdit),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) =>
+            {
+                ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue);
+                ((BaseEdit)d).EditValueChanged?.Invoke(d, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
+            }));
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(nameof(IsReadOnly), typeof(bool), typeof(BaseEdit));
 
         /// <summary>No theme style replaces the editors' templates.</summary>
@@ -89,6 +95,9 @@ namespace DevExpress.Xpf.Editors
 
         /// <summary>The edit value as text.</summary>
         public virtual string DisplayText => Convert.ToString(EditValue) ?? string.Empty;
+
+        /// <summary>Raised after EditValue changed (by the user or a binding).</summary>
+        public event EditValueChangedEventHandler EditValueChanged;
 
         protected virtual void OnEditValueChanged(object oldValue, object newValue) { }
 
