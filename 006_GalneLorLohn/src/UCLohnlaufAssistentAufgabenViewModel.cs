@@ -163,8 +163,7 @@ namespace GalneLor.Lohn
                 }
                 _selectedOffeneAufgabe = value;
                 OnPropertyChanged(SelectedOffeneAufgabePropertyName);
-                // The command bound to the employee detail is not notified here. Its enabled state
-                // does not follow the selection through this setter.
+                OffeneAufgabeMitarbeiterDetailCommand.NotifyCanExecuteChanged();
                 OffeneAufgabeDetailCommand.NotifyCanExecuteChanged();
                 OffeneAufgabeErledigtCommand.NotifyCanExecuteChanged();
             }

@@ -108,7 +108,8 @@ namespace GalneLor.Lohn
         /// <summary>
         /// Das sind MVVM private Fields!
         /// </summary>
-        private bool _fremdwaehrungsKursOK;
+        // Starts in step with CanNext (true), so a first check that fails does block Next.
+        private bool _fremdwaehrungsKursOK = true;
 
         /// <summary>
         /// Der PropertyName (eine skalare Eigenschaft) der Klasse, die wir ändern wollen!

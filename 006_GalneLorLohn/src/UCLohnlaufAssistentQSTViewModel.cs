@@ -109,7 +109,8 @@ namespace GalneLor.Lohn
         /// <summary>
         /// Das sind MVVM private Fields!
         /// </summary>
-        private bool _qstAnzahlTageOK;
+        // Starts in step with CanNext (true), so a first check that fails does block Next.
+        private bool _qstAnzahlTageOK = true;
 
         /// <summary>
         /// Der PropertyName (eine skalare Eigenschaft) der Klasse, die wir ändern wollen!
