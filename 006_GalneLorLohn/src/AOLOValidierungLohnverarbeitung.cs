@@ -142,16 +142,16 @@ namespace GalneLor.Lohn
                     _AALValidierungsMeldung = null;
                 }
 
-                // ALV
-                if (AMADBLOVersicherung.CheckExist(pContextMandantLohn, AALGlobal.GLLOKalenderJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.ALV) == 0)
+                // FAK
+                if (AMADBLOVersicherung.CheckExist(pContextMandantLohn, AALGlobal.GLLOKalenderJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK) == 0)
                 {
                     _AALValidierungsMeldung = AOLOTools.GetLohnlaufValidierungsMeldungen(new AALValidierungsMeldungParameter(), 20030);
                     _AALValidierungsMeldungListe.Add(_AALValidierungsMeldung);
                     _AALValidierungsMeldung = null;
                 }
 
-                // QST
-                if (AMADBLOVersicherung.CheckExist(pContextMandantLohn, AALGlobal.GLLOKalenderJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.QST) == 0)
+                // UVG
+                if (AMADBLOVersicherung.CheckExist(pContextMandantLohn, AALGlobal.GLLOKalenderJahr, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVG) == 0)
                 {
                     _AALValidierungsMeldung = AOLOTools.GetLohnlaufValidierungsMeldungen(new AALValidierungsMeldungParameter(), 20040);
                     _AALValidierungsMeldungListe.Add(_AALValidierungsMeldung);

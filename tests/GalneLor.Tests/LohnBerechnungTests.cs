@@ -268,6 +268,22 @@ namespace GalneLor.Tests
             Assert.Equal(-265m, lQst[AHV].AMALLBetrag);
         }
 
+        // J20 from the ribbon on a new year (no payroll data yet): its precheck passes with AHV, FAK and UVG
+        // insurances, so the payroll screen opens. (A failed check can't be watched here: each validation message
+        // carries its WPF icon.)
+        [Fact]
+        public void Lohnverarbeitung_VorpruefungNeuesJahr_MitAHVFAKUVG()
+        {
+            NeuerMandant();
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                Assert.Equal(0, AMADBLOLohndatenMitarbeiter.CheckExistLohndaten(lContext, AALGlobal.GLLOKalenderJahr));
+                new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 4, AMAVEVersicherungsArt = (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK, AMAVEName = "Familienausgleichskasse" });
+                lContext.SaveChanges();
+            }
+            Assert.Empty(AOLOValidierungLohnverarbeitung.LohnverarbeitungValidierung());
+        }
+
         private static Dictionary<int, AMAMOLOLohndatenLA> Zeilen(AOMandantLohnContextCore pContext, int pMitarbeiterID)
         {
             return new AOMandantRepositoryCore(pContext).Select<AMAMOLOLohndatenLA>(z => z.AMAKJJahr == JAHR && z.AMAMIMitarbeiterID == pMitarbeiterID)
