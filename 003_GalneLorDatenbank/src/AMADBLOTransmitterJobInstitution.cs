@@ -245,6 +245,9 @@ namespace GalneLor.Datenbank
                                 _transmitterJobInstitution.Versicherung = null;
                             }
 
+                            // Der Kopf bleibt an der Institution (die Resultatsabfrage wählt die ELM-Version nach ihm).
+                            _transmitterJobInstitution.JobHeader = pTransmitterJobKopf;
+
                             _LocalObservableCollection.Add(_transmitterJobInstitution);
                         }
                     }
