@@ -215,7 +215,8 @@ namespace GalneLor.Global
     /// unless the configuration sets it (the distributor is not called at a fixed address), each
     /// target system at its own address, so that the own-URL targets (30, 40) can tell them apart.
     /// The production certificates serve the targets 10, 20 and 30, the test certificates the
-    /// target 40 (AOUTools.GetTransmitterKonfiguration); the files lie in the program's ELM folder.
+    /// target 40 (AOUTools.GetTransmitterKonfiguration); the files lie in the program's ELM folder, the client
+    /// certificates' passwords are read from the application configuration (AOUKonfigurationsDateien).
     /// </summary>
     public class AALELMKonfiguration
     {

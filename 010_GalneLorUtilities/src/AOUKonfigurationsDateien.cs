@@ -495,6 +495,18 @@ namespace GalneLor.Utilities
                         {
                             Lizenzierung.KeyGenKlassenV1.KGTools.MKEYGEN_SERVER = lKeygenServer.InnerText;
                         }
+
+                        // Ermittelung der Kennwörter der ELM-Zertifikate (ClientCertificate.p12 in ELM/Prod und ELM/Test)
+                        XmlNode lELMProdKennwort = lDoc.SelectSingleNode("configuration/appSettings/elm/prodClientCertificatePwd");
+                        if (lELMProdKennwort != null && (!string.IsNullOrEmpty(lELMProdKennwort.InnerText)))
+                        {
+                            AALGlobal.GLELMKonfiguration_Version_4_0.Prod_ClientCertificateFilePwd = lELMProdKennwort.InnerText;
+                        }
+                        XmlNode lELMTestKennwort = lDoc.SelectSingleNode("configuration/appSettings/elm/testClientCertificatePwd");
+                        if (lELMTestKennwort != null && (!string.IsNullOrEmpty(lELMTestKennwort.InnerText)))
+                        {
+                            AALGlobal.GLELMKonfiguration_Version_4_0.TEST_ClientCertificateFilePwd = lELMTestKennwort.InnerText;
+                        }
                     }
                     else
                     {

@@ -130,14 +130,22 @@ namespace GalneLor.Tests
 
         // J27 configuration: a new client (no configuration row) has the default target, production, at its own
         // address (the own-URL targets must differ from it) with the production certificates; the screen's row for
-        // the test target (40) gives its URL and the test certificates.
+        // the test target (40) gives its URL and the test certificates. The client certificates are
+        // password-protected, their passwords settings of the application configuration.
         [Fact]
         public void Konfiguration_NeuerMandant_ProduktionDannTestzertifikate()
         {
             AALELMKonfiguration lELM = AALGlobal.GLELMKonfiguration_Version_4_0;
             lELM.Prod_ClientCertificateFile = Path.Combine(mOrdner, "prod.p12");
             lELM.Prod_ServiceCertificateFile = lELM.TEST_ServiceCertificateFile;
-            File.WriteAllBytes(lELM.Prod_ClientCertificateFile, mProdClient.Export(X509ContentType.Pfx, ""));
+            File.WriteAllBytes(lELM.Prod_ClientCertificateFile, mProdClient.Export(X509ContentType.Pfx, "prod-pw"));
+            lELM.TEST_ClientCertificateFilePwd = string.Empty;
+            string lAltKonfiguration = AALGlobal.GLApplikationsKonfigPfadeUndName;
+            AALGlobal.GLApplikationsKonfigPfadeUndName = Path.Combine(mOrdner, "App.config");
+            File.WriteAllText(AALGlobal.GLApplikationsKonfigPfadeUndName, "<configuration><appSettings><elm><prodClientCertificatePwd>prod-pw</prodClientCertificatePwd>"
+                + "<testClientCertificatePwd>pw</testClientCertificatePwd></elm></appSettings></configuration>");
+            AOUKonfigurationsDateien.GetApplikationsKonfigurationen();
+            AALGlobal.GLApplikationsKonfigPfadeUndName = lAltKonfiguration;
 
             AOTransStrukELMEinstellungen lNeu = AOUTools.GetTransmitterKonfiguration();
             Assert.Equal((AALGlobal.AALELMKonfigurationZielSystem.ID10.DefaultInt, lELM.Prod_EndpointUrl), (lNeu.Zielsystem, lNeu.URLDistributor));
@@ -213,6 +221,8 @@ namespace GalneLor.Tests
                 Assert.All(Zeilen(), z => Assert.Equal((int)AMAMOLOTransmitterJobInstitution.AMAMOEnumTrasmitterVerarbeitungsStatus.InVerarbeitung, z.TransmitterJobInstitution.AMATIGetStatusVerarbeitungsStatus));
                 Assert.True(Status());
                 Assert.Equal(2, Zeilen().Count);
+                // The rows reloaded after the status keep their job header, whose ELM version the row's result command reads.
+                Assert.All(Zeilen(), z => Assert.Equal("5.0", z.TransmitterJobInstitution.JobHeader?.AMATKELMVersion));
                 AOTransStrukELMJobInstitution lAHV = Zeile(AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV);
                 Assert.True(lAHV.ShowFreigebenButton);
 
