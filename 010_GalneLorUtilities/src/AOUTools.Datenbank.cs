@@ -98,8 +98,10 @@ namespace GalneLor.Utilities
                 AALGlobal.GLListLand = ASYDBStaaten.SelectAll(contextSystem, sprache, false);
                 AALGlobal.GLListKantoneMitEX = ASYDBKantone.SelectAll(contextSystem, sprache, true);
                 AALGlobal.GLListKantoneOhneEX = ASYDBKantone.SelectAll(contextSystem, sprache, false);
-                AALGlobal.GLListPlz = ASYDBPlz.SelectAll(contextSystem);
                 AALGlobal.GLListGemeinden = new List<ASYMOStrukGemeinde>(ASYDBUmwandlungPlzGemeinde.SelectAlleGemeinden(contextSystem));
+                // The postcodes with their display text, municipality and canton (from the lists above): the address
+                // dialogs show the display text and take the municipality number of the chosen postcode.
+                AALGlobal.GLListPlz = ASYDBPlz.SelectAllInclude(contextSystem);
                 AALGlobal.GLListWaehrung = new List<ASYMOWaehrung>(ASYDBWaehrung.SelectAll(contextSystem, sprache));
             }
             catch (Exception ex)

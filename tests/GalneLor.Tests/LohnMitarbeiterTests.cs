@@ -1,6 +1,7 @@
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Model;
+using GalneLor.Utilities;
 using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Data.Sqlite;
@@ -47,9 +48,9 @@ namespace GalneLor.Tests
 
         // The employee dialog's save path for a new employee (WIMitarbeiterDetailNeuViewModel.12):
         // employee, wage year, entries/exits with the last exit, children, one SaveChanges.
-        private static AMAMOLOMitarbeiter NeuenMitarbeiterSpeichern(AMAMOLOMitarbeiterEinAustritt pEintritt, AMAMOLOMitarbeiterKind pKind)
+        private static AMAMOLOMitarbeiter NeuenMitarbeiterSpeichern(AMAMOLOMitarbeiterEinAustritt pEintritt, AMAMOLOMitarbeiterKind pKind, AMAMOLOMitarbeiter pMitarbeiter = null)
         {
-            AMAMOLOMitarbeiter lMitarbeiter = new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" };
+            AMAMOLOMitarbeiter lMitarbeiter = pMitarbeiter ?? new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" };
             List<AMAMOLOMitarbeiterEinAustritt> lEinAustritte = new() { pEintritt };
             using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
             AOMandantLohnContextCore.CheckDbConnectionOpen(lContext);
@@ -122,6 +123,40 @@ namespace GalneLor.Tests
             Assert.Equal(new DateTime(2024, 1, 1), lGespeichert.AMAAEDatumEintritt);
             Assert.Equal(new DateTime(2024, 6, 30), lGespeichert.AMAAEDatumAustritt);
             Assert.NotEmpty(AMADBLOMitarbeiterLohnjahr.SelectEinLohnjahr(lPruef, lNeu.AMAMIMitarbeiterID, 2024));
+        }
+
+        // J12: a Swiss address in a town of the shipped postcode list (3818 Grindelwald, commune 576): the system DB
+        // seeded as the start seeds it, the dialog's postcode list from the start's lists, the chosen entry's commune
+        // (its postcode lies in one commune) and the save, which takes postcode and town from the entry. A postcode
+        // of several communes (6900) lets the user choose among them.
+        [Fact]
+        public void Mitarbeiter_SchweizerAdresse_MitGemeindeNrGespeichert()
+        {
+            (string, string, System.Collections.ObjectModel.ObservableCollection<ASYMOPlz>, List<ASYMOStrukGemeinde>) lAlt = (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString, AALGlobal.GLListPlz, AALGlobal.GLListGemeinden);
+            try
+            {
+                AALGlobal.GLDatenbankVerzeichnis = mOrdner;
+                AALGlobal.GLDatenbankSystemConnectionString = AOUTools.GetConnectionString(AOUTools.DatenbankNameSystem, 0);
+                Assert.NotEqual(true, AALVersion.CreateOrUpgradDBSystem().Flag);
+
+                System.Collections.ObjectModel.ObservableCollection<ASYMOPlz> lListPlz = ASYDBPlz.SelectAllFromListOrDB(null);
+                ASYMOPlz lPlz = Assert.Single(lListPlz, p => p.DisplayText == "3818 - Grindelwald");
+                Assert.Single(ASYDBUmwandlungPlzGemeinde.SelectAlleAnhandPlz(null, lPlz));
+                Assert.Equal(new[] { 5192, 5196, 5210 }, ASYDBUmwandlungPlzGemeinde.SelectAlleAnhandPlz(null, lListPlz.First(p => p.ASYPZPlz == 6900)).Select(g => g.GemeindeNr));
+
+                AMAMOLOMitarbeiter lMitarbeiter = NeuenMitarbeiterSpeichern(
+                    new AMAMOLOMitarbeiterEinAustritt { AMAAEDatumEintritt = new DateTime(2024, 1, 1) },
+                    new AMAMOLOMitarbeiterKind { AMAMKName = "Muster", AMAMKVorname = "Lea", AMAMKGeburtsdatum = new DateTime(2015, 5, 1) },
+                    new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 9, AMAMIName = "Muster", AMAMIVorname = "Anna", AMAMILandCD = "CH", AMAMIOrdnungsNrPlz = lPlz.ASYPZONrp, AMAMIPlz = lPlz.ASYPZPlz.ToString(), AMAMIOrt = lPlz.ASYPZOrt27, AMAMIWohnkantonCD = lPlz.Gemeinde.KantonCD, AMAMIGemeindeNr = lPlz.Gemeinde.GemeindeNr });
+
+                using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+                AMAMOLOMitarbeiter lGelesen = AMADBLOMitarbeiter.SelectOne(lPruef, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID });
+                Assert.Equal(("3818", "Grindelwald", "BE", (int?)576), (lGelesen.AMAMIPlz, lGelesen.AMAMIOrt, lGelesen.AMAMIWohnkantonCD, lGelesen.AMAMIGemeindeNr));
+            }
+            finally
+            {
+                (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankSystemConnectionString, AALGlobal.GLListPlz, AALGlobal.GLListGemeinden) = lAlt;
+            }
         }
 
         // J12: the employee dialog's save needs a name; without one no employee row is written
