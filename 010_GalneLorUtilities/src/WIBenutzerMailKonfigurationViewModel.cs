@@ -102,8 +102,9 @@ namespace GalneLor.Utilities
                 List<AALStrukBenutzerAbsenderEMailAdressen> lListe = new List<AALStrukBenutzerAbsenderEMailAdressen>(ListAbsenderEMailAdresse);
                 if (pAbsender == null)
                 {
-                    // A new address gets the next number; the first one is the default.
-                    lViewModel.Absender.AbsenderEMailAdresseID = lListe.Count == 0 ? 1 : lListe.Max(m => m.AbsenderEMailAdresseID) + 1;
+                    // A new address gets the next number from 10000 (templates and the payslip mail take IDs of 10000 and
+                    // above from the user's list, lower ones from the client's addresses); the first one is the default.
+                    lViewModel.Absender.AbsenderEMailAdresseID = Math.Max(10000, lListe.Count == 0 ? 0 : lListe.Max(m => m.AbsenderEMailAdresseID) + 1);
                     lViewModel.Absender.Default = lListe.Count == 0;
                     lListe.Add(lViewModel.Absender);
                 }

@@ -7,6 +7,7 @@ using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Lohn;
 using GalneLor.Model;
+using GalneLor.Utilities;
 using Microsoft.Data.Sqlite;
 using MimeKit;
 using Xunit;
@@ -23,7 +24,7 @@ namespace GalneLor.Tests
         private const string Abgewiesen = "weg@privat.example";
 
         private readonly string mOrdner = Path.Combine(Path.GetTempPath(), "GalneLorLohnMailTests_" + Guid.NewGuid().ToString("N"));
-        private readonly (string, string, AALStrukBenutzerKonfigurationen) mAlt = (AALGlobal.GLDatenbankSystem, AALGlobal.GLDatenbankMandantConnectionString, AALGlobal.GLBenutzerKonfigurationen);
+        private readonly (string, string, AALStrukBenutzerKonfigurationen, string, string) mAlt = (AALGlobal.GLDatenbankSystem, AALGlobal.GLDatenbankMandantConnectionString, AALGlobal.GLBenutzerKonfigurationen, AALGlobal.GLBenutzerKonfigPfade, AALGlobal.GLBenutzerKonfigPfadeUndName);
 
         public LohnMailTests()
         {
@@ -31,18 +32,21 @@ namespace GalneLor.Tests
             AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();
             AALGlobal.GLDatenbankMandantConnectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Mandant.sqlite") }.ToString();
             AALGlobal.GLBenutzerKonfigurationen = new AALStrukBenutzerKonfigurationen();
+            AALGlobal.GLBenutzerKonfigPfade = mOrdner;
+            AALGlobal.GLBenutzerKonfigPfadeUndName = Path.Combine(mOrdner, "Benutzer.config");
         }
 
         public void Dispose()
         {
-            (AALGlobal.GLDatenbankSystem, AALGlobal.GLDatenbankMandantConnectionString, AALGlobal.GLBenutzerKonfigurationen) = mAlt;
+            (AALGlobal.GLDatenbankSystem, AALGlobal.GLDatenbankMandantConnectionString, AALGlobal.GLBenutzerKonfigurationen, AALGlobal.GLBenutzerKonfigPfade, AALGlobal.GLBenutzerKonfigPfadeUndName) = mAlt;
             SqliteConnection.ClearAllPools();
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
 
         /// <summary>
         /// A run of January 2024 with three employees: one by business mail, one by private mail (refused by the
-        /// server), one without mail (printed); the client's payslip templates, the default one with its sender.
+        /// server), one without mail (printed); the client's payslip templates, the default one with the user's sender,
+        /// stored in the user's file as the mail configuration stores it (the user's first sender is number 10000).
         /// </summary>
         private static AMAMOLOLohndatenKopf MandantMitLohnlauf()
         {
@@ -62,10 +66,11 @@ namespace GalneLor.Tests
             {
                 lContext.Add(new AMAMOLOLohndatenMitarbeiter { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = lID });
             }
-            lContext.Add(new AMAMOMandantEMailAdresse { AMAMEMailID = 1, AMAMEEMailAnzeigename = "Lohnbüro Muster AG", AMAMEEMailAdresse = "lohn@muster.example" });
             lContext.Add(new AMAMOMandantEMailVorlage { AMAMVEVorlageID = 1, AMAMEVModulID = 60, AMAMEVVorlagenTyp = (int)AMAMOMandantEMailVorlage.AMAMOMandantEMailVorlagenTyp.LOLohnabrechnung, AMAMEVBezeichnung = "Alt", AMAMEVBetreffzeile = "Alte Vorlage", AMAMEVMailText = "alt" });
-            lContext.Add(new AMAMOMandantEMailVorlage { AMAMVEVorlageID = 2, AMAMEVModulID = 60, AMAMEVVorlagenTyp = (int)AMAMOMandantEMailVorlage.AMAMOMandantEMailVorlagenTyp.LOLohnabrechnung, AMAMEVBezeichnung = "Standard", AMAAUVDefaultAktiv = true, AMAMEVBetreffzeile = "Ihre Lohnabrechnung Januar 2024", AMAMEVMailText = "Guten Tag, anbei Ihre Lohnabrechnung.", AMAMEVAbsenderID = 1 });
+            lContext.Add(new AMAMOMandantEMailVorlage { AMAMVEVorlageID = 2, AMAMEVModulID = 60, AMAMEVVorlagenTyp = (int)AMAMOMandantEMailVorlage.AMAMOMandantEMailVorlagenTyp.LOLohnabrechnung, AMAMEVBezeichnung = "Standard", AMAAUVDefaultAktiv = true, AMAMEVBetreffzeile = "Ihre Lohnabrechnung Januar 2024", AMAMEVMailText = "Guten Tag, anbei Ihre Lohnabrechnung.", AMAMEVAbsenderID = 10000 });
             lContext.SaveChanges();
+            AOUKonfigurationsDateien.CreateBenutzerKonfigurationen(AALGlobal.GLBenutzerKonfigurationen);
+            AOUKonfigurationsDateien.SetBenutzerKonfigurationAbsenderEMailAdresse(new List<AALStrukBenutzerAbsenderEMailAdressen> { new AALStrukBenutzerAbsenderEMailAdressen { AbsenderEMailAdresseID = 10000, Anzeigename = "Lohnbüro Muster AG", EMailAdresse = "lohn@muster.example", Default = true } });
             return lKopf;
         }
 
