@@ -42,20 +42,25 @@ namespace GalneLor.Tests
             AALGlobal.GLDatenbankVerzeichnis = mOrdner;
             Assert.Equal(string.Empty, AALProgrammStart.DatenbankenErstellenOderUpgraden());
 
-            // ProgrammInfoDialog, less the window.
+            // ProgrammInfoDialog, less the window. The view binds the info at the change the view model raises
+            // (AALStrukProgrammInfo raises none), so the values must be there by then.
             WIProgrammInfoViewModel vm = new WIProgrammInfoViewModel();
-            vm.StartProgrammInfoDaten = new AALStrukProgrammInfo();
-            vm.StartProgrammInfoDaten.Produkteversion = AALGlobal.GLCenterProdukteVersion;
-            vm.StartProgrammInfoDaten.DatenbankSystem = AALGlobal.GLDatenbankSystem;
-            vm.StartProgrammInfoDaten.DatenbankVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
-            vm.StartProgrammInfoDaten.DatenbankServer = AALGlobal.GLDatenbankServer;
-            vm.StartProgrammInfoDaten.DatenbankServerPort = AALGlobal.GLDatenbankServerPort;
-            vm.StartProgrammInfoDaten.DatenbankVersionSystem = AALVersion.AktuelleDatenbankVersionSystem.ToString();
-            vm.StartProgrammInfoDaten.DatenbankVersionApplikation = AALVersion.AktuelleDatenbankVersionApplikation.ToString();
-            vm.StartProgrammInfoDaten.DatenbankVersionMandant = AALVersion.AktuelleDatenbankVersionMandant.ToString();
+            AALStrukProgrammInfo lGebunden = null;
+            string lSystemGebunden = null;
+            vm.PropertyChanged += (s, e) => { lGebunden = vm.StartProgrammInfoDaten; lSystemGebunden = lGebunden.DatenbankSystem; };
+            AALStrukProgrammInfo lInfo = new AALStrukProgrammInfo();
+            lInfo.Produkteversion = AALGlobal.GLCenterProdukteVersion;
+            lInfo.DatenbankSystem = AALGlobal.GLDatenbankSystem;
+            lInfo.DatenbankVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
+            lInfo.DatenbankServer = AALGlobal.GLDatenbankServer;
+            lInfo.DatenbankServerPort = AALGlobal.GLDatenbankServerPort;
+            lInfo.DatenbankVersionSystem = AALVersion.AktuelleDatenbankVersionSystem.ToString();
+            lInfo.DatenbankVersionApplikation = AALVersion.AktuelleDatenbankVersionApplikation.ToString();
+            lInfo.DatenbankVersionMandant = AALVersion.AktuelleDatenbankVersionMandant.ToString();
+            vm.StartProgrammInfoDaten = lInfo;
 
-            AALStrukProgrammInfo lInfo = vm.StartProgrammInfoDaten;
-            Assert.Equal(((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString(), lInfo.DatenbankSystem);
+            Assert.Same(lInfo, lGebunden);
+            Assert.Equal(((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString(), lSystemGebunden);
             Assert.Equal(mOrdner, lInfo.DatenbankVerzeichnis);
             Assert.NotEmpty(lInfo.Produkteversion);
             Assert.Equal(AALVersion.GLProgrammDBVersionSystem.ToString(), lInfo.DatenbankVersionSystem);

@@ -358,9 +358,11 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J7: a client DB created through AALVersion as the wait dialog does is saved into the password zip of a
-        /// multi-client backup (Center) or of the open client (module ribbon); after its database is deleted, or its
-        /// rows for the single backup, restoring that zip brings back the same rows.
+        /// J7: client DBs created through AALVersion as the wait dialog does are saved into the password zip of a
+        /// multi-client backup of both clients (Center) or of the open client (module ribbon); after client 7's database
+        /// is deleted, or its rows for the single backup, and client 8's employees too, the restore dialog reads the
+        /// zip, client 7 and its modules are ticked as its check boxes do, and the restore brings back client 7's rows
+        /// and leaves client 8 untouched.
         /// </summary>
         [Theory]
         [InlineData(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant)]
@@ -380,21 +382,23 @@ namespace GalneLor.Tests
                     lRepository.DatabaseCreate();
                 }
 
-                AAPMOMandant lMandant = new AAPMOMandant { AAPMAMandantID = 7, AAPMAFirmenname = "Muster AG", AAPMAModulLohnAktiv = true, AAPMAModulFibuAktiv = false };
-                using (AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                AAPMOMandant lMandant = null;
+                foreach ((int lID, string lVorname) in new[] { (8, "Beat"), (7, "Anna") })
                 {
-                    lApplikation.Add(lMandant);
-                    lApplikation.SaveChanges();
-                }
+                    lMandant = new AAPMOMandant { AAPMAMandantID = lID, AAPMAFirmenname = "Muster AG " + lID, AAPMAModulLohnAktiv = true, AAPMAModulFibuAktiv = false };
+                    using (AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                    {
+                        lApplikation.Add(lMandant);
+                        lApplikation.SaveChanges();
+                    }
 
-                AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(7), 7);
-                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
-                {
+                    AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(lID), lID);
+                    using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
                     Assert.NotEqual(true, AALVersion.CreateOrUpgraPfaddDBMandantNEU(lContext, lMandant, false).Error);
                     Assert.Equal(AALVersion.GLProgrammDBVersionMandant.ToString(), AMADBParameter.GetMandantDBParameter("MADBVE"));
                     lContext.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2024, AMAKJBezeichnung = "Jahr 2024" });
                     lContext.Add(new AMAMOLOKalenderjahr { AMAKJJahr = 2025, AMAKJBezeichnung = "Jahr 2025" });
-                    AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+                    AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = lID, AMAMIName = "Muster", AMAMIVorname = lVorname });
                     lContext.SaveChanges();
                 }
 
@@ -422,19 +426,31 @@ namespace GalneLor.Tests
                     lContext.RemoveRange(lContext.Set<AMAMOLOMitarbeiter>());
                     lContext.SaveChanges();
                 }
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(8), 8)))
+                {
+                    lContext.RemoveRange(lContext.Set<AMAMOLOMitarbeiter>());
+                    lContext.SaveChanges();
+                }
                 SqliteConnection.ClearAllPools();
 
-                int lArt = (int)pArt;
-                var lInfoStream = AOUDatensicherung.GetStreamFromDatenSicherung(lZip, "Info.xml", "<backup-archive-password>", lArt, true);
-                Assert.NotEqual(true, lInfoStream.StrukError.Error);
-                var lInfo = AOUDatensicherung.DatensicherungInfoDateiZurueckHolen(lInfoStream.XMLStream, pArt);
-                var lDaten = AOUDatensicherung.GetStreamFromDatenSicherung(lZip, "Sicherung.xml", "<backup-archive-password>", lArt, false);
+                // The restore dialog: Lesen reads the zip's info; with two clients none is ticked, so client 7 and its
+                // modules are ticked as the dialog's check boxes do; Zurückholen hands on the ticked clients.
+                WIDatensicherungZurueckHolenViewModel lDialog = new WIDatensicherungZurueckHolenViewModel { StartDatensicherungsArt = pArt, DatenSicherungsPfadUndDateiName = lZip };
+                lDialog.DateiLesenCommand.Execute(null);
+                Assert.NotEqual(true, lDialog.Info.StrukError.Error);
+                Assert.Equal(pArt == AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant ? 2 : 1, lDialog.Info.ListAuswahlMandant.Count);
+                foreach (AALStrukDatensicherungZurueckHolenInfoMandant lEintrag in lDialog.Info.ListAuswahlMandant.Where(w => w.MandantNr == 7))
+                {
+                    lEintrag.Selektion = true;
+                    lEintrag.ListModule.ForEach(f => f.Selektion = true);
+                }
+                var lDaten = AOUDatensicherung.GetStreamFromDatenSicherung(lZip, "Sicherung.xml", "<backup-archive-password>", (int)pArt, false);
                 lFehler = AOUDatensicherung.DatasicherungAusXMLEinlesen(new AALStrukDatensicherungZurueckHolen
                 {
                     DatenSicherungsPfadUndDateiName = lZip,
-                    DatenSicherungsArt = lArt,
-                    SystemDatenbankVersion = lInfo.SystemDatenbankVersion,
-                    ListAuswahlMandant = lInfo.ListAuswahlMandant,
+                    DatenSicherungsArt = lDialog.Info.DatenSicherungsArt,
+                    SystemDatenbankVersion = lDialog.Info.SystemDatenbankVersion,
+                    ListAuswahlMandant = lDialog.Info.ListAuswahlMandant.Where(w => w.Selektion != false).ToList(),
                 }, lDaten.XMLStream, new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true });
                 Assert.NotEqual(true, lFehler.Error);
 
@@ -442,6 +458,11 @@ namespace GalneLor.Tests
                 {
                     Assert.Equal(new[] { "Jahr 2024", "Jahr 2025" }, lContext.Set<AMAMOLOKalenderjahr>().OrderBy(o => o.AMAKJJahr).Select(s => s.AMAKJBezeichnung).ToArray());
                     Assert.Equal("Anna", lContext.Set<AMAMOLOMitarbeiter>().Single().AMAMIVorname);
+                }
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(8), 8)))
+                {
+                    Assert.Empty(lContext.Set<AMAMOLOMitarbeiter>());
+                    Assert.Equal(2, lContext.Set<AMAMOLOKalenderjahr>().Count());
                 }
             }
             finally

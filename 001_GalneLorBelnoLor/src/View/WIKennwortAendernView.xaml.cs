@@ -17,5 +17,9 @@ namespace GalneLor.BelnoLor.View
 
         // The button's command (run after this handler) puts the new password in ResultKennwort.
         private void OnSpeichern(object sender, RoutedEventArgs e) => DialogResult = true;
+
+        // A Command on the IsCancel button keeps WPF from closing the dialog; the command (run after this handler)
+        // empties ResultKennwort.
+        private void OnAbbruch(object sender, RoutedEventArgs e) => DialogResult = false;
     }
 }

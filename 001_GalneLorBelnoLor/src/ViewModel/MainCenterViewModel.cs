@@ -336,15 +336,17 @@ namespace GalneLor.BelnoLor.ViewModel {
 				vm = new WIProgrammInfoViewModel();
 				wv.DataContext = vm;
 			}
-			vm.StartProgrammInfoDaten = new AALStrukProgrammInfo();
-			vm.StartProgrammInfoDaten.Produkteversion = AALGlobal.GLCenterProdukteVersion;
-			vm.StartProgrammInfoDaten.DatenbankSystem = AALGlobal.GLDatenbankSystem;
-			vm.StartProgrammInfoDaten.DatenbankVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
-			vm.StartProgrammInfoDaten.DatenbankServer = AALGlobal.GLDatenbankServer;
-			vm.StartProgrammInfoDaten.DatenbankServerPort = AALGlobal.GLDatenbankServerPort;
-			vm.StartProgrammInfoDaten.DatenbankVersionSystem = AALVersion.AktuelleDatenbankVersionSystem.ToString();
-			vm.StartProgrammInfoDaten.DatenbankVersionApplikation = AALVersion.AktuelleDatenbankVersionApplikation.ToString();
-			vm.StartProgrammInfoDaten.DatenbankVersionMandant = AALVersion.AktuelleDatenbankVersionMandant.ToString();
+			// The view binds the info once, at the assignment (it raises no change): fill it, then hand it over.
+			AALStrukProgrammInfo lInfo = new AALStrukProgrammInfo();
+			lInfo.Produkteversion = AALGlobal.GLCenterProdukteVersion;
+			lInfo.DatenbankSystem = AALGlobal.GLDatenbankSystem;
+			lInfo.DatenbankVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
+			lInfo.DatenbankServer = AALGlobal.GLDatenbankServer;
+			lInfo.DatenbankServerPort = AALGlobal.GLDatenbankServerPort;
+			lInfo.DatenbankVersionSystem = AALVersion.AktuelleDatenbankVersionSystem.ToString();
+			lInfo.DatenbankVersionApplikation = AALVersion.AktuelleDatenbankVersionApplikation.ToString();
+			lInfo.DatenbankVersionMandant = AALVersion.AktuelleDatenbankVersionMandant.ToString();
+			vm.StartProgrammInfoDaten = lInfo;
 
 			wv.Owner = Application.Current.MainWindow;
 			wv.WindowStartupLocation = WindowStartupLocation.CenterOwner;

@@ -1334,7 +1334,7 @@ namespace GalneLor.BelnoLor.ViewModel {
                 if (_uidBFSUnbekannt != null && (bool)_uidBFSUnbekannt == false && string.IsNullOrWhiteSpace(_uidBFS)) { return AOResource.VAL_UIDBFSNummer_Muss; }
                 // The check digit is tested only at exactly 15 characters. Shorter or longer input
                 // passes this test.
-                if (!string.IsNullOrEmpty(_uidBFS) && _uidBFS.Length == 15 && !AOUValidate.IsUIDBFSPruefZifferOK(_uidBFS)) { return AOResource.VAL_UIDBFS_NichtGueltig; }
+                if (!string.IsNullOrEmpty(_uidBFS) && _uidBFS.Length == 15 && !AOUValidate.IsUIDBFSPruefZifferOK(_uidBFS)) { return string.Format(AOResource.VAL_UIDBFS_NichtGueltig, _uidBFS); }
             }
             return result;
 

@@ -135,8 +135,6 @@ namespace GalneLor.BelnoLor.ViewModel
 
             #region register Commands execute
             LoadedCommand = new RelayCommand(OnLoaded);
-            // CanExecute is not re-evaluated automatically when MandantLetzter changes, because
-            // nothing calls NotifyCanExecuteChanged.
             NotizWindowCommand = new RelayCommand(NotizWindowExecute, NotizWindowCanExecute);
             ContextMenuItemAdresseAnzeigenCheckedCommand = new RelayCommand(ContextMenuItemAdresseAnzeigenCheckedExecute);
             ContextMenuItemHintAnzeigenCheckedCommand = new RelayCommand(ContextMenuItemHintAnzeigenCheckedExecute);
@@ -166,6 +164,7 @@ namespace GalneLor.BelnoLor.ViewModel
                 _mandantLetzter = value;
                 OnPropertyChanged(MandantLetzterPropertyName);
                 MMandantLetzter = _mandantLetzter;
+                NotizWindowCommand.NotifyCanExecuteChanged();
             }
         }
         #endregion MandantLetzter
