@@ -518,6 +518,7 @@ namespace GalneLor.Datenbank
                 {
                     var _mitarbeiterListe = pContextMandantLohn.AMAMOLOMitarbeiter
                                                                           .Include(h => h.AMAMOLOMandantArbeitsstaetteDetail)
+                                                                          .ThenInclude(d => d.MandantArbeitsstaette)
                                                                           .Include(h => h.AMAMOSprache)
                                                                           .Include(h => h.AMAMOGruppe)
                                                                           .Include(h => h.AMAMOAbteilung)
@@ -635,6 +636,7 @@ namespace GalneLor.Datenbank
                         if (!_ignorieren)
                         {
                             _dataReturn.Add(_mitarbeiter);
+                            _mitarbeiter.AMAMOMitarbeiterQST = AMADBLOMitarbeiterQST.SelectOne(pContextMandantLohn, _mitarbeiter.AMAMIMitarbeiterID);
                         }
                     }
                 }

@@ -670,6 +670,14 @@ namespace GalneLor.Model
         public virtual string DisplayText { get; set; }
 
         /// <summary>
+        /// Newest withholding-tax record of the employee (the list shows its partner); filled by the
+        /// employee list's query only.
+        /// </summary>
+        [XmlIgnore]
+        [NotMapped]
+        public virtual AMAMOLOMitarbeiterQST AMAMOMitarbeiterQST { get; set; }
+
+        /// <summary>
         /// Gibt eine MemberwiseClone-Kopie des Objektes zurück.
         /// </summary>
         public TItem Clone<TItem>()
