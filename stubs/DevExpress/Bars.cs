@@ -219,7 +219,7 @@ namespace DevExpress.Xpf.Bars
             BaseEdit editor;
             if (EditSettings is ComboBoxEditSettings settings)
             {
-                var combo = new ComboBoxEdit { DisplayMember = settings.DisplayMember, ValueMember = settings.ValueMember };
+                var combo = new ComboBoxEdit { DisplayMember = settings.DisplayMember, ValueMember = settings.ValueMember, IsTextEditable = settings.IsTextEditable };
                 combo.SetBinding(LookUpEditBase.ItemsSourceProperty, new Binding(nameof(ComboBoxEditSettings.ItemsSource)) { Source = settings });
                 editor = combo;
             }

@@ -1,8 +1,8 @@
 // Stand-in for DevExpress.Xpf.Editors (+ .Settings, .Flyout) of DevExpress WPF 23.1, written from the callers.
 // Every editor holds its value in EditValue; the text editors show a WPF TextBox, CheckEdit and ToggleSwitch a
-// CheckBox, ComboBoxEdit and LookUpEdit a ComboBox, ListBoxEdit a ListBox, DateEdit a DatePicker and ImageEdit an
-// Image bound to it; ButtonEdit draws its buttons beside the TextBox. IsReadOnly makes the TextBox read-only and
-// disables the others.
+// CheckBox, ComboBoxEdit and LookUpEdit a ComboBox (editable for a ComboBoxEdit with IsTextEditable), ListBoxEdit a
+// ListBox, DateEdit a DatePicker and ImageEdit an Image bound to it; ButtonEdit draws its buttons beside the TextBox.
+// IsReadOnly makes the TextBox read-only and disables the others.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -304,9 +304,23 @@ namespace DevExpress.Xpf.Editors
         public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
 
+        /// <summary>When the list changes (refilled in place, or another list), the item of the edit value is selected again.</summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART_Editor") is not ComboBox box) return;
+            ((INotifyCollectionChanged)box.Items).CollectionChanged += (s, e) =>
+            {
+                if (e.Action == NotifyCollectionChangedAction.Add && (box.SelectedItem != null || ItemValues.ItemOf(e.NewItems, EditValue, ValueMember) == null)) return;
+                SyncSelectedItem();
+                BindingOperations.GetBindingExpression(box, Selector.SelectedItemProperty)?.UpdateTarget();
+            };
+        }
+
         private void SyncEditValue()
         {
-            if (syncing) return;
+            // A selection lost because the value's item left the list (a list refilled in place) keeps the value.
+            if (syncing || (SelectedItem == null && ItemValues.ItemOf(ItemsSource, EditValue, ValueMember) == null)) return;
             syncing = true;
             try { SetCurrentValue(EditValueProperty, ItemValues.ValueOf(SelectedItem, ValueMember)); }
             finally { syncing = false; }
@@ -327,8 +341,41 @@ namespace DevExpress.Xpf.Editors
         }
     }
 
-    /// <summary>The pick list of LookUpEditBase.</summary>
-    public class ComboBoxEdit : LookUpEditBase { }
+    /// <summary>The pick list of LookUpEditBase that also takes free text while IsTextEditable (the default): typed text
+    /// that names no item is the edit value, and a value of no item is shown as text.</summary>
+    public class ComboBoxEdit : LookUpEditBase
+    {
+        public static readonly DependencyProperty IsTextEditableProperty = DependencyProperty.Register(nameof(IsTextEditable), typeof(bool), typeof(ComboBoxEdit),
+            new PropertyMetadata(true));
+        public bool IsTextEditable { get => (bool)GetValue(IsTextEditableProperty); set => SetValue(IsTextEditableProperty, value); }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART_Editor") is not ComboBox box) return;
+            box.SetBinding(ComboBox.IsEditableProperty, new Binding(nameof(IsTextEditable)) { Source = this });
+            // Only the user's typing (the editor has the keyboard) sets the value, not the text a list change clears.
+            box.AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler((s, e) =>
+            {
+                if (box.IsKeyboardFocusWithin && box.SelectedItem == null && box.Text != DisplayText)
+                    SetCurrentValue(EditValueProperty, string.IsNullOrEmpty(box.Text) ? null : box.Text);
+            }));
+            ((INotifyCollectionChanged)box.Items).CollectionChanged += (s, e) => ShowValueText();
+            ShowValueText();
+        }
+
+        protected override void OnEditValueChanged(object oldValue, object newValue)
+        {
+            base.OnEditValueChanged(oldValue, newValue);
+            ShowValueText();
+        }
+
+        private void ShowValueText()
+        {
+            if (IsTextEditable && GetTemplateChild("PART_Editor") is ComboBox { IsKeyboardFocusWithin: false, SelectedItem: null } box && box.Text != DisplayText)
+                box.Text = DisplayText;
+        }
+    }
 
     [ContentProperty(nameof(Content))]
     public class CheckEdit : BaseEdit

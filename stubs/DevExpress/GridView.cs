@@ -19,6 +19,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Threading;
 using DevExpress.Xpf.Editors;
@@ -98,7 +99,7 @@ namespace DevExpress.Xpf.Grid
             Table.HeadersVisibility = DataGridHeadersVisibility.Column;
             Table.RowDetailsVisibilityMode = DataGridRowDetailsVisibilityMode.Collapsed;
             Table.SelectionChanged += OnTableSelectionChanged;
-            Table.MouseDoubleClick += OnTableDoubleClick;
+            Table.PreviewMouseDoubleClick += OnTableDoubleClick;
             Table.PreviewMouseRightButtonDown += OnTableRightButtonDown;
             Table.PreparingCellForEdit += OnPreparingCellForEdit;
             Table.CellEditEnding += OnCellEditEnding;
@@ -286,24 +287,25 @@ namespace DevExpress.Xpf.Grid
         }
 
         /// <summary>The editor of a cell: a TextEdit, or a ComboBoxEdit for ComboBoxEditSettings; its value reaches the row
-        /// when the edit is committed (CellEditEnding).</summary>
+        /// when the edit is committed (CellEditEnding). It shows and reads the value in the current culture, as the cells.</summary>
         private static FrameworkElement EditCell(object row, GridColumn c)
         {
             BaseEdit edit;
             if (c.EditSettings is ComboBoxEditSettings settings)
             {
-                var combo = new ComboBoxEdit { DisplayMember = settings.DisplayMember, ValueMember = settings.ValueMember };
+                var combo = new ComboBoxEdit { DisplayMember = settings.DisplayMember, ValueMember = settings.ValueMember, IsTextEditable = settings.IsTextEditable };
                 combo.SetBinding(LookUpEditBase.ItemsSourceProperty, new Binding(nameof(ComboBoxEditSettings.ItemsSource)) { Source = settings });
                 edit = combo;
             }
             else edit = new TextEdit();
+            edit.Language = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
             PropertyDescriptor property = DataControlBase.PathProperty(row, c.FieldName);
             bool writable = property is { IsReadOnly: false };
             edit.IsReadOnly = !writable;
             edit.SetBinding(BaseEdit.EditValueProperty, new Binding(c.FieldName)
             {
                 Mode = writable ? BindingMode.TwoWay : BindingMode.OneWay, UpdateSourceTrigger = UpdateSourceTrigger.Explicit,
-                ConverterCulture = CultureInfo.CurrentCulture, BindingGroupName = nameof(DataViewBase),
+                BindingGroupName = nameof(DataViewBase),
             });
             return edit;
         }
@@ -450,10 +452,13 @@ namespace DevExpress.Xpf.Grid
             return content?.Parent as DataGridCell ?? content;
         }
 
+        /// <summary>Raises RowDoubleClick before the second click reaches the cell, which would start its edit and take the
+        /// clicked element out of the row; a double click that RowDoubleClick handles starts no edit.</summary>
         private void OnTableDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            if (e.ChangedButton != MouseButton.Left || HitRow(e.OriginalSource as DependencyObject, out _) == null) return;
-            Handlers.RowDoubleClick?.Invoke(this, Sourced(new RowDoubleClickEventArgs { HitInfo = HitInfo(e.OriginalSource as DependencyObject) }, this));
+            if (e.ChangedButton != MouseButton.Left || Handlers.RowDoubleClick == null || HitRow(e.OriginalSource as DependencyObject, out _) == null) return;
+            e.Handled = true;
+            Handlers.RowDoubleClick(this, Sourced(new RowDoubleClickEventArgs { HitInfo = HitInfo(e.OriginalSource as DependencyObject) }, this));
         }
 
         private void OnPreparingCellForEdit(object sender, DataGridPreparingCellForEditEventArgs e)

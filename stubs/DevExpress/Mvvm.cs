@@ -186,7 +186,8 @@ namespace DevExpress.Mvvm.UI
         private void Register(object dataContext) => (dataContext as ISupportServices)?.ServiceContainer?.RegisterService(this);
     }
 
-    /// <summary>Creates notifications; the stand-in keeps their texts and shows no toast.</summary>
+    /// <summary>Creates notifications: a small window at the bottom right of the screen with the texts (the first in bold)
+    /// that closes itself after a few seconds.</summary>
     public class NotificationService : ServiceBase, INotificationService
     {
         public INotification CreatePredefinedNotification(string text1, string text2, string text3, ImageSource image = null, string attribution = null)
@@ -196,7 +197,33 @@ namespace DevExpress.Mvvm.UI
         {
             public string Text1, Text2, Text3;
             public ImageSource Image;
-            public Task<NotificationResult> ShowAsync() => Task.FromResult(NotificationResult.TimedOut);
+
+            /// <summary>Shows the window; the answer is Activated when it is clicked, TimedOut when it closed by itself,
+            /// UserCanceled when the user closed it.</summary>
+            public Task<NotificationResult> ShowAsync()
+            {
+                var result = new TaskCompletionSource<NotificationResult>();
+                var texts = new System.Windows.Controls.StackPanel { Margin = new Thickness(12) };
+                foreach (string text in new[] { Text1, Text2, Text3 }.Where(t => !string.IsNullOrEmpty(t)))
+                    texts.Children.Add(new System.Windows.Controls.TextBlock { Text = text, TextWrapping = TextWrapping.Wrap, FontWeight = texts.Children.Count == 0 ? FontWeights.Bold : FontWeights.Normal });
+                var window = new Window
+                {
+                    Title = Text1, Content = texts, Width = 360, SizeToContent = SizeToContent.Height, WindowStyle = WindowStyle.ToolWindow,
+                    ResizeMode = ResizeMode.NoResize, ShowInTaskbar = false, ShowActivated = false, Topmost = true,
+                };
+                window.Loaded += (s, e) =>
+                {
+                    window.Left = SystemParameters.WorkArea.Right - window.ActualWidth - 8;
+                    window.Top = SystemParameters.WorkArea.Bottom - window.ActualHeight - 8;
+                };
+                var timer = new System.Windows.Threading.DispatcherTimer { Interval = TimeSpan.FromSeconds(6) };
+                timer.Tick += (s, e) => { result.TrySetResult(NotificationResult.TimedOut); window.Close(); };
+                window.MouseLeftButtonUp += (s, e) => { result.TrySetResult(NotificationResult.Activated); window.Close(); };
+                window.Closed += (s, e) => { timer.Stop(); result.TrySetResult(NotificationResult.UserCanceled); };
+                window.Show();
+                timer.Start();
+                return result.Task;
+            }
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for DevExpress XtraReports (DevExpress.XtraReports.UI / .Parameters) and DevExpress.Xpf.Printing.PrintHelper,
 // written from the callers: a report keeps its data source, data member and parameters, and its "layout" is an XML
 // file of those (name, data member, parameters). No layout rendering: the preview call only records the report; the PDF
-// export writes the report's rows (their values, a row's lists as lines) as plain A4 text pages with PDFsharp.
+// export writes the report's rows (their values, a row's lists as lines) as plain A4 text pages with PDFsharp, a line's
+// cells in columns of 110 pt that wrap onto further lines at the right margin.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -123,7 +124,7 @@ namespace DevExpress.XtraReports.UI
 
     internal static class ReportPdf
     {
-        private const double Left = 40, Top = 50, Bottom = 800, LineHeight = 12, Column = 110;
+        private const double Left = 40, Right = 555, Top = 50, Bottom = 800, LineHeight = 12, Column = 110, Gap = 6;
 
         static ReportPdf()
         {
@@ -145,14 +146,26 @@ namespace DevExpress.XtraReports.UI
                 double y = Top;
                 foreach ((bool isHeading, string[] cells) in Lines(report.Name, row))
                 {
-                    if (y > Bottom)
+                    XFont lineFont = isHeading ? heading : font;
+                    double x = Left;
+                    foreach (string cell in cells.SelectMany(c => Fitted(g, c, lineFont)))
                     {
-                        g.Dispose();
-                        g = NewPage(document);
-                        y = Top;
+                        // A cell that would cross the right margin goes onto a further line; each takes whole columns.
+                        double width = g.MeasureString(cell, lineFont).Width;
+                        if (x > Left && x + width > Right)
+                        {
+                            x = Left;
+                            y += LineHeight;
+                        }
+                        if (y > Bottom)
+                        {
+                            g.Dispose();
+                            g = NewPage(document);
+                            y = Top;
+                        }
+                        g.DrawString(cell, lineFont, XBrushes.Black, x, y);
+                        x += Math.Ceiling((width + Gap) / Column) * Column;
                     }
-                    for (int i = 0; i < cells.Length; i++)
-                        g.DrawString(cells[i], isHeading ? heading : font, XBrushes.Black, Left + i * Column, y);
                     y += isHeading ? LineHeight * 1.5 : LineHeight;
                 }
                 g.Dispose();
@@ -199,6 +212,21 @@ namespace DevExpress.XtraReports.UI
                     yield return (false, IsScalar(item.GetType()) ? new[] { Text(item) }
                         : Properties(item).Where(p => IsScalar(p.PropertyType)).Select(p => Text(p.GetValue(item))).ToArray());
             }
+        }
+
+        /// <summary>The text in pieces that each fit between the margins: broken after a space, else within a word.</summary>
+        private static IEnumerable<string> Fitted(XGraphics g, string text, XFont font)
+        {
+            while (text.Length > 1 && g.MeasureString(text, font).Width > Right - Left)
+            {
+                int end = text.Length - 1;
+                while (end > 1 && g.MeasureString(text[..end], font).Width > Right - Left) end--;
+                int space = text.LastIndexOf(' ', end - 1);
+                if (space > 0) end = space + 1;
+                yield return text[..end].TrimEnd();
+                text = text[end..];
+            }
+            yield return text;
         }
 
         private static IEnumerable<object> Items(object value) =>
