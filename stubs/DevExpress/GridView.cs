@@ -515,7 +515,8 @@ namespace DevExpress.Xpf.Grid
         }
 
         /// <summary>The detail of a row (its DataContext): the grid of a DataControlDetailDescriptor with its columns and
-        /// view copied (the declared view's handlers hear the copy's events) and its ItemsSourceBinding applied, or a tab
+        /// view copied (the declared view's handlers hear the copy's events), its ItemsSourceBinding and the declared grid's
+        /// SelectedItem/CurrentItem bindings applied, or a tab
         /// per descriptor of a TabViewDetailDescriptor.</summary>
         private static object Detail(DetailDescriptorBase descriptor)
         {
@@ -534,6 +535,8 @@ namespace DevExpress.Xpf.Grid
                     var grid = new GridControl { AutoGenerateColumns = source.AutoGenerateColumns, View = new TableView { AllowEditing = source.View?.AllowEditing ?? true, Declared = source.View } };
                     foreach (GridColumn c in source.Columns) grid.Columns.Add(c.Copy());
                     if (detail.ItemsSourceBinding != null) grid.SetBinding(DataControlBase.ItemsSourceProperty, detail.ItemsSourceBinding);
+                    foreach (DependencyProperty p in new[] { DataControlBase.SelectedItemProperty, DataControlBase.CurrentItemProperty })
+                        if (BindingOperations.GetBindingBase(source, p) is BindingBase b) grid.SetBinding(p, b);
                     return grid;
                 default:
                     return null;
