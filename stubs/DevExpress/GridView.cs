@@ -245,9 +245,10 @@ namespace DevExpress.Xpf.Grid
             Type type = property == null ? null : Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
             CellColumn column;
             if (c.CellTemplate != null) column = new CellColumn(row => TemplateCell(row, c, readOnly));
-            else if (unbound) column = new CellColumn(row => new TextBlock { Margin = CellMargin, Text = Format(grid.GetCellValue(grid.IndexOf(row), c), c) });
+            else if (unbound) column = new CellColumn(row => grid.GetCellValue(grid.IndexOf(row), c) is var value && value is ImageSource image
+                ? new Image { MaxHeight = 20, Stretch = Stretch.Uniform, Source = image } : new TextBlock { Margin = CellMargin, Text = Format(value, c) });
             else if (type == typeof(bool) || c.EditSettings is ToggleSwitchEditSettings) column = new CellColumn(row => CheckCell(row, c, readOnly));
-            else if (type != null && typeof(ImageSource).IsAssignableFrom(type)) column = new CellColumn(row => ImageCell(c));
+            else if (type != null && (typeof(ImageSource).IsAssignableFrom(type) || type == typeof(byte[]))) column = new CellColumn(row => ImageCell(c));
             else column = new CellColumn(row => TextCell(c, type), readOnly ? null : row => EditCell(row, c));
             column.Header = new GridColumnHeader { Content = c.Header ?? field, ContentTemplate = c.HeaderTemplate, DataContext = c };
             column.Width = !double.IsNaN(c.Width.Value) ? new DataGridLength(c.Width.Value)
