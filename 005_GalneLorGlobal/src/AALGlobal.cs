@@ -211,9 +211,9 @@ namespace GalneLor.Global
     }
 
     /// <summary>
-    /// Endpoints and certificate files of one ELM version. Every endpoint points at this machine
-    /// unless the configuration sets it (the distributor is not called at a fixed address), each
-    /// target system at its own address, so that the own-URL targets (30, 40) can tell them apart.
+    /// Endpoints and certificate files of one ELM version. Every endpoint points at the distributor
+    /// on this machine (LokalerDistributor; no configuration sets them), each target system at its
+    /// own path, so that the own-URL targets (30, 40) can tell them apart.
     /// The production certificates serve the targets 10, 20 and 30, the test certificates the
     /// target 40 (AOUTools.GetTransmitterKonfiguration); the files lie in the program's ELM folder, the client
     /// certificates' passwords are read from the application configuration (AOUKonfigurationsDateien).

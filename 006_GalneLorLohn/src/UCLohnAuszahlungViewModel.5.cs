@@ -471,9 +471,9 @@ namespace GalneLor.Lohn
                         {
                             _Auszahlung.Status = AOResource.TXT_Auszahlung_Status_InZahlauftrag;
                         }
-                        else if (_itemLohndatenMitarbeiterAuszahlung.AMALMAStatus == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Verbucht)
+                        else if (_itemLohndatenMitarbeiterAuszahlung.AMALMAStatus == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Ausbezahlt)
                         {
-                            // A booked payout with neither a payout ID nor a FIKID is shown as
+                            // A paid payout with neither a payout ID nor a FIKID is shown as
                             // ignored rather than paid out.
                             if (_itemLohndatenMitarbeiterAuszahlung.AMAMAAuszahlungsID == null && _itemLohndatenMitarbeiterAuszahlung.AMAFIKID is null)
                             {

@@ -1125,7 +1125,7 @@ namespace GalneLor.Resources.Resources {
               }
        
               /// <summary>
-              ///   Looks up a localized string similar to Lohnlauf-Nr. {0}.
+              ///   Looks up a localized string similar to Lohnlauf-Nr..
               /// </summary>
               public static string TXT_Lohnlauf_Nr {
                      get {

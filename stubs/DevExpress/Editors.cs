@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.Xpf.Editors (+ .Settings, .Flyout) of DevExpress WPF 23.1, written from the callers.
 // Every editor holds its value in EditValue; the text editors show a WPF TextBox, CheckEdit and ToggleSwitch a
-// CheckBox, ComboBoxEdit and LookUpEdit a ComboBox (editable for a ComboBoxEdit with IsTextEditable), ListBoxEdit a
+// CheckBox, ComboBoxEdit and LookUpEdit a ComboBox (editable for a ComboBoxEdit with IsTextEditable, without auto-complete), ListBoxEdit a
 // ListBox, DateEdit a DatePicker and ImageEdit an Image bound to it; ButtonEdit draws its buttons beside the TextBox.
 // IsReadOnly makes the TextBox read-only and disables the others.
 using System.Collections;
@@ -342,23 +342,45 @@ namespace DevExpress.Xpf.Editors
     }
 
     /// <summary>The pick list of LookUpEditBase that also takes free text while IsTextEditable (the default): typed text
-    /// that names no item is the edit value, and a value of no item is shown as text.</summary>
+    /// is kept as typed (no auto-complete) and is the edit value, an emptied text the empty string; only a text equal to
+    /// an item's selects that item. A value of no item is shown as text.</summary>
     public class ComboBoxEdit : LookUpEditBase
     {
         public static readonly DependencyProperty IsTextEditableProperty = DependencyProperty.Register(nameof(IsTextEditable), typeof(bool), typeof(ComboBoxEdit),
             new PropertyMetadata(true));
         public bool IsTextEditable { get => (bool)GetValue(IsTextEditableProperty); set => SetValue(IsTextEditableProperty, value); }
 
+        private bool typing;
+
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
             if (GetTemplateChild("PART_Editor") is not ComboBox box) return;
             box.SetBinding(ComboBox.IsEditableProperty, new Binding(nameof(IsTextEditable)) { Source = this });
+            box.IsTextSearchEnabled = false;
             // Only the user's typing (the editor has the keyboard) sets the value, not the text a list change clears.
             box.AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler((s, e) =>
             {
-                if (box.IsKeyboardFocusWithin && box.SelectedItem == null && box.Text != DisplayText)
-                    SetCurrentValue(EditValueProperty, string.IsNullOrEmpty(box.Text) ? null : box.Text);
+                if (typing || !box.IsKeyboardFocusWithin || box.Text == DisplayText) return;
+                typing = true;
+                try
+                {
+                    string text = box.Text;
+                    object item = box.Items.Cast<object>().FirstOrDefault(i => Convert.ToString(ItemValues.ValueOf(i, DisplayMember)) == text);
+                    if (item != SelectedItem)
+                    {
+                        // A cleared selection empties the ComboBox's text: the typed text and its caret are put back.
+                        int caret = (e.OriginalSource as TextBox)?.CaretIndex ?? text.Length;
+                        SetCurrentValue(SelectedItemProperty, item);
+                        if (box.Text != text)
+                        {
+                            box.Text = text;
+                            if (e.OriginalSource is TextBox editor) editor.CaretIndex = caret;
+                        }
+                    }
+                    if (item == null) SetCurrentValue(EditValueProperty, text);
+                }
+                finally { typing = false; }
             }));
             ((INotifyCollectionChanged)box.Items).CollectionChanged += (s, e) => ShowValueText();
             ShowValueText();

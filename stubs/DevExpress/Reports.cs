@@ -1,8 +1,9 @@
 // Stand-in for DevExpress XtraReports (DevExpress.XtraReports.UI / .Parameters) and DevExpress.Xpf.Printing.PrintHelper,
 // written from the callers: a report keeps its data source, data member and parameters, and its "layout" is an XML
 // file of those (name, data member, parameters). No layout rendering: the preview call only records the report; the PDF
-// export writes the report's rows (their values, a row's lists as lines) as plain A4 text pages with PDFsharp, a line's
-// cells in columns of 110 pt that wrap onto further lines at the right margin.
+// export writes the report's rows (their values, a row's lists as lines: an item's values with its member objects', the
+// items of its lists below) as plain A4 text pages with PDFsharp, a line's cells in columns of 110 pt that wrap onto
+// further lines at the right margin; a text's line breaks start further lines.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -148,23 +149,37 @@ namespace DevExpress.XtraReports.UI
                 {
                     XFont lineFont = isHeading ? heading : font;
                     double x = Left;
-                    foreach (string cell in cells.SelectMany(c => Fitted(g, c, lineFont)))
+                    foreach (string text in cells)
                     {
-                        // A cell that would cross the right margin goes onto a further line; each takes whole columns.
-                        double width = g.MeasureString(cell, lineFont).Width;
-                        if (x > Left && x + width > Right)
+                        double? start = null;
+                        foreach (string textLine in text.Split('\n'))
                         {
-                            x = Left;
-                            y += LineHeight;
+                            // A line break of the text: its next line goes below, where the text began.
+                            if (start != null)
+                            {
+                                x = start.Value;
+                                y += LineHeight;
+                            }
+                            foreach (string cell in Fitted(g, textLine.TrimEnd('\r'), lineFont))
+                            {
+                                // A cell that would cross the right margin goes onto a further line; each takes whole columns.
+                                double width = g.MeasureString(cell, lineFont).Width;
+                                if (x > Left && x + width > Right)
+                                {
+                                    x = Left;
+                                    y += LineHeight;
+                                }
+                                if (y > Bottom)
+                                {
+                                    g.Dispose();
+                                    g = NewPage(document);
+                                    y = Top;
+                                }
+                                start ??= x;
+                                g.DrawString(cell, lineFont, XBrushes.Black, x, y);
+                                x += Math.Ceiling((width + Gap) / Column) * Column;
+                            }
                         }
-                        if (y > Bottom)
-                        {
-                            g.Dispose();
-                            g = NewPage(document);
-                            y = Top;
-                        }
-                        g.DrawString(cell, lineFont, XBrushes.Black, x, y);
-                        x += Math.Ceiling((width + Gap) / Column) * Column;
                     }
                     y += isHeading ? LineHeight * 1.5 : LineHeight;
                 }
@@ -209,9 +224,36 @@ namespace DevExpress.XtraReports.UI
             {
                 yield return (true, new[] { list.Name });
                 foreach (object item in Items(list.GetValue(row)))
-                    yield return (false, IsScalar(item.GetType()) ? new[] { Text(item) }
-                        : Properties(item).Where(p => IsScalar(p.PropertyType)).Select(p => Text(p.GetValue(item))).ToArray());
+                    foreach ((bool, string[]) line in ItemLines(item))
+                        yield return line;
             }
+        }
+
+        /// <summary>A list item as one line of its values, its member objects' values as the row's; the items of its
+        /// own lists follow as further lines.</summary>
+        private static IEnumerable<(bool, string[])> ItemLines(object item)
+        {
+            if (IsScalar(item.GetType()))
+            {
+                yield return (false, new[] { Text(item) });
+                yield break;
+            }
+            List<string> cells = new List<string>();
+            List<object> lists = new List<object>();
+            foreach (PropertyInfo property in Properties(item))
+            {
+                object value = property.GetValue(item);
+                if (IsScalar(property.PropertyType))
+                    cells.Add(Text(value));
+                else if (value is IEnumerable)
+                    lists.Add(value);
+                else if (value != null)
+                    cells.AddRange(Properties(value).Where(p => IsScalar(p.PropertyType)).Select(p => Text(p.GetValue(value))));
+            }
+            yield return (false, cells.ToArray());
+            foreach (object inner in lists.SelectMany(Items))
+                foreach ((bool, string[]) line in ItemLines(inner))
+                    yield return line;
         }
 
         /// <summary>The text in pieces that each fit between the margins: broken after a space, else within a word.</summary>

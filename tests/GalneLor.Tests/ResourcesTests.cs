@@ -13,6 +13,13 @@ public class ResourcesTests
         Assert.Equal("Ferienentschädigung berechnen", AOResource.BUT_Ferienentschaedigung_berechnen);
     }
 
+    // Issue 35: the payouts grid, report 6130 and the run titles append the run number to this text themselves.
+    [Fact]
+    public void LohnlaufNr_OhnePlatzhalter_NimmtAngehaengteNummer()
+    {
+        Assert.Equal("Januar - Lohnlauf-Nr. 1", "Januar - " + AOResource.TXT_Lohnlauf_Nr + " " + 1);
+    }
+
     [Fact]
     public void ImagePackUri_ResolvesToPngInAssemblyResources()
     {
