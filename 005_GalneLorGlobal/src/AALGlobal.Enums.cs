@@ -353,16 +353,18 @@ namespace GalneLor.Global
 
         public enum AALEnumLohnartTyp
         {
-            BerechnungsLohnart = AMAMOLOLohnart.AMAMOEnumLohnartTyp.Hilfszeilen,
+            BerechnungsLohnart = AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege,
             LA_Fixum = AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FixerBetrag,
             LA_IFCA = AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz,
             LA_Prozent = AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent,
         }
 
+        // The QST corrections find the settled QST line by these names: a deduction (BerechnungsLohnart) the
+        // run computes by tariff (Standard) or at the employee's own rate (STDLStueSatzAusFixemBzw_EffAnsatz).
         public enum AALEnumLohnartberechnungsTyp
         {
-            Standard = AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FixerBetrag,
-            STDLStueSatzAusFixemBzw_EffAnsatz = AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz,
+            Standard = AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST,
+            STDLStueSatzAusFixemBzw_EffAnsatz = AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.QSTManuell,
         }
 
         public enum AALEnumLohnartAutoGenSubTyp

@@ -275,10 +275,10 @@ namespace GalneLor.Lohn
                                             false));
                                     if (_lohndatenLAList != null)
                                     {
-                                        // The withholding wage type is the first calculation wage
-                                        // type with standard or rate-from-fixed calculation and
-                                        // the withholding auto-generation subtype; if there is
-                                        // none, rate, amount and wage stay unset.
+                                        // The withholding wage type is the first deduction wage
+                                        // type calculated by tariff or at a manual rate with the
+                                        // withholding auto-generation subtype; if there is none,
+                                        // rate, amount and wage stay unset.
                                         AMAMOLOLohndatenLA _lohndatenLA = _lohndatenLAList.Where(w =>
                                             w.Lohnart.AMALALohnartTyp ==
                                             (int)AALGlobal.AALEnumLohnartTyp.BerechnungsLohnart &&

@@ -137,6 +137,23 @@ namespace GalneLor.Lohn
                         lListe = lListe.Where(w => !lVorhanden.Contains(w.AMAMIMitarbeiterID)).ToList();
                     }
 
+                    // Each employee carries the employment period of the run (the checks and the run read it by
+                    // EinAustrittID): the newest that overlaps the period, after exit the newest that ended
+                    // before it. The employment-period page changes it for employees with several.
+                    foreach (AMAMOLOMitarbeiter lMitarbeiter in lListe)
+                    {
+                        AMAMOLOMitarbeiterEinAustritt lEinAustritt = lMitarbeiter.AMAMOListEinAustritt?.Where(w => pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt
+                            ? w.AMAAEDatumAustritt < pPeriode.AMAAPDatumVon
+                            : w.AMAAEDatumEintritt <= pPeriode.AMAAPDatumBis && (w.AMAAEDatumAustritt == null || w.AMAAEDatumAustritt >= pPeriode.AMAAPDatumVon))
+                            .OrderByDescending(o => o.AMAAEDatumEintritt).FirstOrDefault();
+                        if (lEinAustritt != null)
+                        {
+                            lMitarbeiter.EinAustrittID = lEinAustritt.AMAAEEinAustrittID;
+                            lMitarbeiter.BeschaeftigungVon = lEinAustritt.AMAAEDatumEintritt;
+                            lMitarbeiter.BeschaeftigungBis = lEinAustritt.AMAAEDatumAustritt;
+                        }
+                    }
+
                     ListMitarbeiter = new ObservableCollection<AMAMOLOMitarbeiter>();
                     ListMitarbeiterAusgewaehlt = new ObservableCollection<AMAMOLOMitarbeiter>(lListe.OrderBy(o => o.AMAMIName).ThenBy(o => o.AMAMIVorname));
                 }

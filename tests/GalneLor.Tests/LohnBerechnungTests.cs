@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using GalneLor.Datenbank;
 using GalneLor.Global;
 using GalneLor.Lohn;
@@ -238,17 +239,7 @@ namespace GalneLor.Tests
             lGrundlagen.LoadedCommand.Execute(null);
             Assert.Equal(1, lGrundlagen.SelectedAbrechnungsPeriode.AMAAPPeriodeID);
             Assert.Equal((int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal, lGrundlagen.LohnlaufTypSelectedItem.ID);
-            AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
-            {
-                LohnlaufNeu = true,
-                LohndatenKopf = new AMAMOLOLohndatenKopf
-                {
-                    AMAKJJahr = JAHR, AMAAPPeriodeID = 3, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal,
-                    AMALKAbrechnungsdatum = new DateTime(JAHR, 3, 25), AMALKAuszahlungsdatum = new DateTime(JAHR, 3, 25), AMALKBezeichnung = "März", AMALKVerarbeitungsStatus = 10,
-                },
-                ListMitarbeiter = lMitarbeiter,
-                ListFremdwaehrungsKurs = new List<AALStrukKursFW>(),
-            }, new BackgroundWorker { WorkerReportsProgress = true });
+            LohnlaufMaerz(lMitarbeiter);
 
             using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
             Assert.Equal(20, Assert.Single(new AOMandantRepositoryCore(lPruef).Select<AMAMOLOLohndatenKopf>(k => k.AMAKJJahr == JAHR)).AMALKVerarbeitungsStatus);
@@ -282,6 +273,65 @@ namespace GalneLor.Tests
                 lContext.SaveChanges();
             }
             Assert.Empty(AOLOValidierungLohnverarbeitung.LohnverarbeitungValidierung());
+        }
+
+        // J20: the selection page hands each selected employee its employment period of the run's period, by which
+        // the run's check reads the QST employee's period (without it the check ended on a NullReferenceException and
+        // the check page listed no finding). (The check itself can't run here: its QST step uses a WPF converter and
+        // each finding carries its WPF icon.)
+        [Fact]
+        public void Lohnlauf_Selektion_GibtBeschaeftigungsperiodeWeiter()
+        {
+            NeuerMandant();
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                // The QST employee worked here before, in a period closed long before the run's.
+                new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOMitarbeiterEinAustritt { AMAMIMitarbeiterID = 3, AMAAEEinAustrittID = 2, AMAAEDatumEintritt = new DateTime(2010, 1, 1), AMAAEDatumAustritt = new DateTime(2015, 6, 30) });
+                lContext.SaveChanges();
+            }
+            UCLohnlaufAssistentGrundlagenViewModel lGrundlagen = new UCLohnlaufAssistentGrundlagenViewModel();
+            lGrundlagen.LoadedCommand.Execute(null);
+            // The wizard's constructor makes a window: the selection page reads the basics page through it.
+            WILohnverarbeitungErstellungViewModel lWizard = (WILohnverarbeitungErstellungViewModel)RuntimeHelpers.GetUninitializedObject(typeof(WILohnverarbeitungErstellungViewModel));
+            typeof(WILohnverarbeitungErstellungViewModel).GetProperty(nameof(lWizard.MLohnlaufAssistentGrundlagenViewModel)).SetValue(lWizard, lGrundlagen);
+            UCLohnlaufAssistentSelektionViewModel lSelektion = new UCLohnlaufAssistentSelektionViewModel { ParentViewModel = lWizard };
+            lSelektion.Weiter();
+
+            Assert.Equal(3, lSelektion.ListMitarbeiterAusgewaehlt.Count);
+            Assert.All(lSelektion.ListMitarbeiterAusgewaehlt, m =>
+            {
+                Assert.Equal(1, m.EinAustrittID);
+                Assert.Equal(new DateTime(2020, 1, 1), m.BeschaeftigungVon);
+                Assert.Null(m.BeschaeftigungBis);
+            });
+        }
+
+        // J26: a QST correction of a settled month carries what the run settled: the QST line of the seeded wage
+        // type 5070 (a deduction the run computes by tariff), its amount and rate (it found no QST line and left them empty).
+        [Fact]
+        public void QSTKorrektur_AbgerechneterMonat_TraegtAbgerechneteQST()
+        {
+            List<AMAMOLOMitarbeiter> lMitarbeiter = NeuerMandant();
+            LohnlaufMaerz(lMitarbeiter);
+
+            AALStrukQSTKorrekturDetailLohnabrechnug lAbgerechnet = AOLOTools.GetQSTDatenAusLohnabrechnung(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = JAHR, AMAAPPeriodeID = 3 }, lMitarbeiter[2]);
+            Assert.Equal(375m, lAbgerechnet.QSTBetragAbgerechnet);
+            Assert.Equal(7.5, lAbgerechnet.QSTSteuersatz);
+        }
+
+        private static void LohnlaufMaerz(List<AMAMOLOMitarbeiter> pMitarbeiter)
+        {
+            AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
+            {
+                LohnlaufNeu = true,
+                LohndatenKopf = new AMAMOLOLohndatenKopf
+                {
+                    AMAKJJahr = JAHR, AMAAPPeriodeID = 3, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal,
+                    AMALKAbrechnungsdatum = new DateTime(JAHR, 3, 25), AMALKAuszahlungsdatum = new DateTime(JAHR, 3, 25), AMALKBezeichnung = "März", AMALKVerarbeitungsStatus = 10,
+                },
+                ListMitarbeiter = pMitarbeiter,
+                ListFremdwaehrungsKurs = new List<AALStrukKursFW>(),
+            }, new BackgroundWorker { WorkerReportsProgress = true });
         }
 
         private static Dictionary<int, AMAMOLOLohndatenLA> Zeilen(AOMandantLohnContextCore pContext, int pMitarbeiterID)
