@@ -25,7 +25,7 @@ namespace GalneLor.Lohn;
 /// <summary>
 /// Import of pre-entered wage lines from an AbaConnect file of the application LOHN: the file is
 /// read (DateiLesen), checked line by line by AOLOValidierungVorerfassung.VorerfassungImportValidierung,
-/// and the lines without error are written to the pre-entry of their employee and period.
+/// and the OK and warning lines are written to the pre-entry of their employee and period.
 /// DialogResult tells the caller whether anything was written.
 /// </summary>
 public class WIVorerfassungImportDetailViewModel : ObservableRecipient, IAOCleanup
@@ -208,7 +208,7 @@ public class WIVorerfassungImportDetailViewModel : ObservableRecipient, IAOClean
     private static bool IstUebernehmbar(AALStrukVorerfassungImportTransaction pZeile)
     {
         return pZeile.Mitarbeiter != null && pZeile.LohnartNr > 0 && pZeile.Jahr > 0 && pZeile.Periode > 0
-            && pZeile.ValidierungsMeldung?.FehlerLevel?.FehlerTyp != 3;
+            && pZeile.ValidierungsMeldung?.FehlerLevel?.FehlerTyp is 5 or 2;
     }
 
     /// <summary>

@@ -292,6 +292,8 @@ namespace GalneLor.Tests
                 lMitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 });
             }
             lZeile.Mitarbeiter = lMitarbeiter;
+            // OK, the level the check gives a line it passes.
+            lZeile.ValidierungsMeldung = new AALValidierungsMeldung { FehlerLevel = Level(5) };
             WIVorerfassungImportDetailViewModel lVM = new WIVorerfassungImportDetailViewModel { ListTransaktion = new() { lZeile } };
             lVM.UebernehmenExecute();
 
@@ -300,6 +302,73 @@ namespace GalneLor.Tests
             AMAMOLOVorerfassungLA lLA = AMADBLOVorerfassungLA.SelectOne(lPruef, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID, AMALALohnartNr = lLohnartNr });
             Assert.Equal(30m, lLA?.AMAVLAnsatz);
             Assert.Equal("Überzeit", lLA.AMAVLMemoText);
+        }
+
+        // J19: a file whose middle line has an unknown wage type (4711) for a known employee. The
+        // check (AOLOValidierungVorerfassung) cannot run here, so the lines get the levels it
+        // gives: OK (5) for known wage types, Information (1, 40040) for 4711. The take-over
+        // writes the lines before and after it and leaves it out.
+        [Fact]
+        public void Import_UnbekannteLohnart_ZeileAusgelassen()
+        {
+            List<int> lLohnartNr = VorerfassungJahrMitMitarbeiter();
+            string lDatei = Path.Combine(mOrdner, "Import.xml");
+            File.WriteAllText(lDatei, "<AbaConnectContainer><Task><Parameter><Application>LOHN</Application><Id>Vorerfassung</Id><MapId>1</MapId><Version>2015.00</Version></Parameter>"
+                + string.Concat(new[] { lLohnartNr[0], 4711, lLohnartNr[1] }.Select(n => "<Transaction><Record mode=\"SAVE\"><Personalnummer>7</Personalnummer><Jahr>2024</Jahr><Periode>3</Periode><LohnartNr>" + n
+                + "</LohnartNr></Record></Transaction>")) + "</Task></AbaConnectContainer>");
+            List<AALStrukVorerfassungImportTransaction> lZeilen = WIVorerfassungImportDetailViewModel.DateiLesen(lDatei).AbaListTransaction;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                foreach (AALStrukVorerfassungImportTransaction lZeile in lZeilen)
+                {
+                    lZeile.Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 });
+                    lZeile.ValidierungsMeldung = new AALValidierungsMeldung { FehlerLevel = Level(lZeile.LohnartNr == 4711 ? 1 : 5) };
+                }
+            }
+            WIVorerfassungImportDetailViewModel lVM = new WIVorerfassungImportDetailViewModel { ListTransaktion = new(lZeilen) };
+            lVM.UebernehmenExecute();
+
+            Assert.True(lVM.DialogResult, lVM.Meldung);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Equal(new[] { lLohnartNr[0], lLohnartNr[1] }, AMADBLOVorerfassungLA.SelectAll(lPruef).Select(s => s.AMALALohnartNr).OrderBy(n => n));
+        }
+
+        // J19 by hand: the employee view's pick list (ListLohnart; the screen's view model cannot be
+        // built here, its constructor loads WPF types) is read with the call its SelectedMitarbeiter
+        // makes: the period's wage types the employee has not yet pre-entered.
+        [Fact]
+        public void Vorerfassung_Auswahlliste_OhneVorerfassteLohnarten()
+        {
+            List<int> lLohnartNr = VorerfassungJahrMitMitarbeiter();
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMADBLOVorerfassungLA.Insert(lContext, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = 1, AMALALohnartNr = lLohnartNr[0] });
+            lContext.SaveChanges();
+
+            AMAMOLOMitarbeiter lMitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 });
+            Assert.Equal(lLohnartNr.Skip(1), AMADBLOLohnart.SelectAllNotInVorerfassung(lContext, lMitarbeiter, 2024, 3).Select(l => l.AMALALohnartNr).OrderBy(n => n));
+        }
+
+        // A check level without its constructor, which loads the level's image (a WPF type).
+        private static AALFehlerLevel Level(int pFehlerTyp)
+        {
+            AALFehlerLevel lLevel = (AALFehlerLevel)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(AALFehlerLevel));
+            lLevel.FehlerTyp = pFehlerTyp;
+            return lLevel;
+        }
+
+        // Year 2024 with its standard wage types and employee 7 (ID 1);
+        // returns the numbers of the wage types allowed in the pre-entry of period 3.
+        private static List<int> VorerfassungJahrMitMitarbeiter()
+        {
+            WIKalenderjahrDetailViewModel lJahr = new WIKalenderjahrDetailViewModel();
+            lJahr.SetKalenderjahr(null);
+            lJahr.Jahr = 2024;
+            lJahr.SpeichernExecute();
+            AALGlobal.GLLOKalenderJahr = 2024;
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 7, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+            lContext.SaveChanges();
+            return AMADBLOLohnart.SelectAllAuswahl(lContext, 2024, 3).Select(l => l.AMALALohnartNr).OrderBy(n => n).ToList();
         }
 
         // J19: a file that is no AbaConnect file is refused before any line is read.
