@@ -13,10 +13,11 @@ using System.Linq;
 namespace GalneLor.Lohn;
 
 /// <summary>
-/// Page of the employee QST wizard for the partner: whether the partner's income is given, its
-/// kind and, for work income, the employment, the place of work (canton or country) and the
-/// period of the activity. Written from the summary page and the wizard, which read these
-/// members.
+/// Page of the employee QST wizard for the partner: name, first name, birth date, social security
+/// number (or unknown), whether the partner lives at the same address and else the partner's
+/// address; whether the partner's income is given, its kind and, for work income, the employment,
+/// the place of work (canton or country) and the period of the activity. Written from the summary
+/// page and the wizard, which read these members.
 /// </summary>
 public class UCMitarbeiterQSTPartnerAngabenViewModel : WizardSeiteBaseMitarbeiterQST
 {
@@ -30,6 +31,43 @@ public class UCMitarbeiterQSTPartnerAngabenViewModel : WizardSeiteBaseMitarbeite
     public List<AOLOBeschaeftigung> ListQSTPartnerBeschaeftigung { get; } = AOLOBeschaeftigung.GetListBeschaeftigung();
     public ObservableCollection<ASYMOKantone> ListKanton { get; } = AALGlobal.GLListKantoneOhneEX;
     public ObservableCollection<ASYMOStaaten> ListStaaten { get; } = AALGlobal.GLListStaaten;
+    public ObservableCollection<ASYMOStaaten> ListAdressStaaten { get; } = AALGlobal.GLListLand;
+
+    private string _partnerName = string.Empty;
+    public string PartnerName { get => _partnerName; set => SetProperty(ref _partnerName, value); }
+
+    private string _partnerVorname = string.Empty;
+    public string PartnerVorname { get => _partnerVorname; set => SetProperty(ref _partnerVorname, value); }
+
+    private DateTime? _partnerGeburtsdatum;
+    public DateTime? PartnerGeburtsdatum { get => _partnerGeburtsdatum; set => SetProperty(ref _partnerGeburtsdatum, value); }
+
+    private bool? _partnerSozVerNrUnbekannt = false;
+    public bool? PartnerSozVerNrUnbekannt { get => _partnerSozVerNrUnbekannt; set => SetProperty(ref _partnerSozVerNrUnbekannt, value); }
+
+    private string _partnerSozialversicherungsNr = string.Empty;
+    public string PartnerSozialversicherungsNr { get => _partnerSozialversicherungsNr; set => SetProperty(ref _partnerSozialversicherungsNr, value); }
+
+    private bool? _partnerGleicheAdresse = true;
+    public bool? PartnerGleicheAdresse { get => _partnerGleicheAdresse; set => SetProperty(ref _partnerGleicheAdresse, value); }
+
+    private string _partnerZusatz = string.Empty;
+    public string PartnerZusatz { get => _partnerZusatz; set => SetProperty(ref _partnerZusatz, value); }
+
+    private string _partnerStrasse = string.Empty;
+    public string PartnerStrasse { get => _partnerStrasse; set => SetProperty(ref _partnerStrasse, value); }
+
+    private string _partnerPostfach = string.Empty;
+    public string PartnerPostfach { get => _partnerPostfach; set => SetProperty(ref _partnerPostfach, value); }
+
+    private ASYMOStaaten _selectedPartnerLand;
+    public ASYMOStaaten SelectedPartnerLand { get => _selectedPartnerLand; set => SetProperty(ref _selectedPartnerLand, value); }
+
+    private string _partnerPlz = string.Empty;
+    public string PartnerPlz { get => _partnerPlz; set => SetProperty(ref _partnerPlz, value); }
+
+    private string _partnerOrt = string.Empty;
+    public string PartnerOrt { get => _partnerOrt; set => SetProperty(ref _partnerOrt, value); }
 
     private bool? _qstPartnerEinkommenAuswahl = false;
     public bool? QSTPartnerEinkommenAuswahl { get => _qstPartnerEinkommenAuswahl; set { if (SetProperty(ref _qstPartnerEinkommenAuswahl, value)) Pruefen(); } }
@@ -69,6 +107,18 @@ public class UCMitarbeiterQSTPartnerAngabenViewModel : WizardSeiteBaseMitarbeite
         MErstesMalLaden = true;
 
         AMAMOLOMitarbeiterQST lQST = ParentViewModel?.MMitarbeiterQST;
+        PartnerName = lQST?.AMAMQSTPartnerName ?? string.Empty;
+        PartnerVorname = lQST?.AMAMQSTPartnerVorname ?? string.Empty;
+        PartnerGeburtsdatum = lQST?.AMAMQSTPartnerGeburtsdatum;
+        PartnerSozVerNrUnbekannt = lQST?.AMAMQSTPartnerSozVerNrUnbekannt ?? false;
+        PartnerSozialversicherungsNr = lQST?.AMAMQSTPartnerSozialversicherungsNr ?? string.Empty;
+        PartnerGleicheAdresse = lQST?.AMAMQSTPartnerGleicheAdresse ?? true;
+        PartnerZusatz = lQST?.AMAMQSTPartnerZusatz ?? string.Empty;
+        PartnerStrasse = lQST?.AMAMQSTPartnerStrasse ?? string.Empty;
+        PartnerPostfach = lQST?.AMAMQSTPartnerPostfach ?? string.Empty;
+        SelectedPartnerLand = ListAdressStaaten?.FirstOrDefault(f => f.ASYSTStaatCode == lQST?.AMAMQSTPartnerLandCD);
+        PartnerPlz = lQST?.AMAMQSTPartnerPlz ?? string.Empty;
+        PartnerOrt = lQST?.AMAMQSTPartnerOrt ?? string.Empty;
         QSTPartnerEinkommenAuswahl = lQST?.AMAMQSTPartnerEinkommenAuswahl ?? false;
         QSTPartnerEinkommenSelectedItem = ListQSTPartnerEinkommen.Find(f => f.ID == lQST?.AMAMQSTPartnerEinkommen);
         QSTPartnerBeschaeftigungSelectedItem = ListQSTPartnerBeschaeftigung.Find(f => f.ID == lQST?.AMAMQSTPartnerBeschaeftigung);

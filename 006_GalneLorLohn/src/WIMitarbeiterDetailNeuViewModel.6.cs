@@ -400,11 +400,13 @@ namespace GalneLor.Lohn
                     return;
 
                 _aktuelleQSTMitarbeiter = value;
-                OnPropertyChanged(AktuelleQSTMitarbeiterPropertyName);
 
-                // Selection handling runs before the delete and edit commands are re-evaluated, so
-                // their CanExecute sees the state that handling leaves behind.
+                // Selection handling runs before the change is announced, so the QST details bound
+                // to the record's texts (which do not notify) show them filled, and before the
+                // delete and edit commands are re-evaluated, so their CanExecute sees the state that
+                // handling leaves behind.
                 QSTSelectionChangedExecute();
+                OnPropertyChanged(AktuelleQSTMitarbeiterPropertyName);
 
                 QSTDeleteCommand.NotifyCanExecuteChanged();
                 QSTEditCommand.NotifyCanExecuteChanged();

@@ -289,14 +289,7 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         q.AMAMQSTGemeindeNr = w.QSTGemeindeNr;
         q.AMAMQSTKantonCD = w.QSTKantonCD;
 
-        UCMitarbeiterQSTPartnerAngabenViewModel p = MMitarbeiterQSTPartnerAngabenViewModel;
-        q.AMAMQSTPartnerEinkommenAuswahl = p.QSTPartnerEinkommenAuswahl;
-        q.AMAMQSTPartnerEinkommen = p.QSTPartnerEinkommenSelectedItem?.ID ?? 0;
-        q.AMAMQSTPartnerBeschaeftigung = p.QSTPartnerBeschaeftigungSelectedItem?.ID ?? 0;
-        q.AMAMQSTPartnerArbeitsortkantonCD = p.SelectedPartnerArbeitsortkanton?.ASYKAKantonCode ?? string.Empty;
-        q.AMAMQSTPartnerArbeitsortLandCD = p.SelectedPartnerArbeitsortLand?.ASYSTStaatCode ?? string.Empty;
-        q.AMAMQSTPartnerTaetigkeitBeginn = p.PartnerTaetigkeitBeginn;
-        q.AMAMQSTPartnerTaetigkeitEnde = p.PartnerTaetigkeitEnde;
+        MitarbeiterQSTPartnerUebernehmen(MMitarbeiterQSTPartnerAngabenViewModel);
 
         UCMitarbeiterQSTZusammenfassungViewModel z = MMitarbeiterQSTZusammenfassungViewModel;
         q.AMAMQSTSpeziellQSTCode = z.QSTCodeManuellUebersteuertAktiv;
@@ -323,6 +316,34 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         q.AMAMQSTEMAMutBeschaeftigungsgradGueltigAb = z.QSTEMAMutBeschaeftigungsgradGueltigAb;
         q.AMAMQSTEMAMutAndereMelden = z.QSTEMAMutAndereMelden;
         q.AMAMQSTEMAMutAndereGueltigAb = z.QSTEMAMutAndereGueltigAb;
+    }
+
+    /// <summary>
+    /// Writes the entries of the partner page into the record: the partner's particulars and
+    /// address, and the partner's income and work.
+    /// </summary>
+    public void MitarbeiterQSTPartnerUebernehmen(UCMitarbeiterQSTPartnerAngabenViewModel p)
+    {
+        AMAMOLOMitarbeiterQST q = MMitarbeiterQST;
+        q.AMAMQSTPartnerName = p.PartnerName;
+        q.AMAMQSTPartnerVorname = p.PartnerVorname;
+        q.AMAMQSTPartnerGeburtsdatum = p.PartnerGeburtsdatum;
+        q.AMAMQSTPartnerSozVerNrUnbekannt = p.PartnerSozVerNrUnbekannt;
+        q.AMAMQSTPartnerSozialversicherungsNr = p.PartnerSozialversicherungsNr;
+        q.AMAMQSTPartnerGleicheAdresse = p.PartnerGleicheAdresse;
+        q.AMAMQSTPartnerZusatz = p.PartnerZusatz;
+        q.AMAMQSTPartnerStrasse = p.PartnerStrasse;
+        q.AMAMQSTPartnerPostfach = p.PartnerPostfach;
+        q.AMAMQSTPartnerLandCD = p.SelectedPartnerLand?.ASYSTStaatCode ?? string.Empty;
+        q.AMAMQSTPartnerPlz = p.PartnerPlz;
+        q.AMAMQSTPartnerOrt = p.PartnerOrt;
+        q.AMAMQSTPartnerEinkommenAuswahl = p.QSTPartnerEinkommenAuswahl;
+        q.AMAMQSTPartnerEinkommen = p.QSTPartnerEinkommenSelectedItem?.ID ?? 0;
+        q.AMAMQSTPartnerBeschaeftigung = p.QSTPartnerBeschaeftigungSelectedItem?.ID ?? 0;
+        q.AMAMQSTPartnerArbeitsortkantonCD = p.SelectedPartnerArbeitsortkanton?.ASYKAKantonCode ?? string.Empty;
+        q.AMAMQSTPartnerArbeitsortLandCD = p.SelectedPartnerArbeitsortLand?.ASYSTStaatCode ?? string.Empty;
+        q.AMAMQSTPartnerTaetigkeitBeginn = p.PartnerTaetigkeitBeginn;
+        q.AMAMQSTPartnerTaetigkeitEnde = p.PartnerTaetigkeitEnde;
     }
 
     private void OnClose(CancelEventArgs e)

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.Xpf.Core / .Core.Native / .WindowsUI / .Dialogs (DevExpress WPF 23.1), written from the callers:
-// DXWindow is the WPF Window drawing its own title bar (with the template parts the views look up), tab controls are
-// the plain WPF classes, WinUIMessageBox is the WPF MessageBox, the DX file dialogs are the Microsoft.Win32 dialogs.
+// DXWindow is the WPF Window drawing its own title bar (with the template parts the views look up), tab controls and
+// the WindowsUI PageView are the plain WPF tab classes, WinUIMessageBox is the WPF MessageBox, the DX file dialogs are
+// the Microsoft.Win32 dialogs.
 using System.Collections;
 using System.ComponentModel;
 using System.Windows;
@@ -209,7 +210,15 @@ namespace DevExpress.Xpf.WindowsUI
 
     }
 
-    public class PageView : ItemsControl { }
+    /// <summary>A page view as a WPF TabControl: its PageViewItems are the pages (header and content), SelectedIndex picks
+    /// the one shown, a collapsed item hides its header.</summary>
+    public class PageView : TabControl
+    {
+        protected override DependencyObject GetContainerForItemOverride() => new PageViewItem();
+        protected override bool IsItemItsOwnContainerOverride(object item) => item is TabItem;
+    }
+
+    public class PageViewItem : TabItem { }
 }
 
 namespace DevExpress.Xpf.Dialogs

@@ -8,6 +8,8 @@ using Microsoft.Data.Sqlite;
 using Xunit;
 using AOLOTools = GalneLor.Lohn.AOLOTools;
 using UCMitarbeiterAuszahlungDetailViewModel = GalneLor.Lohn.UCMitarbeiterAuszahlungDetailViewModel;
+using UCMitarbeiterQSTPartnerAngabenViewModel = GalneLor.Lohn.UCMitarbeiterQSTPartnerAngabenViewModel;
+using AOLOViewgenV5 = GalneLor.Lohn.ELM.V5_1.AOLOViewgen;
 using WIMitarbeiterQSTErstellenViewModel = GalneLor.Lohn.WIMitarbeiterQSTErstellenViewModel;
 
 namespace GalneLor.Tests
@@ -199,6 +201,65 @@ namespace GalneLor.Tests
             using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
             AMAMOLOMitarbeiterQST lGespeichert = Assert.Single(AMADBLOMitarbeiterQST.SelectAll(lPruef, lMitarbeiter));
             Assert.Equal((1, "B1N", "ZH"), (lGespeichert.AMAMQQSTID, lGespeichert.AMAMQSTCode, lGespeichert.AMAMQSTKantonCD));
+        }
+
+        // J12: the QST wizard's partner page takes the partner's particulars and address; the
+        // wizard stores them with the record (its save of the partner page and of the record; the
+        // other pages hold WPF types), shows them again when it edits the record, and the ELM QST
+        // declaration of a payslip with that record sends them. There is no system DB here: the
+        // child has no home canton to look up and the payslip's municipality is in the program's list.
+        [Fact]
+        public void MitarbeiterQST_PartnerAusAssistent_GespeichertUndInELMDeklaration()
+        {
+            AMAMOLOMitarbeiter lMitarbeiter = NeuenMitarbeiterSpeichern(
+                new AMAMOLOMitarbeiterEinAustritt { AMAAEDatumEintritt = new DateTime(2024, 1, 1) },
+                new AMAMOLOMitarbeiterKind { AMAMKName = "Muster", AMAMKVorname = "Lea", AMAMKGeburtsdatum = new DateTime(2015, 5, 1), AMAMKWohnkantonCD = null });
+            WIMitarbeiterQSTErstellenViewModel lAssistent = new WIMitarbeiterQSTErstellenViewModel
+            {
+                StartMitarbeiter = lMitarbeiter,
+                MVearbeitungsModus = WIMitarbeiterQSTErstellenViewModel.EnumVerarbeitungsModus.Neu,
+                MMitarbeiterQST = new AMAMOLOMitarbeiterQST { AMAMQJJahr = 2024, AMAMQPeriodeID = 1, AMAMQSTAbrechnungsverfahren = 1, AMAMQSTCode = "C0N", AMAMQSTKantonCD = "ZH", AMAMQSTGemeindeNr = 261, AMAMQSTZivilstand = 3 },
+            };
+            UCMitarbeiterQSTPartnerAngabenViewModel lPartner = new UCMitarbeiterQSTPartnerAngabenViewModel { ParentViewModel = lAssistent };
+            lPartner.LoadedCommand.Execute(null);
+            lPartner.PartnerName = "Muster";
+            lPartner.PartnerVorname = "Eva";
+            lPartner.PartnerGeburtsdatum = new DateTime(1986, 3, 4);
+            lPartner.PartnerSozialversicherungsNr = "756.9876.5432.10";
+            lPartner.PartnerGleicheAdresse = false;
+            lPartner.PartnerStrasse = "Seeweg 2";
+            lAssistent.MitarbeiterQSTPartnerUebernehmen(lPartner);
+            lAssistent.MitarbeiterQSTSpeichern();
+
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOMitarbeiterQST lGespeichert = Assert.Single(AMADBLOMitarbeiterQST.SelectAll(lContext, lMitarbeiter));
+            UCMitarbeiterQSTPartnerAngabenViewModel lWieder = new UCMitarbeiterQSTPartnerAngabenViewModel
+            {
+                ParentViewModel = new WIMitarbeiterQSTErstellenViewModel { MMitarbeiterQST = lGespeichert.DeepClone<AMAMOLOMitarbeiterQST>() },
+            };
+            lWieder.LoadedCommand.Execute(null);
+            Assert.Equal(("Muster", "Eva", new DateTime(1986, 3, 4), "756.9876.5432.10", false, "Seeweg 2"),
+                (lWieder.PartnerName, lWieder.PartnerVorname, lWieder.PartnerGeburtsdatum, lWieder.PartnerSozialversicherungsNr, lWieder.PartnerGleicheAdresse, lWieder.PartnerStrasse));
+
+            AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+            lRepo.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMAAPBezeichnungDE = "Januar", AMAAPDatumVon = new DateTime(2024, 1, 1), AMAAPDatumBis = new DateTime(2024, 1, 31) });
+            lRepo.Insert(new AMAMOLOLohndatenKopf { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal, AMALKVerarbeitungsStatus = 20 });
+            lRepo.Insert(new AMAMOLOLohndatenMitarbeiter { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID, AMALMEinAustrittID = 1, AMALMQSTPlichtig = true, AMAMQQSTID = lGespeichert.AMAMQQSTID });
+            lContext.SaveChanges();
+            List<ASYMOStrukGemeinde> lAlteGemeinden = AALGlobal.GLListGemeinden;
+            AALGlobal.GLListGemeinden = new List<ASYMOStrukGemeinde> { new ASYMOStrukGemeinde { GemeindeNr = 261, KantonCD = "ZH" } };
+            List<GalneLor.Lohn.Version_5_1.TaxAtSourceSalaryType> lDeklaration;
+            try
+            {
+                lDeklaration = AOLOViewgenV5.GetTaxAtSourceSalaris(lContext, new List<AALStrukTransELMQST>(), new List<AMAMOLOMandantQST>(), lMitarbeiter.AMAMIMitarbeiterID, 2024, 1);
+            }
+            finally
+            {
+                AALGlobal.GLListGemeinden = lAlteGemeinden;
+            }
+            GalneLor.Lohn.Version_5_1.MarriagePartnerType lPartnerELM = Assert.Single(lDeklaration).AdditionalParticulars.MarriagePartner;
+            Assert.Equal(("Muster", "Eva", new DateTime(1986, 3, 4), "756.9876.5432.10", "Seeweg 2"),
+                (lPartnerELM.Lastname, lPartnerELM.Firstname, lPartnerELM.DateOfBirth, lPartnerELM.SocialInsuranceIdentification.Item, lPartnerELM.Address.Street));
         }
 
         // J12: the payout dialog of an employee already stored writes the account, cash desk,
