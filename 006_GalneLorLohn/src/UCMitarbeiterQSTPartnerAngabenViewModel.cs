@@ -32,6 +32,7 @@ public class UCMitarbeiterQSTPartnerAngabenViewModel : WizardSeiteBaseMitarbeite
     public ObservableCollection<ASYMOKantone> ListKanton { get; } = AALGlobal.GLListKantoneOhneEX;
     public ObservableCollection<ASYMOStaaten> ListStaaten { get; } = AALGlobal.GLListStaaten;
     public ObservableCollection<ASYMOStaaten> ListAdressStaaten { get; } = AALGlobal.GLListLand;
+    public ObservableCollection<ASYMOPlz> ListPlz { get; } = AALGlobal.GLListPlz;
 
     private string _partnerName = string.Empty;
     public string PartnerName { get => _partnerName; set => SetProperty(ref _partnerName, value); }
@@ -65,6 +66,9 @@ public class UCMitarbeiterQSTPartnerAngabenViewModel : WizardSeiteBaseMitarbeite
 
     private string _partnerPlz = string.Empty;
     public string PartnerPlz { get => _partnerPlz; set => SetProperty(ref _partnerPlz, value); }
+
+    private int? _partnerOrdnungsNrPlz;
+    public int? PartnerOrdnungsNrPlz { get => _partnerOrdnungsNrPlz; set => SetProperty(ref _partnerOrdnungsNrPlz, value); }
 
     private string _partnerOrt = string.Empty;
     public string PartnerOrt { get => _partnerOrt; set => SetProperty(ref _partnerOrt, value); }
@@ -118,6 +122,7 @@ public class UCMitarbeiterQSTPartnerAngabenViewModel : WizardSeiteBaseMitarbeite
         PartnerPostfach = lQST?.AMAMQSTPartnerPostfach ?? string.Empty;
         SelectedPartnerLand = ListAdressStaaten?.FirstOrDefault(f => f.ASYSTStaatCode == lQST?.AMAMQSTPartnerLandCD);
         PartnerPlz = lQST?.AMAMQSTPartnerPlz ?? string.Empty;
+        PartnerOrdnungsNrPlz = lQST?.AMAMQSTPartnerOrdnungsNrPlz;
         PartnerOrt = lQST?.AMAMQSTPartnerOrt ?? string.Empty;
         QSTPartnerEinkommenAuswahl = lQST?.AMAMQSTPartnerEinkommenAuswahl ?? false;
         QSTPartnerEinkommenSelectedItem = ListQSTPartnerEinkommen.Find(f => f.ID == lQST?.AMAMQSTPartnerEinkommen);

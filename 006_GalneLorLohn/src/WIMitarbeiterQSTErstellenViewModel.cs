@@ -336,6 +336,7 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         q.AMAMQSTPartnerPostfach = p.PartnerPostfach;
         q.AMAMQSTPartnerLandCD = p.SelectedPartnerLand?.ASYSTStaatCode ?? string.Empty;
         q.AMAMQSTPartnerPlz = p.PartnerPlz;
+        q.AMAMQSTPartnerOrdnungsNrPlz = p.PartnerOrdnungsNrPlz;
         q.AMAMQSTPartnerOrt = p.PartnerOrt;
         q.AMAMQSTPartnerEinkommenAuswahl = p.QSTPartnerEinkommenAuswahl;
         q.AMAMQSTPartnerEinkommen = p.QSTPartnerEinkommenSelectedItem?.ID ?? 0;
