@@ -42,21 +42,13 @@ namespace GalneLor.Tests
             AALGlobal.GLDatenbankVerzeichnis = mOrdner;
             Assert.Equal(string.Empty, AALProgrammStart.DatenbankenErstellenOderUpgraden());
 
-            // ProgrammInfoDialog, less the window. The view binds the info at the change the view model raises
-            // (AALStrukProgrammInfo raises none), so the values must be there by then.
+            // ProgrammInfoDialog, less the window: its info, handed over. The view binds the info at the change the view
+            // model raises (AALStrukProgrammInfo raises none), so the values must be there by then.
             WIProgrammInfoViewModel vm = new WIProgrammInfoViewModel();
             AALStrukProgrammInfo lGebunden = null;
             string lSystemGebunden = null;
             vm.PropertyChanged += (s, e) => { lGebunden = vm.StartProgrammInfoDaten; lSystemGebunden = lGebunden.DatenbankSystem; };
-            AALStrukProgrammInfo lInfo = new AALStrukProgrammInfo();
-            lInfo.Produkteversion = AALGlobal.GLCenterProdukteVersion;
-            lInfo.DatenbankSystem = AALGlobal.GLDatenbankSystem;
-            lInfo.DatenbankVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
-            lInfo.DatenbankServer = AALGlobal.GLDatenbankServer;
-            lInfo.DatenbankServerPort = AALGlobal.GLDatenbankServerPort;
-            lInfo.DatenbankVersionSystem = AALVersion.AktuelleDatenbankVersionSystem.ToString();
-            lInfo.DatenbankVersionApplikation = AALVersion.AktuelleDatenbankVersionApplikation.ToString();
-            lInfo.DatenbankVersionMandant = AALVersion.AktuelleDatenbankVersionMandant.ToString();
+            AALStrukProgrammInfo lInfo = MainCenterViewModel.ProgrammInfoDaten();
             vm.StartProgrammInfoDaten = lInfo;
 
             Assert.Same(lInfo, lGebunden);

@@ -337,16 +337,7 @@ namespace GalneLor.BelnoLor.ViewModel {
 				wv.DataContext = vm;
 			}
 			// The view binds the info once, at the assignment (it raises no change): fill it, then hand it over.
-			AALStrukProgrammInfo lInfo = new AALStrukProgrammInfo();
-			lInfo.Produkteversion = AALGlobal.GLCenterProdukteVersion;
-			lInfo.DatenbankSystem = AALGlobal.GLDatenbankSystem;
-			lInfo.DatenbankVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
-			lInfo.DatenbankServer = AALGlobal.GLDatenbankServer;
-			lInfo.DatenbankServerPort = AALGlobal.GLDatenbankServerPort;
-			lInfo.DatenbankVersionSystem = AALVersion.AktuelleDatenbankVersionSystem.ToString();
-			lInfo.DatenbankVersionApplikation = AALVersion.AktuelleDatenbankVersionApplikation.ToString();
-			lInfo.DatenbankVersionMandant = AALVersion.AktuelleDatenbankVersionMandant.ToString();
-			vm.StartProgrammInfoDaten = lInfo;
+			vm.StartProgrammInfoDaten = ProgrammInfoDaten();
 
 			wv.Owner = Application.Current.MainWindow;
 			wv.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -364,6 +355,23 @@ namespace GalneLor.BelnoLor.ViewModel {
 				OpacityChangedUCMainModuleViewModelMessage m2 = WeakReferenceMessenger.Default.Send(new OpacityChangedUCMainModuleViewModelMessage(100));
 			}
 		}
+
+		/// <summary>
+		/// The program info the dialog shows: product version, DB system, folder, server and the versions the DBs are at.
+		/// </summary>
+		public static AALStrukProgrammInfo ProgrammInfoDaten() {
+			AALStrukProgrammInfo lInfo = new AALStrukProgrammInfo();
+			lInfo.Produkteversion = AALGlobal.GLCenterProdukteVersion;
+			lInfo.DatenbankSystem = AALGlobal.GLDatenbankSystem;
+			lInfo.DatenbankVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
+			lInfo.DatenbankServer = AALGlobal.GLDatenbankServer;
+			lInfo.DatenbankServerPort = AALGlobal.GLDatenbankServerPort;
+			lInfo.DatenbankVersionSystem = AALVersion.AktuelleDatenbankVersionSystem.ToString();
+			lInfo.DatenbankVersionApplikation = AALVersion.AktuelleDatenbankVersionApplikation.ToString();
+			lInfo.DatenbankVersionMandant = AALVersion.AktuelleDatenbankVersionMandant.ToString();
+			return lInfo;
+		}
+
 		#endregion
 
 		#region Cleanup	
