@@ -68,7 +68,19 @@ public class UCMitarbeiterQSTPartnerAngabenViewModel : WizardSeiteBaseMitarbeite
     public string PartnerPlz { get => _partnerPlz; set => SetProperty(ref _partnerPlz, value); }
 
     private int? _partnerOrdnungsNrPlz;
-    public int? PartnerOrdnungsNrPlz { get => _partnerOrdnungsNrPlz; set => SetProperty(ref _partnerOrdnungsNrPlz, value); }
+    // A postcode picked from the list gives postcode and place, as for the employee's own address.
+    public int? PartnerOrdnungsNrPlz
+    {
+        get => _partnerOrdnungsNrPlz;
+        set
+        {
+            if (SetProperty(ref _partnerOrdnungsNrPlz, value) && ListPlz.FirstOrDefault(f => f.ASYPZONrp == value) is ASYMOPlz lPlz)
+            {
+                PartnerPlz = lPlz.ASYPZPlz.ToString();
+                PartnerOrt = lPlz.ASYPZOrt27;
+            }
+        }
+    }
 
     private string _partnerOrt = string.Empty;
     public string PartnerOrt { get => _partnerOrt; set => SetProperty(ref _partnerOrt, value); }

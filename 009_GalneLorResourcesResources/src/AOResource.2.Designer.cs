@@ -1352,7 +1352,7 @@ namespace GalneLor.Resources.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Wohnsitz im Ausland ohne schweizerische Aufenthaltsbewilligung ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die Wohnsitz in der Schweiz ähnelt.
         /// </summary>
         public static string COM_Aufenthalter_Wohnsitz_Schweiz {
             get {

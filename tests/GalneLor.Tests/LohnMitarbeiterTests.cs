@@ -203,11 +203,12 @@ namespace GalneLor.Tests
             Assert.Equal((1, "B1N", "ZH"), (lGespeichert.AMAMQQSTID, lGespeichert.AMAMQSTCode, lGespeichert.AMAMQSTKantonCD));
         }
 
-        // J12: the QST wizard's partner page takes the partner's particulars and address; the
-        // wizard stores them with the record (its save of the partner page and of the record; the
-        // other pages hold WPF types), shows them again when it edits the record, and the ELM QST
-        // declaration of a payslip with that record sends them. There is no system DB here: the
-        // child has no home canton to look up and the payslip's municipality is in the program's list.
+        // J12: the QST wizard's partner page takes the partner's particulars and address (a postcode
+        // picked from the list gives postcode and place); the wizard stores them with the record (its
+        // save of the partner page and of the record; the other pages hold WPF types), shows them again
+        // when it edits the record, and the ELM QST declaration of a payslip with that record sends
+        // them. There is no system DB here: the child has no home canton to look up and the payslip's
+        // municipality is in the program's list.
         [Fact]
         public void MitarbeiterQST_PartnerAusAssistent_GespeichertUndInELMDeklaration()
         {
@@ -228,6 +229,10 @@ namespace GalneLor.Tests
             lPartner.PartnerSozialversicherungsNr = "756.9876.5432.10";
             lPartner.PartnerGleicheAdresse = false;
             lPartner.PartnerStrasse = "Seeweg 2";
+            ASYMOPlz lPlz = new ASYMOPlz { ASYPZONrp = 4711, ASYPZPlz = 8400, ASYPZOrt27 = "Winterthur" };
+            lPartner.ListPlz.Add(lPlz);
+            lPartner.PartnerOrdnungsNrPlz = lPlz.ASYPZONrp;
+            lPartner.ListPlz.Remove(lPlz);
             lAssistent.MitarbeiterQSTPartnerUebernehmen(lPartner);
             lAssistent.MitarbeiterQSTSpeichern();
 
@@ -240,6 +245,7 @@ namespace GalneLor.Tests
             lWieder.LoadedCommand.Execute(null);
             Assert.Equal(("Muster", "Eva", new DateTime(1986, 3, 4), "756.9876.5432.10", false, "Seeweg 2"),
                 (lWieder.PartnerName, lWieder.PartnerVorname, lWieder.PartnerGeburtsdatum, lWieder.PartnerSozialversicherungsNr, lWieder.PartnerGleicheAdresse, lWieder.PartnerStrasse));
+            Assert.Equal(((int?)4711, "8400", "Winterthur"), (lGespeichert.AMAMQSTPartnerOrdnungsNrPlz, lGespeichert.AMAMQSTPartnerPlz, lGespeichert.AMAMQSTPartnerOrt));
 
             AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
             lRepo.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMAAPBezeichnungDE = "Januar", AMAAPDatumVon = new DateTime(2024, 1, 1), AMAAPDatumBis = new DateTime(2024, 1, 31) });
