@@ -276,12 +276,16 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         q.AMAMQSTBeschaeftigung = d.QSTBeschaeftigungSelectedItem?.ID;
         q.AMAMQBeschaeftigungsGrad = d.BeschaeftigungsGrad;
 
+        MitarbeiterQSTMitarbeiterUebernehmen();
         UCMitarbeiterQSTGemeindeViewModel w = MMitarbeiterQSTGemeindeViewModel;
         q.AMAMQSTWohnsitzStatus = w.QSTAufenthaltsStatusSelectedItem?.ID;
         q.AMAMQSTWohnsitzOrdnungsNrPlz = w.QSTWohnsitzSchweizOrdnungsNrPlz;
-        q.AMAMQSTWohnsitzLandCD = w.QSTWohnsitzAuslandSelectedAdressStaat?.ASYSTStaatCode ?? string.Empty;
-        q.AMAMQSTWohnsitzPlz = w.QSTWohnsitzAuslandPlz;
-        q.AMAMQSTWohnsitzOrt = w.QSTWohnsitzAuslandOrt;
+        if (q.AMAMQSTWohnsitzStatus != (int)AMAMOLOMitarbeiter.AMAMOEnumQSTWohnsitz.WohnsitzSchweiz)
+        {
+            q.AMAMQSTWohnsitzLandCD = w.QSTWohnsitzAuslandSelectedAdressStaat?.ASYSTStaatCode ?? string.Empty;
+            q.AMAMQSTWohnsitzPlz = w.QSTWohnsitzAuslandPlz;
+            q.AMAMQSTWohnsitzOrt = w.QSTWohnsitzAuslandOrt;
+        }
         q.AMAMQSTWochenAufAdrZusatz = w.QSTWochenAufAdrZusatz;
         q.AMAMQSTWochenAufAdrStrasse = w.QSTWochenAufAdrStrasse;
         q.AMAMQSTWochenAufAdrPostfach = w.QSTWochenAufAdrPostfach;
@@ -316,6 +320,32 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         q.AMAMQSTEMAMutBeschaeftigungsgradGueltigAb = z.QSTEMAMutBeschaeftigungsgradGueltigAb;
         q.AMAMQSTEMAMutAndereMelden = z.QSTEMAMutAndereMelden;
         q.AMAMQSTEMAMutAndereGueltigAb = z.QSTEMAMutAndereGueltigAb;
+    }
+
+    /// <summary>
+    /// Writes into the record what the employee dialog handed over and no page sets: the
+    /// employee's residence, workplace, civil-status date, working time, lessons and holidays.
+    /// </summary>
+    public void MitarbeiterQSTMitarbeiterUebernehmen()
+    {
+        AMAMOLOMitarbeiterQST q = MMitarbeiterQST;
+        AMAMOLOMitarbeiter m = StartMitarbeiter;
+        q.AMAMQSTWohnsitzZusatz = m.AMAMIZusatz;
+        q.AMAMQSTWohnsitzStrasse = m.AMAMIStrasse;
+        q.AMAMQSTWohnsitzPostfach = m.AMAMIPostfach;
+        q.AMAMQSTWohnsitzLokalitaet = m.AMAMILokalitaet;
+        q.AMAMQSTWohnsitzPlz = m.AMAMIPlz;
+        q.AMAMQSTWohnsitzOrdnungsNrPlz = m.AMAMIOrdnungsNrPlz;
+        q.AMAMQSTWohnsitzOrt = m.AMAMIOrt;
+        q.AMAMQSTWohnsitzLandCD = m.AMAMILandCD;
+        q.AMAMQSTWohnsitzKantonCD = m.AMAMIWohnkantonCD;
+        q.AMAMQSTWohnsitzGemeindeNr = m.AMAMIGemeindeNr;
+        q.AMAMQArbeitsstaetteID = m.AMAMIArbeitsstaetteID;
+        q.AMAMQArbeitsstaetteDetailID = m.AMAMIArbeitsstaetteDetailID;
+        q.AMAMQSTZivilstandGueltigAb = m.AMAMIZivilstandGueltigAb;
+        q.AMAMQSTIndivArbeitsZeitProWoche = m.AMAMIIndivArbeitsZeitProWoche;
+        q.AMAMQSTIndivLektionenProWoche = m.AMAMIIndivLektionenProWoche;
+        q.AMAMQSTFerientagProJahr = m.AMAMIFerientagProJahr;
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ using GalneLor.Utilities.AOMessage;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Data.Sqlite;
 using Xunit;
+using AOLOLohndatenErstellen = GalneLor.Lohn.AOLOLohndatenErstellen;
 using AOLOTools = GalneLor.Lohn.AOLOTools;
 using UCMitarbeiterAuszahlungDetailViewModel = GalneLor.Lohn.UCMitarbeiterAuszahlungDetailViewModel;
 using UCMitarbeiterQSTPartnerAngabenViewModel = GalneLor.Lohn.UCMitarbeiterQSTPartnerAngabenViewModel;
@@ -260,6 +261,72 @@ namespace GalneLor.Tests
             GalneLor.Lohn.Version_5_1.MarriagePartnerType lPartnerELM = Assert.Single(lDeklaration).AdditionalParticulars.MarriagePartner;
             Assert.Equal(("Muster", "Eva", new DateTime(1986, 3, 4), "756.9876.5432.10", "Seeweg 2"),
                 (lPartnerELM.Lastname, lPartnerELM.Firstname, lPartnerELM.DateOfBirth, lPartnerELM.SocialInsuranceIdentification.Item, lPartnerELM.Address.Street));
+        }
+
+        // J12, J21, J27: the QST wizard's save keeps what the employee dialog handed it (its part of the save that reads
+        // no page; the pages hold WPF types): the employee's residence, commune, canton and workplace. The dialog's
+        // follow-up (SetMitarbeiterDatenAnhandQSTAngaben) takes these fields back into the employee one by one, and
+        // the payroll copies them into the payslip data and its QST declaration (before, the record held none).
+        [Fact]
+        public void MitarbeiterQST_AusAssistent_BehaeltWohnsitzUndArbeitsort_AufLohnabrechnung()
+        {
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMAAPBezeichnungDE = "Januar", AMAAPDatumVon = new DateTime(2024, 1, 1), AMAAPDatumBis = new DateTime(2024, 1, 31) });
+                lRepo.Insert(new AMAMOLOMandantArbeitsstaette { AMAASArbeitsstaetteID = 1, AMAASOrt = "Winterthur", AMAASGemeindeNr = 230, AMAASKantonCD = "ZH" });
+                lRepo.Insert(new AMAMOLOMandantArbeitsstaetteDetail { AMAASArbeitsstaetteID = 1, AMAADDetailID = 1 });
+                lContext.SaveChanges();
+            }
+            AMAMOLOMitarbeiter lMitarbeiter = NeuenMitarbeiterSpeichern(
+                new AMAMOLOMitarbeiterEinAustritt { AMAAEDatumEintritt = new DateTime(2024, 1, 1) },
+                new AMAMOLOMitarbeiterKind { AMAMKName = "Muster", AMAMKVorname = "Lea", AMAMKGeburtsdatum = new DateTime(2015, 5, 1), AMAMKWohnkantonCD = null },
+                new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 9, AMAMIName = "Muster", AMAMIVorname = "Anna", AMAMIQSTPlichtig = true, AMAMIStrasse = "Bahnhofplatz 1", AMAMILandCD = "CH", AMAMIPlz = "8400", AMAMIOrt = "Winterthur", AMAMIGemeindeNr = 230, AMAMIWohnkantonCD = "ZH", AMAMIArbeitsstaetteID = 1, AMAMIArbeitsstaetteDetailID = 1, AMAMIZivilstandGueltigAb = new DateTime(2020, 5, 1) });
+            WIMitarbeiterQSTErstellenViewModel lAssistent = new WIMitarbeiterQSTErstellenViewModel
+            {
+                StartMitarbeiter = lMitarbeiter,
+                MVearbeitungsModus = WIMitarbeiterQSTErstellenViewModel.EnumVerarbeitungsModus.Neu,
+                MMitarbeiterQST = new AMAMOLOMitarbeiterQST { AMAMQJJahr = 2024, AMAMQPeriodeID = 1, AMAMQSTWohnsitzStatus = 3, AMAMQSTCode = "C0N", AMAMQSTKantonCD = "ZH", AMAMQSTGemeindeNr = 230, AMAMQSTZivilstand = 3 },
+            };
+            lAssistent.MitarbeiterQSTMitarbeiterUebernehmen();
+            lAssistent.MitarbeiterQSTSpeichern();
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMAMOLOMitarbeiterQST q = Assert.Single(AMADBLOMitarbeiterQST.SelectAll(lContext, lMitarbeiter));
+                Assert.Equal(("Bahnhofplatz 1", "CH", "8400", "Winterthur", (int?)230, "ZH", (int?)1, (int?)1, (DateTime?)new DateTime(2020, 5, 1)),
+                    (q.AMAMQSTWohnsitzStrasse, q.AMAMQSTWohnsitzLandCD, q.AMAMQSTWohnsitzPlz, q.AMAMQSTWohnsitzOrt, q.AMAMQSTWohnsitzGemeindeNr, q.AMAMQSTWohnsitzKantonCD, q.AMAMQArbeitsstaetteID, q.AMAMQArbeitsstaetteDetailID, q.AMAMQSTZivilstandGueltigAb));
+            }
+
+            lMitarbeiter.EinAustrittID = 1;
+            lMitarbeiter.BeschaeftigungVon = new DateTime(2024, 1, 1);
+            AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
+            {
+                LohnlaufNeu = true,
+                LohndatenKopf = new AMAMOLOLohndatenKopf { AMAKJJahr = 2024, AMAAPPeriodeID = 1, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal, AMALKAbrechnungsdatum = new DateTime(2024, 1, 25), AMALKAuszahlungsdatum = new DateTime(2024, 1, 25), AMALKBezeichnung = "Januar", AMALKVerarbeitungsStatus = 10 },
+                ListMitarbeiter = new List<AMAMOLOMitarbeiter> { lMitarbeiter },
+                ListFremdwaehrungsKurs = new List<AALStrukKursFW>(),
+            }, null);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOLohndatenMitarbeiter l = Assert.Single(new AOMandantRepositoryCore(lPruef).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAMIMitarbeiterID == lMitarbeiter.AMAMIMitarbeiterID));
+            Assert.Equal(("Bahnhofplatz 1", "8400", "Winterthur", "ZH", (int?)230, (int?)1), (l.AMALMStrasse, l.AMALMPlz, l.AMALMOrt, l.AMALMWohnkantonCD, l.AMALMGemeindeNr, l.AMALMArbeitsstaetteID));
+
+            // J27: the ELM QST declaration of that payslip (communes and countries from the program's lists).
+            var lAlt = (AALGlobal.GLListGemeinden, AALGlobal.GLListStaaten);
+            AALGlobal.GLListGemeinden = new List<ASYMOStrukGemeinde> { new ASYMOStrukGemeinde { GemeindeNr = 230, KantonCD = "ZH" } };
+            AALGlobal.GLListStaaten = new System.Collections.ObjectModel.ObservableCollection<ASYMOStaaten> { new ASYMOStaaten { ASYSTStaatCode = "CH" } };
+            List<GalneLor.Lohn.Version_5_1.TaxAtSourceSalaryType> lDeklaration;
+            try
+            {
+                lDeklaration = AOLOViewgenV5.GetTaxAtSourceSalaris(lPruef, new List<AALStrukTransELMQST>(), new List<AMAMOLOMandantQST>(), lMitarbeiter.AMAMIMitarbeiterID, 2024, 1);
+            }
+            finally
+            {
+                (AALGlobal.GLListGemeinden, AALGlobal.GLListStaaten) = lAlt;
+            }
+            GalneLor.Lohn.Version_5_1.TaxAtSourceCurrentType lAktuell = Assert.Single(lDeklaration).Current;
+            Assert.Equal(("AGO_K1", 230), (lAktuell.workplaceIDRef, lAktuell.WorkMunicipalityID));
+            Assert.Equal("ZH", Assert.Single(lAktuell.Residence.Items).ToString());
         }
 
         // J12: the payout dialog of an employee already stored writes the account, cash desk,
