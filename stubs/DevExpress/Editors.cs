@@ -366,7 +366,8 @@ namespace DevExpress.Xpf.Editors
                 try
                 {
                     string text = box.Text;
-                    object item = box.Items.Cast<object>().FirstOrDefault(i => Convert.ToString(ItemValues.ValueOf(i, DisplayMember)) == text);
+                    // Of items with the same text, the one picked (selected) stays selected.
+                    object item = box.Items.Cast<object>().OrderBy(i => i != SelectedItem).FirstOrDefault(i => Convert.ToString(ItemValues.ValueOf(i, DisplayMember)) == text);
                     if (item != SelectedItem)
                     {
                         // A cleared selection empties the ComboBox's text: the typed text and its caret are put back.

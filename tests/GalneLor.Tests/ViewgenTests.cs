@@ -107,6 +107,28 @@ public class ViewgenTests : IDisposable
     }
 
     [Fact]
+    public void QstReportFacade_OnItsOwn_PrintsTheUsageForAnUnknownOption_AndTheNoDataMessageForADeclarationWithoutTaxAtSource()
+    {
+        var withoutQst = Declaration();
+        foreach (XmlNode salaries in withoutQst.SelectNodes("//*[local-name()='TaxAtSourceSalaries']").Cast<XmlNode>().ToList())
+            salaries.ParentNode.RemoveChild(salaries);
+        var console = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(console);
+        try
+        {
+            var facade = new Brirelio.Elm.Viewgen.Plugin.Report.Qst.sd20200220.QstReportFacade();
+            facade.Invoke(Declaration(), ["--farbe", "rot"]);
+            facade.Invoke(withoutQst, []);
+        }
+        finally { Console.SetOut(stdout); }
+
+        Assert.Contains("Invalid parameters for specified plugin:", console.ToString());
+        Assert.Contains("Plug-In QST-Report (QstReport)", console.ToString());
+        Assert.Contains("The XML file does not contain any data for QstReport!", console.ToString());
+    }
+
+    [Fact]
     public void SalaryCertificate_OnePdfPerPersonWithTaxSalary_AndAllInOneWithBarcodes()
     {
         var vd = Declaration();

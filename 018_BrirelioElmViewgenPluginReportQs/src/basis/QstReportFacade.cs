@@ -56,7 +56,7 @@ public class QstReportFacade : AbstractReportFacade
         // Stops early with a message instead of producing empty reports.
         if (DocumentMightBeEmpty(vd))
         {
-            writer.WriteLine("The XML file does not contain any data for " + GetName() + "!");
+            Utils.GetLoggingObject(writer).WriteLine("The XML file does not contain any data for " + GetName() + "!");
             return;
         }
 
@@ -80,9 +80,9 @@ public class QstReportFacade : AbstractReportFacade
             return;
         }
 
-        writer.WriteLine("Invalid parameters for specified plugin:", LogLevel.Info);
-        writer.WriteLine("", LogLevel.Info);
-        writer.WriteLine(GetUsageString(), LogLevel.Info);
+        Utils.GetLoggingObject(writer).WriteLine("Invalid parameters for specified plugin:", LogLevel.Info);
+        Utils.GetLoggingObject(writer).WriteLine("", LogLevel.Info);
+        Utils.GetLoggingObject(writer).WriteLine(GetUsageString(), LogLevel.Info);
     }
 
     /// <summary>
