@@ -33,6 +33,7 @@ namespace GalneLor.Lohn
             SpeichernCommand = new(SpeichernExecute, SpeichernCanExecute);
             AbbruchCommand = new(AbbruchExecute);
             SprachenCommand = new(SprachenExecute, SprachenCanExecute);
+            SprachenCellValueChangedCommand = new(SprachenCellValueChangedExecute);
             HelpClickFibuKontoAufwandCommand = new(HelpFibuKontoExecute);
             HelpClickVorerfassungCommand = new(HelpEintrittsdatumExecute);
             HelpClicSatzbestimmungCommand = new(HelpSatzbestimmungExecute);
@@ -57,6 +58,7 @@ namespace GalneLor.Lohn
         public RelayCommand SpeichernCommand { get; private set; }
         public RelayCommand AbbruchCommand { get; private set; }
         public RelayCommand SprachenCommand { get; private set; }
+        public RelayCommand SprachenCellValueChangedCommand { get; private set; }
         public RelayCommand<RoutedEventArgs> HelpClickFibuKontoAufwandCommand
         {
             get; private set;

@@ -296,6 +296,14 @@ namespace GalneLor.Lohn
             }
         }
 
+        /// <summary>
+        /// An edited text in the language grid is an unsaved change.
+        /// </summary>
+        private void SprachenCellValueChangedExecute()
+        {
+            MDataChanged = true;
+        }
+
         #endregion
 
         #region Hilfe

@@ -223,7 +223,7 @@ public class WIVorerfassungImportDetailViewModel : ObservableRecipient, IAOClean
             int lAnzahl = 0;
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
             {
-                foreach (AALStrukVorerfassungImportTransaction lZeile in ListTransaktion.Where(IstUebernehmbar))
+                foreach (AALStrukVorerfassungImportTransaction lZeile in ListTransaktion.Where(IstUebernehmbar).DistinctBy(z => z.InterneId))
                 {
                     AMAMOLOVorerfassungLA lLA = new AMAMOLOVorerfassungLA
                     {

@@ -333,6 +333,40 @@ namespace GalneLor.Tests
             Assert.Equal(new[] { lLohnartNr[0], lLohnartNr[1] }, AMADBLOVorerfassungLA.SelectAll(lPruef).Select(s => s.AMALALohnartNr).OrderBy(n => n));
         }
 
+        // J19: the file re-sends a wage type the employee has pre-entered with quantity and rate.
+        // The check returns that line twice (40080 and 40090, warnings, the second a clone of the
+        // line); the take-over writes it once and stores the file's next line too.
+        [Fact]
+        public void Import_VorerfassteZeileMitMengeUndAnsatz_AndereZeilenGespeichert()
+        {
+            List<int> lLohnartNr = VorerfassungJahrMitMitarbeiter();
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMADBLOVorerfassungLA.Insert(lContext, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = 1, AMALALohnartNr = lLohnartNr[0], AMAVLMengeBasis = 2, AMAVLAnsatz = 10 });
+                lContext.SaveChanges();
+            }
+            string lDatei = Path.Combine(mOrdner, "Import.xml");
+            File.WriteAllText(lDatei, "<AbaConnectContainer><Task><Parameter><Application>LOHN</Application><Id>Vorerfassung</Id><MapId>1</MapId><Version>2015.00</Version></Parameter>"
+                + string.Concat(new[] { lLohnartNr[0], lLohnartNr[1] }.Select(n => "<Transaction><Record mode=\"SAVE\"><Personalnummer>7</Personalnummer><Jahr>2024</Jahr><Periode>3</Periode><LohnartNr>" + n
+                + "</LohnartNr><MengeBasis>8.5</MengeBasis><Ansatz>30</Ansatz></Record></Transaction>")) + "</Task></AbaConnectContainer>");
+            List<AALStrukVorerfassungImportTransaction> lZeilen = WIVorerfassungImportDetailViewModel.DateiLesen(lDatei).AbaListTransaction;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                foreach (AALStrukVorerfassungImportTransaction lZeile in lZeilen)
+                {
+                    lZeile.Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 });
+                    lZeile.ValidierungsMeldung = new AALValidierungsMeldung { FehlerLevel = Level(lZeile.LohnartNr == lLohnartNr[0] ? 2 : 5) };
+                }
+            }
+            lZeilen.Insert(1, lZeilen[0].Clone<AALStrukVorerfassungImportTransaction>());
+            WIVorerfassungImportDetailViewModel lVM = new WIVorerfassungImportDetailViewModel { ListTransaktion = new(lZeilen) };
+            lVM.UebernehmenExecute();
+
+            Assert.True(lVM.DialogResult, lVM.Meldung);
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Equal(new decimal?[] { 30m, 30m }, AMADBLOVorerfassungLA.SelectAll(lPruef).OrderBy(s => s.AMALALohnartNr).Select(s => s.AMAVLAnsatz));
+        }
+
         // J19 by hand: the employee view's pick list (ListLohnart; the screen's view model cannot be
         // built here, its constructor loads WPF types) is read with the call its SelectedMitarbeiter
         // makes: the period's wage types the employee has not yet pre-entered.
