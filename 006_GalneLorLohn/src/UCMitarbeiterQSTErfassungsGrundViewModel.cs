@@ -73,7 +73,7 @@ public class UCMitarbeiterQSTErfassungsGrundViewModel : WizardSeiteBaseMitarbeit
         using (AOMandantLohnContextCore lDb = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
         {
             ListAbrechnungsPeriode = AMADBLOAbrechnungsPeriode.SelectAll(lDb, lQST?.AMAMQJJahr ?? AALGlobal.GLLOKalenderJahr, AALGlobal.GLBenutzerKonfigurationen.Sprache)
-                .Select(s => new AOLOStrukturen.AALStrukQSTMitarbeiterAbrechnungsperiode { Abrechnungsperiode = s, Text = s.Displaytext }).ToList();
+                .Select(s => new AOLOStrukturen.AALStrukQSTMitarbeiterAbrechnungsperiode { Abrechnungsperiode = s, Text = s.Bezeichnung }).ToList();
         }
         if (lQST == null)
             return;

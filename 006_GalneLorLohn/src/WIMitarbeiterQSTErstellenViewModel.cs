@@ -334,9 +334,12 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         q.AMAMQSTWohnsitzStrasse = m.AMAMIStrasse;
         q.AMAMQSTWohnsitzPostfach = m.AMAMIPostfach;
         q.AMAMQSTWohnsitzLokalitaet = m.AMAMILokalitaet;
-        q.AMAMQSTWohnsitzPlz = m.AMAMIPlz;
+        // A Swiss address picked from the postcode list: the dialog keeps its free-text postcode and
+        // place empty, so they come from the entry, as the dialog's save takes them.
+        ASYMOPlz lPlz = m.AMAMIOrdnungsNrPlz > 0 ? AALGlobal.GLListPlz.FirstOrDefault(f => f.ASYPZONrp == m.AMAMIOrdnungsNrPlz) : null;
+        q.AMAMQSTWohnsitzPlz = lPlz?.ASYPZPlz.ToString() ?? m.AMAMIPlz;
         q.AMAMQSTWohnsitzOrdnungsNrPlz = m.AMAMIOrdnungsNrPlz;
-        q.AMAMQSTWohnsitzOrt = m.AMAMIOrt;
+        q.AMAMQSTWohnsitzOrt = lPlz?.ASYPZOrt27 ?? m.AMAMIOrt;
         q.AMAMQSTWohnsitzLandCD = m.AMAMILandCD;
         q.AMAMQSTWohnsitzKantonCD = m.AMAMIWohnkantonCD;
         q.AMAMQSTWohnsitzGemeindeNr = m.AMAMIGemeindeNr;

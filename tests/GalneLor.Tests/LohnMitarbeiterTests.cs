@@ -10,6 +10,7 @@ using AOLOLohndatenErstellen = GalneLor.Lohn.AOLOLohndatenErstellen;
 using AOLOTools = GalneLor.Lohn.AOLOTools;
 using UCMitarbeiterAuszahlungDetailViewModel = GalneLor.Lohn.UCMitarbeiterAuszahlungDetailViewModel;
 using UCMitarbeiterQSTPartnerAngabenViewModel = GalneLor.Lohn.UCMitarbeiterQSTPartnerAngabenViewModel;
+using UCMitarbeiterQSTErfassungsGrundViewModel = GalneLor.Lohn.UCMitarbeiterQSTErfassungsGrundViewModel;
 using AOLOViewgenV5 = GalneLor.Lohn.ELM.V5_1.AOLOViewgen;
 using WIMitarbeiterQSTErstellenViewModel = GalneLor.Lohn.WIMitarbeiterQSTErstellenViewModel;
 
@@ -270,9 +271,11 @@ namespace GalneLor.Tests
         }
 
         // J12, J21, J27: the QST wizard's save keeps what the employee dialog handed it (its part of the save that reads
-        // no page; the pages hold WPF types): the employee's residence, commune, canton and workplace. The dialog's
-        // follow-up (SetMitarbeiterDatenAnhandQSTAngaben) takes these fields back into the employee one by one, and
-        // the payroll copies them into the payslip data and its QST declaration (before, the record held none).
+        // no page; the pages hold WPF types): the employee's residence, commune, canton and workplace. Her address was
+        // picked from the postcode list, so the dialog hands over its empty free-text postcode and place and the record
+        // takes them from the entry. The dialog's follow-up (SetMitarbeiterDatenAnhandQSTAngaben) takes these fields
+        // back into the employee one by one, and the payroll copies them into the payslip data and its QST declaration
+        // (before, the record held none). The wizard's first page lists the year's periods by name.
         [Fact]
         public void MitarbeiterQST_AusAssistent_BehaeltWohnsitzUndArbeitsort_AufLohnabrechnung()
         {
@@ -287,13 +290,21 @@ namespace GalneLor.Tests
             AMAMOLOMitarbeiter lMitarbeiter = NeuenMitarbeiterSpeichern(
                 new AMAMOLOMitarbeiterEinAustritt { AMAAEDatumEintritt = new DateTime(2024, 1, 1) },
                 new AMAMOLOMitarbeiterKind { AMAMKName = "Muster", AMAMKVorname = "Lea", AMAMKGeburtsdatum = new DateTime(2015, 5, 1), AMAMKWohnkantonCD = null },
-                new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 9, AMAMIName = "Muster", AMAMIVorname = "Anna", AMAMIQSTPlichtig = true, AMAMIStrasse = "Bahnhofplatz 1", AMAMILandCD = "CH", AMAMIPlz = "8400", AMAMIOrt = "Winterthur", AMAMIGemeindeNr = 230, AMAMIWohnkantonCD = "ZH", AMAMIArbeitsstaetteID = 1, AMAMIArbeitsstaetteDetailID = 1, AMAMIZivilstandGueltigAb = new DateTime(2020, 5, 1) });
+                new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 9, AMAMIName = "Muster", AMAMIVorname = "Anna", AMAMIQSTPlichtig = true, AMAMIStrasse = "Bahnhofplatz 1", AMAMILandCD = "CH", AMAMIOrdnungsNrPlz = 4711, AMAMIPlz = "8400", AMAMIOrt = "Winterthur", AMAMIGemeindeNr = 230, AMAMIWohnkantonCD = "ZH", AMAMIArbeitsstaetteID = 1, AMAMIArbeitsstaetteDetailID = 1, AMAMIZivilstandGueltigAb = new DateTime(2020, 5, 1) });
             WIMitarbeiterQSTErstellenViewModel lAssistent = new WIMitarbeiterQSTErstellenViewModel
             {
                 StartMitarbeiter = lMitarbeiter,
                 MVearbeitungsModus = WIMitarbeiterQSTErstellenViewModel.EnumVerarbeitungsModus.Neu,
                 MMitarbeiterQST = new AMAMOLOMitarbeiterQST { AMAMQJJahr = 2024, AMAMQPeriodeID = 1, AMAMQSTWohnsitzStatus = 3, AMAMQSTCode = "C0N", AMAMQSTKantonCD = "ZH", AMAMQSTGemeindeNr = 230, AMAMQSTZivilstand = 3 },
             };
+            UCMitarbeiterQSTErfassungsGrundViewModel lErsteSeite = new UCMitarbeiterQSTErfassungsGrundViewModel { ParentViewModel = lAssistent };
+            lErsteSeite.LoadedCommand.Execute(null);
+            Assert.Equal(("Januar", "Januar"), (Assert.Single(lErsteSeite.ListAbrechnungsPeriode).Text, lErsteSeite.Header));
+
+            ASYMOPlz lPlz = new ASYMOPlz { ASYPZONrp = 4711, ASYPZPlz = 8400, ASYPZOrt27 = "Winterthur", ASYPZKantonCD = "ZH" };
+            AALGlobal.GLListPlz.Add(lPlz);
+            // The dialog hands its free-text fields over into the stored employee, empty for a picked entry.
+            (lMitarbeiter.AMAMIPlz, lMitarbeiter.AMAMIOrt) = (string.Empty, string.Empty);
             lAssistent.MitarbeiterQSTMitarbeiterUebernehmen();
             lAssistent.MitarbeiterQSTSpeichern();
 
@@ -302,6 +313,12 @@ namespace GalneLor.Tests
                 AMAMOLOMitarbeiterQST q = Assert.Single(AMADBLOMitarbeiterQST.SelectAll(lContext, lMitarbeiter));
                 Assert.Equal(("Bahnhofplatz 1", "CH", "8400", "Winterthur", (int?)230, "ZH", (int?)1, (int?)1, (DateTime?)new DateTime(2020, 5, 1)),
                     (q.AMAMQSTWohnsitzStrasse, q.AMAMQSTWohnsitzLandCD, q.AMAMQSTWohnsitzPlz, q.AMAMQSTWohnsitzOrt, q.AMAMQSTWohnsitzGemeindeNr, q.AMAMQSTWohnsitzKantonCD, q.AMAMQArbeitsstaetteID, q.AMAMQArbeitsstaetteDetailID, q.AMAMQSTZivilstandGueltigAb));
+                // The dialog's follow-up writes the record's postcode and place into the employee.
+                (lMitarbeiter.AMAMIPlz, lMitarbeiter.AMAMIOrt) = (q.AMAMQSTWohnsitzPlz, q.AMAMQSTWohnsitzOrt);
+                AMADBLOMitarbeiter.Update(lContext, lMitarbeiter, false);
+                lContext.SaveChanges();
+                AMAMOLOMitarbeiter lGelesen = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = lMitarbeiter.AMAMIMitarbeiterID });
+                Assert.Equal(("8400", "Winterthur"), (lGelesen.AMAMIPlz, lGelesen.AMAMIOrt));
             }
 
             lMitarbeiter.EinAustrittID = 1;
@@ -329,10 +346,16 @@ namespace GalneLor.Tests
             finally
             {
                 (AALGlobal.GLListGemeinden, AALGlobal.GLListStaaten) = lAlt;
+                AALGlobal.GLListPlz.Remove(lPlz);
             }
             GalneLor.Lohn.Version_5_1.TaxAtSourceCurrentType lAktuell = Assert.Single(lDeklaration).Current;
             Assert.Equal(("AGO_K1", 230), (lAktuell.workplaceIDRef, lAktuell.WorkMunicipalityID));
             Assert.Equal("ZH", Assert.Single(lAktuell.Residence.Items).ToString());
+
+            // An address abroad (no entry) keeps its free-text postcode and place.
+            lAssistent.StartMitarbeiter = new AMAMOLOMitarbeiter { AMAMILandCD = "DE", AMAMIPlz = "79539", AMAMIOrt = "Lörrach" };
+            lAssistent.MitarbeiterQSTMitarbeiterUebernehmen();
+            Assert.Equal(("79539", "Lörrach"), (lAssistent.MMitarbeiterQST.AMAMQSTWohnsitzPlz, lAssistent.MMitarbeiterQST.AMAMQSTWohnsitzOrt));
         }
 
         // J12: the payout dialog of an employee already stored writes the account, cash desk,
