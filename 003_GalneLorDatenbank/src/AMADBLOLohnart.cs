@@ -267,7 +267,9 @@ namespace GalneLor.Datenbank
         }
 
         /// <summary>
-        /// Pre-entry wage types of the period that the employee has not yet pre-entered there.
+        /// Pre-entry wage types of the period that the employee's grid does not hold yet: not
+        /// pre-entered there, no standing line of the employee in the year and no pre-entry wage
+        /// type of the client in the year (the rule of AMADBLOMitarbeiter.SelectAllNotInVorerfassungNEU).
         /// </summary>
         public static ObservableCollection<AMAMOLOLohnart> SelectAllNotInVorerfassung(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOMitarbeiter pMitarbeiter, int pJahr, int pPeriodeID)
         {
@@ -279,6 +281,10 @@ namespace GalneLor.Datenbank
                     List<int> lBelegt = pContextMandantLohn.AMAMOLOVorerfassungLA.AsNoTracking()
                         .Where(w => w.AMAKJJahr == pJahr && w.AMAAPPeriodeID == pPeriodeID && w.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID)
                         .Select(s => s.AMALALohnartNr).ToList();
+                    lBelegt.AddRange(pContextMandantLohn.AMAMOLOMitarbeiterLA.AsNoTracking()
+                        .Where(w => w.AMAKJJahr == pJahr && w.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID).Select(s => s.AMALALohnartNr));
+                    lBelegt.AddRange(pContextMandantLohn.AMAMOLOMandantVorerfassungLA.AsNoTracking()
+                        .Where(w => w.AMAKJJahr == pJahr).Select(s => s.AMALALohnartNr));
                     return new ObservableCollection<AMAMOLOLohnart>(lListLohnart.Where(w => !lBelegt.Contains(w.AMALALohnartNr)));
                 }
                 return lListLohnart;

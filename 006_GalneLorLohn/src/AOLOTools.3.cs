@@ -25,7 +25,6 @@ public static partial class AOLOTools
 		AALStrukLohnartBetrag strukObjekt = new AALStrukLohnartBetrag();
 
 		AMAMOLOMitarbeiterLA objLA = new AMAMOLOMitarbeiterLA();
-		AMAMOLOVorerfassungLA vorerfassungLA = new AMAMOLOVorerfassungLA();
 		AMAMOLOLohndatenLA lohndatenLA = new AMAMOLOLohndatenLA();
 
 		// The three type checks below are independent ifs, not else-ifs. Only one of them matches,
@@ -143,94 +142,7 @@ public static partial class AOLOTools
 			//AMAMOLOVorerfassungLA
 			if (pObektLA is AALStrukVorerfassungZeile)
 			{
-				vorerfassungLA = ((AALStrukVorerfassungZeile)pObektLA).VorerfassungLA;
-
-				strukObjekt.BetragDisplay = vorerfassungLA.DisplayBetrag;
-
-				if (vorerfassungLA.Lohnart != null)
-				{
-					if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz)
-					{
-						if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
-						{
-							strukObjekt.BetragDisplay = null;
-							strukObjekt.BetragDatenbank = null;
-							strukObjekt.BetragAGDatenbank = null;
-						}
-						else
-						{
-							strukObjekt.BetragDisplay = (decimal)vorerfassungLA.AMAVLMengeBasis * (decimal)vorerfassungLA.AMAVLAnsatz;
-						}
-					}
-
-					else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
-					{
-						if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
-						{
-							strukObjekt.BetragDisplay = null;
-							strukObjekt.BetragDatenbank = null;
-							strukObjekt.BetragAGDatenbank = null;
-						}
-						else
-						{
-							if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.IndivProzentBasiswert)
-							{
-								strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
-							}
-							else if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert)
-							{
-								if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
-								{
-									strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
-								}
-							}
-						}
-					}
-					else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.IndividuellOhneVerknuepfung)
-					{
-						if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.MengeMalAnsatz)
-						{
-							if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
-							{
-								strukObjekt.BetragDisplay = null;
-								strukObjekt.BetragDatenbank = null;
-								strukObjekt.BetragAGDatenbank = null;
-							}
-							else
-							{
-								strukObjekt.BetragDisplay = (decimal)vorerfassungLA.AMAVLMengeBasis * (decimal)vorerfassungLA.AMAVLAnsatz;
-							}
-						}
-						else if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent)
-						{
-							if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
-							{
-								strukObjekt.BetragDisplay = null;
-								strukObjekt.BetragDatenbank = null;
-								strukObjekt.BetragAGDatenbank = null;
-							}
-							else
-							{
-								if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.IndividuellerProzentWert || vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.FixerProzentWert)
-								{
-									strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
-								}
-								else if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.ProzentWertVordefinierteProgrammvarable)
-								{
-									if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
-									{
-										strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
-									}
-								}
-							}
-						}
-					}
-				}
-				if (strukObjekt != null && strukObjekt.BetragDisplay != null)
-				{
-					strukObjekt.BetragDisplay = AOUTools.Rundung((decimal)strukObjekt.BetragDisplay);
-					strukObjekt.BetragDatenbank = AALGlobalLohn.LohnartBerechnenVorzeichen(vorerfassungLA.Lohnart, (decimal)strukObjekt.BetragDisplay);
-				}
+				strukObjekt = LohnartBerechnenVorerfassung(((AALStrukVorerfassungZeile)pObektLA).VorerfassungLA);
 			}
 
 			//AMAMOLOLohndatenLA
@@ -397,6 +309,106 @@ public static partial class AOLOTools
 					strukObjekt.BetragDatenbank = AALGlobalLohn.LohnartBerechnenVorzeichen(lohndatenLA.Lohnart, (decimal)strukObjekt.BetragDisplay);
 				}
 			}
+		}
+
+		return strukObjekt;
+	}
+
+	/// <summary>
+	/// Der Vorerfassungs-Teil von LohnartBerechnen für eine vorerfasste Zeile allein (Lohnart gesetzt): so rechnen
+	/// das Raster der Vorerfassung und der Import vorerfasster Zeilen den Betrag aus Menge und Ansatz.
+	/// </summary>
+	/// <param name="vorerfassungLA">Erforderlich. Vorerfasste Zeile mit ihrer Lohnart</param>
+	/// <returns>Ergebnis Objekt</returns>
+	public static AALStrukLohnartBetrag LohnartBerechnenVorerfassung(AMAMOLOVorerfassungLA vorerfassungLA)
+	{
+		AALStrukLohnartBetrag strukObjekt = new AALStrukLohnartBetrag();
+
+		strukObjekt.BetragDisplay = vorerfassungLA.DisplayBetrag;
+
+		if (vorerfassungLA.Lohnart != null)
+		{
+			if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz)
+			{
+				if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
+				{
+					strukObjekt.BetragDisplay = null;
+					strukObjekt.BetragDatenbank = null;
+					strukObjekt.BetragAGDatenbank = null;
+				}
+				else
+				{
+					strukObjekt.BetragDisplay = (decimal)vorerfassungLA.AMAVLMengeBasis * (decimal)vorerfassungLA.AMAVLAnsatz;
+				}
+			}
+
+			else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent)
+			{
+				if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
+				{
+					strukObjekt.BetragDisplay = null;
+					strukObjekt.BetragDatenbank = null;
+					strukObjekt.BetragAGDatenbank = null;
+				}
+				else
+				{
+					if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.IndivProzentBasiswert)
+					{
+						strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
+					}
+					else if (vorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentSubTyp.VordefinierterWert)
+					{
+						if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
+						{
+							strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
+						}
+					}
+				}
+			}
+			else if (vorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.IndividuellOhneVerknuepfung)
+			{
+				if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.MengeMalAnsatz)
+				{
+					if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
+					{
+						strukObjekt.BetragDisplay = null;
+						strukObjekt.BetragDatenbank = null;
+						strukObjekt.BetragAGDatenbank = null;
+					}
+					else
+					{
+						strukObjekt.BetragDisplay = (decimal)vorerfassungLA.AMAVLMengeBasis * (decimal)vorerfassungLA.AMAVLAnsatz;
+					}
+				}
+				else if (vorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechnungsIndividuellSubTyp.InProzent)
+				{
+					if (vorerfassungLA.AMAVLMengeBasis == null || vorerfassungLA.AMAVLAnsatz == null)
+					{
+						strukObjekt.BetragDisplay = null;
+						strukObjekt.BetragDatenbank = null;
+						strukObjekt.BetragAGDatenbank = null;
+					}
+					else
+					{
+						if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.IndividuellerProzentWert || vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.FixerProzentWert)
+						{
+							strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
+						}
+						else if (vorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == (int)AMAMOLOLohnart.AMAMOEnumBerechIndivAnsatzTyp.ProzentWertVordefinierteProgrammvarable)
+						{
+							if (vorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsProzentGeschaeftsfall.Nettolohn)
+							{
+								strukObjekt.BetragDisplay = ((decimal)vorerfassungLA.AMAVLMengeBasis / 100) * (decimal)vorerfassungLA.AMAVLAnsatz;
+							}
+						}
+					}
+				}
+			}
+		}
+		if (strukObjekt != null && strukObjekt.BetragDisplay != null)
+		{
+			strukObjekt.BetragDisplay = AOUTools.Rundung((decimal)strukObjekt.BetragDisplay);
+			strukObjekt.BetragDatenbank = AALGlobalLohn.LohnartBerechnenVorzeichen(vorerfassungLA.Lohnart, (decimal)strukObjekt.BetragDisplay);
 		}
 
 		return strukObjekt;

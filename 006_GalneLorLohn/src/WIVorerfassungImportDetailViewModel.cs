@@ -212,8 +212,9 @@ public class WIVorerfassungImportDetailViewModel : ObservableRecipient, IAOClean
     }
 
     /// <summary>
-    /// Writes the importable lines: INSERT adds a line the pre-entry does not hold yet, UPDATE
-    /// changes one it holds, SAVE does either.
+    /// Writes the importable lines in turn, each with the amount the grid computes from quantity
+    /// and rate: INSERT adds a line the pre-entry does not hold yet, UPDATE changes one it holds,
+    /// SAVE does either; a later line of the file changes an earlier one of the same key.
     /// </summary>
     public void UebernehmenExecute()
     {
@@ -234,12 +235,15 @@ public class WIVorerfassungImportDetailViewModel : ObservableRecipient, IAOClean
                         AMAVLMengeBasis = lZeile.MengeBasis,
                         AMAVLAnsatz = lZeile.Ansatz,
                         AMAVLMemoText = lZeile.Information,
+                        Lohnart = lZeile.Lohnart,
                     };
+                    lLA.AMAVLBetrag = AOLOTools.LohnartBerechnenVorerfassung(lLA).BetragDatenbank;
                     bool lVorhanden = AMADBLOVorerfassungLA.SelectOne(lContext, lLA) != null;
                     if ((lZeile.Mode == "INSERT" && lVorhanden) || (lZeile.Mode == "UPDATE" && !lVorhanden))
                         continue;
                     AMADBLOVorerfassungLA.InsertOderUpdate(lContext, lLA, !lVorhanden);
                     lContext.SaveChanges();
+                    lContext.ChangeTracker.Clear();
                     lAnzahl++;
                 }
             }

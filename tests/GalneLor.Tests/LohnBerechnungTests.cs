@@ -319,6 +319,39 @@ namespace GalneLor.Tests
             Assert.Equal(7.5, lAbgerechnet.QSTSteuersatz);
         }
 
+        // J19, J20: pre-entered lines brought in by the import (1010 quantity x rate) are paid by the March run
+        // with quantity x rate: 80 x 29.00 as a new line of the monthly employee, 50 x 30.00 in place of the hourly
+        // employee's standing line (100 x 30.00).
+        [Fact]
+        public void Lohnlauf_ImportierteVorerfassung_MengeMalAnsatzBezahlt()
+        {
+            List<AMAMOLOMitarbeiter> lMitarbeiter = NeuerMandant();
+            string lDatei = Path.Combine(mOrdner, "Import.xml");
+            File.WriteAllText(lDatei, "<AbaConnectContainer><Task><Parameter><Application>LOHN</Application><Id>Vorerfassung</Id><MapId>1</MapId><Version>2015.00</Version></Parameter>"
+                + string.Concat(new[] { (1, "80", "29.00"), (2, "50", "30.00") }.Select(z => "<Transaction><Record mode=\"SAVE\"><Personalnummer>" + z.Item1 + "</Personalnummer><Jahr>2024</Jahr><Periode>3</Periode>"
+                + "<LohnartNr>1010</LohnartNr><MengeBasis>" + z.Item2 + "</MengeBasis><Ansatz>" + z.Item3 + "</Ansatz></Record></Transaction>")) + "</Task></AbaConnectContainer>");
+            List<AALStrukVorerfassungImportTransaction> lZeilen = WIVorerfassungImportDetailViewModel.DateiLesen(lDatei).AbaListTransaction;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                foreach (AALStrukVorerfassungImportTransaction lZeile in lZeilen)
+                {
+                    // As the check gives them (it cannot run here: its messages carry WPF icons).
+                    lZeile.Mitarbeiter = lMitarbeiter[lZeile.Personalnummer.Value - 1];
+                    lZeile.Lohnart = AMADBLOLohnart.SelectOneNEU(lContext, new AMAMOLOLohnart { AMAKJJahr = JAHR, AMALALohnartNr = 1010 });
+                    lZeile.ValidierungsMeldung = new AALValidierungsMeldung { FehlerLevel = LohnCodeTabellenTests.Level(5) };
+                }
+            }
+            WIVorerfassungImportDetailViewModel lImport = new WIVorerfassungImportDetailViewModel { ListTransaktion = new(lZeilen) };
+            lImport.UebernehmenExecute();
+            Assert.True(lImport.DialogResult, lImport.Meldung);
+
+            LohnlaufMaerz(lMitarbeiter);
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Equal(2320m, Zeilen(lPruef, 1)[1010].AMALLBetrag);
+            Assert.Equal(1500m, Zeilen(lPruef, 2)[1010].AMALLBetrag);
+        }
+
         private static void LohnlaufMaerz(List<AMAMOLOMitarbeiter> pMitarbeiter)
         {
             AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart

@@ -333,57 +333,66 @@ namespace GalneLor.Tests
             Assert.Equal(new[] { lLohnartNr[0], lLohnartNr[1] }, AMADBLOVorerfassungLA.SelectAll(lPruef).Select(s => s.AMALALohnartNr).OrderBy(n => n));
         }
 
-        // J19: the file re-sends a wage type the employee has pre-entered with quantity and rate.
-        // The check returns that line twice (40080 and 40090, warnings, the second a clone of the
-        // line); the take-over writes it once and stores the file's next line too.
+        // J19: the file re-sends a wage type the employee has pre-entered with quantity and rate
+        // (1010). The check returns that line twice (40080 and 40090, warnings, the second a clone
+        // of the line); the take-over writes it once. The file holds 1100 twice: each line is
+        // written in turn, the later one changing the earlier, and the file's next line is stored
+        // too. Each line carries the amount the grid computes from it, quantity x rate.
         [Fact]
         public void Import_VorerfassteZeileMitMengeUndAnsatz_AndereZeilenGespeichert()
         {
-            List<int> lLohnartNr = VorerfassungJahrMitMitarbeiter();
+            VorerfassungJahrMitMitarbeiter();
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
             {
-                AMADBLOVorerfassungLA.Insert(lContext, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = 1, AMALALohnartNr = lLohnartNr[0], AMAVLMengeBasis = 2, AMAVLAnsatz = 10 });
+                AMADBLOVorerfassungLA.Insert(lContext, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = 1, AMALALohnartNr = 1010, AMAVLMengeBasis = 2, AMAVLAnsatz = 10 });
                 lContext.SaveChanges();
             }
             string lDatei = Path.Combine(mOrdner, "Import.xml");
             File.WriteAllText(lDatei, "<AbaConnectContainer><Task><Parameter><Application>LOHN</Application><Id>Vorerfassung</Id><MapId>1</MapId><Version>2015.00</Version></Parameter>"
-                + string.Concat(new[] { lLohnartNr[0], lLohnartNr[1] }.Select(n => "<Transaction><Record mode=\"SAVE\"><Personalnummer>7</Personalnummer><Jahr>2024</Jahr><Periode>3</Periode><LohnartNr>" + n
-                + "</LohnartNr><MengeBasis>8.5</MengeBasis><Ansatz>30</Ansatz></Record></Transaction>")) + "</Task></AbaConnectContainer>");
+                + string.Concat(new[] { (1100, "2"), (1100, "3"), (1010, "8.5") }.Select(z => "<Transaction><Record mode=\"SAVE\"><Personalnummer>7</Personalnummer><Jahr>2024</Jahr><Periode>3</Periode><LohnartNr>" + z.Item1
+                + "</LohnartNr><MengeBasis>" + z.Item2 + "</MengeBasis><Ansatz>30</Ansatz></Record></Transaction>")) + "</Task></AbaConnectContainer>");
             List<AALStrukVorerfassungImportTransaction> lZeilen = WIVorerfassungImportDetailViewModel.DateiLesen(lDatei).AbaListTransaction;
             using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
             {
                 foreach (AALStrukVorerfassungImportTransaction lZeile in lZeilen)
                 {
+                    // As the check gives them: the employee, the wage type and the level.
                     lZeile.Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 });
-                    lZeile.ValidierungsMeldung = new AALValidierungsMeldung { FehlerLevel = Level(lZeile.LohnartNr == lLohnartNr[0] ? 2 : 5) };
+                    lZeile.Lohnart = AMADBLOLohnart.SelectOneNEU(lContext, new AMAMOLOLohnart { AMAKJJahr = 2024, AMALALohnartNr = lZeile.LohnartNr.Value });
+                    lZeile.ValidierungsMeldung = new AALValidierungsMeldung { FehlerLevel = Level(lZeile.LohnartNr == 1010 ? 2 : 5) };
                 }
             }
-            lZeilen.Insert(1, lZeilen[0].Clone<AALStrukVorerfassungImportTransaction>());
+            lZeilen.Add(lZeilen[2].Clone<AALStrukVorerfassungImportTransaction>());
             WIVorerfassungImportDetailViewModel lVM = new WIVorerfassungImportDetailViewModel { ListTransaktion = new(lZeilen) };
             lVM.UebernehmenExecute();
 
             Assert.True(lVM.DialogResult, lVM.Meldung);
             using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
-            Assert.Equal(new decimal?[] { 30m, 30m }, AMADBLOVorerfassungLA.SelectAll(lPruef).OrderBy(s => s.AMALALohnartNr).Select(s => s.AMAVLAnsatz));
+            Assert.Equal(new (int, decimal?, decimal?)[] { (1010, 8.5m, 255m), (1100, 3m, 90m) },
+                AMADBLOVorerfassungLA.SelectAll(lPruef).OrderBy(s => s.AMALALohnartNr).Select(s => (s.AMALALohnartNr, s.AMAVLMengeBasis, s.AMAVLBetrag)));
         }
 
         // J19 by hand: the employee view's pick list (ListLohnart; the screen's view model cannot be
         // built here, its constructor loads WPF types) is read with the call its SelectedMitarbeiter
-        // makes: the period's wage types the employee has not yet pre-entered.
+        // makes: the period's wage types the employee's grid does not hold yet, neither pre-entered
+        // (1000), nor a standing line of the employee (1010), nor a client pre-entry wage type (1100).
         [Fact]
         public void Vorerfassung_Auswahlliste_OhneVorerfassteLohnarten()
         {
             List<int> lLohnartNr = VorerfassungJahrMitMitarbeiter();
+            Assert.Equal(new[] { 1000, 1010, 1100 }, lLohnartNr.Intersect(new[] { 1000, 1010, 1100 }));
             using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
-            AMADBLOVorerfassungLA.Insert(lContext, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = 1, AMALALohnartNr = lLohnartNr[0] });
+            AMADBLOVorerfassungLA.Insert(lContext, new AMAMOLOVorerfassungLA { AMAKJJahr = 2024, AMAAPPeriodeID = 3, AMAMIMitarbeiterID = 1, AMALALohnartNr = 1000 });
+            new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOMitarbeiterLA { AMAKJJahr = 2024, AMAMIMitarbeiterID = 1, AMALALohnartNr = 1010, AMAMLMengeBasis = 100, AMAMLAnsatz = 30 });
+            new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOMandantVorerfassungLA { AMAKJJahr = 2024, AMALALohnartNr = 1100 });
             lContext.SaveChanges();
 
             AMAMOLOMitarbeiter lMitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 });
-            Assert.Equal(lLohnartNr.Skip(1), AMADBLOLohnart.SelectAllNotInVorerfassung(lContext, lMitarbeiter, 2024, 3).Select(l => l.AMALALohnartNr).OrderBy(n => n));
+            Assert.Equal(lLohnartNr.Except(new[] { 1000, 1010, 1100 }), AMADBLOLohnart.SelectAllNotInVorerfassung(lContext, lMitarbeiter, 2024, 3).Select(l => l.AMALALohnartNr).OrderBy(n => n));
         }
 
         // A check level without its constructor, which loads the level's image (a WPF type).
-        private static AALFehlerLevel Level(int pFehlerTyp)
+        internal static AALFehlerLevel Level(int pFehlerTyp)
         {
             AALFehlerLevel lLevel = (AALFehlerLevel)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(AALFehlerLevel));
             lLevel.FehlerTyp = pFehlerTyp;
