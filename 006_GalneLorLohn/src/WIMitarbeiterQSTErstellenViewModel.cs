@@ -336,7 +336,7 @@ public partial class WIMitarbeiterQSTErstellenViewModel : ObservableRecipient, I
         q.AMAMQSTWohnsitzLokalitaet = m.AMAMILokalitaet;
         // A Swiss address picked from the postcode list: the dialog keeps its free-text postcode and
         // place empty, so they come from the entry, as the dialog's save takes them.
-        ASYMOPlz lPlz = m.AMAMIOrdnungsNrPlz > 0 ? AALGlobal.GLListPlz.FirstOrDefault(f => f.ASYPZONrp == m.AMAMIOrdnungsNrPlz) : null;
+        ASYMOPlz lPlz = m.AMAMIOrdnungsNrPlz > 0 ? ASYDBPlz.SelectOneFromListOrDB(null, new ASYMOPlz { ASYPZONrp = (int)m.AMAMIOrdnungsNrPlz }) : null;
         q.AMAMQSTWohnsitzPlz = lPlz?.ASYPZPlz.ToString() ?? m.AMAMIPlz;
         q.AMAMQSTWohnsitzOrdnungsNrPlz = m.AMAMIOrdnungsNrPlz;
         q.AMAMQSTWohnsitzOrt = lPlz?.ASYPZOrt27 ?? m.AMAMIOrt;
