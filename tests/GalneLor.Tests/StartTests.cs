@@ -252,6 +252,9 @@ namespace GalneLor.Tests
         public void J6_Benutzereinstellungen_GespeichertUndWiederGelesen()
         {
             // The user file as the start leaves it (created with the defaults when missing), here in the temp folder.
+            // The class's static constructor sets the real user paths and reads that file: it runs first, so the
+            // save below goes to the temp folder and no later run reads this test's language.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AOUKonfigurationsDateien).TypeHandle);
             AALStrukBenutzerKonfigurationen lAlt = AALGlobal.GLBenutzerKonfigurationen;
             string lAltPfad = AALGlobal.GLBenutzerKonfigPfade, lAltDatei = AALGlobal.GLBenutzerKonfigPfadeUndName;
             // Saving applies the language: the cultures are put back afterwards.
