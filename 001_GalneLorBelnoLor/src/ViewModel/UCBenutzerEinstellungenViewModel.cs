@@ -670,13 +670,13 @@ namespace GalneLor.BelnoLor.ViewModel
         private void SpeichernExecute()
         {
             // Benutzerkonfigurationen speichern
-            AALGlobal.GLBenutzerKonfigurationen.Sprache = SelectedSprache.ID;
-            AALGlobal.GLBenutzerKonfigurationen.Theme = SelectedTheme.Name;
+            AALGlobal.GLBenutzerKonfigurationen.Sprache = SelectedSprache?.ID ?? AALGlobal.GLBenutzerKonfigurationen.Sprache;
+            AALGlobal.GLBenutzerKonfigurationen.Theme = SelectedTheme?.Name ?? AALGlobal.GLBenutzerKonfigurationen.Theme;
             AALGlobal.GLBenutzerKonfigurationen.FontFamily = SelectedFontFamily;
             // The configuration stores a percentage. For example, ZoomValue 1.25 is saved as 125.
             AALGlobal.GLBenutzerKonfigurationen.ZoomInProzent = ZoomValue * 100.0d;
             AALGlobal.GLBenutzerKonfigurationen.TastaturSteuerungEnterAlsTabAktiv = TastaturSteuerungEnterAlsTabAktiv;
-            AALGlobal.GLBenutzerKonfigurationen.FensterDarstellung = SelectedFensterDarstellung.ID;
+            AALGlobal.GLBenutzerKonfigurationen.FensterDarstellung = SelectedFensterDarstellung?.ID ?? AALGlobal.GLBenutzerKonfigurationen.FensterDarstellung;
             // The configuration object is written to its file before the language is applied.
             AOUKonfigurationsDateien.SetBenutzerKonfigurationen(AALGlobal.GLBenutzerKonfigurationen);
             AALGlobal.SetSprache(AALGlobal.GLBenutzerKonfigurationen.Sprache);
