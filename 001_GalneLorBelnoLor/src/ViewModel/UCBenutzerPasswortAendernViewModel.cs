@@ -904,9 +904,9 @@ namespace GalneLor.BelnoLor.ViewModel
                 return ret;
             }
 
-            // The comparison trims both values, but the untrimmed Kennwort is what gets saved.
-            // Leading or trailing spaces pass this check and are kept in the stored password.
-            if (Kennwort.Trim() != KennwortBestaetigen.Trim())
+            // The comparison uses the untrimmed values, the same Kennwort that gets saved.
+            // Leading or trailing spaces must match in both fields and are kept in the stored password.
+            if (Kennwort != KennwortBestaetigen)
             {
                 AALGlobal.SetMouseCursorToNull();
                 WinUIMessageBox.Show(Application.Current.MainWindow, AOResource.MSG_Box_Login_PasswortAendern_ErneutPasswort_Fehler_Text, AOResource.MSG_Box_Login_Fehler_Titel, MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -1029,7 +1029,7 @@ namespace GalneLor.BelnoLor.ViewModel
                 {
                     // The mismatch is only reported once the new password holds more than
                     // whitespace, and both sides are trimmed first. For example "abc " and "abc"
-                    // count as equal here, the same as in ValidierungEingabe.
+                    // count as equal here, while ValidierungEingabe compares them exactly at save time.
                     if ((string.IsNullOrWhiteSpace(_kennwort) == false) && (string.Equals(_kennwort.Trim(), _kennwortBestaetigen.Trim()) == false))
                     {
                         return AOResource.MSG_Box_Login_PasswortAendern_ErneutPasswort_Fehler_Text;
