@@ -123,6 +123,10 @@ namespace GalneLor.BelnoLor.ViewModel {
 			}
 			catch (Exception ex) {
 				AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+				if (AktuellerLockContent == null) {
+					EnabledDatenGrid = true;
+					VisibilityLockContent = System.Windows.Visibility.Hidden;
+				}
 			}
 			finally {
 				AALGlobal.SetMouseCursorToNull();
