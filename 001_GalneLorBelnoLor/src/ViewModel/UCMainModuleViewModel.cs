@@ -43,6 +43,9 @@ namespace GalneLor.BelnoLor.ViewModel
         // Flag um Lizenzierungsprüfung auszuführen
         private bool mFlagCheckLizenzierung;
 
+        // Timer für den Kontenplan-Import
+        private DispatcherTimer mTimerKontenplanImport;
+
         #endregion
 
         #region Constructors
@@ -959,6 +962,7 @@ namespace GalneLor.BelnoLor.ViewModel
             try
             {
                 // Subscribe to recieve AONotificationMessageAction messages.
+                WeakReferenceMessenger.Default.Unregister<AOMessage.AONotificationMessageAction>(this);
                 WeakReferenceMessenger.Default.Register<AOMessage.AONotificationMessageAction>(this, (r, msg) =>
                 {
                     // The sender of this notification gets mAbbruchClose back through its
@@ -974,6 +978,7 @@ namespace GalneLor.BelnoLor.ViewModel
                 });
 
                 // Message for the Opacity for BelnoLor
+                WeakReferenceMessenger.Default.Unregister<Utilities.AOMessage.OpacityChangedUCMainModuleViewModelMessage>(this);
                 WeakReferenceMessenger.Default.Register<UCMainModuleViewModel, Utilities.AOMessage.OpacityChangedUCMainModuleViewModelMessage>(this, (r, m) =>
                 {
                     r.SetOpacity(m.Opacity);
@@ -1611,10 +1616,13 @@ namespace GalneLor.BelnoLor.ViewModel
         {
             try
             {
+                if (mTimerKontenplanImport != null)
+                    mTimerKontenplanImport.Stop();
                 DispatcherTimer timer = new DispatcherTimer();
+                mTimerKontenplanImport = timer;
                 // A TimeSpan of (0 days, 0 h, 0 min, 3 s) means the import folder is polled every
-                // three seconds on the UI dispatcher. Each call starts a new timer with its own
-                // handler.
+                // three seconds on the UI dispatcher. Each call stops the previous timer and starts
+                // a new one with its own handler.
                 timer.Interval = new TimeSpan(0, 0, 0, 3);
                 timer.Tick += new EventHandler(OnTimerTick);
                 timer.Start();
@@ -2885,6 +2893,13 @@ namespace GalneLor.BelnoLor.ViewModel
 
             // Anzeigeelemente setzen
             VisibilityFibuBadgeAnzahlImportKontenplan = Visibility.Hidden;
+
+            // Timer anhalten
+            if (mTimerKontenplanImport != null)
+            {
+                mTimerKontenplanImport.Stop();
+                mTimerKontenplanImport = null;
+            }
 
             // Meldungen unregister
             WeakReferenceMessenger.Default.Unregister<Utilities.AOMessage.SetMandantUCMainModuleViewModelMessage>(this);
