@@ -830,7 +830,7 @@ namespace GalneLor.BelnoLor.ViewModel {
                 OnSaveMandantMemo(m.MandantID);
             });
             // Marks the form as having pending changes while it is open. It is reset on cancel and
-            // after every save attempt.
+            // after a successful save.
             AALGlobal.GLDatenGeaendert = true;
             EnterKeyTraversal = AALGlobal.GLBenutzerKonfigurationen.TastaturSteuerungEnterAlsTabAktiv;
             using (AOApplikationContextCore contextApp = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString)) {
@@ -933,7 +933,7 @@ namespace GalneLor.BelnoLor.ViewModel {
                 model.AAPMAStatus = Status;
                 model.AAPMAHofKunde = Hofkunde;
                 // The chosen list entry wins. Otherwise the typed text is saved.
-                if (SelectedSachbearbeiter != null) {
+                if (!string.IsNullOrEmpty(SelectedSachbearbeiter)) {
                     model.AAPMASachbearbeiter = SelectedSachbearbeiter;
                 } else {
                     model.AAPMASachbearbeiter = Sachbearbeiter.Trim();
@@ -950,12 +950,14 @@ namespace GalneLor.BelnoLor.ViewModel {
                 // Close and refresh first, then tell the list to replace the edited row or add the
                 // new one.
                 AbbruchExecute();
+                AALGlobal.GLDatenGeaendert = false;
                 if (!NeuModus) { //bearbeiten
                     var mess = WeakReferenceMessenger.Default.Send<SetOrAddInListUCMandantViewModelMessage>(new SetOrAddInListUCMandantViewModelMessage(model, MessageEnumListAction.Update, true));
                 } else {
                     var mess1 = WeakReferenceMessenger.Default.Send<SetOrAddInListUCMandantViewModelMessage>(new SetOrAddInListUCMandantViewModelMessage(model, MessageEnumListAction.Add, false));
                 }
-            } catch (Microsoft.EntityFrameworkCore.DbUpdateException) {
+            } catch (Microsoft.EntityFrameworkCore.DbUpdateException ex) {
+                _ = WinUIMessageBox.Show(Application.Current.MainWindow, ex.GetBaseException().ToString(), AOResource.TXT_Fehler, MessageBoxButton.OK, MessageBoxImage.Error);
                 OnPropertyChanged(MandantIDPropertyName);
                 if (NeuModus) {
                     using (AOApplikationContextCore contextApp = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString)) {
@@ -968,7 +970,6 @@ namespace GalneLor.BelnoLor.ViewModel {
             } catch (Exception ex) {
                 _ = WinUIMessageBox.Show(Application.Current.MainWindow, ex.GetBaseException().ToString(), AOResource.TXT_Fehler, MessageBoxButton.OK, MessageBoxImage.Error);
             } finally {
-                AALGlobal.GLDatenGeaendert = false;
                 AALGlobal.SetMouseCursorToNull();
                 SetFocus();
             }
@@ -1101,6 +1102,7 @@ namespace GalneLor.BelnoLor.ViewModel {
             Fax = string.Empty;
             EMail = string.Empty;
             Sachbearbeiter = string.Empty;
+            SelectedSachbearbeiter = string.Empty;
             Status = true;
             Hofkunde = false;
             ModulFibuAktiv = true;
