@@ -983,7 +983,7 @@ public class UCMandantViewModel : ObservableRecipient, IAOCleanup
     {
         // The toolbar icon is updated only when the saved notes belong to the selected client. The
         // grid is refreshed in every case, so the paperclip column is recomputed for all rows.
-        if (this.AktuellerMandant.AAPMAMandantID == pMandantID)
+        if (this.AktuellerMandant != null && this.AktuellerMandant.AAPMAMandantID == pMandantID)
         {
             SetImageInterneBemerkungen(pMandantID);
         }
