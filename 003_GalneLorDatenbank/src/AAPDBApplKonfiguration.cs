@@ -31,8 +31,7 @@ namespace GalneLor.Datenbank
                 { lGültig = true; }
                 else
                 {
-                    if ("<MASTER_PASSWORD>" == pPasswort.Trim())
-                    { lGültig = true; }
+                    lGültig = false;
                 }
             }
 
