@@ -140,6 +140,7 @@ namespace GalneLor.Datenbank
                     {
                         if (benutzer.AAPBEBenutzerTyp != (int)AAPMOBenutzer.BenutzerTypEnum.Gast)
                         {
+                            benutzer.AAPBEPasswort = AALEncryption.Decrypt(benutzer.AAPBEPasswort, benutzer.AAPBEBenutzerID.ToString());
                             ret.Add(benutzer);
                         }
 
