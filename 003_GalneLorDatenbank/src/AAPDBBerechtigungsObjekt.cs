@@ -81,7 +81,7 @@ namespace GalneLor.Datenbank
             if (pContextApplikation != null) 
             {
                 var vBerechtigungsObjektRepo = new AOApplikationRepositoryCore(pContextApplikation);
-                var vBerechtigungsObjektList = vBerechtigungsObjektRepo.Select<AAPMOBerechtigungsObjekt>();
+                var vBerechtigungsObjektList = vBerechtigungsObjektRepo.Select<AAPMOBerechtigungsObjekt>(item => true, "ACEBerechtigungsObjektGruppe");
 
                 ret.Clear();
                 foreach (var berechtigungsObjekt in vBerechtigungsObjektList)
