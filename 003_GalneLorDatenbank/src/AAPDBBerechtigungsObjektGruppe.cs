@@ -204,15 +204,15 @@ namespace GalneLor.Datenbank
         public static void Insert(AOApplikationContextCore pContextApplikation,
             AAPMOBerechtigungsObjektGruppe pBerechtigungsObjektGruppe)
         {
-            // As with Update, a null context, a null object or a non-positive ID leads to no
+            // As with Update, a null context, a null object or a negative ID leads to no
             // insert and no error.
             if (pContextApplikation is not null)
             {
                 if (pBerechtigungsObjektGruppe is not null)
                 {
-                    // The object must already carry a positive ID to pass this check, even though
+                    // The object must carry an ID of zero or above to pass this check, even though
                     // that ID is replaced below.
-                    if (pBerechtigungsObjektGruppe.AAPBOGBerechtigungsObjGrID > 0)
+                    if (pBerechtigungsObjektGruppe.AAPBOGBerechtigungsObjGrID >= 0)
                     {
                         try
                         {
@@ -223,8 +223,9 @@ namespace GalneLor.Datenbank
                             pBerechtigungsObjektGruppe.AAPBOGBerechtigungsObjGrID =
                                 mRepository.Max<AAPMOBerechtigungsObjektGruppe>(u => u.AAPBOGBerechtigungsObjGrID) + 1;
 
-                            // Objekt speichern ( Insert)
+                            // Objekt speichern ( Insert); sofort sichern, damit Max beim naechsten Insert diese ID sieht
                             mRepository.Insert<AAPMOBerechtigungsObjektGruppe>(pBerechtigungsObjektGruppe);
+                            pContextApplikation.SaveChanges();
                         }
                         catch (Exception ex)
                         {
