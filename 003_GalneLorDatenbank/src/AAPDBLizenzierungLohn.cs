@@ -636,9 +636,10 @@ namespace GalneLor.Datenbank
         public static void InsertOderUpdate(AOApplikationContextCore pContextApplikation,
             AAPMOLizenzierungLohn pLizenzierungLohn)
         {
-            // This decides by client and year, but Update then reads by AAPLLID, so the object
-            // passed in needs a valid key for the update branch to do anything.
-            if (SelectOne(pContextApplikation, pLizenzierungLohn, false) is null)
+            // This decides by client and year; Update then reads by AAPLLID, so an object passed
+            // in without a key takes the key of the stored entry.
+            AAPMOLizenzierungLohn? mVorhanden = SelectOne(pContextApplikation, pLizenzierungLohn, false);
+            if (mVorhanden is null)
             {
                 // Eintrag noch nicht vorhanden, neuen Eintrag anlgegen
                 Insert(pContextApplikation, pLizenzierungLohn);
@@ -646,6 +647,10 @@ namespace GalneLor.Datenbank
             else
             {
                 // Eintrag vorhanden, nachführen
+                if (pLizenzierungLohn.AAPLLID <= 0)
+                {
+                    pLizenzierungLohn.AAPLLID = mVorhanden.AAPLLID;
+                }
                 Update(pContextApplikation, pLizenzierungLohn);
             }
         }
