@@ -35,9 +35,8 @@ namespace GalneLor.Datenbank
 
         if (lDBParameter != null)
         {
-          // A null stored value would throw here; only values with at least one character are
-          // returned.
-          if (lDBParameter.AAPPAWert.Length > 0)
+          // Only values with at least one character are returned.
+          if (!String.IsNullOrEmpty(lDBParameter.AAPPAWert))
           {
             lWert = lDBParameter.AAPPAWert;
           }
