@@ -212,7 +212,9 @@ namespace GalneLor.Datenbank
                     AOMandantRepositoryCore keRepository = new AOMandantRepositoryCore(pContextMandantLohn);
                     // The next number is the current maximum plus one, for example 7 when 6 is the
                     // highest. Any ID already set on the argument is overwritten.
-                    pAbteilung.AMAABAbteilungID = SelectHoechsteID() + 1;
+                    // Entries still pending in the caller's context are counted as well.
+                    Int32 iLocalID = pContextMandantLohn.AMAMOLOAbteilung.Local.Where(w => w != pAbteilung).Select(s => s.AMAABAbteilungID).DefaultIfEmpty(0).Max();
+                    pAbteilung.AMAABAbteilungID = Math.Max(SelectHoechsteID(), iLocalID) + 1;
                     // All four audit fields take one stamp, so on a new row the creator and the
                     // last change are identical.
                     ADBHistorie keHis = ADBHistorie.SetHistorieForInsert();
