@@ -523,12 +523,12 @@ namespace GalneLor.Datenbank
             {
                 if (pContextMandantLohn != null)
                 {
-                    // pListAufgabe must not be null. Only tasks with an employee ID above 0 are
+                    // pListAufgabe must not be null. Only tasks with a task ID above 0 are
                     // deleted, and all others are skipped without notice.
                     foreach (AMAMOLOAufgabe _pAufgabe in pListAufgabe)
                     {
                         AOMandantRepositoryCore vRepository = new AOMandantRepositoryCore(pContextMandantLohn);
-                        if (_pAufgabe.AMAMIMitarbeiterID > 0)
+                        if (_pAufgabe.AMAAUAufgabeID > 0)
                         {
                             vRepository.Delete<AMAMOLOAufgabe>(_pAufgabe);
                         }
