@@ -413,6 +413,7 @@ namespace GalneLor.Datenbank
 							// The commit only happens after both saves succeed; until then neither
 							// the released links nor the deletion is visible outside this context.
 							transaction.Commit();
+							aALStrukTest.Flag = true;
 						}
 						catch (Exception ex)
 						{
@@ -430,9 +431,8 @@ namespace GalneLor.Datenbank
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
                 throw;
             }
-			// The result is returned with Flag false, Count null and an empty Message both after a
-			// successful delete and after a rollback, so the caller cannot tell the two apart from
-			// these fields.
+			// The result is returned with Flag true after a successful delete and with Flag false
+			// after a rollback or a skipped delete; Count stays null and Message stays empty.
 			return aALStrukTest;
         }
 
