@@ -385,10 +385,10 @@ public class AMADBLOFinanzInstitutKonto
 
             if (pContextMandantLohn != null)
             {
-                // Despite its name, this method has no filter on AMAFIKAktiv, so inactive accounts
-                // are returned too.
+                // Only accounts with AMAFIKAktiv set are returned; inactive accounts are filtered
+                // out.
                 foreach (var _item in pContextMandantLohn.AMAMOLOFinanzInstitutKonto.AsNoTracking()
-                             .Include(l => l.Hauptsitz).ToList())
+                             .Include(l => l.Hauptsitz).Where(w => w.AMAFIKAktiv == true).ToList())
                 {
                     if (_item.AMAFIBCNrHauptsitz > 0)
                     {
