@@ -102,6 +102,7 @@ namespace GalneLor.Datenbank
                     // retrieve the data and sort in memory
                     AMAMOLOLohndatenKopf _lohndatenKopf = _mandantenRepository.Select<AMAMOLOLohndatenKopf>(one => one.AMAKJJahr == pJahr).OrderBy(o => o.AMAKJJahr)
                                                                                                             .ThenByDescending(o => o.AMAAPPeriodeID)
+                                                                                                            .ThenByDescending(o => o.AMALKLaufNr)
                                                                                                             .FirstOrDefault();
                     if (_lohndatenKopf != null)
                     {
