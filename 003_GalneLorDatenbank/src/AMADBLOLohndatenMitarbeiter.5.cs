@@ -104,13 +104,13 @@ namespace GalneLor.Datenbank
             {
                 if (pContextMandantLohn != null && plohndatenMitarbeiter != null)
                 {
-                    // Candidate rows must have both a year and a period no greater than the given
-                    // payslip's. Among them, the latest by year, period and run number is
+                    // Candidate rows must lie in an earlier year, or in the same year with a period
+                    // no greater than the given payslip's. Among them, the latest by year, period and run number is
                     // returned, with its withholding-tax data included.
                     _reponse = pContextMandantLohn.AMAMOLOLohndatenMitarbeiter.AsNoTracking()
                        .Include(i => i.MitarbeiterQST)
-                       .Where(whereClause => whereClause.AMAKJJahr <= plohndatenMitarbeiter.AMAKJJahr
-                           && whereClause.AMAAPPeriodeID <= plohndatenMitarbeiter.AMAAPPeriodeID
+                       .Where(whereClause => (whereClause.AMAKJJahr < plohndatenMitarbeiter.AMAKJJahr
+                           || (whereClause.AMAKJJahr == plohndatenMitarbeiter.AMAKJJahr && whereClause.AMAAPPeriodeID <= plohndatenMitarbeiter.AMAAPPeriodeID))
                            && whereClause.AMAMIMitarbeiterID == plohndatenMitarbeiter.AMAMIMitarbeiterID)
                        .ToList()
                         .OrderByDescending(o => o.AMAKJJahr)
