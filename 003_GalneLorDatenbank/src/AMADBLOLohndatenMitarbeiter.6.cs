@@ -52,7 +52,7 @@ public partial class AMADBLOLohndatenMitarbeiter
                             }
                             else
                             {
-                                entryLohndatenMitarbeiter.LohndatenKopf.Periode.JahrMonatID = Convert.ToInt32(entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAKJJahr + entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAAPPeriodeID);
+                                entryLohndatenMitarbeiter.LohndatenKopf.Periode.JahrMonatID = Convert.ToInt32(entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAKJJahr + "" + entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAAPPeriodeID);
                             }    
                             #endregion
                         }                    
@@ -185,7 +185,7 @@ public partial class AMADBLOLohndatenMitarbeiter
                             }
                             else
                             {
-                                entryLohndatenMitarbeiter.LohndatenKopf.Periode.JahrMonatID = Convert.ToInt32(entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAKJJahr + entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAAPPeriodeID);
+                                entryLohndatenMitarbeiter.LohndatenKopf.Periode.JahrMonatID = Convert.ToInt32(entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAKJJahr + "" + entryLohndatenMitarbeiter.LohndatenKopf.Periode.AMAAPPeriodeID);
                             }    
                             #endregion                              
                         }                               
