@@ -778,17 +778,16 @@ namespace GalneLor.Datenbank
                             _mitarbeiterOne.AMAMOListEinAustritt != null && _mitarbeiterOne.AMAMOListEinAustritt.Count > 0)
                         {
                             // Only periods that started by pAuswahlDatumBis are considered, newest
-                            // entry first. When pAuswahlDatumBis is null the comparison is never
-                            // true in C#, so the list is empty and the employee is excluded.
-                            List<AMAMOLOMitarbeiterEinAustritt> _listEinAustritt = new List<AMAMOLOMitarbeiterEinAustritt>(_mitarbeiterOne.AMAMOListEinAustritt.Where(w => w.AMAAEDatumEintritt <= pAuswahlDatumBis)
+                            // entry first. When pAuswahlDatumBis is null all periods are
+                            // considered.
+                            List<AMAMOLOMitarbeiterEinAustritt> _listEinAustritt = new List<AMAMOLOMitarbeiterEinAustritt>(_mitarbeiterOne.AMAMOListEinAustritt.Where(w => pAuswahlDatumBis == null || w.AMAAEDatumEintritt <= pAuswahlDatumBis)
                                                                                                                                                .OrderByDescending(orderBy => orderBy.AMAAEDatumEintritt));
                             if (_listEinAustritt != null && _listEinAustritt.Count > 0)
                             {
                                 if (pAuswahlDatumBis == null)
                                 {
-                                    // This branch is reached only when pAuswahlDatumBis is null,
-                                    // where the filtered list above is always empty, so the
-                                    // condition here cannot be evaluated.
+                                    // Without an end date the employee is dropped when the
+                                    // newest period started after the start date.
                                     if (_listEinAustritt[0].AMAAEDatumEintritt > pAuswahlDatumVon)
                                     {
                                         _eintritt = true;
@@ -891,6 +890,7 @@ namespace GalneLor.Datenbank
                     // registered this wage type for pre-entry this year; the last test does not
                     // depend on the employee, so it either keeps or removes everyone.
                     var _dataList = pContextMandantLohn.AMAMOLOMitarbeiter.AsNoTracking()
+                                                                          .Include(h => h.AMAMOListEinAustritt)
                                                                           .Where(mitarbeiter => (mitarbeiter.AMAMILetzterAustritt == null || mitarbeiter.AMAMILetzterAustritt >= pPeriode.AMAAPDatumBis) && 
                                                                                                 !pContextMandantLohn.AMAMOLOVorerfassungLA
                                                                                                 .Where(vorerfassungLA => vorerfassungLA.AMAKJJahr == pJahr &&
