@@ -398,10 +398,10 @@ namespace GalneLor.Datenbank
 	            {
 		            AOMandantRepositoryCore lAOMandantRepository = new AOMandantRepositoryCore(pContextMandantLohn);
 
-					// The update is skipped without any message when year, employee, insurance or
-					// detail is zero or negative; Insert and the single delete check only the
-					// first three.
-					if (pMitarbeiterVersicherung.AMAKJJahr > 0 && pMitarbeiterVersicherung.AMAMIMitarbeiterID > 0 && pMitarbeiterVersicherung.AMAVEVersicherungID > 0 && pMitarbeiterVersicherung.AMAVEDVersicherungDetailID > 0)
+					// The update is skipped without any message when year, employee or insurance
+					// is zero or negative, or the detail is negative; Insert and the single delete
+					// check only the first three.
+					if (pMitarbeiterVersicherung.AMAKJJahr > 0 && pMitarbeiterVersicherung.AMAMIMitarbeiterID > 0 && pMitarbeiterVersicherung.AMAVEVersicherungID > 0 && pMitarbeiterVersicherung.AMAVEDVersicherungDetailID >= 0)
 					{
 						// Only when the caller sends no creator are the creation fields read back
 						// from the stored row, so an update does not blank them; a creator sent in
@@ -409,8 +409,7 @@ namespace GalneLor.Datenbank
 						if (string.IsNullOrEmpty(pMitarbeiterVersicherung.AHIErsteller))
 						{
 							// The stored row is matched on year, employee, insurance and detail
-							// together, the same four values the guard above requires to be
-							// positive.
+							// together, the same four values the guard above checks.
 							AMAMOLOMitarbeiterVersicherung lMitarbeiterVersicherungDB = SelectOne(pContextMandantLohn, pMitarbeiterVersicherung);
 
 							if (lMitarbeiterVersicherungDB != null)
