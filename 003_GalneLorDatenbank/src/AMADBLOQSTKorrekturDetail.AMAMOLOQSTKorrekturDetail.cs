@@ -28,8 +28,7 @@ namespace GalneLor.Datenbank
                 {
                     // AsNoTracking returns a detached copy, so Update can read creation fields
                     // from it without conflicting with the tracked entity it then saves. The
-                    // lookup matches only the line number, not the correction, so with several
-                    // corrections the first match in any of them is returned.
+                    // lookup matches both the correction and the line number.
                     foreach
                     (
                         AMAMOLOQSTKorrekturDetail vOne in 
@@ -37,7 +36,8 @@ namespace GalneLor.Datenbank
                             .Where
                             (
                                 _one => _one.AMAQKDKorrekturDetailID == 
-                                        pQSTKorrekturDetail.AMAQKDKorrekturDetailID
+                                        pQSTKorrekturDetail.AMAQKDKorrekturDetailID &&
+                                        _one.AMAQKKorrekturID == pQSTKorrekturDetail.AMAQKKorrekturID
                             ).ToList()
                     )
                     {
