@@ -184,7 +184,7 @@ namespace GalneLor.Datenbank
 
                             // The next number is the highest stored number plus one, e.g. stored
                             // 1, 2 and 7 give 8; gaps left by deletions are not reused.
-                            pMandantEMailAdresse.AMAMEMailID = SelectHoechsteID() + 1;
+                            pMandantEMailAdresse.AMAMEMailID = (pContextMandantLohn.AMAMOMandantEMailAdresse.Select(_item => _item.AMAMEMailID).Max(_id => (int?)_id) ?? 0) + 1;
 
                             // The same stamp fills both the creator and the change fields, so a
                             // new address starts with creator equal to last changer.
