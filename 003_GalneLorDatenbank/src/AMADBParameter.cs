@@ -29,6 +29,7 @@ public class AMADBParameter
 
         AMAMOParameter amaResult = null;
         using (AOMandantLohnContextCore aOMandantLohnContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString)) {
+            using var transaction = aOMandantLohnContext.Database.BeginTransaction(System.Data.IsolationLevel.Serializable);
             amaResult = AMADBParameter.SelectOne(aOMandantLohnContext, amaParameter);
             // A missing row and an empty stored value both start the count at 0, so the first
             // number handed out for a new key is 1.
@@ -51,6 +52,7 @@ public class AMADBParameter
             // The new value is written through the same context that read the old one, so the read
             // and the write belong to one unit of work.
             aOMandantLohnContext.SaveChanges();
+            transaction.Commit();
         }
 
         return retValue;
