@@ -262,9 +262,9 @@ namespace GalneLor.Datenbank
                                     // string literal.
                                     var lvRes = lvRep.ExecuteCommandReturnValue("Select count(name) from sys.foreign_keys where name=" + "'" + pForeignKeyName.Replace("'", "''") + "'", false);
 
-                                    // The result is a count, so any non-null value returns true,
-                                    // even a count of zero.
-                                    if (lvRes != null)
+                                    // The result is a count, so only a count above zero returns
+                                    // true.
+                                    if (lvRes != null && Convert.ToInt32(lvRes) > 0)
                                     {
                                         return true;
                                     }
@@ -294,7 +294,7 @@ namespace GalneLor.Datenbank
                 {
                     AOMandantLohnContextCore.CheckDbConnectionOpen(lvContext);
 
-                    var lvtableName = lvContext.Model.FindEntityType("AMAMOLOMitarbeiter");
+                    var lvtableName = lvContext.Model.FindEntityType(tableName);
 
                     if (lvtableName == null)
                     {
@@ -302,7 +302,7 @@ namespace GalneLor.Datenbank
                     }
                     var lvhallo = lvtableName.GetForeignKeys().ToList();
 
-                    if (lvhallo != null )
+                    if (lvhallo.Any(fk => fk.GetConstraintName() == foreignKeyName))
                     {
                         return true;
                     }
