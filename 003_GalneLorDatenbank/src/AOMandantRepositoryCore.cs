@@ -1,6 +1,7 @@
 using GalneLor.Global;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Storage;
 using System.Diagnostics;
 using System.Linq.Expressions;
 using static GalneLor.Global.AALGlobal;
@@ -106,7 +107,18 @@ namespace GalneLor.Datenbank
             {
                 try
                 {
-                    context.Database.ExecuteSqlRaw(sql);
+                    context.Database.OpenConnection();
+                    try
+                    {
+                        using var command = context.Database.GetDbConnection().CreateCommand();
+                        command.CommandText = sql;
+                        command.Transaction = context.Database.CurrentTransaction?.GetDbTransaction();
+                        value = command.ExecuteScalar();
+                    }
+                    finally
+                    {
+                        context.Database.CloseConnection();
+                    }
                 }
                 catch (Exception ex)
                 {
