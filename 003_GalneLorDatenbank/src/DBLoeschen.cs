@@ -116,9 +116,7 @@ public static class DBLoeschen
                     pContext.AMAMOLOTransmitterJobKopfMeldung.Clear<AMAMOLOTransmitterJobKopfMeldung>();
                 }
             }
-            // On the tracked path this branch clears the AMAMOLOTransmitterJobDetail set rather
-            // than a set of the type checked above. The SQL path deletes from
-            // AMALOTransmitterJobInstQSTResultPers.
+            // Both paths empty AMALOTransmitterJobInstQSTResultPers, the table checked above.
             if (lDBMandantRepository.TableExist<AMAMOLOTransmitterJobInstQSTResultPers>())
             {
                 if (pLoeschenMitExecuteSQL)
@@ -127,7 +125,7 @@ public static class DBLoeschen
                 }
                 else
                 {
-                    pContext.AMAMOLOTransmitterJobDetail.Clear<AMAMOLOTransmitterJobDetail>();
+                    pContext.AMAMOLOTransmitterJobInstQSTResultPers.Clear<AMAMOLOTransmitterJobInstQSTResultPers>();
                 }
             }
             if (lDBMandantRepository.TableExist<AMAMOLOTransmitterJobDetail>())
