@@ -333,6 +333,10 @@ namespace GalneLor.Fibu
 							CanNext = true;
 						}
 					}
+					else
+					{
+						CanNext = true;
+					}
 				}
 			}
 			catch (Exception ex)
