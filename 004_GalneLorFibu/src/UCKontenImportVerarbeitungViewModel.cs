@@ -306,8 +306,7 @@ namespace GalneLor.Fibu
                                 {
                                     List<AMAMOFIKontoplan> vDbListKontoplan = SetKontoFromXML(vZaehlerPeriodenID, vKontenImportDateienSelektiert.XMLDocument, ref vZaehlerProgressBar, pBackgroundWorker);
 
-                                    // An empty list, from a file with no accounts or from a
-                                    // conversion error inside SetKontoFromXML, inserts nothing.
+                                    // An empty list, from a file with no accounts, inserts nothing.
                                     // The period's old accounts stay deleted and the import still
                                     // counts as successful.
                                     if (vDbListKontoplan != null && vDbListKontoplan.Count > 0)
@@ -362,8 +361,8 @@ namespace GalneLor.Fibu
 
         /// <summary>
         /// Converts the accounts of one file into rows for the given period. Account numbers are
-        /// stored as text. If any account fails, the list is cleared and an empty list is returned
-        /// instead of throwing, so the caller sees no error.
+        /// stored as text. If any account fails, the list is cleared and the exception is passed
+        /// on to the caller.
         /// </summary>
         private List<AMAMOFIKontoplan> SetKontoFromXML(int pPeriodeID, Document pXMLDocumnet, ref int pZaehlerProgressBar, BackgroundWorker pBackgroundWorker)
         {
@@ -420,6 +419,7 @@ namespace GalneLor.Fibu
             {
                 resList.Clear();
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, string.Empty);
+                throw;
             }
 
             return resList;
