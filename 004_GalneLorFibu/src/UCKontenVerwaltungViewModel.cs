@@ -248,9 +248,12 @@ namespace GalneLor.Fibu
 		{
 			NurAnzeigen = false;
 			// Only the view-only activity code switches to read-only; any other result leaves
-			// editing allowed.
-			if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, 20, 201000, 201020) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.NurAnsehen) NurAnzeigen = true;
+			// editing allowed. A user without a security group is treated as read-only.
+			if (!AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.HasValue) NurAnzeigen = true;
+			else if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, 20, 201000, 201020) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.NurAnsehen) NurAnzeigen = true;
 			NurAnzeigenInvers = !NurAnzeigen;
+			KontoLoeschenCommand.NotifyCanExecuteChanged();
+			KontoImportCommand.NotifyCanExecuteChanged();
 		}
 
 		private void SetToolTipText()
