@@ -273,13 +273,14 @@ namespace GalneLor.Fibu
             NurAnzeigen = false;
 
             // Only the "nichtBearbeiten" activity code makes the view read-only. Any other result
-            // leaves editing allowed.
-            if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, 20, 201000, 201010) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.nichtBearbeiten)
+            // leaves editing allowed. A user without a security group is treated as read-only.
+            if (!AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.HasValue || AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, 20, 201000, 201010) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.nichtBearbeiten)
             {
                 NurAnzeigen = true;
             }
 
             NurAnzeigenInvers = !NurAnzeigen;
+            PeriodeLoeschenCommand.NotifyCanExecuteChanged();
         }
 
         private void SetToolTipText()
