@@ -424,21 +424,21 @@ public class WIKontenImportierenViewModel : ObservableRecipient, IAOCleanup
     }
 
     /// <summary>
-    /// Editing is allowed by default. Only the AendernNurImmerAnzeigen rights code switches the
-    /// wizard to read-only. NurAnzeigenInvers is kept as the exact opposite of NurAnzeigen for
+    /// The wizard starts read-only. Editing is allowed only once the rights lookup returns a code
+    /// other than AendernNurImmerAnzeigen. NurAnzeigenInvers is kept as the exact opposite of NurAnzeigen for
     /// bindings.
     /// </summary>
     private void SetNurAnzeigen()
     {
-        NurAnzeigen = false;
-        NurAnzeigenInvers = true;
+        NurAnzeigen = true;
+        NurAnzeigenInvers = false;
         // AAPSGSicherheitsGrID.Value throws if the signed-in user has no security group; OnLoaded
         // catches this and logs it.
         AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode _AktivitaetsCode = AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, 20, 201000, 201020);
-        if (_AktivitaetsCode == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.AendernNurImmerAnzeigen)
+        if (_AktivitaetsCode != AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.AendernNurImmerAnzeigen)
         {
-            NurAnzeigen = true;
-            NurAnzeigenInvers = false;
+            NurAnzeigen = false;
+            NurAnzeigenInvers = true;
         }
     }
 
