@@ -175,7 +175,7 @@ namespace GalneLor.Global
             }
         }
 
-        public const string AnteilArbeitnehmendePropertyName = "AnteilArbeitnehmendeInProzent";
+        public const string AnteilArbeitnehmendePropertyName = "AnteilArbeitnehmende";
 
         private double? _anteilArbeitnehmende = default(double);
 
