@@ -296,7 +296,11 @@ namespace GalneLor.Global
 
         public AMAMOLOTransmitterJobKopf? TransmitterJobKopf { get; set; }
 
-        public event PropertyChangedEventHandler PropertyChanged;
+        public new event PropertyChangedEventHandler PropertyChanged
+        {
+            add { base.PropertyChanged += value; }
+            remove { base.PropertyChanged -= value; }
+        }
 
         #endregion
 
