@@ -85,6 +85,7 @@ public static partial class AOLOLohndatenErstellen
 
                 foreach (AMAMOLOLohndatenMitarbeiterVersicherung item in lDialogViewListVersicherungUVGZRechnen)
                 {
+                    lKorrekturAusfuehren = false;
                     AMAMOLOVersicherung lUVGZVersicherung = GetVersicherung(pContextMandantLohn, item.AMAVEJahr, item.AMAVEVersicherungID);
                     AMAMOLOVersicherungDetail lUVGZVersicherungDetail = GetVersicherungDetail(pContextMandantLohn, item.AMAVEJahr, item.AMAVEVersicherungID, item.AMAVEDVersicherungDetailID);
 
@@ -261,12 +262,12 @@ public static partial class AOLOLohndatenErstellen
                                         AMAVEDVersicherungDetailID = item.AMAVEDVersicherungDetailID
                                     });
 
+                                    lLOBetragAdditiv = 0;
                                     if (lMAVersicherung != null)
                                     {
                                         // The fixed sum is stored per year for each employee and
                                         // insurance. The monthly share is derived from it. If no
-                                        // employee record exists, the additive keeps whatever
-                                        // value it already had.
+                                        // employee record exists, the additive is zero.
                                         lUVGZFixANMA = lMAVersicherung.AMAMVFixeLohnsummePJ ?? 0;
                                         lUVGZFixANMI = AOUTools.CalcMonatsBeitrag(lUVGZFixANMA) ?? 0;
 
