@@ -254,9 +254,9 @@ public static partial class AOLOLohndatenErstellen
         }
         catch (Exception e)
         {
-            // The error is only logged. The caller then gets zero amounts, or a base amount with a
-            // zero wage amount, and is not told that the sum failed.
+            // The error is logged and passed on, so the caller never receives partial amounts.
             AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString());
+            throw;
         }
 
         tmpOutput.BetragBasis = tmpPeriodeBasis;
