@@ -603,9 +603,10 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                // Any exception is logged and the result gathered so far is returned, so an error
-                // can yield empty or partial lists.
+                // Any exception is logged and passed on, so an error never yields empty or
+                // partial lists.
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+                throw;
             }
 
             return rlt;

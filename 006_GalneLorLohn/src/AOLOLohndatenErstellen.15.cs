@@ -16,8 +16,7 @@ namespace GalneLor.Lohn
     {
         /// <summary>
         /// Sums the pension base and the wage amount for one employee and period. Any exception is
-        /// logged and both amounts come back as zero, so a caller cannot tell a failed lookup from
-        /// a true zero.
+        /// logged and passed on to the caller.
         /// </summary>
         public static AALStrukSumBetragBasenBVG GetBVGBasenKumuliertNEU(AOMandantLohnContextCore pContextMandantLohn, int pLohnlaufTyp, int pJahr, int pPeriodeID, int pMitarbeiterID, int pEinAustrittID, AMAMOLOVersicherung? pVersicherung, AMAMOLOVersicherungDetail pVersicherungDetail, AMAMOLOLohnart pBeitragZeileLohnart, DateTime? pEintritt, DateTime? pAustritt)
         {
@@ -37,8 +36,9 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+                throw;
             }
-            // Assigned outside the try so a failure still returns zeros.
+            // Assigned once both sums have been read.
             xAALSumBetragBasen.BetragBasis = xNetto;
             xAALSumBetragBasen.BetragLohn = xZeile;
             return xAALSumBetragBasen;
