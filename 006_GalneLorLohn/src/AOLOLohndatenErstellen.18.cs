@@ -273,14 +273,15 @@ namespace GalneLor.Lohn
                                 _anzSvTageAustritt = AOLOTools.CalcSVTageMonat(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter, _abrechnungsPeriode.AMAAPDatumVon.GetValueOrDefault(), _abrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault());
 
                             //Find last Abrechnung
-                            _lohndatenMitarbeiterLetzte = new AMAMOLOLohndatenMitarbeiter();
-                            // The exit period is dereferenced without a null check. If there is no
-                            // exit period, this throws, and the catch block ends the calculation
-                            // with only a log entry.
-                            _lohndatenMitarbeiterLetzte.AMAKJJahr = (int)_abrechnungsPeriode.AMAKJJahr;
-                            _lohndatenMitarbeiterLetzte.AMAAPPeriodeID = _abrechnungsPeriode.AMAAPPeriodeID;
-                            _lohndatenMitarbeiterLetzte.AMAMIMitarbeiterID = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID;
-                            _lohndatenMitarbeiterLetzte = AMADBLOLohndatenMitarbeiter.SelectNeusteLohnabrechnungInPeriode(pContextMandantLohn, _lohndatenMitarbeiterLetzte);
+                            // The last payroll is only looked up when an exit period exists.
+                            if (_abrechnungsPeriode != null)
+                            {
+                                _lohndatenMitarbeiterLetzte = new AMAMOLOLohndatenMitarbeiter();
+                                _lohndatenMitarbeiterLetzte.AMAKJJahr = (int)_abrechnungsPeriode.AMAKJJahr;
+                                _lohndatenMitarbeiterLetzte.AMAAPPeriodeID = _abrechnungsPeriode.AMAAPPeriodeID;
+                                _lohndatenMitarbeiterLetzte.AMAMIMitarbeiterID = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID;
+                                _lohndatenMitarbeiterLetzte = AMADBLOLohndatenMitarbeiter.SelectNeusteLohnabrechnungInPeriode(pContextMandantLohn, _lohndatenMitarbeiterLetzte);
+                            }
                         }
 
                         _anzSvTageJahr = AOLOTools.CalcSVTageJahr(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter, _dtmDatumVonQSTBerechnung.GetValueOrDefault(), pStrukINQSTBetragBerechnung.LohndatenKopf.Periode.AMAAPDatumBis.GetValueOrDefault());
@@ -592,9 +593,11 @@ namespace GalneLor.Lohn
                                 if (_qstTarifMindestSteuer > 0)
                                     _steuerBetragDurchschnitt = Math.Round(_qstTarifMindestSteuer / 30 * _anzSvTageMonat, 4, MidpointRounding.AwayFromZero);
 
-                                // This branch divides by the month's social insurance days without
-                                // a zero check.
-                                if (_qstBerechnungssummeLohn > _steuerBetragDurchschnitt)
+                                // This branch scales by the month's social insurance days. With
+                                // zero days the amount is taken unscaled.
+                                if (_anzSvTageMonat == 0)
+                                    _qstSBEinkommen = _qstBerechnungssummeLohn > _steuerBetragDurchschnitt ? _qstBerechnungssummeLohn : _steuerBetragDurchschnitt;
+                                else if (_qstBerechnungssummeLohn > _steuerBetragDurchschnitt)
                                     _qstSBEinkommen = _qstBerechnungssummeLohn / _anzSvTageMonat * 30;
                                 else
                                     _qstSBEinkommen = _steuerBetragDurchschnitt / _anzSvTageMonat * 30;
