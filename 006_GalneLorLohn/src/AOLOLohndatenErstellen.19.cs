@@ -332,14 +332,17 @@ namespace GalneLor.Lohn
                                             , lcAMOAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault());
                             }
 
-                            AMAMOLOLohndatenMitarbeiter lcLohnabrechnungVJ = new AMAMOLOLohndatenMitarbeiter();
-                            lcLohnabrechnungVJ.AMAKJJahr = lcAMOAbrechnungsPeriode.AMAKJJahr;
-                            lcLohnabrechnungVJ.AMAAPPeriodeID = lcAMOAbrechnungsPeriode.AMAAPPeriodeID;
-                            lcLohnabrechnungVJ.AMAMIMitarbeiterID = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID;
+                            if (lcAMOAbrechnungsPeriode != null)
+                            {
+                                AMAMOLOLohndatenMitarbeiter lcLohnabrechnungVJ = new AMAMOLOLohndatenMitarbeiter();
+                                lcLohnabrechnungVJ.AMAKJJahr = lcAMOAbrechnungsPeriode.AMAKJJahr;
+                                lcLohnabrechnungVJ.AMAAPPeriodeID = lcAMOAbrechnungsPeriode.AMAAPPeriodeID;
+                                lcLohnabrechnungVJ.AMAMIMitarbeiterID = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID;
 
-                            // The most recent payslip in the exit period supplies the old values
-                            // for the correction record built further down.
-                            lcLOLohndatenMitarbeiterOLD = AMADBLOLohndatenMitarbeiter.SelectNeusteLohnabrechnungInPeriode(pContextMandantLohn, lcLohnabrechnungVJ);
+                                // The most recent payslip in the exit period supplies the old values
+                                // for the correction record built further down.
+                                lcLOLohndatenMitarbeiterOLD = AMADBLOLohndatenMitarbeiter.SelectNeusteLohnabrechnungInPeriode(pContextMandantLohn, lcLohnabrechnungVJ);
+                            }
                         }
 
                         lcSVTageJahr = AOLOTools.CalcSVTageJahr(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter, lcStartDatum.GetValueOrDefault()
@@ -857,14 +860,27 @@ namespace GalneLor.Lohn
                                 // the scaled minimum tax. Otherwise the minimum is annualised.
                                 if (lcQSTLohnKumMED > lcMindeststeuerJahr)
                                 {
-                                    // For example 30000 / 180 × 360 = 60000. Zero SV days would
-                                    // raise DivideByZeroException, which the outer catch only
-                                    // logs.
-                                    lcSBLohnJahr = lcQSTLohnKumMED / lcSVTageJahr * APPERIODEINJAHR;
+                                    // For example 30000 / 180 × 360 = 60000. With 0 SV days, the
+                                    // cumulative is used unprojected.
+                                    if (lcSVTageJahr > 0)
+                                    {
+                                        lcSBLohnJahr = lcQSTLohnKumMED / lcSVTageJahr * APPERIODEINJAHR;
+                                    }
+                                    else
+                                    {
+                                        lcSBLohnJahr = lcQSTLohnKumMED;
+                                    }
                                 }
                                 else
                                 {
-                                    lcSBLohnJahr = lcMindeststeuerJahr / lcSVTageJahr * 360;
+                                    if (lcSVTageJahr > 0)
+                                    {
+                                        lcSBLohnJahr = lcMindeststeuerJahr / lcSVTageJahr * 360;
+                                    }
+                                    else
+                                    {
+                                        lcSBLohnJahr = lcMindeststeuerJahr;
+                                    }
                                 }
 
                                 lcSBLohnPeriodischKum = lcSBLohnPeriodischKum.GetValueOrDefault() + lcSBLohnPeriodisch.GetValueOrDefault();
@@ -1523,13 +1539,13 @@ namespace GalneLor.Lohn
                                     pStrukINQSTBetragBerechnung.ListLohdatenLA[lcMASAblageSearchQSTBeitragLohnart].AMALLMengeBasis = lcBerechnungBasis;
                                     // In correction mode the existing line is recomputed from
                                     // basis × its own rate plus settlement, and then forced to the
-                                    // computed total when the two differ.
+                                    // computed line amount (settlement included) when the two differ.
                                     pStrukINQSTBetragBerechnung.ListLohdatenLA[lcMASAblageSearchQSTBeitragLohnart].AMALLBetrag = -1 * AOUTools.Rundung(lcBerechnungBasis.GetValueOrDefault() / 100
                                                             * pStrukINQSTBetragBerechnung.ListLohdatenLA[lcMASAblageSearchQSTBeitragLohnart].AMALLAnsatz.GetValueOrDefault() + lcQSTAusgleich);
 
-                                    if (lcQSTBetragTotal != pStrukINQSTBetragBerechnung.ListLohdatenLA[lcMASAblageSearchQSTBeitragLohnart].AMALLBetrag)
+                                    if (lcQSTBetragZeile * -1 != pStrukINQSTBetragBerechnung.ListLohdatenLA[lcMASAblageSearchQSTBeitragLohnart].AMALLBetrag)
                                     {
-                                        pStrukINQSTBetragBerechnung.ListLohdatenLA[lcMASAblageSearchQSTBeitragLohnart].AMALLBetrag = lcQSTBetragTotal * -1;
+                                        pStrukINQSTBetragBerechnung.ListLohdatenLA[lcMASAblageSearchQSTBeitragLohnart].AMALLBetrag = lcQSTBetragZeile * -1;
                                     }
                                 }
                             }
