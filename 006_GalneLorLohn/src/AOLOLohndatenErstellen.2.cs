@@ -104,7 +104,7 @@ namespace GalneLor.Lohn
                         _lohnberechnungBis = pStructLohnabrechnungBerechnen.LohndatenMitarbeiter.AMALMAustritt;
                         // prüfen ob Eintritt im gleichen Jahr wie Austritt (z.B. wie BVG-Abzüge)
                         int _austrittJahr = new DateTimeOffset(_lohnberechnungBis.GetValueOrDefault()).Year;
-                        if (new DateTimeOffset(_lohnberechnungAb.GetValueOrDefault()).Year < _austrittJahr)
+                        if (_lohnberechnungAb.GetValueOrDefault().Year < _austrittJahr)
                         {
                             _lohnberechnungAb = new DateTime(_austrittJahr, 1, 1);
                         }
@@ -117,7 +117,7 @@ namespace GalneLor.Lohn
                         // GetValueOrDefault, so it also starts on 1 January.
                         _lohnberechnungAb = pStructLohnabrechnungBerechnen.LohndatenMitarbeiter.AMALMEintritt;
                         _lohnberechnungBis = pStructLohnabrechnungBerechnen.LohndatenMitarbeiter.AMALMAustritt;
-                        if (new DateTimeOffset(_lohnberechnungAb.GetValueOrDefault()).Year < pStructLohnabrechnungBerechnen.LohndatenKopf.AMAKJJahr)
+                        if (_lohnberechnungAb.GetValueOrDefault().Year < pStructLohnabrechnungBerechnen.LohndatenKopf.AMAKJJahr)
                         {
                             _lohnberechnungAb = new DateTime(pStructLohnabrechnungBerechnen.LohndatenKopf.AMAKJJahr, 1, 1);
                         }

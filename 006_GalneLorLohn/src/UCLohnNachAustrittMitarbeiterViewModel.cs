@@ -761,7 +761,7 @@ namespace GalneLor.Lohn
                         //-------------------------------
                         //das alte Jahr im neuen ausschliessen!
                         //-------------------------------
-                        if (new DateTimeOffset(beschaeftigungVon.GetValueOrDefault()).Year < pAktuellesJahr)
+                        if (beschaeftigungVon.GetValueOrDefault().Year < pAktuellesJahr)
                         {
                             beschaeftigungVon = new DateTime(pAktuellesJahr, 1, 1);
                         }

@@ -1155,7 +1155,7 @@ namespace GalneLor.Lohn
                     else if (pKalenderJahrAustritt == pAktuellesJahr)
                     {
                         //Wenn Datumseintritt schon im alten Jahr -> Datumseintritt 1.1.JJ des aktuellen Jahres verwenden. Gilt für UVG und ALV.
-                        if (new DateTimeOffset(vonDatum.GetValueOrDefault()).Year < pAktuellesJahr)
+                        if (vonDatum.GetValueOrDefault().Year < pAktuellesJahr)
                         {
                             vonDatum = new DateTime(pAktuellesJahr, 1, 1);
                         }
@@ -1278,7 +1278,7 @@ namespace GalneLor.Lohn
                     if (pKalenderJahrAustritt < pAktuellesJahr)
                     {
                         //Wenn Datumseintritt schon im alten Jahr -> Datumseintritt 1.1.JJ des aktuellen Jahres verwenden. Gilt für UVG und ALV.
-                        if (new DateTimeOffset(vonDatum.GetValueOrDefault()).Year < pKalenderJahrAustritt)
+                        if (vonDatum.GetValueOrDefault().Year < pKalenderJahrAustritt)
                         {
                             vonDatum = new DateTime(pKalenderJahrAustritt, 1, 1);
                         }
@@ -1452,7 +1452,7 @@ namespace GalneLor.Lohn
                     else if (pKalenderJahrAustritt == pAktuellesJahr)
                     {
                         //Wenn Datumseintritt schon im alten Jahr -> Datumseintritt 1.1.JJ des aktuellen Jahres verwenden. Gilt für UVG und ALV.
-                        if (new DateTimeOffset(vonDatum.GetValueOrDefault()).Year < pAktuellesJahr)
+                        if (vonDatum.GetValueOrDefault().Year < pAktuellesJahr)
                         {
                             vonDatum = new DateTime(pAktuellesJahr, 1, 1);
                         }
@@ -1562,7 +1562,7 @@ namespace GalneLor.Lohn
                     if (pKalenderJahrAustritt < pAktuellesJahr)
                     {
                         //Wenn Datumseintritt schon im alten Jahr -> Datumseintritt 1.1.JJ des aktuellen Jahres verwenden. Gilt für UVG und ALV.
-                        if (new DateTimeOffset(vonDatum.GetValueOrDefault()).Year < pKalenderJahrAustritt)
+                        if (vonDatum.GetValueOrDefault().Year < pKalenderJahrAustritt)
                         {
                             vonDatum = new DateTime(pKalenderJahrAustritt, 1, 1);
                         }
@@ -1783,7 +1783,7 @@ namespace GalneLor.Lohn
                     }
                     else if (pKalenderJahrAustritt == pAktuellesJahr)
                     {
-                        if (new DateTimeOffset(vonDatum.GetValueOrDefault()).Year < pAktuellesJahr)
+                        if (vonDatum.GetValueOrDefault().Year < pAktuellesJahr)
                         {
                             vonDatum = new DateTime(pAktuellesJahr, 1, 1);
                         }
@@ -1905,7 +1905,7 @@ namespace GalneLor.Lohn
                     if (pKalenderJahrAustritt < pAktuellesJahr)
                     {
                         //Wenn Datumseintritt schon im alten Jahr -> Datumseintritt 1.1.JJ des aktuellen Jahres verwenden. Gilt für UVG und ALV.
-                        if (new DateTimeOffset(vonDatum.GetValueOrDefault()).Year < pKalenderJahrAustritt)
+                        if (vonDatum.GetValueOrDefault().Year < pKalenderJahrAustritt)
                         {
                             vonDatum = new DateTime(pKalenderJahrAustritt, 1, 1);
                         }
