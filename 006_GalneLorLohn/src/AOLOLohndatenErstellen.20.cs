@@ -250,16 +250,16 @@ namespace GalneLor.Lohn
                     AALStrukMonatQSTCode strukMonatQSTCode = new AALStrukMonatQSTCode();
                     for (int i = 0; i < listLohnabrechnung.Count(); i++)
                     {
-                        // The first entry opens the first block. Both its from-date and its
-                        // to-date are taken from the month of VonPeriodeID in that entry's year,
-                        // not from the entry's own period. Later months with the same code push
+                        // The first entry opens the first block. Its from-date is taken from the
+                        // month of VonPeriodeID in that entry's year, and its to-date from the
+                        // entry's own period. Later months with the same code push
                         // the to-date forward.
                         if (String.IsNullOrEmpty(strukMonatQSTCode.QSTCode))
                         {
                             strukMonatQSTCode = listLohnabrechnung[i];
                             strukMonatQSTCode.DatumVon = new DateTime(listLohnabrechnung[i].Lohnjahr, pStrukQSTBerechnungAusgleichIN.VonPeriodeID, 1); ;
-                            int tage = DateTime.DaysInMonth(listLohnabrechnung[i].Lohnjahr, pStrukQSTBerechnungAusgleichIN.VonPeriodeID);
-                            strukMonatQSTCode.DatumBis = new DateTime(listLohnabrechnung[i].Lohnjahr, pStrukQSTBerechnungAusgleichIN.VonPeriodeID, tage);
+                            int tage = DateTime.DaysInMonth((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID);
+                            strukMonatQSTCode.DatumBis = new DateTime((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID, tage);
                         }
                         else if (strukMonatQSTCode.QSTCode == listLohnabrechnung[i].QSTCode.Trim())
                         {
