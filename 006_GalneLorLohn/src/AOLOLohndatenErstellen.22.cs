@@ -256,9 +256,13 @@ namespace GalneLor.Lohn
             }
             catch (Exception lException)
             {
-                // Errors are only logged. A partly built result, for example a wage line without
-                // its base, is still returned.
+                // Errors are logged and an empty result is returned, so no partly built result
+                // is booked; corrections already linked in the loop are not saved either.
                 AALGlobalLog.Write(TraceLevel.Error, lException.GetBaseException().ToString());
+
+                lLohndatenBerechnung = new AALStrukLohndatenBerechnung();
+                foreach (var item in (lListQSTKorrektur ?? new List<AALStrukQSTKorrektur>()).Where(x => x.QSTKorrektur != null))
+                    pContextMandantLohn.Entry(item.QSTKorrektur).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
             }
 
             return lLohndatenBerechnung;
