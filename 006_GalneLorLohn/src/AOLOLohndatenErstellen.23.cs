@@ -121,9 +121,10 @@ namespace GalneLor.Lohn
                                     {
                                         var _summeAnAuszahlungen = AMADBLOLohndatenMitarbeiterAuszahlung.Sum(pContextMandantLohn, pLohndatenMitarbeiter, itemMitarbeiterAuszahlung.AMAMAAuszahlungsID);
                                         // When the instruction has already reached its fixed
-                                        // amount, no branch assigns _auszahlung, so it keeps the
-                                        // value from the previous instruction; a maintainer adding
-                                        // modes or reordering must keep this in mind.
+                                        // amount, _auszahlung stays 0 so nothing is paid to it;
+                                        // a maintainer adding modes or reordering must keep this
+                                        // in mind.
+                                        _auszahlung = 0;
                                         if (_summeAnAuszahlungen < (itemMitarbeiterAuszahlung.AMAMAFixerBetrag ?? 0))
                                         {
                                             // A fixed amount is topped up only to its target
