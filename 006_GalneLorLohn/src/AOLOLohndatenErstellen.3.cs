@@ -46,9 +46,8 @@ namespace GalneLor.Lohn
                         _itemLohndatenLA.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                         _itemLohndatenLA.AMAMIMitarbeiterID = _item.AMAMIMitarbeiterID;
                         _itemLohndatenLA.AMALALohnartNr = _item.AMALALohnartNr;
-                        // Lohnart must be loaded on every standing entry; a missing one throws and
-                        // ends the merge with whatever was added so far.
-                        _itemLohndatenLA.AMALALohnartTyp = _item.Lohnart!.AMALALohnartTyp;
+                        // A standing entry without a loaded Lohnart keeps the default wage type kind.
+                        _itemLohndatenLA.AMALALohnartTyp = _item.Lohnart?.AMALALohnartTyp ?? _itemLohndatenLA.AMALALohnartTyp;
 
                         _itemLohndatenLA.AMALLMengeBasis = _item.AMAMLMengeBasis;
                         _itemLohndatenLA.AMALLAnsatz = _item.AMAMLAnsatz;
@@ -67,7 +66,7 @@ namespace GalneLor.Lohn
                     }
 
                     // Vorerfassung einbinden
-                    foreach (AMAMOLOVorerfassungLA _item in pListMitarbeiterVorerfassungLA)
+                    foreach (AMAMOLOVorerfassungLA _item in pListMitarbeiterVorerfassungLA ?? new List<AMAMOLOVorerfassungLA>())
                     {
                         // Matching is by wage type number only, and FindIndex returns the first
                         // match, so duplicate numbers in the standing list only ever have their
@@ -86,7 +85,7 @@ namespace GalneLor.Lohn
                             _itemLohndatenLA.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                             _itemLohndatenLA.AMAMIMitarbeiterID = _item.AMAMIMitarbeiterID;
                             _itemLohndatenLA.AMALALohnartNr = _item.AMALALohnartNr;
-                            _itemLohndatenLA.AMALALohnartTyp = _item.Lohnart!.AMALALohnartTyp;
+                            _itemLohndatenLA.AMALALohnartTyp = _item.Lohnart?.AMALALohnartTyp ?? _itemLohndatenLA.AMALALohnartTyp;
 
                             _itemLohndatenLA.AMALLMengeBasis = _item.AMAVLMengeBasis;
                             _itemLohndatenLA.AMALLAnsatz = _item.AMAVLAnsatz;
@@ -151,8 +150,7 @@ namespace GalneLor.Lohn
             bool _abort = false;
             bool _abortCalc = false;
             bool _abortKind = false;
-            // Once set by any child, this flag is not reset in the loop and zeroes the amounts of
-            // every later child as well.
+            // Set per child; it is reset at the start of each child in the loop.
             bool _FAKErmittelnDoppelt = false;
 
             List<AMAMOLOLohndatenLA> _listLohndatenLA = new List<AMAMOLOLohndatenLA>();
@@ -309,6 +307,7 @@ namespace GalneLor.Lohn
                             _betrag = null;
                             _lohnArtNr = null;
                             _abortKind = false;
+                            _FAKErmittelnDoppelt = false;
                             _alter = null;
                             _start = null;
                             _ende = null;
