@@ -103,13 +103,13 @@ namespace GalneLor.Lohn
                     }
                     if (!blnFALOSicherheit)
                     {
-                        decFAKBeitragAN = Convert.ToDecimal(versicherungFAKAnsatz!.AMAVEFBeitragAN); // Faktor angestellter
+                        decFAKBeitragAN = versicherungFAKAnsatz!.AMAVEFBeitragANAktiv ? Convert.ToDecimal(versicherungFAKAnsatz!.AMAVEFBeitragAN) : 0; // Faktor angestellter
                         decFAKBeitragAG = Convert.ToDecimal(versicherungFAKAnsatz!.AMAVEFBeitragAG); // Faktor Arbeitgeber
 
                         // Nothing is produced when the employee share is switched off and the
                         // employer rate is zero. If the employee share is switched off but the
                         // employer rate is non-zero, the line is still built, and the employee
-                        // rate stays in the calculation.
+                        // rate counts as zero.
                         if (!versicherungFAKAnsatz.AMAVEFBeitragANAktiv && versicherungFAKAnsatz!.AMAVEFBeitragAG == 0)
                             blnFALOSicherheit = true;
                     }
