@@ -18,8 +18,8 @@ namespace GalneLor.Lohn
         /// employee. The employee's formula ID picks which extras are computed, in what order, and
         /// which earlier extra amounts are added to the base of a later one. Returns one merged,
         /// rounded and signed line per wage type number. Returns an empty list if an input is null,
-        /// if no hourly lines match, if the formula ID is 0, null or 10000, or if an exception is
-        /// caught.
+        /// if no hourly lines match, or if the formula ID is 0, null or 10000. An exception is
+        /// passed on.
         /// </summary>
         private static List<AMAMOLOLohndatenLA> LohndatenStundenlohn(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenKopf pLohndatenKopf, AMAMOLOMitarbeiter pMitarbeiter, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter, List<AMAMOLOLohndatenLA> pListLohdatenLA)
         {
@@ -424,13 +424,13 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                // Any exception is logged and swallowed. The caller then gets whatever lines were
-                // collected so far, possibly not yet rounded or signed, with no sign of the
-                // failure.
+                // Any exception is logged and passed on, so the caller never books a partial,
+                // unrounded or unsigned list.
                 AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+                throw;
             }
 
-            // The caller always gets a list and never null, although it may be empty or partial.
+            // The caller always gets a list and never null, although it may be empty.
             return _ListLohndatenLA;
         }
         #endregion
