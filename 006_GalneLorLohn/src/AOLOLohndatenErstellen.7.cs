@@ -130,7 +130,7 @@ public static partial class AOLOLohndatenErstellen
                             _betragLohnALV = _lohndatenBasisOhneAbmeldung.AMALNBetragLohnRelevant ?? 0;
                             _betragLohnALVZ = pListMitarbeiterLohndatenBasenNachAustritt
                                 .Where(w => w.AMALALohnartNr == (_ahvALVVersicherung.AMAVEALVZLANr ?? 0) &&
-                                            w.AMAVEVersicherungID == _ahvALVVersicherung.AMAVEVersicherungID).FirstOrDefault().AMALNBetragLohnRelevant ?? 0;
+                                            w.AMAVEVersicherungID == _ahvALVVersicherung.AMAVEVersicherungID).FirstOrDefault()?.AMALNBetragLohnRelevant ?? 0;
                             // An insured-day count is passed on only when the after-exit record
                             // marks an exception. Otherwise the ceiling call gets null.
                             if (_lohndatenBasisOhneAbmeldung.AMALNVersicherungsTageAusnahme == true)
@@ -184,12 +184,12 @@ public static partial class AOLOLohndatenErstellen
                                 _strukAHVALVPflichtig.AHVALVRenteAbDatum?.Month > 1)
                             {
                                 int monthStart = 1;
-                                if (pEintritt.HasValue)
+                                if (pEintritt.HasValue && pEintritt.Value.Year == pLohndatenKopf.AMAKJJahr)
                                 {
                                     monthStart = pEintritt.Value.Month;
                                 }
                                 // This is the number of months from the start month up to the
-                                // retirement month. With no entry date the start is January.
+                                // retirement month. With no entry date in the run year the start is January.
                                 // Example: retirement from April, no entry gives 4 - 1 = 3.
                                 int monthEnd = _strukAHVALVPflichtig.AHVALVRenteAbDatum.Value.Month - monthStart;
                                 // Example: a basis of 60,000 with monthEnd 3 gives 60,000 / 12 * 3
@@ -271,10 +271,11 @@ public static partial class AOLOLohndatenErstellen
                                 break;
                             case AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.Teilweisebefreit:
                                 // A partly exempt employee paid with type 30 keeps contributions
-                                // in the retirement year, based on the pro-rated basis above. In
-                                // other years the whole wage is non-liable.
+                                // in the retirement year when retirement starts after January,
+                                // based on the pro-rated basis above. Otherwise the whole wage is non-liable.
                                 if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == 30 &&
-                                    pLohndatenKopf.AMAKJJahr == _strukAHVALVPflichtig.AHVALVRenteAbDatum?.Year)
+                                    pLohndatenKopf.AMAKJJahr == _strukAHVALVPflichtig.AHVALVRenteAbDatum?.Year &&
+                                    _strukAHVALVPflichtig.AHVALVRenteAbDatum?.Month > 1)
                                 {
                                     _mengeBasisNichtPflichtig = _mengeBasisLohnALV - _betragLohnAbzugALV - _betragLohnAbzugALVZ;
                                 }
