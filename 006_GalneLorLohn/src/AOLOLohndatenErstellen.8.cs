@@ -194,8 +194,9 @@ namespace GalneLor.Lohn
                                                                                                             && w.AMALBUVGVersicherungsumfang == pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang).FirstOrDefault();
 
                                     // If no recorded entry matches, FirstOrDefault yields null and
-                                    // this access throws; the catch below logs it and the method
-                                    // returns whatever has been built so far, with no lines added.
+                                    // the recorded base, charged amount and cap stay at 0.
+                                    if (_lohndatenBasenAustritt != null)
+                                        {
                                     _uvgMengeBasen = _lohndatenBasenAustritt.AMALNBetragBasisRelevant.GetValueOrDefault();
                                     _uvgMengeLohn = _lohndatenBasenAustritt.AMALNBetragLohnRelevant.GetValueOrDefault();
                                     // Insured days are only passed on when the recorded entry
@@ -212,6 +213,7 @@ namespace GalneLor.Lohn
                                     _uvgHoechstlohnAktiv = _hoechstlohnUVG.HoechstLohnAktiv;
                                     _uvgHoechstlohnAktuell = _hoechstlohnUVG.HoechstlohnAktuellUVG;
                                     _uvgHoechstlohn = _hoechstlohnUVG.HoechstlohnUVG;
+                                        }
                                     }
                                 }
                             else
