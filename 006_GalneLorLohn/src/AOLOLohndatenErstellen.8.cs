@@ -117,8 +117,8 @@ namespace GalneLor.Lohn
 
         /// <summary>
         /// Builds the accident insurance deduction line, the surcharge and charged bases and the
-        /// cap record for one employee in one pay run. Always returns a result; on error the lists
-        /// may be missing or partial.
+        /// cap record for one employee in one pay run. An error is logged and passed on, so no
+        /// partial lists are returned.
         /// </summary>
         private static AALStrukLohndatenBerechnung LohndatenUVGNBUVAbzugBerechnen(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenKopf pLohndatenKopf, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter,
                                                                                    List<AMAMOLOLohndatenMitarbeiterVersicherung> pListLohndatenMitarbeiterVersicherung, List<AMAMOLOLohndatenLA> pListLohdatenLA,
@@ -418,6 +418,7 @@ namespace GalneLor.Lohn
             catch (Exception _ex)
                 {
                 AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString(), false);
+                throw;
                 }
             return _lohndatenBerechUVG;
             }

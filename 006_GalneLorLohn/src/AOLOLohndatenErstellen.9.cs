@@ -161,11 +161,12 @@ namespace GalneLor.Lohn
             catch (Exception msg)
             {
                 AALGlobalLog.Write(TraceLevel.Error, msg.GetBaseException().ToString());
+                throw;
             }
 
             // The base and wage are the sums under the current coverage plus, only when coverage
-            // changed between 1 and 2, the sums under the other coverage. If an exception was
-            // caught above, whatever was summed before it is still returned.
+            // changed between 1 and 2, the sums under the other coverage. An exception caught
+            // above is logged and passed on to the caller.
             result.BetragBasis = summeLA2019Eintritt + SummeBasis20AnteiligEintritt;
             result.BetragLohn = summeLA2019Hoechslohn + SummeLohn20AnteiligEintritt;
             result.HoechstLohnAktiv = HoechstlohnAktiv;
@@ -461,9 +462,9 @@ namespace GalneLor.Lohn
             }
             catch (Exception msg)
             {
-                // Errors are logged and swallowed. Fields not reached keep their defaults:
-                // inactive, 0 and null dates.
+                // Errors are logged and passed on to the caller.
                 AALGlobalLog.Write(TraceLevel.Error, msg.GetBaseException().ToString());
+                throw;
             }
 
             result.HoechstLohnAktiv = HoechstgrenzeKumuliertAktiv;
