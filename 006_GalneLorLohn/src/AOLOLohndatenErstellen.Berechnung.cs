@@ -136,8 +136,8 @@ public static partial class AOLOLohndatenErstellen
                                 // wage from the records kept after exit instead of accumulating
                                 // periods again. They match on the AHV wage type and the insurance
                                 // ID.
-                                _betragBasisAHVKumuliert = _basenNachAustritt.AMALNBetragBasisRelevant.GetValueOrDefault();
-                                _betragLohnAHV = _basenNachAustritt.AMALNBetragLohnRelevant.GetValueOrDefault();
+                                _betragBasisAHVKumuliert = (_basenNachAustritt?.AMALNBetragBasisRelevant).GetValueOrDefault();
+                                _betragLohnAHV = (_basenNachAustritt?.AMALNBetragLohnRelevant).GetValueOrDefault();
                             }
                             else
                             {
@@ -202,8 +202,8 @@ public static partial class AOLOLohndatenErstellen
                                             .Where(w => w.AMALALohnartNr == _ahvALVVersicherung.AMAVEAHVLANr && w.AMAVEVersicherungID == _ahvALVVersicherung.AMAVEVersicherungID)
                                             .FirstOrDefault();
 
-                                        _betragBasisAHVKumuliert = basenNachAustritt.AMALNBetragBasisRelevant.GetValueOrDefault();
-                                        _betragLohnAHV = basenNachAustritt.AMALNBetragLohnRelevant.GetValueOrDefault();
+                                        _betragBasisAHVKumuliert = (basenNachAustritt?.AMALNBetragBasisRelevant).GetValueOrDefault();
+                                        _betragLohnAHV = (basenNachAustritt?.AMALNBetragLohnRelevant).GetValueOrDefault();
                                     }
 
                                 }
@@ -254,8 +254,8 @@ public static partial class AOLOLohndatenErstellen
                                             .Where(w => w.AMALALohnartNr == _ahvALVVersicherung.AMAVEAHVLANr && w.AMAVEVersicherungID == _ahvALVVersicherung.AMAVEVersicherungID)
                                             .FirstOrDefault();
 
-                                        _betragBasisAHVKumuliert = basenNachAustritt.AMALNBetragBasisRelevant.GetValueOrDefault();
-                                        _betragLohnAHV = basenNachAustritt.AMALNBetragLohnRelevant.GetValueOrDefault();
+                                        _betragBasisAHVKumuliert = (basenNachAustritt?.AMALNBetragBasisRelevant).GetValueOrDefault();
+                                        _betragLohnAHV = (basenNachAustritt?.AMALNBetragLohnRelevant).GetValueOrDefault();
                                     }
 
                                 }
