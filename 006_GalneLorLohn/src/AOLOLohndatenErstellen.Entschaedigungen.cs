@@ -183,7 +183,7 @@ namespace GalneLor.Lohn
         if (pMitarbeiter != null && pLohndatenMitarbeiter != null && pListLohdatenLA != null)
         {
           //Lohnartenkonto mit automatischer 13Monatslohnberechnung holen
-          LAList13Monatslohn = pListLohdatenLA.Where(w => w.Lohnart.AMALALohnartTyp == 10 && w.Lohnart.AMALABerechnungsTyp == 4 &&
+          LAList13Monatslohn = pListLohdatenLA.Where(w => w.Lohnart != null && w.Lohnart.AMALALohnartTyp == 10 && w.Lohnart.AMALABerechnungsTyp == 4 &&
           w.Lohnart.AMALABerechnungsAutomatischSubTyp == 3).ToList();
 
           // If no pay item is set up for automatic 13th-salary calculation, nothing in the list is
