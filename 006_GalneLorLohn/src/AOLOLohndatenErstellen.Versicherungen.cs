@@ -344,13 +344,13 @@ namespace GalneLor.Lohn
                                 decimal lBVGVerwaltungskosten = lBVGKoordinierterLohn.GetValueOrDefault() / 100 * System.Convert.ToDecimal(lBVGSatzVerwaltungskosten);
 
                                 //Die Verwaltungskosten sind nach oben begrenzt
-                                if (lBVGVerwaltungskosten > BVGMaxHoeheVerwaltungskostenKumuliert)
+                                if (lMaxVerwaltungskosten.HasValue && lMaxVerwaltungskosten != 0 && lBVGVerwaltungskosten > BVGMaxHoeheVerwaltungskostenKumuliert)
                                     {
                                     lBVGVerwaltungskosten = BVGMaxHoeheVerwaltungskostenKumuliert.GetValueOrDefault();
                                     // The administration rate is derived back from the capped
                                     // amount, so the total percentage reflects the cap. It is
-                                    // measured against this period's insured wage.
-                                    lBVGSatzVerwaltungskosten = Convert.ToDouble(lBVGVerwaltungskosten / (lOutBVGVersicherten_Lohn.GetValueOrDefault() / 100));
+                                    // measured against the cumulated coordinated wage.
+                                    lBVGSatzVerwaltungskosten = Convert.ToDouble(lBVGVerwaltungskosten / (lBVGKoordinierterLohn.GetValueOrDefault() / 100));
                                     }
 
                                 lOutBVGBeitragTotal = lBVGSparen + lBVGRisiko + lBVGVerwaltungskosten + lBVGSicherheitsfonds;
