@@ -141,6 +141,7 @@ namespace GalneLor.Lohn
             {
                 //Fehler in Log schreiben.
                 AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString());
+                throw;
             }
 
             return ListMitarbeiterLA;
@@ -174,8 +175,7 @@ namespace GalneLor.Lohn
             try
             {
                 // Ergebnis starts as the unprorated value. It comes back unchanged when the value
-                // is null or zero, when neither entry nor exit falls in the period, or when an
-                // exception is caught below.
+                // is null or zero, or when neither entry nor exit falls in the period.
                 Ergebnis = pWert;
                 if (pWert != null)
                 {
@@ -269,7 +269,7 @@ namespace GalneLor.Lohn
 
                                     // The divisor uses the header's year and AMAAPPeriodeID as a
                                     // month. A period ID outside 1..12 makes DaysInMonth throw.
-                                    // The catch then returns the unprorated value.
+                                    // The exception is passed on to the caller.
                                     int DaysInMonth = DateTime.DaysInMonth(pLohndatenKopf.AMAKJJahr, pLohndatenKopf.AMAAPPeriodeID);
 
                                     // Inclusive day count. Example: days 10 to 31 in a 31-day
@@ -328,6 +328,7 @@ namespace GalneLor.Lohn
             {
                 //Fehler in Log schreiben.
                 AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString());
+                throw;
             }
 
             return Ergebnis;
