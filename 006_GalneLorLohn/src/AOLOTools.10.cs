@@ -52,8 +52,8 @@ namespace GalneLor.Lohn
                             // the rate stays 0 and no Error is set.
                             if (!string.IsNullOrEmpty(pQSTKantonCD) && !string.IsNullOrEmpty(pQSTCode))
                             {
-                                // This branch uses the year of the passed period, while the
-                                // church-tax branches below use the global payroll calendar year.
+                                // This branch uses the year of the passed period, as do the
+                                // church-tax branches below.
                                 AALStrukQSTTarifErmittlung_OUT _outQSTTarifErmittlung = AAPDBQuellensteuerTarife.SelectTarifSatz(new AALStrukQSTTarifErmittlung_IN
                                 {
                                     Kalenderjahr = pSelectedAbrechnungsPeriode.AMAKJJahr,
@@ -93,7 +93,7 @@ namespace GalneLor.Lohn
                                 _code = "HE" + _kirchenzugehoerigkeit;
                                 AALStrukQSTTarifErmittlung_OUT _outQSTTarifErmittlung = AAPDBQuellensteuerTarife.SelectTarifSatz(new AALStrukQSTTarifErmittlung_IN
                                 {
-                                    Kalenderjahr = AALGlobal.GLLOKalenderJahr,
+                                    Kalenderjahr = pSelectedAbrechnungsPeriode.AMAKJJahr,
                                     KantonCD = pQSTKantonCD,
                                     QSTCode = _code,
                                     SteuerbaresEinkommen = pSatzbestimmenderLohn
@@ -107,7 +107,7 @@ namespace GalneLor.Lohn
                                 _code = "ME" + _kirchenzugehoerigkeit;
                                 AALStrukQSTTarifErmittlung_OUT _outQSTTarifErmittlung = AAPDBQuellensteuerTarife.SelectTarifSatz(new AALStrukQSTTarifErmittlung_IN
                                 {
-                                    Kalenderjahr = AALGlobal.GLLOKalenderJahr,
+                                    Kalenderjahr = pSelectedAbrechnungsPeriode.AMAKJJahr,
                                     KantonCD = pQSTKantonCD,
                                     QSTCode = _code,
                                     SteuerbaresEinkommen = pSatzbestimmenderLohn
