@@ -191,6 +191,7 @@ namespace GalneLor.Lohn
                     {
                         pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.Abgerechnet;
                         AMADBLOLohndatenKopf.Update(pContextMandantLohn, pLohndatenKopf, false);
+                        pContextMandantLohn.SaveChanges();
                     }
                 }
 
@@ -337,9 +338,11 @@ namespace GalneLor.Lohn
 
                     if (tmplistLohndatenMitarbeiter != null && tmplistLohndatenMitarbeiter.Count > 0)
                     {
-                        // Only employees that are not yet settled are passed on. Those already
-                        // under control or released are never touched by a run-wide change.
-                        var tmpLohndatenMitarbeiterAusstehend = tmplistLohndatenMitarbeiter.Where(w => w.AMALMLohnabrechnungStatus == (int)AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet);
+                        // Only employees in the preceding status are passed on: not yet settled
+                        // ones for control, those awaiting control for a reset. Released ones are
+                        // never touched by a run-wide change.
+                        var tmpStatusFilter = pStatus == AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet ? AMAMOEnumLohnabrechnungStatus.KontrolleAusgabstet : AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet;
+                        var tmpLohndatenMitarbeiterAusstehend = tmplistLohndatenMitarbeiter.Where(w => w.AMALMLohnabrechnungStatus == (int)tmpStatusFilter);
 
                         // The filtered query is materialised here, while the employee list is
                         // still in memory.
