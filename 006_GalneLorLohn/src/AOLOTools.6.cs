@@ -637,11 +637,13 @@ public static partial class AOLOTools {
 
                                         #region Buchungssatz AMABBDBetrag
 
-                                        // Unlike the main line, the employer amount keeps its
-                                        // sign. For example, -80.00 is stored as -80.00 while the
-                                        // sides are still swapped above.
+                                        // As with the main line, a negative employer amount is
+                                        // negated because the sides are swapped above. For
+                                        // example, -80.00 is stored as 80.00.
                                         lostrcBuchungsbelegDetailAG.AMABBDBetrag
-                                            = lohndatenLA.AMALLBetragAG;
+                                            = lohndatenLA.AMALLBetragAG < 0
+                                                ? lohndatenLA.AMALLBetragAG * lcfIntSollHaben
+                                                : lohndatenLA.AMALLBetragAG;
 
                                         #endregion
 
