@@ -787,9 +787,10 @@ public static partial class AOLOTools {
             }
         } // try
         catch (Exception ex) {
-            // Failures are only logged with the innermost exception. The caller gets no exception
-            // and no result, so a run can end partly written or not at all without notice.
+            // Failures are logged with the innermost exception and passed on to the caller; a run
+            // can still end partly written, depending on where the error happened.
             AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+            throw;
         }
     } // public static void BuchungsbelegLohndatenDetailErstellen(
 } // public static class AOLOTools 

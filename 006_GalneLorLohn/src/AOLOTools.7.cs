@@ -750,10 +750,10 @@ namespace GalneLor.Lohn
             }
             catch (Exception ebe)
             { 
-                // All errors are only logged and swallowed; the caller gets no indication of
-                // failure, and changes made before the error may or may not be stored depending on
-                // where it happened.
+                // All errors are logged and passed on to the caller; changes made before the error
+                // may or may not be stored depending on where it happened.
                 AALGlobalLog.Write(TraceLevel.Error, ebe.GetBaseException().ToString(), false, "");
+                throw;
             }
         }
         #endregion
