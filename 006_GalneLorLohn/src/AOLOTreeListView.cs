@@ -91,14 +91,20 @@ namespace GalneLor.Lohn
                 }
             }
 
+            bool first = true;
             foreach (object key in selected)
             {
                 node = TreeList.GetNodeByKeyValue(key);
                 if (node != null)
                 {
-                    // Setting SelectedItem on each pass, when the control keeps a single selected
-                    // item, means only the last saved key found stays selected.
-                    Grid.SelectedItem = node.Content;
+                    // The first found row becomes the selected row, which single selection (the
+                    // default) also keeps; each further one is added to the selection, so several
+                    // saved rows stay selected when multiple selection is enabled.
+                    if (first)
+                        Grid.SelectedItem = node.Content;
+                    else
+                        Grid.SelectItem(node.RowHandle);
+                    first = false;
                 }
             }
         }

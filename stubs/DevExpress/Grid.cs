@@ -544,6 +544,9 @@ namespace DevExpress.Xpf.Grid
         }
 
         public void UnselectAll() => View?.UnselectAll();
+
+        /// <summary>Adds the row to the rows selected in the view.</summary>
+        public void SelectItem(int rowHandle) => View?.SelectRow(GetRow(rowHandle));
     }
 
     // ---------------------------------------------------------------- detail descriptors

@@ -350,6 +350,8 @@ namespace DevExpress.Xpf.Grid
 
         internal void UnselectAll() => Table?.UnselectAll();
 
+        internal void SelectRow(object row) { if (row != null && Table != null && !Table.SelectedItems.Contains(row)) Table.SelectedItems.Add(row); }
+
         internal void OnSelectedItemsChanged(IList oldList, IList newList)
         {
             if (oldList is INotifyCollectionChanged oldItems) oldItems.CollectionChanged -= OnSelectedListChanged;
