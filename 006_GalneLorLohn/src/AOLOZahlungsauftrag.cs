@@ -138,9 +138,9 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and swallowed. Abbruch then keeps whatever it had when the
-                // exception was thrown, which is false if it happened before the dialog result.
+                // Exceptions are logged and reported to the caller as Abbruch.
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+                pVerarbeitung.Abbruch = true;
             }
             finally
             {
@@ -209,7 +209,8 @@ namespace GalneLor.Lohn
                     AALTestGetPaymentDocumentHeader test01 = GetPaymentDocumentHeader(pCreatePaymentDocumentXML, zahlungsAuftrag);
 
                     // The payment information blocks are built only when the header succeeded. If
-                    // the header fails, PaymentDocument stays null and the caller saves nothing.
+                    // the header fails, PaymentDocument stays null and the abort is passed on, so
+                    // the caller saves nothing.
                     if (test01.Verarbeitung.Abbruch == false)
                     {
                         // Verarbeitung is replaced with a fresh instance, so any messages added
@@ -222,17 +223,27 @@ namespace GalneLor.Lohn
                         #region GetPaymentInformation
 
                         AALTestGetPaymentInformation test02 = GetPaymentInformation(pCreatePaymentDocumentXML, zahlungsAuftrag);
-                        // If building the blocks fails or returns no list, the document keeps its
-                        // header but has no PmtInf. Abbruch stays false in that case, so the
-                        // caller still writes the file.
+                        // If building the blocks is aborted, the abort and its messages are passed
+                        // on, so the caller writes no file. If it returns no list, the document
+                        // keeps its header but has no PmtInf.
                         if (test02.Verarbeitung.Abbruch == false && test02 != null && test02.ListPaymentInformation != null)
                         {
                             pDocument.PaymentDocument.CstmrCdtTrfInitn.PmtInf = new List<PaymentInstructionInformation3CH>();
                             pDocument.PaymentDocument.CstmrCdtTrfInitn.PmtInf.AddRange(test02.ListPaymentInformation);
                         }
+                        else if (test02.Verarbeitung.Abbruch == true)
+                        {
+                            pDocument.Verarbeitung.Abbruch = true;
+                            pDocument.Verarbeitung.ListMessages.AddRange(test02.Verarbeitung.ListMessages);
+                        }
 
                         #endregion
 
+                    }
+                    else
+                    {
+                        pDocument.Verarbeitung.Abbruch = true;
+                        pDocument.Verarbeitung.ListMessages.AddRange(test01.Verarbeitung.ListMessages);
                     }
 
                     #endregion
@@ -243,6 +254,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+                pDocument.Verarbeitung.Abbruch = true;
             }
 
             return pDocument;
@@ -337,6 +349,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+                pTest.Verarbeitung.Abbruch = true;
             }
 
             return pTest;
@@ -391,8 +404,10 @@ namespace GalneLor.Lohn
                     #region Auszahlung in Stuktur gruppieren
 
                     // Returns null on error. In that case no block is built and the method returns
-                    // with Abbruch still false and no list.
+                    // with Abbruch and no list.
                     listAuszahlungXML = AuszahlungenInStruktur(contextMandantLohn, pZahlungsAuftrag);
+                    if (listAuszahlungXML == null)
+                        pTest.Verarbeitung.Abbruch = true;
 
                     #endregion
 
@@ -759,6 +774,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+                pTest.Verarbeitung.Abbruch = true;
             }
 
             return pTest;
@@ -823,9 +839,9 @@ namespace GalneLor.Lohn
                         pAuszahlungXML.SortBetrag = pLohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetragFW;
 
                         // The sort name is surname plus first name when the employee's address is
-                        // used, otherwise the beneficiary name. Entries with no employee record
-                        // keep the default sort values.
-                        if (pLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAdresseVonMitarbeiter)
+                        // used or no payout record is linked, otherwise the beneficiary name.
+                        // Entries with no employee record keep the default sort values.
+                        if (pLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung == null || pLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAdresseVonMitarbeiter)
                         {
                             if (pLohndatenMitarbeiterAuszahlung.LohndatenMitarbeiter != null)
                             {
@@ -875,7 +891,7 @@ namespace GalneLor.Lohn
 
                         pAuszahlungXML.SortBetrag = pMitarbeiterVorschuss.AMAMVBetragFW;
 
-                        if (pMitarbeiterVorschuss.MitarbeiterAuszahlung.AMAMAAdresseVonMitarbeiter)
+                        if (pMitarbeiterVorschuss.MitarbeiterAuszahlung == null || pMitarbeiterVorschuss.MitarbeiterAuszahlung.AMAMAAdresseVonMitarbeiter)
                         {
                             if (pMitarbeiterVorschuss.Mitarbeiter != null)
                             {
@@ -987,10 +1003,9 @@ namespace GalneLor.Lohn
 
                 if (pZahlungsauftrag != null)
                 {
-                    // Year, month and day are appended with ToString() and no zero padding. Month
-                    // 3 and day 5 of year Y therefore yield "BLVL-Y35", and a two-digit month or
-                    // day adds one more character each.
-                    pPaymentInformationIdentification = "BLVL-" + pAuszahlungsDatum.Year.ToString() + pAuszahlungsDatum.Month.ToString() + pAuszahlungsDatum.Day.ToString();
+                    // Year, month and day are appended with zero padding to four, two and two
+                    // digits. Month 3 and day 5 of year Y therefore yield "BLVL-Y0305".
+                    pPaymentInformationIdentification = "BLVL-" + pAuszahlungsDatum.Year.ToString("D4") + pAuszahlungsDatum.Month.ToString("D2") + pAuszahlungsDatum.Day.ToString("D2");
 
                     // A SEPA group gets the suffix "-SEPA" instead of its currency code. This
                     // matches the grouping key, where SEPA is set only for EUR payouts.
@@ -1049,7 +1064,7 @@ namespace GalneLor.Lohn
                 {
                     // Uses the same date layout as the level B ID, with "CLVL-" in front, so a
                     // transaction ID can be read back to its payment information block.
-                    pInstructionID = "CLVL-" + pAuszahlungsDatum.Year.ToString() + pAuszahlungsDatum.Month.ToString() + pAuszahlungsDatum.Day.ToString();
+                    pInstructionID = "CLVL-" + pAuszahlungsDatum.Year.ToString("D4") + pAuszahlungsDatum.Month.ToString("D2") + pAuszahlungsDatum.Day.ToString("D2");
 
                     if (pSEPA)
                     {
@@ -1061,7 +1076,7 @@ namespace GalneLor.Lohn
                     }
 
                     // pLaufNr is the running number within one block, counted from 1 by the
-                    // caller. Block "CLVL-Y35-CHF" with its third payout gives "CLVL-Y35-CHF-3",
+                    // caller. Block "CLVL-Y0305-CHF" with its third payout gives "CLVL-Y0305-CHF-3",
                     // so IDs stay distinct only while the date, currency and SEPA prefix of each
                     // block is distinct.
                     pInstructionID = pInstructionID + "-" + pLaufNr.ToString();
