@@ -88,6 +88,7 @@ namespace GalneLor.Lohn
         {
             // Hooked on Loaded because View and Grid are only available once the column is in a
             // loaded grid.
+            DependencyPropertyDescriptor.FromProperty(IsCheckedColumnProperty, typeof(AOUCheckMultipleBehaviorDruckAktiv)).RemoveValueChanged(CurrentIsCheckedColumn, IsCheckedColumn_Changed);
             DependencyPropertyDescriptor.FromProperty(IsCheckedColumnProperty, typeof(AOUCheckMultipleBehaviorDruckAktiv)).AddValueChanged(CurrentIsCheckedColumn, IsCheckedColumn_Changed);
 
             View = CurrentIsCheckedColumn.View as TableView;
@@ -104,10 +105,12 @@ namespace GalneLor.Lohn
                 {
                     if (NewItem is INotifyPropertyChanged iItem)
                     {
+                        iItem.PropertyChanged -= iItem_PropertyChanged;
                         iItem.PropertyChanged += iItem_PropertyChanged;
                     }
                 }          
 
+                TrueCount = 0;
                 for (int i = 0; i < Grid.VisibleRowCount; i++)
                 {
                     // Each visible cell in this column must hold a bool; a null cell throws on the
@@ -120,8 +123,11 @@ namespace GalneLor.Lohn
 
                 GeneralCheckBoxSetter(sender);
 
+                (Collection as INotifyCollectionChanged).CollectionChanged -= iCollection_CollectionChanged;
                 (Collection as INotifyCollectionChanged).CollectionChanged += iCollection_CollectionChanged;
+                View.CellValueChanging -= View_CellValueChanging;
                 View.CellValueChanging += View_CellValueChanging;
+                Grid.ItemsSourceChanged -= Grid_ItemsSourceChanged;
                 Grid.ItemsSourceChanged += Grid_ItemsSourceChanged;
             }
         }
@@ -131,6 +137,19 @@ namespace GalneLor.Lohn
             // Commits a pending edit so an open checkbox editor pushes its value before the source
             // or cell value moves on.
             View.CommitEditing();
+            if (Collection != null)
+            {
+                (Collection as INotifyCollectionChanged).CollectionChanged -= iCollection_CollectionChanged;
+                foreach (object OldItem in Collection)
+                {
+                    if (OldItem is INotifyPropertyChanged iItem)
+                    {
+                        iItem.PropertyChanged -= iItem_PropertyChanged;
+                    }
+                }
+                Collection = null;
+            }
+            column_Loaded(CurrentIsCheckedColumn, null);
         }
 
         private void View_CellValueChanging(object sender, CellValueChangedEventArgs e)
@@ -169,6 +188,7 @@ namespace GalneLor.Lohn
         {
             string FeldName = CurrentIsCheckedColumn.FieldName;
             object NewFeldName = null;
+            object OldFeldName = null;
 
             if (e.NewItems != null)
             {
@@ -188,11 +208,11 @@ namespace GalneLor.Lohn
             {
                 object OldItem = e.OldItems[0];
 
-                // On Replace this overwrites the new item's value, and the count follows the
-                // removed item.
-                NewFeldName = TypeDescriptor.GetProperties(OldItem)[FeldName].GetValue(OldItem);
+                // The removed item's value is kept apart from the added item's value.
+                OldFeldName = TypeDescriptor.GetProperties(OldItem)[FeldName].GetValue(OldItem);
 
-                if (OldItem is INotifyPropertyChanged iItem)
+                // A moved item is both old and new item and stays subscribed.
+                if (OldItem is INotifyPropertyChanged iItem && (e.NewItems == null || !e.NewItems.Contains(OldItem)))
                 {
                     iItem.PropertyChanged -= iItem_PropertyChanged;
                 }
@@ -200,13 +220,21 @@ namespace GalneLor.Lohn
 
             if (NewFeldName != null && (bool)NewFeldName == true)
             {
-                if (e.Action == NotifyCollectionChangedAction.Add)
+                TrueCount++;
+            }
+            if (OldFeldName != null && (bool)OldFeldName == true)
+            {
+                TrueCount--;
+            }
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                TrueCount = 0;
+                foreach (object Item in Collection)
                 {
-                    TrueCount++;
-                }
-                else
-                {
-                    TrueCount--;
+                    if (TypeDescriptor.GetProperties(Item)[FeldName].GetValue(Item) is bool Wert && Wert)
+                    {
+                        TrueCount++;
+                    }
                 }
             }
 
@@ -223,7 +251,7 @@ namespace GalneLor.Lohn
 
                 // Values that are not bool, such as a null from a nullable property, leave the
                 // count unchanged.
-                if (FeldName.GetType() == typeof(bool))
+                if (FeldName != null && FeldName.GetType() == typeof(bool))
                 {
                     if ((bool)FeldName == true)
                     {
