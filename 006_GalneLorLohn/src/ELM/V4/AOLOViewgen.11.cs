@@ -605,8 +605,8 @@ namespace GalneLor.Lohn.ELM.V4
                         if (_salary_has_sallaries)
                         {
                             // The list is created lazily, so the caller gets null, not an empty
-                            // list, when no spell has amounts, when arguments are invalid, when
-                            // the employee is not found, or when an error occurs.
+                            // list, when no spell has amounts, when arguments are invalid, or
+                            // when the employee is not found.
                             if (retval == null)
                             {
                                 retval = new List<GalneLor.Lohn.Version_4.StatisticSalaryType>();
@@ -619,9 +619,10 @@ namespace GalneLor.Lohn.ELM.V4
             }
             catch (Exception ex)
             {
-                // Any failure is logged and swallowed; spells already added stay in the returned
-                // list, so a partial result is possible.
+                // Any failure is logged and passed on to the caller, so no partial result is
+                // returned.
                 GalneLor.Global.AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+                throw;
             }
 
             return retval;
