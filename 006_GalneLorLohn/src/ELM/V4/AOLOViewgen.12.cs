@@ -104,6 +104,13 @@ namespace GalneLor.Lohn.ELM.V4
 						// Die nachfolgende Liste wird für die gruppierte Abfrage verwendet welche Informationen innerhalb der Lohndaten vorhanden sind 
 						// bezüglich An- oder Abmeldungen usw.
 						//
+						AMAMOLOLohndatenMitarbeiter _letzteAbrechnungOhneQST = listAMAMOLOLohndatenMitarbeiter.LastOrDefault();
+						if( _letzteAbrechnungOhneQST != null && _letzteAbrechnungOhneQST.MitarbeiterQST == null )
+						{
+							AMAMOLOAbrechnungsPeriode _abrechnungsPeriodeOhneQST = AMADBLOAbrechnungsPeriode.SelectOne( pContextMandantLohn, new AMAMOLOAbrechnungsPeriode() { AMAKJJahr = _letzteAbrechnungOhneQST.AMAKJJahr, AMAAPPeriodeID = _letzteAbrechnungOhneQST.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache );
+							if( _abrechnungsPeriodeOhneQST != null )
+								_letzteAbrechnungOhneQST.MitarbeiterQST = AMADBLOMitarbeiterQST.SelectOne( pContextMandantLohn, _abrechnungsPeriodeOhneQST, pMitarbeiterID, true );
+						}
 						List<tmpKantonFill<string>> listMehrereQSTKantone = listAMAMOLOLohndatenMitarbeiter.GroupBy( g => g.MitarbeiterQST.AMAMQSTKantonCD ).Select( s => new tmpKantonFill<string>( s.Key ) ).ToList();
 
 						if(	listMehrereQSTKantone != null )
@@ -126,8 +133,8 @@ namespace GalneLor.Lohn.ELM.V4
 					if( _lohnabrechnungQSTLetzteAbrechnung != null )
 					{
 						// A run without a tax-at-source record gets the record valid in its own
-						// period loaded in its place. The canton grouping above has already read
-						// that record from every run, so it must be set before this point.
+						// period loaded in its place. The same is already done for the last run
+						// before the canton grouping above, which reads that record from every run.
 						if( _lohnabrechnungQSTLetzteAbrechnung.MitarbeiterQST == null )
 						{
 							AMAMOLOAbrechnungsPeriode _abrechnungsPeriodeLetzte = AMADBLOAbrechnungsPeriode.SelectOne( pContextMandantLohn, new AMAMOLOAbrechnungsPeriode() { AMAKJJahr = _lohnabrechnungQSTLetzteAbrechnung.AMAKJJahr, AMAAPPeriodeID = _lohnabrechnungQSTLetzteAbrechnung.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache );
@@ -329,11 +336,11 @@ namespace GalneLor.Lohn.ELM.V4
 										bool entsprichtAbzugkind = false;
 										if( itemMitarbeiterKind.MitarbeiterQSTKind != null )
 										{
-											// Missing deduction dates become DateTime.MinValue.
-											// Because of this, both dates always have a value, and
-											// the open-end branch below is never reached.
+											// A missing deduction start becomes DateTime.MinValue.
+											// A missing end stays empty, so the open-end branch
+											// below handles it.
 											DateTime? qstXXAbzugberechtigtVon = itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtVon ?? DateTime.MinValue;
-											DateTime? qstXXAbzugberechtigtBis = itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtBis ?? DateTime.MinValue;
+											DateTime? qstXXAbzugberechtigtBis = itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtBis;
 
 											if( itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtIgnorieren == false )
 											{
@@ -365,7 +372,7 @@ namespace GalneLor.Lohn.ELM.V4
 												DateTime yearFrom = new DateTime( pKalenderJahr, 1, 1 );
 												DateTime yearUntil = new DateTime( pKalenderJahr, 12, 31 );
 
-												if( AOUCalculateDate.Between( qstXXAbzugberechtigtBis, yearFrom, yearUntil ) )
+												if( qstXXAbzugberechtigtBis.HasValue && AOUCalculateDate.Between( qstXXAbzugberechtigtBis, yearFrom, yearUntil ) )
 													entsprichtAbzugkind = true;
 											}
 										}
@@ -1126,9 +1133,9 @@ namespace GalneLor.Lohn.ELM.V4
 
 										foreach( AMAMOLOQSTKorrektur itemQSTKorrektur in listQSTKorrekturenNachzahlung )
 										{
-											// This comparison is always true. Every later-payment
-											// correction is written into every canton entry.
-											if( _itemQSTKanton.QSTKantonCD == _itemQSTKanton.QSTKantonCD )
+											// A later-payment correction is only written into the
+											// entry of its new canton.
+											if( itemQSTKorrektur.AMAAQQSTKantonCDNeu == _itemQSTKanton.QSTKantonCD )
 											{
 												GalneLor.Lohn.Version_4.CorrectionConfirmedType obj_Version_4_CorrectionConfirmedType = new GalneLor.Lohn.Version_4.CorrectionConfirmedType();
 
@@ -1240,12 +1247,10 @@ namespace GalneLor.Lohn.ELM.V4
 
 								AMAMOLOAbrechnungsPeriode _abrechnungsPeriode = null;
 
-								// For the period-0 row the lookup uses the loop's start value,
-								// which is also 0 here. The result is null unless the period table
-								// for the year holds a period 0. In that case the next two lines
-								// dereference null, and the catch block ends the whole method.
+								// The period-0 row stands for the previous December run, so its
+								// dates come from period 12 of the previous year.
 								if( _periodeVonZaehler == 0 )
-									_abrechnungsPeriode = listAMAMOLOAbrechnungsPeriode.Where( w => w.AMAKJJahr == pKalenderJahr && w.AMAAPPeriodeID == periodeVonZaehler ).FirstOrDefault();
+									_abrechnungsPeriode = AMADBLOAbrechnungsPeriode.SelectOne( pContextMandantLohn, new AMAMOLOAbrechnungsPeriode() { AMAKJJahr = pKalenderJahr - 1, AMAAPPeriodeID = 12 }, AALGlobal.GLBenutzerKonfigurationen.Sprache );
 								else
 									_abrechnungsPeriode = listAMAMOLOAbrechnungsPeriode.Where( w => w.AMAKJJahr == pKalenderJahr && w.AMAAPPeriodeID == _periodeVonZaehler ).FirstOrDefault();
 					
@@ -2389,7 +2394,7 @@ namespace GalneLor.Lohn.ELM.V4
 												if( itemMitarbeiterKind.MitarbeiterQSTKind != null )
 												{
 													DateTime? qstXXAbzugberechtigtVon = itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtVon ?? DateTime.MinValue;
-													DateTime? qstXXAbzugberechtigtBis = itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtBis ?? DateTime.MinValue;
+													DateTime? qstXXAbzugberechtigtBis = itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtBis;
 
 													if( itemMitarbeiterKind.MitarbeiterQSTKind.AMAMIQSTKindAbzugsberechtigtIgnorieren == false )
 													{
@@ -2410,7 +2415,7 @@ namespace GalneLor.Lohn.ELM.V4
 														DateTime yearFrom = new DateTime( pKalenderJahr, 1, 1 );
 														DateTime yearUntil = new DateTime( pKalenderJahr, 12, 31 );
 
-														if( AOUCalculateDate.Between( qstXXAbzugberechtigtBis, yearFrom, yearUntil ) )
+														if( qstXXAbzugberechtigtBis.HasValue && AOUCalculateDate.Between( qstXXAbzugberechtigtBis, yearFrom, yearUntil ) )
 															entsprichtAbzugkind = true;
 													}
 												}
@@ -2472,9 +2477,8 @@ namespace GalneLor.Lohn.ELM.V4
 
 									if( pListEMAQST != null && pListEMAQST.Count > 0 )
 									{
-										// The records are sorted newest first. So Last() is the
-										// oldest record and the one before it the second oldest,
-										// not the current and previous ones.
+										// The records are sorted newest first. So the first is
+										// the current record and the second the previous one.
 										List<AALStrukTransELMQST> _qstValues = new List<AALStrukTransELMQST>( pListEMAQST.Where( w => w.MitarbeiterQST.AMAMQJJahr == pKalenderJahr ).
 																OrderByDescending( o => o.MitarbeiterQST.AMAMQJJahr ).
 																ThenByDescending( o => o.MitarbeiterQST.AMAMQPeriodeID ).
@@ -2484,8 +2488,8 @@ namespace GalneLor.Lohn.ELM.V4
 
 										if( _qstValues.Count >= 2 )
 										{
-											kantonCDLast = _qstValues.Last().MitarbeiterQST.AMAMQSTKantonCD;
-											kantonCDPrevious = _qstValues[ _qstValues.Count - 2 ].MitarbeiterQST.AMAMQSTKantonCD;
+											kantonCDLast = _qstValues[ 0 ].MitarbeiterQST.AMAMQSTKantonCD;
+											kantonCDPrevious = _qstValues[ 1 ].MitarbeiterQST.AMAMQSTKantonCD;
 										}
 
 										var qstEintragen = MonatsmeldungQSTEMAEintritt( pListEMAQST, pMitarbeiterID, _itemMitarbeiterQSTKanton.Key );
@@ -2494,9 +2498,9 @@ namespace GalneLor.Lohn.ELM.V4
 											if( qstEintragen.Reason == Brirelio.Transmitter._20130514.Reference.DeclarationCategoryReasonEntryType.cantonChange )
 											{
 												// An entry because of a canton change is only added
-												// to the oldest record's canton. A withdrawal
+												// to the current record's canton. A withdrawal
 												// because of a canton change is only added to the
-												// canton of the second oldest record.
+												// canton of the previous record.
 												if( item.QSTKantonCD == kantonCDLast )
 												{
 													if( objGalneLor_Lohn_Version_4_TaxAtSourceCurrentType.DeclarationCategory == null )
