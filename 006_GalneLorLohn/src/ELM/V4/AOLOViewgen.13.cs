@@ -252,6 +252,10 @@ namespace GalneLor.Lohn.ELM.V4
                         // duplicate mutations.
                         foreach (AALStrukTransELMQST objEMQSTMitarbeiterQSTMutationen in listEMAMitarbeiterQST)
                         {
+                            if (objEMQSTMitarbeiterQSTMutationen.MitarbeiterQST == null)
+                            {
+                                continue;
+                            }
                             if (objEMQSTMitarbeiterQSTMutationen.MitarbeiterQST.AMAMQSTEMAMutZivilstandMelden == true)
                             {
                                 DeclarationCategoryDetailMutationType objRetDeclarationCategoryQSTMutation = new DeclarationCategoryDetailMutationType
