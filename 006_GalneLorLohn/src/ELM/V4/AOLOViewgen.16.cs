@@ -919,7 +919,7 @@ namespace GalneLor.Lohn.ELM.V4
 		/// <returns></returns>
 		public static FamilyStatusType GetFamilienstatus(int pFamilienstatus)
 		{
-			// Codes 8 and 10 both map to grandfather. An unmapped code gives mother, the same as
+			// Each code maps to its own status. An unmapped code gives mother, the same as
 			// code 1.
 			FamilyStatusType lFamilyStatusType = FamilyStatusType.mother;
 
@@ -943,7 +943,7 @@ namespace GalneLor.Lohn.ELM.V4
 						lFamilyStatusType = FamilyStatusType.fosterMother;
 						break;
 					case 8:
-						lFamilyStatusType = FamilyStatusType.grandfather;
+						lFamilyStatusType = FamilyStatusType.fosterFather;
 						break;
 					case 4:
 						lFamilyStatusType = FamilyStatusType.sister;
