@@ -439,9 +439,8 @@ namespace GalneLor.Lohn.ELM.V4
                                                                                                                                 ViewgenAuswertungen = { FAKAbrechnung = true},
                                                                                                                                 ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
                                                                                                                               });
-                    // Rendering is done inline here, so this method has no empty-report branch.
-                    // Any exception from GenerateAsPdf reaches the outer handler, which only logs
-                    // it.
+                    // Rendering is done inline here, so any exception from GenerateAsPdf,
+                    // including an empty report, reaches the outer handler.
                     if(requestViewgen.Verarbeitung.Abbruch == false && requestViewgen.SalaryDeclarationRequest != null)
                         {
                             
@@ -474,9 +473,18 @@ namespace GalneLor.Lohn.ELM.V4
                 }
             catch (Exception ex)
                 {
-                    // Errors are only logged here, including a rendering failure, and no message
-                    // reaches the user.
-                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                    // An empty report becomes a "no data found" notice; other errors are logged
+                    // and shown to the user.
+                    AALGlobal.SetMouseCursorToNull();
+                    if(ex.Message == "Produced PDF is probably empty!")
+                        {
+                            WinUIMessageBox.Show(Application.Current.MainWindow as FrameworkElement, Resources.Resources.AOResource.MSG_Box_Keine_Daten_gefunden, Resources.Resources.AOResource.MSG_Box_Titel_Information, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else
+                        {
+                            AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                            WinUIMessageBox.Show(Application.Current.MainWindow as FrameworkElement, ex.Message, Resources.Resources.AOResource.MSG_Box_Titel_Fehlermeldung, MessageBoxButton.OK, MessageBoxImage.Error);
+                        }
                 }
         }
 
