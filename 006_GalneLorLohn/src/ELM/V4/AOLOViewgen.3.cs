@@ -491,10 +491,8 @@ namespace GalneLor.Lohn.ELM.V4
                             createSalaryDeclaration.schemaVersion = decimal.Parse("0" + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "0");
                             createSalaryDeclaration.Company = createCompany.Company;
                             createSalaryDeclarationGDTY = GetGeneralSalaryDeclarationDescription(pDbContext, pCreateBrirelioXML.MandantID, pCreateBrirelioXML.Kalenderjahr);
-                            // The description's own Verarbeitung is overwritten with the company's
-                            // before it is checked. So the else branch is reached only through the
-                            // company state, which is already known to be non-aborted here.
-                            createSalaryDeclarationGDTY.Verarbeitung = createCompany.Verarbeitung;
+                            // The description's own Verarbeitung is checked first; only afterwards
+                            // is it replaced with the company's.
                             if (createSalaryDeclarationGDTY.Verarbeitung.Abbruch == false)
                             {
                                 createSalaryDeclaration.GeneralSalaryDeclarationDescription = createSalaryDeclarationGDTY.GeneralSalaryDeclarationDescription;
@@ -502,11 +500,13 @@ namespace GalneLor.Lohn.ELM.V4
                             else
                             {
                                 pAbbruch = true;
+                                returnValue.Verarbeitung.Abbruch = true;
                                 foreach (string message in createSalaryDeclarationGDTY.Verarbeitung.ListMessages)
                                 {
                                     AALGlobalLog.Write(TraceLevel.Error, message);
                                 }
                             }
+                            createSalaryDeclarationGDTY.Verarbeitung = createCompany.Verarbeitung;
 
                             // The declaration is attached even when the description step set
                             // pAbbruch, so callers must check Verarbeitung.Abbruch and not only
