@@ -25,9 +25,8 @@ namespace GalneLor.Lohn.ELM.V4
             AALTestGetCompanyDescription retData = new AALTestGetCompanyDescription();
             Lohn.Version_4.CompanyDescriptionType companyDescription = new Lohn.Version_4.CompanyDescriptionType();
 
-            // Any exception is only logged here and not added to ListMessages or marked as
-            // Abbruch, so a failure part way through returns a partly filled description that
-            // looks like a normal result.
+            // Any exception is logged here, added to ListMessages and marked as Abbruch, so a
+            // failure part way through returns a partly filled description flagged as aborted.
             try
             {
                 AAPMOMandant mandant = null;
@@ -373,6 +372,8 @@ namespace GalneLor.Lohn.ELM.V4
                 // Only the innermost exception is logged, which helps with database errors that
                 // arrive wrapped in outer exceptions.
                 AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
+                retData.Verarbeitung.Abbruch = true;
+                retData.Verarbeitung.ListMessages.Add(string.Format("Fehler bei der Aufbereitung des SalaryDeclaration XML: {0}", ex.GetBaseException().Message));
             }
 
             retData.CompanyDescription = companyDescription;
