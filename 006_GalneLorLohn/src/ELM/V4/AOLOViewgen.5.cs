@@ -649,9 +649,11 @@ namespace GalneLor.Lohn.ELM.V4
             }
             catch (Exception vException)
             {
-                // Errors are only logged with their innermost exception. The caller gets no
-                // Abbruch flag or message from this path.
+                // Errors are logged with their innermost exception. The caller gets the Abbruch
+                // flag and a message from this path.
                 AALGlobalLog.Write(TraceLevel.Error, vException.GetBaseException().ToString());
+                vSTTestGetCompanyStaff.Verarbeitung.Abbruch = true;
+                vSTTestGetCompanyStaff.Verarbeitung.ListMessages.Add(String.Format("Fehler bei der Aufbereitung des SalaryDeclaration XML: {0}", vException.GetBaseException().Message));
             }
 
             return vSTTestGetCompanyStaff;
