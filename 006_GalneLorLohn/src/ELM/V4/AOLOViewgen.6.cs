@@ -365,9 +365,9 @@ namespace GalneLor.Lohn.ELM.V4
             }
             catch (Exception ex)
             {
-                // Errors are logged and not rethrown, so the caller only gets the null or partly
-                // built list.
+                // Errors are logged and rethrown to the caller.
                 AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString());
+                throw;
             }
             return lstRetVal;
         }
@@ -585,8 +585,9 @@ namespace GalneLor.Lohn.ELM.V4
             }
             catch (Exception ex)
             {
-                // Errors are logged and not rethrown; the list built so far is still returned.
+                // Errors are logged and rethrown to the caller.
                 AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString());
+                throw;
             }
             return lstRetVal;
         }
