@@ -75,7 +75,8 @@ namespace GalneLor.Lohn.ELM.V4
                                     // i indexes the last element of listVersicherungssummen. It is
                                     // only advanced in the else branch, because the first-branch
                                     // element sits at index 0.
-                                    int i = 0;
+                                    int i = Math.Max(listVersicherungssummen.Count - 1, 0);
+                                    int ersterIndex = listVersicherungssummen.Count;
                                     foreach (var item in las)
                                     {
                                         // The test checks the whole result list, not this
@@ -113,7 +114,10 @@ namespace GalneLor.Lohn.ELM.V4
                                             // gives the previous period an end of 31.03. This
                                             // needs a value in AMAAEDatumEintritt, or Value
                                             // throws.
-                                            listVersicherungssummen[i - 1].EinAustritt.AMAAEDatumAustritt = item.EinAustritt.AMAAEDatumEintritt.Value.AddDays(-1);
+                                            if (i - 1 >= ersterIndex)
+                                            {
+                                                listVersicherungssummen[i - 1].EinAustritt.AMAAEDatumAustritt = item.EinAustritt.AMAAEDatumEintritt.Value.AddDays(-1);
+                                            }
                                         }
                                     }
 
@@ -138,9 +142,8 @@ namespace GalneLor.Lohn.ELM.V4
                                 FAKCAFSalaryType faksalari = new FAKCAFSalaryType();
                                 faksalari.institutionIDRef = AOLOViewgenShared.IDRefConcat(einAL.VersicherungsID.ToString());
 
-                                // Once this is set by one child whose period starts after the
-                                // entry's end, it stays set. All later children of the same entry
-                                // then get no detail.
+                                // Set for a child whose period starts after the entry's end. That
+                                // child then gets no detail.
                                 bool flg_erstellDetail = false;
 
                                 // istmonat and bismonat bound the months used for the
@@ -231,6 +234,7 @@ namespace GalneLor.Lohn.ELM.V4
                                 var mAKinder = new List<AMAMOLOMitarbeiterKind>(AMADBLOMitarbeiterKind.SelectAll(pContextMandantLohn, new AMAMOLOMitarbeiter() { AMAMIMitarbeiterID = pMitarbeiterID }, (AMAMOLOMitarbeiterQST)null));
                                 foreach (AMAMOLOMitarbeiterKind maKind in mAKinder)
                                 {
+                                    flg_erstellDetail = false;
                                     int istmonat_kind = 1;
                                     int bismonat_kind = 12;
 
@@ -513,23 +517,22 @@ namespace GalneLor.Lohn.ELM.V4
                                                                                  until, 
                                                                                  lohnart.AMALABerechnungsLohnLANr.GetValueOrDefault());
                                 }
-
-                                // This runs inside the insurance loop. With several insurances the
-                                // running total is written again, and the same entry object is
-                                // added once per insurance.
-                                if (summe == 0)
-                                {
-                                    str.FAKSalary.FAKCAFContributorySalary = decimal.Parse(AOUTools.GetNullString());
-                                }
-                                else
-                                {
-                                    // Rundung
-                                    str.FAKSalary.FAKCAFContributorySalary = AOUTools.FormatDecimal2(summe);
-                                }
-
-
-                                tmp_faksalaris.Add(str.FAKSalary);
                             }
+
+                            // This runs once the total over all insurances is known, so each
+                            // entry is added once.
+                            if (summe == 0)
+                            {
+                                str.FAKSalary.FAKCAFContributorySalary = decimal.Parse(AOUTools.GetNullString());
+                            }
+                            else
+                            {
+                                // Rundung
+                                str.FAKSalary.FAKCAFContributorySalary = AOUTools.FormatDecimal2(summe);
+                            }
+
+
+                            tmp_faksalaris.Add(str.FAKSalary);
                         }
                         else
                         {
