@@ -246,8 +246,8 @@ public static partial class AOLOViewgen
         TaxAccountingReport tTaxAccountingReport = new TaxAccountingReport();
         TaxReportInfo tTaxReportInfo = new TaxReportInfo();
 
-        // The report language is taken from the shared Viewgen setting. Unlike this method,
-        // LohnausweiseMitSignatur sets no language.
+        // The report language is taken from the shared Viewgen setting, as in
+        // LohnausweiseMitSignatur.
         tTaxReportInfo.Language = AOLOViewgenShared.GetViewgenSprache();
         // Viewer false with no output file name: the PDF comes back from GenerateAsPdf and is
         // shown by ShowPDFViewer, not by Viewgen's own viewer or as a file.
@@ -359,6 +359,7 @@ public static partial class AOLOViewgen
             TaxAccountingReport tTaxAccountingReport = new TaxAccountingReport();
             TaxReportInfo tTaxReportInfo = new TaxReportInfo();
 
+            tTaxReportInfo.Language = AOLOViewgenShared.GetViewgenSprache();
             tTaxReportInfo.Viewer = false;
             tTaxReportInfo.OutputFilename = null;
             tTaxReportInfo.Alignment = pStrukAufrufViewgenLohnausweis.ParameterViewgenLohnausweis.AlignmentOfAddress;
