@@ -582,6 +582,9 @@ namespace GalneLor.Lohn.ELM.V4
                     }
 
                     #endregion
+
+                    // An aborted staff step must stay visible to the caller after the later steps
+                    if (_strukStaff.Verarbeitung.Abbruch != false) { _struk.Verarbeitung = _strukStaff.Verarbeitung; }
                 }
             }
             catch (System.Exception ue)
