@@ -351,6 +351,7 @@ namespace GalneLor.Lohn.ELM.V5_1
             BackgroundWorker = null;
             // Created non-null so domain flags can be set directly.
             ViewgenDomaeneAufbereiten = new AALStrukViewgenDomaeneAufbereiten();
+            LohnausweisQSTStandardtextZiffer15Ausgeben = true;
         }
 
         public AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt MeldungsArt { get; set; }
