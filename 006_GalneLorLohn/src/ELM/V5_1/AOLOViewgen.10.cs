@@ -617,10 +617,10 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                                 if (lTMPMa.AMAMIOhneSteuerbaresEinkommen)
                                 {
-                                    // BlockedOptions is always set in this block, whatever
-                                    // AMAMIVeraeusserungssperre says.
+                                    // BlockedOptions is only set in this block when
+                                    // AMAMIVeraeusserungssperre says so.
+                                    lSRTSet = true;
                                     lSRT.StaffShareWithoutTaxableIncome = new Version_5_1.ReasonType();
-                                    lSRT.StaffShareWithoutTaxableIncome.BlockedOptions = new Version_5_1.EmptyType();
 
                                     if (lTMPMa.AMAMIAnwartschaftlicheRechte)
                                     {
