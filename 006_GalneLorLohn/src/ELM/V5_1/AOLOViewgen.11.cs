@@ -83,8 +83,18 @@ public static partial class AOLOViewgen
                 if (listLohndaten != null)
                 {
                     // Every payroll record must have MitarbeiterQST loaded here, or the grouping
-                    // throws and the whole method ends in the catch block. Each distinct canton
+                    // throws and the whole method ends in the catch block; the latest record gets
+                    // it loaded through its own year and period first. Each distinct canton
                     // becomes one salary section, in first-appearance order.
+                    AMAMOLOLohndatenMitarbeiter lohndatenOhneQST = listLohndaten.LastOrDefault();
+                    if (lohndatenOhneQST != null && lohndatenOhneQST.MitarbeiterQST == null)
+                    {
+                        AMAMOLOAbrechnungsPeriode periodeOhneQST = AMADBLOAbrechnungsPeriode.SelectOne(pContextMandantLohn, new AMAMOLOAbrechnungsPeriode() { AMAKJJahr = lohndatenOhneQST.AMAKJJahr, AMAAPPeriodeID = lohndatenOhneQST.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
+                        if (periodeOhneQST != null)
+                        {
+                            lohndatenOhneQST.MitarbeiterQST = AMADBLOMitarbeiterQST.SelectOne(pContextMandantLohn, periodeOhneQST, pMitarbeiterID, true);
+                        }
+                    }
                     List<string> listKantone = listLohndaten.GroupBy(g => g.MitarbeiterQST.AMAMQSTKantonCD).Select(s => s.Key).ToList();
                     foreach (string kantonCD in listKantone)
                     {
@@ -1045,7 +1055,7 @@ public static partial class AOLOViewgen
                                     }
                                 }
 
-                                List<AMAMOLOQSTKorrektur> listKorrekturBestaetigt = listKorrekturen.Where(w => w.AMAQKKorrekturMeldungsTyp == 20).OrderBy(o => o.AMAQKKorrekturPeriodeID).ToList();
+                                List<AMAMOLOQSTKorrektur> listKorrekturBestaetigt = listKorrekturen.Where(w => w.AMAQKKorrekturMeldungsTyp == 20 && w.AMAAQQSTKantonCDNeu == itemQSTKanton.QSTKantonCD).OrderBy(o => o.AMAQKKorrekturPeriodeID).ToList();
                                 if (listKorrekturBestaetigt.Count > 0)
                                 {
                                     List<CorrectionConfirmedType> listConfirmed = new List<CorrectionConfirmedType>();
@@ -1429,8 +1439,8 @@ public static partial class AOLOViewgen
                         if (pListEMAQST != null && pListEMAQST.Count > 0)
                         {
                             // All of the employee's transactions are ordered newest first, so
-                            // Last() is the oldest one and the second-to-last is the second
-                            // oldest.
+                            // the first is the newest one and the second is the second
+                            // newest.
                             List<AALStrukTransELMQST> listMitarbeiterQST = pListEMAQST
                                 .Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == pMitarbeiterID)
                                 .OrderByDescending(o => o.MitarbeiterQST.AMAMQJJahr)
@@ -1445,8 +1455,8 @@ public static partial class AOLOViewgen
                             // canton is also empty.
                             if (listMitarbeiterQST.Count >= 2)
                             {
-                                kantonLetzterEintrag = listMitarbeiterQST.Last().MitarbeiterQST.AMAMQSTKantonCD;
-                                kantonVorletzterEintrag = listMitarbeiterQST[listMitarbeiterQST.Count - 2].MitarbeiterQST.AMAMQSTKantonCD;
+                                kantonLetzterEintrag = listMitarbeiterQST[0].MitarbeiterQST.AMAMQSTKantonCD;
+                                kantonVorletzterEintrag = listMitarbeiterQST[1].MitarbeiterQST.AMAMQSTKantonCD;
                             }
 
                             DeclarationCategoryDetailEntryType entry = MonatsmeldungQSTEMAEintritt(pListEMAQST, pMitarbeiterID, mitarbeiterKantonCD);
@@ -1454,7 +1464,7 @@ public static partial class AOLOViewgen
                             {
                                 // Other entry reasons are always reported. A canton-change entry
                                 // is reported only in the section whose transaction canton equals
-                                // the oldest transaction's canton.
+                                // the newest transaction's canton.
                                 if (entry.Reason != DeclarationCategoryReasonEntryType.cantonChange || transQST.QSTKantonCD == kantonLetzterEintrag)
                                 {
                                     if (current.DeclarationCategory == null)
@@ -1469,7 +1479,7 @@ public static partial class AOLOViewgen
                             if (withdrawal != null)
                             {
                                 // A canton-change exit is reported only in the section whose
-                                // canton equals the second-oldest transaction's canton, so the
+                                // canton equals the second-newest transaction's canton, so the
                                 // change is not repeated in every canton.
                                 if (withdrawal.Reason != DeclarationCategoryReasonWithdrawalType.cantonChange || transQST.QSTKantonCD == kantonVorletzterEintrag)
                                 {
