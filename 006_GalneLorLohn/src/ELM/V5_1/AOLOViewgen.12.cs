@@ -186,6 +186,11 @@ namespace GalneLor.Lohn.ELM.V5_1
                         // two entries.
                         foreach (AALStrukTransELMQST qst in vListELMMA)
                         {
+                            if (qst.MitarbeiterQST is null)
+                            {
+                                continue;
+                            }
+
                             // IS-918: Nur melden, wenn Flag gesetzt ist
                             if (qst.MitarbeiterQST.AMAMQSTEMAMutZivilstandMelden == true)
                             {
