@@ -41,8 +41,7 @@ public static partial class AOLOViewgen
 
           if (_listAMAMOLOVersicherungFull == null)
           {
-             // Abbruch is set only on this path. Errors caught further down are logged but leave
-             // Abbruch untouched.
+             // Abbruch is set on this path and by the catch block further down.
              _oAALTestGetCompanyInstitutions.Verarbeitung.Abbruch = true;
              string _message = string.Format("Fehler bei der Aufbereitung des Company-Institutions XML: Keine Versicherung auf der Datenbank vorhanden.");
              _oAALTestGetCompanyInstitutions.Verarbeitung.ListMessages.Add(_message);
@@ -293,6 +292,7 @@ public static partial class AOLOViewgen
           AALGlobalLog.Write(
               TraceLevel.Error, exc.GetBaseException().ToString(),
               false, string.Empty);
+          _oAALTestGetCompanyInstitutions.Verarbeitung.Abbruch = true;
        }
 
        // This assignment runs on every path, including the no-insurance path, where all domain
