@@ -838,7 +838,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                     }
                                                     else
                                                     {
-                                                        _taxAtSourceTotals.CorrectionMonth.Add(_itemTotalsQSTCorrection);
+                                                        _taxAtSourceTotals.CorrectionMonth = new List<TaxAtSourceTotalsCorrectionMonthType> { _itemTotalsQSTCorrection };
                                                     }
                                                 }
                                             }
@@ -874,7 +874,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                     }
                                                     else
                                                     {
-                                                        _taxAtSourceTotals.CorrectionMonth.Add(_itemTotalsQSTCorrection);
+                                                        _taxAtSourceTotals.CorrectionMonth = new List<TaxAtSourceTotalsCorrectionMonthType> { _itemTotalsQSTCorrection };
                                                     }
                                                 }
                                             }
@@ -937,7 +937,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                     }
                                                     else
                                                     {
-                                                        _currentTaxAtSourceTotals.CorrectionMonth.Add(_itemTotalsQSTCorrection);
+                                                        _currentTaxAtSourceTotals.CorrectionMonth = new List<TaxAtSourceTotalsCorrectionMonthType> { _itemTotalsQSTCorrection };
                                                     }
                                                 }
                                             }
@@ -970,7 +970,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                     }
                                                     else
                                                     {
-                                                        _currentTaxAtSourceTotals.CorrectionMonth.Add(_itemTotalsQSTCorrection);
+                                                        _currentTaxAtSourceTotals.CorrectionMonth = new List<TaxAtSourceTotalsCorrectionMonthType> { _itemTotalsQSTCorrection };
                                                     }
 
                                                 }
