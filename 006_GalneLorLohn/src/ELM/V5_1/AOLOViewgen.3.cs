@@ -110,10 +110,9 @@ namespace GalneLor.Lohn.ELM.V5_1
                         _salaryDeclarationTyp.Company = aalTestGetCompany.Company;
                         
                         _aALTestGetGeneralSalaryDeclarationDescription = GetGeneralSalaryDeclarationDescription(_contextMandantLohn, pCreateBrirelioXML.MandantID, pCreateBrirelioXML.Kalenderjahr);
-                        // The processing state is replaced with the one returned by GetCompany, so
-                        // the Abbruch test below reads the company result and not a result from
-                        // GetGeneralSalaryDeclarationDescription.
-                        _aALTestGetGeneralSalaryDeclarationDescription.Verarbeitung = aalTestGetCompany.Verarbeitung;
+                        // The Abbruch flag of GetGeneralSalaryDeclarationDescription is passed on
+                        // to the request, and the test below reads that result.
+                        _aalTestGetSalaryDeclarationRequest.Verarbeitung.Abbruch = _aALTestGetGeneralSalaryDeclarationDescription.Verarbeitung.Abbruch;
                         if (_aALTestGetGeneralSalaryDeclarationDescription.Verarbeitung.Abbruch == false)
                         {
                             _salaryDeclarationTyp.GeneralSalaryDeclarationDescription = _aALTestGetGeneralSalaryDeclarationDescription.GeneralSalaryDeclarationDescription;
@@ -123,6 +122,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                             _hasError = true;
                             foreach (string _strMessage in _aALTestGetGeneralSalaryDeclarationDescription.Verarbeitung.ListMessages)
                             {
+                                _aalTestGetSalaryDeclarationRequest.Verarbeitung.ListMessages.Add(_strMessage);
                                 AALGlobalLog.Write(TraceLevel.Error, _strMessage, true);
                             }
                         }
@@ -131,7 +131,10 @@ namespace GalneLor.Lohn.ELM.V5_1
                         // Set only when no error occurred before it. After an early abort or an
                         // exception, the returned request has no SalaryDeclarationRequest and the
                         // caller has to check Verarbeitung.
-                        _aalTestGetSalaryDeclarationRequest.SalaryDeclarationRequest = _salaryDeclarationRequestType;
+                        if (_hasError == false)
+                        {
+                            _aalTestGetSalaryDeclarationRequest.SalaryDeclarationRequest = _salaryDeclarationRequestType;
+                        }
 
                     }
 
