@@ -183,10 +183,8 @@ namespace GalneLor.Lohn.ELM.V5_1
                     // CompanyDescriptionType (Anfang) ------------------------------ 
                     strukTestGetCompanyDescription = GetCompanyDescription(pContextMandantLohn, pStrukCreateBrirelioXMLGetCompany.MandantID);
 
-                    // Each step below replaces Verarbeitung with its own result instead of merging
-                    // it. After the last step that runs, Abbruch and ListMessages reflect that
-                    // step only. Messages of earlier failed steps survive only in the log written
-                    // in their else branches.
+                    // Each step below merges its result into Verarbeitung. Abbruch stays set once
+                    // any step aborted, and ListMessages collects the messages of all steps.
                     strukReturn.Verarbeitung = strukTestGetCompanyDescription.Verarbeitung;
                     if (strukReturn.Verarbeitung.Abbruch == false)
                     {
@@ -220,8 +218,12 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                     strukTestGetCompanyStaff = GetCompanyStaff(pContextMandantLohn, strukCreateBrirelioXMLGetCompanyStaff);
 
-                    strukReturn.Verarbeitung = strukTestGetCompanyStaff.Verarbeitung;
-                    if (strukReturn.Verarbeitung.Abbruch == false)
+                    strukReturn.Verarbeitung.Abbruch |= strukTestGetCompanyStaff.Verarbeitung.Abbruch;
+                    foreach (string strMessage in strukTestGetCompanyStaff.Verarbeitung.ListMessages)
+                    {
+                        strukReturn.Verarbeitung.ListMessages.Add(strMessage);
+                    }
+                    if (strukTestGetCompanyStaff.Verarbeitung.Abbruch == false)
                     {
                         // Staff is taken in both branches. Persons built before an abort still
                         // reach the salary totals and counters below.
@@ -255,8 +257,12 @@ namespace GalneLor.Lohn.ELM.V5_1
                         pStrukCreateBrirelioXMLGetCompany.ViewgenDomaeneAufbereiten,
                         listQSTKantone);
 
-                    strukReturn.Verarbeitung = strukTestGetCompanyInstitutions.Verarbeitung;
-                    if (strukReturn.Verarbeitung.Abbruch == false)
+                    strukReturn.Verarbeitung.Abbruch |= strukTestGetCompanyInstitutions.Verarbeitung.Abbruch;
+                    foreach (string strMessage in strukTestGetCompanyInstitutions.Verarbeitung.ListMessages)
+                    {
+                        strukReturn.Verarbeitung.ListMessages.Add(strMessage);
+                    }
+                    if (strukTestGetCompanyInstitutions.Verarbeitung.Abbruch == false)
                     {
                         mCompanyType.Institutions = strukTestGetCompanyInstitutions.Institutions;
                     }
@@ -279,8 +285,12 @@ namespace GalneLor.Lohn.ELM.V5_1
                             pStrukCreateBrirelioXMLGetCompany.PeriodeID,
                             listPerson);
 
-                        strukReturn.Verarbeitung = strukTestGetCompanySalaryTotals.Verarbeitung;
-                        if (strukReturn.Verarbeitung.Abbruch == false)
+                        strukReturn.Verarbeitung.Abbruch |= strukTestGetCompanySalaryTotals.Verarbeitung.Abbruch;
+                        foreach (string strMessage in strukTestGetCompanySalaryTotals.Verarbeitung.ListMessages)
+                        {
+                            strukReturn.Verarbeitung.ListMessages.Add(strMessage);
+                        }
+                        if (strukTestGetCompanySalaryTotals.Verarbeitung.Abbruch == false)
                         {
                             // A fresh SalaryTotalsType is only created when the step succeeded.
                             // Each total is copied only if it is non-null, so absent totals stay
@@ -335,8 +345,12 @@ namespace GalneLor.Lohn.ELM.V5_1
                         // context.
                         strukTestGetCompanySalaryCounters = GetCompanySalaryCounters(pStrukCreateBrirelioXMLGetCompany.Kalenderjahr, listPerson);
 
-                        strukReturn.Verarbeitung = strukTestGetCompanySalaryCounters.Verarbeitung;
-                        if (strukReturn.Verarbeitung.Abbruch == false)
+                        strukReturn.Verarbeitung.Abbruch |= strukTestGetCompanySalaryCounters.Verarbeitung.Abbruch;
+                        foreach (string strMessage in strukTestGetCompanySalaryCounters.Verarbeitung.ListMessages)
+                        {
+                            strukReturn.Verarbeitung.ListMessages.Add(strMessage);
+                        }
+                        if (strukTestGetCompanySalaryCounters.Verarbeitung.Abbruch == false)
                         {
                             if (strukTestGetCompanySalaryCounters.SalaryCounters != null)
                             {
@@ -357,7 +371,9 @@ namespace GalneLor.Lohn.ELM.V5_1
             catch (Exception ex)
             {
                 // An exception ends the remaining steps. The partially filled CompanyType is still
-                // returned below, and Verarbeitung keeps the state of the last completed step.
+                // returned below, and Verarbeitung is marked as aborted.
+                strukReturn.Verarbeitung.Abbruch = true;
+                strukReturn.Verarbeitung.ListMessages.Add(ex.GetBaseException().Message);
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
             }
 
@@ -763,8 +779,10 @@ namespace GalneLor.Lohn.ELM.V5_1
             }
             catch (Exception ex)
             {
-                // Errors are logged without setting Abbruch. A thrown exception can therefore
-                // return a partial description that still looks successful.
+                // Errors are logged and Abbruch is set, so a partial description is marked as
+                // incomplete.
+                strukReturn.Verarbeitung.Abbruch = true;
+                strukReturn.Verarbeitung.ListMessages.Add(ex.GetBaseException().Message);
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
             }
 
