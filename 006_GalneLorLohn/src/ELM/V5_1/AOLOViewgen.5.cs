@@ -773,8 +773,10 @@ namespace GalneLor.Lohn.ELM.V5_1
             catch (Exception ex)
             {
                 // Any exception ends the whole run; it is logged, and the caller gets back the
-                // persons built so far without the abort flag being set.
+                // persons built so far with the abort flag set.
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                oAaltgetCompanyStaff.Verarbeitung.Abbruch = true;
+                oAaltgetCompanyStaff.Verarbeitung.ListMessages.Add("Fehler bei der Aufbereitung des SalaryDeclaration XML: " + ex.GetBaseException().Message);
             }
             return oAaltgetCompanyStaff;
         }
