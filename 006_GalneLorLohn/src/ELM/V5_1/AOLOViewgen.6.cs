@@ -123,9 +123,9 @@ namespace GalneLor.Lohn.ELM.V5_1
                                 // on this order. Null entry dates sort as DateTime.MinValue.
                                 var listSort = listMitarbeiterEinAustritt.OrderBy(o => o.AMAAEDatumEintritt.GetValueOrDefault());
 
-                                // The list is rebuilt for each fund, so only the entries of the
-                                // last fund in listVersicherung are returned.
-                                retListReturn = new List<AHVAVSSalaryType>();
+                                // The list is created once and collects the entries of every
+                                // fund in listVersicherung.
+                                if (retListReturn == null) retListReturn = new List<AHVAVSSalaryType>();
                                 foreach (var b in listSort)
                                 {
                                     isSalaryNull = false;
