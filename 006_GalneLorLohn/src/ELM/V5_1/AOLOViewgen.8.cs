@@ -104,7 +104,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                 // change's exit date is kept. Example: a change exit
                                                 // of 31.12. and an employee exit of 30.06. give
                                                 // 30.06.
-                                                if (lAALStrukViewgenKTGWechsel[0].EinAustritt.AMAAEDatumAustritt > MAAustritt.AMAAEDatumAustritt)
+                                                if (lAALStrukViewgenKTGWechsel[0].EinAustritt.AMAAEDatumAustritt == null || lAALStrukViewgenKTGWechsel[0].EinAustritt.AMAAEDatumAustritt > MAAustritt.AMAAEDatumAustritt)
                                                 {
                                                     lAALStrukViewgenKTGInsert.EinAustritt.AMAAEDatumAustritt = MAAustritt.AMAAEDatumAustritt;
                                                 }
