@@ -57,9 +57,10 @@ namespace GalneLor.Lohn.ELM.V5_1
                             if (liste_FAK_Periode != null && liste_FAK_Periode.Count > 1)
                             {
                                 int i = 0;
+                                int basis = liste_FAK.Count;
                                 foreach (AALStrukViewgenFAK fakPeriode_Item in liste_FAK_Periode)
                                 {
-                                    if (liste_FAK.Count == 0)
+                                    if (liste_FAK.Count == basis)
                                     {
                                         AALStrukViewgenFAK test = new AALStrukViewgenFAK();
                                         // The first split period starts at the employment's entry
@@ -93,7 +94,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                         // June, so the two periods never overlap. Because i starts
                                         // at 0 for each employment, it counts positions from the
                                         // first split entry of this loop.
-                                        liste_FAK[i - 1].EinAustritt.AMAAEDatumAustritt = fakPeriode_Item.EinAustritt.AMAAEDatumEintritt.Value.AddDays(-1);
+                                        liste_FAK[basis + i - 1].EinAustritt.AMAAEDatumAustritt = fakPeriode_Item.EinAustritt.AMAAEDatumEintritt.Value.AddDays(-1);
                                     }
                                 }
 
@@ -102,7 +103,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                     // After the loop, the last split period takes the employment's
                                     // own exit date. That date may be null for an ongoing
                                     // employment.
-                                    liste_FAK[i].EinAustritt.AMAAEDatumAustritt = item.AMAAEDatumAustritt;
+                                    liste_FAK[basis + i].EinAustritt.AMAAEDatumAustritt = item.AMAAEDatumAustritt;
                                 }
 
                             }
@@ -240,8 +241,8 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                                     famLohnartenProKinder.FamilyIncomePerChildPeriod.until = tmpFAK.FAKCAFPeriod.until;
                                     // When the child's start falls after the fund period end, this
-                                    // child gets no entry. The flag is never reset, so it also
-                                    // applies to the children that follow in this period.
+                                    // child gets no entry. The flag is reset for each child.
+                                    isKeinFAKEintrag = false;
                                     if (famLohnartenProKinder.FamilyIncomePerChildPeriod.from > famLohnartenProKinder.FamilyIncomePerChildPeriod.until)
                                     {
                                         isKeinFAKEintrag = true;
