@@ -249,6 +249,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                             TaxAccountingReport taxAccountingReport = new TaxAccountingReport();
                             TaxReportInfo taxReportInfo = new TaxReportInfo();
+                            taxReportInfo.Language = AOLOViewgenShared.GetViewgenSprache();
                             taxReportInfo.Viewer = false;
                             taxReportInfo.OutputFilename = null;
                             // Address alignment comes from the caller. Lohnausweise passes
