@@ -1319,9 +1319,10 @@ namespace GalneLor.Lohn
         /// <param name="pContextMandantLohn"></param>
         private void GetLohnlauf(AOMandantLohnContextCore? pContextMandantLohn)
         {
-            // If no checked runs exist for the year, ListLohnlauf stays null rather than empty,
-            // and the multi-selection is not cleared.
+            // If no checked runs exist for the year, ListLohnlauf stays null rather than empty.
+            // The multi-selection is cleared in every case.
             ListLohnlauf = null;
+            ListLohnlauftMultiSelected.Clear();
             if (pContextMandantLohn != null)
             {
                 // Only runs that have been checked, in the calendar year currently set, are
