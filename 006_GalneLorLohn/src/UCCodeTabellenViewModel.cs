@@ -1378,6 +1378,13 @@ namespace GalneLor.Lohn
             // Kept as a separate property so bindings can enable controls directly, without a
             // converter. It must always be set after NurAnzeigen.
             NurAnzeigenInvers = !NurAnzeigen;
+
+            AbteilungNeuCommand.NotifyCanExecuteChanged();
+            GruppeNeuCommand.NotifyCanExecuteChanged();
+            SpracheNeuCommand.NotifyCanExecuteChanged();
+            AbteilungLoeschenCommand.NotifyCanExecuteChanged();
+            GruppeLoeschenCommand.NotifyCanExecuteChanged();
+            SpracheLoeschenCommand.NotifyCanExecuteChanged();
         }
 
 
