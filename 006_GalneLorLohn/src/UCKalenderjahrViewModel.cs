@@ -247,7 +247,7 @@ namespace GalneLor.Lohn
                 // selection. A null selection empties the period list instead.
                 if (_aktuellesKalenderjahr != null)
                 {
-                    VisibilityAbrechnungsperiode = false;
+                    VisibilityAbrechnungsperiode = true;
                     using (AOMandantLohnContextCore _DBContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(_DBContext);
@@ -602,6 +602,8 @@ namespace GalneLor.Lohn
             }
             // NurAnzeigenInvers is kept in step for bindings that need the opposite flag.
             NurAnzeigenInvers = !NurAnzeigen;
+            KalenderjahrNeuCommand.NotifyCanExecuteChanged();
+            KalenderjahrLoeschenCommand.NotifyCanExecuteChanged();
         }
 
         private void SetTitel()
