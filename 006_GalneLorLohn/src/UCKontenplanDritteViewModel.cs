@@ -265,14 +265,16 @@ namespace GalneLor.Lohn
             EnterKeyTraversal = AALGlobal.GLBenutzerKonfigurationen.TastaturSteuerungEnterAlsTabAktiv;
             KontenplanDritteLesen(AALGlobal.GLLOKalenderJahr);
             SetNurAnzeigen();
+            KontoNeuCommand.NotifyCanExecuteChanged();
+            KontoLoeschenCommand.NotifyCanExecuteChanged();
             SetToolTipText();
             SetTitel();
             SetFocus();
         }
 
         /// <summary>
-        /// Read-only users may not create accounts. NurAnzeigen is only set in OnLoaded, so this
-        /// command's state is not refreshed afterwards.
+        /// Read-only users may not create accounts. NurAnzeigen is only set in OnLoaded, which
+        /// refreshes this command's state afterwards.
         /// </summary>
         private bool NeuCanExecute()
         {
@@ -436,11 +438,13 @@ namespace GalneLor.Lohn
         }
 
         /// <summary>
-        /// Unlike AendernExecute, this method has no outer try/catch, so an error while opening the
-        /// context or in SelectOne is not caught here.
+        /// Like AendernExecute, this method has an outer try/catch, so an error while opening the
+        /// context or in SelectOne is logged here.
         /// </summary>
         private void LoeschenExecute()
         {
+            try
+            {
             if (AktuellesKonto != null)
             {
                 using (AOMandantLohnContextCore dbContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
@@ -484,6 +488,11 @@ namespace GalneLor.Lohn
                         AALGlobal.MsgBoxDatensatzAufDBNichtGefunden();
                     }
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
             }
         }
 
