@@ -268,26 +268,31 @@ namespace GalneLor.Lohn
             return true;
         }
 
-        /// <summary>
-        /// No try/finally here, so an exception from the database leaves the wait cursor set and is
-        /// not logged.
-        /// </summary>
         private void AuszahlungOhneZahlwegAktualisierenExecute()
         {
             #region Setzen des Wartecursor
             AALGlobal.SetMouseCursorToWait();
             #endregion
 
-            // alle Daten neu einlesen
-            using (AOMandantLohnContextCore context = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            try
             {
-                AOMandantLohnContextCore.CheckDbConnectionOpen(context);
-                GetAuszahlungenOhneZahlweg(context, false);
+                // alle Daten neu einlesen
+                using (AOMandantLohnContextCore context = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    AOMandantLohnContextCore.CheckDbConnectionOpen(context);
+                    GetAuszahlungenOhneZahlweg(context, false);
+                }
             }
-
-            #region Setzen des Mousecursor zurück auf Standard
-            AALGlobal.SetMouseCursorToNull();
-            #endregion
+            catch (Exception e)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString(), true);
+            }
+            finally
+            {
+                #region Setzen des Mousecursor zurück auf Standard
+                AALGlobal.SetMouseCursorToNull();
+                #endregion
+            }
         }
 
         /// <summary>
@@ -467,16 +472,25 @@ namespace GalneLor.Lohn
             AALGlobal.SetMouseCursorToWait();
             #endregion
 
-            // alle Daten neu einlesen
-            using (AOMandantLohnContextCore context = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            try
             {
-                AOMandantLohnContextCore.CheckDbConnectionOpen(context);
-                GetAuszahlungenPendent(context);
+                // alle Daten neu einlesen
+                using (AOMandantLohnContextCore context = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    AOMandantLohnContextCore.CheckDbConnectionOpen(context);
+                    GetAuszahlungenPendent(context);
+                }
             }
-
-            #region Setzen des Mousecursor zurück auf Standard
-            AALGlobal.SetMouseCursorToNull();
-            #endregion
+            catch (Exception e)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString(), true);
+            }
+            finally
+            {
+                #region Setzen des Mousecursor zurück auf Standard
+                AALGlobal.SetMouseCursorToNull();
+                #endregion
+            }
         }
 
         public bool AuszahlungPendentZahlungsauftragErstellenCanExecute()

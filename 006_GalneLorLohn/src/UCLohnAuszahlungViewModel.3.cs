@@ -339,10 +339,12 @@ namespace GalneLor.Lohn
                             }
                         }
 
-                        // The count is read back from the database rather than decremented, so it
-                        // includes the Update just queued for the removed payout only once the
-                        // query sees that change. Planung counts payroll payouts (Herkunft 1) and
-                        // Kontrolle counts advances (Herkunft 2).
+                        // The count is read back from the database rather than decremented, so the
+                        // Update for the removed payout is saved first for the query to see it.
+                        // Planung counts payroll payouts (Herkunft 1) and Kontrolle counts
+                        // advances (Herkunft 2).
+                        lDatenbankMandant.SaveChanges();
+
                         if (AktuellerZahlungsauftrag != null)
                         {
                             // Anzahl Zahlungen neu berechnen
@@ -389,9 +391,9 @@ namespace GalneLor.Lohn
                             AMADBLOZahlungsAuftrag.Update(lDatenbankMandant, AktuellerZahlungsauftrag.ZahlungsAuftrag);
                         }
 
-                        // SaveChanges comes last so that the status reset, the order update or
-                        // delete, and the recount are written as one unit. If an exception is
-                        // thrown earlier, nothing is saved.
+                        // The status reset is saved before the recount. This SaveChanges writes
+                        // the order update or delete. If an exception is thrown before the
+                        // recount, nothing is saved.
                         MAuszahlungenPendentDatenNeuLesen = true;
 
                         lDatenbankMandant.SaveChanges();
@@ -666,18 +668,26 @@ namespace GalneLor.Lohn
         [RelayCommand(CanExecute = nameof(AuszahlungPendentBarAktualisierenCanExecute))]
         private void AuszahlungPendentBarAktualisierenExecute()
         {
-            // This refresh has no try/finally. If loading throws, the wait cursor is not reset.
             AALGlobal.SetMouseCursorToWait();
 
-            using (AOMandantLohnContextCore lDatenbankMandant = new(AALGlobal.GLDatenbankMandantConnectionString))
+            try
             {
-                AOMandantLohnContextCore.CheckDbConnectionOpen(lDatenbankMandant);
+                using (AOMandantLohnContextCore lDatenbankMandant = new(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    AOMandantLohnContextCore.CheckDbConnectionOpen(lDatenbankMandant);
 
-                // Daten aktuell halten
-                GetAuszahlungenPendentBar(lDatenbankMandant);
+                    // Daten aktuell halten
+                    GetAuszahlungenPendentBar(lDatenbankMandant);
+                }
             }
-
-            AALGlobal.SetMouseCursorToNull();
+            catch (Exception e)
+            {
+                AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString(), true);
+            }
+            finally
+            {
+                AALGlobal.SetMouseCursorToNull();
+            }
         }
 
         public bool AuszahlungPendentBarAktualisierenCanExecute()
