@@ -349,6 +349,7 @@ namespace GalneLor.Lohn
                                 EnabledGroupBruttoNetto = false;
                                 EnabledGroupAuszahlungsRelevant = false;
                                 EnabledGroupPeriodizitaet = false;
+                                PeriodizitaetSelectedItem = null;
                                 AHVALVPflichtig = null;
                                 UVGPflichtig = null;
                                 UVGZPflichtig = null;
