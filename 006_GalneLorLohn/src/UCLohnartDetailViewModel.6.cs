@@ -840,7 +840,7 @@ public partial class UCLohnartDetailViewModel : ObservableRecipient, IAOCleanup,
             if (_bruttoNettoLohnkomponenteSelectedItem != null)
                 if (_bruttoNettoLohnkomponenteSelectedItem.ID == 2)
                 {
-                    VisibilityBruttoNettoLohnkomponenteLA = false;
+                    VisibilityBruttoNettoLohnkomponenteLA = true;
                 }
                 else
                 {
