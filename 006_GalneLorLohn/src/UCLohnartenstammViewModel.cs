@@ -160,6 +160,10 @@ public class UCLohnartenstammViewModel : ObservableRecipient, IAOCleanup
 
             _nurAnzeigen = value;
             OnPropertyChanged(NurAnzeigenPropertyName);
+            // The new, delete and copy commands depend on view-only mode.
+            LohnartNeuCommand.NotifyCanExecuteChanged();
+            LohnartLoeschenCommand.NotifyCanExecuteChanged();
+            LohnartKopierenCommand.NotifyCanExecuteChanged();
         }
     }
     public const string NurAnzeigenInversPropertyName = nameof(NurAnzeigenInvers);
