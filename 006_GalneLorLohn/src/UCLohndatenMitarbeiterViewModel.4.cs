@@ -153,7 +153,7 @@ namespace GalneLor.Lohn
         }
         public bool MitarbeiterLohnartEntfernenCanExecute()
         {
-            if (AllPropertiesValid == false)
+            if (NurAnzeigen || NurAnzeigenOderNichtMutierbar || AllPropertiesValid == false)
             {
                 return false;
             }
