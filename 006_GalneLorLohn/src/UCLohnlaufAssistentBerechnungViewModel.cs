@@ -320,7 +320,7 @@ namespace GalneLor.Lohn
                         AALGlobal.SetMouseCursorToNull();
                         WinUIMessageBox.Show(Application.Current.MainWindow, AOResource.MSG_Box_Lohnlauf_kann_nicht_gestartet_werden_zurueck_Validierung, AOResource.TXT_Hinweis, MessageBoxButton.OK, MessageBoxImage.Warning);
 
-                        WeakReferenceMessenger.Default.Send(new OpacityChangedUCMainModuleViewModelMessage(0));
+                        WeakReferenceMessenger.Default.Send(new OpacityChangedUCMainModuleViewModelMessage(100));
 
                         return;
                     }
@@ -352,7 +352,7 @@ namespace GalneLor.Lohn
 
                 // The IsBusy guard prevents a second start while a calculation is running. Back
                 // and Cancel are locked for the duration; a successful result unlocks them again
-                // through the AbrechnungOK setter.
+                // through the AbrechnungOK setter, a failed one in worker_RunWorkerCompleted.
                 if (!MWorkerAbrechnung.IsBusy)
                 {
                     CanBack = false;
@@ -565,6 +565,8 @@ namespace GalneLor.Lohn
 
                 if (!_lohnlaufOK)
                 {
+                    CanBack = true;
+                    CanCancel = true;
                     AbrechnungOK = false;
                     WeakReferenceMessenger.Default.Send(new OpacityChangedUCMainModuleViewModelMessage(AALGlobal.GLAktuellerOpacityValue));
 
