@@ -254,7 +254,7 @@ namespace GalneLor.Lohn
         public List<AOLOValidierungELMMeldung> ELMMeldungenValidieren(int pJahr, AMAMOLOAbrechnungsPeriode pAbrechnungsperiode, int pLohnlaufTyp, bool? pInklMitarbeiterLohndaten, int pLohnlaufNr, BackgroundWorker pWorkerELMMeldungValidierung)
         {
             // Returned unchanged as an empty list when the parent view models are missing or
-            // validation throws, which counts as "no findings".
+            // validation throws. A throw also turns auto-advance off, so the wizard stays here.
             List<AOLOValidierungELMMeldung> mListValidierungenELMMeldung = new List<AOLOValidierungELMMeldung>();
             try
             {
@@ -273,7 +273,12 @@ namespace GalneLor.Lohn
                     mListValidierungenELMMeldung = AOLOValidierungELMMeldung.LohnlaufELMMeldungValidierung(LohndatenELMMeldungValidierung, pWorkerELMMeldungValidierung);
                 }
             }
-            catch (Exception ex) { AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false, ""); }
+            catch (Exception ex)
+            {
+                if (ParentViewModel != null)
+                    ParentViewModel.MNachELMMeldungValiderungAutoWeiter = false;
+                AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+            }
             return mListValidierungenELMMeldung;
         }
 
