@@ -933,9 +933,9 @@ namespace GalneLor.Lohn
     /// </summary>
     private void CloseFenster()
     {
-      // The close request names the function UCAuszahlungenAllgemein, and the main content view
+      // The close request names the function UCLoherhebungMonat, and the main content view
       // decides which window to close.
-      IMessengerExtensions.Send<AllCloseFensterExecuteUCMainModulContentViewMessage>(WeakReferenceMessenger.Default, new AllCloseFensterExecuteUCMainModulContentViewMessage(AALGlobal.AALAlleFunktionen.UCAuszahlungenAllgemein));
+      IMessengerExtensions.Send<AllCloseFensterExecuteUCMainModulContentViewMessage>(WeakReferenceMessenger.Default, new AllCloseFensterExecuteUCMainModulContentViewMessage(AALGlobal.AALAlleFunktionen.UCLoherhebungMonat));
     }
 
     /// <summary>
