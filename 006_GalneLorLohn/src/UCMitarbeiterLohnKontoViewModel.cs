@@ -218,6 +218,7 @@ namespace GalneLor.Lohn
                     return;
                 _listMitarbeiterLohnKonto = value;
                 OnPropertyChanged(ListMitarbeiterLohnKontoPropertyName);
+                LohnkontoDruckCommand?.NotifyCanExecuteChanged();
             }
         }
 
