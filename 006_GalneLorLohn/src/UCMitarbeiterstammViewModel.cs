@@ -366,6 +366,9 @@ namespace GalneLor.Lohn
                 }
                 _nurAnzeigen = value;
                 OnPropertyChanged(NurAnzeigenPropertyName);
+                MitarbeiterNeuCommand.NotifyCanExecuteChanged();
+                MitarbeiterLoeschenCommand.NotifyCanExecuteChanged();
+                MitarbeiterKopierenCommand.NotifyCanExecuteChanged();
             }
         }
         public bool NurAnzeigenInvers
