@@ -2969,9 +2969,9 @@ namespace GalneLor.Lohn
                         else
                         {
                             // The third character of the code decides whether the church-tax
-                            // defaults are checked. A code here needs at least three characters,
-                            // or Substring throws.
-                            if (QSTCodeAbgerechnet.Substring(2, 1) == "Y" && QSTKorrekturAbrechnungsPeriode != null)
+                            // defaults are checked. Codes shorter than three characters skip this
+                            // check.
+                            if (QSTCodeAbgerechnet.Length > 2 && QSTCodeAbgerechnet.Substring(2, 1) == "Y" && QSTKorrekturAbrechnungsPeriode != null)
                             {
                                 // The church-tax defaults are looked up for the year of the
                                 // settlement period and the canton. An inactive church tax rejects
@@ -3103,7 +3103,7 @@ namespace GalneLor.Lohn
                     }
                     else
                     {
-                        if (QSTCodeNeu.Substring(2, 1) == "Y" && QSTKorrekturAbrechnungsPeriode != null)
+                        if (QSTCodeNeu.Length > 2 && QSTCodeNeu.Substring(2, 1) == "Y" && QSTKorrekturAbrechnungsPeriode != null)
                         {
                             MandantQSTKantonLandeskircheVorgabeWerte Landeskirche = AOUTools.GetQSTLandeskircheVorgabeWerte(QSTKorrekturAbrechnungsPeriode.AMAKJJahr, QSTKantonCDNeu);
                             if (Landeskirche != null && Landeskirche.KirchensteuerAktiv == false)
