@@ -169,6 +169,9 @@ namespace GalneLor.Lohn
 
 				_nurAnzeigen = value;
 				OnPropertyChanged(NurAnzeigenPropertyName);
+
+				QSTNeuCommand.NotifyCanExecuteChanged();
+				QSTLoeschenCommand.NotifyCanExecuteChanged();
 			}
 		}
 
@@ -696,8 +699,8 @@ namespace GalneLor.Lohn
 									vMOMandantQST.AAPMOQuellensteuerTarife.Add(vItem);
 								}
 
-								ListMandantQST[pArgs.RowHandle].StrukMandantQST = new AMAMOLOMandantQST();
-								ListMandantQST[pArgs.RowHandle].StrukMandantQST = vMOMandantQST;
+								vAALStrukMandantQST.StrukMandantQST = new AMAMOLOMandantQST();
+								vAALStrukMandantQST.StrukMandantQST = vMOMandantQST;
 							}
 						}
 					}
@@ -705,9 +708,9 @@ namespace GalneLor.Lohn
 					{
 						AMAMOLOMandantQST vMOMandantQST = new AMAMOLOMandantQST();
 						vMOMandantQST = vAALStrukMandantQST.StrukMandantQST.Clone<AMAMOLOMandantQST>();
-						ListMandantQST[pArgs.RowHandle].StrukMandantQST = null;
-						ListMandantQST[pArgs.RowHandle].StrukMandantQST = new AMAMOLOMandantQST();
-						ListMandantQST[pArgs.RowHandle].StrukMandantQST = vMOMandantQST;
+						vAALStrukMandantQST.StrukMandantQST = null;
+						vAALStrukMandantQST.StrukMandantQST = new AMAMOLOMandantQST();
+						vAALStrukMandantQST.StrukMandantQST = vMOMandantQST;
 					}
 				}
 			}
