@@ -285,9 +285,8 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
             // Only a wizard that reports success marks the entry as done.
             if (AOLOTools.QSTKorrekturWizard(parameter))
             {
-                // Marks the current grid selection, not the row passed in, so the two must match
-                // for the right entry to be closed.
-                ErledigtSetzenExecute(AktuelleQSTKorrekturELM);
+                // Marks the row passed in as done.
+                ErledigtSetzenExecute(pRowData);
 
                 //Wenn der qstKorrekturWizard ein TransmitterJobInstQSTResultPers hat, dann im Weiterverarbeitung setzen
                 WeakReferenceMessenger.Default.Send(new OnChangedLOWeiterverarbeitungQSTKorrekturMessage(parameter.TransmitterJobInstQSTResultPers));
