@@ -604,6 +604,7 @@ namespace GalneLor.Lohn
             }
             catch (Exception e)
             {
+                stopSpeichern = true;
                 AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString());
             }
             finally
