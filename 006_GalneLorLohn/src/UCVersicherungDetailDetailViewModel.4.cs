@@ -419,6 +419,10 @@ namespace GalneLor.Lohn
                         UVGBUVAnsatzAG = VersicherungDetail.AMAVEDUVGBUVAnsatzAG;
                         UVGNBUVAnsatzAG = VersicherungDetail.AMAVEDUVGNBUVAnsatzAG;
                         UVGNBUVAnsatzAN = VersicherungDetail.AMAVEDUVGNBUVAnsatzAN;
+                        if (UVGNBUVAnsatzAG > 0)
+                        {
+                            UVGNBUVAnsatzAGAktiv = true;
+                        }
 
                         MOldUVGZKTGCode = VersicherungDetail.AMAVEDCode;
 
