@@ -155,9 +155,10 @@ public partial class UCVersicherungDetailViewModel : ObservableRecipient, IAOCle
                     BVGAktualisierenCommand.NotifyCanExecuteChanged();
                 }
 
-                // The existing-record path ends here; everything below only runs when no record
-                // was passed in.
-                return;
+                // The existing-record path ends here; everything below only runs when no saved
+                // record was passed in.
+                if (pVersicherung.AMAVEVersicherungID > 0)
+                    return;
             }
 
             //Neue Versicherung
