@@ -84,6 +84,21 @@ namespace GalneLor.Lohn
 
                 _nurAnzeigen = value;
                 OnPropertyChanged(NurAnzeigenPropertyName);
+
+                // New and Delete depend on read-only mode, so their enabled state must be
+                // re-evaluated each time it changes.
+                VersicherungAHVALVNeuCommand.NotifyCanExecuteChanged();
+                VersicherungAHVALVLoeschenCommand.NotifyCanExecuteChanged();
+                VersicherungFAKNeuCommand.NotifyCanExecuteChanged();
+                VersicherungFAKLoeschenCommand.NotifyCanExecuteChanged();
+                VersicherungUVGNeuCommand.NotifyCanExecuteChanged();
+                VersicherungUVGLoeschenCommand.NotifyCanExecuteChanged();
+                VersicherungUVGZNeuCommand.NotifyCanExecuteChanged();
+                VersicherungUVGZLoeschenCommand.NotifyCanExecuteChanged();
+                VersicherungKTGNeuCommand.NotifyCanExecuteChanged();
+                VersicherungKTGLoeschenCommand.NotifyCanExecuteChanged();
+                VersicherungBVGNeuCommand.NotifyCanExecuteChanged();
+                VersicherungBVGLoeschenCommand.NotifyCanExecuteChanged();
             }
         }
 
