@@ -476,8 +476,8 @@ namespace GalneLor.Lohn
 
         /// <summary>
         /// Saving replaces every company wage-type row of the current calendar year: all rows of
-        /// that year are deleted and the whole of ListUnternehmenLA is inserted again. When this
-        /// runs, the dialog is closed with ActionNo whether the save worked or not.
+        /// that year are deleted and the whole of ListUnternehmenLA is inserted again, in one
+        /// transaction. Only after a successful save is the dialog closed with ActionNo.
         /// </summary>
         private void SpeichernExecute()
         {
@@ -488,12 +488,12 @@ namespace GalneLor.Lohn
                 using (AOMandantLohnContextCore context = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                 {
                     AOMandantLohnContextCore.CheckDbConnectionOpen(context);
+                    using var transaction = context.Database.BeginTransaction();
 
                     // Löschen
                     AMADBLOMandantVorerfassungLA.Loeschen(context, AALGlobal.GLLOKalenderJahr);
-                    // The delete is committed on its own before the inserts begin. If an insert or
-                    // the second SaveChanges then throws, the year's old rows are already gone,
-                    // and the exception is only logged.
+                    // The delete and the inserts run in one transaction. If an insert or a
+                    // SaveChanges throws, nothing is committed and the year's old rows stay.
                     context.SaveChanges();
 
                     // Speichern
@@ -502,6 +502,7 @@ namespace GalneLor.Lohn
                         AMADBLOMandantVorerfassungLA.Insert(context, eintrag);
                     }
                     context.SaveChanges();
+                    transaction.Commit();
 
                     // Flag zurücksetzen
                     MDataChanged = false;
@@ -510,21 +511,30 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                WinUIMessageBox.Show(Application.Current.MainWindow, ex.GetBaseException().Message, Text, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+                return;
             }
             finally
             {
                 AALGlobal.SetMouseCursorToNull();
             }
 
-            // The close message is sent outside the try block. The view closes even after a failed
-            // save, and the error is only in the log.
+            // The close message is sent only after a successful save. After a failed save the view
+            // stays open with the edits.
             Messenger.Send(new CloseWIVorerfassungUnternehmenLAView(MessageEnumCloseAction.ActionNo));
         }
 
 
 
+        private bool _unternehmenLAGelesen = false;
+
         public bool SpeichernCanExecute()
         {
+            if (_unternehmenLAGelesen == false)
+            {
+                return false;
+            }
+
             if (NurAnzeigen == true)
             {
                 // View-only users can never save, even when MDataChanged is set.
@@ -750,14 +760,17 @@ namespace GalneLor.Lohn
 
                     ListUnternehmenLA.Clear();
                     ListUnternehmenLA = AMADBLOMandantVorerfassungLA.SelectAllNurAktivInclude(context, AALGlobal.GLLOKalenderJahr);
+                    _unternehmenLAGelesen = true;
                 }
             }
             catch (Exception ex)
             {
+                _unternehmenLAGelesen = false;
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
             }
             finally
             {
+                SpeichernCommand.NotifyCanExecuteChanged();
                 SetSelektierungAufErsteZeileLA();
                 AALGlobal.SetMouseCursorToNull();
             }
