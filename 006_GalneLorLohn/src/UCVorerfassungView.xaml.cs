@@ -96,16 +96,15 @@ namespace GalneLor.Lohn
         }
 
         /// <summary>
-        /// Slides out the hidden panel in the wage type view.
+        /// Slides out the hidden panel in the employee view.
         /// </summary>
         private void SetActivateLohnartenAuswahl()
         {
-            this.dockLayoutManagerLohnartSicht.Activate(this.layouPanelLohnartenAuswahl);
+            this.dockLayoutManagerMitarbeiterSicht.Activate(this.layouPanelLohnartenAuswahl);
         }
 
         /// <summary>
-        /// Slides out the hidden panel in the wage type view, through the same layout manager as
-        /// the wage type picker.
+        /// Slides out the hidden panel in the wage type view, through that view's layout manager.
         /// </summary>
         private void SetActivateMitarbeiterAuswahl()
         {
