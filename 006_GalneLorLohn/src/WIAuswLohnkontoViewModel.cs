@@ -1009,11 +1009,12 @@ namespace GalneLor.Lohn
                 OnPropertyChanged(WIAuswLohnkontoViewModel.BisPeriodePropertyName);
                 OnPropertyChanged(WIAuswLohnkontoViewModel.AbPeriodePropertyName);
 
-                // Same range rule as in AbPeriode. Here the option is hidden but InklKumulierte is
-                // not reset.
+                // Same range rule as in AbPeriode. The option is hidden and InklKumulierte is
+                // reset.
                 if (AbPeriode > 1 || _bisPeriode < 12)
                 {
                     this.VisibilityInklKumulierte = Visibility.Hidden;
+                    this.InklKumulierte = false;
                 }
                 else
                 {
