@@ -457,7 +457,17 @@ public class WIELMValidatorXMLFehlerViewModel : ObservableRecipient, IAOCleanup
           };
           _xmlDoc.Load(XMLStream);
           // Save overwrites an existing file of that name without asking.
-          _xmlDoc.Save(saveFileDialog.FileName);
+          try
+          {
+            _xmlDoc.Save(saveFileDialog.FileName);
+          }
+          catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+          {
+            AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, string.Empty);
+            AALGlobal.SetMouseCursorToNull();
+            DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(Application.Current.MainWindow, ex.Message, AOResource.TXT_Information, MessageBoxButton.OK, MessageBoxImage.Error);
+            return;
+          }
           AALGlobal.SetMouseCursorToNull();
           DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(Application.Current.MainWindow, AOResource.MSG_Box_Datei_Erfolgreich_erstellt, AOResource.TXT_Information, MessageBoxButton.OK, MessageBoxImage.Information);
           // The dialog closes only after a successful save.
