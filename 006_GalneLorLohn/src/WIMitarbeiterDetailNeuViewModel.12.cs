@@ -424,6 +424,10 @@ namespace GalneLor.Lohn
                 // Starts as true so that an edit, which skips the duplicate check, counts as
                 // passed. Only a new record can turn it false.
                 Boolean sucessSozVersArbeitgeber = true;
+                var dataChangedVorher = MDataChanged;
+                var dataChangedBeschaeftigungsgradVorher = MDataChangedBeschaeftigungsgrad;
+                var dataChangedIndivArbeitsZeitVorher = MDataChangedIndivArbeitsZeitProWoche;
+                var dataChangedIndivLektionenVorher = MDataChangedIndivLektionenProWoche;
                 try
                 {
                     using (AOMandantLohnContextCore mandant = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
@@ -470,8 +474,8 @@ namespace GalneLor.Lohn
                             #region Daten abspeichern
 
                             // The change flags are cleared here and again just before SaveChanges.
-                            // If anything in between throws, the catch only logs, so the flags
-                            // stay cleared even though nothing was saved.
+                            // If anything in between throws, the catch restores the flags as they
+                            // were before the save.
                             MDataChanged = false;
                             MDataChangedBeschaeftigungsgrad = false;
                             MDataChangedIndivArbeitsZeitProWoche = false;
@@ -1189,7 +1193,7 @@ namespace GalneLor.Lohn
 
                             // Changes tracked by the context are committed only here, after all
                             // the DB helper calls. If anything above throws, this is skipped, and
-                            // the error is only logged.
+                            // the catch below handles the error.
                             mandant.SaveChanges();
 
                             #endregion Daten abspeichern
@@ -1198,9 +1202,14 @@ namespace GalneLor.Lohn
                 }
                 catch (Exception ex)
                 {
-                    // Errors are logged and not rethrown. sucessSozVersArbeitgeber stays true, so
-                    // the window below still closes with Ok after a failed save.
+                    // Errors are logged and not rethrown. sucessSozVersArbeitgeber is set to false
+                    // and the change flags are restored, so the window stays open after a failed save.
                     AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+                    sucessSozVersArbeitgeber = false;
+                    MDataChanged = dataChangedVorher;
+                    MDataChangedBeschaeftigungsgrad = dataChangedBeschaeftigungsgradVorher;
+                    MDataChangedIndivArbeitsZeitProWoche = dataChangedIndivArbeitsZeitVorher;
+                    MDataChangedIndivLektionenProWoche = dataChangedIndivLektionenVorher;
                 }
                 finally
                 {
