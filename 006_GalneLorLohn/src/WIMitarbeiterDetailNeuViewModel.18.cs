@@ -399,9 +399,9 @@ public partial class WIMitarbeiterDetailNeuViewModel : ObservableRecipient, IAOC
 
 						// This lookup runs whenever a canton code is set, without the null and
 						// greater-than-zero guards used above, so Konfession is overwritten here.
-						// If ListQSTKonfession is null or holds no matching ID, the call throws
-						// and the catch below ends the whole fill at this point.
-						AktuelleQSTMitarbeiter.Konfession = ListQSTKonfession.Find(f => f.ID == AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTKonfession).Bezeichnung;
+						// If ListQSTKonfession is null or holds no matching ID, Konfession is
+						// set to null and the fill continues.
+						AktuelleQSTMitarbeiter.Konfession = ListQSTKonfession?.Find(f => f.ID == AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTKonfession)?.Bezeichnung;
 					}
 
 					if (ListZivilstand != null)
