@@ -139,7 +139,7 @@ namespace GalneLor.Lohn
                         // booked sum. The result is advances plus raw repayments plus corrections.
                         // Example: advances 1000, booked repayments -300, corrections 50 give 1000
                         // - 300 + 50 = 750.
-                        saldoZuLasten = vorschuesseEffektiv - (rueckzahlungen * -1) + rueckzahlungenSalden;
+                        saldoZuLasten = vorschuesseEffektiv + (rueckzahlungen * -1) + rueckzahlungenSalden;
                         if (saldoZuLasten != 0)
                         {
                             SaldoZuGunstenArbeitgeber = saldoZuLasten.ToString("#,###,###,###,###,##0.00;");
@@ -169,7 +169,7 @@ namespace GalneLor.Lohn
                         // GeplanteRueckzahlungen was negated above, so this adds the raw planned
                         // sum back onto the balance. Example: balance 750 and raw planned
                         // repayments -200 (shown as 200) give 750 - 200 = 550 still unsettled.
-                        ungeregelteRueckzahlungen = saldoZuLasten - (geplanteRueckzahlungen * -1);
+                        ungeregelteRueckzahlungen = saldoZuLasten + (geplanteRueckzahlungen * -1);
                         if (ungeregelteRueckzahlungen != 0)
                         {
                             UngeregelteRueckzahlungen = ungeregelteRueckzahlungen.ToString("#,###,###,###,###,##0.00;");
