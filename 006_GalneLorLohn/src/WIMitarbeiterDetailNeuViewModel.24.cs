@@ -95,10 +95,9 @@ namespace GalneLor.Lohn
             {
                 if (pMitarbeiterKind.AMAMKKindID == 0)
                 {
-                    // A new child without an ID is numbered Count + 1 before it is added, so with
-                    // two rows it gets 3; IDs set earlier are kept, so this number can repeat an
-                    // existing one if rows were removed.
-                    pMitarbeiterKind.AMAMKKindID = ListMitarbeiterKinder.Count() + 1;
+                    // A new child without an ID is numbered one above the highest existing ID
+                    // before it is added, so the number stays unique even if rows were removed.
+                    pMitarbeiterKind.AMAMKKindID = ListMitarbeiterKinder.Any() ? ListMitarbeiterKinder.Max(m => m.AMAMKKindID) + 1 : 1;
                 }
 
                 ListMitarbeiterKinder.Add(pMitarbeiterKind);
