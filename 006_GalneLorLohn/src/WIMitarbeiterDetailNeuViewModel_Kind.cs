@@ -129,9 +129,9 @@ namespace GalneLor.Lohn
                         {
                             AOMandantLohnContextCore.CheckDbConnectionOpen(db);
 
-                            // The result of this lookup is not assigned, so
-                            // StartMitarbeiterArbeitsstaette stays null on this path.
-                            AMADBLOMandantArbeitsstaette.SelectOne(db, new AMAMOLOMandantArbeitsstaette
+                            // The result of this lookup is handed to the dialog as
+                            // StartMitarbeiterArbeitsstaette.
+                            wIMitarbeiterKindDetailViewModel.StartMitarbeiterArbeitsstaette = AMADBLOMandantArbeitsstaette.SelectOne(db, new AMAMOLOMandantArbeitsstaette
                             {
                                 AMAASArbeitsstaetteID = SelectedArbeitsstaetteDetail.AMAASArbeitsstaetteID,
                             });
