@@ -396,12 +396,12 @@ namespace GalneLor.Lohn
                             if (ListQSTMitarbeiter != null && ListQSTMitarbeiter.Count > 0 &&
                                 ListQSTMitarbeiter.Where(w =>
                                                         w.MitarbeiterQST.AMAMQJJahr > AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQJJahr ||
-                                                        (w.MitarbeiterQST.AMAMQJJahr == AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQJJahr && w.MitarbeiterQST.AMAMQPeriodeID >= AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQPeriodeID && w.MitarbeiterQST.AMAMQQSTID > AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQQSTID)
+                                                        (w.MitarbeiterQST.AMAMQJJahr == AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQJJahr && w.MitarbeiterQST.AMAMQPeriodeID > AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQPeriodeID) ||
+                                                        (w.MitarbeiterQST.AMAMQJJahr == AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQJJahr && w.MitarbeiterQST.AMAMQPeriodeID == AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQPeriodeID && w.MitarbeiterQST.AMAMQQSTID > AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQQSTID)
                                                         ).FirstOrDefault() != null)
                             {
-                                // The newer-record test differs from the edit test: a record with
-                                // a later period but a lower ID in the same year does not block
-                                // deletion.
+                                // The newer-record test matches the edit test, comparing by
+                                // year, period, then ID.
                                 tmpError = AOResource.VAL_MitarbeiterQST_Loeschen;
                             }
 
