@@ -1636,10 +1636,10 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
 
                                 int IntYear = AbrPeriode.AMAKJJahr;
 
-                                if (AAPDBQuellensteuerTarife.CheckExist(IntYear, MQSTKorrekturWerteViewModel.QSTKantonCDNeu) == false)
+                                if (AAPDBQuellensteuerTarife.CheckExist(IntYear, QSTKanton) == false)
                                 {
                                     ErrVal.Error = true;
-                                    ErrVal.Message = string.Format(AOResource.VAL_Lohnlauf_Mitarbeiter_10311, MQSTKorrekturWerteViewModel.QSTKantonCDNeu, IntYear.ToString());
+                                    ErrVal.Message = string.Format(AOResource.VAL_Lohnlauf_Mitarbeiter_10311, QSTKanton, IntYear.ToString());
                                     // The check stops at the first year without tariffs, and the
                                     // message names that canton and year. Several periods in the
                                     // same year are looked up once each.
