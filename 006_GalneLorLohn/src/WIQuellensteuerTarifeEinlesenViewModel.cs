@@ -539,6 +539,7 @@ namespace GalneLor.Lohn
                 catch (Exception ex)
                 {
                     AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
+                    result.Message = ex.GetBaseException().Message;
                 }
             }
             return result;
@@ -687,6 +688,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
+                result.Message = ex.GetBaseException().Message;
             }
             e.Result = result;
         }
