@@ -399,8 +399,8 @@ public class WIQuellensteuerTarifeLoschenViewModel : ObservableRecipient, IAOCle
                     MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
             {
                 // One context is shared by all selected cantons. If a delete throws, the remaining
-                // cantons are not processed. The error is only logged, and neither the success box
-                // nor the close message is reached.
+                // cantons are not processed. The error is logged and shown, and neither the success
+                // box nor the close message is reached.
                 try
                 {
                     // Mouse Wait Cursor
@@ -439,6 +439,16 @@ public class WIQuellensteuerTarifeLoschenViewModel : ObservableRecipient, IAOCle
                     // The innermost exception is logged, since the database layer can wrap the
                     // actual cause.
                     AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+
+                    AALGlobal.SetMouseCursorToNull();
+
+                    WinUIMessageBox.Show(
+                        Application.Current.MainWindow,
+                        ex.GetBaseException().Message, AOResource.TXT_Hinweis,
+                        MessageBoxButton.OK, MessageBoxImage.Error);
+
+                    // Cantons already deleted before the error are no longer listed.
+                    AlleQSTKantoneLesen();
                 }
                 finally
                 {
