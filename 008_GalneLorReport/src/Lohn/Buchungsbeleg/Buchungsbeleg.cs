@@ -118,8 +118,7 @@ namespace GalneLor.Report.Lohn.Buchungsbeleg
 
                             // Period names are loaded in the user's language for the calendar year
                             // of the print parameters, not the year of each run; a run whose
-                            // period is missing from this list makes FirstOrDefault return null
-                            // and the whole voucher falls into the catch.
+                            // period is missing from this list is shown without a period name.
                             List<AMAMOLOAbrechnungsPeriode> ListAbrPeriode = new List<AMAMOLOAbrechnungsPeriode>(AMADBLOAbrechnungsPeriode.SelectAll(pContextMandantLohn, pStrukBuchungsbelegDruck.Kalenderjahr, AALGlobal.GLBenutzerKonfigurationen.Sprache));
 
                             if (ListAbrPeriode != null)
@@ -135,7 +134,7 @@ namespace GalneLor.Report.Lohn.Buchungsbeleg
                                     Bezeichnung = string.Empty;
 
                                     Jahr = _itemLohndatenKopf.AMAKJJahr.ToString();
-                                    AbrPeriode = ListAbrPeriode.Where(w => w.AMAAPPeriodeID == _itemLohndatenKopf.AMAAPPeriodeID).FirstOrDefault().Bezeichnung;
+                                    AbrPeriode = ListAbrPeriode.Where(w => w.AMAAPPeriodeID == _itemLohndatenKopf.AMAAPPeriodeID).FirstOrDefault()?.Bezeichnung ?? string.Empty;
 
                                     if (!string.IsNullOrEmpty(_itemLohndatenKopf.AMALKBezeichnung))
                                     {
