@@ -202,7 +202,7 @@ namespace GalneLor.Report.Lohn.Buchungsbeleg
                                 {
                                     // Reuses the data read for the previous row of the same
                                     // employee.
-                                    BuchungsbelegDetail.Personalnummer = Personalien.Personalnummer;
+                                    BuchungsbelegDetail.Personalnummer = Personalien?.Personalnummer;
                                     BuchungsbelegDetail.MitarbeiterAdresse = MitarbeiterAdresse;
                                 }
 
