@@ -120,10 +120,9 @@ namespace GalneLor.Report.Lohn.Lohnart
 
                 foreach (AALStrukLohndatenLA _item in pListLohndatenLAGruppiert)
                 {
-                    // The key compares the raw tax code of the item with the stored code, which is
-                    // trimmed and stays null for an empty code; an item with an empty code
-                    // therefore never matches a null-coded row and gets a row of its own.
-                    int Index = ListLohnartenRekapZeile.FindIndex(x => x.LohnartNr == _item.Lohnart.AMALALohnartNr && x.QSTCode == _item.QSTCode);
+                    // The key compares the tax code of the item, normalised like the stored code
+                    // (trimmed, null for an empty code), with the stored code.
+                    int Index = ListLohnartenRekapZeile.FindIndex(x => x.LohnartNr == _item.Lohnart.AMALALohnartNr && x.QSTCode == (string.IsNullOrEmpty(_item.QSTCode) ? null : _item.QSTCode.Trim()));
 
                     //Es wurde kein Eintrag mit der im Datensatz vorhandene LohnartNr gefunden, deshalb wird ein neuer Eintrag erstellt.
                     if (Index < 0)
