@@ -201,10 +201,10 @@ namespace GalneLor.Report.Lohn.Lohndaten
                                                 // With no cumulative wage stored, it is worked back
                                                 // from the amount and the rate, then written onto
                                                 // the entity. Example: 120 / 4.5 × 100 = 2666.67. A
-                                                // missing or zero rate makes this a division by
-                                                // zero, which ends the whole method through the
-                                                // catch.
-                                                localLohndatenZeile.AMALAQSTLohnKum = AOUTools.Rundung((lQSTAbzugCalc / localLohndatenZeile.AMALAQSTSatz.GetValueOrDefault()) * 100);
+                                                // missing or zero rate leaves the cumulative wage
+                                                // unset, so 0.00 is shown.
+                                                if (localLohndatenZeile.AMALAQSTSatz.GetValueOrDefault() != default(decimal))
+                                                    localLohndatenZeile.AMALAQSTLohnKum = AOUTools.Rundung((lQSTAbzugCalc / localLohndatenZeile.AMALAQSTSatz.GetValueOrDefault()) * 100);
 
                                                 lQSTLohnTarifsatz = localLohndatenZeile.AMALAQSTLohnKum.GetValueOrDefault().ToString("#,###,###,###,###,##0.00;");
                                             }
