@@ -147,7 +147,7 @@ public class LohnkontoZeile
                 // A row is keyed by wage type number plus QST code, so one wage type with several
                 // QST codes gives several rows. The search is linear, so grouping grows
                 // quadratically with the number of distinct keys.
-                int i = foListLohnkontoZeileTmp.FindIndex(x => (x.LohnartNr == _item.Lohnart.AMALALohnartNr) && (x.QSTCode == _item.QSTCode));
+                int i = foListLohnkontoZeileTmp.FindIndex(x => (x.LohnartNr == _item.Lohnart.AMALALohnartNr) && (x.QSTCode == _item.QSTCode?.Trim()));
 
                 if (i < 0)
                 {
