@@ -86,10 +86,10 @@ public class MitarbeiterLohnkonti
                     //alle Mitarbeiterdaten holen
                     if (pStrukRepSelektionLohnkonto.Lohnkonti == 0)
                     {
-                        // The employees are chosen by the global calendar year over periods 1 to
+                        // The employees are chosen by the selected calendar year over periods 1 to
                         // 12, while the rows for each employee use the year and period range from
                         // the selection.
-                        foListMitarbeiter = new(AMADBLOMitarbeiter.SelectAllMitLohndaten(pContextMandantLohn, AALGlobal.GLLOKalenderJahr, 1, 12));
+                        foListMitarbeiter = new(AMADBLOMitarbeiter.SelectAllMitLohndaten(pContextMandantLohn, pStrukRepSelektionLohnkonto.Kalenderjahr, 1, 12));
 
                         // Sorting value 0 orders by name, first name and then personnel number;
                         // any other value orders by personnel number only.
