@@ -53,9 +53,8 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
           if (MAMitarbeiter != null)
           {
             Anschrift mitarbeiterAnschrift = new Anschrift();
-            // The address is built from the passed employee, not the one that may have been reread
-            // above.
-            mitarbeiterAnschrift.Adresse = MitarbeiterAdresse.GetDatenMitarbeiterAdresse(pContextMandantLohn, pMitarbeiter, false);
+            // The address is built from the employee that may have been reread above.
+            mitarbeiterAnschrift.Adresse = MitarbeiterAdresse.GetDatenMitarbeiterAdresse(pContextMandantLohn, MAMitarbeiter, false);
 
             // Municipality is only looked up for a positive postal code number; otherwise name and
             // number stay empty.
