@@ -122,11 +122,11 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                                 }   //  if (tmpArbeitsort != null)
                             }   //  if (mitarbeiter.AMAMIArbeitsstaetteID > 0)
                         }   //  if (mitarbeiter.AMAMIArbeitsstaetteID != null)
-                        // Entry and exit data are read for the passed employee, not the reloaded
-                        // one, and with false, so that call does not reload it.
+                        // Entry and exit data are read for the employee as loaded above, and
+                        // with false, so that call does not reload it.
                         tmpBeschaeftigung.EinAustritte =
                             MitarbeiterEinAustritte.GetDatenMitarbeiterEinAustritte(pContextMandantLohn,
-                                                                                    pMitarbeiter,
+                                                                                    mitarbeiter,
                                                                                     false);
                         beschaeftigung = tmpBeschaeftigung;
 
