@@ -77,10 +77,9 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
 
                     if (oMitarbeiter != null)
                     {
-                        // A loaded payout list on the employee is taken whole and
-                        // pNurAktiveAuszahlungen is not applied to it; only the database fallback
-                        // filters by it.
-                        if (oMitarbeiter.AMAMOListAuszahlung != null)
+                        // A loaded payout list on the employee is taken whole when all payouts are
+                        // requested; with pNurAktiveAuszahlungen the database lookup filters by it.
+                        if (oMitarbeiter.AMAMOListAuszahlung != null && pNurAktiveAuszahlungen == false)
                         {
                             oListMitarbeiterAuszahlung = new List<AMAMOLOMitarbeiterAuszahlung>(oMitarbeiter.AMAMOListAuszahlung);
                         }
