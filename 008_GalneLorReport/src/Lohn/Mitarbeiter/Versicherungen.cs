@@ -94,12 +94,11 @@ namespace GalneLor.Report.Lohn.Mitarbeiter
                                 {
                                     aDatenVersicherungenTxt.AHV = new VersicherungAHV();
                                 }
-                                // The wage-year flags come from the global calendar year
-                                // AALGlobal.GLLOKalenderJahr, not from pKalenderJahr, so they can
-                                // refer to a different year than the memberships. Without a wage
+                                // The wage-year flags come from the requested calendar year
+                                // pKalenderJahr. Without a wage
                                 // year the three flags stay false.
                                 AMAMOLOMitarbeiterLohnjahr aMitarbeiterLohnjahr = AMADBLOMitarbeiterLohnjahr.SelectEinLohnjahr(pContextMandantLohn, aMitarbeiter.AMAMIMitarbeiterID, 
-                                    AALGlobal.GLLOKalenderJahr).FirstOrDefault();
+                                    pKalenderJahr).FirstOrDefault();
                                 if (aMitarbeiterLohnjahr != null)
                                 {
                                     aDatenVersicherungenTxt.AHV.NichtAHV_pflichtig = aMitarbeiterLohnjahr.AMAMLJAHVSonderfall;
