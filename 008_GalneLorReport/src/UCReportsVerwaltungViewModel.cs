@@ -985,9 +985,9 @@ namespace GalneLor.Report
         {
             NurAnzeigen = false;
             // Only the Lesen activity code switches to read-only. Any other value returned leaves
-            // full rights. The user's security group ID is read through .Value, so a user without
-            // a group throws.
-            if (Datenbank.AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(
+            // full rights. A user without a security group is treated as read-only.
+            if (!AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.HasValue) { NurAnzeigen = true; }
+            else if (Datenbank.AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(
                 AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value,
                         (int)AALGlobal.AALLODbSicherheitsGruppe.Stammdaten,
                         (int)AALGlobal.AALLODbSicherheitsGruppeUntergruppe.Report,
