@@ -19,9 +19,9 @@ namespace GalneLor.Utilities
         public static void Version_1076_Core(AAPMOMandant pMandant, bool pAufrufAusDatensicherung)
         {
             // Runs only when the stored client schema is below 1076 and the program's target
-            // schema is above the stored one, so a second call after a successful run, or a
+            // schema is at least 1076, so a second call after a successful run, or a
             // program built for an older schema, skips the step.
-            if (AktuelleDatenbankVersionMandant < 1076 && AktuelleDatenbankVersionMandant < GLProgrammDBVersionMandant)
+            if (AktuelleDatenbankVersionMandant < 1076 && GLProgrammDBVersionMandant >= 1076)
             {
                 try
                 {
