@@ -324,7 +324,7 @@ namespace GalneLor.Utilities
                     }
 
                     //AHV Arbeitnehmer
-                    if (struktLohndatenLA.Lohnart.AMALALohnartTyp == 10 && struktLohndatenLA.Lohnart.AMALABerechnungsTyp == 4 && struktLohndatenLA.Lohnart.AMALABerechnungsAutomatischSubTyp == 3)
+                    if (struktLohndatenLA != null && struktLohndatenLA.Lohnart != null && struktLohndatenLA.Lohnart.AMALALohnartTyp == 10 && struktLohndatenLA.Lohnart.AMALABerechnungsTyp == 4 && struktLohndatenLA.Lohnart.AMALABerechnungsAutomatischSubTyp == 3)
                     {
                         //Immer Gestellt ist manuell erfasst
                         if (struktLohndatenLA.AMALLManuellErfasst == false) { eingabeGesperrt = true; }
