@@ -62,9 +62,9 @@ namespace GalneLor.Utilities
                 if (value != null && value.IsNumeric() && MListLohnartAuszahlungsrelevant.Count > 0 && System.Convert.ToInt32(value) > 0 &&
                      System.Convert.ToInt32(value) <= MListLohnartAuszahlungsrelevant.Count)
                 {                    
-                    // A boxed value that is not an int throws on this unbox and is caught,
-                    // yielding the blank.
-                    int iAltersversicherte = (int)value;
+                    // The boxed value may be of any numeric type, so it is converted rather than
+                    // unboxed.
+                    int iAltersversicherte = System.Convert.ToInt32(value);
 
                     AOLOLohnartAuszahlungsrelevant oLAPermanenztyp = MListLohnartAuszahlungsrelevant.ElementAtOrDefault(iAltersversicherte - 1);
 

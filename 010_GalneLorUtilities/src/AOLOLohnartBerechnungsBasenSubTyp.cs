@@ -140,10 +140,9 @@ namespace GalneLor.Utilities
 				if (value != null && value.IsNumeric() && MListLohnartBerechnungsBasenSubTyp.Count > 0 && System.Convert.ToInt32(value) > 0 &&
 					 System.Convert.ToInt32(value) <= MListLohnartBerechnungsBasenSubTyp.Count)
 				{
-                    // The unboxing cast only succeeds for a boxed int. A numeric value of another
-                    // type, such as long or decimal, passes the check above but throws here, and
-                    // the catch then returns the blank.
-                    int iAltersversicherte = (int)value;
+                    // The boxed value may be of any numeric type, so it is converted rather than
+                    // unboxed.
+                    int iAltersversicherte = System.Convert.ToInt32(value);
 
 					AOLOLohnartBerechnungsBasenSubTyp oLAPermanenztyp = MListLohnartBerechnungsBasenSubTyp.ElementAtOrDefault(iAltersversicherte - 1);
 
