@@ -81,8 +81,8 @@ namespace GalneLor.Utilities
                     oList.Add(new AOLOLohnartBerechnungsBasenSubTyp { ID = 02, Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_Lohn });
                     oList.Add(new AOLOLohnartBerechnungsBasenSubTyp { ID = 06, Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTSatzbestimmendesEinkommen_periodisch });
                     oList.Add(new AOLOLohnartBerechnungsBasenSubTyp { ID = 07, Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTSatzbestimmendesEinkommen_aperiodisch });
-                    // Codes 4 to 7 are not in the parameterless list, so the converter shows a
-                    // blank for them even though they can be chosen here.
+                    // Codes 4 to 7 are also in the parameterless list, so the converter shows
+                    // their labels when they are chosen here.
                     oList.Add(new AOLOLohnartBerechnungsBasenSubTyp { ID = 04, Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTSatzbestimmendesEinkommen });
                     oList.Add(new AOLOLohnartBerechnungsBasenSubTyp { ID = 05, Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTKorrektur });
                     break;
@@ -105,7 +105,15 @@ namespace GalneLor.Utilities
                 new AOLOLohnartBerechnungsBasenSubTyp { ID = 02,
                                                         Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_Lohn },
                 new AOLOLohnartBerechnungsBasenSubTyp { ID = 03,
-                                                        Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_NichtPflichtig }
+                                                        Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_NichtPflichtig },
+                new AOLOLohnartBerechnungsBasenSubTyp { ID = 04,
+                                                        Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTSatzbestimmendesEinkommen },
+                new AOLOLohnartBerechnungsBasenSubTyp { ID = 05,
+                                                        Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTKorrektur },
+                new AOLOLohnartBerechnungsBasenSubTyp { ID = 06,
+                                                        Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTSatzbestimmendesEinkommen_periodisch },
+                new AOLOLohnartBerechnungsBasenSubTyp { ID = 07,
+                                                        Bezeichnung = Resources.Resources.AOResource.COM_LohnartBerechungsBasenSubTyp_QSTSatzbestimmendesEinkommen_aperiodisch }
             };
 		}
 
@@ -123,7 +131,7 @@ namespace GalneLor.Utilities
 	{
 		/// <summary>
 		/// Built once per converter instance from the parameterless list, so the converter only
-		/// resolves codes 1 to 3.
+		/// resolves codes 1 to 7.
 		/// </summary>
 		private List<AOLOLohnartBerechnungsBasenSubTyp> MListLohnartBerechnungsBasenSubTyp = AOLOLohnartBerechnungsBasenSubTyp.GetListLohnartBerechungsBasenSubTyp();
 
