@@ -23,10 +23,10 @@ namespace GalneLor.Utilities
 
             if (value is GalneLor.Global.AALStrukLohndatenZeile)
             {
-                // A null LohndatenLA throws here. The unfocused-row converter checks for null
-                // instead.
+                // A null LohndatenLA is skipped here, as the unfocused-row converter does
+                // too.
                 _lohndatenLA = ((GalneLor.Global.AALStrukLohndatenZeile)value).LohndatenLA;
-                if (_lohndatenLA.Lohnart != null &&
+                if (_lohndatenLA != null && _lohndatenLA.Lohnart != null &&
                     _lohndatenLA.Lohnart.AMALALohnartTyp == (int)AOUTools.AOLOLohnartTyp.Liquiditaet &&
                     _lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AOUTools.AOLOBerechnungsTyp.Liquiditaet)
                 {
