@@ -24,9 +24,9 @@ namespace GalneLor.Utilities
             // Liquiditaet; either one alone does not count.
             if (value is GalneLor.Global.AALStrukLohndatenZeile)
             {
-                // A null LohndatenLA makes the next check throw.
+                // A null LohndatenLA counts as no match.
                 _lohndatenLA = ((GalneLor.Global.AALStrukLohndatenZeile)value).LohndatenLA;
-                if (_lohndatenLA.Lohnart != null &&
+                if (_lohndatenLA != null && _lohndatenLA.Lohnart != null &&
                     _lohndatenLA.Lohnart.AMALALohnartTyp == (int)AOUTools.AOLOLohnartTyp.Liquiditaet &&
                     _lohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AOUTools.AOLOBerechnungsTyp.Liquiditaet)
                 {
