@@ -350,6 +350,8 @@ namespace GalneLor.Tests
                 Assert.False(AAPDBBenutzer.CheckLogin("ADMIN", "falsch"));
                 using AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString);
                 Assert.NotEqual("Geheim-42", Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.AsNoTracking(lApplikation.Set<AAPMOBenutzer>()).Single(b => b.AAPBEBenutzer == "ADMIN").AAPBEPasswort);
+                // The seed stores its five permission-object groups, numbered from 1.
+                Assert.Equal(new[] { 1, 2, 3, 4, 5 }, lApplikation.Set<AAPMOBerechtigungsObjektGruppe>().Select(g => g.AAPBOGBerechtigungsObjGrID).OrderBy(i => i).ToArray());
             }
             finally
             {
