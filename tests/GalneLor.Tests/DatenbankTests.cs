@@ -384,6 +384,32 @@ namespace GalneLor.Tests
             }
         }
         /// <summary>
+        /// The newest run of a year is the highest run of its latest period, and a payslip's
+        /// period key is the year followed by the period, November 2024 giving 202411.
+        /// </summary>
+        [Fact]
+        public void NeusterLohnlauf_HoechsterLauf_JahrMonatIDNovember()
+        {
+            string lCS = MandantDatenbank();
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster" });
+                lContext.SaveChanges();
+                AOMandantRepositoryCore lRepository = new AOMandantRepositoryCore(lContext);
+                lRepository.Insert(new AMAMOLOAbrechnungsPeriode { AMAKJJahr = 2024, AMAAPPeriodeID = 11, AMAAPBezeichnungDE = "November" });
+                lRepository.Insert(new AMAMOLOLohndatenKopf { AMAKJJahr = 2024, AMAAPPeriodeID = 11, AMALKLaufNr = 1 });
+                lRepository.Insert(new AMAMOLOLohndatenKopf { AMAKJJahr = 2024, AMAAPPeriodeID = 11, AMALKLaufNr = 2 });
+                lRepository.Insert(new AMAMOLOLohndatenMitarbeiter { AMAKJJahr = 2024, AMAAPPeriodeID = 11, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1 });
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.Equal(2, AMADBLOLohndatenKopf.SelectNeusterLohnlaufImJahr(lContext, 2024, true).AMALKLaufNr);
+                Assert.Equal(202411, Assert.Single(AMADBLOLohndatenMitarbeiter.SelectAllInklVJ(lContext, 2023, 2024, 1)).LohndatenKopf.Periode.JahrMonatID);
+            }
+        }
+        /// <summary>
         /// The same code path on MariaDB (the program's DB system 3, through Pomelo): the client
         /// database is created from nothing and an employee written through the DB class reads
         /// back. GALNELOR_MARIADB holds the server's connection string without a database
