@@ -153,6 +153,29 @@ namespace GalneLor.Tests
             Assert.Equal(9300m, lFirma.Januar);
         }
 
+        // J29: the wage accounts of all employees (Lohnkonti 0) for a year other than the one set
+        // globally list the employees paid in the selected year.
+        [Fact]
+        public void J29_Lohnkonto_AlleMitarbeiter_AnderesJahrAlsGlobal()
+        {
+            LohndatenJanuar();
+            using (AOMandantLohnContextCore lContext = Mandant())
+            {
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+                lContext.SaveChanges();
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 2, AMAMIName = "Rossi", AMAMIVorname = "Marco" });
+                lContext.SaveChanges();
+            }
+            AALGlobal.GLLOKalenderJahr = 2025;
+
+            AALStrukRepSelektionLohnkonto lSelektion = new AALStrukRepSelektionLohnkonto
+            {
+                MandantID = AALGlobal.GLAktuelleMandantenID, Kalenderjahr = 2024, PeriodeIDVon = 1, PeriodeIDBis = 12, Lohnkonti = 0,
+            };
+            MitarbeiterLohnkonto lDaten = Assert.Single(MitarbeiterLohnkonto.GetDatenMitarbeiterLohnkonto(lSelektion));
+            Assert.Equal(new decimal?[] { 5300m, 4000m }, lDaten.ListeMitarbeiterMitLohnkonti.Select(k => Assert.Single(k.ListeLohnkontoZeile, z => z.LohnartNr == 1000).Januar));
+        }
+
         // J23: a payment order of two salary payouts (as the transfer dialog hands it over) is
         // written to a pain.001.001.03.ch.02 file: debit IBAN of the client's bank account, one
         // transaction per employee with amount, currency, IBAN and the clearing number of the
