@@ -176,6 +176,30 @@ namespace GalneLor.Tests
             Assert.Equal(new decimal?[] { 5300m, 4000m }, lDaten.ListeMitarbeiterMitLohnkonti.Select(k => Assert.Single(k.ListeLohnkontoZeile, z => z.LohnartNr == 1000).Januar));
         }
 
+        // J29: wage rows of one wage type whose QST code comes padded with blanks, as a padded
+        // character column gives it, make one wage account row over the months.
+        [Fact]
+        public void J29_Lohnkonto_QSTCodeMitLeerzeichen_EineZeile()
+        {
+            LohndatenJanuar();
+            using (AOMandantLohnContextCore lContext = Mandant())
+            {
+                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster", AMAMIVorname = "Anna" });
+                lContext.SaveChanges();
+                foreach ((int lPeriode, decimal lBetrag) in new[] { (1, 100m), (2, 200m) })
+                    lContext.Add(new AMAMOLOLohndatenLA { AMAKJJahr = 2024, AMAAPPeriodeID = lPeriode, AMALKLaufNr = 3, AMAMIMitarbeiterID = 1, AMALALohnartNr = 1000, AMALLBetrag = lBetrag, AMALAQSTCode = "A1 " });
+                lContext.SaveChanges();
+            }
+
+            AALStrukRepSelektionLohnkonto lSelektion = new AALStrukRepSelektionLohnkonto
+            {
+                MandantID = AALGlobal.GLAktuelleMandantenID, Kalenderjahr = 2024, PeriodeIDVon = 1, PeriodeIDBis = 12, Lohnkonti = 1, MitarbeiterID = 1,
+            };
+            var lKonto = Assert.Single(Assert.Single(MitarbeiterLohnkonto.GetDatenMitarbeiterLohnkonto(lSelektion)).ListeMitarbeiterMitLohnkonti);
+            var lZeile = Assert.Single(lKonto.ListeLohnkontoZeile, z => z.LohnartNr == 1000 && z.QSTCode == "A1");
+            Assert.Equal((100m, 200m), (lZeile.Januar, lZeile.Februar));
+        }
+
         // J23: a payment order of two salary payouts (as the transfer dialog hands it over) is
         // written to a pain.001.001.03.ch.02 file: debit IBAN of the client's bank account, one
         // transaction per employee with amount, currency, IBAN and the clearing number of the
