@@ -119,6 +119,34 @@ namespace GalneLor.Tests
             Assert.False(lRentner.ContainsKey(LA_ALV));
         }
 
+        // FAK whose rate row has the employee share switched off but an employer rate: the employee pays
+        // nothing, the employer 1.2 % of 5000 (the employee was charged 0.5 % although the share is off).
+        [Fact]
+        public void Lohnlauf_FAKOhneArbeitnehmeranteil_NurArbeitgeberBeitrag()
+        {
+            const int LA_FAK = 5050;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(Lohnart(LA_FAK, "FAK", 20, 1));
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 4, AMAVEVersicherungsArt = 2, AMAVEName = "Familienausgleichskasse" });
+                lRepo.Insert(new AMAMOLOVersicherungFAKAnsatz { AMAKJJahr = JAHR, AMAVEVersicherungID = 4, AMAFAKantonCD = "ZH", AMAVEFBeitragAN = 0.5, AMAVEFBeitragANAktiv = false, AMAVEFBeitragAG = 1.2, AMAVEFBeitragANLANr = LA_FAK });
+                lRepo.Insert(new AMAMOLOMandantArbeitsstaette { AMAASArbeitsstaetteID = 1, AMAASKantonCD = "ZH" });
+                lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 2, AMAVEVersicherungID = 4, AMAVEDVersicherungDetailID = 0, AMAMVVersicherungsArt = 2 });
+                AMAMOLOMitarbeiter lMitarbeiter = new AOMandantRepositoryCore(lContext).Select<AMAMOLOMitarbeiter>(m => m.AMAMIMitarbeiterID == 2).Single();
+                lMitarbeiter.AMAMIArbeitsstaetteID = 1;
+                lContext.Update(lMitarbeiter);
+                lContext.SaveChanges();
+            }
+
+            LohnlaufStarten();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOLohndatenLA lFak = Zeilen(lPruef, 2)[LA_FAK];
+            Assert.Equal(0m, lFak.AMALLBetrag);
+            Assert.Equal(60m, lFak.AMALLBetragAG);
+        }
+
         // J21: after the monthly wage line of one payslip is changed, recalculating that employee
         // recomputes the wage-based deductions (AHV, ALV, NBU from the payslip's insurances) from the
         // new wage and keeps the fixed BVG line.
