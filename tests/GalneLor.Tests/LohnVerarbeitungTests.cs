@@ -152,5 +152,52 @@ namespace GalneLor.Tests
                 Assert.Equal((int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.Ausbezahlt, Assert.Single(lUebermittelt.ListMitarbeiterVorschuss).AMAMVAuszahlungsStatus);
             }
         }
+
+        // Payouts on January 12 and November 2 of one year in the same currency form two blocks; their
+        // PmtInfId and InstrId must differ (unpadded dates gave "2024112" for both).
+        [Fact]
+        public void Zahlungsauftrag_ZweiAuszahlungsdaten_EindeutigePmtInfIdUndInstrId()
+        {
+            AMAMOLOMitarbeiterVorschuss lVorschuss1 = FreigegebenerVorschuss();
+            lVorschuss1.AMAMVAusRueckZahlungdatum = new DateTime(2024, 1, 12);
+            AMAMOLOMitarbeiterVorschuss lVorschuss2 = new AMAMOLOMitarbeiterVorschuss
+            {
+                AMAMIMitarbeiterID = 1, AMAMVVorschussTyp = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss,
+                AMAMVBetrag = 300m, AMAMVBetragFW = 300m, AMAMVKurs = 1m, AMAMVKWrgISOCode = "CHF", AMAMVAusRueckZahlungdatum = new DateTime(2024, 11, 2),
+                AMAMAAuszahlungsID = 1, AMAMVAuszahlungsStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolliertZahlungsfreigabe
+            };
+            int lBelastungsKonto;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMADBLOMitarbeiterVorschuss.Insert(lContext, lVorschuss2);
+                lContext.SaveChanges();
+                lBelastungsKonto = AMADBLOFinanzInstitutKonto.SelectAllAktiven(lContext).Single(s => s.AMAFIKIBAN == IBAN_UNTERNEHMEN).AMAFIKID;
+            }
+
+            AMAMOLOZahlungsAuftrag lAuftrag = WIZahlungsauftragDetailViewModel.ZahlungsauftragSpeichern(
+                new AMAMOLOZahlungsAuftrag
+                {
+                    AMAZABezeichnung = "Zahlungsauftrag 2024", AMAZAErstellungsDatum = new DateTime(2024, 1, 10), AMAFIKID = lBelastungsKonto,
+                    AMAZAStatus = (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Bereit,
+                    AMAZAAvisierungsSteuerung = (int)AMAMOLOZahlungsAuftrag.AMAMOEnumAvisierungsSteuerung.EinzelKeineAnzeige
+                },
+                true, new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(), new List<AMAMOLOMitarbeiterVorschuss> { lVorschuss1, lVorschuss2 });
+
+            AALTestGetPaymentDocument lDokument = AOLOZahlungsauftrag.CreateXML_PaymentDocument(new AALStrukCreatePaymentXML
+            {
+                MandantID = 1, ZahlungsAuftragID = lAuftrag.AMAZAZahlungsAuftragID, SoftwareName = "GalneLor", Version = "1", Erstellungdatum = new DateTime(2024, 1, 10)
+            });
+            Assert.True(lDokument.Verarbeitung.Abbruch != true, string.Join("; ", lDokument.Verarbeitung.ListMessages));
+            string lDatei = Path.Combine(mOrdner, "Zahlungsauftrag2.xml");
+            lDokument.PaymentDocument.SaveToFile(lDatei);
+            XDocument lXml = XDocument.Load(lDatei);
+            XNamespace lNs = "http://www.six-interbank-clearing.com/de/pain.001.001.03.ch.02.xsd";
+            List<string> lPmtInfIds = lXml.Descendants(lNs + "PmtInfId").Select(s => s.Value).ToList();
+            List<string> lInstrIds = lXml.Descendants(lNs + "InstrId").Select(s => s.Value).ToList();
+            Assert.Equal(2, lPmtInfIds.Count);
+            Assert.Equal(2, lPmtInfIds.Distinct().Count());
+            Assert.Equal(2, lInstrIds.Count);
+            Assert.Equal(2, lInstrIds.Distinct().Count());
+        }
     }
 }
