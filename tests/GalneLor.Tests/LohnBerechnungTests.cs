@@ -91,6 +91,23 @@ namespace GalneLor.Tests
             Assert.Equal(5000m - 265m - 55m - 75m - 250m, lBvg[LA_NETTO].AMALLBetrag);
         }
 
+        // A run whose payslips were set to controlled is reset run-wide to not settled: the payslips
+        // go back to not settled and the run header back to processing.
+        [Fact]
+        public void Lohnlauf_StatusKontrolliertZurueckgesetzt_LohnabrechnungenNichtAbgerechnet()
+        {
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+            Assert.False(AOLOTools.SetStatusLohnlauf(lKopf, AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.Verarbeitet).Error);
+            Assert.False(AOLOTools.SetStatusLohnlauf(lKopf, AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet).Error);
+
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            List<AMAMOLOLohndatenMitarbeiter> lAbrechnungen = new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR).ToList();
+            Assert.Equal(2, lAbrechnungen.Count);
+            Assert.All(lAbrechnungen, m => Assert.Equal((int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet, m.AMALMLohnabrechnungStatus));
+            Assert.Equal((int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.InBearbeitung,
+                Assert.Single(new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenKopf>(k => k.AMAKJJahr == JAHR)).AMALKVerarbeitungsStatus);
+        }
+
         // AHV/ALV liability by age: a pensioner (reference age 65 reached in 2020) pays AHV only on
         // the wage above the monthly allowance (16800 / 12 = 1400) and no ALV; a 16-year-old pays
         // neither (liable from 1 January after the 17th birthday).
