@@ -173,6 +173,11 @@ namespace GalneLor.Tests
             try
             {
                 MandantAnlegen(mOrdner);
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    new AOMandantRepositoryCore(lContext).Insert(AALGlobal.GLMandantLohn);
+                    lContext.SaveChanges();
+                }
                 KonfigurationSpeichern(mServer.Url);
                 int lJahr = AALGlobal.GLLOKalenderJahr;
                 GalneLor.Lohn.ELM.V5_1.AALTestGetSalaryDeclarationRequest lXML = GalneLor.Lohn.ELM.V5_1.AOLOViewgen.CreateXML_Version_5(new GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML
