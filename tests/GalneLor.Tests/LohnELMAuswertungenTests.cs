@@ -8,6 +8,7 @@ using GalneLor.Lohn.ELM.V4;
 using GalneLor.Model;
 using GalneLor.Utilities;
 using Xunit;
+using V5 = GalneLor.Lohn.Version_5_1;
 
 namespace GalneLor.Tests
 {
@@ -133,6 +134,51 @@ namespace GalneLor.Tests
                     new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220.TaxAccountingReportFacade().Invoke(lDocument, ["-C", lKanton, "-o", Path.Combine(lOrdner, lKanton, "tax.pdf"), "-t", lOrdner]);
                 Assert.True(File.Exists(Path.Combine(lOrdner, "AG", "tax.pdf")));
                 Assert.False(File.Exists(Path.Combine(lOrdner, "ZH", "tax.pdf")));
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankApplikationConnectionString = lAltApp;
+            }
+        }
+
+        // V5_1 salary totals: the first tax-at-source salary of an institution carries a correction (taxable 1000 old,
+        // 1200 new); the institution's totals list that correction month with 2200.
+        [Fact]
+        public void V5_SalaryTotals_ErsteQSTKorrektur_ErgibtKorrekturmonat()
+        {
+            using LohnBerechnungTests lLohnlauf = new LohnBerechnungTests();
+            V5.TaxAtSourceSalaryType lLohn = new V5.TaxAtSourceSalaryType
+            {
+                institutionIDRef = "#QST_ZH", CurrentMonth = "2024-01", Current = new V5.TaxAtSourceCurrentType { TaxableEarning = 6000m, TaxAtSource = 600m },
+                Correction = [new V5.TaxAtSourceCorrectionType { Month = "2023-12", Old = new V5.TaxAtSourceBaseType { TaxableEarning = 1000m }, New = new V5.TaxAtSourceCorrectionNewType { TaxableEarning = 1200m } }],
+            };
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            GalneLor.Lohn.ELM.V5_1.AALTestGetCompanySalaryTotals lTotals = GalneLor.Lohn.ELM.V5_1.AOLOViewgen.GetCompanySalaryTotals(lContext, AALGlobal.GLLOKalenderJahr, 1, [new V5.PersonType { TaxAtSourceSalaries = [lLohn] }]);
+            V5.TaxAtSourceTotalsCorrectionMonthType lKorrektur = Assert.Single(Assert.Single(lTotals.SalaryTotals.TaxAtSourceTotals).CorrectionMonth);
+            Assert.Equal(("2023-12", 2200m), (lKorrektur.Month, lKorrektur.TotalTaxableEarning));
+        }
+
+        // V5_1 declaration of a client without its payroll row (MandantLohn): the company description aborts, and the
+        // declaration is refused with that message instead of being built without it.
+        [Fact]
+        public void V5_OhneMandantLohn_ErgibtAbbruch()
+        {
+            using LohnBerechnungTests lLohnlauf = new LohnBerechnungTests();
+            LohnBerechnungTests.LohnlaufStarten();
+            string lAltApp = AALGlobal.GLDatenbankApplikationConnectionString;
+            try
+            {
+                LohnELMScreensTests.MandantAnlegen(Path.GetDirectoryName(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(AALGlobal.GLDatenbankMandantConnectionString).DataSource));
+                GalneLor.Lohn.ELM.V5_1.AALTestGetSalaryDeclarationRequest lXML = GalneLor.Lohn.ELM.V5_1.AOLOViewgen.CreateXML_Version_5(new GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML
+                {
+                    MeldungsArt = GalneLor.Lohn.ELM.V5_1.AALStrukCreateBrirelioXML.AALEnumXMLMeldungsArt.Auswertung,
+                    Kalenderjahr = AALGlobal.GLLOKalenderJahr, MandantID = 1, UebertragungsDatum = DateTime.Now, ErsatzUrsprungDeclareID = string.Empty,
+                    ViewgenAuswertungen = { AHVLohnbescheinigung = true },
+                    ListMitarbeiter = AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr),
+                });
+                Assert.True(lXML.Verarbeitung.Abbruch);
+                Assert.Null(lXML.SalaryDeclarationRequest);
+                Assert.Contains(lXML.Verarbeitung.ListMessages, m => m.Contains("(MandantLohn)"));
             }
             finally
             {
