@@ -117,8 +117,8 @@ namespace GalneLor.Lohn
 
         /// <summary>
         /// Builds the accident insurance deduction line, the surcharge and charged bases and the
-        /// cap record for one employee in one pay run. Always returns a result; on error the lists
-        /// may be missing or partial.
+        /// cap record for one employee in one pay run. An error is logged and passed on, so no
+        /// partial lists are returned.
         /// </summary>
         private static AALStrukLohndatenBerechnung LohndatenUVGNBUVAbzugBerechnen(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOLohndatenKopf pLohndatenKopf, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter,
                                                                                    List<AMAMOLOLohndatenMitarbeiterVersicherung> pListLohndatenMitarbeiterVersicherung, List<AMAMOLOLohndatenLA> pListLohdatenLA,
@@ -194,8 +194,9 @@ namespace GalneLor.Lohn
                                                                                                             && w.AMALBUVGVersicherungsumfang == pLohndatenMitarbeiter.AMALMUVGVersicherungsumfang).FirstOrDefault();
 
                                     // If no recorded entry matches, FirstOrDefault yields null and
-                                    // this access throws; the catch below logs it and the method
-                                    // returns whatever has been built so far, with no lines added.
+                                    // the recorded base, charged amount and cap stay at 0.
+                                    if (_lohndatenBasenAustritt != null)
+                                        {
                                     _uvgMengeBasen = _lohndatenBasenAustritt.AMALNBetragBasisRelevant.GetValueOrDefault();
                                     _uvgMengeLohn = _lohndatenBasenAustritt.AMALNBetragLohnRelevant.GetValueOrDefault();
                                     // Insured days are only passed on when the recorded entry
@@ -212,6 +213,7 @@ namespace GalneLor.Lohn
                                     _uvgHoechstlohnAktiv = _hoechstlohnUVG.HoechstLohnAktiv;
                                     _uvgHoechstlohnAktuell = _hoechstlohnUVG.HoechstlohnAktuellUVG;
                                     _uvgHoechstlohn = _hoechstlohnUVG.HoechstlohnUVG;
+                                        }
                                     }
                                 }
                             else
@@ -416,6 +418,7 @@ namespace GalneLor.Lohn
             catch (Exception _ex)
                 {
                 AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString(), false);
+                throw;
                 }
             return _lohndatenBerechUVG;
             }

@@ -637,11 +637,13 @@ public static partial class AOLOTools {
 
                                         #region Buchungssatz AMABBDBetrag
 
-                                        // Unlike the main line, the employer amount keeps its
-                                        // sign. For example, -80.00 is stored as -80.00 while the
-                                        // sides are still swapped above.
+                                        // As with the main line, a negative employer amount is
+                                        // negated because the sides are swapped above. For
+                                        // example, -80.00 is stored as 80.00.
                                         lostrcBuchungsbelegDetailAG.AMABBDBetrag
-                                            = lohndatenLA.AMALLBetragAG;
+                                            = lohndatenLA.AMALLBetragAG < 0
+                                                ? lohndatenLA.AMALLBetragAG * lcfIntSollHaben
+                                                : lohndatenLA.AMALLBetragAG;
 
                                         #endregion
 
@@ -785,9 +787,10 @@ public static partial class AOLOTools {
             }
         } // try
         catch (Exception ex) {
-            // Failures are only logged with the innermost exception. The caller gets no exception
-            // and no result, so a run can end partly written or not at all without notice.
+            // Failures are logged with the innermost exception and passed on to the caller; a run
+            // can still end partly written, depending on where the error happened.
             AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+            throw;
         }
     } // public static void BuchungsbelegLohndatenDetailErstellen(
 } // public static class AOLOTools 

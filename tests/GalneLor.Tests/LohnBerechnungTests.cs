@@ -91,6 +91,23 @@ namespace GalneLor.Tests
             Assert.Equal(5000m - 265m - 55m - 75m - 250m, lBvg[LA_NETTO].AMALLBetrag);
         }
 
+        // A run whose payslips were set to controlled is reset run-wide to not settled: the payslips
+        // go back to not settled and the run header back to processing.
+        [Fact]
+        public void Lohnlauf_StatusKontrolliertZurueckgesetzt_LohnabrechnungenNichtAbgerechnet()
+        {
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+            Assert.False(AOLOTools.SetStatusLohnlauf(lKopf, AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.Verarbeitet).Error);
+            Assert.False(AOLOTools.SetStatusLohnlauf(lKopf, AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet).Error);
+
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            List<AMAMOLOLohndatenMitarbeiter> lAbrechnungen = new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR).ToList();
+            Assert.Equal(2, lAbrechnungen.Count);
+            Assert.All(lAbrechnungen, m => Assert.Equal((int)AMAMOLOLohndatenMitarbeiter.AMAMOEnumLohnabrechnungStatus.NichtAbgerechnet, m.AMALMLohnabrechnungStatus));
+            Assert.Equal((int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.InBearbeitung,
+                Assert.Single(new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenKopf>(k => k.AMAKJJahr == JAHR)).AMALKVerarbeitungsStatus);
+        }
+
         // AHV/ALV liability by age: a pensioner (reference age 65 reached in 2020) pays AHV only on
         // the wage above the monthly allowance (16800 / 12 = 1400) and no ALV; a 16-year-old pays
         // neither (liable from 1 January after the 17th birthday).
@@ -117,6 +134,34 @@ namespace GalneLor.Tests
             Assert.Equal(3600m, lRentner[LA_AHV].AMALLMengeBasis);
             Assert.Equal(-190.80m, lRentner[LA_AHV].AMALLBetrag);
             Assert.False(lRentner.ContainsKey(LA_ALV));
+        }
+
+        // FAK whose rate row has the employee share switched off but an employer rate: the employee pays
+        // nothing, the employer 1.2 % of 5000 (the employee was charged 0.5 % although the share is off).
+        [Fact]
+        public void Lohnlauf_FAKOhneArbeitnehmeranteil_NurArbeitgeberBeitrag()
+        {
+            const int LA_FAK = 5050;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(Lohnart(LA_FAK, "FAK", 20, 1));
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 4, AMAVEVersicherungsArt = 2, AMAVEName = "Familienausgleichskasse" });
+                lRepo.Insert(new AMAMOLOVersicherungFAKAnsatz { AMAKJJahr = JAHR, AMAVEVersicherungID = 4, AMAFAKantonCD = "ZH", AMAVEFBeitragAN = 0.5, AMAVEFBeitragANAktiv = false, AMAVEFBeitragAG = 1.2, AMAVEFBeitragANLANr = LA_FAK });
+                lRepo.Insert(new AMAMOLOMandantArbeitsstaette { AMAASArbeitsstaetteID = 1, AMAASKantonCD = "ZH" });
+                lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 2, AMAVEVersicherungID = 4, AMAVEDVersicherungDetailID = 0, AMAMVVersicherungsArt = 2 });
+                AMAMOLOMitarbeiter lMitarbeiter = new AOMandantRepositoryCore(lContext).Select<AMAMOLOMitarbeiter>(m => m.AMAMIMitarbeiterID == 2).Single();
+                lMitarbeiter.AMAMIArbeitsstaetteID = 1;
+                lContext.Update(lMitarbeiter);
+                lContext.SaveChanges();
+            }
+
+            LohnlaufStarten();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOLohndatenLA lFak = Zeilen(lPruef, 2)[LA_FAK];
+            Assert.Equal(0m, lFak.AMALLBetrag);
+            Assert.Equal(60m, lFak.AMALLBetragAG);
         }
 
         // J21: after the monthly wage line of one payslip is changed, recalculating that employee
