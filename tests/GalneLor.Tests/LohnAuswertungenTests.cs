@@ -128,14 +128,7 @@ namespace GalneLor.Tests
         [Fact]
         public void J29_Lohnkonto_EinMitarbeiterMitFirmentotal()
         {
-            LohndatenJanuar();
-            using (AOMandantLohnContextCore lContext = Mandant())
-            {
-                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster", AMAMIVorname = "Anna" });
-                lContext.SaveChanges();
-                AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 2, AMAMIName = "Rossi", AMAMIVorname = "Marco" });
-                lContext.SaveChanges();
-            }
+            LohndatenJanuarZweiMitarbeiter();
 
             AALStrukRepSelektionLohnkonto lSelektion = new AALStrukRepSelektionLohnkonto
             {
@@ -153,10 +146,8 @@ namespace GalneLor.Tests
             Assert.Equal(9300m, lFirma.Januar);
         }
 
-        // J29: the wage accounts of all employees (Lohnkonti 0) for a year other than the one set
-        // globally list the employees paid in the selected year.
-        [Fact]
-        public void J29_Lohnkonto_AlleMitarbeiter_AnderesJahrAlsGlobal()
+        // The January wages with the two employees they are paid to.
+        private void LohndatenJanuarZweiMitarbeiter()
         {
             LohndatenJanuar();
             using (AOMandantLohnContextCore lContext = Mandant())
@@ -166,6 +157,14 @@ namespace GalneLor.Tests
                 AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 2, AMAMIName = "Rossi", AMAMIVorname = "Marco" });
                 lContext.SaveChanges();
             }
+        }
+
+        // J29: the wage accounts of all employees (Lohnkonti 0) for a year other than the one set
+        // globally list the employees paid in the selected year.
+        [Fact]
+        public void J29_Lohnkonto_AlleMitarbeiter_AnderesJahrAlsGlobal()
+        {
+            LohndatenJanuarZweiMitarbeiter();
             AALGlobal.GLLOKalenderJahr = 2025;
 
             AALStrukRepSelektionLohnkonto lSelektion = new AALStrukRepSelektionLohnkonto
