@@ -114,18 +114,6 @@ public static partial class AOLOViewgen
 
                 if (lohndaten != null)
                 {
-                    // If the latest record has no withholding-tax data attached, it is reloaded
-                    // through its own year and period. A failed lookup leaves it null, and the
-                    // particulars block is then skipped for every canton.
-                    if (lohndaten.MitarbeiterQST == null)
-                    {
-                        AMAMOLOAbrechnungsPeriode periode = AMADBLOAbrechnungsPeriode.SelectOne(pContextMandantLohn, new AMAMOLOAbrechnungsPeriode() { AMAKJJahr = lohndaten.AMAKJJahr, AMAAPPeriodeID = lohndaten.AMAAPPeriodeID }, AALGlobal.GLBenutzerKonfigurationen.Sprache);
-                        if (periode != null)
-                        {
-                            lohndaten.MitarbeiterQST = AMADBLOMitarbeiterQST.SelectOne(pContextMandantLohn, periode, pMitarbeiterID, true);
-                        }
-                    }
-
                     // Loads the normal or back-payment withholding data of the same payroll run.
                     // It is only used for the total activity rate of other activities, and a null
                     // result just omits that rate.
