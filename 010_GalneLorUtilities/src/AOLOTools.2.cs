@@ -4,6 +4,7 @@ using GalneLor.Model;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 
@@ -294,10 +295,6 @@ namespace GalneLor.Utilities
                     XmlNode wAMAASLandCD = wXmlNode.SelectSingleNode("AMAASLandCD");
                     wMandantArbeitsstaetteBrirelio.AMAASLandCD = wAMAASLandCD.InnerText;
                     XmlNode wAMAASArbeitsZeitProWoche = wXmlNode.SelectSingleNode("AMAASArbeitsZeitProWoche");
-                    // Convert.ToDecimal parses with the current thread culture, not the global
-                    // default culture used for dates. Under a culture that uses a comma as the
-                    // decimal mark, "42.5" is not read as 42.5, so the file's decimal format has
-                    // to match the machine culture.
                     if (wAMAASArbeitsZeitProWoche.Attributes.Count > 0)
                     {
                         if (wAMAASArbeitsZeitProWoche.Attributes["xsi:nil"].Value == "true")
@@ -306,12 +303,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            wMandantArbeitsstaetteBrirelio.AMAASArbeitsZeitProWoche = Convert.ToDecimal(wAMAASArbeitsZeitProWoche.InnerText);
+                            wMandantArbeitsstaetteBrirelio.AMAASArbeitsZeitProWoche = Convert.ToDecimal(wAMAASArbeitsZeitProWoche.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        wMandantArbeitsstaetteBrirelio.AMAASArbeitsZeitProWoche = Convert.ToDecimal(wAMAASArbeitsZeitProWoche.InnerText);
+                        wMandantArbeitsstaetteBrirelio.AMAASArbeitsZeitProWoche = Convert.ToDecimal(wAMAASArbeitsZeitProWoche.InnerText, CultureInfo.InvariantCulture);
                     }
                     // Nil gives null. Otherwise the text must be a whole number, because a value
                     // such as "2.5" throws in Convert.ToInt32.

@@ -14,6 +14,7 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Dialogs;
 using System.Net.Mail;
 using System.Xml;
+using System.Globalization;
 
 namespace GalneLor.Utilities
 {
@@ -135,10 +136,10 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEAHVFreiBetragProJahr.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEAHVFreiBetragProJahr = null;
                         else
-                            subMOLOVersicherung.AMAVEAHVFreiBetragProJahr = Convert.ToDecimal(subXnNodeAMAVEAHVFreiBetragProJahr.InnerText);
+                            subMOLOVersicherung.AMAVEAHVFreiBetragProJahr = Convert.ToDecimal(subXnNodeAMAVEAHVFreiBetragProJahr.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEAHVFreiBetragProJahr = Convert.ToDecimal(subXnNodeAMAVEAHVFreiBetragProJahr.InnerText);
+                        subMOLOVersicherung.AMAVEAHVFreiBetragProJahr = Convert.ToDecimal(subXnNodeAMAVEAHVFreiBetragProJahr.InnerText, CultureInfo.InvariantCulture);
                     // Contribution rates are stored as double and salary limits as decimal. Each
                     // column keeps the same type in the nil branch and in the parse branch.
                     XmlNode subXnNodeAMAVEAHVBeitragAG = subXnNode.SelectSingleNode("AMAVEAHVBeitragAG");
@@ -147,20 +148,20 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEAHVBeitragAG.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEAHVBeitragAG = null;
                         else
-                            subMOLOVersicherung.AMAVEAHVBeitragAG = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAG.InnerText);
+                            subMOLOVersicherung.AMAVEAHVBeitragAG = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAG.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEAHVBeitragAG = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAG.InnerText);
+                        subMOLOVersicherung.AMAVEAHVBeitragAG = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAG.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEAHVBeitragAN = subXnNode.SelectSingleNode("AMAVEAHVBeitragAN");
                     if (subXnNodeAMAVEAHVBeitragAN.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEAHVBeitragAN.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEAHVBeitragAN = null;
                         else
-                            subMOLOVersicherung.AMAVEAHVBeitragAN = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAN.InnerText);
+                            subMOLOVersicherung.AMAVEAHVBeitragAN = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAN.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEAHVBeitragAN = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAN.InnerText);
+                        subMOLOVersicherung.AMAVEAHVBeitragAN = Convert.ToDouble(subXnNodeAMAVEAHVBeitragAN.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEAHVLANr = subXnNode.SelectSingleNode("AMAVEAHVLANr");
                     if (subXnNodeAMAVEAHVLANr.Attributes.Count > 0)
                     {
@@ -179,40 +180,40 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEALVBeitragAG.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVBeitragAG = null;
                         else
-                            subMOLOVersicherung.AMAVEALVBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVBeitragAG.InnerText);
+                            subMOLOVersicherung.AMAVEALVBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVBeitragAG.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVBeitragAG.InnerText);
+                        subMOLOVersicherung.AMAVEALVBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVBeitragAG.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEALVBeitragAN = subXnNode.SelectSingleNode("AMAVEALVBeitragAN");
                     if (subXnNodeAMAVEALVBeitragAN.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEALVBeitragAN.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVBeitragAN = null;
                         else
-                            subMOLOVersicherung.AMAVEALVBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVBeitragAN.InnerText);
+                            subMOLOVersicherung.AMAVEALVBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVBeitragAN.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVBeitragAN.InnerText);
+                        subMOLOVersicherung.AMAVEALVBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVBeitragAN.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEALVHoechstLohnVonProJahr = subXnNode.SelectSingleNode("AMAVEALVHoechstLohnVonProJahr");
                     if (subXnNodeAMAVEALVHoechstLohnVonProJahr.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEALVHoechstLohnVonProJahr.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVHoechstLohnVonProJahr = null;
                         else
-                            subMOLOVersicherung.AMAVEALVHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnVonProJahr.InnerText);
+                            subMOLOVersicherung.AMAVEALVHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnVonProJahr.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnVonProJahr.InnerText);
+                        subMOLOVersicherung.AMAVEALVHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnVonProJahr.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEALVHoechstLohnBisProJahr = subXnNode.SelectSingleNode("AMAVEALVHoechstLohnBisProJahr");
                     if (subXnNodeAMAVEALVHoechstLohnBisProJahr.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEALVHoechstLohnBisProJahr.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVHoechstLohnBisProJahr = null;
                         else
-                            subMOLOVersicherung.AMAVEALVHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnBisProJahr.InnerText);
+                            subMOLOVersicherung.AMAVEALVHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnBisProJahr.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnBisProJahr.InnerText);
+                        subMOLOVersicherung.AMAVEALVHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVHoechstLohnBisProJahr.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEALVLANr = subXnNode.SelectSingleNode("AMAVEALVLANr");
                     if (subXnNodeAMAVEALVLANr.Attributes.Count > 0)
                     {
@@ -235,20 +236,20 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEALVZBeitragAG.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVZBeitragAG = null;
                         else
-                            subMOLOVersicherung.AMAVEALVZBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAG.InnerText);
+                            subMOLOVersicherung.AMAVEALVZBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAG.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVZBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAG.InnerText);
+                        subMOLOVersicherung.AMAVEALVZBeitragAG = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAG.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEALVZBeitragAN = subXnNode.SelectSingleNode("AMAVEALVZBeitragAN");
                     if (subXnNodeAMAVEALVZBeitragAN.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEALVZBeitragAN.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVZBeitragAN = null;
                         else
-                            subMOLOVersicherung.AMAVEALVZBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAN.InnerText);
+                            subMOLOVersicherung.AMAVEALVZBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAN.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVZBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAN.InnerText);
+                        subMOLOVersicherung.AMAVEALVZBeitragAN = Convert.ToDouble(subXnNodeAMAVEALVZBeitragAN.InnerText, CultureInfo.InvariantCulture);
 
                     // The From and To limits are read independently. No check ensures From is not
                     // greater than To, and either may be null on its own.
@@ -258,20 +259,20 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEALVZHoechstLohnVonProJahr.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVZHoechstLohnVonProJahr = null;
                         else
-                            subMOLOVersicherung.AMAVEALVZHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnVonProJahr.InnerText);
+                            subMOLOVersicherung.AMAVEALVZHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnVonProJahr.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVZHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnVonProJahr.InnerText);
+                        subMOLOVersicherung.AMAVEALVZHoechstLohnVonProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnVonProJahr.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEALVZHoechstLohnBisProJahr = subXnNode.SelectSingleNode("AMAVEALVZHoechstLohnBisProJahr");
                     if (subXnNodeAMAVEALVZHoechstLohnBisProJahr.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEALVZHoechstLohnBisProJahr.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEALVZHoechstLohnBisProJahr = null;
                         else
-                            subMOLOVersicherung.AMAVEALVZHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnBisProJahr.InnerText);
+                            subMOLOVersicherung.AMAVEALVZHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnBisProJahr.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEALVZHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnBisProJahr.InnerText);
+                        subMOLOVersicherung.AMAVEALVZHoechstLohnBisProJahr = Convert.ToDecimal(subXnNodeAMAVEALVZHoechstLohnBisProJahr.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEALVZLANr = subXnNode.SelectSingleNode("AMAVEALVZLANr");
                     if (subXnNodeAMAVEALVZLANr.Attributes.Count > 0)
                     {
@@ -290,20 +291,20 @@ namespace GalneLor.Utilities
                         if (subXmlNodeAMAVEUVGHoechstLohnVonProJahr.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEUVGHoechstLohnVonProJahr = null;
                         else
-                            subMOLOVersicherung.AMAVEUVGHoechstLohnVonProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnVonProJahr.InnerText);
+                            subMOLOVersicherung.AMAVEUVGHoechstLohnVonProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnVonProJahr.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEUVGHoechstLohnVonProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnVonProJahr.InnerText);
+                        subMOLOVersicherung.AMAVEUVGHoechstLohnVonProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnVonProJahr.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXmlNodeAMAVEUVGHoechstLohnBisProJahr = subXnNode.SelectSingleNode("AMAVEUVGHoechstLohnBisProJahr");
                     if (subXmlNodeAMAVEUVGHoechstLohnBisProJahr.Attributes.Count > 0)
                     {
                         if (subXmlNodeAMAVEUVGHoechstLohnBisProJahr.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherung.AMAVEUVGHoechstLohnBisProJahr = null;
                         else
-                            subMOLOVersicherung.AMAVEUVGHoechstLohnBisProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnBisProJahr.InnerText);
+                            subMOLOVersicherung.AMAVEUVGHoechstLohnBisProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnBisProJahr.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherung.AMAVEUVGHoechstLohnBisProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnBisProJahr.InnerText);
+                        subMOLOVersicherung.AMAVEUVGHoechstLohnBisProJahr = Convert.ToDecimal(subXmlNodeAMAVEUVGHoechstLohnBisProJahr.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEBuchungskreis = subXnNode.SelectSingleNode("AMAVEBuchungskreis");
                     subMOLOVersicherung.AMAVEBuchungskreis = subXnNodeAMAVEBuchungskreis.InnerText;
                     XmlNode subXnNodeAMAVEFAKZulageProRataBerechnen = subXnNode.SelectSingleNode("AMAVEFAKZulageProRataBerechnen");
@@ -395,10 +396,10 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEDUVGBUVAnsatzAG.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherungDetail.AMAVEDUVGBUVAnsatzAG = null;
                         else
-                            subMOLOVersicherungDetail.AMAVEDUVGBUVAnsatzAG = Convert.ToDouble(subXnNodeAMAVEDUVGBUVAnsatzAG.InnerText);
+                            subMOLOVersicherungDetail.AMAVEDUVGBUVAnsatzAG = Convert.ToDouble(subXnNodeAMAVEDUVGBUVAnsatzAG.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherungDetail.AMAVEDUVGBUVAnsatzAG = Convert.ToDouble(subXnNodeAMAVEDUVGBUVAnsatzAG.InnerText);
+                        subMOLOVersicherungDetail.AMAVEDUVGBUVAnsatzAG = Convert.ToDouble(subXnNodeAMAVEDUVGBUVAnsatzAG.InnerText, CultureInfo.InvariantCulture);
                     // The employer and employee rates are nullable independently of each other.
                     XmlNode subXnNodeAMAVEDUVGNBUVAnsatzAN = subXnNode.SelectSingleNode("AMAVEDUVGNBUVAnsatzAN");
                     if (subXnNodeAMAVEDUVGNBUVAnsatzAN.Attributes.Count > 0)
@@ -406,10 +407,10 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEDUVGNBUVAnsatzAN.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherungDetail.AMAVEDUVGNBUVAnsatzAN = null;
                         else
-                            subMOLOVersicherungDetail.AMAVEDUVGNBUVAnsatzAN = Convert.ToDouble(subXnNodeAMAVEDUVGNBUVAnsatzAN.InnerText);
+                            subMOLOVersicherungDetail.AMAVEDUVGNBUVAnsatzAN = Convert.ToDouble(subXnNodeAMAVEDUVGNBUVAnsatzAN.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherungDetail.AMAVEDUVGNBUVAnsatzAN = Convert.ToDouble(subXnNodeAMAVEDUVGNBUVAnsatzAN.InnerText);
+                        subMOLOVersicherungDetail.AMAVEDUVGNBUVAnsatzAN = Convert.ToDouble(subXnNodeAMAVEDUVGNBUVAnsatzAN.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEDCode = subXnNode.SelectSingleNode("AMAVEDCode");
                     subMOLOVersicherungDetail.AMAVEDCode = subXnNodeAMAVEDCode.InnerText;
                     XmlNode subXnNodeAMAVEDBeschreibung = subXnNode.SelectSingleNode("AMAVEDBeschreibung");
@@ -425,7 +426,7 @@ namespace GalneLor.Utilities
                     }
                     else
                         subMOLOVersicherungDetail.AMAVEDNichtVersichert = GalneLor.Utilities.AOUTools.ConvertStringToBoolean(subXnNodeAMAVEDNichtVersichert.InnerText);
-                    // The lower and upper salary bounds of a tier are parsed with the current
+                    // The lower and upper salary bounds of a tier are parsed with the invariant
                     // culture. No ordering between them is enforced, and an open bound is
                     // represented by null.
                     XmlNode subXnNodeAMAVEDLohnAb = subXnNode.SelectSingleNode("AMAVEDLohnAb");
@@ -434,20 +435,20 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEDLohnAb.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherungDetail.AMAVEDLohnAb = null;
                         else
-                            subMOLOVersicherungDetail.AMAVEDLohnAb = Convert.ToDecimal(subXnNodeAMAVEDLohnAb.InnerText);
+                            subMOLOVersicherungDetail.AMAVEDLohnAb = Convert.ToDecimal(subXnNodeAMAVEDLohnAb.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherungDetail.AMAVEDLohnAb = Convert.ToDecimal(subXnNodeAMAVEDLohnAb.InnerText);
+                        subMOLOVersicherungDetail.AMAVEDLohnAb = Convert.ToDecimal(subXnNodeAMAVEDLohnAb.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEDLohnBis = subXnNode.SelectSingleNode("AMAVEDLohnBis");
                     if (subXnNodeAMAVEDLohnBis.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEDLohnBis.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherungDetail.AMAVEDLohnBis = null;
                         else
-                            subMOLOVersicherungDetail.AMAVEDLohnBis = Convert.ToDecimal(subXnNodeAMAVEDLohnBis.InnerText);
+                            subMOLOVersicherungDetail.AMAVEDLohnBis = Convert.ToDecimal(subXnNodeAMAVEDLohnBis.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherungDetail.AMAVEDLohnBis = Convert.ToDecimal(subXnNodeAMAVEDLohnBis.InnerText);
+                        subMOLOVersicherungDetail.AMAVEDLohnBis = Convert.ToDecimal(subXnNodeAMAVEDLohnBis.InnerText, CultureInfo.InvariantCulture);
                     // The rates for men and women are read separately and may differ or be null
                     // independently.
                     XmlNode subXnNodeAMAVEDBeitragANMann = subXnNode.SelectSingleNode("AMAVEDBeitragANMann");
@@ -456,20 +457,20 @@ namespace GalneLor.Utilities
                         if (subXnNodeAMAVEDBeitragANMann.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherungDetail.AMAVEDBeitragANMann = null;
                         else
-                            subMOLOVersicherungDetail.AMAVEDBeitragANMann = Convert.ToDouble(subXnNodeAMAVEDBeitragANMann.InnerText);
+                            subMOLOVersicherungDetail.AMAVEDBeitragANMann = Convert.ToDouble(subXnNodeAMAVEDBeitragANMann.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherungDetail.AMAVEDBeitragANMann = Convert.ToDouble(subXnNodeAMAVEDBeitragANMann.InnerText);
+                        subMOLOVersicherungDetail.AMAVEDBeitragANMann = Convert.ToDouble(subXnNodeAMAVEDBeitragANMann.InnerText, CultureInfo.InvariantCulture);
                     XmlNode subXnNodeAMAVEDBeitragANFrau = subXnNode.SelectSingleNode("AMAVEDBeitragANFrau");
                     if (subXnNodeAMAVEDBeitragANFrau.Attributes.Count > 0)
                     {
                         if (subXnNodeAMAVEDBeitragANFrau.Attributes["xsi:nil"].Value == "true")
                             subMOLOVersicherungDetail.AMAVEDBeitragANFrau = null;
                         else
-                            subMOLOVersicherungDetail.AMAVEDBeitragANFrau = Convert.ToDouble(subXnNodeAMAVEDBeitragANFrau.InnerText);
+                            subMOLOVersicherungDetail.AMAVEDBeitragANFrau = Convert.ToDouble(subXnNodeAMAVEDBeitragANFrau.InnerText, CultureInfo.InvariantCulture);
                     }
                     else
-                        subMOLOVersicherungDetail.AMAVEDBeitragANFrau = Convert.ToDouble(subXnNodeAMAVEDBeitragANFrau.InnerText);
+                        subMOLOVersicherungDetail.AMAVEDBeitragANFrau = Convert.ToDouble(subXnNodeAMAVEDBeitragANFrau.InnerText, CultureInfo.InvariantCulture);
                     // Unlike the insurer columns named ...LANr, this one is a required integer
                     // with no nil handling, so a nil or empty element throws.
                     XmlNode subXnNodeAMAVEDLANr = subXnNode.SelectSingleNode("AMAVEDLANr");

@@ -4,6 +4,7 @@ using GalneLor.Model;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -348,15 +349,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            // Convert.ToDecimal without a format provider uses the current thread
-                            // culture. Here a decimal separator is therefore read differently from
-                            // the dates, which use GLDefaultCuture.
-                            pLOMitarbeiter.AMAMIIndivArbeitsZeitProWoche = Convert.ToDecimal(xmlAMAMIIndivArbeitsZeitProWoche.InnerText);
+                            pLOMitarbeiter.AMAMIIndivArbeitsZeitProWoche = Convert.ToDecimal(xmlAMAMIIndivArbeitsZeitProWoche.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        pLOMitarbeiter.AMAMIIndivArbeitsZeitProWoche = Convert.ToDecimal(xmlAMAMIIndivArbeitsZeitProWoche.InnerText);
+                        pLOMitarbeiter.AMAMIIndivArbeitsZeitProWoche = Convert.ToDecimal(xmlAMAMIIndivArbeitsZeitProWoche.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode xmlAMAMIIndivLektionenProWoche = xMitarbeiter.SelectSingleNode("AMAMIIndivLektionenProWoche");
@@ -500,17 +498,15 @@ namespace GalneLor.Utilities
                     pLOMitarbeiter.AMAMIKinderzulagenDirektAusgleichskasse =  AOUTools.ConvertStringToBoolean(xmlAMAMIKinderzulagenDirektAusgleichskasse.InnerText);
 
                     XmlNode xmlAMAMIKinderzulageBetrag = xMitarbeiter.SelectSingleNode("AMAMIKinderzulageBetrag");
-                    // This amount has no nil handling and is parsed with the current thread
-                    // culture, so an empty element throws.
-                    pLOMitarbeiter.AMAMIKinderzulageBetrag = Convert.ToDecimal(xmlAMAMIKinderzulageBetrag.InnerText);
+                    // This amount has no nil handling, so an empty element throws.
+                    pLOMitarbeiter.AMAMIKinderzulageBetrag = Convert.ToDecimal(xmlAMAMIKinderzulageBetrag.InnerText, CultureInfo.InvariantCulture);
 
                     XmlNode xmlAMAMIUmzugskostenDurchArbeitgeber = xMitarbeiter.SelectSingleNode("AMAMIUmzugskostenDurchArbeitgeber");
                     pLOMitarbeiter.AMAMIUmzugskostenDurchArbeitgeber =  AOUTools.ConvertStringToBoolean(xmlAMAMIUmzugskostenDurchArbeitgeber.InnerText);
 
                     XmlNode xmlAMAMIUmzugskostenBetrag = xMitarbeiter.SelectSingleNode("AMAMIUmzugskostenBetrag");
-                    // This amount has no nil handling and is parsed with the current thread
-                    // culture, so an empty element throws.
-                    pLOMitarbeiter.AMAMIUmzugskostenBetrag = Convert.ToDecimal(xmlAMAMIUmzugskostenBetrag.InnerText);
+                    // This amount has no nil handling, so an empty element throws.
+                    pLOMitarbeiter.AMAMIUmzugskostenBetrag = Convert.ToDecimal(xmlAMAMIUmzugskostenBetrag.InnerText, CultureInfo.InvariantCulture);
 
                     XmlNode xmlAMAMISpesenreglement = xMitarbeiter.SelectSingleNode("AMAMISpesenreglement");
                     pLOMitarbeiter.AMAMISpesenreglement =  AOUTools.ConvertStringToBoolean(xmlAMAMISpesenreglement.InnerText);

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -183,15 +184,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            // Decimals are converted with the current thread culture, unlike the
-                            // dates in the task import. The decimal separator in the file must
-                            // therefore match the culture the import runs under.
-                            lItem.AMAULMengeBasis = Convert.ToDecimal(lAMAULMengeBasis.InnerText);
+                            lItem.AMAULMengeBasis = Convert.ToDecimal(lAMAULMengeBasis.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        lItem.AMAULMengeBasis = Convert.ToDecimal(lAMAULMengeBasis.InnerText);
+                        lItem.AMAULMengeBasis = Convert.ToDecimal(lAMAULMengeBasis.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode lAMAULAnsatz = lNode.SelectSingleNode("AMAULAnsatz");
@@ -203,12 +201,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            lItem.AMAULAnsatz = Convert.ToDecimal(lAMAULAnsatz.InnerText);
+                            lItem.AMAULAnsatz = Convert.ToDecimal(lAMAULAnsatz.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        lItem.AMAULAnsatz = Convert.ToDecimal(lAMAULAnsatz.InnerText);
+                        lItem.AMAULAnsatz = Convert.ToDecimal(lAMAULAnsatz.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     // The navigation property is cleared so that only the wage type number is
@@ -291,7 +289,7 @@ namespace GalneLor.Utilities
 
                     XmlNode lAMAVLMengeBasis = lNode.SelectSingleNode("AMAVLMengeBasis");
                     // Quantity base, rate and amount each accept xsi:nil="true" as "no value". Any
-                    // other content must be a decimal in the current thread culture.
+                    // other content must be a decimal with a point as separator.
                     if (lAMAVLMengeBasis.Attributes.Count > 0)
                     {
                         if (lAMAVLMengeBasis.Attributes["xsi:nil"].Value == "true")
@@ -300,12 +298,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            lItem.AMAVLMengeBasis = Convert.ToDecimal(lAMAVLMengeBasis.InnerText);
+                            lItem.AMAVLMengeBasis = Convert.ToDecimal(lAMAVLMengeBasis.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        lItem.AMAVLMengeBasis = Convert.ToDecimal(lAMAVLMengeBasis.InnerText);
+                        lItem.AMAVLMengeBasis = Convert.ToDecimal(lAMAVLMengeBasis.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode lAMAVLAnsatz = lNode.SelectSingleNode("AMAVLAnsatz");
@@ -317,12 +315,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            lItem.AMAVLAnsatz = Convert.ToDecimal(lAMAVLAnsatz.InnerText);
+                            lItem.AMAVLAnsatz = Convert.ToDecimal(lAMAVLAnsatz.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        lItem.AMAVLAnsatz = Convert.ToDecimal(lAMAVLAnsatz.InnerText);
+                        lItem.AMAVLAnsatz = Convert.ToDecimal(lAMAVLAnsatz.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode lAMAVLBetrag = lNode.SelectSingleNode("AMAVLBetrag");
@@ -334,12 +332,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            lItem.AMAVLBetrag = Convert.ToDecimal(lAMAVLBetrag.InnerText);
+                            lItem.AMAVLBetrag = Convert.ToDecimal(lAMAVLBetrag.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        lItem.AMAVLBetrag = Convert.ToDecimal(lAMAVLBetrag.InnerText);
+                        lItem.AMAVLBetrag = Convert.ToDecimal(lAMAVLBetrag.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     // Both navigation properties are cleared so that the record reaches the insert

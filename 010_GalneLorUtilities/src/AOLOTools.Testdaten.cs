@@ -4,6 +4,7 @@ using GalneLor.Model;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -73,9 +74,7 @@ namespace GalneLor.Utilities
                         else
                         {
                             // Dates are parsed with the global default culture, so the file's date
-                            // format must match that culture and not the machine's. The decimal
-                            // and integer fields in these loaders use the current thread culture,
-                            // so their separators can differ between machines.
+                            // format must match that culture and not the machine's.
                             oMitarbeiterKind.AMAMKGeburtsdatum = Convert.ToDateTime(xNodeAMAMKGeburtsdatum.InnerText, AALGlobal.GLDefaultCuture);
                         }
                     }
@@ -181,10 +180,7 @@ namespace GalneLor.Utilities
                     oMitarbeiterKind.AMAMKZulageModus = Convert.ToInt32(xNodeAMAMKZulageModus.InnerText);
 
                     XmlNode xNodeAMAMKZulageWert = xNode.SelectSingleNode("AMAMKZulageWert");
-                    // Convert.ToDecimal without a culture follows the current thread culture. For
-                    // example, "12.50" may read as 1250 or throw where the comma is the decimal
-                    // separator.
-                    oMitarbeiterKind.AMAMKZulageWert = Convert.ToDecimal(xNodeAMAMKZulageWert.InnerText);
+                    oMitarbeiterKind.AMAMKZulageWert = Convert.ToDecimal(xNodeAMAMKZulageWert.InnerText, CultureInfo.InvariantCulture);
 
                     // History is created once per row. Rows in the same file can therefore get
                     // slightly different timestamps, and the creator and changer fields both come
@@ -268,12 +264,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            oMitarbeiterLA.AMAMLMengeBasis = Convert.ToDecimal(xNodeAMAMLMengeBasis.InnerText);
+                            oMitarbeiterLA.AMAMLMengeBasis = Convert.ToDecimal(xNodeAMAMLMengeBasis.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        oMitarbeiterLA.AMAMLMengeBasis = Convert.ToDecimal(xNodeAMAMLMengeBasis.InnerText);
+                        oMitarbeiterLA.AMAMLMengeBasis = Convert.ToDecimal(xNodeAMAMLMengeBasis.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode xNodeAMAMLAnsatz = xNode.SelectSingleNode("AMAMLAnsatz");
@@ -285,12 +281,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            oMitarbeiterLA.AMAMLAnsatz = Convert.ToDecimal(xNodeAMAMLAnsatz.InnerText);
+                            oMitarbeiterLA.AMAMLAnsatz = Convert.ToDecimal(xNodeAMAMLAnsatz.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        oMitarbeiterLA.AMAMLAnsatz = Convert.ToDecimal(xNodeAMAMLAnsatz.InnerText);
+                        oMitarbeiterLA.AMAMLAnsatz = Convert.ToDecimal(xNodeAMAMLAnsatz.InnerText, CultureInfo.InvariantCulture);
                     }
 
 
@@ -303,12 +299,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            oMitarbeiterLA.AMAMLBetrag = Convert.ToDecimal(xNodeAMAMLBetrag.InnerText);
+                            oMitarbeiterLA.AMAMLBetrag = Convert.ToDecimal(xNodeAMAMLBetrag.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        oMitarbeiterLA.AMAMLBetrag = Convert.ToDecimal(xNodeAMAMLBetrag.InnerText);
+                        oMitarbeiterLA.AMAMLBetrag = Convert.ToDecimal(xNodeAMAMLBetrag.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     // Both navigation properties are cleared so the record is linked only through
@@ -546,15 +542,13 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            // This is parsed as double, not decimal, unlike the other amounts. It
-                            // also uses the current thread culture, so the decimal separator in
-                            // the file must match the running machine.
-                            oMitarbeiterAuszahlung.AMAMAProzentWert = Convert.ToDouble(xNodeAMAMAProzentWert.InnerText);
+                            // This is parsed as double, not decimal, unlike the other amounts.
+                            oMitarbeiterAuszahlung.AMAMAProzentWert = Convert.ToDouble(xNodeAMAMAProzentWert.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        oMitarbeiterAuszahlung.AMAMAProzentWert = Convert.ToDouble(xNodeAMAMAProzentWert.InnerText);
+                        oMitarbeiterAuszahlung.AMAMAProzentWert = Convert.ToDouble(xNodeAMAMAProzentWert.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode xNodeAMAMAFixerBetrag = xNode.SelectSingleNode("AMAMAFixerBetrag");
@@ -566,12 +560,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            oMitarbeiterAuszahlung.AMAMAFixerBetrag = Convert.ToDecimal(xNodeAMAMAFixerBetrag.InnerText);
+                            oMitarbeiterAuszahlung.AMAMAFixerBetrag = Convert.ToDecimal(xNodeAMAMAFixerBetrag.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        oMitarbeiterAuszahlung.AMAMAFixerBetrag = Convert.ToDecimal(xNodeAMAMAFixerBetrag.InnerText);
+                        oMitarbeiterAuszahlung.AMAMAFixerBetrag = Convert.ToDecimal(xNodeAMAMAFixerBetrag.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     ADBHistorie oADBHistorie = ADBHistorie.SetHistorieForInsert();
