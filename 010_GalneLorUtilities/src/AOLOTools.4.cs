@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -71,12 +72,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            aMOLO.AMAVEFBeitragAG = Convert.ToDouble(aMOLOAMAVEFBeitragAG.InnerText);
+                            aMOLO.AMAVEFBeitragAG = Convert.ToDouble(aMOLOAMAVEFBeitragAG.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        aMOLO.AMAVEFBeitragAG = Convert.ToDouble(aMOLOAMAVEFBeitragAG.InnerText);
+                        aMOLO.AMAVEFBeitragAG = Convert.ToDouble(aMOLOAMAVEFBeitragAG.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode aMOLOAMAVEFBeitragAN = el.SelectSingleNode("AMAVEFBeitragAN");
@@ -88,12 +89,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            aMOLO.AMAVEFBeitragAN = Convert.ToDouble(aMOLOAMAVEFBeitragAN.InnerText);
+                            aMOLO.AMAVEFBeitragAN = Convert.ToDouble(aMOLOAMAVEFBeitragAN.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        aMOLO.AMAVEFBeitragAN = Convert.ToDouble(aMOLOAMAVEFBeitragAN.InnerText);
+                        aMOLO.AMAVEFBeitragAN = Convert.ToDouble(aMOLOAMAVEFBeitragAN.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode aMOLOAMAVEFBeitragANAktiv = el.SelectSingleNode("AMAVEFBeitragANAktiv");
@@ -186,15 +187,15 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            // Allowance amounts use decimal rather than double, so culture rules
-                            // apply as for the contribution rates. For example, "200.00" becomes
-                            // 200.00m only where the decimal separator is a dot.
-                            aMOLO.AMAVEFKinderZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage1Betrag.InnerText);
+                            // Allowance amounts use decimal rather than double and are parsed with
+                            // the invariant culture, as are the contribution rates. For example,
+                            // "200.00" becomes 200.00m on every host.
+                            aMOLO.AMAVEFKinderZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage1Betrag.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        aMOLO.AMAVEFKinderZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage1Betrag.InnerText);
+                        aMOLO.AMAVEFKinderZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage1Betrag.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode aMOLOAMAVEFKinderZulage1LANr = el.SelectSingleNode("AMAVEFKinderZulage1LANr");
@@ -262,12 +263,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            aMOLO.AMAVEFKinderZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage2Betrag.InnerText);
+                            aMOLO.AMAVEFKinderZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage2Betrag.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        aMOLO.AMAVEFKinderZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage2Betrag.InnerText);
+                        aMOLO.AMAVEFKinderZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFKinderZulage2Betrag.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode aMOLOAMAVEFKinderZulage2LANr = el.SelectSingleNode("AMAVEFKinderZulage2LANr");
@@ -352,12 +353,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            aMOLO.AMAVEFAusbildungsZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage1Betrag.InnerText);
+                            aMOLO.AMAVEFAusbildungsZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage1Betrag.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        aMOLO.AMAVEFAusbildungsZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage1Betrag.InnerText);
+                        aMOLO.AMAVEFAusbildungsZulage1Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage1Betrag.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode aMOLOAMAVEFAusbildungsZulage1LANr = el.SelectSingleNode("AMAVEFAusbildungsZulage1LANr");
@@ -425,12 +426,12 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            aMOLO.AMAVEFAusbildungsZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage2Betrag.InnerText);
+                            aMOLO.AMAVEFAusbildungsZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage2Betrag.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        aMOLO.AMAVEFAusbildungsZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage2Betrag.InnerText);
+                        aMOLO.AMAVEFAusbildungsZulage2Betrag = Convert.ToDecimal(aMOLOAMAVEFAusbildungsZulage2Betrag.InnerText, CultureInfo.InvariantCulture);
                     }
 
                     XmlNode aMOLOAMAVEFAusbildungsZulage2LANr = el.SelectSingleNode("AMAVEFAusbildungsZulage2LANr");
