@@ -59,7 +59,7 @@ namespace GalneLor.Utilities
                     pLOMitarbeiter.AMAMIStatus = AOUTools.ConvertStringToBoolean(xmlMitarbeiter_Status.InnerText);
 
                     XmlNode xmlMitarbeiter_Verarbeitungssperre = xMitarbeiter.SelectSingleNode("AMAMIVerarbeitungssperre");
-                    pLOMitarbeiter.AMAMIStatus = AOUTools.ConvertStringToBoolean(xmlMitarbeiter_Verarbeitungssperre.InnerText);
+                    pLOMitarbeiter.AMAMIVerarbeitungssperre = AOUTools.ConvertStringToBoolean(xmlMitarbeiter_Verarbeitungssperre.InnerText);
 
                     XmlNode xmlAMAMIAnrede = xMitarbeiter.SelectSingleNode("AMAMIAnrede");
                     pLOMitarbeiter.AMAMIAnrede = Convert.ToInt32(xmlAMAMIAnrede.InnerText);
