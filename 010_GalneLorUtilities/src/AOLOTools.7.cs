@@ -127,6 +127,12 @@ namespace GalneLor.Utilities
                         strukVerarbeitung.ListMessages.Add("Das Kalenderjahr ist auf der Datenbank bereits vorhanden.");
                         strukVerarbeitung.Abbruch = true;
                     }
+                    else if (!bErstErfassung && AMADBLOKalenderjahr.SelectOne(pContextMandantLohn,
+                                 new AMAMOLOKalenderjahr() { AMAKJJahr = GeschaeftsJahr, AMAKJBezeichnung = string.Empty }) == null)
+                    {
+                        strukVerarbeitung.ListMessages.Add("Es ist kein Vorjahr vorhanden.");
+                        strukVerarbeitung.Abbruch = true;
+                    }
                     else
                     {
                         //Kalenderjahr wird auf der Datenbank zugefügt.
@@ -202,38 +208,6 @@ namespace GalneLor.Utilities
             // branch from running.
             if (!bErstErfassung)
             {
-                #region -- Prüfen, ob das Vorjahr auf der Datenbank vorhanden ist. --
-
-                if (strukVerarbeitung.Abbruch == false)
-                {
-                    try
-                    {
-                        // The lookup uses only the year of GeschaeftsJahr. The description is
-                        // filled with an empty string just to build the key object.
-                        AMAMOLOKalenderjahr? modelKalenderjahr = AMADBLOKalenderjahr.SelectOne(pContextMandantLohn, 
-                                                                                               new AMAMOLOKalenderjahr() { AMAKJJahr = GeschaeftsJahr, 
-                                                                                               AMAKJBezeichnung = string.Empty});
-
-                        // The copy steps below read from GeschaeftsJahr, so they run only when
-                        // that year is present. Otherwise the run aborts after the new year and
-                        // its periods have already been inserted.
-                        if ((modelKalenderjahr == default(AMAMOLOKalenderjahr)) || (modelKalenderjahr == null))
-                        {
-                            strukVerarbeitung.ListMessages.Add("Es ist kein Vorjahr vorhanden.");
-                            strukVerarbeitung.Abbruch = true;
-                        }                  
-                    }
-                    catch (System.Exception ex)
-                    {
-                        AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
-                        strukVerarbeitung.Abbruch = true;
-                    }
-                }
-
-                #endregion -- Prüfen, ob das Vorjahr auf der Datenbank vorhanden ist. --
-
-
-
                 #region -- Mitarbeiter-Lohnjahr aus Vorjahr übernehmen --
 
                 if (strukVerarbeitung.Abbruch == false)
