@@ -4,6 +4,7 @@ using GalneLor.Model;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -265,17 +266,16 @@ namespace GalneLor.Utilities
                         }
                         else
                         {
-                            lUmrechnungsKursActual.AMAUKKurs = Convert.ToDecimal(lFieldNode.InnerText);
+                            lUmrechnungsKursActual.AMAUKKurs = Convert.ToDecimal(lFieldNode.InnerText, CultureInfo.InvariantCulture);
                         }
                     }
                     else
                     {
-                        // Convert.ToDecimal uses the current thread culture here, unlike the date
-                        // fields below, which pass AALGlobal.GLDefaultCuture. A rate written as
-                        // "1.0850" can therefore parse differently depending on the machine's
-                        // culture. An empty element throws a FormatException rather than yielding
-                        // null.
-                        lUmrechnungsKursActual.AMAUKKurs = Convert.ToDecimal(lFieldNode.InnerText);
+                        // Convert.ToDecimal uses the invariant culture here, so the rate is read
+                        // with a point as decimal separator. A rate written as "1.0850" therefore
+                        // parses the same on every machine. An empty element throws a
+                        // FormatException rather than yielding null.
+                        lUmrechnungsKursActual.AMAUKKurs = Convert.ToDecimal(lFieldNode.InnerText, CultureInfo.InvariantCulture);
                     }
                     ADBHistorie lADBHistorie = ADBHistorie.SetHistorieForInsert();
                     lUmrechnungsKursActual.AHIErsteller = lADBHistorie.AHIErsteller;
