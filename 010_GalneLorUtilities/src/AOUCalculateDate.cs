@@ -167,7 +167,7 @@ namespace GalneLor.Utilities
         {
             // Counts days inclusively in 30-day months: (month difference × 30) + end day − start
             // day + 1. For 1 Jan to 30 Apr this gives 3×30 + 30 − 1 + 1 = 120. For 1 Jan to 28 Feb
-            // it gives 30 + 30 − 1 + 1 = 60. Only month and day enter the formula.
+            // it gives 30 + 30 − 1 + 1 = 60. The month difference counts 12 months per year.
             DateTime datumVon, datumBis;
             int iMonatVon = 0;
             int iTagVon = 0;
@@ -185,7 +185,7 @@ namespace GalneLor.Utilities
                 int iMonatBis = datumBis.Month;
                 iTagBis = datumBis.Day;
                 iTagBis = SetDayTo30(iMonatBis, iTagBis);
-                iResult = (iMonatBis - iMonatVon) * 30 + iTagBis - iTagVon + 1;
+                iResult = ((datumBis.Year - datumVon.Year) * 12 + iMonatBis - iMonatVon) * 30 + iTagBis - iTagVon + 1;
             }
             catch (Exception e)
             {
