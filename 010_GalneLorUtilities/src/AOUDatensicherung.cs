@@ -178,6 +178,7 @@ namespace GalneLor.Utilities
             bool _datenCheckError = false;
             int anzahl = 0;
             bool _infoMandantExistiertDB = false;
+            string? _connectionStringVorher = GalneLor.Global.AALGlobal.GLDatenbankMandantConnectionString;
             bool _infoModulFibuAktiv = false;
             bool _infoModulLohnAktiv = false;
 
@@ -217,8 +218,8 @@ namespace GalneLor.Utilities
                             if (GetMandantInAuswahlSelektiert(_itemMandant))
                             {
                                 // This overwrites the global client connection string, which the
-                                // Datenbank helpers read. It is set back to the value saved before
-                                // the data pass once that pass is finished.
+                                // Datenbank helpers read. It is set back to the value saved at the
+                                // start of this method once the data pass is finished.
                                 AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(_itemMandant.Mandant.AAPMAMandantID), _itemMandant.Mandant.AAPMAMandantID);
 
                                 #region Testen ob DB für Mandant vorhanden ist
@@ -320,9 +321,9 @@ namespace GalneLor.Utilities
                     #region Mandant
                     if (pStrukDatensicherungErstellen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.SystemDatenbank)//----------------------MANDANT
                     {
-                        // The connection string is saved here and restored after the loop, because
-                        // each client switches the global string.
-                        string? _connectionStringMandant = GalneLor.Global.AALGlobal.GLDatenbankMandantConnectionString;
+                        // The connection string saved at the start of this method is restored after
+                        // the loop, because each client switches the global string.
+                        string? _connectionStringMandant = _connectionStringVorher;
                         anzahl = 0;
 
                         foreach (AALStrukDatensicherungErstellenAuswahlMandant _itemMandant in pStrukDatensicherungErstellen.ListAuswahlMandant)
@@ -2414,14 +2415,17 @@ namespace GalneLor.Utilities
                                             // Reloads the global payroll settings (ID 1) from the
                                             // restored database so the running application uses
                                             // the restored values.
-                                            using (AOMandantLohnContextCore _ctxLohn = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                                            if (pStrukDatensicherungZurueckHolen.DatenSicherungsArt != (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant || mAuswahlMandant.MandantNr == AALGlobal.GLAktuelleMandantenID)
                                             {
-                                                AOMandantLohnContextCore.CheckDbConnectionOpen(_ctxLohn);
-
-                                                AALGlobal.GLMandantLohn = GalneLor.Datenbank.AMADBLOMandantLohn.SelectOneLight(_ctxLohn, new AMAMOLOMandantLohn()
+                                                using (AOMandantLohnContextCore _ctxLohn = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                                                 {
-                                                    AMAMLMandantLohnID = 1,
-                                                });
+                                                    AOMandantLohnContextCore.CheckDbConnectionOpen(_ctxLohn);
+
+                                                    AALGlobal.GLMandantLohn = GalneLor.Datenbank.AMADBLOMandantLohn.SelectOneLight(_ctxLohn, new AMAMOLOMandantLohn()
+                                                    {
+                                                        AMAMLMandantLohnID = 1,
+                                                    });
+                                                }
                                             }
                                             #endregion
                                         }
