@@ -269,7 +269,7 @@ namespace GalneLor.Utilities
                             lLogfileTraceLevel.ParentNode.RemoveAll();
                         }
                         
-                        if (lLogfileTraceLevel != null && !string.IsNullOrEmpty(pApplikationsKonfiguration.DatenbankSystem))
+                        if (lLogfileTraceLevel != null && !string.IsNullOrEmpty(pApplikationsKonfiguration.LogfileTraceLevel))
                         {
                             lLogfileTraceLevel.InnerText = pApplikationsKonfiguration.LogfileTraceLevel.ToString();
                             lLogfiles.AppendChild(lLogfileTraceLevel);
