@@ -116,10 +116,8 @@ namespace GalneLor.Utilities.Datenbank.MigrationsCore.Mandant
                     if (AODBToolsCore.FieldExistMandantDB("AMALOMitarbeiter", "AMAMIArtDerAuszahlung") == false)
                         pMigrationBuilder.AddColumn<int?>("AMAMIArtDerAuszahlung", "AMALOMitarbeiter", nullable: true);
 
-                    // The existence check looks for AMALMArtDerAuszahlung, but the column that is
-                    // added is AMAMIArtDerAuszahlung.
                     if (AODBToolsCore.FieldExistMandantDB("AMALOLohndatenMitarbeiter", "AMALMArtDerAuszahlung") == false)
-                        pMigrationBuilder.AddColumn<int?>("AMAMIArtDerAuszahlung", "AMALOLohndatenMitarbeiter", nullable: true);
+                        pMigrationBuilder.AddColumn<int?>("AMALMArtDerAuszahlung", "AMALOLohndatenMitarbeiter", nullable: true);
 
                     if (AODBToolsCore.FieldExistMandantDB("AMALOMandantQST", "AMAMQBerechnungsModellTyp") == false)
                         pMigrationBuilder.AddColumn<int?>("AMAMQBerechnungsModellTyp", "AMALOMandantQST", nullable: true);
