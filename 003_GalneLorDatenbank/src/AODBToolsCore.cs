@@ -38,11 +38,14 @@ namespace GalneLor.Datenbank
                     if (lvSqlCommand != null && lvSqlCommand.Count > 0)
                     {
                         // Commands run one by one without a surrounding transaction; if one fails,
-                        // the earlier ones stay applied.
+                        // the earlier ones stay applied. They share one open connection, so a
+                        // PRAGMA foreign_keys = 0 holds until the last command.
+                        pDbContext.Database.OpenConnection();
                         foreach (var sqlCommand in lvSqlCommand)
                         {
                             pDbContext.Database.ExecuteSqlRaw(sqlCommand.CommandText);
                         }
+                        pDbContext.Database.CloseConnection();
                     }
                 }
 

@@ -187,6 +187,7 @@ namespace GalneLor.Utilities.Datenbank.MigrationsCore.Mandant
                     pMigrationBuilder.Sql(sql);
                     sql = "PRAGMA foreign_keys = 1;";
                     pMigrationBuilder.Sql(sql);
+                    AODBToolsCore.RunMigrationCore(new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString), pMigrationBuilder);
                 }
                 else
                 {
