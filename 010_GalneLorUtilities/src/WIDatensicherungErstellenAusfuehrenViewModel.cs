@@ -789,12 +789,13 @@ public partial class WIDatensicherungErstellenAusfuehrenViewModel : ObservableRe
         catch (Exception ex)
         {
             AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+            MSicherungErstellenTest = new AALStrukError { Error = true };
         }
     }
 
     /// <summary>
-    /// Runs after DoWork ends, including after a logged exception, in which case Result keeps the
-    /// previous or initial AALStrukError. Both branches send the same close message, so the dialog
+    /// Runs after DoWork ends, including after a logged exception, in which case Result receives an
+    /// AALStrukError marked as an error. Both branches send the same close message, so the dialog
     /// closes whether or not the backup failed; callers read Result to tell the outcome.
     /// </summary>
     private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -900,18 +901,23 @@ public partial class WIDatensicherungErstellenAusfuehrenViewModel : ObservableRe
 
             AALGlobalLog.Write(TraceLevel.Info, "Start Datensicherung entpacken");
             // The archive entry read here is "Sicherung.xml"; the restore step below runs only
-            // when unpacking reported no error, so a failed unpack leaves
-            // MSicherungZurueckHolenTest at whatever it held before.
+            // when unpacking reported no error; a failed unpack stores the unpack error in
+            // MSicherungZurueckHolenTest.
             var mContinue = AOUDatensicherung.GetStreamFromDatenSicherung(StartDatensicherungZurueckHolenAngaben.DatenSicherungsPfadUndDateiName, "Sicherung.xml", "<backup-archive-password>", StartDatensicherungZurueckHolenAngaben.DatenSicherungsArt, false);
             AALGlobalLog.Write(TraceLevel.Info, "Ende Datensicherung entpacken");
             if (mContinue.StrukError.Error == false)
             {
                 MSicherungZurueckHolenTest = AOUDatensicherung.DatasicherungAusXMLEinlesen(StartDatensicherungZurueckHolenAngaben, mContinue.XMLStream, MWorkerSicherungZurueckHolen);
             }
+            else
+            {
+                MSicherungZurueckHolenTest = mContinue.StrukError;
+            }
         }
         catch (Exception ex)
         {
             AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+            MSicherungZurueckHolenTest = new AALStrukError { Error = true };
         }
     }
 
