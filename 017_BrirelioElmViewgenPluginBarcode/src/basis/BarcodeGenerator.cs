@@ -114,7 +114,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.basis
 						generator.Parameters.Barcode.Pdf417.CodeTextEncoding = Encoding.Latin1;
 						generator.Parameters.Barcode.Pdf417.Columns = 15;
 						generator.Parameters.Barcode.CodeTextParameters.Location = CodeLocation.None;
-						generator.GenerateBarCodeImage().Save(Path.Combine(outputDirectory ?? "", fileName));
+						generator.GenerateBarCodeImage().Save(Path.Combine(outputDirectory ?? "", fileName), imageFormat);
 						if (info != null)
 						{
 							XmlElement file = (XmlElement)info["BarcodeFileNames"].AppendChild(index.CreateElement("Filename"));

@@ -46,7 +46,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 				GenerateBarcodeFiles(vd, i, outputDirectory, filePrefix, imageFormat, verbose);
 			}
 			barcodeImageInfos += "</BarcodeImageInfos>";
-			File.WriteAllText(outputDirectory + "/BarcodeImageInfos.xml", barcodeImageInfos);
+			File.WriteAllText(Path.Combine(outputDirectory ?? string.Empty, "BarcodeImageInfos.xml"), barcodeImageInfos);
 		}
 
 		/// <summary>
@@ -138,7 +138,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 						ba = Utils.Compress(ms.ToArray(), 3);
 					}
 
-					if (ba == null || ba.Length == 0) { continue; }
+					if (ba == null || ba.Length == 0) { taxCounter++; barcodeImageInfos += "</BarcodeImageInfo>"; continue; }
 
 					// One ID is shared by all barcodes of this record so they can be matched up.
 					BarcodeID barcodeId = new BarcodeID();
@@ -149,9 +149,9 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 					{
 						string outputFileName = $"{fileName}_b01.{imageFormat}";
 
-						CreateBarcodeImage(ba, 1, 1, barcodeId).Save(outputDir + Path.DirectorySeparatorChar + outputFileName);
+						CreateBarcodeImage(ba, 1, 2, barcodeId).Save(Path.Combine(outputDir ?? string.Empty, outputFileName), imageFormat);
 
-						barcodeImageInfos += "<Anzahl>1</Anzahl>";
+						barcodeImageInfos += "<Anzahl>2</Anzahl>";
 						
 						barcodeImageInfos += "<BarcodeID>" + barcodeId + "</BarcodeID>";
 
@@ -159,7 +159,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 						
 						outputFileName = $"{fileName}_b02.{imageFormat}";
 
-						CreateBarcodeImage(new byte[0], 2, 2, barcodeId).Save(outputDir + Path.DirectorySeparatorChar + outputFileName);
+						CreateBarcodeImage(new byte[0], 2, 2, barcodeId).Save(Path.Combine(outputDir ?? string.Empty, outputFileName), imageFormat);
 
 						barcodeImageInfos += $"<Filename id=\"2\">{outputFileName}</Filename></BarcodeFileNames>";
 					}
@@ -195,7 +195,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 							}
 
 							CreateBarcodeImage(currentByteData, barCodeNr, byteArrayList.Count, barcodeId)
-								.Save(outputDir + Path.DirectorySeparatorChar + outputFileName);
+								.Save(Path.Combine(outputDir ?? string.Empty, outputFileName), imageFormat);
 
 							barcodeImageInfos += $"<Filename id=\"{barCodeNr}\">{outputFileName}</Filename>";
 							barCodeNr++;
