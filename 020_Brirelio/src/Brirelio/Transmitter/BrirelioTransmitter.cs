@@ -513,8 +513,7 @@ namespace Brirelio.Transmitter
 
         /// <summary>
         /// Finds the EncryptedKey whose Id matches the reference in the body's KeyInfo. If there is
-        /// no match, the method returns without decrypting, and the caller's loop will call it
-        /// again.
+        /// no match, a MessageSecurityException is thrown.
         /// </summary>
         private void DoInDecrypt(SoapMessage message, X509Certificate2 signatureKeyPair)
         {
@@ -544,7 +543,7 @@ namespace Brirelio.Transmitter
                 }
                 if (encryptedKey == null)
                 {
-                    return;
+                    throw new MessageSecurityException("Encrypted key for decryption not found!");
                 }
                 XmlNode x509Data = encryptedKey.SelectSingleNode(".//ds:X509Data", namespaceManager);
                 if (x509Data != null)
