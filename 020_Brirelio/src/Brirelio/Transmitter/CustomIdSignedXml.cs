@@ -1,3 +1,4 @@
+using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Xml;
 
@@ -43,7 +44,8 @@ namespace Brirelio.Transmitter
 
         private static XmlElement? FindElementByAttribute(XmlDocument doc, string attrLocalName, string value)
         {
-            // Elements are scanned in document order, so with duplicate ids the first one wins.
+            // Elements are scanned in document order, and duplicate ids are rejected.
+            XmlElement? found = null;
             foreach (XmlNode node in doc.GetElementsByTagName("*"))
             {
                 if (node is not XmlElement element)
@@ -59,12 +61,18 @@ namespace Brirelio.Transmitter
                         && string.Equals(attr.LocalName, attrLocalName, System.StringComparison.Ordinal)
                         && string.Equals(attr.Value, value, System.StringComparison.Ordinal))
                     {
-                        return element;
+                        if (found is not null)
+                        {
+                            throw new CryptographicException("Malformed reference element.");
+                        }
+
+                        found = element;
+                        break;
                     }
                 }
             }
 
-            return null;
+            return found;
         }
     }
 }
