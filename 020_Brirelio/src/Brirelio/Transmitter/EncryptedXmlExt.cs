@@ -45,10 +45,10 @@ namespace Brirelio.Transmitter
                 if (kiName != null)
                 {
                     object keyObject = keyNameMapping[kiName.Value];
-                    // A name with no mapping stops the whole search, so later clauses are not
-                    // tried.
+                    // A name with no mapping here is looked up through the inherited key-name
+                    // mapping, and the search ends there.
                     if (keyObject == null)
-                        break;
+                        return base.DecryptEncryptedKey(encryptedKey);
 
                     if (keyObject is SymmetricAlgorithm symmetricKey)
                     {
@@ -63,8 +63,8 @@ namespace Brirelio.Transmitter
 
                 if (keyInfoEnum.Current is KeyInfoX509Data)
                 {
-                    // The first certificate with an RSA private key is used, without comparing it
-                    // to the X509Data contents.
+                    // Each certificate with an RSA private key is tried in turn, without comparing
+                    // it to the X509Data contents.
                     var certificate2Enumerator = knownCertificate2Collection.GetEnumerator();
                     while (certificate2Enumerator.MoveNext())
                     {
@@ -73,7 +73,13 @@ namespace Brirelio.Transmitter
                             if (certificate2Enumerator.Current.PrivateKey is RSA key)
                             {
                                 bool fOAEP = encryptedKey.EncryptionMethod != null && encryptedKey.EncryptionMethod.KeyAlgorithm == EncryptedXml.XmlEncRSAOAEPUrl;
-                                return DecryptKey(encryptedKey.CipherData.CipherValue, key, fOAEP);
+                                try
+                                {
+                                    return DecryptKey(encryptedKey.CipherData.CipherValue, key, fOAEP);
+                                }
+                                catch (CryptographicException)
+                                {
+                                }
                             }
                         }
                     }
@@ -91,7 +97,13 @@ namespace Brirelio.Transmitter
                         if (key != null)
                         {
                             bool fOAEP = encryptedKey.EncryptionMethod != null && encryptedKey.EncryptionMethod.KeyAlgorithm == EncryptedXml.XmlEncRSAOAEPUrl;
-                            return DecryptKey(encryptedKey.CipherData.CipherValue, key, fOAEP);
+                            try
+                            {
+                                return DecryptKey(encryptedKey.CipherData.CipherValue, key, fOAEP);
+                            }
+                            catch (CryptographicException)
+                            {
+                            }
                         }
                     }
 
