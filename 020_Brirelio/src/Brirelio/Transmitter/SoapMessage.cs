@@ -27,7 +27,16 @@ namespace Brirelio.Transmitter
             envelope.AppendChild(soapBody);
         }
 
-        public XmlElement SoapHead => soapHead!;
+        public XmlElement SoapHead => soapHead ??= AddSoapHead();
+
+        private XmlElement AddSoapHead()
+        {
+            // A loaded message may omit the optional Header; it is added only when first needed.
+            var envelope = DocumentElement!;
+            var head = new SoapHead(envelope.Prefix, "Header", "http://schemas.xmlsoap.org/soap/envelope/", this);
+            envelope.PrependChild(head);
+            return head;
+        }
 
         public XmlElement SoapBody => soapBody!;
 
