@@ -226,6 +226,33 @@ public sealed class TransmitterTests : IDisposable
         Assert.IsType<MessageSecurityException>(old.InnerException);
     }
 
+    // A reply whose encrypted body names a key that its header does not hold ends with the transmission error,
+    // instead of trying the same body again and again.
+    [Fact]
+    public void ReplyWithUnknownEncryptedKeyEndsWithTransmissionError()
+    {
+        using HttpListener distributor = new HttpListener();
+        settings.URLDistributor = $"http://127.0.0.1:{FreePort()}/elm/";
+        distributor.Prefixes.Add(settings.URLDistributor);
+        distributor.Start();
+        _ = Task.Run(async () =>
+        {
+            HttpListenerContext context = await distributor.GetContextAsync();
+            byte[] reply = System.Text.Encoding.UTF8.GetBytes("<soap:Envelope xmlns:soap='http://schemas.xmlsoap.org/soap/envelope/' xmlns:e='http://www.w3.org/2001/04/xmlenc#'"
+                + " xmlns:wsse='http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd'><soap:Header><wsse:Security><e:EncryptedKey Id='EK-1' /></wsse:Security></soap:Header>"
+                + "<soap:Body><e:EncryptedData><ds:KeyInfo xmlns:ds='http://www.w3.org/2000/09/xmldsig#'><wsse:SecurityTokenReference><wsse:Reference URI='#EK-2' /></wsse:SecurityTokenReference></ds:KeyInfo>"
+                + "</e:EncryptedData></soap:Body></soap:Envelope>");
+            context.Response.ContentType = "text/xml";
+            await context.Response.OutputStream.WriteAsync(reply);
+            context.Response.Close();
+        });
+
+        Task<R13.PingResponse> ping = Task.Run(() => Transmitter13().Ping(new R13.PingRequest(DateTime.Now), settings));
+        Assert.Same(ping, Task.WhenAny(ping, Task.Delay(TimeSpan.FromSeconds(10))).Result);
+        AggregateException refused = Assert.IsType<AggregateException>(ping.Exception.InnerException);
+        Assert.Equal("Encrypted key for decryption not found!", Assert.IsType<MessageSecurityException>(refused.InnerException).Message);
+    }
+
     [Fact]
     public void OnlyThePersonalProcedureReachesTheDistributor()
     {

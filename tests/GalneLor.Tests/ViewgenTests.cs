@@ -164,11 +164,14 @@ public class ViewgenTests : IDisposable
         {
             Assert.StartsWith("756", record.GetAttribute("name"));
             var payload = new MemoryStream();
-            foreach (XmlElement file in record.SelectNodes("BarcodeFileNames/Filename"))
+            XmlNodeList files = record.SelectNodes("BarcodeFileNames/Filename");
+            // Each index entry counts, and each symbol declares, all images of its record.
+            Assert.Equal(files.Count.ToString(), record["Anzahl"].InnerText);
+            foreach (XmlElement file in files)
             {
                 Assert.EndsWith(".Jpeg", file.InnerText);
                 byte[] symbol = Decode(Path.Combine(dir, file.InnerText));
-                Assert.Equal(new byte[] { (byte)'B', (byte)'C', 3, byte.Parse(file.GetAttribute("id")) }, symbol.Take(4));
+                Assert.Equal(new byte[] { (byte)'B', (byte)'C', 3, byte.Parse(file.GetAttribute("id")), (byte)files.Count }, symbol.Take(5));
                 payload.Write(symbol, 9, symbol.Length - 9);
             }
             payload.Position = 0;
