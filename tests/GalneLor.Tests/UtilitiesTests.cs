@@ -300,6 +300,48 @@ namespace GalneLor.Tests
                 (AALGlobal.GLDatenbankVerzeichnis, AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort) = (lAlt[0], lAlt[1], lAlt[2], lAlt[3], lAlt[4]);
             }
         }
+
+        /// <summary>
+        /// J7: a multi-client backup switches the client connection string per client; afterwards it points at the open
+        /// client again, not at the last client of the list.
+        /// </summary>
+        [Fact]
+        public void MehrereMandantenSichern_LaesstDieVerbindungZumOffenenMandanten()
+        {
+            string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
+            try
+            {
+                AALGlobal.GLDatenbankVerzeichnis = mOrdner;
+                AALGlobal.GLDatenbankApplikationConnectionString = ConnectionString("Applikation");
+                using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    lRepository.DatabaseCreate();
+                }
+                using (AOApplikationContextCore lApplikation = new AOApplikationContextCore(AALGlobal.GLDatenbankApplikationConnectionString))
+                {
+                    lApplikation.AddRange(new AAPMOMandant { AAPMAMandantID = 7, AAPMAFirmenname = "Muster AG 7" }, new AAPMOMandant { AAPMAMandantID = 8, AAPMAFirmenname = "Muster AG 8" });
+                    lApplikation.SaveChanges();
+                }
+                string lOffenerMandant = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(7), 7);
+                AALGlobal.GLDatenbankMandantConnectionString = lOffenerMandant;
+
+                AALStrukError lFehler = AOUDatensicherung.DatensicherungXMLErstellen(new AALStrukDatensicherungErstellen
+                {
+                    DatenSicherungsPfad = mOrdner,
+                    DatenSicherungsDateiName = "Sicherung",
+                    DatenSicherungsArt = (int)AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant,
+                    ListAuswahlMandant = WIDatensicherungErstellenViewModel.GetListAuswahlMandant(AALStrukDatensicherungErstellen.AALEnumDatensicherungArt.MehrereMandant),
+                }, new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true });
+
+                Assert.NotEqual(true, lFehler.Error);
+                Assert.Equal(lOffenerMandant, AALGlobal.GLDatenbankMandantConnectionString);
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankVerzeichnis = lAltVerzeichnis;
+            }
+        }
+
         /// <summary>
         /// J1: as the start does, the connection string comes from the configured folder, AALVersion creates and seeds
         /// the system database, and a second start finds it at the program's version (upgrade path).
