@@ -560,5 +560,93 @@ namespace GalneLor.Tests
                 AALGlobal.GLDatenbankVerzeichnis = lAltVerzeichnis;
             }
         }
+
+        /// <summary>Client DB 8 of the current model in the temp folder.</summary>
+        private AAPMOMandant ErstelleMandantDB()
+        {
+            AALGlobal.GLDatenbankVerzeichnis = mOrdner;
+            AAPMOMandant lMandant = new AAPMOMandant { AAPMAMandantID = 8, AAPMAFirmenname = "Alt AG", AAPMAModulLohnAktiv = true };
+            AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(8), 8);
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                Assert.NotEqual(true, AALVersion.CreateOrUpgraPfaddDBMandantNEU(lContext, lMandant, false).Error);
+            }
+            return lMandant;
+        }
+
+        private static object MandantSql(string pSql)
+        {
+            using SqliteConnection lConnection = new SqliteConnection(AALGlobal.GLDatenbankMandantConnectionString);
+            lConnection.Open();
+            using SqliteCommand lCommand = lConnection.CreateCommand();
+            lCommand.CommandText = pSql;
+            return lCommand.ExecuteScalar();
+        }
+
+        /// <summary>
+        /// Update 1043 on a client DB whose payroll rows lack the payment-type column: it adds the model's column
+        /// AMALMArtDerAuszahlung, and a second run finds it and adds nothing.
+        /// </summary>
+        [Fact]
+        public void MandantDB_Update1043_ZweimalAusgefuehrt_LegtDieAuszahlungsartDerLohndatenEinmalAn()
+        {
+            string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
+            try
+            {
+                AAPMOMandant lMandant = ErstelleMandantDB();
+                MandantSql("ALTER TABLE AMALOLohndatenMitarbeiter DROP COLUMN AMALMArtDerAuszahlung");
+                for (int i = 0; i < 2; i++)
+                {
+                    AALVersion.AktuelleDatenbankVersionMandant = 1042;
+                    AALVersion.Version_1043_Core(lMandant, false);
+                }
+
+                Assert.True(AODBToolsCore.FieldExistMandantDB("AMALOLohndatenMitarbeiter", "AMALMArtDerAuszahlung"));
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankVerzeichnis = lAltVerzeichnis;
+            }
+        }
+
+        /// <summary>
+        /// Update 1067 on SQLite, from the payroll rows' table as it was before (work site linked to the site table alone):
+        /// the rebuilt table links the work site to the detail table and keeps the payroll row and its wage line.
+        /// </summary>
+        [Fact]
+        public void MandantDB_Update1067_SQLite_VerweistAufArbeitsstaetteDetailUndBehaeltLohnzeilen()
+        {
+            string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
+            try
+            {
+                AAPMOMandant lMandant = ErstelleMandantDB();
+                string lTabelle = MandantSql("SELECT sql FROM sqlite_master WHERE name = 'AMALOLohndatenMitarbeiter'").ToString().Replace(
+                    "(\"AMALMArbeitsstaetteID\", \"AMALMArbeitsstaetteDetailID\") REFERENCES \"AMALOMandantArbeitsstaetteDetail\" (\"AMAASArbeitsstaetteID\", \"AMAADDetailID\")",
+                    "(\"AMALMArbeitsstaetteID\") REFERENCES \"AMALOMandantArbeitsstaette\" (\"AMAASArbeitsstaetteID\")");
+                MandantSql("PRAGMA foreign_keys = 0; DROP TABLE AMALOLohndatenMitarbeiter; " + lTabelle + ";" +
+                    " INSERT INTO AMALOLohndatenKopf (AMAKJJahr, AMAAPPeriodeID, AMALKLaufNr) VALUES (2024, 1, 1);" +
+                    " INSERT INTO AMALOLohndatenMitarbeiter (AMAKJJahr, AMAAPPeriodeID, AMALKLaufNr, AMAMIMitarbeiterID, AMALMPersonalnummer, AMALMAnrede," +
+                    " AMALMGeschlecht, AMALMVersicherungsNrUnbekannt, AMALMZivilstand, AMALMPeriodenFremd, AMALMAHVSonderfall, AMALMALVSonderfall," +
+                    " AMALMFAKBefreitePerson, AMALMUVGVersicherungsumfang, AMALMNichtBVGUnterstellt, AMALMQSTPlichtig) VALUES (2024, 1, 1, 1, 1, 1, 1, 0, 1, 0, 0, 0, 0, 0, 0, 0);" +
+                    " INSERT INTO AMALOLohndatenLA (AMAKJJahr, AMAAPPeriodeID, AMALKLaufNr, AMAMIMitarbeiterID, AMALALohnartNr, AMALALohnartTyp) VALUES (2024, 1, 1, 1, 1000, 1);");
+                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+                {
+                    AMADBLOMitarbeiter.Insert(lContext, new AMAMOLOMitarbeiter { AMAMIPersonalnummer = 1, AMAMIName = "Muster", AMAMIVorname = "Beat" });
+                    lContext.SaveChanges();
+                }
+                Assert.Equal(0L, MandantSql("SELECT COUNT(*) FROM pragma_foreign_key_list('AMALOLohndatenMitarbeiter') WHERE \"table\" = 'AMALOMandantArbeitsstaetteDetail'"));
+
+                AALVersion.AktuelleDatenbankVersionMandant = 1066;
+                AALVersion.Version_1067_Core(lMandant, false);
+
+                Assert.Equal(2L, MandantSql("SELECT COUNT(*) FROM pragma_foreign_key_list('AMALOLohndatenMitarbeiter') WHERE \"table\" = 'AMALOMandantArbeitsstaetteDetail'"));
+                Assert.Equal(1L, MandantSql("SELECT COUNT(*) FROM AMALOLohndatenMitarbeiter"));
+                Assert.Equal(1L, MandantSql("SELECT COUNT(*) FROM AMALOLohndatenLA"));
+            }
+            finally
+            {
+                AALGlobal.GLDatenbankVerzeichnis = lAltVerzeichnis;
+            }
+        }
     }
 }
