@@ -525,24 +525,12 @@ namespace GalneLor.Tests
             string lAltVerzeichnis = AALGlobal.GLDatenbankVerzeichnis;
             try
             {
-                AALGlobal.GLDatenbankVerzeichnis = mOrdner;
-                AAPMOMandant lMandant = new AAPMOMandant { AAPMAMandantID = 8, AAPMAFirmenname = "Alt AG", AAPMAModulLohnAktiv = true };
-                AALGlobal.GLDatenbankMandantConnectionString = AOUTools.GetConnectionString(AOUTools.GetMandantDatenbankName(8), 8);
-                using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
-                {
-                    Assert.NotEqual(true, AALVersion.CreateOrUpgraPfaddDBMandantNEU(lContext, lMandant, false).Error);
-                }
+                AAPMOMandant lMandant = ErstelleMandantDB();
 
                 string[] lSpalten = { "AMAMKZulageModusAusbildung", "AMAMKZulageWertAusbildung" };
-                using (SqliteConnection lConnection = new SqliteConnection(AALGlobal.GLDatenbankMandantConnectionString))
+                foreach (string lSpalte in lSpalten)
                 {
-                    lConnection.Open();
-                    foreach (string lSpalte in lSpalten)
-                    {
-                        using SqliteCommand lCommand = lConnection.CreateCommand();
-                        lCommand.CommandText = "ALTER TABLE AMALOMitarbeiterKind DROP COLUMN " + lSpalte;
-                        lCommand.ExecuteNonQuery();
-                    }
+                    MandantSql("ALTER TABLE AMALOMitarbeiterKind DROP COLUMN " + lSpalte);
                 }
                 AMADBParameter.SetMandantDBParameter("MADBVE", "1075", 8);
                 Assert.False(AODBToolsCore.FieldExistMandantDB("AMALOMitarbeiterKind", lSpalten[0]));
