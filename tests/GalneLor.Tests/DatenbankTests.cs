@@ -7,7 +7,7 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// 003 Datenbank on SQLite (the program's DB system 5) in a temp folder: each context creates
+    /// GalneLor.Datenbank on SQLite (the program's DB system 5) in a temp folder: each context creates
     /// its database from nothing through its repository, and rows written through the DB classes
     /// read back.
     /// </summary>

@@ -11,8 +11,8 @@ using static GalneLor.Fibu.AOFIStrukturen;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// 004 Fibu on a SQLite client database in a temp folder: the bookkeeping periods (J30) and the
-    /// chart of accounts brought in from the ledger's Kpl_*.zip (J31).
+    /// GalneLor.Fibu on a SQLite client database in a temp folder: the bookkeeping periods and the
+    /// chart of accounts brought in from the ledger's Kpl_*.zip.
     /// </summary>
     [Collection("AALGlobal")]
     public class FibuTests : IDisposable

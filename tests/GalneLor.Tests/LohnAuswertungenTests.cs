@@ -13,7 +13,7 @@ using Xunit;
 
 namespace GalneLor.Tests
 {
-    // Issue 10, evaluations (J29) and the payment order file (J23) of 006 on SQLite client and
+    // Evaluations and the payment order file of GalneLor.Lohn on SQLite client and
     // application DBs. The WIAusw* dialogs and their view models hold WPF types, so the tests fill
     // the reports as the dialogs' OK does: selection, standard layout, data provider.
     [Collection("AALGlobal")]
@@ -97,11 +97,11 @@ namespace GalneLor.Tests
             lContext.SaveChanges();
         }
 
-        // J29: the wage type recap dialog's OK fills the standard layout 6200 with the year's
+        // The wage type recap dialog's OK fills the standard layout 6200 with the year's
         // January wages of all runs; limited to the runs of one settlement date it counts only
         // that run and names the limit in the subtitle.
         [Fact]
-        public void J29_LohnartenRekap_FuelltReport_UndNurBestimmteLohnlaeufe()
+        public void LohnartenRekap_FuelltReport_UndNurBestimmteLohnlaeufe()
         {
             LohndatenJanuar();
 
@@ -123,10 +123,10 @@ namespace GalneLor.Tests
             Assert.Equal(300m, Assert.Single(lDaten.ListeLohnartenRekapZeile).Betrag);
             Assert.Contains("31.01.2024", lDaten.Untertitel_bei_Einschraenkung_Lohnlaeufe);
         }
-            // J29: the wage account dialog's OK for one employee (Lohnkonti 1) fills layout 6210 with
+            // The wage account dialog's OK for one employee (Lohnkonti 1) fills layout 6210 with
         // that employee's January wage of both runs and, with the company total, the wages of all.
         [Fact]
-        public void J29_Lohnkonto_EinMitarbeiterMitFirmentotal()
+        public void Lohnkonto_EinMitarbeiterMitFirmentotal()
         {
             LohndatenJanuarZweiMitarbeiter();
 
@@ -159,10 +159,10 @@ namespace GalneLor.Tests
             }
         }
 
-        // J29: the wage accounts of all employees (Lohnkonti 0) for a year other than the one set
+        // The wage accounts of all employees (Lohnkonti 0) for a year other than the one set
         // globally list the employees paid in the selected year.
         [Fact]
-        public void J29_Lohnkonto_AlleMitarbeiter_AnderesJahrAlsGlobal()
+        public void Lohnkonto_AlleMitarbeiter_AnderesJahrAlsGlobal()
         {
             LohndatenJanuarZweiMitarbeiter();
             AALGlobal.GLLOKalenderJahr = 2025;
@@ -175,10 +175,10 @@ namespace GalneLor.Tests
             Assert.Equal(new decimal?[] { 5300m, 4000m }, lDaten.ListeMitarbeiterMitLohnkonti.Select(k => Assert.Single(k.ListeLohnkontoZeile, z => z.LohnartNr == 1000).Januar));
         }
 
-        // J29: wage rows of one wage type whose QST code comes padded with blanks, as a padded
+        // Wage rows of one wage type whose QST code comes padded with blanks, as a padded
         // character column gives it, make one wage account row over the months.
         [Fact]
-        public void J29_Lohnkonto_QSTCodeMitLeerzeichen_EineZeile()
+        public void Lohnkonto_QSTCodeMitLeerzeichen_EineZeile()
         {
             LohndatenJanuar();
             using (AOMandantLohnContextCore lContext = Mandant())
@@ -199,12 +199,12 @@ namespace GalneLor.Tests
             Assert.Equal((100m, 200m), (lZeile.Januar, lZeile.Februar));
         }
 
-        // J23: a payment order of two salary payouts (as the transfer dialog hands it over) is
+        // A payment order of two salary payouts (as the transfer dialog hands it over) is
         // written to a pain.001.001.03.ch.02 file: debit IBAN of the client's bank account, one
         // transaction per employee with amount, currency, IBAN and the clearing number of the
         // creditor bank, header count and control sum of the order.
         [Fact]
-        public void J23_Zahlungsauftrag_Pain001MitBetraegenUndIBAN()
+        public void Zahlungsauftrag_Pain001MitBetraegenUndIBAN()
         {
             SystemDatenbank();
             using (AOSystemContextCore lContext = new AOSystemContextCore(AALGlobal.GLDatenbankSystemConnectionString))

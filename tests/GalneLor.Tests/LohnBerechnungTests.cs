@@ -9,7 +9,7 @@ using Xunit;
 
 namespace GalneLor.Tests
 {
-    // Issue 8, the payroll calculation of 006 (AOLOLohndatenErstellen) on a SQLite client DB made
+    // The payroll calculation of GalneLor.Lohn (AOLOLohndatenErstellen) on a SQLite client DB made
     // through the program's own DB classes: wage types, AHV/ALV, UVG and BVG insurances, two
     // employees (one with QST at a manual rate, one with a fixed BVG contribution), January 2024.
     [Collection("AALGlobal")]
@@ -55,7 +55,7 @@ namespace GalneLor.Tests
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
 
-        // J20: a new January run for both employees writes the header (status 20), one payslip per
+        // A new January run for both employees writes the header (status 20), one payslip per
         // employee and the deductions that follow from the rates set up.
         [Fact]
         public void Lohnlauf_ZweiMitarbeiter_ErgibtKopfZeilenUndAbzuege()
@@ -164,7 +164,7 @@ namespace GalneLor.Tests
             Assert.Equal(60m, lFak.AMALLBetragAG);
         }
 
-        // J21: after the monthly wage line of one payslip is changed, recalculating that employee
+        // After the monthly wage line of one payslip is changed, recalculating that employee
         // recomputes the wage-based deductions (AHV, ALV, NBU from the payslip's insurances) from the
         // new wage and keeps the fixed BVG line.
         [Fact]
@@ -271,7 +271,7 @@ namespace GalneLor.Tests
                 return Enumerable.Range(1, 3).Select(i => AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = i })).ToList();
         }
 
-        // J20 on a new client: the year is opened by the program (the standard wage types of its seed), the
+        // A payroll run on a new client: the year is opened by the program (the standard wage types of its seed), the
         // insurances and the QST canton name the seeded deduction wage types, three employees (monthly with BVG,
         // hourly, QST by the canton's tariff) are paid in March.
         [Fact]
@@ -304,7 +304,7 @@ namespace GalneLor.Tests
             Assert.Equal(-265m, lQst[AHV].AMALLBetrag);
         }
 
-        // J20 from the ribbon on a new year (no payroll data yet): its precheck passes with AHV, FAK and UVG
+        // The payroll run from the ribbon on a new year (no payroll data yet): its precheck passes with AHV, FAK and UVG
         // insurances, so the payroll screen opens. (A failed check can't be watched here: each validation message
         // carries its WPF icon.)
         [Fact]
@@ -320,7 +320,7 @@ namespace GalneLor.Tests
             Assert.Empty(AOLOValidierungLohnverarbeitung.LohnverarbeitungValidierung());
         }
 
-        // J20: the selection page hands each selected employee its employment period of the run's period, by which
+        // The selection page hands each selected employee its employment period of the run's period, by which
         // the run's check reads the QST employee's period (without it the check ended on a NullReferenceException and
         // the check page listed no finding). (The check itself can't run here: its QST step uses a WPF converter and
         // each finding carries its WPF icon.)
@@ -351,7 +351,7 @@ namespace GalneLor.Tests
             });
         }
 
-        // J26: a QST correction of a settled month carries what the run settled: the QST line of the seeded wage
+        // A QST correction of a settled month carries what the run settled: the QST line of the seeded wage
         // type 5070 (a deduction the run computes by tariff), its amount and rate (it found no QST line and left them empty).
         [Fact]
         public void QSTKorrektur_AbgerechneterMonat_TraegtAbgerechneteQST()
@@ -364,7 +364,7 @@ namespace GalneLor.Tests
             Assert.Equal(7.5, lAbgerechnet.QSTSteuersatz);
         }
 
-        // J19, J20: pre-entered lines brought in by the import (1010 quantity x rate) are paid by the March run
+        // Pre-entered lines brought in by the import (1010 quantity x rate) are paid by the March run
         // with quantity x rate: 80 x 29.00 as a new line of the monthly employee, 50 x 30.00 in place of the hourly
         // employee's standing line (100 x 30.00).
         [Fact]

@@ -10,8 +10,8 @@ using Xunit;
 
 namespace GalneLor.Tests
 {
-    // Issue 9, code tables (J16), company data with its finance institutions (J13) and the import of
-    // pre-entered wage lines (J19), on a SQLite client DB; the view models are driven without views.
+    // Code tables, company data with its finance institutions and the import of
+    // pre-entered wage lines, on a SQLite client DB; the view models are driven without views.
     [Collection("AALGlobal")]
     public class LohnCodeTabellenTests : IDisposable
     {
@@ -51,7 +51,7 @@ namespace GalneLor.Tests
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
 
-        // J16: a new department is stored and handed to the code tables as a new row; an exchange
+        // A new department is stored and handed to the code tables as a new row; an exchange
         // rate is stored and then read by the currency conversion.
         [Fact]
         public void Abteilung_UndUmrechnungskurs_Gespeichert()
@@ -76,7 +76,7 @@ namespace GalneLor.Tests
             Assert.Equal(1m, AOUTools.GetUmrechnungsKurs(lPruef, "CHF"));
         }
 
-        // J16: a changed department replaces the selected row; without a description, or a language
+        // A changed department replaces the selected row; without a description, or a language
         // whose code exists already, the save is refused and nothing is written.
         [Fact]
         public void Abteilung_OhneBezeichnung_Und_SpracheDoppelt_WirdAbgelehnt()
@@ -114,7 +114,7 @@ namespace GalneLor.Tests
             Assert.Equal("Deutsch", AMADBLOSprache.SelectOne(lPruef, new AMAMOLOSprache { AMASPCode = "DE" })?.AMASPBezeichnung);
         }
 
-        // J16: a new mail template is written to the client DB and handed to the template list.
+        // A new mail template is written to the client DB and handed to the template list.
         [Fact]
         public void EMailVorlage_Gespeichert()
         {
@@ -132,7 +132,7 @@ namespace GalneLor.Tests
             Assert.Equal("Ihre Lohnabrechnung", lVorlage.AMAMEVBetreffzeile);
         }
 
-        // J13: the company's payroll settings are stored (a first save creates the row), and a bank
+        // The company's payroll settings are stored (a first save creates the row), and a bank
         // account entered with its IBAN brings its finance institution into the client.
         [Fact]
         public void Unternehmen_MitFinanzInstitut_Gespeichert()
@@ -170,7 +170,7 @@ namespace GalneLor.Tests
             Assert.Equal("Bern", Assert.Single(AMADBLOMandantArbeitsstaette.SelectAll(lPruef)).AMAASOrt);
         }
 
-        // J13, J18: closing the company screen asks only while changes are unsaved (the module
+        // Closing the company screen asks only while changes are unsaved (the module
         // content view sends the question); saved settings reach the module, so a Fibu link to a
         // third party offers the third-party chart of accounts.
         [Fact]
@@ -199,7 +199,7 @@ namespace GalneLor.Tests
             Assert.True(lVM.KontenplanBearbeitenCommand.CanExecute(null));
         }
 
-        // J13: working times entered for a new place of work are written with it, one added to the
+        // Working times entered for a new place of work are written with it, one added to the
         // stored place is written by its own dialog, and the employee dialog offers both; a
         // working time without hours or lessons is refused.
         [Fact]
@@ -230,7 +230,7 @@ namespace GalneLor.Tests
             Assert.Contains(lAngebot, d => d.AMAADDetailID == 2 && d.AMAADLektionenProWoche == 10);
         }
 
-        // J13: an IBAN with wrong check digits, or a foreign one, is refused; so is a deputy switched
+        // An IBAN with wrong check digits, or a foreign one, is refused; so is a deputy switched
         // on without a name.
         [Fact]
         public void FinanzInstitutKonto_IbanFalsch_WirdAbgelehnt()
@@ -261,7 +261,7 @@ namespace GalneLor.Tests
             Assert.Empty(AMADBLOMandantArbeitsstaette.SelectAll(lPruef));
         }
 
-        // J19: an AbaConnect file is read; its line, assigned to the employee of its personnel
+        // An AbaConnect file is read; its line, assigned to the employee of its personnel
         // number, is written to the employee's pre-entry of the period.
         [Fact]
         public void Import_ZeileDemMitarbeiterZugeteilt()
@@ -304,7 +304,7 @@ namespace GalneLor.Tests
             Assert.Equal("Überzeit", lLA.AMAVLMemoText);
         }
 
-        // J19: a file whose middle line has an unknown wage type (4711) for a known employee. The
+        // A file whose middle line has an unknown wage type (4711) for a known employee. The
         // check (AOLOValidierungVorerfassung) cannot run here, so the lines get the levels it
         // gives: OK (5) for known wage types, Information (1, 40040) for 4711. The take-over
         // writes the lines before and after it and leaves it out.
@@ -333,7 +333,7 @@ namespace GalneLor.Tests
             Assert.Equal(new[] { lLohnartNr[0], lLohnartNr[1] }, AMADBLOVorerfassungLA.SelectAll(lPruef).Select(s => s.AMALALohnartNr).OrderBy(n => n));
         }
 
-        // J19: the file re-sends a wage type the employee has pre-entered with quantity and rate
+        // The file re-sends a wage type the employee has pre-entered with quantity and rate
         // (1010). The check returns that line twice (40080 and 40090, warnings, the second a clone
         // of the line); the take-over writes it once. The file holds 1100 twice: each line is
         // written in turn, the later one changing the earlier, and the file's next line is stored
@@ -372,7 +372,7 @@ namespace GalneLor.Tests
                 AMADBLOVorerfassungLA.SelectAll(lPruef).OrderBy(s => s.AMALALohnartNr).Select(s => (s.AMALALohnartNr, s.AMAVLMengeBasis, s.AMAVLBetrag)));
         }
 
-        // J19 by hand: the employee view's pick list (ListLohnart; the screen's view model cannot be
+        // Pre-entry by hand: the employee view's pick list (ListLohnart; the screen's view model cannot be
         // built here, its constructor loads WPF types) is read with the call its SelectedMitarbeiter
         // makes: the period's wage types the employee's grid does not hold yet, neither pre-entered
         // (1000), nor a standing line of the employee (1010), nor a client pre-entry wage type (1100).
@@ -414,7 +414,7 @@ namespace GalneLor.Tests
             return AMADBLOLohnart.SelectAllAuswahl(lContext, 2024, 3).Select(l => l.AMALALohnartNr).OrderBy(n => n).ToList();
         }
 
-        // J19: a file that is no AbaConnect file is refused before any line is read.
+        // A file that is no AbaConnect file is refused before any line is read.
         [Fact]
         public void Import_FalscheDatei_WirdAbgelehnt()
         {

@@ -12,7 +12,7 @@ using V5 = GalneLor.Lohn.Version_5_1;
 
 namespace GalneLor.Tests
 {
-    // J28: the ELM evaluations of the Auswertungen ribbon (AOLOViewgen V4), after an October payroll run on
+    // The ELM evaluations of the Auswertungen ribbon (AOLOViewgen V4), after an October payroll run on
     // the data of LohnBerechnungTests plus FAK, UVGZ and KTG insurances and an AHV-free (16-year-old)
     // employee: each builds the year's XML with its evaluation flag and renders it through its Viewgen
     // plugin, as the AOLOViewgen methods do before they hand the PDF to the viewer; XMLErstellen writes
@@ -97,7 +97,7 @@ namespace GalneLor.Tests
             }
         }
 
-        // J28 on an ELM 5.0 client (AOLOViewgen V5_1): the declaration of all evaluations stands in the 20200220
+        // The ELM evaluations on an ELM 5.0 client (AOLOViewgen V5_1): the declaration of all evaluations stands in the 20200220
         // namespaces only; its salary certificates render, and the Tax facade's canton filter (-C) keeps the persons
         // resident in that canton (both live in AG).
         [Fact]

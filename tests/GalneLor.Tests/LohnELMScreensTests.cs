@@ -18,7 +18,7 @@ using V5 = GalneLor.Lohn.Version_5_1;
 
 namespace GalneLor.Tests
 {
-    // Issue 11, ELM screens (J27): the settings the ELM configuration screen keeps (target system, endpoint URL,
+    // ELM screens: the settings the ELM configuration screen keeps (target system, endpoint URL,
     // monitoring ID in AMAMOLOTransmitterKonfiguration; certificate files of the ELM configuration) are read back
     // with AOUTools.GetTransmitterKonfiguration, as the screens do, and drive AOLOELM against the distributor stand-in.
     [Collection("AALGlobal")]
@@ -108,7 +108,7 @@ namespace GalneLor.Tests
             lContext.SaveChanges();
         }
 
-        // J27 configuration: ping and interoperability check from the stored settings reach the distributor.
+        // Configuration: ping and interoperability check from the stored settings reach the distributor.
         [Fact]
         public void Konfiguration_PingUndInteroperabilitaet_GegenDistributor()
         {
@@ -128,7 +128,7 @@ namespace GalneLor.Tests
             Assert.Equal("TEST-MONITOR", mServer.Received[0].SelectSingleNode("//*[local-name()='MonitoringID']").InnerText);
         }
 
-        // J27 configuration: a new client (no configuration row) has the default target, production, at its own
+        // Configuration: a new client (no configuration row) has the default target, production, at its own
         // address (the own-URL targets must differ from it) with the production certificates; the screen's row for
         // the test target (40) gives its URL and the test certificates. The client certificates are
         // password-protected, their passwords settings of the application configuration.
@@ -160,7 +160,7 @@ namespace GalneLor.Tests
             Assert.NotEqual(mProdClient.Thumbprint, lTest.ClientCertification.Thumbprint);
         }
 
-        // J27 with the calls of the module screen (ELM 5.0): the declaration of a payroll run sent and stored as the
+        // With the calls of the module screen (ELM 5.0): the declaration of a payroll run sent and stored as the
         // transmission page stores it; the status asked with the stored (signed) request, in progress, then finished
         // with a row per addressee; the AHV office released through its completion address (the release dialog's
         // link); then the result per domain: AHV there, the accident insurer still waiting for its release.
@@ -261,7 +261,7 @@ namespace GalneLor.Tests
             }
         }
 
-        // J27 send: with a distributor URL nobody answers the declaration is not sent, and the result says why.
+        // Send: with a distributor URL nobody answers the declaration is not sent, and the result says why.
         [Fact]
         public void Senden_FalscheDistributorUrl_MeldetFehler()
         {
@@ -295,7 +295,7 @@ namespace GalneLor.Tests
             lContext.SaveChanges();
         }
 
-        // J28: the AHV salary statement of the Auswertungen ribbon, built from the year's XML after a payroll run
+        // The AHV salary statement of the Auswertungen ribbon, built from the year's XML after a payroll run
         // (the client DB and run of LohnBerechnungTests) and rendered by the Viewgen plugin to a PDF that lists the
         // persons and AHV incomes of the run.
         [Fact]

@@ -18,7 +18,7 @@ using V5 = GalneLor.Lohn.Version_5_1;
 
 namespace GalneLor.Tests
 {
-    // Issues 8 and 15: the ELM calls of 006 (AOLOELM for the 2013-05-14 interface, AOLOELMV5_1 for 2020-02-20) against
+    // The ELM calls of GalneLor.Lohn (AOLOELM for the 2013-05-14 interface, AOLOELMV5_1 for 2020-02-20) against
     // the distributor stand-in, with certificates made here; the replies are decrypted and verified by the transmitter.
     [Collection("AALGlobal")]
     public class LohnELMTests : IDisposable
@@ -54,7 +54,7 @@ namespace GalneLor.Tests
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
 
-        // J28, annual XML of a year (ELM 4.0) from the client DB after a January run, as the AHV evaluation asks it of
+        // Annual XML of a year (ELM 4.0) from the client DB after a January run, as the AHV evaluation asks it of
         // CreateXML_Version_4: the company from the application DB, the two employees and their AHV wage of the run.
         [Fact]
         public void V4_JahresXML_MitFirmaUndMitarbeitern()
@@ -78,7 +78,7 @@ namespace GalneLor.Tests
             Assert.Contains("756.1234.5678.92", lText);
         }
 
-        // J28, the same year as ELM 5.0 XML (CreateXML_Version_5).
+        // The same year as ELM 5.0 XML (CreateXML_Version_5).
         [Fact]
         public void V5_JahresXML_MitFirmaUndMitarbeitern()
         {
@@ -101,7 +101,7 @@ namespace GalneLor.Tests
             Assert.Contains("756.1234.5678.92", lText);
         }
 
-        // J27 status of a job: the tax offices' answers (choice elements Success, Ignored, Error, Processing) give one
+        // Status of a job: the tax offices' answers (choice elements Success, Ignored, Error, Processing) give one
         // institution row per canton with the status the follow-up buttons read, the counts of a finished office and
         // the end-user text of an error.
         [Fact]
@@ -229,7 +229,7 @@ namespace GalneLor.Tests
             return lLohnart;
         }
 
-        // J27, ELM 4.0: ping and interoperability from the configuration, then declaration, status and result of the
+        // ELM 4.0: ping and interoperability from the configuration, then declaration, status and result of the
         // declaration XML, each through AOLOELM.
         [Fact]
         public void V4_PingInteroperabilitaetMeldungStatusUndResultat()
@@ -264,7 +264,7 @@ namespace GalneLor.Tests
             Assert.Contains(lJobKey, ((V4.AHVAVSSuccessType)lAHV.Item).Items.OfType<V4.CompletionAndResultType>().Single().Completion.Url);
         }
 
-        // J27, ELM 5.0: ping and interoperability through AOLOELMV5_1 (user agent, 2020-02-20 schema); an empty
+        // ELM 5.0: ping and interoperability through AOLOELMV5_1 (user agent, 2020-02-20 schema); an empty
         // declaration is refused.
         [Fact]
         public void V5_PingInteroperabilitaetMeldungStatusUndResultat()

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace GalneLor.Tests
 {
-    // Issue 10, booking voucher / Fibu export (J24) and QST screens (J25, J26) of 006 on SQLite
+    // Booking voucher / Fibu export and QST screens of GalneLor.Lohn on SQLite
     // client and application DBs. The screens' windows and the wizards' own view models hold WPF
     // types, so the tests drive their pages and the code the windows call.
     [Collection("AALGlobal")]
@@ -81,7 +81,7 @@ namespace GalneLor.Tests
             return lBeleg;
         }
 
-        // J24: the wizard's pages build the bookings of a created voucher, condensed per account
+        // The wizard's pages build the bookings of a created voucher, condensed per account
         // pair, and the Fibu export writes NNNNNN_Buchungen.zip, readable with the password.
         [Fact]
         public void Buchungsbeleg_Verdichtet_FibuZipMitKennwortLesbar()
@@ -136,7 +136,7 @@ namespace GalneLor.Tests
             Assert.Contains("B1", lText);
         }
 
-        // J24: per employee and wage type, each employee's line stays apart with its name in the
+        // Per employee and wage type, each employee's line stays apart with its name in the
         // text; a voucher line without a numeric account stops the wizard at the validation page.
         [Fact]
         public void Buchungsbeleg_ProMitarbeiter_UndUngueltigesKonto()
@@ -184,7 +184,7 @@ namespace GalneLor.Tests
             return lDatei;
         }
 
-        // J25: the canton's QST settings (with the church tax rate the payroll deducts) are saved
+        // The canton's QST settings (with the church tax rate the payroll deducts) are saved
         // through the detail page (QST-ID required), the ESTV tariff zip is read the way the
         // read-in dialog does it (unzip, then read into the application DB), and the delete
         // dialog's step removes the canton's tariffs of the year.
@@ -242,7 +242,7 @@ namespace GalneLor.Tests
             Assert.Empty(AAPDBQuellensteuerTarife.SelectGroupBy(lApplikation, 2024));
         }
 
-        // J26: the correction wizard's first page refuses a period without choice and a month for
+        // The correction wizard's first page refuses a period without choice and a month for
         // which the employee already has a QST correction (one correction per month and employee).
         [Fact]
         public void QSTKorrektur_ErsteSeite_LehntDoppelteKorrekturAb()

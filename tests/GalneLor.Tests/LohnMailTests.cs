@@ -15,7 +15,7 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// J22: the payslips of a run mailed by the last page of the print/mail wizard through the user's outgoing
+    /// The payslips of a run mailed by the last page of the print/mail wizard through the user's outgoing
     /// server, here a small SMTP catcher on 127.0.0.1 started by the test.
     /// </summary>
     [Collection("AALGlobal")]
@@ -75,7 +75,7 @@ namespace GalneLor.Tests
         }
 
         [Fact]
-        public void J22_Lohnabrechnungen_PerMail_AnSmtpServer()
+        public void Lohnabrechnungen_PerMail_AnSmtpServer()
         {
             AMAMOLOLohndatenKopf lKopf = MandantMitLohnlauf();
             using SmtpFaenger lServer = new SmtpFaenger(Abgewiesen);

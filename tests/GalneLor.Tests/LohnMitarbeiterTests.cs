@@ -16,7 +16,7 @@ using WIMitarbeiterQSTErstellenViewModel = GalneLor.Lohn.WIMitarbeiterQSTErstell
 
 namespace GalneLor.Tests
 {
-    // Issue 9, employee and wage type screens (J12, J15). Their view models hold WPF types
+    // Employee and wage type screens. Their view models hold WPF types
     // (Window, Visibility) and cannot load on Linux, so these tests run the calls their save and
     // delete paths make, in the same order, on a SQLite client DB.
     [Collection("AALGlobal")]
@@ -74,7 +74,7 @@ namespace GalneLor.Tests
             return lMitarbeiter;
         }
 
-        // J12: an employee created with a child and an entry date, then changed as the dialog
+        // An employee created with a child and an entry date, then changed as the dialog
         // changes it: the entry dialog writes the exit, the last exit is derived from the list and
         // reported to the dialog, and the dialog's save writes the employee with it.
         [Fact]
@@ -129,7 +129,7 @@ namespace GalneLor.Tests
             Assert.NotEmpty(AMADBLOMitarbeiterLohnjahr.SelectEinLohnjahr(lPruef, lNeu.AMAMIMitarbeiterID, 2024));
         }
 
-        // J12: a Swiss address in a town of the shipped postcode list (3818 Grindelwald, commune 576): the system DB
+        // A Swiss address in a town of the shipped postcode list (3818 Grindelwald, commune 576): the system DB
         // seeded as the start seeds it, the dialog's postcode list from the start's lists, the chosen entry's commune
         // (its postcode lies in one commune) and the save, which takes postcode and town from the entry. A postcode
         // of several communes (6900) lets the user choose among them.
@@ -163,7 +163,7 @@ namespace GalneLor.Tests
             }
         }
 
-        // J12: the employee dialog's save needs a name; without one no employee row is written
+        // The employee dialog's save needs a name; without one no employee row is written
         // and the dependent rows are not saved either.
         [Fact]
         public void Mitarbeiter_OhneName_WirdNichtGespeichert()
@@ -176,7 +176,7 @@ namespace GalneLor.Tests
             Assert.Empty(new AOMandantRepositoryCore(lContext).Select<AMAMOLOMitarbeiter>(m => true));
         }
 
-        // J12: the QST wizard of an employee already stored writes its record itself (the
+        // The QST wizard of an employee already stored writes its record itself (the
         // employee dialog stores records only with a new employee): a new record gets the
         // employee's next ID, a changed one is updated in place.
         [Fact]
@@ -205,7 +205,7 @@ namespace GalneLor.Tests
             Assert.Equal((1, "B1N", "ZH"), (lGespeichert.AMAMQQSTID, lGespeichert.AMAMQSTCode, lGespeichert.AMAMQSTKantonCD));
         }
 
-        // J12: the QST wizard's partner page takes the partner's particulars and address (a postcode
+        // The QST wizard's partner page takes the partner's particulars and address (a postcode
         // picked from the list gives postcode and place); the wizard stores them with the record (its
         // save of the partner page and of the record; the other pages hold WPF types), shows them again
         // when it edits the record, and the ELM QST declaration of a payslip with that record sends
@@ -270,7 +270,7 @@ namespace GalneLor.Tests
                 (lPartnerELM.Lastname, lPartnerELM.Firstname, lPartnerELM.DateOfBirth, lPartnerELM.SocialInsuranceIdentification.Item, lPartnerELM.Address.Street));
         }
 
-        // J12, J21, J27: the QST wizard's save keeps what the employee dialog handed it (its part of the save that reads
+        // The QST wizard's save keeps what the employee dialog handed it (its part of the save that reads
         // no page; the pages hold WPF types): the employee's residence, commune, canton and workplace. Her address was
         // picked from the postcode list, so the dialog hands over its empty free-text postcode and place and the record
         // takes them from the entry. The dialog's follow-up (SetMitarbeiterDatenAnhandQSTAngaben) takes these fields
@@ -334,7 +334,7 @@ namespace GalneLor.Tests
             AMAMOLOLohndatenMitarbeiter l = Assert.Single(new AOMandantRepositoryCore(lPruef).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAMIMitarbeiterID == lMitarbeiter.AMAMIMitarbeiterID));
             Assert.Equal(("Bahnhofplatz 1", "8400", "Winterthur", "ZH", (int?)230, (int?)1), (l.AMALMStrasse, l.AMALMPlz, l.AMALMOrt, l.AMALMWohnkantonCD, l.AMALMGemeindeNr, l.AMALMArbeitsstaetteID));
 
-            // J27: the ELM QST declaration of that payslip (communes and countries from the program's lists).
+            // The ELM QST declaration of that payslip (communes and countries from the program's lists).
             var lAlt = (AALGlobal.GLListGemeinden, AALGlobal.GLListStaaten);
             AALGlobal.GLListGemeinden = new List<ASYMOStrukGemeinde> { new ASYMOStrukGemeinde { GemeindeNr = 230, KantonCD = "ZH" } };
             AALGlobal.GLListStaaten = new System.Collections.ObjectModel.ObservableCollection<ASYMOStaaten> { new ASYMOStaaten { ASYSTStaatCode = "CH" } };
@@ -358,7 +358,7 @@ namespace GalneLor.Tests
             Assert.Equal(("79539", "Lörrach"), (lAssistent.MMitarbeiterQST.AMAMQSTWohnsitzPlz, lAssistent.MMitarbeiterQST.AMAMQSTWohnsitzOrt));
         }
 
-        // J12: the payout dialog of an employee already stored writes the account, cash desk,
+        // The payout dialog of an employee already stored writes the account, cash desk,
         // receipt, beneficiary and fee entries of its screen (before, only IBAN, bank, name and
         // split were taken over, the rest was lost).
         [Fact]
@@ -400,7 +400,7 @@ namespace GalneLor.Tests
             Assert.Equal((true, "Erhalten", "Konto USA"), (lA.AMAMAQuittungszeile, lA.AMAMAQuittungszeileText, lA.AMAMAHinweisLohnabrechung));
         }
 
-        // J15: a wage type created with a language text, copied as the detail dialog copies
+        // A wage type created with a language text, copied as the detail dialog copies
         // (clone without texts, new number, texts written again), then the copy deleted with its
         // texts through the list screen's delete.
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace GalneLor.Tests
 {
-    // Issue 9, master-data screens of 006 (through 001's reference to GalneLor.Lohn), on a SQLite
+    // Master-data screens of GalneLor.Lohn (through GalneLor.BelnoLor's reference to GalneLor.Lohn), on a SQLite
     // client DB; the view models are driven without their views.
     [Collection("AALGlobal")]
     public class LohnStammdatenTests : IDisposable
@@ -38,7 +38,7 @@ namespace GalneLor.Tests
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
 
-        // J17: a new calendar year is opened with its periods and the standard wage types.
+        // A new calendar year is opened with its periods and the standard wage types.
         [Fact]
         public void Kalenderjahr_Neu_EroeffnetJahrMitStandardLohnarten()
         {
@@ -56,7 +56,7 @@ namespace GalneLor.Tests
             Assert.NotEmpty(AMADBLOLohnart.SelectAll(lContext, 2024));
         }
 
-        // J17: the year is mandatory and an existing year cannot be opened twice (save refused).
+        // The year is mandatory and an existing year cannot be opened twice (save refused).
         [Fact]
         public void Kalenderjahr_OhneJahrOderDoppelt_WirdAbgelehnt()
         {
@@ -74,7 +74,7 @@ namespace GalneLor.Tests
             lVM.Jahr = 2023;
             Assert.Equal(GalneLor.Resources.Resources.AOResource.VAL_Kalenderjahr_BereitsVorhanden, lVM[nameof(lVM.Jahr)]);
         }
-            // J12: a saved employee gets a child and an entry date through their editors; both are
+            // A saved employee gets a child and an entry date through their editors; both are
         // written and handed to the employee dialog (the employee dialog itself is not in the build).
         [Fact]
         public void Mitarbeiter_KindUndEintritt_Gespeichert()
@@ -112,7 +112,7 @@ namespace GalneLor.Tests
             Assert.Equal(new DateTime(2024, 1, 1), Assert.Single(AMADBLOMitarbeiterEinAustritt.SelectAll(lPruef, lMitarbeiter)).AMAAEDatumEintritt);
         }
 
-        // J12/J27: "Eintritt nochmals melden" clears the reported date, so the next AHV declaration lists the entry again.
+        // "Eintritt nochmals melden" clears the reported date, so the next AHV declaration lists the entry again.
         [Fact]
         public void Mitarbeiter_EintrittNochmalsMelden_WirdWiederGemeldet()
         {
@@ -136,7 +136,7 @@ namespace GalneLor.Tests
             Assert.Null(Assert.Single(AMADBLOMitarbeiterEinAustritt.SelectAllELMAHV(lPruef)).AMAAEEintrittAHVGemeldetAm);
         }
 
-        // J12: an exit before the entry, or a period overlapping an earlier one, is refused.
+        // An exit before the entry, or a period overlapping an earlier one, is refused.
         [Fact]
         public void Mitarbeiter_EintrittUeberschneidend_WirdAbgelehnt()
         {
@@ -152,7 +152,7 @@ namespace GalneLor.Tests
             Assert.False(lVM.SpeichernCanExecute());
         }
 
-        // J18: a third-party account of the current year is saved and handed to the account list (the
+        // A third-party account of the current year is saved and handed to the account list (the
         // list view model holds a window and cannot load here: its message is caught instead).
         [Fact]
         public void KontoDritte_Neu_GespeichertUndInListe()
@@ -175,7 +175,7 @@ namespace GalneLor.Tests
             WeakReferenceMessenger.Default.UnregisterAll(lEmpfaenger);
         }
 
-        // J18: without a description, or with an account number the year already has, saving is refused.
+        // Without a description, or with an account number the year already has, saving is refused.
         [Fact]
         public void KontoDritte_OhneBezeichnungOderDoppelt_WirdAbgelehnt()
         {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GalneLor.Tests
 {
-    // Issue 10, payroll processing screens: payouts and payment orders (J23), on SQLite client,
+    // Payroll processing screens: payouts and payment orders, on SQLite client,
     // system and application DBs in a temp folder.
     [Collection("AALGlobal")]
     public class LohnVerarbeitungTests : IDisposable
@@ -95,7 +95,7 @@ namespace GalneLor.Tests
             return lVorschuss;
         }
 
-        // J23: a released advance is put into a new payment order (status Bereit, count and total, the advance
+        // A released advance is put into a new payment order (status Bereit, count and total, the advance
         // attached), the order is written as pain.001 with the employee's IBAN and amount, and after the
         // transfer the order is transmitted and the advance paid.
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace GalneLor.Tests
 {
-    // Issue 9, insurances (J14) on a SQLite client DB: a BVG solution gets a scale line through
+    // Insurances on a SQLite client DB: a BVG solution gets a scale line through
     // its editor, and the solution is exported to XML the way the insurance editor writes it.
     [Collection("AALGlobal")]
     public class LohnVersicherungenTests : IDisposable
@@ -59,7 +59,7 @@ namespace GalneLor.Tests
             return lDetail;
         }
 
-        // J14: a men's age band entered for a stored BVG solution is written and handed to the
+        // A men's age band entered for a stored BVG solution is written and handed to the
         // solution editor; the solution with its scale is exported to XML and read back.
         [Fact]
         public void BVGDetail_MitAltersstufe_GespeichertUndExportiert()
@@ -106,7 +106,7 @@ namespace GalneLor.Tests
             Assert.Equal(1, lZeile.AMAVDBVGMannFrau);
         }
 
-        // J14: a band that ends before it starts, or overlaps another band of the scale, is refused
+        // A band that ends before it starts, or overlaps another band of the scale, is refused
         // and nothing is written.
         [Fact]
         public void BVGAltersstufe_Ueberschneidend_WirdAbgelehnt()

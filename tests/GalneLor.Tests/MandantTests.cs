@@ -9,7 +9,7 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// J4 on SQLite in a temp folder: a client saved, opened (its DB created and seeded) and deleted. The client
+    /// Clients on SQLite in a temp folder: a client saved, opened (its DB created and seeded) and deleted. The client
     /// views (UCMandantDetailViewModel, UCMandantViewModel) and the wait dialog of AALVersion.CreateOrUpgradDBMandantNEU
     /// hold WPF types, so the calls of their save, open and delete paths are made here in the same order.
     /// </summary>
@@ -83,7 +83,7 @@ namespace GalneLor.Tests
         }
 
         [Fact]
-        public void J4_Mandant_AnlegenOeffnenUndLoeschen()
+        public void Mandant_AnlegenOeffnenUndLoeschen()
         {
             Speichern(Formular("Muster AG"), true);
             AAPMOMandant lMandant = Formular("Muster Holding AG");
@@ -125,7 +125,7 @@ namespace GalneLor.Tests
 
         /// <summary>A new client under a number already taken is refused by the DB (SpeichernExecute shows the highest number); the stored row stays.</summary>
         [Fact]
-        public void J4_NeuerMandant_VergebeneNummer_WirdAbgewiesen()
+        public void NeuerMandant_VergebeneNummer_WirdAbgewiesen()
         {
             Speichern(Formular("Muster AG"), true);
 

@@ -32,7 +32,7 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J11 Schliessen returns by the start module: a module opened from a Center tile sets Center, one opened
+        /// Schliessen returns by the start module: a module opened from a Center tile sets Center, one opened
         /// from the client administration sets Wirtschaftsjahr; the close reads ACENetworkCenter and ACEMandant.
         /// </summary>
         [Fact]

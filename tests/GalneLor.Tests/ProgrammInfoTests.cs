@@ -8,8 +8,8 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// Program info (J10): WIProgrammInfoView is a WPF window, so MainCenterViewModel.ProgrammInfoDialog is replayed
-    /// in the same order on its view model. (J9, the update check, has no test here: AOUAutoUpdater's update handler
+    /// Program info: WIProgrammInfoView is a WPF window, so MainCenterViewModel.ProgrammInfoDialog is replayed
+    /// in the same order on its view model. (The update check has no test here: AOUAutoUpdater's update handler
     /// uses WPF types in its body, so it cannot run on Linux.)
     /// </summary>
     [Collection("AALGlobal")]
@@ -31,11 +31,11 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J10: after a start on SQLite (configuration, DBs created), MainCenterViewModel.ProgrammInfoDialog fills the
+        /// After a start on SQLite (configuration, DBs created), MainCenterViewModel.ProgrammInfoDialog fills the
         /// dialog's view model with the DB system, folder and the versions the DBs are at; the view binds each field.
         /// </summary>
         [Fact]
-        public void J10_ProgrammInfo_ZeigtDatenbankUndVersionen()
+        public void ProgrammInfo_ZeigtDatenbankUndVersionen()
         {
             Assert.True(AALProgrammStart.StartParameterSetzen(new[] { "--config", "test", "--noAutoUpdate" }));
             AALGlobal.GLDatenbankSystem = ((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString();

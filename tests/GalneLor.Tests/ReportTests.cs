@@ -12,8 +12,8 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// 008 Report on SQLite in a temp folder: layouts kept in the client DB by the report
-    /// administration (J32) and a chosen layout filled by its data provider up to the preview (J33).
+    /// GalneLor.Report on SQLite in a temp folder: layouts kept in the client DB by the report
+    /// administration and a chosen layout filled by its data provider up to the preview.
     /// </summary>
     public class ReportTests : IDisposable
     {
@@ -70,12 +70,12 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J32: a new layout of type 6180 is stored with the standard layout (as the detail dialog
+        /// A new layout of type 6180 is stored with the standard layout (as the detail dialog
         /// saves it), read back, copied as a new record that never takes the default flag, exported to
         /// a file and imported back as a new layout.
         /// </summary>
         [Fact]
-        public void J32_Layout_SpeichernLesenKopieren()
+        public void Layout_SpeichernLesenKopieren()
         {
             AMAMOLOReport lNeu = new AMAMOLOReport { AMAREReportTyp = 6180, AMAREBezeichnung = "Lohnarten", AMAREDefaultReport = true, Report = AORETool.GetStandardReport(6180) };
             using (AOMandantLohnContextCore lContext = Mandant())
@@ -147,12 +147,12 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J33: with a stored default layout the selection preselects it and offers the standard
+        /// With a stored default layout the selection preselects it and offers the standard
         /// layout (-1) first; "ignore the standard" hides it. The chosen standard layout of 6180 is
         /// filled by its data provider from the client DB, up to the preview call.
         /// </summary>
         [Fact]
-        public void J33_Auswahl_UndStandardLayoutMitDaten()
+        public void Auswahl_UndStandardLayoutMitDaten()
         {
             AALGlobal.GLAktuelleMandantenID = 7;
             AALGlobal.GLLOKalenderJahr = 2024;

@@ -13,7 +13,7 @@ public class ResourcesTests
         Assert.Equal("Ferienentschädigung berechnen", AOResource.BUT_Ferienentschaedigung_berechnen);
     }
 
-    // Issue 35: the payouts grid, report 6130 and the run titles append the run number to this text themselves.
+    // The payouts grid, report 6130 and the run titles append the run number to this text themselves.
     [Fact]
     public void LohnlaufNr_OhnePlatzhalter_NimmtAngehaengteNummer()
     {

@@ -13,9 +13,9 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// The program's start (001) on SQLite in a temp folder, without a window: the first-run
-    /// wizard (J1), an unreachable DB server (J2), the login and logout (J3), a security group
-    /// (J5) and the user settings (J6).
+    /// The program's start (GalneLor.BelnoLor) on SQLite in a temp folder, without a window: the first-run
+    /// wizard, an unreachable DB server, the login and logout, a security group
+    /// and the user settings.
     /// </summary>
     [Collection("AALGlobal")]
     public class StartTests : IDisposable
@@ -78,7 +78,7 @@ namespace GalneLor.Tests
         }
 
         [Fact]
-        public void J1_ErsterStart_WizardSchreibtKonfigurationUndErstelltDatenbanken()
+        public void ErsterStart_WizardSchreibtKonfigurationUndErstelltDatenbanken()
         {
             // %ProgramData% holds the application configuration (no such variable on Linux).
             Environment.SetEnvironmentVariable("PROGRAMDATA", mOrdner + Path.DirectorySeparatorChar);
@@ -143,9 +143,9 @@ namespace GalneLor.Tests
             Assert.Equal(((int)AALGlobal.GLEnumDatenbankSystem.SLTE).ToString(), AALGlobal.GLDatenbankSystem);
         }
 
-        /// <summary>J2 with a DB server nobody answers on: the start gets the error text to show instead of an exception.</summary>
+        /// <summary>A DB server nobody answers on: the start gets the error text to show instead of an exception.</summary>
         [Fact]
-        public void J2_Start_DatenbankServerNichtErreichbar_GibtFehlertext()
+        public void Start_DatenbankServerNichtErreichbar_GibtFehlertext()
         {
             (string, string, string, string) lAlt = (AALGlobal.GLDatenbankServer, AALGlobal.GLDatenbankServerPort, AALGlobal.GLDatenbankBenutzer, AALGlobal.GLDatenbankKennwort);
             System.Net.Sockets.TcpListener lListener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -166,7 +166,7 @@ namespace GalneLor.Tests
         }
 
         [Fact]
-        public void J3_Anmelden_RichtigesUndFalschesKennwort()
+        public void Anmelden_RichtigesUndFalschesKennwort()
         {
             ApplikationMitBenutzerverwaltung();
 
@@ -206,7 +206,7 @@ namespace GalneLor.Tests
         }
 
         [Fact]
-        public void J5_Sicherheitsgruppe_NeuUndGeaendert_InDatenbankUndListe()
+        public void Sicherheitsgruppe_NeuUndGeaendert_InDatenbankUndListe()
         {
             ApplikationMitBenutzerverwaltung();
             Assert.True(AAPDBBenutzer.CheckLogin("ADMIN", Kennwort));
@@ -249,7 +249,7 @@ namespace GalneLor.Tests
         }
 
         [Fact]
-        public void J6_Benutzereinstellungen_GespeichertUndWiederGelesen()
+        public void Benutzereinstellungen_GespeichertUndWiederGelesen()
         {
             // The user file as the start leaves it (created with the defaults when missing), here in the temp folder.
             // The class's static constructor sets the real user paths and reads that file: it runs first, so the

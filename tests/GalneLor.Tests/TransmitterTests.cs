@@ -15,7 +15,7 @@ using Brirelio.Transmitter._20200220;
 namespace GalneLor.Tests;
 
 /// <summary>
-/// The transmitter (020-022) against the distributor stand-in, driven the way 006's AOLOELM / AOLOELMV5_1 call it:
+/// The transmitter (Brirelio.Transmitter*) against the distributor stand-in, driven the way GalneLor.Lohn's AOLOELM / AOLOELMV5_1 call it:
 /// certificates and settings from the ELM configuration, the declaration read from its XML with Utils20xx.GetType.
 /// </summary>
 public sealed class TransmitterTests : IDisposable
@@ -112,7 +112,7 @@ public sealed class TransmitterTests : IDisposable
         Assert.Equal(999000000001.00m, interoperability.AdditionResult);
         Assert.Equal(998999999999.00m, interoperability.SubtractionResult);
 
-        // The declaration as 006 stores it, read back with Utils20130514 and sent under the configured monitoring ID.
+        // The declaration as GalneLor.Lohn stores it, read back with Utils20130514 and sent under the configured monitoring ID.
         R13.DeclareSalaryRequest declaration = new Utils20130514().GetType<R13.DeclareSalaryRequest>(Declaration13());
         declaration.RequestContext.MonitoringID = settings.MonitoringID;
         R13.DeclareSalaryResponse declared = Transmitter13().DeclareSalary(declaration, settings);

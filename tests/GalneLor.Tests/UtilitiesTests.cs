@@ -14,8 +14,8 @@ using Xunit;
 namespace GalneLor.Tests
 {
     /// <summary>
-    /// 010 Utilities on SQLite in a temp folder: system DB create/seed/upgrade (J1), client backup and restore (J7),
-    /// the QST tariff reader (J25) and the rules the payroll
+    /// GalneLor.Utilities on SQLite in a temp folder: system DB create/seed/upgrade, client backup and restore,
+    /// the QST tariff reader and the rules the payroll
     /// rests on (rounding, input locks of wage types, church-tax letter).
     /// </summary>
     public class UtilitiesTests : IDisposable
@@ -191,7 +191,7 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J8: without a licence no module has a licence key; the licence server
+        /// Without a licence no module has a licence key; the licence server
         /// (the refusing stand-in on this machine) refuses a key and a login; a licence stored on
         /// this machine whose key the server refuses is taken out of the local licence file.
         /// </summary>
@@ -302,7 +302,7 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J7: a multi-client backup switches the client connection string per client; afterwards it points at the open
+        /// A multi-client backup switches the client connection string per client; afterwards it points at the open
         /// client again, not at the last client of the list.
         /// </summary>
         [Fact]
@@ -343,7 +343,7 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J1: as the start does, the connection string comes from the configured folder, AALVersion creates and seeds
+        /// As the start does, the connection string comes from the configured folder, AALVersion creates and seeds
         /// the system database, and a second start finds it at the program's version (upgrade path).
         /// </summary>
         [Fact]
@@ -371,7 +371,7 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J2: AALVersion creates and seeds the application database as the start does; the admin it writes logs in
+        /// AALVersion creates and seeds the application database as the start does; the admin it writes logs in
         /// with the access-control password of the configuration (stored encrypted), and not with another.
         /// </summary>
         [Fact]
@@ -402,7 +402,7 @@ namespace GalneLor.Tests
         }
 
         /// <summary>
-        /// J7: client DBs created through AALVersion as the wait dialog does are saved into the password zip of a
+        /// Client DBs created through AALVersion as the wait dialog does are saved into the password zip of a
         /// multi-client backup of both clients (Center) or of the open client (module ribbon); after client 7's database
         /// is deleted, or its rows for the single backup, and client 8's employees too, the restore dialog reads the
         /// zip, client 7 and its modules are ticked as its check boxes do, and the restore brings back client 7's rows

@@ -16,7 +16,7 @@ using Stat = Brirelio.Elm.Viewgen.Plugin.Report.Statistic;
 
 namespace GalneLor.Tests;
 
-/// <summary>The salary declaration reports (Viewgen plugins 011-019) as 006 calls them.</summary>
+/// <summary>The salary declaration reports (Viewgen plugins Brirelio.Elm.Viewgen.Plugin.*) as GalneLor.Lohn calls them.</summary>
 public class ViewgenTests : IDisposable
 {
     private readonly string dir = Directory.CreateTempSubdirectory("viewgen").FullName;
@@ -142,7 +142,7 @@ public class ViewgenTests : IDisposable
         Assert.Contains("Meier Anna", first);
         Assert.DoesNotContain("Rossi", first);
 
-        // As 006 shows it: all persons in one PDF, each certificate with its barcode images.
+        // As GalneLor.Lohn shows it: all persons in one PDF, each certificate with its barcode images.
         var info = new TaxReportInfo { Language = Language.de, Viewer = false, OutputFilename = null, TempDirectory = dir };
         string all = Text(((AbstractReport)new Brirelio.Elm.Viewgen.Plugin.Report.Tax.sd20200220.TaxAccountingReport()).GenerateAsPdf(vd, info));
         Assert.Contains("Lohnausweis", all);
