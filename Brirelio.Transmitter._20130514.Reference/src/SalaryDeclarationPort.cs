@@ -1,5 +1,5 @@
-// The 20130514 service contract that SalaryDeclarationPortClient implements (missing from the extract), written from
-// the client's calls in the form of the 20200220 contract (022 Reference.2.cs).
+// The 20130514 service contract that SalaryDeclarationPortClient implements, written from
+// the client's calls in the form of the 20200220 contract (Brirelio.Transmitter._20200220.Reference).
 namespace Brirelio.Transmitter._20130514.Reference {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.brirelio.ch/schema/sd/20130514/SalaryDeclarationService", ConfigurationName="SalaryDeclarationPort")]

@@ -1,4 +1,4 @@
-// Schema types of the 20130514 salary declaration that no file holds (gaps of Version_4), written in the style of
+// Schema types of the 20130514 salary declaration that the other Version_4 files lack, written in the style of
 // the Version_4 classes beside them; the result types follow the AHV-AVS ones (AHVAVSSalaryResultType,
 // AHVAVSMinimalResultStateType) and the names the callers use.
 using System;

@@ -1,4 +1,4 @@
-// Choice enums of the 20200220 schema types (Version_5_1) that the extract lacks: each lists the element names of the
+// Choice enums of the 20200220 schema types (Version_5_1): each lists the element names of the
 // choice it identifies, read from the XmlElement attributes of that choice.
 using System;
 using System.Xml.Serialization;

@@ -1,4 +1,4 @@
-// Schema types of the 20200220 salary declaration that no file holds (gaps of Version_5_1), written in the style of
+// Schema types of the 20200220 salary declaration that the other Version_5_1 files lack, written in the style of
 // the Version_5_1 classes beside them; the result states follow AHVAVSMinimalResultStateType and the success-dialog
 // types StatisticSuccessDialogType/TaxSuccessDialogType, the salary results AHVAVSSalaryResultType.
 using System;
@@ -489,7 +489,7 @@ public enum QualityLevelType {
 }
 
 // The GetResult success contents (staff with their results) and the reduced result types, as in the 20130514
-// schema (021) under the 20200220 namespace: the members AOLOELMV5_1 reads.
+// schema (Brirelio.Transmitter._20130514.Reference) under the 20200220 namespace: the members AOLOELMV5_1 reads.
 [XmlType("AHV-AVS-PersonsType", Namespace="http://www.brirelio.ch/schema/sd/20200220/SalaryDeclarationContainer")]
 [Serializable]
 [DesignerCategory("code")]
@@ -634,8 +634,8 @@ public class FAKCAFReducedSalaryResultType : FAKCAFSalaryResultType {
 public class StatisticReducedSalaryResultType : StatisticSalaryResultType {
 }
 
-// The codes of the person, contract and response that the 20200220 service types (022 Reference.cs) leave out, as in
-// the 20130514 schema (021) under the 20200220 namespace.
+// The codes of the person, contract and response that the 20200220 service types (Reference.cs) leave out, as in
+// the 20130514 schema (Brirelio.Transmitter._20130514.Reference) under the 20200220 namespace.
 [XmlType(Namespace="http://www.brirelio.ch/schema/common/20200220/Common")]
 [Serializable]
 public enum LanguageCodeType {

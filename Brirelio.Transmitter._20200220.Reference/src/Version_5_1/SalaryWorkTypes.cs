@@ -1,5 +1,5 @@
-// Person salary and work types of the 20200220 salary declaration (Version_5_1) that no file holds: written from the
-// 20130514 classes (021) and the members the ELM 5.0 XML builder (006 ELM/V5_1) fills: the working time with its
+// Person salary and work types of the 20200220 salary declaration (Version_5_1) that the other files lack: written from the
+// 20130514 classes (Brirelio.Transmitter._20130514.Reference) and the members the ELM 5.0 XML builder (GalneLor.Lohn ELM/V5_1) fills: the working time with its
 // steady choice, the AHV salary with the degree of relationship, the FAK salary with its family income supplement
 // per child and the workplace canton of the 20200220 enum; the period, social insurance number, declaration category
 // and the UVG, UVGZ and KTG salaries, in the 20200220 namespace.

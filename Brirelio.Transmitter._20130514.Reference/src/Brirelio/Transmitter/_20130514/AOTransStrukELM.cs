@@ -1,5 +1,5 @@
-// Result structures of the transmitter calls of the 20130514 interface (missing from the extract), written from their use in
-// 006 (AOLOELM / AOLOELMV5_1 and the ELM screens): the request sent, the reply read, whether the call succeeded and
+// Result structures of the transmitter calls of the 20130514 interface, written from their use in
+// GalneLor.Lohn (AOLOELM / AOLOELMV5_1 and the ELM screens): the request sent, the reply read, whether the call succeeded and
 // the texts shown to the user.
 using System.ServiceModel;
 using Brirelio.Transmitter._20130514.Reference;

@@ -1,4 +1,4 @@
-// The transmitter of the 20130514 interface (missing from the extract), written from its callers in 006 (AOLOELM /
+// The transmitter of the 20130514 interface, written from its callers in GalneLor.Lohn (AOLOELM /
 // AOLOELMV5_1: certificates set, then one call per operation with the ELM settings): each call writes the request
 // message as the SOAP body, sends it signed and encrypted (no SUA: no UID certificate is ever set) through
 // BrirelioTransmitter.Invoke, and reads the reply message from the decrypted and verified body. Under a procedure

@@ -1,5 +1,5 @@
-// Utils of the 20200220 interface (missing from the extract), written from its callers: BrirelioTransmitter (namespace
-// manager of the reply) and 006 (GetType<DeclareSalaryRequest>(xmlDoc) of a stored declaration).
+// Utils of the 20200220 interface, written from its callers: BrirelioTransmitter (namespace
+// manager of the reply) and GalneLor.Lohn (GetType<DeclareSalaryRequest>(xmlDoc) of a stored declaration).
 using System.Xml;
 
 namespace Brirelio.Transmitter._20200220

@@ -1,5 +1,5 @@
 // Helpers the transmitters share (namespace manager for the SOAP reply, certificate loading), written from their
-// callers: BrirelioTransmitter (prefixes soap, e, ds, wsse, wsu) and 006 AOLOELM (CreateCertificate2FromFile).
+// callers: BrirelioTransmitter (prefixes soap, e, ds, wsse, wsu) and GalneLor.Lohn's AOLOELM (CreateCertificate2FromFile).
 using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using System.Xml.Serialization;

@@ -1,5 +1,5 @@
-// The 20200220 message contracts that SalaryDeclarationPort names and the extract lacks, written in the form of the
-// CheckInteroperability pair in Reference.cs and of the 20130514 contracts (021), with the parts the port client sets
+// The 20200220 message contracts that SalaryDeclarationPort names, written in the form of the
+// CheckInteroperability pair in Reference.cs and of the 20130514 contracts (Brirelio.Transmitter._20130514.Reference), with the parts the port client sets
 // and reads. The XmlRoot lets the transmitter (de)serialise a whole message as the SOAP body's content.
 namespace Brirelio.Transmitter._20200220.Reference {
 

@@ -1,5 +1,5 @@
-// The user agent of the 20200220 common schema that the Ping and CheckInteroperability messages carry (missing from the
-// extract), with the fields 006 AOLOELMV5_1.GetUserAgent sets.
+// The user agent of the 20200220 common schema that the Ping and CheckInteroperability messages carry,
+// written with the fields GalneLor.Lohn's AOLOELMV5_1.GetUserAgent sets.
 namespace Brirelio.Transmitter._20200220.Reference {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.brirelio.ch/schema/common/20200220/Common")]
