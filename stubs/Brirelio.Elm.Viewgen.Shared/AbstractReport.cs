@@ -1,5 +1,5 @@
 // Stand-in for the Viewgen framework: the report base class, written from the overrides and calls in the
-// report plugins and the calls in 006 (GenerateAsPdf(vd, reportInfo) returning a MemoryStream).
+// report plugins and the calls in GalneLor.Lohn (GenerateAsPdf(vd, reportInfo) returning a MemoryStream).
 using System.Collections;
 using System.Reflection;
 

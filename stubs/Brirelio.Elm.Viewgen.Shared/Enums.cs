@@ -1,5 +1,5 @@
 // Stand-in for the Viewgen framework (Brirelio.Elm.Viewgen.Shared): versions, languages and the small enums,
-// written from the callers in the report plugins and in 006.
+// written from the callers in the report plugins and in GalneLor.Lohn.
 using System.Reflection;
 
 namespace Brirelio.Elm.Viewgen.Shared

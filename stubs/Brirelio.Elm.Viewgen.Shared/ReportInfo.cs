@@ -1,5 +1,5 @@
 // Stand-in for the Viewgen framework: report settings and command line options, written from the callers in
-// the report plugins and in 006.
+// the report plugins and in GalneLor.Lohn.
 using CommandLine;
 
 namespace Brirelio.Elm.Viewgen.Shared

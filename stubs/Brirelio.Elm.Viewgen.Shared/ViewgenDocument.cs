@@ -1,5 +1,5 @@
 // Stand-in for the Viewgen framework: the salary declaration document, written from the callers in the
-// report plugins and in 006.
+// report plugins and in GalneLor.Lohn.
 using System.Xml;
 
 namespace Brirelio.Elm.Viewgen.Shared

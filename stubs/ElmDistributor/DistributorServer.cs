@@ -1,7 +1,7 @@
 // Stand-in for the ELM distributor (the salary declaration receiving server), written from its callers: the
-// transmitter of 020-022 (BrirelioTransmitter: SOAP 1.1 POST, WS-Security timestamp, X.509 token, RSA-SHA1 signature
+// transmitter of Brirelio.Transmitter* (BrirelioTransmitter: SOAP 1.1 POST, WS-Security timestamp, X.509 token, RSA-SHA1 signature
 // over timestamp and body, body content encrypted with AES-256 under an RSA-OAEP key for the service certificate) and
-// the checks 006 makes on the answers (AOLOELM / AOLOELMV5_1). It listens on the address it is given (a setting of
+// the checks GalneLor.Lohn makes on the answers (AOLOELM / AOLOELMV5_1). It listens on the address it is given (a setting of
 // the ELM configuration, 127.0.0.1 here), decrypts and verifies each request, and answers Ping, CheckInteroperability,
 // DeclareSalary, GetStatusFromDeclareSalary and GetResultFromDeclareSalary of the 20130514 and 20200220 interfaces
 // from what it received, signed with the service certificate and encrypted for the client certificate: a declaration
