@@ -206,35 +206,35 @@ namespace GalneLor.Lohn
 
                     // Header first, then payment information. Both calls get the order loaded from
                     // the database.
-                    AALTestGetPaymentDocumentHeader test01 = GetPaymentDocumentHeader(pCreatePaymentDocumentXML, zahlungsAuftrag);
+                    AALTestGetPaymentDocumentHeader documentHeader = GetPaymentDocumentHeader(pCreatePaymentDocumentXML, zahlungsAuftrag);
 
                     // The payment information blocks are built only when the header succeeded. If
                     // the header fails, PaymentDocument stays null and the abort is passed on, so
                     // the caller saves nothing.
-                    if (test01.Verarbeitung.Abbruch == false)
+                    if (documentHeader.Verarbeitung.Abbruch == false)
                     {
                         // Verarbeitung is replaced with a fresh instance, so any messages added
                         // before this point are discarded.
                         pDocument.Verarbeitung = new AALStrukVerarbeitung();
                         pDocument.PaymentDocument = new Document();
                         pDocument.PaymentDocument.CstmrCdtTrfInitn = new CustomerCreditTransferInitiationV03CH();
-                        pDocument.PaymentDocument.CstmrCdtTrfInitn.GrpHdr = test01.PaymentDocumentHeader;
+                        pDocument.PaymentDocument.CstmrCdtTrfInitn.GrpHdr = documentHeader.PaymentDocumentHeader;
 
                         #region GetPaymentInformation
 
-                        AALTestGetPaymentInformation test02 = GetPaymentInformation(pCreatePaymentDocumentXML, zahlungsAuftrag);
+                        AALTestGetPaymentInformation paymentInformation = GetPaymentInformation(pCreatePaymentDocumentXML, zahlungsAuftrag);
                         // If building the blocks is aborted, the abort and its messages are passed
                         // on, so the caller writes no file. If it returns no list, the document
                         // keeps its header but has no PmtInf.
-                        if (test02.Verarbeitung.Abbruch == false && test02 != null && test02.ListPaymentInformation != null)
+                        if (paymentInformation.Verarbeitung.Abbruch == false && paymentInformation != null && paymentInformation.ListPaymentInformation != null)
                         {
                             pDocument.PaymentDocument.CstmrCdtTrfInitn.PmtInf = new List<PaymentInstructionInformation3CH>();
-                            pDocument.PaymentDocument.CstmrCdtTrfInitn.PmtInf.AddRange(test02.ListPaymentInformation);
+                            pDocument.PaymentDocument.CstmrCdtTrfInitn.PmtInf.AddRange(paymentInformation.ListPaymentInformation);
                         }
-                        else if (test02.Verarbeitung.Abbruch == true)
+                        else if (paymentInformation.Verarbeitung.Abbruch == true)
                         {
                             pDocument.Verarbeitung.Abbruch = true;
-                            pDocument.Verarbeitung.ListMessages.AddRange(test02.Verarbeitung.ListMessages);
+                            pDocument.Verarbeitung.ListMessages.AddRange(paymentInformation.Verarbeitung.ListMessages);
                         }
 
                         #endregion
@@ -243,7 +243,7 @@ namespace GalneLor.Lohn
                     else
                     {
                         pDocument.Verarbeitung.Abbruch = true;
-                        pDocument.Verarbeitung.ListMessages.AddRange(test01.Verarbeitung.ListMessages);
+                        pDocument.Verarbeitung.ListMessages.AddRange(documentHeader.Verarbeitung.ListMessages);
                     }
 
                     #endregion
@@ -662,14 +662,14 @@ namespace GalneLor.Lohn
                                     #region CreditTransferTransactionInformation10CH (Adresse, Misc)
                                     //Die Sortierung wurde oben eingebaut, CreditTransferTransactionInformation10CH ist die letzte Schlaufe
 
-                                    foreach (var item2 in listAuszahlungXML)
+                                    foreach (var auszahlungXML in listAuszahlungXML)
                                     {
                                         // Only payouts whose date, currency and SEPA flag all
                                         // equal the current group key go into this block. The key
                                         // has to be compared on exactly the same three fields used
                                         // in the GroupBy above, or a payout lands in no block or
                                         // in two.
-                                        if (item2.AuszahlungsDatum == item.Key.AuszahlungsDatum && item2.Waehrung == item.Key.Waehrung && item2.SEPA == item.Key.SEPA)
+                                        if (auszahlungXML.AuszahlungsDatum == item.Key.AuszahlungsDatum && auszahlungXML.Waehrung == item.Key.Waehrung && auszahlungXML.SEPA == item.Key.SEPA)
                                         {
 
 
@@ -688,13 +688,13 @@ namespace GalneLor.Lohn
                                             // EndToEndId comes from the GUID of the source record,
                                             // wage payout or advance. Any other origin leaves it
                                             // unset.
-                                            if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Lohnabrechnung)
+                                            if (auszahlungXML.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                                             {
-                                                creditTransferTransactionInformation.PmtId.EndToEndId = item2.LohndatenMitarbeiterAuszahlung.AMALMAISO20022GuidEndToEndID.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN35x);
+                                                creditTransferTransactionInformation.PmtId.EndToEndId = auszahlungXML.LohndatenMitarbeiterAuszahlung.AMALMAISO20022GuidEndToEndID.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN35x);
                                             }
-                                            else if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Vorschuss)
+                                            else if (auszahlungXML.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Vorschuss)
                                             {
-                                                creditTransferTransactionInformation.PmtId.EndToEndId = item2.MitarbeiterVorschuss.AMAMVISO20022GuidEndToEndID.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN35x);
+                                                creditTransferTransactionInformation.PmtId.EndToEndId = auszahlungXML.MitarbeiterVorschuss.AMAMVISO20022GuidEndToEndID.SWIFTZeichensatzKonvertierung(AALGlobal.GLEnumSWIFTZeichensatz.FIN35x);
                                             }
 
                                             if (paymentInformation.CdtTrfTxInf == null)
@@ -711,30 +711,30 @@ namespace GalneLor.Lohn
                                             // record, not from the grouping key. They only agree
                                             // because Waehrung was filled from these same fields
                                             // when the structure was built.
-                                            if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Lohnabrechnung)
+                                            if (auszahlungXML.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                                             {
-                                                activeOrHistoricCurrencyAndAmount.Ccy = item2.LohndatenMitarbeiterAuszahlung.AMALMAWrgISOCode;
-                                                activeOrHistoricCurrencyAndAmount.Value = item2.LohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetragFW.GetValueOrDefault();
+                                                activeOrHistoricCurrencyAndAmount.Ccy = auszahlungXML.LohndatenMitarbeiterAuszahlung.AMALMAWrgISOCode;
+                                                activeOrHistoricCurrencyAndAmount.Value = auszahlungXML.LohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetragFW.GetValueOrDefault();
                                                 creditTransferTransactionInformation.Amt.Item = activeOrHistoricCurrencyAndAmount;
                                             }
-                                            else if (item2.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Vorschuss)
+                                            else if (auszahlungXML.Herkunft == (Int32)AALAuszahlungXML.AALEnumAuszahlungHerkunft.Vorschuss)
                                             {
-                                                activeOrHistoricCurrencyAndAmount.Ccy = item2.MitarbeiterVorschuss.AMAMVKWrgISOCode;
-                                                activeOrHistoricCurrencyAndAmount.Value = item2.MitarbeiterVorschuss.AMAMVBetragFW.GetValueOrDefault();
+                                                activeOrHistoricCurrencyAndAmount.Ccy = auszahlungXML.MitarbeiterVorschuss.AMAMVKWrgISOCode;
+                                                activeOrHistoricCurrencyAndAmount.Value = auszahlungXML.MitarbeiterVorschuss.AMAMVBetragFW.GetValueOrDefault();
                                                 creditTransferTransactionInformation.Amt.Item = activeOrHistoricCurrencyAndAmount;
                                             }
 
                                             #region ChargeBearer
 
-                                            var chargeBearer01 = GetChargeBearer(item2);
+                                            var chargeBearer = GetChargeBearer(auszahlungXML);
 
                                             // The charge bearer is written per transaction only
                                             // when a rule matched. Abbruch means no rule matched,
                                             // not that an error occurred.
-                                            if (chargeBearer01.Verarbeitung.Abbruch == false)
+                                            if (chargeBearer.Verarbeitung.Abbruch == false)
                                             {
                                                 creditTransferTransactionInformation.ChrgBrSpecified = true;
-                                                creditTransferTransactionInformation.ChrgBr = chargeBearer01.ChargeBearer;
+                                                creditTransferTransactionInformation.ChrgBr = chargeBearer.ChargeBearer;
                                             }
 
                                             #endregion
@@ -744,10 +744,10 @@ namespace GalneLor.Lohn
                                             // text are each built from the same payout entry. A
                                             // helper that fails returns null, and that element is
                                             // then left out.
-                                            creditTransferTransactionInformation.CdtrAgt = GetCreditorAgent(item2);
-                                            creditTransferTransactionInformation.Cdtr = GetCreditor(contextMandantLohn, item2);
-                                            creditTransferTransactionInformation.CdtrAcct = GetCreditorAccount(item2);
-                                            creditTransferTransactionInformation.RmtInf = GetCreditorInformation(item2);
+                                            creditTransferTransactionInformation.CdtrAgt = GetCreditorAgent(auszahlungXML);
+                                            creditTransferTransactionInformation.Cdtr = GetCreditor(contextMandantLohn, auszahlungXML);
+                                            creditTransferTransactionInformation.CdtrAcct = GetCreditorAccount(auszahlungXML);
+                                            creditTransferTransactionInformation.RmtInf = GetCreditorInformation(auszahlungXML);
 
                                             #endregion
 

@@ -1563,7 +1563,7 @@ namespace GalneLor.Lohn
                             {
                                 a.ListAuszahlungsDetail = new List<AALStrukBuchenAuszahlungDetail>();
                             }
-                            foreach (var item2 in item.ListLohndatenMitarbeiterAuszahlung)
+                            foreach (var auszahlung in item.ListLohndatenMitarbeiterAuszahlung)
                             {
                                 AALStrukBuchenAuszahlungDetail b = new AALStrukBuchenAuszahlungDetail
                                 {
@@ -1571,12 +1571,12 @@ namespace GalneLor.Lohn
                                     CheckBoxEingabeErlaubt = false,
                                     Herkunft = 1,
                                     Quelle = AOResource.TXT_Lohnabrechnung,
-                                    Personalnummer = item2.LohndatenMitarbeiter!.AMALMPersonalnummer,
-                                    Name = item2.LohndatenMitarbeiter.AMALMVorname + " " + item2.LohndatenMitarbeiter.AMALMName,
-                                    WrgISOCode = item2.AMALMAWrgISOCode,
-                                    Betrag = item2.AMALMAAuszahlungsBetrag,
-                                    BetragFW = item2.AMALMAAuszahlungsBetragFW,
-                                    Kurs = item2.AMALMAKurs
+                                    Personalnummer = auszahlung.LohndatenMitarbeiter!.AMALMPersonalnummer,
+                                    Name = auszahlung.LohndatenMitarbeiter.AMALMVorname + " " + auszahlung.LohndatenMitarbeiter.AMALMName,
+                                    WrgISOCode = auszahlung.AMALMAWrgISOCode,
+                                    Betrag = auszahlung.AMALMAAuszahlungsBetrag,
+                                    BetragFW = auszahlung.AMALMAAuszahlungsBetragFW,
+                                    Kurs = auszahlung.AMALMAKurs
                                 };
                                 // CHF amounts show the base amount; other currencies show the
                                 // foreign amount. For example, CHF 1200 shows 1200, and EUR 1000
@@ -1589,11 +1589,11 @@ namespace GalneLor.Lohn
                                 {
                                     b.DisplayBetrag = b.BetragFW;
                                 }
-                                b.AuszahlungsDatum = item2.AMALMAAuszahlungsDatum;
+                                b.AuszahlungsDatum = auszahlung.AMALMAAuszahlungsDatum;
                                 // A missing payout date becomes the default date, so the label
                                 // then starts with "01.01.0001".
                                 b.Bezeichnung = b.AuszahlungsDatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy") + " " + b.Name;
-                                b.LohndatenMitarbeiterAuszahlung = item2;
+                                b.LohndatenMitarbeiterAuszahlung = auszahlung;
                                 a.ListAuszahlungsDetail.Add(b);
                             }
                         }
@@ -1603,7 +1603,7 @@ namespace GalneLor.Lohn
                             {
                                 a.ListAuszahlungsDetail = new List<AALStrukBuchenAuszahlungDetail>();
                             }
-                            foreach (var item2 in item.ListMitarbeiterVorschuss)
+                            foreach (var vorschuss in item.ListMitarbeiterVorschuss)
                             {
                                 AALStrukBuchenAuszahlungDetail b = new AALStrukBuchenAuszahlungDetail
                                 {
@@ -1611,12 +1611,12 @@ namespace GalneLor.Lohn
                                     CheckBoxEingabeErlaubt = false,
                                     Herkunft = 2,
                                     Quelle = AOResource.TXT_Vorschuess,
-                                    Personalnummer = item2.Mitarbeiter!.AMAMIPersonalnummer,
-                                    Name = item2.Mitarbeiter.AMAMIVorname + " " + item2.Mitarbeiter.AMAMIName,
-                                    WrgISOCode = item2.AMAMVKWrgISOCode,
-                                    Betrag = item2.AMAMVBetrag,
-                                    BetragFW = item2.AMAMVBetragFW,
-                                    Kurs = item2.AMAMVKurs
+                                    Personalnummer = vorschuss.Mitarbeiter!.AMAMIPersonalnummer,
+                                    Name = vorschuss.Mitarbeiter.AMAMIVorname + " " + vorschuss.Mitarbeiter.AMAMIName,
+                                    WrgISOCode = vorschuss.AMAMVKWrgISOCode,
+                                    Betrag = vorschuss.AMAMVBetrag,
+                                    BetragFW = vorschuss.AMAMVBetragFW,
+                                    Kurs = vorschuss.AMAMVKurs
                                 };
                                 if (b.WrgISOCode == "CHF")
                                 {
@@ -1626,9 +1626,9 @@ namespace GalneLor.Lohn
                                 {
                                     b.DisplayBetrag = b.BetragFW;
                                 }
-                                b.AuszahlungsDatum = item2.AMAMVAusRueckZahlungdatum;
+                                b.AuszahlungsDatum = vorschuss.AMAMVAusRueckZahlungdatum;
                                 b.Bezeichnung = b.AuszahlungsDatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy") + " " + b.Name;
-                                b.MitarbeiterVorschuss = item2;
+                                b.MitarbeiterVorschuss = vorschuss;
                                 a.ListAuszahlungsDetail.Add(b);
                             }
                         }
@@ -1728,7 +1728,7 @@ namespace GalneLor.Lohn
                             {
                                 a.ListAuszahlungsDetail = new List<AALStrukBuchenAuszahlungDetail>();
                             }
-                            foreach (var item2 in lSonstigeMV)
+                            foreach (var vorschuss in lSonstigeMV)
                             {
                                 AALStrukBuchenAuszahlungDetail b = new AALStrukBuchenAuszahlungDetail
                                 {
@@ -1736,12 +1736,12 @@ namespace GalneLor.Lohn
                                     CheckBoxEingabeErlaubt = true,
                                     Herkunft = 2,
                                     Quelle = AOResource.TXT_Vorschuess,
-                                    Personalnummer = item2.Mitarbeiter!.AMAMIPersonalnummer,
-                                    Name = item2.Mitarbeiter.AMAMIVorname + " " + item2.Mitarbeiter.AMAMIName,
-                                    WrgISOCode = item2.AMAMVKWrgISOCode,
-                                    Betrag = item2.AMAMVBetrag,
-                                    BetragFW = item2.AMAMVBetragFW,
-                                    Kurs = item2.AMAMVKurs,
+                                    Personalnummer = vorschuss.Mitarbeiter!.AMAMIPersonalnummer,
+                                    Name = vorschuss.Mitarbeiter.AMAMIVorname + " " + vorschuss.Mitarbeiter.AMAMIName,
+                                    WrgISOCode = vorschuss.AMAMVKWrgISOCode,
+                                    Betrag = vorschuss.AMAMVBetrag,
+                                    BetragFW = vorschuss.AMAMVBetragFW,
+                                    Kurs = vorschuss.AMAMVKurs,
                                 };
                                 if (b.WrgISOCode == "CHF")
                                 {
@@ -1751,9 +1751,9 @@ namespace GalneLor.Lohn
                                 {
                                     b.DisplayBetrag = b.BetragFW;
                                 }
-                                b.AuszahlungsDatum = item2.AMAMVAusRueckZahlungdatum;
+                                b.AuszahlungsDatum = vorschuss.AMAMVAusRueckZahlungdatum;
                                 b.Bezeichnung = b.AuszahlungsDatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy") + " " + b.Name;
-                                b.MitarbeiterVorschuss = item2;
+                                b.MitarbeiterVorschuss = vorschuss;
                                 a.ListAuszahlungsDetail.Add(b);
                             }
                         }
@@ -1776,7 +1776,7 @@ namespace GalneLor.Lohn
                             {
                                 a.ListAuszahlungsDetail = new List<AALStrukBuchenAuszahlungDetail>();
                             }
-                            foreach (var item2 in lSonstigeRE)
+                            foreach (var rueckzahlung in lSonstigeRE)
                             {
                                 AALStrukBuchenAuszahlungDetail b = new AALStrukBuchenAuszahlungDetail
                                 {
@@ -1784,12 +1784,12 @@ namespace GalneLor.Lohn
                                     CheckBoxEingabeErlaubt = true,
                                     Herkunft = 2,
                                     Quelle = AOResource.TXT_Vorschuess,
-                                    Personalnummer = item2.Mitarbeiter!.AMAMIPersonalnummer,
-                                    Name = item2.Mitarbeiter.AMAMIVorname + " " + item2.Mitarbeiter.AMAMIName,
-                                    WrgISOCode = item2.AMAMVKWrgISOCode,
-                                    Betrag = item2.AMAMVBetrag,
-                                    BetragFW = item2.AMAMVBetragFW,
-                                    Kurs = item2.AMAMVKurs
+                                    Personalnummer = rueckzahlung.Mitarbeiter!.AMAMIPersonalnummer,
+                                    Name = rueckzahlung.Mitarbeiter.AMAMIVorname + " " + rueckzahlung.Mitarbeiter.AMAMIName,
+                                    WrgISOCode = rueckzahlung.AMAMVKWrgISOCode,
+                                    Betrag = rueckzahlung.AMAMVBetrag,
+                                    BetragFW = rueckzahlung.AMAMVBetragFW,
+                                    Kurs = rueckzahlung.AMAMVKurs
                                 };
                                 if (b.WrgISOCode == "CHF")
                                 {
@@ -1799,9 +1799,9 @@ namespace GalneLor.Lohn
                                 {
                                     b.DisplayBetrag = b.BetragFW;
                                 }
-                                b.AuszahlungsDatum = item2.AMAMVAusRueckZahlungdatum;
+                                b.AuszahlungsDatum = rueckzahlung.AMAMVAusRueckZahlungdatum;
                                 b.Bezeichnung = b.AuszahlungsDatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy") + " " + b.Name;
-                                b.MitarbeiterVorschuss = item2;
+                                b.MitarbeiterVorschuss = rueckzahlung;
                                 a.ListAuszahlungsDetail.Add(b);
                             }
                         }
@@ -1835,9 +1835,9 @@ namespace GalneLor.Lohn
                         {
                             if (item.ListAuszahlungsDetail != null && item.ListAuszahlungsDetail.Count > 0)
                             {
-                                foreach (var item2 in item.ListAuszahlungsDetail)
+                                foreach (var detail in item.ListAuszahlungsDetail)
                                 {
-                                    if (item2.Selektion == true)
+                                    if (detail.Selektion == true)
                                     {
                                         return true;
                                     }
@@ -1892,15 +1892,15 @@ namespace GalneLor.Lohn
                                 if (item.ListAuszahlungsDetail != null && item.ListAuszahlungsDetail.Count > 0)
                                 {
                                     List<AALStrukBuchenAuszahlungDetail>? laLoc = null;
-                                    foreach (var item2 in item.ListAuszahlungsDetail)
+                                    foreach (var detail in item.ListAuszahlungsDetail)
                                     {
-                                        if (item2.Selektion == true)
+                                        if (detail.Selektion == true)
                                         {
                                             if (laLoc == null)
                                             {
                                                 laLoc = new List<AALStrukBuchenAuszahlungDetail>();
                                             }
-                                            laLoc.Add(item2);
+                                            laLoc.Add(detail);
                                         }
                                     }
                                     if (laLoc != null && laLoc.Count > 0)
@@ -1940,15 +1940,15 @@ namespace GalneLor.Lohn
                                 if (item.ListAuszahlungsDetail != null && item.ListAuszahlungsDetail.Count > 0)
                                 {
                                     List<AALStrukBuchenAuszahlungDetail>? laLoc = null;
-                                    foreach (var item2 in item.ListAuszahlungsDetail)
+                                    foreach (var detail in item.ListAuszahlungsDetail)
                                     {
-                                        if (item2.Selektion == true)
+                                        if (detail.Selektion == true)
                                         {
                                             if (laLoc == null)
                                             {
                                                 laLoc = new List<AALStrukBuchenAuszahlungDetail>();
                                             }
-                                            laLoc.Add(item2);
+                                            laLoc.Add(detail);
                                         }
                                     }
                                     if (laLoc != null && laLoc.Count > 0)

@@ -2340,9 +2340,9 @@ namespace GalneLor.Lohn
         /// </summary>
         private void ValidateProperties()
         {
-            foreach (bool flag in ValidProperties.Values)
+            foreach (bool _isValid in ValidProperties.Values)
             {
-                if (!flag)
+                if (!_isValid)
                 {
                     AllPropertiesValid = false;
                     return;
