@@ -815,13 +815,12 @@ namespace GalneLor.Lohn
             else
               {
               AALGlobal.SetMouseCursorToNull();
-              string text = selectReport.StrukError.Message;
 
               // The cursor is reset before the message box so that the box does not appear with
               // the wait cursor. The finally block resets it again either way.
               WinUIMessageBox.Show(
               Application.Current.MainWindow,
-              text,
+              selectReport.StrukError.Message,
               AOResource.TXT_Fehler,
               MessageBoxButton.OK,
               MessageBoxImage.Error);

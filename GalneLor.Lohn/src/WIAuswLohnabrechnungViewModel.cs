@@ -492,7 +492,7 @@ namespace GalneLor.Lohn
                 {
                     if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2) // LohnartAbrechnung
                     {
-                        SelectedIndexSortierung = (int)1;
+                        SelectedIndexSortierung = 1;
                     }
                 }
                 // The derived default is written back, so on the next opening the stored value is
