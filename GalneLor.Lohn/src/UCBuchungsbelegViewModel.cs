@@ -384,7 +384,7 @@ namespace GalneLor.Lohn
                     // elsewhere. Status 10 is created, 20 booked, 30 booked in the GalneLor
                     // accounting, and 31 done but not booked there. Every button is hidden first,
                     // so any case not matched below leaves it hidden.
-                    if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == 10)
+                    if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Normal)
                     {
                         VisibilityButtonAendern = System.Windows.Visibility.Visible;
                         VisibilityButtonDrucken = System.Windows.Visibility.Visible;
@@ -396,36 +396,36 @@ namespace GalneLor.Lohn
                             // The client's accounting link decides which booking button appears: 1
                             // shows the posting wizard and 3 shows "booked by third party". Any
                             // other value shows neither.
-                            if (AALGlobal.GLMandantLohn!.AMAMLFibuVerknuepfung == 1)
+                            if (AALGlobal.GLMandantLohn!.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungMitGalneLorFinanz)
                             {
                                 VisibilityButtonBuchen = System.Windows.Visibility.Visible;
                             }
-                            else if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == 3)
+                            else if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte)
                             {
                                 VisibilityButtonBuchenDritte = System.Windows.Visibility.Visible;
                             }
                             // These status checks run in order and each touches different buttons.
                             // Status 10 allows delete, 20 and 31 allow reset, and 30 allows
                             // reversal. Reset and reversal are never visible together.
-                            if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 10)
+                            if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                             {
                                 VisibilityButtonLoeschen = System.Windows.Visibility.Visible;
                                 VisibilityButtonZurueck = System.Windows.Visibility.Hidden;
                                 VisibilityButtonTelriVelFibuStorno = System.Windows.Visibility.Hidden;
                             }
-                            if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 20 || _aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 31)
+                            if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtDritte || _aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.ErledigtGalneLorFibu)
                             {
                                 VisibilityButtonLoeschen = System.Windows.Visibility.Hidden;
                                 VisibilityButtonZurueck = System.Windows.Visibility.Visible;
                             }
-                            if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 30)
+                            if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtGalneLorFibu)
                             {
                                 VisibilityButtonLoeschen = System.Windows.Visibility.Hidden;
                                 VisibilityButtonTelriVelFibuStorno = System.Windows.Visibility.Visible;
                             }
                         }
                     }
-                    else if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == 20)
+                    else if (_aktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Anderweitig)
                     {
                         VisibilityButtonAendern = System.Windows.Visibility.Hidden;
                         VisibilityButtonBuchen = System.Windows.Visibility.Hidden;
@@ -673,8 +673,8 @@ namespace GalneLor.Lohn
                 // text, not a running number.
                 var bb = new AMAMOLOBuchungsbeleg
                 {
-                    AMABBBuchungsbelgTyp = 20,
-                    AMABBBeitragsSteuerung = 0,
+                    AMABBBuchungsbelgTyp = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Anderweitig,
+                    AMABBBeitragsSteuerung = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegBeitragssteuerung.NichtDefiniert,
                     AMABBBelegdatum = DateTime.Now.Date,
                     AMABBBelegNummer = AOResource.TXT_Buchungen_anderweitig_ausgeloest,
                     AMABBFibuDurchlaufkonto = null
@@ -684,19 +684,19 @@ namespace GalneLor.Lohn
                 // lists are empty, no code is assigned.
                 if (lsl != null && lsl.Count > 0 && (la == null || la.Count == 0))
                 {
-                    bb.AMABBBelegInhalt = 10;
+                    bb.AMABBBelegInhalt = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegInhaltsTyp.NurLohndaten;
                 }
                 else if (la != null && la.Count > 0 && (lsl == null || lsl.Count == 0))
                 {
-                    bb.AMABBBelegInhalt = 20;
+                    bb.AMABBBelegInhalt = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegInhaltsTyp.NurAuszahlungen;
                 }
                 else if (lsl != null && lsl.Count > 0 && la != null && la.Count > 0)
                 {
-                    bb.AMABBBelegInhalt = 30;
+                    bb.AMABBBelegInhalt = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegInhaltsTyp.LohndatenUndAuszahlungen;
                 }
                 // It starts as created, so it can still be deleted. Its status text reads
                 // "triggered elsewhere" until it is marked as booked.
-                bb.AMABBStatus = 10;
+                bb.AMABBStatus = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt;
                 AALStrukBuchungsbelegErstellen bbe = new AALStrukBuchungsbelegErstellen
                 {
                     Buchungsbeleg = bb
@@ -709,7 +709,7 @@ namespace GalneLor.Lohn
                 {
                     bbe.ListSelektAuszahlungen = new List<AALStrukBuchenAuszahlung>(la);
                 }
-                bbe.BuchungsbelegTyp = 20;
+                bbe.BuchungsbelegTyp = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Anderweitig;
                 // AOLOTools creates the voucher. All three lists are then reread, because the used
                 // runs and payouts should no longer be offered for booking.
                 AOLOTools.BuchungsbelegErstellen(bbe);
@@ -732,7 +732,7 @@ namespace GalneLor.Lohn
         {
             if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
             {
-                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 10)
+                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                 {
                     return true;
                 }
@@ -750,9 +750,9 @@ namespace GalneLor.Lohn
             {
                 if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
                 {
-                    if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == 10)
+                    if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Normal)
                     {
-                        if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 10)
+                        if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                         {
                             using (AOMandantLohnContextCore cMla = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                             {
@@ -801,7 +801,7 @@ namespace GalneLor.Lohn
         {
             if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
             {
-                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 10)
+                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                 {
                     return true;
                 }
@@ -889,7 +889,7 @@ namespace GalneLor.Lohn
         {
             if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
             {
-                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 10)
+                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                 {
                     return true;
                 }
@@ -912,7 +912,7 @@ namespace GalneLor.Lohn
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(cMla);
                         // jetzt den Status auf 20 setzen
-                        AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus = 20;
+                        AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtDritte;
                         // The status is changed on the object the grid shows. If saving fails, the
                         // object keeps status 20 until the next reload.
                         AMADBLOBuchungsbeleg.Update(cMla, AktuellerBuchungsbeleg.Buchungsbeleg, false);
@@ -941,7 +941,7 @@ namespace GalneLor.Lohn
         {
             if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
             {
-                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 10)
+                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                 {
                     return true;
                 }
@@ -991,7 +991,7 @@ namespace GalneLor.Lohn
         {
             if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
             {
-                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 30)
+                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtGalneLorFibu)
                 {
                     return true;
                 }
@@ -1069,7 +1069,7 @@ namespace GalneLor.Lohn
         {
             if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
             {
-                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 20 || AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == 31)
+                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtDritte || AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.ErledigtGalneLorFibu)
                 {
                     return true;
                 }
@@ -1092,7 +1092,7 @@ namespace GalneLor.Lohn
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(cMla);
                         // Status auf 10 setzen
-                        AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus = 10;
+                        AktuellerBuchungsbeleg.Buchungsbeleg.AMABBStatus = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt;
                         AMADBLOBuchungsbeleg.Update(cMla, AktuellerBuchungsbeleg.Buchungsbeleg, false);
                         cMla.SaveChanges();
                         // The ID is read after the save but before GetBuchungsbeleg clears the
@@ -1126,7 +1126,7 @@ namespace GalneLor.Lohn
         {
             if (AktuellerBuchungsbeleg != null && AktuellerBuchungsbeleg.Buchungsbeleg != null)
             {
-                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == 10)
+                if (AktuellerBuchungsbeleg.Buchungsbeleg.AMABBBuchungsbelgTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Normal)
                 {
                     return true;
                 }
@@ -1552,7 +1552,7 @@ namespace GalneLor.Lohn
                         {
                             Selektion = false,
                             CheckBoxEingabeErlaubt = true,
-                            Typ = 10,
+                            Typ = (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.Zahlungsauftrag,
                             AnzahlAuszahlungen = item.AMAZAAnzahlZahlungen,
                             Bezeichnung = AOResource.TXT_Zahlungsauftrag + ": " + item.AMAZABezeichnung,
                             Zahlungsauftrag = item
@@ -1569,7 +1569,7 @@ namespace GalneLor.Lohn
                                 {
                                     Selektion = false,
                                     CheckBoxEingabeErlaubt = false,
-                                    Herkunft = 1,
+                                    Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung,
                                     Quelle = AOResource.TXT_Lohnabrechnung,
                                     Personalnummer = auszahlung.LohndatenMitarbeiter!.AMALMPersonalnummer,
                                     Name = auszahlung.LohndatenMitarbeiter.AMALMVorname + " " + auszahlung.LohndatenMitarbeiter.AMALMName,
@@ -1609,7 +1609,7 @@ namespace GalneLor.Lohn
                                 {
                                     Selektion = false,
                                     CheckBoxEingabeErlaubt = false,
-                                    Herkunft = 2,
+                                    Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss,
                                     Quelle = AOResource.TXT_Vorschuess,
                                     Personalnummer = vorschuss.Mitarbeiter!.AMAMIPersonalnummer,
                                     Name = vorschuss.Mitarbeiter.AMAMIVorname + " " + vorschuss.Mitarbeiter.AMAMIName,
@@ -1681,7 +1681,7 @@ namespace GalneLor.Lohn
                         {
                             Selektion = false,
                             CheckBoxEingabeErlaubt = true,
-                            Typ = 20,
+                            Typ = (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.SonstigeAuszahlungen,
                             AnzahlAuszahlungen = 0,
                             Bezeichnung = AOResource.TXT_Sonstige_Auszahlungen,
                             Zahlungsauftrag = null
@@ -1699,7 +1699,7 @@ namespace GalneLor.Lohn
                                 {
                                     Selektion = false,
                                     CheckBoxEingabeErlaubt = true,
-                                    Herkunft = 1,
+                                    Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung,
                                     Quelle = AOResource.TXT_Lohnabrechnung,
                                     Personalnummer = item.LohndatenMitarbeiter!.AMALMPersonalnummer,
                                     Name = item.LohndatenMitarbeiter.AMALMVorname + " " + item.LohndatenMitarbeiter.AMALMName,
@@ -1734,7 +1734,7 @@ namespace GalneLor.Lohn
                                 {
                                     Selektion = false,
                                     CheckBoxEingabeErlaubt = true,
-                                    Herkunft = 2,
+                                    Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss,
                                     Quelle = AOResource.TXT_Vorschuess,
                                     Personalnummer = vorschuss.Mitarbeiter!.AMAMIPersonalnummer,
                                     Name = vorschuss.Mitarbeiter.AMAMIVorname + " " + vorschuss.Mitarbeiter.AMAMIName,
@@ -1764,7 +1764,7 @@ namespace GalneLor.Lohn
                         {
                             Selektion = false,
                             CheckBoxEingabeErlaubt = true,
-                            Typ = 30,
+                            Typ = (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.AusserordentlicheRueckzahlung,
                             AnzahlAuszahlungen = 0,
                             Bezeichnung = AOResource.TXT_Ausserordentliche_Rueckzahlungen,
                             Zahlungsauftrag = null
@@ -1782,7 +1782,7 @@ namespace GalneLor.Lohn
                                 {
                                     Selektion = false,
                                     CheckBoxEingabeErlaubt = true,
-                                    Herkunft = 2,
+                                    Herkunft = (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss,
                                     Quelle = AOResource.TXT_Vorschuess,
                                     Personalnummer = rueckzahlung.Mitarbeiter!.AMAMIPersonalnummer,
                                     Name = rueckzahlung.Mitarbeiter.AMAMIVorname + " " + rueckzahlung.Mitarbeiter.AMAMIName,
@@ -1866,7 +1866,7 @@ namespace GalneLor.Lohn
                 {
                     foreach (var item in ListAuszahlung)
                     {
-                        if (item.Typ == 10)
+                        if (item.Typ == (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.Zahlungsauftrag)
                         {
                             if (item.Selektion == true)
                             {
@@ -1877,7 +1877,7 @@ namespace GalneLor.Lohn
                                 lAuszahlung.Add(item);
                             }
                         }
-                        else if (item.Typ == 20)
+                        else if (item.Typ == (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.SonstigeAuszahlungen)
                         {
                             if (item.Selektion == true)
                             {
@@ -1925,7 +1925,7 @@ namespace GalneLor.Lohn
                                 }
                             }
                         }
-                        else if (item.Typ == 30)
+                        else if (item.Typ == (int)AALStrukBuchenAuszahlung.AALEnumBuchenAuszahlungTyp.AusserordentlicheRueckzahlung)
                         {
                             if (item.Selektion == true)
                             {
@@ -2006,43 +2006,43 @@ namespace GalneLor.Lohn
 
                         // Only 10 and 20 are mapped to a contribution text. Type 20 vouchers are
                         // created with 0, so their Beitragssteuerung text stays unset.
-                        if (item.AMABBBeitragsSteuerung == 10)
+                        if (item.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegBeitragssteuerung.NurArbeitnehmerBeitrag)
                         {
                             Buchungsbeleg.Beitragssteuerung = AOResource.COM_NurArbeitnehmerBeitraege;
                         }
-                        if (item.AMABBBeitragsSteuerung == 20)
+                        if (item.AMABBBeitragsSteuerung == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegBeitragssteuerung.ArbeitnehmerUndArbeitgeberBeitrag)
                         {
                             Buchungsbeleg.Beitragssteuerung = AOResource.COM_ArbeitnehmerUndArbeitgeberBeitraege;
                         }
 
                         // The status text depends on both the type and the status. Combinations
                         // not listed here, such as type 20 with status 30, get no status text.
-                        if (item.AMABBBuchungsbelgTyp == 10)
+                        if (item.AMABBBuchungsbelgTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Normal)
                         {
-                            if (item.AMABBStatus == 10)
+                            if (item.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                             {
                                 Buchungsbeleg.Status = AOResource.TXT_Erstellt;
                             }
-                            else if (item.AMABBStatus == 30)
+                            else if (item.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtGalneLorFibu)
                             {
                                 Buchungsbeleg.Status = AOResource.TXT_In_GalneLor_Fibu_verbucht;
                             }
-                            else if (item.AMABBStatus == 31)
+                            else if (item.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.ErledigtGalneLorFibu)
                             {
                                 Buchungsbeleg.Status = AOResource.TXT_Erledigt_nicht_In_GalneLor_Fibu_verbucht;
                             }
-                            else if (item.AMABBStatus == 20)
+                            else if (item.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtDritte)
                             {
                                 Buchungsbeleg.Status = AOResource.TXT_Verbucht;
                             }
                         }
-                        else if (item.AMABBBuchungsbelgTyp == 20)
+                        else if (item.AMABBBuchungsbelgTyp == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Anderweitig)
                         {
-                            if (item.AMABBStatus == 10)
+                            if (item.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
                             {
                                 Buchungsbeleg.Status = AOResource.TXT_Buchungen_anderweitig_ausgeloest;
                             }
-                            else if (item.AMABBStatus == 20)
+                            else if (item.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.VerbuchtDritte)
                             {
                                 Buchungsbeleg.Status = AOResource.TXT_Anderweitig_verbucht;
                             }
@@ -2050,15 +2050,15 @@ namespace GalneLor.Lohn
                         // The content code means 10 for payroll data only, 20 for payouts only,
                         // and 30 for both. It is the same code that
                         // BuchungenAnderweitigErstellenExecute assigns.
-                        if (item.AMABBBelegInhalt == 10)
+                        if (item.AMABBBelegInhalt == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegInhaltsTyp.NurLohndaten)
                         {
                             Buchungsbeleg.BelegInhalt = AOResource.TXT_Nur_Lohndaten;
                         }
-                        else if (item.AMABBBelegInhalt == 20)
+                        else if (item.AMABBBelegInhalt == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegInhaltsTyp.NurAuszahlungen)
                         {
                             Buchungsbeleg.BelegInhalt = AOResource.TXT_Nur_Auszahlungen;
                         }
-                        else if (item.AMABBBelegInhalt == 30)
+                        else if (item.AMABBBelegInhalt == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegInhaltsTyp.LohndatenUndAuszahlungen)
                         {
                             Buchungsbeleg.BelegInhalt = AOResource.TXT_Lohndaten_und_Auszahlungen;
                         }
