@@ -328,7 +328,7 @@ namespace GalneLor.Lohn
                         // treated as canton changes. They are checked first, because a single such
                         // record can add to the entry count in its new canton and to the exit
                         // count in its old canton.
-                        List<AALStrukTransELMQST> listKantonswechsel = new List<AALStrukTransELMQST>(listMitarbeiterEA.Where(w => w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 200 && w.MitarbeiterQST.AMAMQSTEintrittsGrund != null && w.MitarbeiterQST.AMAMQSTAustrittsGrund != null));
+                        List<AALStrukTransELMQST> listKantonswechsel = new List<AALStrukTransELMQST>(listMitarbeiterEA.Where(w => w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation && w.MitarbeiterQST.AMAMQSTEintrittsGrund != null && w.MitarbeiterQST.AMAMQSTAustrittsGrund != null));
                         if (listKantonswechsel != null && listKantonswechsel.Count > 0)
                         {
                             foreach (var itemKantonswechsel in listKantonswechsel)
@@ -344,7 +344,7 @@ namespace GalneLor.Lohn
                                     if (itemKantonswechsel.QSTKantonCDUebermitteln && itemKantonswechsel.MitarbeiterQST.AMAMQSTEMAEintrittsGrundMelden == true)
                                     {
                                         // Gab es mehr wie 1 Eintritt
-                                        if (listMitarbeiterEA.Where(w => (w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 100 || w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 200) && w.QSTKantonCD == itemKantonswechsel.QSTKantonCD && w.MitarbeiterQST.AMAMQSTEintrittsGrund != null && w.MitarbeiterQST.AMAMQSTEMAEintrittsGrundMelden == true).Count() > 1)
+                                        if (listMitarbeiterEA.Where(w => (w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt || w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation) && w.QSTKantonCD == itemKantonswechsel.QSTKantonCD && w.MitarbeiterQST.AMAMQSTEintrittsGrund != null && w.MitarbeiterQST.AMAMQSTEMAEintrittsGrundMelden == true).Count() > 1)
                                         {
                                             // Meldung
                                             validierungsMeldung = AOLOTools.GetLohnlaufValidierungsMeldungen(valMeldungsparam, 30001);
@@ -363,8 +363,8 @@ namespace GalneLor.Lohn
                                     if (itemKantonswechsel.QSTKantonCDAltUebermitteln && itemKantonswechsel.MitarbeiterQST.AMAMQSTEMAAustrittsGrundMelden == true)
                                     {
                                         // Gab es mehr wie 1 Austritt
-                                        if (listMitarbeiterEA.Where(w => (w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 300 && w.QSTKantonCD == itemKantonswechsel.QSTKantonCDAltKantonswechsel ||
-                                                                            w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 200 && w.QSTKantonCDAltKantonswechsel == itemKantonswechsel.QSTKantonCDAltKantonswechsel) && w.MitarbeiterQST.AMAMQSTAustrittsGrund != null && w.MitarbeiterQST.AMAMQSTEMAAustrittsGrundMelden == true).Count() > 1)
+                                        if (listMitarbeiterEA.Where(w => (w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt && w.QSTKantonCD == itemKantonswechsel.QSTKantonCDAltKantonswechsel ||
+                                                                            w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation && w.QSTKantonCDAltKantonswechsel == itemKantonswechsel.QSTKantonCDAltKantonswechsel) && w.MitarbeiterQST.AMAMQSTAustrittsGrund != null && w.MitarbeiterQST.AMAMQSTEMAAustrittsGrundMelden == true).Count() > 1)
                                         {
                                             // Meldung
                                             validierungsMeldung = AOLOTools.GetLohnlaufValidierungsMeldungen(valMeldungsparam, 30002);
@@ -382,7 +382,7 @@ namespace GalneLor.Lohn
                             // This is only reached when no canton change produced 30001. It
                             // compares plain category 100 entries with each other, so two flagged
                             // entries in the same canton still count as a duplicate.
-                            List<AALStrukTransELMQST> listEintritt = new List<AALStrukTransELMQST>(listMitarbeiterEA.Where(w => w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 100 && w.MitarbeiterQST.AMAMQSTEMAEintrittsGrundMelden == true));
+                            List<AALStrukTransELMQST> listEintritt = new List<AALStrukTransELMQST>(listMitarbeiterEA.Where(w => w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt && w.MitarbeiterQST.AMAMQSTEMAEintrittsGrundMelden == true));
                             foreach (var itemEintritt in listEintritt)
                             {
                                 if (!eintrittGefunden)
@@ -404,7 +404,7 @@ namespace GalneLor.Lohn
                         {
                             // This mirrors the entry check for category 300 exits when no canton
                             // change produced 30002.
-                            List<AALStrukTransELMQST> listAustritt = new List<AALStrukTransELMQST>(listMitarbeiterEA.Where(w => w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 300 && w.MitarbeiterQST.AMAMQSTEMAAustrittsGrundMelden == true));
+                            List<AALStrukTransELMQST> listAustritt = new List<AALStrukTransELMQST>(listMitarbeiterEA.Where(w => w.MitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt && w.MitarbeiterQST.AMAMQSTEMAAustrittsGrundMelden == true));
                             foreach (var itemAustritt in listAustritt)
                             {
                                 if (!austrittGefunden)

@@ -1686,7 +1686,7 @@ namespace GalneLor.Lohn
                             // for category 300.
                             foreach (var _itemMitarbeiterQST in listMitarbeiterQSTAustritte)
                             {
-                                if (_itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == 300)
+                                if (_itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt)
                                 {
                                     if (_itemMitarbeiterQST.AMAMQSTAustrittsGrund == 315)
                                     {
@@ -1722,7 +1722,7 @@ namespace GalneLor.Lohn
                                 // For a mutation with both an entry and an exit reason, the old
                                 // canton is looked up from the employee's record for the same year
                                 // and period.
-                                if ((_itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == 200) || (_itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == 400))
+                                if ((_itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation) || (_itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.MutationNachAustritt))
                                 {
                                     if ((_itemMitarbeiterQST.AMAMQSTEintrittsGrund != null) && (_itemMitarbeiterQST.AMAMQSTAustrittsGrund != null))
                                     {

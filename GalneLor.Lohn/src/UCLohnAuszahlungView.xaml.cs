@@ -379,7 +379,7 @@ namespace GalneLor.Lohn
 						// keeps the date/name order.
 						if (GalneLor.Global.AALGlobal.GLMandantLohn != null && GalneLor.Global.AALGlobal.GLMandantLohn.AMAMLStandardSortierung.HasValue)
 						{
-							if (GalneLor.Global.AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+							if (GalneLor.Global.AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
 							{
 								aListAllAuszahlung = new List<GalneLor.Global.AALStrukAuszahlung>(from o in aListAllAuszahlung
 									orderby o.AuszahlungsDatum, o.Personalnummer

@@ -1893,11 +1893,11 @@ public partial class UCLohndatenViewModel : WizardSeiteBase, IDataErrorInfo, IAO
 
                     if (AALGlobal.GLMandantLohn is not null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung is not null)
                     {
-                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 0 ||
-                            AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 1)
+                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert ||
+                            AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NameVorname)
                         {
                         }
-                        else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                        else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                         {
                             ListLohndatenMitarbeiter = new List<AMAMOLOLohndatenMitarbeiter>((from o in ListLohndatenMitarbeiter
                                                                                               orderby o.AMALMPersonalnummer

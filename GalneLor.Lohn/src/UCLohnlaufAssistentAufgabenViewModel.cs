@@ -527,12 +527,12 @@ namespace GalneLor.Lohn
                                     // Value 0 rebuilds the same order as the default. Value 2
                                     // replaces the name keys with the personnel number, but the
                                     // due date stays the primary key in both cases.
-                                    if(AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 0)
+                                    if(AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                                     {
                                         //Nach Name Vorname
                                         lMitarbeiterList = new List<AMAMOLOAufgabe>(lAufgabenList.Where(w => w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Mitarbeiter).OrderByDescending(o => o.AMAAUFaelligAm).ThenBy(o => o.Mitarbeiter.AMAMIName).ThenBy(o => o.Mitarbeiter.AMAMIVorname));
                                     }
-                                    else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                                    else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                     {
                                         //Nach Personalnummer
                                         lMitarbeiterList = new List<AMAMOLOAufgabe>(lAufgabenList.Where(w => w.AMAAUAufgabeZuordnungsTyp == (int)AMAMOEnumAufgabeZuordnungsTyp.Mitarbeiter).OrderByDescending(o => o.AMAAUFaelligAm).ThenBy(o => o.Mitarbeiter.AMAMIPersonalnummer));

@@ -320,7 +320,7 @@ namespace GalneLor.Lohn
                     if (AALGlobal.GLMandantLohn is not null)
                     { 
                         if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung is not null &&
-                          AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                          AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                         {
                             // Mitarbeiter sortieren
                             _listMitarbeiterBeschaeftigungsPeriode = new

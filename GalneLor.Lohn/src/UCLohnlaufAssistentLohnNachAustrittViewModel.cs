@@ -397,11 +397,11 @@ namespace GalneLor.Lohn
 
                     if (AALGlobal.GLMandantLohn != null)
                     {
-                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 0)
+                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                         {
                             sortierteListMitarbeiter = new List<AMAMOLOMitarbeiter>(selektierteMA.OrderBy(o => o.AMAMIName).ThenBy(o => o.AMAMIVorname));
                         }
-                        else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                        else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                         {
                             sortierteListMitarbeiter = new List<AMAMOLOMitarbeiter>(selektierteMA.OrderBy(o => o.AMAMIPersonalnummer));
                         }

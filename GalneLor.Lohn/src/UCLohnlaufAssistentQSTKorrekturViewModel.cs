@@ -619,10 +619,10 @@ namespace GalneLor.Lohn
 
                     }
 
-                    if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == 10 )
+                    if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Korrekturmeldung )
                     {
                         tmpQSTKorrektur.QSTKorrekturMeldungsTyp = AOResource.TXT_Tarifmitteilung;
-                    } else if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == 20)
+                    } else if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Bestaetigung)
                     {
                         tmpQSTKorrektur.QSTKorrekturMeldungsTyp = AOResource.TXT_Korrektur_mit_Storno;
                     }

@@ -169,7 +169,7 @@ namespace GalneLor.Lohn
 
 										if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null)
 										{
-											if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+											if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
 											{
 												listQSTMitarbeiterNachAustrittLocal = new ObservableCollection<AALStrukQSTNachAustritt>(listQSTMitarbeiterNachAustrittLocal.OrderBy(o => o.Mitarbeiter.AMAMIPersonalnummer));
 											}

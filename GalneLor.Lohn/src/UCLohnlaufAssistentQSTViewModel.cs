@@ -239,7 +239,7 @@ namespace GalneLor.Lohn
                                     {
                                         // Skips records in declaration category 300 unless the
                                         // exit reason is also 300.
-                                        if (!(itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == 300 && itemMitarbeiterQST.AMAMQSTAustrittsGrund != 300))
+                                        if (!(itemMitarbeiterQST.AMAMQSTDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt && itemMitarbeiterQST.AMAMQSTAustrittsGrund != 300))
                                         {
                                             // Only billing procedure 1 with residence status 1 or
                                             // 2 is listed.
@@ -320,7 +320,7 @@ namespace GalneLor.Lohn
                                 {
                                     // Standard sort 2 re-sorts by personnel number. Because
                                     // OrderBy is stable, ties keep the name order.
-                                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung.HasValue && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != 0 && AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung.HasValue && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert && AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                     {
                                         //Nach PersonalNr sortieren!
                                         ListMitarbeiterQST = new ObservableCollection<AALStrukQSTMitarbeiterAnzahlTage>(ListMitarbeiterQST.OrderBy(o => o.Personalnummer));

@@ -474,11 +474,11 @@ using System.Windows.Threading;
                         // name order.
                         if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null)
                         {
-                            if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 0)
+                            if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                             {
                                 // Namen sind um Personalnummer erweitert
                             }
-                            if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                            if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                             {
                                 // Sort Personalnummer nach zahlen
                                 _listMitarbeiterOffeneVorschuss = new ObservableCollection<AALStrukMitarbeiterOffeneVorschuesse>(_listMitarbeiterOffeneVorschuss.OrderBy(o => o.Mitarbeiter.AMAMIPersonalnummer));
@@ -578,11 +578,11 @@ using System.Windows.Threading;
                             _listAALStrukMitarbeiterVorschuss = new ObservableCollection<AALStrukMitarbeiterVorschuesseMitAuszahlungAusstehend>(_listAALStrukMitarbeiterVorschuss.OrderBy(o => o.Mitarbeiter.AMAMIName).ThenBy(o => o.Mitarbeiter.AMAMIVorname));
                             if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null)
                             {
-                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 0)
+                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                                 {
                                     // Namen sind um Personalnummer erweitert
                                 }
-                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                 {
                                     // Sort Personalnummer nach zahlen
                                     _listAALStrukMitarbeiterVorschuss = new ObservableCollection<AALStrukMitarbeiterVorschuesseMitAuszahlungAusstehend>(_listAALStrukMitarbeiterVorschuss.OrderBy(o => o.Mitarbeiter.AMAMIPersonalnummer));

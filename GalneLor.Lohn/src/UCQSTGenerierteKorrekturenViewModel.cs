@@ -611,7 +611,7 @@ namespace GalneLor.Lohn
               // A correction type of 10 reads values from a reversal
               // (ListQSTKorrekturenMitStorno). Type 20 reads from tariff notifications. Any other
               // type leaves the new values at their defaults.
-              if (ParentViewModel.StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == 10)
+              if (ParentViewModel.StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitStorno)
               {
                 _generierteKorrektur.QSTSteuersatzBestimmungNeuID = ParentViewModel.MQSTKorrekturWerteViewModel.QSTSteuersatzBestimmungNeuID;
                 if (_generierteKorrektur.ListQSTSteuersatzBestimmungNeu != null)
@@ -797,7 +797,7 @@ namespace GalneLor.Lohn
               }
               #endregion
               #region Tarifmitteilung
-              else if (ParentViewModel.StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == 20)
+              else if (ParentViewModel.StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitTarifmitteilung)
               {
                 if (ParentViewModel.ListQSTKorrekturenMitTarifmitteilung != null && ParentViewModel.ListQSTKorrekturenMitTarifmitteilung.Count > 0)
                 {

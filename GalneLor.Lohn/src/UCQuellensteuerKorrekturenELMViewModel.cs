@@ -311,7 +311,7 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
             if (pRowData != null && pRowData.TransmitterJobInstQSTResultPers != null)
             {
                 //Erledigt setzen
-                pRowData.TransmitterJobInstQSTResultPers.AMATRPStatusErledigt = 30; //30 = Erledigt gesetzt auf Erledigt
+                pRowData.TransmitterJobInstQSTResultPers.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.ManuellErledigt; //30 = Erledigt gesetzt auf Erledigt
 
                 // The row's display state is changed before saving, so a failed save leaves the
                 // grid showing done while the database still says open until the next reload.
@@ -359,7 +359,7 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
                 if (pRowData != null && pRowData.TransmitterJobInstQSTResultPers != null)
                 {
                     //Unerledigt setzen
-                    pRowData.TransmitterJobInstQSTResultPers.AMATRPStatusErledigt = 10; //10 = Erledigt gesetzt auf Offen
+                    pRowData.TransmitterJobInstQSTResultPers.AMATRPStatusErledigt = (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.NichtErledigt; //10 = Erledigt gesetzt auf Offen
 
                     pRowData.Status = AOResource.TXT_Offen;
                     pRowData.ShowKorrekturButton = true;
@@ -522,7 +522,7 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
 
                     //Sortierung nach PersNr
                     if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null &&
-                        AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                        AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                     {
                         // Re-sorting replaces the name order entirely, so rows with equal numbers
                         // keep name order because OrderBy is stable. int.Parse throws on an empty
@@ -590,17 +590,17 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
                 // Any status other than 10 counts as done for the icon, so statuses 20 and 30 both
                 // show the OK image while a row with an unknown status gets the image but no
                 // status text.
-                if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt != 10)
+                if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt != (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.NichtErledigt)
                 {
                     rowData.BildStatus = AOUImgResources.ImgOKKnopf;
                 }
 
                 // Only 10, 20 and 30 map to a text; any other value leaves Status unset.
-                if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == 10)
+                if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.NichtErledigt)
                 {
                     rowData.Status = AOResource.TXT_Offen;
                 }
-                else if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == 30 || pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == 20)
+                else if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.ManuellErledigt || pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.AutoErledigt)
                 {
                     rowData.Status = AOResource.TXT_Erledigt;
                 }
@@ -619,11 +619,11 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
                     rowData.AktuellerMonatBestaetigt = AOResource.TXT_Ja;
                 }
 
-                if (pTransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == 10)
+                if (pTransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitStorno)
                 {
                     rowData.QSTKorrekturTypText = AOResource.TXT_Korrektur_mit_Storno;
                 }
-                else if (pTransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == 20)
+                else if (pTransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitTarifmitteilung)
                 {
                     rowData.QSTKorrekturTypText = AOResource.TXT_Tarifmitteilung;
                 }
@@ -641,7 +641,7 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
 
                 // Type 0 means no correction can be generated, so every action button is hidden,
                 // the same as in display-only mode.
-                if (pTransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == 0 || NurAnzeigen)
+                if (pTransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.NichtDefiniert || NurAnzeigen)
                 {
                     rowData.ShowKorrekturButton = false;
                     rowData.ShowErledigtSetzenButton = false;
@@ -649,7 +649,7 @@ public class UCQuellensteuerKorrekturenELMViewModel : ObservableRecipient, IAOCl
                 }
                 else
                 {
-                    if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == 10)
+                    if (pTransmitterJobInstQSTResultPers.AMATRPStatusErledigt == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTVerarbeitungsstatus.NichtErledigt)
                     {
                         rowData.ShowKorrekturButton = true;
                         rowData.ShowErledigtSetzenButton = true;

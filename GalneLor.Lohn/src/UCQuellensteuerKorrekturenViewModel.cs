@@ -547,7 +547,7 @@ namespace GalneLor.Lohn {
 
                         if (AALGlobal.GLMandantLohn != null) {
                             if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null) {
-                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2) {
+                                if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr) {
                                     // OrderBy keeps equal keys in their existing order, so rows
                                     // with the same staff number stay sorted by name.
                                     myListQSTKorrekturAlle = new(myListQSTKorrekturAlle.OrderBy(o => o.Mitarbeiter.AMAMIPersonalnummer));
@@ -601,10 +601,10 @@ namespace GalneLor.Lohn {
 
                     // Only the type codes 10 and 20 get a text. Any other code leaves the type
                     // unset.
-                    if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == 10) {
+                    if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Korrekturmeldung) {
                         myQSTKorrektur.QSTKorrekturMeldungsTyp = GalneLor.Resources.Resources.AOResource.TXT_Tarifmitteilung;
                     }
-                    else if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == 20) {
+                    else if (pQSTKorrektur.AMAQKKorrekturMeldungsTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Bestaetigung) {
                         myQSTKorrektur.QSTKorrekturMeldungsTyp = GalneLor.Resources.Resources.AOResource.TXT_Korrektur_mit_Storno;
                     }
 
@@ -663,7 +663,7 @@ namespace GalneLor.Lohn {
                 if (pListQSTKorrekturDetail != null) {
 
                     foreach (AMAMOLOQSTKorrekturDetail myQSTMutationsCode in pListQSTKorrekturDetail) {
-                        if (myQSTMutationsCode.AMAQKDDeklarationsKategorie == 100) {
+                        if (myQSTMutationsCode.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt) {
                             if (string.IsNullOrEmpty(myQSTMutationsGrundHilf)) {
                                 myQSTMutationsGrundHilf = Convert.ToString(new AOLOQSTEMAEintritsGrundCodeToStringConverter().Convert(myQSTMutationsCode.AMAQKDKorrekturGrund, typeof(int), null, System.Globalization.CultureInfo.CurrentCulture));
                             }
@@ -672,7 +672,7 @@ namespace GalneLor.Lohn {
                             }
                             myQSTMutationsGrundHilf = myQSTMutationsGrundHilf + " (E)";
                         }
-                        else if (myQSTMutationsCode.AMAQKDDeklarationsKategorie == 200) {
+                        else if (myQSTMutationsCode.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation) {
                             if (string.IsNullOrEmpty(myQSTMutationsGrundHilf)) {
                                 myQSTMutationsGrundHilf = Convert.ToString(new AOLOQSTEMAMutationsGrundCodeToStringConverter().Convert(myQSTMutationsCode.AMAQKDKorrekturGrund, typeof(int), null, System.Globalization.CultureInfo.CurrentCulture));
                             }
@@ -681,7 +681,7 @@ namespace GalneLor.Lohn {
                             }
                             myQSTMutationsGrundHilf = myQSTMutationsGrundHilf + " (M)";
                         }
-                        else if (myQSTMutationsCode.AMAQKDDeklarationsKategorie == 300) {
+                        else if (myQSTMutationsCode.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt) {
                             if (string.IsNullOrEmpty(myQSTMutationsGrundHilf)) {
                                 myQSTMutationsGrundHilf = Convert.ToString(new AOLOQSTEMAAustrittsGrundCodeToStringConverter().Convert(myQSTMutationsCode.AMAQKDKorrekturGrund, typeof(int), null, System.Globalization.CultureInfo.CurrentCulture));
                             }

@@ -1366,9 +1366,9 @@ namespace GalneLor.Lohn
                             if (AALGlobal.GLMandantLohn != null)
                             {
                                 if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null &&
-                                    AALGlobal.GLMandantLohn.AMAMLStandardSortierung != 0)
+                                    AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                                 {
-                                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                     {
                                         lListMitarbeiter = new List<AMAMOLOMitarbeiter>(lListMitarbeiter.OrderBy(o => o.AMAMIPersonalnummer));
                                     }
@@ -2450,9 +2450,9 @@ namespace GalneLor.Lohn
                             if (AALGlobal.GLMandantLohn != null)
                             {
                                 if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null &&
-                                    AALGlobal.GLMandantLohn.AMAMLStandardSortierung != 0)
+                                    AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                                 {
-                                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                     {
                                         lListAALStrukVorerfassungZeileTmp = new List<AALStrukVorerfassungZeile>(lListAALStrukVorerfassungZeileTmp.OrderBy(o => o.Mitarbeiter.AMAMIPersonalnummer));
                                     }

@@ -488,9 +488,9 @@ namespace GalneLor.Lohn
                 SelectedIndexSortierung = 0;
                 // Only a client default of 2 maps to sort index 1. Every other default, as well as
                 // null or 0, leaves index 0.
-                if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != 0)
+                if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.NichtDefiniert)
                 {
-                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2) // LohnartAbrechnung
+                    if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr) // LohnartAbrechnung
                     {
                         SelectedIndexSortierung = 1;
                     }

@@ -1017,14 +1017,14 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                                                 // transmitted correction type is 10, and awaited
                                                 // corrections only when it is 20. For any other type
                                                 // both lists stay empty.
-                                                if (StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == 10)
+                                                if (StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitStorno)
                                                 {
                                                         ListQSTKorrekturenMitStorno.Add((ReversalResultType)CRItem.Item);
                                                 }
                                             }
                                             else if (CRItem.Item.GetType() == typeof(AwaitCorrectionFromCompanyType))
                                             {
-                                                if (StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == 20)
+                                                if (StartStrucQSTKorrektur.TransmitterJobInstQSTResultPers.AMATRPKorrekturTyp == (int)AMAMOLOTransmitterJobInstQSTResultPers.AMAMOEnumTrasmitterQSTKorrekturTyp.KorrekturMitTarifmitteilung)
                                                 {
                                                         ListQSTKorrekturenMitTarifmitteilung.Add((AwaitCorrectionFromCompanyType)CRItem.Item);
                                                 }
@@ -1240,7 +1240,7 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                         List<AMAMOLOQSTKorrekturDetail> QDetailListNeu = null;
                         // Detail rows for the correction reasons are built only for message type
                         // 10. For other message types no reasons are stored.
-                        if (newQSTKorrekturDaten.AMAQKKorrekturMeldungsTyp == 10)
+                        if (newQSTKorrekturDaten.AMAQKKorrekturMeldungsTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturMeldungsTyp.Korrekturmeldung)
                         {
                             QDetailListNeu = SetQSTKorrekturDetail(newQSTKorrekturDaten, UpdateProt);
 
@@ -1419,8 +1419,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
                     // Every row uses mutation type 10. Entry uses declaration category 100 and
                     // exit uses 300. All other reasons use 200 with a fixed reason code.
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 100;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt;
                     // Without a selected entry type the reason code stays at its default. The exit
                     // row below follows the same rule.
                     if (pGenerierteKorrekturDetail.QSTSelectedGrundEintrittTyp != null)
@@ -1441,8 +1441,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 300;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt;
                     if (pGenerierteKorrekturDetail.QSTSelectedGrundAustrittTyp != null)
                     {
                         newQSTKorrekturDetail.AMAQKDKorrekturGrund = pGenerierteKorrekturDetail.QSTSelectedGrundAustrittTyp.ID;
@@ -1459,8 +1459,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 200;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundZivilstandGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1474,8 +1474,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 205;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundArbeitPartnerGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1489,8 +1489,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 215;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundArbeitPartnerItalienGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1504,8 +1504,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 210;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundNebenerwerbGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1519,8 +1519,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 220;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundWohnadresseGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1533,8 +1533,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 225;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundKinderabzugGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1547,8 +1547,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 230;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundKirchensteuerGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1561,8 +1561,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 235;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundBeschaeftigungsGradGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
@@ -1575,8 +1575,8 @@ public class WIQuellensteuerKorrekturErstellenViewModel : ObservableRecipient, I
                     newQSTKorrekturDetail.AMAQKKorrekturID = pQSTKorrektur.AMAQKKorrekturID;
                     newQSTKorrekturDetail.AMAQKDKorrekturJahr = pQSTKorrektur.AMAQKKorrekturJahr;
                     newQSTKorrekturDetail.AMAQKDKorrekturPeriodeID = pQSTKorrektur.AMAQKKorrekturPeriodeID;
-                    newQSTKorrekturDetail.AMAQKDMutationsTyp = 10;
-                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = 200;
+                    newQSTKorrekturDetail.AMAQKDMutationsTyp = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsTyp.AusKorrektur;
+                    newQSTKorrekturDetail.AMAQKDDeklarationsKategorie = (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation;
                     newQSTKorrekturDetail.AMAQKDKorrekturGrund = 240;
                     newQSTKorrekturDetail.AMAQKDGueltigAb = pGenerierteKorrekturDetail.QSTGrundAndereGueltigAb;
                     tmpQSTKorrekturDetail.Add(newQSTKorrekturDetail);
