@@ -79,9 +79,7 @@ namespace GalneLor.Lohn
             // attached-property path in the binding cannot resolve.
             c.XmlnsDictionary.Add("local", "clr-namespace:GalneLor.Lohn;assembly=GalneLor.Lohn");
 
-            DataTemplate template = (DataTemplate)XamlReader.Parse(xaml, c);
-
-            return template;
+            return (DataTemplate)XamlReader.Parse(xaml, c);
         }
 
         void column_Loaded(object sender, RoutedEventArgs e)

@@ -75,9 +75,7 @@ namespace GalneLor.Lohn
             c.XmlnsDictionary.Add("dxg", "http://schemas.devexpress.com/winfx/2008/xaml/grid");
             c.XmlnsDictionary.Add("local", "clr-namespace:GalneLor.Lohn;assembly=GalneLor.Lohn");
 
-            DataTemplate template = (DataTemplate)XamlReader.Parse(xaml, c);
-
-            return template;
+            return (DataTemplate)XamlReader.Parse(xaml, c);
         }
 
         void column_Loaded1(object sender, RoutedEventArgs e)

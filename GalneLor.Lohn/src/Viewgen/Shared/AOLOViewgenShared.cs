@@ -12,8 +12,7 @@ public static partial class AOLOViewgenShared
     /// </summary>
     public static string IDRefConcat(string pIDRef)
     {
-        string strIDRef = "AGO_K" + pIDRef;
-        return strIDRef;
+        return "AGO_K" + pIDRef;
     }
 
     /// <summary>
@@ -22,8 +21,7 @@ public static partial class AOLOViewgenShared
     /// </summary>
     public static string IDRefQSTKantonConcat(string pIDRef)
     {
-        string strIDRef = "AGO_QST_" + pIDRef;
-        return strIDRef;
+        return "AGO_QST_" + pIDRef;
     }
 
 }
