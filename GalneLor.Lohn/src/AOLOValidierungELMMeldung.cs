@@ -77,7 +77,7 @@ namespace GalneLor.Lohn
                             // submissions are left out, and only periods before the current one
                             // are taken. Sorting by period ID makes the progress steps and the
                             // messages run in period order.
-                            _listTransmitterJobKopf = new List<AMAMOLOTransmitterJobKopf>(_listAlleTransmitterJobKopf.Where(o => (o.AMATKVorgangsTyp == 300 || o.AMATKVorgangsTyp == 310) && o.AMATKTestMeldung == false && o.AMATKPeriodeID < pStructLohndatenELMMeldungValidierung.Abrechnungsperiode.AMAAPPeriodeID).OrderBy(o => o.AMATKPeriodeID));
+                            _listTransmitterJobKopf = new List<AMAMOLOTransmitterJobKopf>(_listAlleTransmitterJobKopf.Where(o => (o.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung || o.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz) && o.AMATKTestMeldung == false && o.AMATKPeriodeID < pStructLohndatenELMMeldungValidierung.Abrechnungsperiode.AMAAPPeriodeID).OrderBy(o => o.AMATKPeriodeID));
                             # endregion  == auswertbare TransmitterJobKopf ermitteln ==
 
                             # region  == TransmitterJobKopf verarbeiten ==

@@ -529,7 +529,7 @@ namespace GalneLor.Lohn
                             {
                                 // The yearly and monthly job types each have two codes that are
                                 // treated alike.
-                                if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 200 || ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 210) //JM
+                                if (ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung || ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz) //JM
                                 {
                                     // Only jobs with this procedure value rebuild the list from
                                     // the stored job institutions; any other procedure value lists
@@ -544,7 +544,7 @@ namespace GalneLor.Lohn
                                         GetEmpfaengerJMNormal(_mandantLohnContext, ParentViewModel.StartKalenderjahr);
                                     }
                                 }
-                                else if(ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 300 || ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 310) //MM
+                                else if(ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung || ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz) //MM
                                 {
                                     if (ParentViewModel.StartTransmitterJobKopf.AMATKELMVerfahren == 1)
                                     {

@@ -208,10 +208,10 @@ public class UCELMValidierungEMAGruendeViewModel : WizardSeiteBase1
                         }
                     }
                     else {
-                        if (ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 300) {
+                        if (ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung) {
                             bDial = true;
                         }
-                        else if (ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 300) {
+                        else if (ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung) {
                             bDial = true;
                         }
                     }

@@ -213,8 +213,8 @@ namespace GalneLor.Lohn
           }
           else
           {
-            if ((ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 200) //lfTaxVorgangstypAdvicelohnsteuerpflichtigePersonen 
-              || (ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == 210)) //lfTaxVorgangstypAdvicelohnsteuerallerPersonen   
+            if ((ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung) //lfTaxVorgangstypAdvicelohnsteuerpflichtigePersonen 
+              || (ParentViewModel.StartTransmitterJobKopf != null && ParentViewModel.StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz)) //lfTaxVorgangstypAdvicelohnsteuerallerPersonen   
             {
               pELMErsatzmeldung = true;
             }

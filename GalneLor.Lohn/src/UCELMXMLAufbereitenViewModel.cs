@@ -190,7 +190,7 @@ namespace GalneLor.Lohn
             if (ParentViewModel.StartErsatzmeldung)
             {
                 AMAMOLOTransmitterJobKopf lJobKopf = ParentViewModel.StartTransmitterJobKopf;
-                lMonatsmeldung = lJobKopf != null && (lJobKopf.AMATKVorgangsTyp == 300 || lJobKopf.AMATKVorgangsTyp == 310);
+                lMonatsmeldung = lJobKopf != null && (lJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung || lJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz);
                 lPeriodeID = lMonatsmeldung ? lJobKopf.AMATKPeriodeID : null;
                 lUrsprungDeclareID = lJobKopf?.AMAMTKDeclareID ?? string.Empty;
             }

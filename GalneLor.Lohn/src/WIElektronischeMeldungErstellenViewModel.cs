@@ -523,13 +523,13 @@ namespace GalneLor.Lohn
                             // monthly path. Any other type, or a null job header, changes no page
                             // but still cancels the default navigation, so the wizard stays where
                             // it is.
-                            if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 200) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 210))
+                            if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz))
                             {
                                 SelectedItem = MELMXMLAufbereitenViewModel;
                                 MELMXMLAufbereitenViewModel.InitDatenaufbereitungsDaten();
                                 MELMXMLAufbereitenViewModel.Weiter();
                             }
-                            else if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 300) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 310))
+                            else if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz))
                             {
                                 if (InstitutionAlsEmpfaengerVorhanden(AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHV))
                                 {
@@ -596,13 +596,13 @@ namespace GalneLor.Lohn
                     }
                     else
                     {
-                        if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 200) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 210))
+                        if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz))
                         {
                             SelectedItem = MELMXMLAufbereitenViewModel;
                             MELMXMLAufbereitenViewModel.InitDatenaufbereitungsDaten();
                             MELMXMLAufbereitenViewModel.Weiter();
                         }
-                        else if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 300) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == 310))
+                        else if ((StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung) || (StartTransmitterJobKopf != null && StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz))
                         {
                             if (InstitutionAlsEmpfaengerVorhanden(AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHV))
                             {
@@ -846,11 +846,11 @@ namespace GalneLor.Lohn
                         string lJobZeit = StartTransmitterJobKopf.AMAMTKJobDatum.GetValueOrDefault().ToShortTimeString();
                         string lJobDatumZeit = lJobDatum + ", " + lJobZeit;
 
-                        if (StartTransmitterJobKopf.AMATKVorgangsTyp == 300)
+                        if (StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung)
                         {
                             lHeader = AOResource.TXT_Ersatzmeldung_fuer_Monatsmeldung + " " + lJobDatumZeit;
                         }
-                        else if (StartTransmitterJobKopf.AMATKVorgangsTyp == 200 || StartTransmitterJobKopf.AMATKVorgangsTyp == 210)
+                        else if (StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung || StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz)
                         {
                             lHeader = AOResource.TXT_Ersatzmeldung_fuer_Jahreslohnmeldung + " " + lJobDatumZeit;
                         }
@@ -1035,14 +1035,14 @@ namespace GalneLor.Lohn
                             // one (300/310) becomes 310 and keeps the old period; an annual one
                             // (200/210) becomes 210 with no period.
                             lTransmitterJobKopf.AMAMTKSubstitionJobID = StartTransmitterJobKopf.AMATKJobID;
-                            if (StartTransmitterJobKopf.AMATKVorgangsTyp == 300 || StartTransmitterJobKopf.AMATKVorgangsTyp == 310)
+                            if (StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung || StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 310;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz;
                                 lTransmitterJobKopf.AMATKPeriodeID = StartTransmitterJobKopf.AMATKPeriodeID;
                             }
-                            else if (StartTransmitterJobKopf.AMATKVorgangsTyp == 200 || StartTransmitterJobKopf.AMATKVorgangsTyp == 210)
+                            else if (StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung || StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 210;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz;
                                 lTransmitterJobKopf.AMATKPeriodeID = null;
                             }
                         }
@@ -1051,7 +1051,7 @@ namespace GalneLor.Lohn
                             lTransmitterJobKopf.AMAMTKSubstitionJobID = null;
                             if (MELMMeldungsArtViewModel != null && MELMMeldungsArtViewModel.IsCheckedMonatsmeldung)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 300;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung;
                                 if (MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode != null)
                                 {
                                     lTransmitterJobKopf.AMATKPeriodeID = MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode.AMAAPPeriodeID;
@@ -1059,7 +1059,7 @@ namespace GalneLor.Lohn
                             }
                             else if (MELMMeldungsArtViewModel != null && MELMMeldungsArtViewModel.IsCheckedJahresmeldung)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 200;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung;
                                 lTransmitterJobKopf.AMATKPeriodeID = null;
                             }
                         }
@@ -1248,14 +1248,14 @@ namespace GalneLor.Lohn
                         if (StartErsatzmeldung)
                         {
                             lTransmitterJobKopf.AMAMTKSubstitionJobID = StartTransmitterJobKopf.AMATKJobID;
-                            if (StartTransmitterJobKopf.AMATKVorgangsTyp == 300 || StartTransmitterJobKopf.AMATKVorgangsTyp == 310)
+                            if (StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung || StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 310;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.MonatsmeldungErsatz;
                                 lTransmitterJobKopf.AMATKPeriodeID = StartTransmitterJobKopf.AMATKPeriodeID;
                             }
-                            else if (StartTransmitterJobKopf.AMATKVorgangsTyp == 200 || StartTransmitterJobKopf.AMATKVorgangsTyp == 210)
+                            else if (StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung || StartTransmitterJobKopf.AMATKVorgangsTyp == (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 210;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.JahresmeldungErsatz;
                                 lTransmitterJobKopf.AMATKPeriodeID = null;
                             }
                         }
@@ -1264,7 +1264,7 @@ namespace GalneLor.Lohn
                             lTransmitterJobKopf.AMAMTKSubstitionJobID = null;
                             if (MELMMeldungsArtViewModel != null && MELMMeldungsArtViewModel.IsCheckedMonatsmeldung)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 300;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Monatsmeldung;
                                 if (MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode != null)
                                 {
                                     lTransmitterJobKopf.AMATKPeriodeID = MELMMeldungsArtViewModel.SelectedAbrechnungsPeriode.AMAAPPeriodeID;
@@ -1272,7 +1272,7 @@ namespace GalneLor.Lohn
                             }
                             else if (MELMMeldungsArtViewModel != null && MELMMeldungsArtViewModel.IsCheckedJahresmeldung)
                             {
-                                lTransmitterJobKopf.AMATKVorgangsTyp = 200;
+                                lTransmitterJobKopf.AMATKVorgangsTyp = (int)AMAMOLOTransmitterJobKopf.AMAMOEnumELMVorgangsTyp.Jahresmeldung;
                                 lTransmitterJobKopf.AMATKPeriodeID = null;
                             }
                         }
