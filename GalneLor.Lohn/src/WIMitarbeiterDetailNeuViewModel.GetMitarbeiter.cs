@@ -131,13 +131,13 @@ namespace GalneLor.Lohn
                             // The stored formula ID is split into the six "includes" switches of
                             // the hourly wage surcharges. For example, "holiday pay includes
                             // public holidays" is one of these switches.
-                            AALStrukStdLohnBerechnungsFlag flag = GalneLor.Utilities.AOLOTools.SetStdLohnBerechnungsFlag(Mitarbeiter.AMAMIStdLohnBerechungsformelID);
-                            StdLohnFerienInklFeiertagAktiv = flag.StdLohnFerienInklFeiertagAktiv;
-                            StdLohnFerienInkl13MonatslohnAktiv = flag.StdLohnFerienInkl13MonatslohnAktiv;
-                            StdLohnFeiertagInklFerienAktiv = flag.StdLohnFeiertagInklFerienAktiv;
-                            StdLohnFeiertagInkl13MonatslohnAktiv = flag.StdLohnFeiertagInkl13MonatslohnAktiv;
-                            StdLohn13MonatslohnInklFerienAktiv = flag.StdLohn13MonatslohnInklFerienAktiv;
-                            StdLohn13MonatslohnInklFeiertagAktiv = flag.StdLohn13MonatslohnInklFeiertagAktiv;
+                            AALStrukStdLohnBerechnungsFlag berechnungsFlag = GalneLor.Utilities.AOLOTools.SetStdLohnBerechnungsFlag(Mitarbeiter.AMAMIStdLohnBerechungsformelID);
+                            StdLohnFerienInklFeiertagAktiv = berechnungsFlag.StdLohnFerienInklFeiertagAktiv;
+                            StdLohnFerienInkl13MonatslohnAktiv = berechnungsFlag.StdLohnFerienInkl13MonatslohnAktiv;
+                            StdLohnFeiertagInklFerienAktiv = berechnungsFlag.StdLohnFeiertagInklFerienAktiv;
+                            StdLohnFeiertagInkl13MonatslohnAktiv = berechnungsFlag.StdLohnFeiertagInkl13MonatslohnAktiv;
+                            StdLohn13MonatslohnInklFerienAktiv = berechnungsFlag.StdLohn13MonatslohnInklFerienAktiv;
+                            StdLohn13MonatslohnInklFeiertagAktiv = berechnungsFlag.StdLohn13MonatslohnInklFeiertagAktiv;
 
                             if (ListAusbildung != null) AusbildungSelectedItem = ListAusbildung.Find(f => f.ID == Mitarbeiter.AMAMIAusbildung);
                             Bemerkungen = Mitarbeiter.AMAMIBemerkung;
@@ -289,10 +289,10 @@ namespace GalneLor.Lohn
                             // Setting the list to null and then back to the same instance makes
                             // the setter see two changes. Bound controls therefore reload the
                             // items after VersicherungAHVALVSelectedItem has been chosen.
-                            ObservableCollection<AMAMOLOVersicherung> tmp00 = new ObservableCollection<AMAMOLOVersicherung>();
-                            tmp00 = ListVersicherungAHVALV;
+                            ObservableCollection<AMAMOLOVersicherung> gemerkteListeAHVALV = new ObservableCollection<AMAMOLOVersicherung>();
+                            gemerkteListeAHVALV = ListVersicherungAHVALV;
                             ListVersicherungAHVALV = null;
-                            ListVersicherungAHVALV = tmp00;
+                            ListVersicherungAHVALV = gemerkteListeAHVALV;
                         }
                         if (ListVersicherungFAK.Count > 0)
                         {
@@ -355,7 +355,7 @@ namespace GalneLor.Lohn
                         if (ListVersicherungUVGZ.Count > 0)
                         {
                             AMAMOLOMitarbeiterVersicherung mv;
-                            AMAMOLOMitarbeiterVersicherung tmp;
+                            AMAMOLOMitarbeiterVersicherung gespeicherteMitarbeiterVersicherung;
                             for (int i = 0; i < ListVersicherungUVGZ.Count; i++)
                             {
                                 mv = new AMAMOLOMitarbeiterVersicherung();
@@ -363,8 +363,8 @@ namespace GalneLor.Lohn
                                 mv.AMAMIMitarbeiterID = Mitarbeiter.AMAMIMitarbeiterID;
                                 mv.AMAVEVersicherungID = ListVersicherungUVGZ[i].AMAVEVersicherungID;
                                 mv.AMAVEDVersicherungDetailID = ListVersicherungUVGZ[i].AMAVEDVersicherungDetailID;
-                                tmp = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, mv);
-                                if (tmp != null)
+                                gespeicherteMitarbeiterVersicherung = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, mv);
+                                if (gespeicherteMitarbeiterVersicherung != null)
                                 {
                                     // Same rule as above, but the stored assignment record is also
                                     // attached to the entry, so the tab can show its values. With
@@ -372,12 +372,12 @@ namespace GalneLor.Lohn
                                     if (ListVersicherungUVGZ.Count > 1)
                                     {
                                         ListVersicherungUVGZ[i].AOSelektion = true;
-                                        ListVersicherungUVGZ[i].MitarbeiterVersicherung = tmp;
+                                        ListVersicherungUVGZ[i].MitarbeiterVersicherung = gespeicherteMitarbeiterVersicherung;
                                     }
                                     else
                                     {
                                         VersicherungUVGZSelectedItem = ListVersicherungUVGZ[i];
-                                        VersicherungUVGZSelectedItem.MitarbeiterVersicherung = tmp;
+                                        VersicherungUVGZSelectedItem.MitarbeiterVersicherung = gespeicherteMitarbeiterVersicherung;
                                     }
                                 }
                             }
@@ -389,7 +389,7 @@ namespace GalneLor.Lohn
                         if (ListVersicherungKTG.Count > 0)
                         {
                             AMAMOLOMitarbeiterVersicherung mv;
-                            AMAMOLOMitarbeiterVersicherung tmp;
+                            AMAMOLOMitarbeiterVersicherung gespeicherteMitarbeiterVersicherung;
                             for (int i = 0; i < ListVersicherungKTG.Count; i++)
                             {
                                 mv = new AMAMOLOMitarbeiterVersicherung();
@@ -397,18 +397,18 @@ namespace GalneLor.Lohn
                                 mv.AMAMIMitarbeiterID = Mitarbeiter.AMAMIMitarbeiterID;
                                 mv.AMAVEVersicherungID = ListVersicherungKTG[i].AMAVEVersicherungID;
                                 mv.AMAVEDVersicherungDetailID = ListVersicherungKTG[i].AMAVEDVersicherungDetailID;
-                                tmp = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, mv);
-                                if (tmp != null)
+                                gespeicherteMitarbeiterVersicherung = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, mv);
+                                if (gespeicherteMitarbeiterVersicherung != null)
                                 {
                                     if (ListVersicherungKTG.Count > 1)
                                     {
                                         ListVersicherungKTG[i].AOSelektion = true;
-                                        ListVersicherungKTG[i].MitarbeiterVersicherung = tmp;
+                                        ListVersicherungKTG[i].MitarbeiterVersicherung = gespeicherteMitarbeiterVersicherung;
                                     }
                                     else
                                     {
                                         VersicherungKTGSelectedItem = ListVersicherungKTG[i];
-                                        VersicherungKTGSelectedItem.MitarbeiterVersicherung = tmp;
+                                        VersicherungKTGSelectedItem.MitarbeiterVersicherung = gespeicherteMitarbeiterVersicherung;
                                     }
                                 }
                             }
@@ -417,7 +417,7 @@ namespace GalneLor.Lohn
                         if (ListVersicherungBVG.Count > 0)
                         {
                             AMAMOLOMitarbeiterVersicherung mv;
-                            AMAMOLOMitarbeiterVersicherung tmp;
+                            AMAMOLOMitarbeiterVersicherung gespeicherteMitarbeiterVersicherung;
                             for (int i = 0; i < ListVersicherungBVG.Count; i++)
                             {
                                 mv = new AMAMOLOMitarbeiterVersicherung();
@@ -425,18 +425,18 @@ namespace GalneLor.Lohn
                                 mv.AMAMIMitarbeiterID = Mitarbeiter.AMAMIMitarbeiterID;
                                 mv.AMAVEVersicherungID = ListVersicherungBVG[i].AMAVEVersicherungID;
                                 mv.AMAVEDVersicherungDetailID = ListVersicherungBVG[i].AMAVEDVersicherungDetailID;
-                                tmp = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, mv);
-                                if (tmp != null)
+                                gespeicherteMitarbeiterVersicherung = AMADBLOMitarbeiterVersicherung.SelectOne(pContextMandantLohn, mv);
+                                if (gespeicherteMitarbeiterVersicherung != null)
                                 {
                                     if (ListVersicherungBVG.Count > 1)
                                     {
                                         ListVersicherungBVG[i].AOSelektion = true;
-                                        ListVersicherungBVG[i].MitarbeiterVersicherung = tmp;
+                                        ListVersicherungBVG[i].MitarbeiterVersicherung = gespeicherteMitarbeiterVersicherung;
                                     }
                                     else
                                     {
                                         VersicherungBVGSelectedItem = ListVersicherungBVG[i];
-                                        VersicherungBVGSelectedItem.MitarbeiterVersicherung = tmp;
+                                        VersicherungBVGSelectedItem.MitarbeiterVersicherung = gespeicherteMitarbeiterVersicherung;
                                     }
                                 }
                             }

@@ -974,30 +974,30 @@ public partial class WIMitarbeiterDetailNeuViewModel : ObservableRecipient, IAOC
 								var objAMAMOLOTransmitterJobKopf = AMADBLOTransmitterJobKopf.SelectOne(dbMan, new AMAMOLOTransmitterJobKopf { AMAKJJahr = AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTMonatsmeldungJahr.GetValueOrDefault(), AMATKJobID = AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTMonatsmeldungJobID.GetValueOrDefault() });
 								if (objAMAMOLOTransmitterJobKopf != null)
 								{
-									// strT1 is the period name followed by the report year, and it
+									// strPeriodeUndJahr is the period name followed by the report year, and it
 									// fills the placeholder of each resource text below.
-									string strT1 = AMADBLOAbrechnungsPeriode.GetAbrechnungsPeriodenBezeichnung(objAMAMOLOTransmitterJobKopf.AMATKPeriodeID.GetValueOrDefault()) + " " + AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTMonatsmeldungJahr;
+									string strPeriodeUndJahr = AMADBLOAbrechnungsPeriode.GetAbrechnungsPeriodenBezeichnung(objAMAMOLOTransmitterJobKopf.AMATKPeriodeID.GetValueOrDefault()) + " " + AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTMonatsmeldungJahr;
 									AktuelleQSTMitarbeiter.EMAVisibilityMonatsmeldungText = Visibility.Visible;
 									if (AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie is 100)
 									{
 										if (AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTEMAEintrittsGrundMelden == true)
 										{
-											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundEintritt_mitMonatsmeldung_uebermittelt, strT1);
+											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundEintritt_mitMonatsmeldung_uebermittelt, strPeriodeUndJahr);
 										}
 										else
 										{
-											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundEintritt_Monatsmeldung_OhneAngaben, strT1);
+											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundEintritt_Monatsmeldung_OhneAngaben, strPeriodeUndJahr);
 										}
 									}
 									else if (AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie is 300)
 									{
 										if (AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTEMAAustrittsGrundMelden == true)
 										{
-											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundAustritt_mitMonatsmeldung_uebermittelt, strT1);
+											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundAustritt_mitMonatsmeldung_uebermittelt, strPeriodeUndJahr);
 										}
 										else
 										{
-											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundAustritt_Monatsmeldung_OhneAngaben, strT1);
+											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundAustritt_Monatsmeldung_OhneAngaben, strPeriodeUndJahr);
 										}
 									}
 									else if (AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie is 200 or 400)
@@ -1017,16 +1017,16 @@ public partial class WIMitarbeiterDetailNeuViewModel : ObservableRecipient, IAOC
 											AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTEMAMutBeschaeftigungsgradMelden == true ||
 											AktuelleQSTMitarbeiter.MitarbeiterQST.AMAMQSTEMAMutAndereMelden == true)
 										{
-											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundMutation_mitMonatsmeldung_uebermittelt, strT1);
+											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundMutation_mitMonatsmeldung_uebermittelt, strPeriodeUndJahr);
 										}
 										else
 										{
-											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundMutation_Monatsmeldung_OhneAngaben, strT1);
+											AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGrundMutation_Monatsmeldung_OhneAngaben, strPeriodeUndJahr);
 										}
 									}
 									else
 									{
-										AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGruende_mitMonatsmeldung_uebermittelt, strT1);
+										AktuelleQSTMitarbeiter.EMAMonatsmeldungText = string.Format(AOResource.TXT_EMAGruende_mitMonatsmeldung_uebermittelt, strPeriodeUndJahr);
 									}
 
 									// Prüfung, ob noch eine neuere Monatsmeldung besteht, wenn nicht, wird der Löschen-Knopf angezeigt (#10584)
