@@ -409,19 +409,19 @@ namespace GalneLor.Lohn
                             // The two count nodes are added before any warnings and infos; with
                             // the same key 10 as the institution nodes they stay first when
                             // sorted.
-                            NodeItem sSprache1 = new NodeItem();
-                            sSprache1.NodeText = AOResource.TXT_Anzahl_Rentenbescheinigungen + ": " + sSuccessResponse.ProcessFinished.NumberOfTaxAnnuityTags.ToString();
+                            NodeItem sAnzahlRentenbescheinigungen = new NodeItem();
+                            sAnzahlRentenbescheinigungen.NodeText = AOResource.TXT_Anzahl_Rentenbescheinigungen + ": " + sSuccessResponse.ProcessFinished.NumberOfTaxAnnuityTags.ToString();
 
-                            sSprache1.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgSprache;
-                            sSprache1.NodeImageVisibility = System.Windows.Visibility.Visible;
-                            sNodeInstitution.Items.Add(sSprache1);
+                            sAnzahlRentenbescheinigungen.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgSprache;
+                            sAnzahlRentenbescheinigungen.NodeImageVisibility = System.Windows.Visibility.Visible;
+                            sNodeInstitution.Items.Add(sAnzahlRentenbescheinigungen);
 
-                            NodeItem sSprache2 = new NodeItem();
-                            sSprache2.NodeText = AOResource.TXT_Anzahl_Lohnausweise + ": " + sSuccessResponse.ProcessFinished.NumberOfTaxSalaryTags.ToString();
+                            NodeItem sAnzahlLohnausweise = new NodeItem();
+                            sAnzahlLohnausweise.NodeText = AOResource.TXT_Anzahl_Lohnausweise + ": " + sSuccessResponse.ProcessFinished.NumberOfTaxSalaryTags.ToString();
 
-                            sSprache2.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgSprache;
-                            sSprache2.NodeImageVisibility = System.Windows.Visibility.Visible;
-                            sNodeInstitution.Items.Add(sSprache2);
+                            sAnzahlLohnausweise.NodeImage = (BitmapImage)GalneLor.Resources.Resources.AOUImgResources.ImgSprache;
+                            sAnzahlLohnausweise.NodeImageVisibility = System.Windows.Visibility.Visible;
+                            sNodeInstitution.Items.Add(sAnzahlLohnausweise);
 
                             #region WARNING
                             if (sSuccessResponse.ResponseState.Warning != null)

@@ -149,40 +149,40 @@ namespace GalneLor.Lohn
                                     vNodeItem.NodeText = AOResource.TXT_Summe_aller_AHV_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalAHVAVSIncomes.ToString("#,###,###,###,###,##0.00;");
                                     vItemResultat.Items.Add(vNodeItem);
 
-                                    NodeItem vNodeItem02 = new NodeItem();
-                                    vNodeItem02.NodeImage = AOUImgResources.ImgBetragswert;
-                                    vNodeItem02.NodeImageVisibility = Visibility.Visible;
-                                    vNodeItem02.NodeText = AOResource.TXT_Summe_aller_AHV_freien_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalAHVAVSOpen.ToString("#,###,###,###,###,##0.00;");
-                                    vItemResultat.Items.Add(vNodeItem02);
+                                    NodeItem vNodeAHVFreieLoehne = new NodeItem();
+                                    vNodeAHVFreieLoehne.NodeImage = AOUImgResources.ImgBetragswert;
+                                    vNodeAHVFreieLoehne.NodeImageVisibility = Visibility.Visible;
+                                    vNodeAHVFreieLoehne.NodeText = AOResource.TXT_Summe_aller_AHV_freien_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalAHVAVSOpen.ToString("#,###,###,###,###,##0.00;");
+                                    vItemResultat.Items.Add(vNodeAHVFreieLoehne);
 
-                                    NodeItem vNodeItem03 = new NodeItem();
-                                    vNodeItem03.NodeImage = AOUImgResources.ImgBetragswert;
-                                    vNodeItem03.NodeImageVisibility = Visibility.Visible;
-                                    vNodeItem03.NodeText = AOResource.TXT_Summe_aller_ALV_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalALVACIncomes.ToString("#,###,###,###,###,##0.00;");
-                                    vItemResultat.Items.Add(vNodeItem03);
+                                    NodeItem vNodeALVLoehne = new NodeItem();
+                                    vNodeALVLoehne.NodeImage = AOUImgResources.ImgBetragswert;
+                                    vNodeALVLoehne.NodeImageVisibility = Visibility.Visible;
+                                    vNodeALVLoehne.NodeText = AOResource.TXT_Summe_aller_ALV_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalALVACIncomes.ToString("#,###,###,###,###,##0.00;");
+                                    vItemResultat.Items.Add(vNodeALVLoehne);
 
-                                    NodeItem vNodeItem04 = new NodeItem();
-                                    vNodeItem04.NodeImage = AOUImgResources.ImgBetragswert;
-                                    vNodeItem04.NodeImageVisibility = Visibility.Visible;
-                                    vNodeItem04.NodeText = AOResource.TXT_Summe_aller_ALV_freien_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalALVACOpen.ToString("#,###,###,###,###,##0.00;");
-                                    vItemResultat.Items.Add(vNodeItem04);
+                                    NodeItem vNodeALVFreieLoehne = new NodeItem();
+                                    vNodeALVFreieLoehne.NodeImage = AOUImgResources.ImgBetragswert;
+                                    vNodeALVFreieLoehne.NodeImageVisibility = Visibility.Visible;
+                                    vNodeALVFreieLoehne.NodeText = AOResource.TXT_Summe_aller_ALV_freien_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalALVACOpen.ToString("#,###,###,###,###,##0.00;");
+                                    vItemResultat.Items.Add(vNodeALVFreieLoehne);
 
-                                    NodeItem vNodeItem05 = new NodeItem();
-                                    vNodeItem05.NodeImage = AOUImgResources.ImgBetragswert;
-                                    vNodeItem05.NodeImageVisibility = Visibility.Visible;
-                                    vNodeItem05.NodeText = AOResource.TXT_Summe_aller_ALVZ_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalALVZACSIncomes.ToString("#,###,###,###,###,##0.00;");
-                                    vItemResultat.Items.Add(vNodeItem05);
+                                    NodeItem vNodeALVZLoehne = new NodeItem();
+                                    vNodeALVZLoehne.NodeImage = AOUImgResources.ImgBetragswert;
+                                    vNodeALVZLoehne.NodeImageVisibility = Visibility.Visible;
+                                    vNodeALVZLoehne.NodeText = AOResource.TXT_Summe_aller_ALVZ_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalALVZACSIncomes.ToString("#,###,###,###,###,##0.00;");
+                                    vItemResultat.Items.Add(vNodeALVZLoehne);
 
                                     // The FLG total is optional in the schema, so it is shown only
                                     // when its Specified flag is set. The other four totals are
                                     // always written.
                                     if (vAHVAVSTotalsConsumerType.TotalFLGLFAIncomesSpecified)
                                     {
-                                        NodeItem vNodeItem06 = new NodeItem();
-                                        vNodeItem06.NodeImage = AOUImgResources.ImgBetragswert;
-                                        vNodeItem06.NodeImageVisibility = Visibility.Visible;
-                                        vNodeItem06.NodeText = AOResource.TXT_Summe_aller_FLG_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalFLGLFAIncomes.ToString("#,###,###,###,###,##0.00;");
-                                        vItemResultat.Items.Add(vNodeItem06);
+                                        NodeItem vNodeFLGLoehne = new NodeItem();
+                                        vNodeFLGLoehne.NodeImage = AOUImgResources.ImgBetragswert;
+                                        vNodeFLGLoehne.NodeImageVisibility = Visibility.Visible;
+                                        vNodeFLGLoehne.NodeText = AOResource.TXT_Summe_aller_FLG_Loehne + ": " + vAHVAVSTotalsConsumerType.TotalFLGLFAIncomes.ToString("#,###,###,###,###,##0.00;");
+                                        vItemResultat.Items.Add(vNodeFLGLoehne);
                                     }
                                 }
 
@@ -409,9 +409,9 @@ namespace GalneLor.Lohn
                                                     // depends on how the concrete type formats itself.
                                                     vSVNText = vSVNText + " " + vAHVAVSPersonType.SocialInsuranceIdentification.Item.ToString();
                                                 }
-                                                NodeItem vNodeItem01 = new NodeItem();
-                                                vNodeItem01.NodeText = vSVNText;
-                                                vNodeItem.Items.Add(vNodeItem01);
+                                                NodeItem vNodeSVN = new NodeItem();
+                                                vNodeSVN.NodeText = vSVNText;
+                                                vNodeItem.Items.Add(vNodeSVN);
 
                                                 if (vAHVAVSPersonType.SexSpecified)
                                                 {
@@ -433,9 +433,9 @@ namespace GalneLor.Lohn
                                                         vGeschlecht = vGeschlecht + " " + AOResource.TXT_Unbekannt;
                                                     }
 
-                                                    NodeItem vNodeItem02 = new NodeItem();
-                                                    vNodeItem02.NodeText = vGeschlecht;
-                                                    vNodeItem.Items.Add(vNodeItem02);
+                                                    NodeItem vNodeGeschlecht = new NodeItem();
+                                                    vNodeGeschlecht.NodeText = vGeschlecht;
+                                                    vNodeItem.Items.Add(vNodeGeschlecht);
                                                 }
 
                                                 if (vAHVAVSPersonType.Nationality != null)
@@ -457,9 +457,9 @@ namespace GalneLor.Lohn
                                                         vNationalitaet = vNationalitaet + " " + vNationalitaetKennung;
                                                     }
 
-                                                    NodeItem vNodeItem03 = new NodeItem();
-                                                    vNodeItem03.NodeText = vNationalitaet;
-                                                    vNodeItem.Items.Add(vNodeItem03);
+                                                    NodeItem vNodeNationalitaet = new NodeItem();
+                                                    vNodeNationalitaet.NodeText = vNationalitaet;
+                                                    vNodeItem.Items.Add(vNodeNationalitaet);
                                                 }
 
                                                 // The birth date is optional and is shown only when
@@ -469,9 +469,9 @@ namespace GalneLor.Lohn
                                                 {
                                                     string vGeburtsdatum = AOResource.TXT_Geburtsdatum + ": ";
                                                     vGeburtsdatum = vGeburtsdatum + vAHVAVSPersonType.DateOfBirth.ToString("dd.MM.yyyy");
-                                                    NodeItem vNodeItem04 = new NodeItem();
-                                                    vNodeItem04.NodeText = vGeburtsdatum;
-                                                    vNodeItem.Items.Add(vNodeItem04);
+                                                    NodeItem vNodeGeburtsdatum = new NodeItem();
+                                                    vNodeGeburtsdatum.NodeText = vGeburtsdatum;
+                                                    vNodeItem.Items.Add(vNodeGeburtsdatum);
                                                 }
 
                                                 // The employee node is added last, after all of its

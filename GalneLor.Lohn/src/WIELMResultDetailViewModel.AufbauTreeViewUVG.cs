@@ -305,11 +305,11 @@ namespace GalneLor.Lohn
                             // value types.
                             if (vUVGLAAProcessingType != null && vUVGLAAProcessingType.ExpectedAvailabilitySpecified == true)
                             {
-                                NodeItem vNodeItem2 = new NodeItem();
-                                vNodeItem2.NodeSort = 10;
+                                NodeItem vNodeVerfuegbarkeit = new NodeItem();
+                                vNodeVerfuegbarkeit.NodeSort = 10;
                                 // The date is shown day-first, for example "05.03.2024".
-                                vNodeItem2.NodeText = AOResource.TXT_Erwartete_Verfuegbarkeit + ": " + vUVGLAAProcessingType.ExpectedAvailability.ToString("dd.MM.yyyy");
-                                vNodeItem.Items.Add(vNodeItem2);
+                                vNodeVerfuegbarkeit.NodeText = AOResource.TXT_Erwartete_Verfuegbarkeit + ": " + vUVGLAAProcessingType.ExpectedAvailability.ToString("dd.MM.yyyy");
+                                vNodeItem.Items.Add(vNodeVerfuegbarkeit);
                             }
 
                             if (vUVGLAAProcessingType != null && vUVGLAAProcessingType.AddresseeContext != null)
