@@ -42,9 +42,9 @@ namespace GalneLor.Lohn
                         // Warnings and info at the result level go into two separate lists, unlike
                         // per person. Each list stays null when the response has no element of
                         // that kind.
-                        List<Version_4.NotificationType1> list = new List<Version_4.NotificationType1>(taxAtSourceSalaryResultType.Warning);
+                        List<Version_4.NotificationType1> resultatWarnungen = new List<Version_4.NotificationType1>(taxAtSourceSalaryResultType.Warning);
                         qstresultat.ListWarnung = new List<Hinweis>();
-                        foreach (Version_4.NotificationType1 notificationType in list)
+                        foreach (Version_4.NotificationType1 notificationType in resultatWarnungen)
                         {
                             Hinweis hinweis = new Hinweis();
                             hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Warnung;
@@ -59,17 +59,17 @@ namespace GalneLor.Lohn
                     }
                     if (taxAtSourceSalaryResultType.Info != null)
                     {
-                        List<Version_4.NotificationType1> list2 = new List<Version_4.NotificationType1>(taxAtSourceSalaryResultType.Info);
+                        List<Version_4.NotificationType1> resultatInfos = new List<Version_4.NotificationType1>(taxAtSourceSalaryResultType.Info);
                         qstresultat.ListInfo = new List<Hinweis>();
-                        foreach (Version_4.NotificationType1 notificationType2 in list2)
+                        foreach (Version_4.NotificationType1 notificationType in resultatInfos)
                         {
-                            Hinweis hinweis2 = new Hinweis();
-                            hinweis2.HinweisTyp = Hinweis.EnumHinweisTyp.Information;
-                            hinweis2.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType2.QualityLevel);
-                            hinweis2.Code = notificationType2.DescriptionCode;
-                            hinweis2.Beschreibung = notificationType2.Description;
-                            qstresultat.ListInfo.Add(hinweis2);
-                            hinweis2 = null;
+                            Hinweis hinweis = new Hinweis();
+                            hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Information;
+                            hinweis.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType.QualityLevel);
+                            hinweis.Code = notificationType.DescriptionCode;
+                            hinweis.Beschreibung = notificationType.Description;
+                            qstresultat.ListInfo.Add(hinweis);
+                            hinweis = null;
                         }
                     }
                     if (taxAtSourceSalaryResultType.Item.GetType() == typeof(Version_4.TaxAtSourceResultSuccessType))
@@ -122,21 +122,21 @@ namespace GalneLor.Lohn
                                 // remain.
                                 if (taxAtSourcePersonsType != null && taxAtSourcePersonsType.Person != null && taxAtSourcePersonsType.Person.Count<Version_4.TaxAtSourcePersonType>() > 0)
                                 {
-                                    List<Version_4.TaxAtSourcePersonType> list3 = taxAtSourcePersonsType.Person.ToList<Version_4.TaxAtSourcePersonType>();
-                                    if (list3 != null && list3.Count > 0)
+                                    List<Version_4.TaxAtSourcePersonType> personen = taxAtSourcePersonsType.Person.ToList<Version_4.TaxAtSourcePersonType>();
+                                    if (personen != null && personen.Count > 0)
                                     {
                                         qstresultat.QSTPersonen.ListPerson = new List<Person>();
-                                        foreach (Version_4.TaxAtSourcePersonType taxAtSourcePersonType in list3)
+                                        foreach (Version_4.TaxAtSourcePersonType taxAtSourcePersonType in personen)
                                         {
                                             Person person = new Person();
                                             // The personnel number is taken from the employee
                                             // number string. A result of "0" means no usable
                                             // number was found, and it is stored as null so that
                                             // it is not printed as personnel number 0.
-                                            string text = AOLOViewgenShared.GetPersNrAusPersonalNrString(taxAtSourcePersonType.EmployeeNumber).ToString();
-                                            if (text != "0")
+                                            string persNrText = AOLOViewgenShared.GetPersNrAusPersonalNrString(taxAtSourcePersonType.EmployeeNumber).ToString();
+                                            if (persNrText != "0")
                                             {
-                                                person.PersonalNr = new int?(Convert.ToInt32(text));
+                                                person.PersonalNr = new int?(Convert.ToInt32(persNrText));
                                             }
                                             else
                                             {
@@ -208,9 +208,9 @@ namespace GalneLor.Lohn
                                             // with no salaries has ListKanton null.
                                             if (taxAtSourcePersonType.TaxAtSourceSalaries != null)
                                             {
-                                                List<Version_4.TaxAtSourceSalaryConsumerType> list4 = taxAtSourcePersonType.TaxAtSourceSalaries.ToList<Version_4.TaxAtSourceSalaryConsumerType>();
+                                                List<Version_4.TaxAtSourceSalaryConsumerType> quellensteuerLoehne = taxAtSourcePersonType.TaxAtSourceSalaries.ToList<Version_4.TaxAtSourceSalaryConsumerType>();
                                                 person.ListKanton = new List<QSTResultatPersonenKanton>();
-                                                foreach (Version_4.TaxAtSourceSalaryConsumerType taxAtSourceSalaryConsumerType in list4)
+                                                foreach (Version_4.TaxAtSourceSalaryConsumerType taxAtSourceSalaryConsumerType in quellensteuerLoehne)
                                                 {
                                                     QSTResultatPersonenKanton qstresultatPersonenKanton = new QSTResultatPersonenKanton();
                                                     // Canton and municipality are stored as their
@@ -232,35 +232,35 @@ namespace GalneLor.Lohn
                                                     // without notice.
                                                     if (taxAtSourceSalaryConsumerType.Correction != null && taxAtSourceSalaryConsumerType.Correction.Count<Version_4.CorrectionResultType>() > 0)
                                                     {
-                                                        List<Version_4.CorrectionResultType> list5 = taxAtSourceSalaryConsumerType.Correction.ToList<Version_4.CorrectionResultType>();
-                                                        List<Version_4.ReversalResultType> list6 = new List<Version_4.ReversalResultType>();
-                                                        List<Version_4.AwaitCorrectionFromCompanyType> list7 = new List<Version_4.AwaitCorrectionFromCompanyType>();
-                                                        using (List<Version_4.CorrectionResultType>.Enumerator enumerator4 = list5.GetEnumerator())
+                                                        List<Version_4.CorrectionResultType> korrekturen = taxAtSourceSalaryConsumerType.Correction.ToList<Version_4.CorrectionResultType>();
+                                                        List<Version_4.ReversalResultType> rueckwirkendeKorrekturen = new List<Version_4.ReversalResultType>();
+                                                        List<Version_4.AwaitCorrectionFromCompanyType> tarifmitteilungen = new List<Version_4.AwaitCorrectionFromCompanyType>();
+                                                        using (List<Version_4.CorrectionResultType>.Enumerator korrekturEnumerator = korrekturen.GetEnumerator())
                                                         {
-                                                            while (enumerator4.MoveNext())
+                                                            while (korrekturEnumerator.MoveNext())
                                                             {
-                                                                Version_4.CorrectionResultType correctionResultType = enumerator4.Current;
+                                                                Version_4.CorrectionResultType correctionResultType = korrekturEnumerator.Current;
                                                                 if (correctionResultType.Item.GetType() == typeof(Version_4.ReversalResultType))
                                                                 {
-                                                                    list6.Add((Version_4.ReversalResultType)correctionResultType.Item);
+                                                                    rueckwirkendeKorrekturen.Add((Version_4.ReversalResultType)correctionResultType.Item);
                                                                 }
                                                                 else if (correctionResultType.Item.GetType() == typeof(Version_4.AwaitCorrectionFromCompanyType))
                                                                 {
-                                                                    list7.Add((Version_4.AwaitCorrectionFromCompanyType)correctionResultType.Item);
+                                                                    tarifmitteilungen.Add((Version_4.AwaitCorrectionFromCompanyType)correctionResultType.Item);
                                                                 }
                                                             }
                                                         }
                                                         // Each list is created only when at least one entry
                                                         // of its kind exists, so a report with no entries
                                                         // sees null rather than an empty list.
-                                                        if (list6 != null && list6.Count > 0)
+                                                        if (rueckwirkendeKorrekturen != null && rueckwirkendeKorrekturen.Count > 0)
                                                         {
                                                             qstresultatPersonenKanton.ListRueckwirkendeKorrektur = new List<QSTResultatRueckwirkendeKorrektur>();
-                                                            using (List<Version_4.ReversalResultType>.Enumerator enumerator5 = list6.GetEnumerator())
+                                                            using (List<Version_4.ReversalResultType>.Enumerator rueckwirkendeKorrekturEnumerator = rueckwirkendeKorrekturen.GetEnumerator())
                                                             {
-                                                                while (enumerator5.MoveNext())
+                                                                while (rueckwirkendeKorrekturEnumerator.MoveNext())
                                                                 {
-                                                                    Version_4.ReversalResultType reversalResultType = enumerator5.Current;
+                                                                    Version_4.ReversalResultType reversalResultType = rueckwirkendeKorrekturEnumerator.Current;
                                                                     QSTResultatRueckwirkendeKorrektur qstresultatRueckwirkendeKorrektur = new QSTResultatRueckwirkendeKorrektur();
                                                                     qstresultatRueckwirkendeKorrektur.Monat = reversalResultType.Month;
                                                                     if (reversalResultType.Old.TaxableEarningSpecified)
@@ -298,36 +298,36 @@ namespace GalneLor.Lohn
                                                                     }
                                                                     if (reversalResultType.Comment != null && reversalResultType.Comment.Count<Version_4.NotificationType>() > 0)
                                                                     {
-                                                                        List<Version_4.NotificationType> list8 = reversalResultType.Comment.ToList<Version_4.NotificationType>();
+                                                                        List<Version_4.NotificationType> kommentare = reversalResultType.Comment.ToList<Version_4.NotificationType>();
                                                                         qstresultatRueckwirkendeKorrektur.ListBemerkung = new List<Hinweis>();
-                                                                        foreach (Version_4.NotificationType notificationType3 in list8)
+                                                                        foreach (Version_4.NotificationType notificationType in kommentare)
                                                                         {
-                                                                            Hinweis hinweis3 = new Hinweis();
-                                                                            hinweis3.HinweisTyp = Hinweis.EnumHinweisTyp.Kommentar;
-                                                                            hinweis3.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType3.QualityLevel);
-                                                                            hinweis3.Code = notificationType3.DescriptionCode;
+                                                                            Hinweis hinweis = new Hinweis();
+                                                                            hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Kommentar;
+                                                                            hinweis.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType.QualityLevel);
+                                                                            hinweis.Code = notificationType.DescriptionCode;
                                                                             // Comments on corrections and rate notices pass
                                                                             // through FormatBemerkung, while the top-level and
                                                                             // per-person warnings and info keep their
                                                                             // description unchanged.
-                                                                            string beschreibung = AOUTools.FormatBemerkung(notificationType3.Description);
-                                                                            hinweis3.Beschreibung = beschreibung;
-                                                                            qstresultatRueckwirkendeKorrektur.ListBemerkung.Add(hinweis3);
-                                                                            hinweis3 = null;
+                                                                            string beschreibung = AOUTools.FormatBemerkung(notificationType.Description);
+                                                                            hinweis.Beschreibung = beschreibung;
+                                                                            qstresultatRueckwirkendeKorrektur.ListBemerkung.Add(hinweis);
+                                                                            hinweis = null;
                                                                         }
                                                                     }
                                                                     qstresultatPersonenKanton.ListRueckwirkendeKorrektur.Add(qstresultatRueckwirkendeKorrektur);
                                                                 }
                                                             }
                                                         }
-                                                        if (list7 != null && list7.Count > 0)
+                                                        if (tarifmitteilungen != null && tarifmitteilungen.Count > 0)
                                                         {
                                                             qstresultatPersonenKanton.ListTarifmitteilung = new List<QSTResultatTarifmitteilung>();
-                                                            using (List<Version_4.AwaitCorrectionFromCompanyType>.Enumerator enumerator8 = list7.GetEnumerator())
+                                                            using (List<Version_4.AwaitCorrectionFromCompanyType>.Enumerator tarifmitteilungEnumerator = tarifmitteilungen.GetEnumerator())
                                                             {
-                                                                while (enumerator8.MoveNext())
+                                                                while (tarifmitteilungEnumerator.MoveNext())
                                                                 {
-                                                                    Version_4.AwaitCorrectionFromCompanyType awaitCorrectionFromCompanyType = enumerator8.Current;
+                                                                    Version_4.AwaitCorrectionFromCompanyType awaitCorrectionFromCompanyType = tarifmitteilungEnumerator.Current;
                                                                     QSTResultatTarifmitteilung qstresultatTarifmitteilung = new QSTResultatTarifmitteilung();
                                                                     // GueltigAb is copied without a Specified check, so
                                                                     // it always carries whatever the response holds.
@@ -373,18 +373,18 @@ namespace GalneLor.Lohn
                                                                     }
                                                                     if (awaitCorrectionFromCompanyType.Comment != null && awaitCorrectionFromCompanyType.Comment.Count<Version_4.NotificationType>() > 0)
                                                                     {
-                                                                        List<Version_4.NotificationType> list9 = awaitCorrectionFromCompanyType.Comment.ToList<Version_4.NotificationType>();
+                                                                        List<Version_4.NotificationType> kommentare = awaitCorrectionFromCompanyType.Comment.ToList<Version_4.NotificationType>();
                                                                         qstresultatTarifmitteilung.ListBemerkung = new List<Hinweis>();
-                                                                        foreach (Version_4.NotificationType notificationType4 in list9)
+                                                                        foreach (Version_4.NotificationType notificationType in kommentare)
                                                                         {
-                                                                            Hinweis hinweis4 = new Hinweis();
-                                                                            hinweis4.HinweisTyp = Hinweis.EnumHinweisTyp.Kommentar;
-                                                                            hinweis4.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType4.QualityLevel);
-                                                                            hinweis4.Code = notificationType4.DescriptionCode;
-                                                                            string beschreibung2 = AOUTools.FormatBemerkung(notificationType4.Description);
-                                                                            hinweis4.Beschreibung = beschreibung2;
-                                                                            qstresultatTarifmitteilung.ListBemerkung.Add(hinweis4);
-                                                                            hinweis4 = null;
+                                                                            Hinweis hinweis = new Hinweis();
+                                                                            hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Kommentar;
+                                                                            hinweis.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType.QualityLevel);
+                                                                            hinweis.Code = notificationType.DescriptionCode;
+                                                                            string beschreibung = AOUTools.FormatBemerkung(notificationType.Description);
+                                                                            hinweis.Beschreibung = beschreibung;
+                                                                            qstresultatTarifmitteilung.ListBemerkung.Add(hinweis);
+                                                                            hinweis = null;
                                                                         }
                                                                     }
                                                                     qstresultatPersonenKanton.ListTarifmitteilung.Add(qstresultatTarifmitteilung);
@@ -400,22 +400,22 @@ namespace GalneLor.Lohn
                                             // apart only by HinweisTyp.
                                             if (taxAtSourcePersonType.Warning != null)
                                             {
-                                                List<Version_4.NotificationType> list10 = new List<Version_4.NotificationType>(taxAtSourcePersonType.Warning);
+                                                List<Version_4.NotificationType> personWarnungen = new List<Version_4.NotificationType>(taxAtSourcePersonType.Warning);
                                                 person.ListWarnungUndInfo = new List<Hinweis>();
-                                                foreach (Version_4.NotificationType notificationType5 in list10)
+                                                foreach (Version_4.NotificationType notificationType in personWarnungen)
                                                 {
-                                                    Hinweis hinweis5 = new Hinweis();
-                                                    hinweis5.HinweisTyp = Hinweis.EnumHinweisTyp.Warnung;
-                                                    hinweis5.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType5.QualityLevel);
-                                                    hinweis5.Code = notificationType5.DescriptionCode;
-                                                    hinweis5.Beschreibung = notificationType5.Description;
-                                                    person.ListWarnungUndInfo.Add(hinweis5);
-                                                    hinweis5 = null;
+                                                    Hinweis hinweis = new Hinweis();
+                                                    hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Warnung;
+                                                    hinweis.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType.QualityLevel);
+                                                    hinweis.Code = notificationType.DescriptionCode;
+                                                    hinweis.Beschreibung = notificationType.Description;
+                                                    person.ListWarnungUndInfo.Add(hinweis);
+                                                    hinweis = null;
                                                 }
                                             }
                                             if (taxAtSourcePersonType.Info != null)
                                             {
-                                                List<Version_4.NotificationType> list11 = new List<Version_4.NotificationType>(taxAtSourcePersonType.Info);
+                                                List<Version_4.NotificationType> personInfos = new List<Version_4.NotificationType>(taxAtSourcePersonType.Info);
                                                 // The shared list may already exist from the
                                                 // warnings above, and it is only created here when
                                                 // there were no warnings. This keeps the entries
@@ -424,15 +424,15 @@ namespace GalneLor.Lohn
                                                 {
                                                     person.ListWarnungUndInfo = new List<Hinweis>();
                                                 }
-                                                foreach (Version_4.NotificationType notificationType6 in list11)
+                                                foreach (Version_4.NotificationType notificationType in personInfos)
                                                 {
-                                                    Hinweis hinweis6 = new Hinweis();
-                                                    hinweis6.HinweisTyp = Hinweis.EnumHinweisTyp.Information;
-                                                    hinweis6.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType6.QualityLevel);
-                                                    hinweis6.Code = notificationType6.DescriptionCode;
-                                                    hinweis6.Beschreibung = notificationType6.Description;
-                                                    person.ListWarnungUndInfo.Add(hinweis6);
-                                                    hinweis6 = null;
+                                                    Hinweis hinweis = new Hinweis();
+                                                    hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Information;
+                                                    hinweis.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType.QualityLevel);
+                                                    hinweis.Code = notificationType.DescriptionCode;
+                                                    hinweis.Beschreibung = notificationType.Description;
+                                                    person.ListWarnungUndInfo.Add(hinweis);
+                                                    hinweis = null;
                                                 }
                                             }
                                             qstresultat.QSTPersonen.ListPerson.Add(person);

@@ -99,8 +99,8 @@ namespace GalneLor.Lohn
                                 {
                                     //Request Jahreslohnmeldung status
                                     //Setting Transfermode auf V5 setzen
-                                    AOTransStrukELMEinstellungen setting1 = AOUTools.GetTransmitterKonfiguration();
-                                    setting1.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Verfahren_51;
+                                    AOTransStrukELMEinstellungen settingGetStatus = AOUTools.GetTransmitterKonfiguration();
+                                    settingGetStatus.ELMVerfahren = AOTransStrukELMEinstellungen.AALStrukELMVerfahren.Verfahren_51;
                                     // These globals are cleared before the call because the detail
                                     // record below copies the request, response and encrypted
                                     // request from them afterwards. Without the reset, a failed
@@ -121,9 +121,9 @@ namespace GalneLor.Lohn
                                     // The stream is rewound after saving. Otherwise the
                                     // transmitter would read from the end and get an empty body.
                                     xmlStream.Seek(0, SeekOrigin.Begin);
-                                    setting1.XMLStream = xmlStream;
+                                    settingGetStatus.XMLStream = xmlStream;
 
-                                    var getStatusFromDeclareSalaryResponse = AOLOELMV5_1.GetStatusFromDeclareSalary(setting1, AktuellerJobKopf.JobKey);
+                                    var getStatusFromDeclareSalaryResponse = AOLOELMV5_1.GetStatusFromDeclareSalary(settingGetStatus, AktuellerJobKopf.JobKey);
                                     // The end time is taken immediately after the call, so the
                                     // stored duration covers only the status request and the time
                                     // before it.
@@ -219,7 +219,7 @@ namespace GalneLor.Lohn
                                             // code 4 marks it as a status request. Earlier rows,
                                             // including the original submission read above, are
                                             // never overwritten.
-                                            AMAMOLOTransmitterJobDetail jobDetail1 = new()
+                                            AMAMOLOTransmitterJobDetail statusJobDetail = new()
                                             {
                                                 AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr,
                                                 AMATKJobID = AktuellerJobKopf.TransmitterJobKopf.AMATKJobID,
@@ -232,7 +232,7 @@ namespace GalneLor.Lohn
                                                 AMATDResponse = AALGlobal.GLResponse,
                                                 AMATDRequestVerschluesselt = AALGlobal.GLRequestXMLVerschluesselt
                                             };
-                                            AMADBLOTransmitterJobDetail.Insert(ctx, jobDetail1);
+                                            AMADBLOTransmitterJobDetail.Insert(ctx, statusJobDetail);
                                             _ = ctx.SaveChanges();
                                         }
                                     }
@@ -249,7 +249,7 @@ namespace GalneLor.Lohn
                                             AMADBLOTransmitterJobKopf.Update(ctx, AktuellerJobKopf.TransmitterJobKopf, false);
 
                                             //Request Details sichern
-                                            AMAMOLOTransmitterJobDetail jobDetail1 = new()
+                                            AMAMOLOTransmitterJobDetail statusJobDetail = new()
                                             {
                                                 AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr,
                                                 AMATKJobID = AktuellerJobKopf.TransmitterJobKopf.AMATKJobID,
@@ -269,10 +269,10 @@ namespace GalneLor.Lohn
                                                 getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail is not null &&
                                                 getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultContext is not null)
                                             {
-                                                jobDetail1.AMATDResponseID = getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultContext.ResponseID;
+                                                statusJobDetail.AMATDResponseID = getStatusFromDeclareSalaryResponse.SalaryDeclarationFault.Detail.FaultContext.ResponseID;
                                             }
 
-                                            AMADBLOTransmitterJobDetail.Insert(ctx, jobDetail1);
+                                            AMADBLOTransmitterJobDetail.Insert(ctx, statusJobDetail);
                                             _ = ctx.SaveChanges();
                                         }
 

@@ -176,11 +176,11 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
             }
 
             // ViewModelAuswahl und ViewModelInhalt im Hintergrund neu laden!
-            IMessenger lIMessenger1 = WeakReferenceMessenger.Default;
+            IMessenger lIMessenger = WeakReferenceMessenger.Default;
             // This message is sent on every run, even when the wizard was cancelled, so the
             // selection and content views always reload in the background.
             OnChangedLOLohnabrechnung lOnChangedLOLohnabrechnung = new OnChangedLOLohnabrechnung();
-            lIMessenger1.Send(lOnChangedLOLohnabrechnung);
+            lIMessenger.Send(lOnChangedLOLohnabrechnung);
         }
         catch (Exception lException)
         {
@@ -403,25 +403,25 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                             // response IDs, its start and end times and the exchanged XML.
                             if (AktuellerJobKopf != null)
                             {
-                                AMAMOLOTransmitterJobDetail lAMAMOLOTransmitterJobDetail2 =
+                                AMAMOLOTransmitterJobDetail lStatusJobDetail =
                                     new AMAMOLOTransmitterJobDetail();
 
-                                lAMAMOLOTransmitterJobDetail2.AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr;
-                                lAMAMOLOTransmitterJobDetail2.AMATKJobID =
+                                lStatusJobDetail.AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr;
+                                lStatusJobDetail.AMATKJobID =
                                     AktuellerJobKopf.TransmitterJobKopf.AMATKJobID;
-                                lAMAMOLOTransmitterJobDetail2.AMATDJobStart = lvJobStart;
-                                lAMAMOLOTransmitterJobDetail2.AMATDJobEnde = lvJobEnde;
-                                lAMAMOLOTransmitterJobDetail2.AMATDBrirelioFunktion =
+                                lStatusJobDetail.AMATDJobStart = lvJobStart;
+                                lStatusJobDetail.AMATDJobEnde = lvJobEnde;
+                                lStatusJobDetail.AMATDBrirelioFunktion =
                                     (int)AMAMOEnumTransBrirelioFunktion.GetStatusFromDeclareSalary;
-                                lAMAMOLOTransmitterJobDetail2.AMATDRequestID =
+                                lStatusJobDetail.AMATDRequestID =
                                     lAOTransStrukELMGetStatusFromDeclareSalary.Response.ResponseContext.RequestID;
-                                lAMAMOLOTransmitterJobDetail2.AMATDResponseID =
+                                lStatusJobDetail.AMATDResponseID =
                                     lAOTransStrukELMGetStatusFromDeclareSalary.Response.ResponseContext.ResponseID;
-                                lAMAMOLOTransmitterJobDetail2.AMATDRequest = GLRequest;
-                                lAMAMOLOTransmitterJobDetail2.AMATDResponse = GLResponse;
-                                lAMAMOLOTransmitterJobDetail2.AMATDRequestVerschluesselt = GLRequestXMLVerschluesselt;
+                                lStatusJobDetail.AMATDRequest = GLRequest;
+                                lStatusJobDetail.AMATDResponse = GLResponse;
+                                lStatusJobDetail.AMATDRequestVerschluesselt = GLRequestXMLVerschluesselt;
 
-                                Insert(lAOMandantLohnContextCore, lAMAMOLOTransmitterJobDetail2);
+                                Insert(lAOMandantLohnContextCore, lStatusJobDetail);
                                 lAOMandantLohnContextCore.SaveChanges();
                             }
                         }
@@ -435,36 +435,36 @@ public partial class UCElektronischeLohnmeldungViewModel : ObservableRecipient, 
                                 AktuellerJobKopf.TransmitterJobKopf.AMATKValPlauPruefungOK = null;
                                 Update(lAOMandantLohnContextCore, AktuellerJobKopf.TransmitterJobKopf, false);
 
-                                AMAMOLOTransmitterJobDetail lAMAMOLOTransmitterJobDetail2 =
+                                AMAMOLOTransmitterJobDetail lStatusJobDetail =
                                     new AMAMOLOTransmitterJobDetail();
-                                lAMAMOLOTransmitterJobDetail2.AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr;
-                                lAMAMOLOTransmitterJobDetail2.AMATKJobID =
+                                lStatusJobDetail.AMAKJJahr = AktuellerJobKopf.TransmitterJobKopf.AMAKJJahr;
+                                lStatusJobDetail.AMATKJobID =
                                     AktuellerJobKopf.TransmitterJobKopf.AMATKJobID;
-                                lAMAMOLOTransmitterJobDetail2.AMATDJobStart = lvJobStart;
-                                lAMAMOLOTransmitterJobDetail2.AMATDJobEnde = lvJobEnde;
-                                lAMAMOLOTransmitterJobDetail2.AMATDBrirelioFunktion =
+                                lStatusJobDetail.AMATDJobStart = lvJobStart;
+                                lStatusJobDetail.AMATDJobEnde = lvJobEnde;
+                                lStatusJobDetail.AMATDBrirelioFunktion =
                                     (int)AMAMOEnumTransBrirelioFunktion.GetStatusFromDeclareSalary;
-                                lAMAMOLOTransmitterJobDetail2.AMATDRequestID =
+                                lStatusJobDetail.AMATDRequestID =
                                     lAOTransStrukELMGetStatusFromDeclareSalary.Request.RequestContext.RequestID;
                                 // The response ID stays empty unless the fault carries a fault
                                 // context.
-                                lAMAMOLOTransmitterJobDetail2.AMATDResponseID = String.Empty;
+                                lStatusJobDetail.AMATDResponseID = String.Empty;
 
                                 if (lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault != null &&
                                     lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail != null &&
                                     lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                         .FaultContext != null)
                                 {
-                                    lAMAMOLOTransmitterJobDetail2.AMATDResponseID =
+                                    lStatusJobDetail.AMATDResponseID =
                                         lAOTransStrukELMGetStatusFromDeclareSalary.SalaryDeclarationFault.Detail
                                             .FaultContext.ResponseID;
                                 }
 
-                                lAMAMOLOTransmitterJobDetail2.AMATDRequest = GLRequest;
-                                lAMAMOLOTransmitterJobDetail2.AMATDResponse = GLResponse;
-                                lAMAMOLOTransmitterJobDetail2.AMATDRequestVerschluesselt = GLRequestXMLVerschluesselt;
+                                lStatusJobDetail.AMATDRequest = GLRequest;
+                                lStatusJobDetail.AMATDResponse = GLResponse;
+                                lStatusJobDetail.AMATDRequestVerschluesselt = GLRequestXMLVerschluesselt;
 
-                                Insert(lAOMandantLohnContextCore, lAMAMOLOTransmitterJobDetail2);
+                                Insert(lAOMandantLohnContextCore, lStatusJobDetail);
                                 lAOMandantLohnContextCore.SaveChanges();
                             }
 
