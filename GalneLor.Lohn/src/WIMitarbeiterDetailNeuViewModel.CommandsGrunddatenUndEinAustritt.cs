@@ -413,7 +413,7 @@ namespace GalneLor.Lohn
                         // 33.6 hours against 42 gives 33.6 / 0.42 = 80.
                         System.Nullable<decimal> MAZAnteil = Convert.ToDecimal(SelectedArbeitsstaetteDetail.AMAADArbeitsZeitProWoche) / 100;
                         System.Nullable<decimal> MValue = IndivArbeitsZeitProWoche / Convert.ToDecimal(MAZAnteil);
-                        MBeschaeftigungsGradNeu = Convert.ToInt32(Math.Round((decimal?)MValue ?? 0, 0, MidpointRounding.AwayFromZero));
+                        MBeschaeftigungsGradNeu = Convert.ToInt32(Math.Round(MValue ?? 0, 0, MidpointRounding.AwayFromZero));
                     }
 
                     // An empty percentage is filled silently. If the workplace has no weekly
@@ -466,7 +466,7 @@ namespace GalneLor.Lohn
                         // against 28 gives 21 / 0.28 = 75.
                         System.Nullable<decimal> MLekAnteil = Convert.ToDecimal(SelectedArbeitsstaetteDetail.AMAADLektionenProWoche) / 100;
                         System.Nullable<decimal> MValue = IndivLektionenProWoche / Convert.ToDecimal(MLekAnteil);
-                        MBeschaeftigungsGradNeu = Convert.ToInt32(Math.Round((decimal?)MValue ?? 0, 0, MidpointRounding.AwayFromZero));
+                        MBeschaeftigungsGradNeu = Convert.ToInt32(Math.Round(MValue ?? 0, 0, MidpointRounding.AwayFromZero));
                     }
 
                     if (BeschaeftigungsGrad == null)

@@ -284,8 +284,7 @@ namespace GalneLor.Lohn
                         stdLohnBerechnungFlag.StdLohn13MonatslohnInklFeiertagAktiv = StdLohn13MonatslohnInklFeiertagAktiv;
                     }
 
-                    int stdLohnBerechnungsFormel = GetStdLohnBerechhungsFormel(stdLohnBerechnungFlag);
-                    Mitarbeiter.AMAMIStdLohnBerechungsformelID = stdLohnBerechnungsFormel;
+                    Mitarbeiter.AMAMIStdLohnBerechungsformelID = GetStdLohnBerechhungsFormel(stdLohnBerechnungFlag);
                 }
                 else
                 {
