@@ -293,7 +293,7 @@ namespace GalneLor.Lohn
                 // Tab 7 holds the wage type links. Its copy list is loaded only once, the first
                 // time the tab is opened, and only when the screen is not in display-only mode. A
                 // list that is still empty is loaded again on the next visit.
-                if (NurAnzeigen == false && _selectedIndex == 7) //5=kinder 7=Lohnverbindung
+                if (NurAnzeigen == false && _selectedIndex == MTabIndexLohndaten) //5=kinder 7=Lohnverbindung
                 {
                     if (ListLAvonMitarbeiter == null || ListLAvonMitarbeiter.Count == 0)
                     {
@@ -305,7 +305,7 @@ namespace GalneLor.Lohn
                 // On tab 2, if no entry/exit record is selected yet, the one with the latest entry
                 // date is selected. The same applies when the list is not empty and nothing is
                 // selected.
-                if (_selectedIndex == 2 && AktuellerEinAustritt == null && ListMitarbeiterEinAustritt != null && ListMitarbeiterEinAustritt.Count > 0)
+                if (_selectedIndex == MTabIndexEinAustritt && AktuellerEinAustritt == null && ListMitarbeiterEinAustritt != null && ListMitarbeiterEinAustritt.Count > 0)
                 {
                     // OrderByDescending places records with a null entry date last, so a dated
                     // record is selected first.

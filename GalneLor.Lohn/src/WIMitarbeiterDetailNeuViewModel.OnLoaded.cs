@@ -471,7 +471,7 @@ namespace GalneLor.Lohn
                     SelectedQSTTabIndex = 0;
                     SelectedVersicherungTabIndex = 0;
                     SelectedLohnausweisTabIndex = 0;
-                    SelectedIndex = 0;
+                    SelectedIndex = MTabIndexAllgemein;
                     SetTabQSTAngabenIndex(true);
 
                     SetFocus();

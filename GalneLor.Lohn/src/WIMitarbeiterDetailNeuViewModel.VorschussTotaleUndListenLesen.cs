@@ -462,32 +462,32 @@ namespace GalneLor.Lohn
             // The indexes must match the tab order in the view. Tabs 6 and 7 have no focus target.
             switch (SelectedIndex)
             {
-                case 0:
+                case MTabIndexAllgemein:
                     WeakReferenceMessenger.Default.Send(new SetFocusEelementWIMitarbeiterDetailViewMessage("textName"));
                     break;
-                case 1:
+                case MTabIndexZusatzAngaben:
                     WeakReferenceMessenger.Default.Send(new SetFocusEelementWIMitarbeiterDetailViewMessage("textEditEMailGeschaeft"));
                     break;
-                case 2:
+                case MTabIndexEinAustritt:
                     WeakReferenceMessenger.Default.Send(new SetFocusEelementWIMitarbeiterDetailViewMessage("tableViewMitarbeiterEinAustritt"));
                     break;
-                case 3:
+                case MTabIndexFamilieKinder:
                     WeakReferenceMessenger.Default.Send(new SetFocusEelementWIMitarbeiterDetailViewMessage("listBoxEditZivilstand"));
                     break;
-                case 4:
+                case MTabIndexQST:
                     SetFocusOnQSTTab();
                     break;
-                case 5:
+                case MTabIndexVersicherungen:
                     SetFocusOnVersicherungTab();
                     break;
                 case 6:
                     break;
-                case 7:
+                case MTabIndexLohndaten:
                     break;
-                case 8:
+                case MTabIndexStatistik:
                     WeakReferenceMessenger.Default.Send(new SetFocusEelementWIMitarbeiterDetailViewMessage("listEditBoxArbeitsvertrag"));
                     break;
-                case 9:
+                case MTabIndexLohnausweis:
                     SetFocusOnLohnausweisTab();
                     break;
                 default:
