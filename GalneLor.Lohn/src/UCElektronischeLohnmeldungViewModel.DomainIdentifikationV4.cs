@@ -203,8 +203,7 @@ namespace GalneLor.Lohn
                             rTemp.Institution = new GalneLor.Lohn.Version_4.TaxCustomerIdentificationConsumerType();
                             // The canton code stored on the job institution is turned into the
                             // Brirelio canton address type.
-                            Brirelio.Transmitter._20130514.Reference.CantonAddressType rKanton = GetKantonV4(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
-                            rTemp.Institution.CantonID = rKanton;
+                            rTemp.Institution.CantonID = GetKantonV4(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
                         }
                         rReturn.Item = rTemp;
                     }
@@ -230,8 +229,7 @@ namespace GalneLor.Lohn
                         if (pTransmitterInstitution.TransmitterJobInstitution != null)
                         {
                             rTemp.Institution = new GalneLor.Lohn.Version_4.TaxAtSourceCustomerIdentificationConsumerType();
-                            Brirelio.Transmitter._20130514.Reference.CantonAddressType rKanton = GetKantonV4(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
-                            rTemp.Institution.CantonID = rKanton;
+                            rTemp.Institution.CantonID = GetKantonV4(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
 
                             // A separate client context is opened and disposed on every call. It
                             // is built from the global client connection string, not from any

@@ -169,8 +169,7 @@ namespace GalneLor.Lohn
                                 mIdentificationTax.Institution = new GalneLor.Lohn.Version_5_1.TaxCustomerIdentificationConsumerType();
                                 // An unknown canton code gives the enum default rather than an
                                 // error; see GetKantonV5.
-                                var mCantonAddressType = GetKantonV5(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
-                                mIdentificationTax.Institution.CantonID = mCantonAddressType;
+                                mIdentificationTax.Institution.CantonID = GetKantonV5(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
                             }
                             mRetourOBJ.Item = mIdentificationTax;
                             mRetourOBJ.ItemElementName = Brirelio.Transmitter._20200220.Reference.ItemChoiceType11.TaxIdentification;
@@ -192,8 +191,7 @@ namespace GalneLor.Lohn
                             if (pTransmitterInstitution.TransmitterJobInstitution != null)
                             {
                                 mIdentificationTaxAtSource.Institution = new GalneLor.Lohn.Version_5_1.TaxAtSourceCustomerIdentificationConsumerType();
-                                var mCantonAddressType = GetKantonV5(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
-                                mIdentificationTaxAtSource.Institution.CantonID = mCantonAddressType;
+                                mIdentificationTaxAtSource.Institution.CantonID = GetKantonV5(pTransmitterInstitution.TransmitterJobInstitution.AMATIKanton);
                                 // For source tax the customer ID and payroll unit come from the
                                 // client's source tax settings for the same year and canton, so a
                                 // separate database context is opened and disposed within this

@@ -188,8 +188,7 @@ namespace GalneLor.Lohn
                                                 // same converter the UI uses, under the current
                                                 // culture.
                                                 AMAMOEnumZivilstand amamoenumZivilstand = AOLOViewgen.GetZivilstand(taxAtSourcePersonType.CivilStatus.Status);
-                                                string text2 = Convert.ToString(new AOLOZivilstandCodeToStringConverter().Convert((int)amamoenumZivilstand, typeof(string), null, CultureInfo.CurrentCulture));
-                                                person.Zivilstand = text2;
+                                                person.Zivilstand = Convert.ToString(new AOLOZivilstandCodeToStringConverter().Convert((int)amamoenumZivilstand, typeof(string), null, CultureInfo.CurrentCulture));
                                                 // A validity date is carried over only for the
                                                 // divorced status, and only when the response
                                                 // supplies it. For every other status,
@@ -310,8 +309,7 @@ namespace GalneLor.Lohn
                                                                             // through FormatBemerkung, while the top-level and
                                                                             // per-person warnings and info keep their
                                                                             // description unchanged.
-                                                                            string beschreibung = AOUTools.FormatBemerkung(notificationType.Description);
-                                                                            hinweis.Beschreibung = beschreibung;
+                                                                            hinweis.Beschreibung = AOUTools.FormatBemerkung(notificationType.Description);
                                                                             qstresultatRueckwirkendeKorrektur.ListBemerkung.Add(hinweis);
                                                                             hinweis = null;
                                                                         }
@@ -381,8 +379,7 @@ namespace GalneLor.Lohn
                                                                             hinweis.HinweisTyp = Hinweis.EnumHinweisTyp.Kommentar;
                                                                             hinweis.QualitaetsStufe = AOLOELM.QualityLevelConverter(notificationType.QualityLevel);
                                                                             hinweis.Code = notificationType.DescriptionCode;
-                                                                            string beschreibung = AOUTools.FormatBemerkung(notificationType.Description);
-                                                                            hinweis.Beschreibung = beschreibung;
+                                                                            hinweis.Beschreibung = AOUTools.FormatBemerkung(notificationType.Description);
                                                                             qstresultatTarifmitteilung.ListBemerkung.Add(hinweis);
                                                                             hinweis = null;
                                                                         }

@@ -143,8 +143,7 @@ namespace GalneLor.Lohn
             stm.Position = 0;
 
             XmlSerializer ser = new XmlSerializer(typeof(T));
-            T result = (ser.Deserialize(stm) as T);
-            return result;
+            return ser.Deserialize(stm) as T;
         }
 
         private void LohnmeldungDruckAuswertungExecute(AOTransStrukELMJobInstitution pRowData)
