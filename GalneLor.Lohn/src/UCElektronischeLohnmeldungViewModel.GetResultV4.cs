@@ -128,7 +128,7 @@ namespace GalneLor.Lohn
 										pTransmitterJobDetail.AMATDJobEnde = DeclareSalaryEnd;
 										// Function code 5 marks this entry in the job detail log;
 										// the same code is written on the failure path.
-										pTransmitterJobDetail.AMATDBrirelioFunktion = 5;		//SalaryDeclareRequest
+										pTransmitterJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.JahresLohnmeldungGetResultFromDeclareSalary;		//SalaryDeclareRequest
 										if (GetResult_Adjustment.Response != null && GetResult_Adjustment.Response.ResponseContext != null)
 										{
 											pTransmitterJobDetail.AMATDRequestID = GetResult_Adjustment.Response.ResponseContext.RequestID;
@@ -183,7 +183,7 @@ namespace GalneLor.Lohn
 										pTransmitterJobDetail.AMATIJobInstitutionID = pRowData.TransmitterJobInstitution.AMATIJobInstitutionID;
 										pTransmitterJobDetail.AMATDJobStart = DeclareSalaryStart;
 										pTransmitterJobDetail.AMATDJobEnde = DeclareSalaryEnd;
-										pTransmitterJobDetail.AMATDBrirelioFunktion = 5;		//SalaryDeclareRequest
+										pTransmitterJobDetail.AMATDBrirelioFunktion = (int)AMAMOLOTransmitterJobDetail.AMAMOEnumBrirelioFunktionsTyp.JahresLohnmeldungGetResultFromDeclareSalary;		//SalaryDeclareRequest
 										// On failure the request ID comes from the sent request
 										// context, since there may be no response context; the
 										// response ID stays empty unless the fault carries one.
