@@ -90,9 +90,9 @@ namespace GalneLor.Lohn
                         // Payouts and advances of one order are merged into the same
                         // ListAuszahlung, so both appear together in one detail grid.
                         List<AALStrukAuszahlung> lStrukAuszahlung = GetAuszahlungenNachbearbeiten(pContextMandantLohn, lAuszahlungen, AALStrukAuszahlung.AALEnumAuszahlungsArt.Gehalt);
-                        foreach (AALStrukAuszahlung lStruktur1 in lStrukAuszahlung)
+                        foreach (AALStrukAuszahlung lAuszahlung in lStrukAuszahlung)
                         {
-                            lStrukZA.ListAuszahlung.Add(lStruktur1);
+                            lStrukZA.ListAuszahlung.Add(lAuszahlung);
                         }
                     }
                     // Same rule as for payouts: the loaded advance list is preferred, the query is
@@ -108,9 +108,9 @@ namespace GalneLor.Lohn
                     if (lVorschuesse != null)
                     {
                         List<AALStrukAuszahlung> lStrukAuszahlungVorschuss = GetAuszahlungenVorschussNachbearbeiten(pContextMandantLohn, lVorschuesse, AALStrukAuszahlung.AALEnumAuszahlungsArt.Gehalt);
-                        foreach (AALStrukAuszahlung lStruktur1 in lStrukAuszahlungVorschuss)
+                        foreach (AALStrukAuszahlung lAuszahlung in lStrukAuszahlungVorschuss)
                         {
-                            lStrukZA.ListAuszahlung.Add(lStruktur1);
+                            lStrukZA.ListAuszahlung.Add(lAuszahlung);
                         }
                     }
 
@@ -152,15 +152,15 @@ namespace GalneLor.Lohn
                     // be taken back out of the order from this list.
                     if (lStrukZA.ListAuszahlung != null)
                     {
-                        foreach (AALStrukAuszahlung lStruktur1 in lStrukZA.ListAuszahlung)
+                        foreach (AALStrukAuszahlung lAuszahlung in lStrukZA.ListAuszahlung)
                         {
                             if (NurAnzeigen == true)
                             {
-                                lStruktur1.VisibilityKnopfZurueck = Visibility.Hidden;
+                                lAuszahlung.VisibilityKnopfZurueck = Visibility.Hidden;
                             }
                             else
                             {
-                                lStruktur1.VisibilityKnopfZurueck = Visibility.Visible;
+                                lAuszahlung.VisibilityKnopfZurueck = Visibility.Visible;
                             }
                         }
                     }
@@ -341,9 +341,9 @@ namespace GalneLor.Lohn
                     List<AALStrukAuszahlung> lStrukAuszahlung = GetAuszahlungenNachbearbeiten(pContextMandantLohn, lListAuszahlungenFiltered, AALStrukAuszahlung.AALEnumAuszahlungsArt.Gehalt);
                     if ((lStrukAuszahlung != null) && (lStrukAuszahlung.Count > 0))
                     {
-                        foreach (AALStrukAuszahlung lStruktur1 in lStrukAuszahlung)
+                        foreach (AALStrukAuszahlung lAuszahlung in lStrukAuszahlung)
                         {
-                            lStruktur.Add(lStruktur1);
+                            lStruktur.Add(lAuszahlung);
                         }
                     }
                 }
@@ -372,9 +372,9 @@ namespace GalneLor.Lohn
                     List<AALStrukAuszahlung> lStrukAuszahlungVorschuss = GetAuszahlungenVorschussNachbearbeiten(pContextMandantLohn, lListAuszahlungenVorschussFiltered, AALStrukAuszahlung.AALEnumAuszahlungsArt.Gehalt);
                     if ((lStrukAuszahlungVorschuss != null) && (lStrukAuszahlungVorschuss.Count > 0))
                     {
-                        foreach (AALStrukAuszahlung lStruktur1 in lStrukAuszahlungVorschuss)
+                        foreach (AALStrukAuszahlung lAuszahlung in lStrukAuszahlungVorschuss)
                         {
-                            lStruktur.Add(lStruktur1);
+                            lStruktur.Add(lAuszahlung);
                         }
                     }
                 }
