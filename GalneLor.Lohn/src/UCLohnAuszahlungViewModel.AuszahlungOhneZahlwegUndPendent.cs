@@ -225,7 +225,7 @@ namespace GalneLor.Lohn
                             foreach (AALStrukAuszahlung item in ListAuszahlungOhneZahlwegMultiSelected)
                             {
                                 //Prüffung ob die Zahlung aus Lohn() kommt
-                                if (item.Herkunft == 1)       //Zahlung aus LOHN
+                                if (item.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)       //Zahlung aus LOHN
                                 {
                                     //Angabe prüfen
                                     if (item.LohndatenMitarbeiterAuszahlung != null)
@@ -400,7 +400,7 @@ namespace GalneLor.Lohn
                             foreach (AALStrukAuszahlung item in ListAuszahlungPendentMultiSelected)
                             {
                                 //Prüffung ob Zahlung aus Lohn() oder Vorschuss kommt
-                                if (item.Herkunft == 1)     //Zahlung aus LOHN
+                                if (item.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)     //Zahlung aus LOHN
                                 {
                                     if (item.LohndatenMitarbeiterAuszahlung != null)
                                     {
@@ -411,7 +411,7 @@ namespace GalneLor.Lohn
                                 }
                                 else
                                 {
-                                    if (item.Herkunft == 2)     //Zahlung ist ein Vorschuss
+                                    if (item.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)     //Zahlung ist ein Vorschuss
                                     {
                                         if (item.MitarbeiterVorschuss != null)
                                         {
@@ -573,7 +573,7 @@ namespace GalneLor.Lohn
                         foreach (AALStrukAuszahlung item in ListAuszahlungPendentMultiSelected)
                         {
                             //Prüffung ob die Zahlung aus Lohn() oder Vorschuss kommt
-                            if (item.Herkunft == 1)     //Zahlung aus LOHN
+                            if (item.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)     //Zahlung aus LOHN
                             {
                                 if (item.LohndatenMitarbeiterAuszahlung != null)
                                 {
@@ -584,7 +584,7 @@ namespace GalneLor.Lohn
                             }
                             else
                             {
-                                if (item.Herkunft == 2)     //Zahlung ist ein Vorschuss
+                                if (item.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)     //Zahlung ist ein Vorschuss
                                 {
                                     if (item.MitarbeiterVorschuss != null)
                                     {

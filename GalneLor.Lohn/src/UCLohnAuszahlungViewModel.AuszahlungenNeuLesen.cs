@@ -352,7 +352,7 @@ namespace GalneLor.Lohn
                                     {
                                         //nach AuszahlungsDatum, Name sortieren, machen wir bereits (dflt)
                                     }
-                                    else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2)
+                                    else if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr)
                                     {
                                         //nach AuszahlungsDatum, Personalnummer sortieren
                                         _ListXMLAuszahlungen = new List<AALStrukAuszahlung>(_ListXMLAuszahlungen.OrderBy(o => o.AuszahlungsDatum).ThenBy(o => o.Personalnummer));

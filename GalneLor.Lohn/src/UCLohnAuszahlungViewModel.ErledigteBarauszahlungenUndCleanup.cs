@@ -139,7 +139,7 @@ namespace GalneLor.Lohn {
                     lListGesamt = new List<AALStrukAuszahlung>(lListGesamt.OrderByDescending(o => o.AuszahlungsDatum).ThenBy(o => o.MitarbeiterName));
                     //Falscher Ordnungsbegriff - neu sortieren wenn für Mitarbeiter nach PersNr
                     if (AALGlobal.GLMandantLohn != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != null && AALGlobal.GLMandantLohn.AMAMLStandardSortierung != 0) {
-                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == 2) {
+                        if (AALGlobal.GLMandantLohn.AMAMLStandardSortierung == (int)AMAMOLOMandantLohn.AMAMOEnumStandardSortierung.PersonalNr) {
                             lListGesamt = new List<AALStrukAuszahlung>(lListGesamt.OrderByDescending(o => o.AuszahlungsDatum).ThenBy(o => o.Personalnummer));
                         }
                     }

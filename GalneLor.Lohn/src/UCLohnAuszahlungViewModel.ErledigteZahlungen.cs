@@ -88,7 +88,7 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
 						// Status 10 is the value the reset order is given. The payouts and
 						// advances are then set back to the Auszahlung status so the whole order
 						// shows as pending again.
-						AktuellerErledigterZahlungsauftrag.ZahlungsAuftrag.AMAZAStatus = 10;
+						AktuellerErledigterZahlungsauftrag.ZahlungsAuftrag.AMAZAStatus = (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Bereit;
 						AktuellerErledigterZahlungsauftrag.ZahlungsAuftrag.AMAZAUebermittlungsDatum = null;
 						AktuellerErledigterZahlungsauftrag.ZahlungsAuftrag.AMAZAAnzahlZahlungen = TotalAnzahlZahlungen;
 						AktuellerErledigterZahlungsauftrag.ZahlungsAuftrag.AMAZATotalBetragFW = lTotalBetrag;
@@ -461,7 +461,7 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
 					// Herkunft 1 takes the payout from wage data and Herkunft 2 from an advance.
 					// The receipt list always holds exactly one entry, with the other field set to
 					// null.
-					if (AktuelleErledigteBarauszahlung.Herkunft == 1)
+					if (AktuelleErledigteBarauszahlung.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
 					{
 						if (AktuelleErledigteBarauszahlung.LohndatenMitarbeiterAuszahlung != null)
 						{
@@ -473,7 +473,7 @@ public partial class UCLohnAuszahlungViewModel : ObservableRecipient, IAOCleanup
 							lReport.DataSource = MitarbeiterBarQuittung.GetDatenMitarbeiterBarQuittung(lListAuszahlung);
 						}
 					}
-					else if (AktuelleErledigteBarauszahlung.Herkunft == 2)
+					else if (AktuelleErledigteBarauszahlung.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
 					{
 						if (AktuelleErledigteBarauszahlung.MitarbeiterVorschuss != null)
 						{

@@ -293,7 +293,7 @@ namespace GalneLor.Lohn
                         // Herkunft 1 rows carry a payroll payout and Herkunft 2 rows an advance.
                         // Any other value changes no record but still recounts and saves the
                         // order.
-                        if (pRowData.Herkunft == 1)
+                        if (pRowData.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                         {
                             // LOHNDATEN_MITARBEITER_AUSZAHLUNG
                             if (pRowData.LohndatenMitarbeiterAuszahlung != null)
@@ -317,7 +317,7 @@ namespace GalneLor.Lohn
                                 }
                             }
                         }
-                        else if (pRowData.Herkunft == 2)
+                        else if (pRowData.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
                         {
                             // MITARBEITER_VORSCHUSS
                             if (pRowData.MitarbeiterVorschuss != null)
@@ -425,7 +425,7 @@ namespace GalneLor.Lohn
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(lDatenbankMandant);
 
-                        if (lData.Herkunft == 1)
+                        if (lData.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                         {
                             // LOHNDATEN_MITARBEITER_AUSZAHLUNG
                             if (lData.LohndatenMitarbeiterAuszahlung != null)
@@ -468,7 +468,7 @@ namespace GalneLor.Lohn
                             }
 
                         }
-                        else if (lData.Herkunft == 2)
+                        else if (lData.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
                         {
                             // MITARBEITER_VORSCHUSS
                             if (lData.MitarbeiterVorschuss != null)
@@ -567,13 +567,13 @@ namespace GalneLor.Lohn
                             // Herkunft 1 rows are not null-checked here, unlike the advance
                             // branch. A payroll row without a payout record throws, and the whole
                             // batch is not saved.
-                            if (lAuszahlungPendent.Herkunft == 1)
+                            if (lAuszahlungPendent.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                             {
                                 lAuszahlungPendent.LohndatenMitarbeiterAuszahlung.AMALMAStatus = (short)AMESAuszahlungStatus.Verbucht;
 
                                 AMADBLOLohndatenMitarbeiterAuszahlung.Update(lDatenbankMandant, lAuszahlungPendent.LohndatenMitarbeiterAuszahlung);
                             }
-                            else if (lAuszahlungPendent.Herkunft == 2 && lAuszahlungPendent.MitarbeiterVorschuss != null)
+                            else if (lAuszahlungPendent.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss && lAuszahlungPendent.MitarbeiterVorschuss != null)
                             {
                                 lAuszahlungPendent.MitarbeiterVorschuss.AMAMVAuszahlungsStatus = (short)AMESAuszahlungStatus.Verbucht;
                                 // An advance that is already a deduction keeps that status. All
@@ -715,7 +715,7 @@ namespace GalneLor.Lohn
 
                         foreach (AALStrukAuszahlung lAuszahlungPendent in ListAuszahlungPendentBarMultiSelected)
                         {
-                            if (lAuszahlungPendent.Herkunft == 1)
+                            if (lAuszahlungPendent.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Lohnabrechnung)
                             {
                                 if (lAuszahlungPendent.LohndatenMitarbeiterAuszahlung != null)
                                 {
@@ -727,7 +727,7 @@ namespace GalneLor.Lohn
                                     AMADBLOLohndatenMitarbeiterAuszahlung.Update(lDatenbankMandant, lAuszahlungPendent.LohndatenMitarbeiterAuszahlung);
                                 }
                             }
-                            else if (lAuszahlungPendent.Herkunft == 2)
+                            else if (lAuszahlungPendent.Herkunft == (int)AALStrukAuszahlung.AALEnumAuszahlungHerkunft.Vorschuss)
                             {
                                 if (lAuszahlungPendent.MitarbeiterVorschuss != null)
                                 {
