@@ -659,7 +659,7 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
 
                         // TYP 10 => QST
 
-                        if (lAMAMOLOLohndatenQST.AMALAZeilenTyp == 10)
+                        if (lAMAMOLOLohndatenQST.AMALAZeilenTyp == (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Normal)
                         {
                             // The label is the resource text followed by the tax code. Only the
                             // three row types 10, 20 and 30 get a label and amounts. Any other
@@ -676,7 +676,7 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
                             lObjectLohndatenQST.Betrag =
                                 lAMAMOLOLohndatenQST.AMALAQSTBetrag * lNachzahlungMinus;
                         }
-                        else if (lAMAMOLOLohndatenQST.AMALAZeilenTyp == 20)
+                        else if (lAMAMOLOLohndatenQST.AMALAZeilenTyp == (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Augleich)
                         {
                             // TYP 20 AUSGLEICH
 
@@ -687,7 +687,7 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
 
                             lObjectLohndatenQST.BetragTotal = lAMAMOLOLohndatenQST.AMALAQSTAusgleich;
                         }
-                        else if (lAMAMOLOLohndatenQST.AMALAZeilenTyp == 30)
+                        else if (lAMAMOLOLohndatenQST.AMALAZeilenTyp == (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Nachzahlung)
                         {
                             // TYP 30 Nachzahlung
 

@@ -164,7 +164,7 @@ namespace GalneLor.Lohn
                 return;
             try
             {
-                foreach (AALStrukLohndatenZeile lZeile in pListMitarbeiterLA.Where(w => (w.DetailTyp == 4 || w.DetailTyp == 5) && w.LohndatenLA != null))
+                foreach (AALStrukLohndatenZeile lZeile in pListMitarbeiterLA.Where(w => (w.DetailTyp == (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.QSTAbzugMonatsmodell || w.DetailTyp == (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.QSTAbzugJahresmodell) && w.LohndatenLA != null))
                 {
                     lZeile.LohndatenLA.ListLADetailQSTAbzug = new ObservableCollection<AMAMOLohndatenLADetailQSTAbzug>(QSTBasen(pListMitarbeiterLohndatenBasen)
                         .Select(s => new AMAMOLohndatenLADetailQSTAbzug

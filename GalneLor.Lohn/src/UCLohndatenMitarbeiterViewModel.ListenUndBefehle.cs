@@ -508,7 +508,7 @@ public partial class UCLohndatenMitarbeiterViewModel : ObservableRecipient, IAOC
                             List<AMAMOLOLohndatenMitarbeiterAuszahlung> lsMALOAuszahlung = new List<AMAMOLOLohndatenMitarbeiterAuszahlung>(AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(dbContext, LohndatenMitarbeiter, AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.Netto));
                             foreach (var myMALOAuszahlung in lsMALOAuszahlung)
                             {
-                                if (myMALOAuszahlung.AMALMAStatus == 10)
+                                if (myMALOAuszahlung.AMALMAStatus == (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolleAusstehend)
                                 {
                                     myMALOAuszahlung.AMALMAAuszahlungsDatum = AuszahlungsDatum;
                                     AMADBLOLohndatenMitarbeiterAuszahlung.Update(dbContext, myMALOAuszahlung, false);

@@ -104,18 +104,18 @@ namespace GalneLor.Lohn
                             if (lLohndatenLA.Lohnart.AMALABerechnungsTyp == 5)
                             {
                                 if (lLohndatenLA.Lohnart.AMALAFAKMitKindDetail == true)
-                                    lListMitarbeiterLA.DetailTyp = 1;
+                                    lListMitarbeiterLA.DetailTyp = (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Kind;
                             }
                             // Arbeitgeberbeitragsabzug bei BU beim aktiven Teil anzeigen
                             if (lLohndatenLA.Lohnart.AMALABerechnungsTyp == 8)
-                                lListMitarbeiterLA.DetailTyp = 2;
+                                lListMitarbeiterLA.DetailTyp = (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Vorschuss;
                             // AVS Bonus bei Lohnperioden dazumelden
                             if (lLohndatenLA.Lohnart.AMALALohnartTyp == 20 && lLohndatenLA.Lohnart.AMALABerechnungsTyp == 13)
-                                lListMitarbeiterLA.DetailTyp = 3;
+                                lListMitarbeiterLA.DetailTyp = (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.QSTKorrektur;
                             // QST separat ausweisen
                             if (lLohndatenLA.Lohnart.AMALALohnartTyp == 20 && lLohndatenLA.Lohnart.AMALABerechnungsTyp == 6 && lLohndatenLA.Lohnart.AMALABerechnungsAutoGenSubTyp == 8)
                             {
-                                lListMitarbeiterLA.DetailTyp = 4;
+                                lListMitarbeiterLA.DetailTyp = (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.QSTAbzugMonatsmodell;
                                 // The tax record is read per employee and run, not per line, so
                                 // every matching line does the same query. When no record is found
                                 // the line keeps DetailTyp 4.
@@ -132,7 +132,7 @@ namespace GalneLor.Lohn
                                     // is only checked for lines that already matched the
                                     // withholding tax condition above.
                                     if (lQST.AMALAQSTBerechnungsModellTyp == 20)
-                                        lListMitarbeiterLA.DetailTyp = 5;
+                                        lListMitarbeiterLA.DetailTyp = (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.QSTAbzugJahresmodell;
                                 }
                             }
                             // Every row starts with no icon, a collapsed icon and an empty

@@ -620,7 +620,7 @@ namespace GalneLor.Lohn
                     }
                     // Payment type 30 is shown with the yearly wage text; every other type hides
                     // the field.
-                    if (LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 30)
+                    if (LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                     {
                         VisibilityArtDerLohnzahlung = Visibility.Visible;
                         ArtDerLohnauszahlung = AOResource.TXT_Jahreslohn;
