@@ -74,7 +74,7 @@ namespace GalneLor.Lohn
                                 ZuKorrigierendeAbrechnungsperiodeText = SelectedAbrechnungsPeriode.Displaytext;
                                 // For correction type 20 the period label gets a note that the
                                 // period does not exist electronically.
-                                if (QSTKorrektur.AMAQKKorrekturTyp == 20)
+                                if (QSTKorrektur.AMAQKKorrekturTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturTyp.Manuell)
                                 {
                                     ZuKorrigierendeAbrechnungsperiodeText += " (" + AOResource.TXT_Periode_liegt_nicht_elektronisch_vor + ")";
                                 }
@@ -289,63 +289,63 @@ namespace GalneLor.Lohn
                     // the last row's reason and valid-from date win.
                     foreach (var item in pListQSTKorrekturDetail)
                     {
-                        if (item.AMAQKDDeklarationsKategorie == 100)
+                        if (item.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Eintritt)
                         {
                             QSTGrundEintritt = true;
                             QSTGrundEintrittTypID = item.AMAQKDKorrekturGrund;
                             QSTGrundEintrittGueltigAb = item.AMAQKDGueltigAb;
                         }
-                        else if (item.AMAQKDDeklarationsKategorie == 300)
+                        else if (item.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Austritt)
                         {
                             QSTGrundAustritt = true;
                             QSTGrundAustrittTypID = item.AMAQKDKorrekturGrund;
                             QSTGrundAustrittGueltigAb = item.AMAQKDGueltigAb;
                         }
-                        else if (item.AMAQKDDeklarationsKategorie == 200)
+                        else if (item.AMAQKDDeklarationsKategorie == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTDeklarationsKategorie.Mutation)
                         {
                             // These are separate ifs rather than else-ifs, but every branch tests
                             // a different code, so at most one applies to each row.
-                            if (item.AMAQKDKorrekturGrund == 200)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Zivilstand)
                             {
                                 QSTGrundZivilstand = true;
                                 QSTGrundZivilstandGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 205)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.ArbeitPartner)
                             {
                                 QSTGrundArbeitPartner = true;
                                 QSTGrundArbeitPartnerGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 215)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.ArbeitPartnerItalien)
                             {
                                 QSTGrundArbeitPartnerItalien = true;
                                 QSTGrundArbeitPartnerItalienGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 210)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Nebenerwerb)
                             {
                                 QSTGrundNebenerwerb = true;
                                 QSTGrundNebenerwerbGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 220)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Wohnadresse)
                             {
                                 QSTGrundWohnadresse = true;
                                 QSTGrundWohnadresseGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 225)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Kinderabzug)
                             {
                                 QSTGrundKinderabzug = true;
                                 QSTGrundKinderabzugGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 230)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Kirchensteuer)
                             {
                                 QSTGrundKirchensteuer = true;
                                 QSTGrundKirchensteuerGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 235)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Beschaeftigungsgrad)
                             {
                                 QSTGrundBeschaeftigungsGrad = true;
                                 QSTGrundBeschaeftigungsGradGueltigAb = item.AMAQKDGueltigAb;
                             }
-                            if (item.AMAQKDKorrekturGrund == 240)
+                            if (item.AMAQKDKorrekturGrund == (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTMutationsGrund.Andere)
                             {
                                 QSTGrundAndere = true;
                                 QSTGrundAndereGueltigAb = item.AMAQKDGueltigAb;
