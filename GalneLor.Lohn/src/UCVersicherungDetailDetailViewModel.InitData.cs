@@ -354,12 +354,12 @@ namespace GalneLor.Lohn
                                         // calculation method and type 2 uses a pro-rata method.
                                         // The method that does not apply is cleared, so only one
                                         // of the two is ever set.
-                                        if (VersicherungDetail.AMAVEDBVGBeitragsArt == 1)
+                                        if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                                         {
                                             BVGBerechnungsmethodeID = VersicherungDetail.AMAVEDBVGBerechnungsmethode;
                                             BVGProRataMethodeID = null;
                                         }
-                                        else if (VersicherungDetail.AMAVEDBVGBeitragsArt == 2)
+                                        else if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                                         {
                                             BVGBerechnungsmethodeID = null;
                                             BVGProRataMethodeID = VersicherungDetail.AMAVEDBVGProRataMethode;
@@ -456,12 +456,12 @@ namespace GalneLor.Lohn
                             {
                                 BVGBeitragartSelectedItem = ListBVGBeitragsart.Find(f => f.ID == VersicherungDetail.AMAVEDBVGBeitragsArt);
                             }
-                            if (VersicherungDetail.AMAVEDBVGBeitragsArt == 1)
+                            if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                             {
                                 BVGBerechnungsmethodeID = VersicherungDetail.AMAVEDBVGBerechnungsmethode;
                                 BVGProRataMethodeID = null;
                             }
-                            else if (VersicherungDetail.AMAVEDBVGBeitragsArt == 2)
+                            else if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                             {
                                 BVGBerechnungsmethodeID = null;
                                 BVGProRataMethodeID = VersicherungDetail.AMAVEDBVGProRataMethode;
@@ -505,17 +505,17 @@ namespace GalneLor.Lohn
 
                     if (StartVersicherungsArt == AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.BVG)
                     {
-                        VersicherungDetail.AMAVEDBVGBeitragsArt = 1;
+                        VersicherungDetail.AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag;
                         if (ListBVGBeitragsart != null)
                         {
                             BVGBeitragartSelectedItem = ListBVGBeitragsart.Find(f => f.ID == VersicherungDetail.AMAVEDBVGBeitragsArt);
                         }
-                        if (VersicherungDetail.AMAVEDBVGBeitragsArt == 1)
+                        if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.FixerBeitrag)
                         {
                             BVGBerechnungsmethodeID = 1;
                             BVGProRataMethodeID = null;
                         }
-                        else if (VersicherungDetail.AMAVEDBVGBeitragsArt == 2)
+                        else if (VersicherungDetail.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                         {
                             BVGBerechnungsmethodeID = null;
                             BVGProRataMethodeID = 1;
