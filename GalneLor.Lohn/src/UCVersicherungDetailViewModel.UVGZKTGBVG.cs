@@ -676,7 +676,7 @@ namespace GalneLor.Lohn
                 // Export is offered only for entries whose BVG contribution type equals 2, and
                 // never while the screen is in new mode, because an unsaved provider has nothing
                 // in the database to read.
-                if (AktuelleBVG.AMAVEDBVGBeitragsArt == 2)
+                if (AktuelleBVG.AMAVEDBVGBeitragsArt == (int)AMAMOLOVersicherungDetail.AMAMOEnumBVGBeitragsArt.BerechneterBeitrag)
                     return true;
 
                 return false;
