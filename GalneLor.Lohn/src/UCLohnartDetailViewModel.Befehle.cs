@@ -139,9 +139,9 @@ namespace GalneLor.Lohn
                 // The withholding tax detail code has one field per wage type group.
                 switch (lLohnart.AMALALohnartTyp)
                 {
-                    case 10: lLohnart.AMALAQSTDetail = QSTDetail; break;
-                    case 20: lLohnart.AMALAQSTDetail = AutoGenQSTDetail; break;
-                    case 30: lLohnart.AMALAQSTDetail = QSTDetailSonstigeAbzuege; break;
+                    case (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn: lLohnart.AMALAQSTDetail = QSTDetail; break;
+                    case (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege: lLohnart.AMALAQSTDetail = AutoGenQSTDetail; break;
+                    case (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen: lLohnart.AMALAQSTDetail = QSTDetailSonstigeAbzuege; break;
                     default: lLohnart.AMALAQSTDetail = null; break;
                 }
 

@@ -118,8 +118,8 @@ namespace GalneLor.Lohn
             VisibilityGroupLohnausweisZiffer = true;
 
             // The accounting account group shows only for accounting link 1 or 3.
-            if (FibuVerknuepfung == 1 ||
-                FibuVerknuepfung == 3)
+            if (FibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungMitGalneLorFinanz ||
+                FibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte)
                 VisibilityGroupFibuKonto = true;
             else
                 VisibilityGroupFibuKonto = false;
@@ -334,13 +334,13 @@ namespace GalneLor.Lohn
                         // held before.
                         if (AALGlobal.GLMandantLohn != null)
                         {
-                            if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == 1)
+                            if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungMitGalneLorFinanz)
                             {
                                 FibuKonto = Lohnart.AMALAFibuKonto;
                                 FibuKontoAG = Lohnart.AMALAFibuKontoAG;
                                 FibuBuchungstext = Lohnart.AMALAFibuBuchungstext;
                             }
-                            else if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == 3)
+                            else if (AALGlobal.GLMandantLohn.AMAMLFibuVerknuepfung == (int)AMAMOLOMandantLohn.AMAMOEnumFibuVerknuepfung.VerknuepfungDritte)
                             {
                                 FibuKonto = Lohnart.AMALAFibuKonto;
                                 FibuKontoAG = Lohnart.AMALAFibuKontoAG;
@@ -391,15 +391,15 @@ namespace GalneLor.Lohn
                             QSTAusscheidungAuslandtageTypID = null;
                         }
 
-                        if (Lohnart.AMALALohnartTyp == 10)
+                        if (Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn)
                         {
                             QSTDetail = Lohnart.AMALAQSTDetail;
                         }
-                        else if (Lohnart.AMALALohnartTyp == 20)
+                        else if (Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege)
                         {
                             AutoGenQSTDetail = Lohnart.AMALAQSTDetail;
                         }
-                        else if (Lohnart.AMALALohnartTyp == 30)
+                        else if (Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
                         {
                             QSTDetailSonstigeAbzuege = Lohnart.AMALAQSTDetail;
                         }
