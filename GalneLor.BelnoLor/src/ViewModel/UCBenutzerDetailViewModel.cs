@@ -1218,7 +1218,7 @@ namespace GalneLor.BelnoLor.ViewModel
             else
             {
                 //Falls es ein Admin Benutzer ist -> Einige Felder dürfen nicht änderbar sein
-                if(BenutzerID > 0 && BenutzerTyp == 2)
+                if(BenutzerID > 0 && BenutzerTyp == (int)AAPMOBenutzer.AAPMOBenutzerTyp.Admin)
                 {
                     FieldsEnabledAdminBenutzer = false;
                 }

@@ -528,14 +528,14 @@ namespace GalneLor.BelnoLor.ViewModel
             this.ListSprache = AALSprache.GetListSprache();
 
             // Systemschriftarten laden
-            List<string> list = new List<string>();
+            List<string> schriftarten = new List<string>();
             foreach (FontFamily fontFamily in Fonts.SystemFontFamilies)
             {
-                list.Add(fontFamily.Source);
+                schriftarten.Add(fontFamily.Source);
             }
             // Sorted with the default string comparer, so the order follows the current culture.
-            list.Sort();
-            this.ListSchriftText = list;
+            schriftarten.Sort();
+            this.ListSchriftText = schriftarten;
 
 
 

@@ -154,7 +154,7 @@ namespace GalneLor.BelnoLor.ViewModel
                 // what disables delete for it, and that bound property may also drive other
                 // controls. When AktuellerBenutzer is null the previous flag value stays, but the
                 // return below is false anyway.
-                if (AktuellerBenutzer.AAPBEBenutzerTyp == 2)
+                if (AktuellerBenutzer.AAPBEBenutzerTyp == (int)AAPMOBenutzer.AAPMOBenutzerTyp.Admin)
                 {
                     EnabledAdminBenutzer = false;
                 }

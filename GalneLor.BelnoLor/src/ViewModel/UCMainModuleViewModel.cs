@@ -2801,9 +2801,7 @@ namespace GalneLor.BelnoLor.ViewModel
                 if (!string.IsNullOrEmpty(pNotificationText1))
                 {
                     var notificationService = this.GetRequiredService<INotificationService>();
-                    string text1 = pNotificationText1;
-                    string text2 = pNotificationText2;
-                    var notification = notificationService.CreatePredefinedNotification(text1, text2, string.Empty, null, null);
+                    var notification = notificationService.CreatePredefinedNotification(pNotificationText1, pNotificationText2, string.Empty, null, null);
                     notification.ShowAsync();
                 }
             }

@@ -1210,57 +1210,57 @@ namespace GalneLor.BelnoLor.ViewModel {
                 AOApplikationContextCore.CheckDbConnectionOpen(pContextApplikation);
 
 
-                AAPMOMandant model1 = new AAPMOMandant();
-                model1 = AAPDBMandant.SelectOne(pContextApplikation, pMandant);
+                AAPMOMandant mandant = new AAPMOMandant();
+                mandant = AAPDBMandant.SelectOne(pContextApplikation, pMandant);
                 // If the lookup finds nothing, the form switches to new mode; the next branch
                 // handles that case.
                 NeuModus = false;
-                if (model1 != null) {
+                if (mandant != null) {
 
                     //MandantDaten
-                    MandantID = model1.AAPMAMandantID;
-                    MandantTyp = model1.AAPMAMandantTyp;
+                    MandantID = mandant.AAPMAMandantID;
+                    MandantTyp = mandant.AAPMAMandantTyp;
                     if (MandantTyp == null || MandantTyp == 0) { MandantTyp = 1; }
                     if (ListTyp != null && ListTyp.Count > 0) {
                         SelectedTyp = ListTyp.Find(f => f.ID == MandantTyp);
                     }
-                    Firmenname = model1.AAPMAFirmenname;
-                    FirmennameZusatz1 = model1.AAPMAFirmennameZusatz1;
-                    Name = model1.AAPMAName;
-                    Vorname = model1.AAPMAVorname;
-                    Zusatz = model1.AAPMAZusatz;
-                    Strasse = model1.AAPMAStrasse;
-                    Postfach = model1.AAPMAPostfach;
-                    Lokalitaet = model1.AAPMALokalitaet;
-                    Plz = model1.AAPMAPlz;
-                    LandCD = model1.AAPMALandCD;
-                    OrdnungsNrPlz = model1.AAPMAOrdnungsNrPlz;
+                    Firmenname = mandant.AAPMAFirmenname;
+                    FirmennameZusatz1 = mandant.AAPMAFirmennameZusatz1;
+                    Name = mandant.AAPMAName;
+                    Vorname = mandant.AAPMAVorname;
+                    Zusatz = mandant.AAPMAZusatz;
+                    Strasse = mandant.AAPMAStrasse;
+                    Postfach = mandant.AAPMAPostfach;
+                    Lokalitaet = mandant.AAPMALokalitaet;
+                    Plz = mandant.AAPMAPlz;
+                    LandCD = mandant.AAPMALandCD;
+                    OrdnungsNrPlz = mandant.AAPMAOrdnungsNrPlz;
                     // The stored Plz and Ort are shown only when there is no lookup postcode.
                     // Otherwise the lookup entry supplies them, and the free-text fields stay
                     // empty.
                     if (OrdnungsNrPlz == null || OrdnungsNrPlz == 0) {
-                        Plz = model1.AAPMAPlz;
-                        Ort = model1.AAPMAOrt;
+                        Plz = mandant.AAPMAPlz;
+                        Ort = mandant.AAPMAOrt;
                     } else {
                         Plz = string.Empty;
                         Ort = string.Empty;
                     }
                     UIDBFS = string.Empty;
-                    if (model1.AAPMAUIDBFS > 0) {
-                        UIDBFS = model1.AAPMAUIDBFSPraefix + model1.AAPMAUIDBFS.ToString();
+                    if (mandant.AAPMAUIDBFS > 0) {
+                        UIDBFS = mandant.AAPMAUIDBFSPraefix + mandant.AAPMAUIDBFS.ToString();
                     }
-                    UIDBFSUnbekannt = model1.AAPMAUIDBFSUnbekannt;
-                    Telefon1 = model1.AAPMATelefon1;
-                    Telefon2 = model1.AAPMATelefon2;
-                    Fax = model1.AAPMAFax;
-                    EMail = model1.AAPMAEMail;
-                    Status = model1.AAPMAStatus;
-                    Hofkunde = model1.AAPMAHofKunde;
-                    Sachbearbeiter = model1.AAPMASachbearbeiter;
-                    Text1 = model1.AAPMAText1;
-                    Text2 = model1.AAPMAText2;
-                    ModulFibuAktiv = model1.AAPMAModulFibuAktiv;
-                    ModulLohnAktiv = model1.AAPMAModulLohnAktiv;
+                    UIDBFSUnbekannt = mandant.AAPMAUIDBFSUnbekannt;
+                    Telefon1 = mandant.AAPMATelefon1;
+                    Telefon2 = mandant.AAPMATelefon2;
+                    Fax = mandant.AAPMAFax;
+                    EMail = mandant.AAPMAEMail;
+                    Status = mandant.AAPMAStatus;
+                    Hofkunde = mandant.AAPMAHofKunde;
+                    Sachbearbeiter = mandant.AAPMASachbearbeiter;
+                    Text1 = mandant.AAPMAText1;
+                    Text2 = mandant.AAPMAText2;
+                    ModulFibuAktiv = mandant.AAPMAModulFibuAktiv;
+                    ModulLohnAktiv = mandant.AAPMAModulLohnAktiv;
                 } else { // wenn nicht vorhanden, Neu anlegen
                     NeuModus = true;
                     // Raised so the ID uniqueness rule, which applies only in new mode, is
@@ -1280,7 +1280,7 @@ namespace GalneLor.BelnoLor.ViewModel {
                         }
                     }
                 }
-                model1 = null;
+                mandant = null;
             }
 
         }

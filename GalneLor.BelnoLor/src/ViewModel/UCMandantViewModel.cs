@@ -1021,7 +1021,7 @@ public class UCMandantViewModel : ObservableRecipient, IAOCleanup
         this.ListMandant.Add(pMandant);
         // Right after Add the index is Count - 1, unless the same object reference already appears
         // earlier in the list, in which case IndexOf returns that earlier position.
-        var newIndex = (int)this.ListMandant.IndexOf(pMandant);
+        var newIndex = this.ListMandant.IndexOf(pMandant);
 
         SetFocusedRowUCMandantViewModelMessage message = this.Messenger.Send<SetFocusedRowUCMandantViewModelMessage>(new SetFocusedRowUCMandantViewModelMessage(newIndex));
     }
