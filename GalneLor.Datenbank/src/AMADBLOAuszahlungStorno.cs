@@ -37,7 +37,7 @@ namespace GalneLor.Datenbank
                 {
                     // Counts untracked the reversals booked on this financial institution account;
                     // the projection before Count does not change the number.
-                    iReturn = pContextMandantLohn.AMAMOLOAuszahlungStorno.AsNoTracking().Where(_zahlungsListenStorno => _zahlungsListenStorno.AMAFIKID == pFinanzInstitutKontoID).Select(_zahlungsListenStorno => (Int32)_zahlungsListenStorno.AMAASStornoID).Count();
+                    iReturn = pContextMandantLohn.AMAMOLOAuszahlungStorno.AsNoTracking().Where(_zahlungsListenStorno => _zahlungsListenStorno.AMAFIKID == pFinanzInstitutKontoID).Select(_zahlungsListenStorno => _zahlungsListenStorno.AMAASStornoID).Count();
                 }
                 return iReturn;
             }

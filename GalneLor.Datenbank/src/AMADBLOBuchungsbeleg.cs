@@ -389,7 +389,7 @@ namespace GalneLor.Datenbank
 			{
 				// Only vouchers with status 10 and a positive number are deleted; any other input
 				// returns the result unchanged with Flag false and no database access.
-				if (pContextMandantLohn is not null && pBuchungsbeleg is not null && pBuchungsbeleg.AMABBBelegID > 0 && pBuchungsbeleg.AMABBStatus == 10)
+				if (pContextMandantLohn is not null && pBuchungsbeleg is not null && pBuchungsbeleg.AMABBBelegID > 0 && pBuchungsbeleg.AMABBStatus == (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt)
 				{				
 					// im Transactionmodus ausführen
 					using (Microsoft.EntityFrameworkCore.Storage.IDbContextTransaction transaction = pContextMandantLohn.Database.BeginTransaction())

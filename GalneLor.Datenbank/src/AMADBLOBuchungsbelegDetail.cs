@@ -302,7 +302,7 @@ public class AMADBLOBuchungsbelegDetail
             {
                 #region SqLite
 
-                case 1:
+                case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:
                     // Imported rows are mapped field by field into the tracked entity type,
                     // keeping their own AMABBDID and audit values instead of numbering or stamping
                     // them anew.
@@ -349,7 +349,7 @@ public class AMADBLOBuchungsbelegDetail
 
                 #region SqlServer
 
-                case 2:
+                case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:
                     // Configure the SqlBulkCopy object
                     using (var sqlBulk = new SqlBulkCopy(AALGlobal.GLDatenbankMandantConnectionString))
                     {
@@ -366,7 +366,7 @@ public class AMADBLOBuchungsbelegDetail
 
                 #region MySql/MariaDB
 
-                case 3:
+                case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
                     var results1 = reader.Select(x => new AMAMOLOBuchungsbelegDetail
                     {
                         AMABBBelegID = x.AMABBBelegID,
@@ -404,7 +404,7 @@ public class AMADBLOBuchungsbelegDetail
 
                 #region MariaDB
 
-                case 5:
+                case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
                     var results2 = reader.Select(x => new AMAMOLOBuchungsbelegDetail
                     {
                         AMABBBelegID = x.AMABBBelegID,

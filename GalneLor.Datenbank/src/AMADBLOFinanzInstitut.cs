@@ -131,21 +131,21 @@ public class AMADBLOFinanzInstitut
         }
         // Only type 1 and type 2 make it into the result. Entries of any other type are dropped,
         // even though they were loaded and enriched above.
-        var filteredList1 = (resultList.Where(w => w.AMAFIArtFinanzInstitut == 1).ToList());
-        var filteredList2 = (resultList.Where(w => w.AMAFIArtFinanzInstitut == 2 && w.AMAFIAktiv));
+        var finanzInstitute = (resultList.Where(w => w.AMAFIArtFinanzInstitut == (int)AMAMOLOFinanzInstitut.AMAMOEnumArtFinanzInstitut.FinanzInstitut).ToList());
+        var barInstitute = (resultList.Where(w => w.AMAFIArtFinanzInstitut == (int)AMAMOLOFinanzInstitut.AMAMOEnumArtFinanzInstitut.Bar && w.AMAFIAktiv));
         // Type 1 is sorted by bank name, not by head-office number. This needs ClearingBankenstamm
         // to be set on every type 1 entry after the enrichment step.
-        ObservableCollection<AMAMOLOFinanzInstitut> resultList1 = new ObservableCollection<AMAMOLOFinanzInstitut>(filteredList1.OrderBy(o => o.ClearingBankenstamm.ASYBCBName));
+        ObservableCollection<AMAMOLOFinanzInstitut> sortierteListe = new ObservableCollection<AMAMOLOFinanzInstitut>(finanzInstitute.OrderBy(o => o.ClearingBankenstamm.ASYBCBName));
 
         // At most one type 2 entry is kept, and it always goes at the end after the sorted type 1
         // entries. Any further type 2 entries are left out.
-        AMAMOLOFinanzInstitut nachnamenGleichEins = filteredList2.FirstOrDefault();
-        if (nachnamenGleichEins != null)
+        AMAMOLOFinanzInstitut erstesBarInstitut = barInstitute.FirstOrDefault();
+        if (erstesBarInstitut != null)
         {
-          resultList1.Add(nachnamenGleichEins);
+          sortierteListe.Add(erstesBarInstitut);
         }
 
-        return resultList1;
+        return sortierteListe;
       }
       // When the context is null, this returns an empty collection, not null.
       return resultList;

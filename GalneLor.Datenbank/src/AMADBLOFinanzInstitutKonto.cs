@@ -29,7 +29,7 @@ public class AMADBLOFinanzInstitutKonto
                 _functionReturnValue = (
                     from _finazInstitutKonto in pContextMandantLohn.AMAMOLOFinanzInstitutKonto.AsNoTracking()
                     where _finazInstitutKonto.AMAFIKAktiv == true
-                          && _finazInstitutKonto.AMAFIKArtFinanzInstitutKonto == 2
+                          && _finazInstitutKonto.AMAFIKArtFinanzInstitutKonto == (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Bar
                     select _finazInstitutKonto.AMAFIKID
                 ).Count();
             }
@@ -470,7 +470,7 @@ public class AMADBLOFinanzInstitutKonto
                 // 2. Unlike the other lists, no DisplayText is set here.
                 foreach (var _item in pContextMandantLohn.AMAMOLOFinanzInstitutKonto.AsNoTracking()
                              .Include(l => l.Hauptsitz)
-                             .Where(w => w.AMAFIKArtFinanzInstitutKonto == 2 && w.AMAFIKAktiv == true).ToList()
+                             .Where(w => w.AMAFIKArtFinanzInstitutKonto == (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Bar && w.AMAFIKAktiv == true).ToList()
                              .OrderBy(o => o.AMAFIKKontoBezeichnung))
                 {
                     _finanzinstitutKontos.Add(_item);

@@ -884,7 +884,7 @@ namespace GalneLor.Datenbank
                                                                                   && whereClause.AMAAPPeriodeID <= pBisPeriodeID
                                                                                   && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
                                                                                   && whereClause.AMALALohnartNr == pLohnartNr
-                                                                                  && whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == 10).Sum(s => s.AMALLBetrag);
+                                                                                  && whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal).Sum(s => s.AMALLBetrag);
 
                     // Auszahlungen danach: zählen als Basis && LohndatenKopf AMALKLohnlaufTyp = 20
                     if (pInklAuszahlungenNachAustritt == true)
@@ -898,7 +898,7 @@ namespace GalneLor.Datenbank
                                                                                                  && whereClause.AMAKJJahr == pJahr
                                                                                                  && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
                                                                                                  && whereClause.AMALALohnartNr == pLohnartNr
-                                                                                                 && whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == 20).Sum(s => s.AMALLBetrag);
+                                                                                                 && whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt).Sum(s => s.AMALLBetrag);
                     }
                 }
 

@@ -136,12 +136,12 @@ namespace GalneLor.Datenbank
                     {
                         // Only type 2 and type 3 advances get a display label. For any other type
                         // the DisplayText is left exactly as the model delivers it.
-                        if (lLohndatenLAVorschuss.Vorschuss.AMAMVVorschussTyp == 2)// = Rückzahlung
+                        if (lLohndatenLAVorschuss.Vorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung)// = Rückzahlung
                         {
                             lLohndatenLAVorschuss.DisplayText = AOResource.TXT_Rueckzahlung;
                         }
 
-                        if (lLohndatenLAVorschuss.Vorschuss.AMAMVVorschussTyp == 3)// = Ausserordentliche Rückzahlung
+                        if (lLohndatenLAVorschuss.Vorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung)// = Ausserordentliche Rückzahlung
                         {
                             // A missing repayment date falls back to the default DateTime and is
                             // shown as 01.01.0001. The double semicolon is an empty statement and

@@ -82,7 +82,7 @@ namespace GalneLor.Datenbank
                             // runs the query, and sorting by period then happens in memory. The
                             // loop below depends on that order.
                             listVersicherungDaten = pContextMandantLohn.AMAMOLOLohndatenVersicherungHL.AsNoTracking().Include(i => i.LohndatenMitarbeiter.LohndatenKopf).Where(whereClause =>
-                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == 10 &&   // Abrechnung berücksichtigen
+                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal &&   // Abrechnung berücksichtigen
                                whereClause.AMAKJJahr == pJahr &&
                                whereClause.AMAAPPeriodeID >= pVonPeriodeID &&
                                whereClause.AMAAPPeriodeID < pBisPeriodeID &&
@@ -94,7 +94,7 @@ namespace GalneLor.Datenbank
                         else // pVersicherungsDetail == null
                         {
                             listVersicherungDaten = pContextMandantLohn.AMAMOLOLohndatenVersicherungHL.AsNoTracking().Include(i => i.LohndatenMitarbeiter.LohndatenKopf).Where(whereClause =>
-                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == 10 &&   // Abrechnung berücksichtigen
+                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal &&   // Abrechnung berücksichtigen
                                whereClause.AMAKJJahr == pJahr &&
                                whereClause.AMAAPPeriodeID >= pVonPeriodeID &&
                                whereClause.AMAAPPeriodeID < pBisPeriodeID &&
@@ -107,7 +107,7 @@ namespace GalneLor.Datenbank
                     {
                         // wenn der Versicherungsumfang bei der Verischerung aus dem Alterzusatz genommen werden soll (UVG und BVG)...
                         listVersicherungDaten = pContextMandantLohn.AMAMOLOLohndatenVersicherungHL.AsNoTracking().Include(i => i.LohndatenMitarbeiter.LohndatenKopf).Where(whereClause =>
-                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == 10 &&   // Abrechnung berücksichtigen
+                               whereClause.LohndatenMitarbeiter.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal &&   // Abrechnung berücksichtigen
                                whereClause.AMAKJJahr == pJahr &&
                                whereClause.AMAAPPeriodeID >= pVonPeriodeID &&
                                whereClause.AMAAPPeriodeID < pBisPeriodeID &&

@@ -203,11 +203,11 @@ namespace GalneLor.Datenbank
         {
           // Mode 1 shows only the full-allowance text and mode 2 adds the free amount. Any other
           // mode, and a null child, give an empty string.
-          if (pMitarbeiterKind.AMAMKZulageModus == 1)
+          if (pMitarbeiterKind.AMAMKZulageModus == (int)AMAMOLOMitarbeiterKind.AMAMOEnumKinderZulagenModus.VolleZulage)
           {
             modusKinderZulage = AOResource.COM_KinderzulageModus_VolleZulage;
           }
-          else if (pMitarbeiterKind.AMAMKZulageModus == 2)
+          else if (pMitarbeiterKind.AMAMKZulageModus == (int)AMAMOLOMitarbeiterKind.AMAMOEnumKinderZulagenModus.FixerBetrag)
           {
             modusKinderZulage = AOResource.COM_KinderzulageModus_FreierBetrag;
             // The format groups thousands and always keeps two decimals, for example 1234.5
@@ -237,11 +237,11 @@ namespace GalneLor.Datenbank
       {
         if (pMitarbeiterKind != null)
         {
-          if (pMitarbeiterKind.AMAMKZulageModusAusbildung == 1)
+          if (pMitarbeiterKind.AMAMKZulageModusAusbildung == (int)AMAMOLOMitarbeiterKind.AMAMOEnumKinderZulagenModus.VolleZulage)
           {
             modusAusbildungsZulage = AOResource.COM_KinderzulageModus_VolleZulage;
           }
-          else if (pMitarbeiterKind.AMAMKZulageModusAusbildung == 2)
+          else if (pMitarbeiterKind.AMAMKZulageModusAusbildung == (int)AMAMOLOMitarbeiterKind.AMAMOEnumKinderZulagenModus.FixerBetrag)
           {
             modusAusbildungsZulage = AOResource.COM_KinderzulageModus_FreierBetrag;
             // The education amount can be null; it then shows as "0.00" instead of failing.

@@ -179,9 +179,9 @@ namespace GalneLor.Datenbank
                     // Sum over an empty selection yields null or zero depending on the provider,
                     // so each partial sum is nullable and read with GetValueOrDefault; an employee
                     // without records gives a balance of 0.
-                    dcBruttoVorschuesse = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == 1 && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
-                    dcAbzuegeRueckzahlung = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && (whereClause.AMAMVVorschussTyp == 2 || whereClause.AMAMVVorschussTyp == 3) && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
-                    dcAusRueckzahlung = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == 7 && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
+                    dcBruttoVorschuesse = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
+                    dcAbzuegeRueckzahlung = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && (whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung || whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung) && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
+                    dcAusRueckzahlung = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Saldokorrektur && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
                     // Advance balance at the given date: gross advances (type 1) minus repayments
                     // (types 2 and 3) plus type 7 amounts, all with a payout or repayment date on
                     // or before the date. Example: advances 1000, repayments 300 and 200, type 7
@@ -217,14 +217,14 @@ namespace GalneLor.Datenbank
             {
                 if (pContextMandantLohn != null && pMitarbeiterID > 0 && pSaldoPerDatum.HasValue)
                 {
-                    dcBruttoVorschuesse = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == 1 && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Verarbeitet && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
+                    dcBruttoVorschuesse = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Verarbeitet && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
                     // Status 21 is the value UpdateBeziehungZuLohndatenKopfUndStatus sets for
                     // automatic repayments when they are linked to a payroll run.
-                    dcAbzuegeRueckzahlungAutomatisch = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == 2 && whereClause.AMAMVVorschussStatus == 21 && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
-                    dcAbzuegeRueckzahlungAusserordentlich = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == 3 && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Verarbeitet_Zugehoerig_Saldo_Einfluss && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
+                    dcAbzuegeRueckzahlungAutomatisch = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Rueckzahlung_ImLohnlaufVerrechnet && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
+                    dcAbzuegeRueckzahlungAusserordentlich = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Verarbeitet_Zugehoerig_Saldo_Einfluss && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
                     // Status 71 is the value UpdateBeziehungZuLohndatenKopfUndStatus sets for type
                     // 7 records when they are linked to a payroll run.
-                    dcAusRueckzahlung = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == 7 && whereClause.AMAMVVorschussStatus == 71 && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
+                    dcAusRueckzahlung = pContextMandantLohn.AMAMOLOMitarbeiterVorschuss.AsNoTracking().Where(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiterID && whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Saldokorrektur && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Saldokorrektur_InLohnabrechnungAvisiert && whereClause.AMAMVAusRueckZahlungdatum <= pSaldoPerDatum).Sum(s => s.AMAMVBetrag);
                     // Same balance as SaldoPerDatum, but each type only counts in its processed
                     // status (type 2 with status 21, type 7 with status 71), so records not yet
                     // linked to a payroll run stay out. Example: processed advance 800, processed
@@ -438,7 +438,7 @@ namespace GalneLor.Datenbank
                         }
                         else
                         {
-                            mitarbeiterVorschussList = mandantRepository.Select<AMAMOLOMitarbeiterVorschuss>(whereClause => whereClause.AMAMIMitarbeiterID == pLohndatenMitarbeiter.AMAMIMitarbeiterID && whereClause.AMAKJJahr == pLohndatenMitarbeiter.AMAKJJahr && whereClause.AMAAPPeriodeID == pLohndatenMitarbeiter.AMAAPPeriodeID && whereClause.AMALKLaufNr == pLohndatenMitarbeiter.AMALKLaufNr && (whereClause.AMAMVVorschussTyp == 2 || whereClause.AMAMVVorschussTyp == 3)).ToList();
+                            mitarbeiterVorschussList = mandantRepository.Select<AMAMOLOMitarbeiterVorschuss>(whereClause => whereClause.AMAMIMitarbeiterID == pLohndatenMitarbeiter.AMAMIMitarbeiterID && whereClause.AMAKJJahr == pLohndatenMitarbeiter.AMAKJJahr && whereClause.AMAAPPeriodeID == pLohndatenMitarbeiter.AMAAPPeriodeID && whereClause.AMALKLaufNr == pLohndatenMitarbeiter.AMALKLaufNr && (whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung || whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung)).ToList();
                         }
                     }
 
@@ -480,7 +480,7 @@ namespace GalneLor.Datenbank
 
                     // Open records up to the date: Erfasst_Pendent plus the unlinked statuses 20,
                     // 30 and 70 set when a payroll link is removed.
-                    List<AMAMOLOMitarbeiterVorschuss> mitarbeiterVorschuessList = mandantRepository.Select<AMAMOLOMitarbeiterVorschuss>(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID && whereClause.AMAMVAusRueckZahlungdatum <= pBisDatum && (whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Erfasst_Pendent || whereClause.AMAMVVorschussStatus == 20 || whereClause.AMAMVVorschussStatus == 30 || whereClause.AMAMVVorschussStatus == 70)).ToList();
+                    List<AMAMOLOMitarbeiterVorschuss> mitarbeiterVorschuessList = mandantRepository.Select<AMAMOLOMitarbeiterVorschuss>(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID && whereClause.AMAMVAusRueckZahlungdatum <= pBisDatum && (whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Erfasst_Pendent || whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Rueckzahlung_VerrechnungAustehend || whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.AusserordentlicheRueckzahlung_AvisierungInLohnabrechnung || whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Saldokorrektur_AvisierungInLohnabrechnung)).ToList();
 
                     mitarbeiterVorschuesse.Clear();
 
@@ -538,7 +538,7 @@ namespace GalneLor.Datenbank
                     
                     // Only advances (type 1) that are still provisional, that is, not yet paid
                     // out, up to the date.
-                    List<AMAMOLOMitarbeiterVorschuss> mitarbeiterVorschuessList = mandantRepository.Select<AMAMOLOMitarbeiterVorschuss>(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID && whereClause.AMAMVVorschussTyp == 1 && whereClause.AMAMVAusRueckZahlungdatum <= pBisDatum && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Erfasst_Provisorisch).ToList();
+                    List<AMAMOLOMitarbeiterVorschuss> mitarbeiterVorschuessList = mandantRepository.Select<AMAMOLOMitarbeiterVorschuss>(whereClause => whereClause.AMAMIMitarbeiterID == pMitarbeiter.AMAMIMitarbeiterID && whereClause.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss && whereClause.AMAMVAusRueckZahlungdatum <= pBisDatum && whereClause.AMAMVVorschussStatus == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Erfasst_Provisorisch).ToList();
                     
                     mitarbeiterVorschuesse.Clear();
 
@@ -1273,15 +1273,15 @@ namespace GalneLor.Datenbank
                                 // 20, 30 and 70 are the unlinked statuses of repayment and type 7
                                 // records; SelectAll with a cut-off date relies on exactly these
                                 // values together with Erfasst_Pendent.
-                                pMitarbeiterVorschuss.AMAMVVorschussStatus = 20;
+                                pMitarbeiterVorschuss.AMAMVVorschussStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Rueckzahlung_VerrechnungAustehend;
                             }
                             else if (pMitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung_Ausserordentlich)
                             {
-                                pMitarbeiterVorschuss.AMAMVVorschussStatus = 30;
+                                pMitarbeiterVorschuss.AMAMVVorschussStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.AusserordentlicheRueckzahlung_AvisierungInLohnabrechnung;
                             }
                             else if (pMitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Sachbezuege)
                             {
-                                pMitarbeiterVorschuss.AMAMVVorschussStatus = 70;
+                                pMitarbeiterVorschuss.AMAMVVorschussStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Saldokorrektur_AvisierungInLohnabrechnung;
                             }
 
                             // Removing the link clears year, period and run number, so the record
@@ -1301,7 +1301,7 @@ namespace GalneLor.Datenbank
                             }
                             else if (pMitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung_Automatisch)
                             {
-                                pMitarbeiterVorschuss.AMAMVVorschussStatus = 21;
+                                pMitarbeiterVorschuss.AMAMVVorschussStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Rueckzahlung_ImLohnlaufVerrechnet;
                             }
                             else if (pMitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung_Ausserordentlich)
                             {
@@ -1309,7 +1309,7 @@ namespace GalneLor.Datenbank
                             }
                             else if (pMitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Sachbezuege)
                             {
-                                pMitarbeiterVorschuss.AMAMVVorschussStatus = 71;
+                                pMitarbeiterVorschuss.AMAMVVorschussStatus = (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussStatus.Saldokorrektur_InLohnabrechnungAvisiert;
                             }
 
                             pMitarbeiterVorschuss.AMAKJJahr = pLohndatenKopf.AMAKJJahr;

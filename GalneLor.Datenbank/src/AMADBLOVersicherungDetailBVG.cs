@@ -133,7 +133,7 @@ namespace GalneLor.Datenbank
                         // returned, ordered by sex and then by lower age bound. With a sex filter
                         // they are ordered by lower age bound only. Sorting happens in memory
                         // after ToList.
-                        if (pMannOderFrau == (AMAMOLOVersicherungDetailBVG.AMAMOEnumMannOderFrau)0)
+                        if (pMannOderFrau == AMAMOLOVersicherungDetailBVG.AMAMOEnumMannOderFrau.NichtDefiniert)
                         {
                             listVersicherungDetailBVG = pContextMandantLohn.AMAMOLOVersicherungDetailBVG.AsNoTracking().Where(w => w.AMAKJJahr == pVersicherungsDetail.AMAKJJahr && w.AMAVEVersicherungID == pVersicherungsDetail.AMAVEVersicherungID && w.AMAVEDVersicherungDetailID == pVersicherungsDetail.AMAVEDVersicherungDetailID).ToList().OrderBy(o=>o.AMAVDBVGMannFrau).ThenBy(o=>o.AMAVDBVGAlterVon);
                         }

@@ -52,7 +52,7 @@ namespace GalneLor.Datenbank
 
             switch (lvDatenbanksystem)
             {
-                case 1:
+                case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:
                     {
                         // Case 1 and unlisted values configure no provider, so the first database
                         // access fails unless the options were configured elsewhere.
@@ -61,7 +61,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
                     }
-                case 2:
+                case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:
                     {
                         if (optionsBuilder.IsConfigured == false)
                         {
@@ -69,7 +69,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
                     }
-                case 3:
+                case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
                     {
                         if (optionsBuilder.IsConfigured == false)
                         {
@@ -79,7 +79,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
                     }
-                case 5:
+                case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
                     {
                         if (optionsBuilder.IsConfigured == false)
                         {

@@ -183,9 +183,9 @@ namespace GalneLor.Datenbank
             {
                 // Value 1 configures no provider here, so such a context only works if options
                 // were supplied some other way.
-                case 1:// Local
+                case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:// Local
                     break;
-                case 2:// SQL SERVER
+                case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:// SQL SERVER
                     // IsConfigured guard leaves any options already set by the caller untouched
                     // instead of registering a second provider.
                     if (!optionsBuilder.IsConfigured)
@@ -193,7 +193,7 @@ namespace GalneLor.Datenbank
                         optionsBuilder.UseSqlServer(connectionString);
                     }
                     break;
-                case 3:// MySQL
+                case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:// MySQL
 
                     if (!optionsBuilder.IsConfigured)
                     {
@@ -204,7 +204,7 @@ namespace GalneLor.Datenbank
                     break;
                 // Values not listed in the switch, such as 4, fall through with no provider
                 // configured.
-                case 5:// SQLITE
+                case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:// SQLITE
                     if (!optionsBuilder.IsConfigured)
                     {
                         optionsBuilder.UseSqlite(connectionString);

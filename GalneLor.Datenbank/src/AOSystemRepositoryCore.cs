@@ -437,13 +437,13 @@ namespace GalneLor.Datenbank
                 int lAdoInt = Convert.ToInt16(AALGlobal.GLDatenbankSystemEnum);
                 switch (lAdoInt)
                 {
-                    case 1:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:
                         InsertList(reader);
                         // SaveChanges here also writes any other changes already pending on this
                         // context, not just the new list.
                         context!.SaveChanges();
                         break;
-                    case 2:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:
                         // Bulk copy opens its own connection from the global connection string,
                         // not this context's connection. It therefore runs outside any transaction
                         // on the context, and the context does not track the copied rows.
@@ -456,11 +456,11 @@ namespace GalneLor.Datenbank
                             bulkCopy.WriteToServer(reader.Ext_ToDataTable());
                         }
                         break;
-                    case 3:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
                         InsertList(reader);
                         context!.SaveChanges();
                         break;
-                    case 5:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
                         InsertList(reader);
                         context!.SaveChanges();
                         break;

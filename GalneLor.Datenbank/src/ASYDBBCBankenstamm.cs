@@ -256,7 +256,7 @@ namespace GalneLor.Datenbank
                 int lGLDatenbankSystemEnum = Convert.ToInt16(AALGlobal.GLDatenbankSystemEnum);
                 switch (lGLDatenbankSystemEnum)
                 {
-                    case 1:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:
                         // The DB rows are copied field by field into model objects so they can be
                         // added through the context. A field added to both types has to be added
                         // to all three mappings here.
@@ -297,7 +297,7 @@ namespace GalneLor.Datenbank
                             lSystemCoreSQLite.SaveChanges();
                         }
                         break;
-                    case 2: // MS SQL
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MSSD: // MS SQL
                         using (SqlBulkCopy sqlBulk = new SqlBulkCopy(AALGlobal.GLDatenbankSystemConnectionString))
                         {
                             sqlBulk.DestinationTableName = "ASYBCBankenstamm";
@@ -307,7 +307,7 @@ namespace GalneLor.Datenbank
                             sqlBulk.WriteToServer(reader.Ext_ToDataTable());
                         }
                         break;
-                    case 3:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
                         List<ASYMOBCBankenstamm> lBankenstamm2 = reader.Select(x => new ASYMOBCBankenstamm
                         {
                             ASYBCBID = x.ASYBCBID,
@@ -341,7 +341,7 @@ namespace GalneLor.Datenbank
                             lSystemCore2PostgreSQL.SaveChanges();
                         }
                         break;
-                    case 5:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
                         List<ASYMOBCBankenstamm> lBankenstamm5 = reader.Select(x => new ASYMOBCBankenstamm
                         {
                             ASYBCBID = x.ASYBCBID,

@@ -292,7 +292,7 @@ namespace GalneLor.Datenbank
 
                 switch (i)
                 {
-                    case 1:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.LOCAL:
                         // Types 1, 3 and 5 copy every field, including ASYUMID, into entities and
                         // insert them through Entity Framework in a fresh context.
                         var ls1 = reader.Select(x => new ASYMOUmwandlungPlzGemeinde
@@ -316,7 +316,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
 
-                    case 2:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MSSD:
                         using (var bc = new SqlBulkCopy(AALGlobal.GLDatenbankSystemConnectionString))
                         {
                             // SqlBulkCopy writes straight to this table name, bypassing Entity
@@ -327,7 +327,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
 
-                    case 3:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.MYSQ:
                         var ls3 = reader.Select(x => new ASYMOUmwandlungPlzGemeinde
                         {
                             ASYUMID = x.ASYUMID,
@@ -347,7 +347,7 @@ namespace GalneLor.Datenbank
                         }
                         break;
 
-                    case 5:
+                    case (int)AALGlobal.GLEnumDatenbankSystem.SLTE:
                         var ls5 = reader.Select(x => new ASYMOUmwandlungPlzGemeinde
                         {
                             ASYUMID = x.ASYUMID,
