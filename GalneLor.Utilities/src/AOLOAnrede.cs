@@ -56,11 +56,11 @@ namespace GalneLor.Utilities
                         // to the catch.
                         int vInt = (int)value;
 
-                        AOLOAnrede? obj = MListAnrede.ElementAtOrDefault(vInt - 1);
+                        AOLOAnrede? vEintrag = MListAnrede.ElementAtOrDefault(vInt - 1);
 
-                        if (obj != null)
+                        if (vEintrag != null)
                         {
-                            vBezeichnung = obj.Bezeichnung;
+                            vBezeichnung = vEintrag.Bezeichnung;
                         }
                     }
                 }

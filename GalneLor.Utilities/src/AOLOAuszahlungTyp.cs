@@ -65,9 +65,9 @@ public class AOLOAuszahlungTypCodeToStringConverter : IValueConverter
                 // A boxed value other than int throws on this cast and returns " ".
                 int id = (int)value;
                 // Positional read: code 4 gives element 3, the cash entry.
-                AOLOAuszahlungTyp? obj = MListAuszahlungsTyp.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOAuszahlungTyp? eintrag = MListAuszahlungsTyp.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

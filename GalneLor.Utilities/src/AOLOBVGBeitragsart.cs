@@ -61,9 +61,9 @@ public class AOLOBVGBeitragsartCodeToStringConverter : IValueConverter
                 int id = (int)value;
                 // Code 2 maps to element 1, so reordering the list would change which label is
                 // shown.
-                AOLOBVGBeitragsart? obj = MBVGBeitragsart.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOBVGBeitragsart? eintrag = MBVGBeitragsart.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

@@ -59,9 +59,9 @@ public class AOLOBVGDetailBeitragsartCodeToStringConverter : IValueConverter
                 // Non-int boxed values throw on this cast and end in the catch with " ".
                 int id = (int)value;
                 // Positional read: code 1 gives element 0 and code 2 gives element 1.
-                AOLOBVGDetailBeitragsart? obj = MBVGDetailBeitragsart.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOBVGDetailBeitragsart? eintrag = MBVGDetailBeitragsart.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

@@ -63,9 +63,9 @@ public class AOLOBVGDetailBerechnungsmethodeCodeToStringConverter : IValueConver
                 // Only a boxed int reaches the search; other types throw and return " ".
                 int id = (int)value;
                 // Matching by ID is needed here: code 5 is the third element, not the sixth.
-                AOLOBVGDetailBerechnungsmethode? obj = MBVGDetailBerechnungsmethode.FirstOrDefault(w => w.ID == id);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOBVGDetailBerechnungsmethode? eintrag = MBVGDetailBerechnungsmethode.FirstOrDefault(w => w.ID == id);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

@@ -59,9 +59,9 @@ public class AOLOBVGDetailProRataMmethodeCodeToStringConverter : IValueConverter
                 // The cast succeeds only for a boxed int; anything else ends in the catch.
                 int id = (int)value;
                 // Positional read: code 2 gives element 1, the effective calendar days entry.
-                AOLOBVGDetailProRataMmethode? obj = MBVGDetailProRataMethode.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOBVGDetailProRataMmethode? eintrag = MBVGDetailProRataMethode.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

@@ -34,11 +34,11 @@ namespace GalneLor.Utilities
                         // type lands in the catch and yields the blank.
                         int vInt = (int)value;
 
-                        AOLOELMInstallZertifikate? obj = MListELMInstallZertifikate.ElementAtOrDefault(vInt - 1);
+                        AOLOELMInstallZertifikate? vEintrag = MListELMInstallZertifikate.ElementAtOrDefault(vInt - 1);
 
-                        if (obj != null)
+                        if (vEintrag != null)
                         {
-                            vBezeichnung = obj.Bezeichnung;
+                            vBezeichnung = vEintrag.Bezeichnung;
                         }
                     }
                 }

@@ -60,9 +60,9 @@ public class AOLOFAKZulagenAnsatzartCodeToStringConverter : IValueConverter
                 // catch.
                 int id = (int)value;
                 // Positional lookup: code 1 reads element 0 and code 2 reads element 1.
-                AOLOFAKZulagenAnsatzart? obj = MFAKZulagenAnsatzart.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOFAKZulagenAnsatzart? eintrag = MFAKZulagenAnsatzart.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

@@ -68,9 +68,9 @@ public class AOLOFamilienstatusCodeToStringConverter : IValueConverter
                 // A boxed value that is not an int fails this cast and the catch returns " ".
                 int id = (int)value;
                 // Code 10 reads element 9, which is the last entry.
-                AOLOFamilienstatus? obj = MListFamilienstatus.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOFamilienstatus? eintrag = MListFamilienstatus.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

@@ -107,11 +107,11 @@ namespace GalneLor.Utilities
                     {
                         int vInt = (int)value;
 
-                        AOLOGeschlecht? obj = MListGeschlecht.ElementAtOrDefault(vInt - 1);
+                        AOLOGeschlecht? vEintrag = MListGeschlecht.ElementAtOrDefault(vInt - 1);
 
-                        if (obj != null)
+                        if (vEintrag != null)
                         {
-                            vBezeichnung = obj.Bezeichnung;
+                            vBezeichnung = vEintrag.Bezeichnung;
                         }
                     }
                 }

@@ -58,9 +58,9 @@ public class AOLOKinderZulagenModusCodeToStringConverter : IValueConverter
                 // Unboxing accepts only int; other numeric types throw and return the placeholder.
                 int id = (int)value;
                 // Code 1 maps to element 0 and code 2 to element 1.
-                AOLOKinderZulagenModus? obj = MListKinderZulageModus.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOKinderZulagenModus? eintrag = MListKinderZulageModus.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

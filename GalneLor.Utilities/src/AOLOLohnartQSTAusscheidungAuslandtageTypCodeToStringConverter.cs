@@ -22,7 +22,7 @@ namespace GalneLor.Utilities
         {
             // A single space is the fallback label for null, non-numeric, unknown or failing
             // input.
-            string text1 = " ";
+            string vBezeichnung = " ";
             try
             {
                 // IsNumeric screens out text first, but a numeric value that is not a boxed int
@@ -38,14 +38,14 @@ namespace GalneLor.Utilities
                     int index = MListLohnartQSTAusscheidungAuslandtageTyp.FindIndex(w => w.ID == Wert);
                     if (index >= 0)
                     {
-                        text1 = MListLohnartQSTAusscheidungAuslandtageTyp[index].Bezeichnung;
+                        vBezeichnung = MListLohnartQSTAusscheidungAuslandtageTyp[index].Bezeichnung;
                     }
                 }
-                return text1;
+                return vBezeichnung;
             }
             catch
             {
-                return text1;
+                return vBezeichnung;
             }
         }
 

@@ -23,7 +23,7 @@ namespace GalneLor.Utilities
         {
             // A single space, not an empty string, is returned for null, unknown or failing input,
             // so the grid cell keeps its height.
-            string text1 = " ";
+            string vBezeichnung = " ";
             try
             {
                 if (((value != null) && (MListLohnartQSTSatzbestimmungsTyp != null)) && (MListLohnartQSTSatzbestimmungsTyp.Count > 0))
@@ -36,14 +36,14 @@ namespace GalneLor.Utilities
                     int index = MListLohnartQSTSatzbestimmungsTyp.FindIndex(w => w.ID == Wert);
                     if (index >= 0)
                     {
-                        text1 = MListLohnartQSTSatzbestimmungsTyp[index].Bezeichnung;
+                        vBezeichnung = MListLohnartQSTSatzbestimmungsTyp[index].Bezeichnung;
                     }
                 }
-                return text1;
+                return vBezeichnung;
             }
             catch
             {
-                return text1;
+                return vBezeichnung;
             }
         }
 

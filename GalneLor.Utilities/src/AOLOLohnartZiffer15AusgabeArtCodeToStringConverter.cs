@@ -21,7 +21,7 @@ namespace GalneLor.Utilities
         public object Convert(object value, Type targetType, object parameter, CultureInfo cultureInfo)
         {
             // Returns a single space when the value is null, non-numeric, out of range or fails.
-            string text1 = " ";
+            string vBezeichnung = " ";
             try
             {
                 // The range check keeps the value between 1 and Count. For example, with two
@@ -37,14 +37,14 @@ namespace GalneLor.Utilities
                     AOLOLohnartZiffer15AusgabeArt item = MListLohnartLohnausweisZiffer15AusgabeArt.ElementAtOrDefault(lGLNummer - 1);
                     if (item != null)
                     {
-                        text1 = item.Bezeichnung;
+                        vBezeichnung = item.Bezeichnung;
                     }
                 }
-                return text1;
+                return vBezeichnung;
             }
             catch
             {
-                return text1;
+                return vBezeichnung;
             }
         }
 

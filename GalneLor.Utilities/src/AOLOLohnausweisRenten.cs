@@ -62,9 +62,9 @@ public class AOLOLohnausweisRentenCodeToStringConverter : IValueConverter
                 // placeholder.
                 int id = (int)value;
                 // Code 1 gives element 0 and code 2 gives element 1.
-                AOLOLohnausweisRenten? obj = MUVGVersicherungsumfang.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOLohnausweisRenten? eintrag = MUVGVersicherungsumfang.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

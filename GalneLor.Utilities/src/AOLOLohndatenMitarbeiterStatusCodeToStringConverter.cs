@@ -20,7 +20,7 @@ namespace GalneLor.Utilities
         public object Convert(object value, Type targetType, object parameter, CultureInfo cultureInfo)
         {
             // A single space is the fallback for null, non-numeric, unknown or failing input.
-            string text1 = " ";
+            string vBezeichnung = " ";
             try
             {
                 if (((value != null) && AALGlobal.IsNumeric(value)) &&
@@ -32,14 +32,14 @@ namespace GalneLor.Utilities
                     AOLOLohndatenMitarbeiterStatus item = MListLohndatenMitarbeiterStatus.FirstOrDefault(w => w.ID == lGLNummer);
                     if (item != null)
                     {
-                        text1 = item.Bezeichnung;
+                        vBezeichnung = item.Bezeichnung;
                     }
                 }
-                return text1;
+                return vBezeichnung;
             }
             catch
             {
-                return text1;
+                return vBezeichnung;
             }
         }
 

@@ -19,7 +19,7 @@ namespace GalneLor.Utilities
         // Methods
         public object Convert(object value, Type targetType, object parameter, CultureInfo cultureInfo)
         {
-            string text1 = " ";
+            string vBezeichnung = " ";
             try
             {
                 if (((value != null) && AALGlobal.IsNumeric(value)) &&
@@ -32,14 +32,14 @@ namespace GalneLor.Utilities
                     AOLOLohnlaufTyp item = MListLohnlaufTyp.FirstOrDefault(w => w.ID == lGLNummer);
                     if (item != null)
                     {
-                        text1 = item.Bezeichnung;
+                        vBezeichnung = item.Bezeichnung;
                     }
                 }
-                return text1;
+                return vBezeichnung;
             }
             catch
             {
-                return text1;
+                return vBezeichnung;
             }
         }
 

@@ -21,7 +21,7 @@ namespace GalneLor.Utilities
         public object Convert(object value, Type targetType, object parameter, CultureInfo cultureInfo)
         {
             // A single space is the fallback for null, non-numeric, unknown or failing input.
-            string text1 = " ";
+            string vBezeichnung = " ";
             try
             {
                 if (((value != null) && AALGlobal.IsNumeric(value))
@@ -36,14 +36,14 @@ namespace GalneLor.Utilities
                     if (item != null)
                     {
                         
-                        text1 = item.Bezeichnung;
+                        vBezeichnung = item.Bezeichnung;
                     }
                 }
-                return text1;
+                return vBezeichnung;
             }
             catch
             {
-                return text1;
+                return vBezeichnung;
             }
         }
 

@@ -52,11 +52,11 @@ namespace GalneLor.Utilities
                         // returns the blank.
                         int vInt = (int)value;
 
-                        AOLOSteuerverwaltungGenehmigung? obj = MListGetListSteuerverwaltungGenehmigung.ElementAtOrDefault(vInt - 1);
+                        AOLOSteuerverwaltungGenehmigung? vEintrag = MListGetListSteuerverwaltungGenehmigung.ElementAtOrDefault(vInt - 1);
 
-                        if (obj != null)
+                        if (vEintrag != null)
                         {
-                            vBezeichnung = obj.Bezeichnung;
+                            vBezeichnung = vEintrag.Bezeichnung;
                         }
                     }
                 }

@@ -31,9 +31,9 @@ public class AOLOUVGVersicherungsumfangCodeToStringConverter : IValueConverter
                 int id = (int)value;
                 // This lookup is by position, not by ID, so list order must keep each entry's
                 // index equal to its ID; for example, code 2 reads element 2.
-                AOLOUVGVersicherungsumfang? obj = MUVGVersicherungsumfang.ElementAtOrDefault(id);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOUVGVersicherungsumfang? eintrag = MUVGVersicherungsumfang.ElementAtOrDefault(id);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             // A blank space rather than an empty string is returned, so a bound text field keeps

@@ -63,9 +63,9 @@ public class AOLOUVGVersicherungsumfangDruckCodeToStringConverter : IValueConver
                 int id = (int)value;
                 // Index equals code: 0 gives "not insured" and 3 gives the last entry. Code 4
                 // passes the bound but returns null, so it shows the placeholder.
-                AOLOUVGVersicherungsumfangDruck? obj = MUVGVersicherungsumfangDruck.ElementAtOrDefault(id);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOUVGVersicherungsumfangDruck? eintrag = MUVGVersicherungsumfangDruck.ElementAtOrDefault(id);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
             // A single space is returned, not an empty string, so printed and bound fields keep
             // their height.

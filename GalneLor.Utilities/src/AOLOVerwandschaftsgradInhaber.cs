@@ -69,9 +69,9 @@ public class AOLOVerwandtschaftsGradCodeToStringConverter : IValueConverter
                 // The cast requires a boxed int; other types throw and return " ".
                 int id = (int)value;
                 // Positional lookup: for example, code 3 reads element 2.
-                AOLOVerwandschaftsgradInhaber? obj = MListVerwandschaftsgradInhaber.ElementAtOrDefault(id - 1);
-                if (obj != null)
-                    result = obj.Bezeichnung;
+                AOLOVerwandschaftsgradInhaber? eintrag = MListVerwandschaftsgradInhaber.ElementAtOrDefault(id - 1);
+                if (eintrag != null)
+                    result = eintrag.Bezeichnung;
             }
 
             return result;

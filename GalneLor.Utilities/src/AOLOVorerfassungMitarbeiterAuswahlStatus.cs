@@ -70,11 +70,11 @@ namespace GalneLor.Utilities
                         // the blank label.
                         int vInt = (int)value;
 
-                        AOLOMitarbeiterAuswahlStatus? obj = MListMitarbeiterAuswahlStatus.ElementAtOrDefault(vInt - 1);
+                        AOLOMitarbeiterAuswahlStatus? vEintrag = MListMitarbeiterAuswahlStatus.ElementAtOrDefault(vInt - 1);
 
-                        if (obj != null)
+                        if (vEintrag != null)
                         {
-                            vBezeichnung = obj.Bezeichnung;
+                            vBezeichnung = vEintrag.Bezeichnung;
                         }
                     }
                 }

@@ -58,11 +58,11 @@ namespace GalneLor.Utilities
                         // the catch returns the blank.
                         int vInt = (int)value;
 
-                        AOLOVorerfassungAuswahlSicht? obj = MListVorerfassungAuswahlSicht.ElementAtOrDefault(vInt - 1);
+                        AOLOVorerfassungAuswahlSicht? vEintrag = MListVorerfassungAuswahlSicht.ElementAtOrDefault(vInt - 1);
 
-                        if (obj != null)
+                        if (vEintrag != null)
                         {
-                            vBezeichnung = obj.Bezeichnung;
+                            vBezeichnung = vEintrag.Bezeichnung;
                         }
                     }
                 }

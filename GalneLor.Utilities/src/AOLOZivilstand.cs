@@ -63,11 +63,11 @@ namespace GalneLor.Utilities
                         // returns the blank.
                         int vInt = (int)value;
 
-                        AOLOZivilstand? obj = MListZivilstand.ElementAtOrDefault(vInt - 1);
+                        AOLOZivilstand? vEintrag = MListZivilstand.ElementAtOrDefault(vInt - 1);
 
-                        if (obj != null)
+                        if (vEintrag != null)
                         {
-                            vBezeichnung = obj.Bezeichnung;
+                            vBezeichnung = vEintrag.Bezeichnung;
                         }
                     }
                 }

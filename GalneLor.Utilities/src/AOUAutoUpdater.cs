@@ -106,7 +106,7 @@ namespace GalneLor.Utilities
                         AutoUpdaterDotNET.AutoUpdater.ShowRemindLaterButton = false;
                         // Throws if the feed leaves Mandatory unset; the outer catch then only
                         // logs it and no dialog is shown.
-                        AutoUpdaterDotNET.AutoUpdater.Mandatory = (bool)args.Mandatory.Value;
+                        AutoUpdaterDotNET.AutoUpdater.Mandatory = args.Mandatory.Value;
                         AutoUpdaterDotNET.AutoUpdater.AppTitle = "GalneLor Lohn";
                         AutoUpdaterDotNET.AutoUpdater.ReportErrors = true;
                         AutoUpdaterDotNET.AutoUpdater.OpenDownloadPage = false;

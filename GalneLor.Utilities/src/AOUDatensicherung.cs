@@ -335,7 +335,7 @@ namespace GalneLor.Utilities
                             _infoModulLohnAktiv = false;
 
                             SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl += 1, "Mandant");
-                            int anzahl2 = 0;
+                            int anzahlMandant = 0;
 
                             // Any value other than false counts as selected, so an unset selection
                             // is also backed up.
@@ -418,7 +418,7 @@ namespace GalneLor.Utilities
 
                                 #region Daten lesen und in XML-Objekt einfügen
 
-                                SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, "AAPMandant");
+                                SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, "AAPMandant");
 
                                 #region AAPMandant
                                 AAPMOMandant ? _mandant = null;
@@ -441,7 +441,7 @@ namespace GalneLor.Utilities
 
                                     DataFromDBToXML(_xmlDoc, _xmlMandant, _mLitstMandant, "AAPMandant");
 
-                                    SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, "AAPMandantMemo");
+                                    SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, "AAPMandantMemo");
                                     AAPMOMandantMemo? _memo = GalneLor.Datenbank.AAPDBMandantMemo.SelectOne(_ctxDB, new AAPMOMandantMemo()
                                     {
                                         AAPMAMMandantID = _itemMandant.Mandant.AAPMAMandantID,
@@ -469,8 +469,8 @@ namespace GalneLor.Utilities
                                     using (AOMandantLohnContextCore _ctxMandantDB = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                                     {
                                         //Sicherheitshalber: Eine Art "Upgrade" der Datenbank. Es könnten evt. Felder nicht vorhanden sein (update)
-                                        anzahl2 += 5;
-                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2, GalneLor.Resources.Resources.AOResource.TXT_Datenbank_Mandant_Erstellen_Nachfuehren);
+                                        anzahlMandant += 5;
+                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant, GalneLor.Resources.Resources.AOResource.TXT_Datenbank_Mandant_Erstellen_Nachfuehren);
                                         // The client database is brought up to the current schema
                                         // before reading, so every column the models expect exists
                                         // when SelectAll runs.
@@ -480,17 +480,17 @@ namespace GalneLor.Utilities
                                         }, true);
 
                                         //Parameter
-                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMAALParameter");
+                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMAALParameter");
                                         List<AMAMOParameter> _listMParameter = new(GalneLor.Datenbank.AMADBParameter.SelectAll(_ctxMandantDB));
                                         DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMParameter, $"AMAALParameter");
 
                                         //MandantEmailAdresse
-                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMAALMandantEMailAdresse");
+                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMAALMandantEMailAdresse");
                                         List<AMAMOMandantEMailAdresse> _listMADB = new(GalneLor.Datenbank.AMADBMandantEMailAdresse.SelectAll(_ctxMandantDB));
                                         DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMADB, $"AMAALMandantEMailAdresse");
 
                                         //MandantEMailVorlage
-                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMAALMandantEMailVorlage");
+                                        SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMAALMandantEMailVorlage");
                                         List<AMAMOMandantEMailVorlage> _listMVDB = new(GalneLor.Datenbank.AMADBMandantEMailVorlage.SelectAll(_ctxMandantDB));
                                         DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMVDB, $"AMAALMandantEMailVorlage");
 
@@ -510,7 +510,7 @@ namespace GalneLor.Utilities
                                             _xmlAllgemein = _xmlDoc.CreateElement("Fibu");
 
                                             #region Periode
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMAFIPeriode");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMAFIPeriode");
                                             List<AMAMOFIPeriode> _listPeriode = new(GalneLor.Datenbank.AMADBFIPeriode.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listPeriode, $"AMAFIPeriode");
                                             #endregion
@@ -521,7 +521,7 @@ namespace GalneLor.Utilities
                                             // no AMAFIKontoplan element is written.
                                             if (_itemModulFibu.ListFibuPeriode is not null && _itemModulFibu.ListFibuPeriode.Count > 0)
                                             {
-                                                SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMAFIKontoplan");
+                                                SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMAFIKontoplan");
                                                 List<AMAMOFIKontoplan> _listKontoplan = new List<AMAMOFIKontoplan>();
 
                                                 foreach (AALStrukDatensicherungErstellenAuswahlFibuPeriode _itemListAuswahlPeriode in _itemModulFibu.ListFibuPeriode)
@@ -554,205 +554,205 @@ namespace GalneLor.Utilities
                                             _xmlAllgemein = _xmlDoc.CreateElement("Lohn");
 
                                             #region Sprachen
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOSprache");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOSprache");
                                             List<AMAMOLOSprache> _listSprache = new(GalneLor.Datenbank.AMADBLOSprache.SelectAll(_ctxMandantDB, true));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listSprache, $"AMALOSprache");
                                             #endregion
 
                                             #region FinanzInstitut
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOFinanzInstitut");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOFinanzInstitut");
                                             List<AMAMOLOFinanzInstitut> _listFinanzInstitut = new(GalneLor.Datenbank.AMADBLOFinanzInstitut.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listFinanzInstitut, $"AMALOFinanzInstitut");
                                             #endregion
 
                                             #region FinanzInstitutKonto
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOFinanzInstitutKonto");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOFinanzInstitutKonto");
                                             List<AMAMOLOFinanzInstitutKonto> _listFinanzInstitutKonto = new(GalneLor.Datenbank.AMADBLOFinanzInstitutKonto.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listFinanzInstitutKonto, $"AMALOFinanzInstitutKonto");
                                             #endregion
 
                                             #region FinanzInstitutVertrag
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOFinanzInstitutVertrag");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOFinanzInstitutVertrag");
                                             List<AMAMOLOFinanzInstitutVertrag> _listFinanzInstitutVertrag = new(GalneLor.Datenbank.AMADBLOFinanzInstitutVertrag.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listFinanzInstitutVertrag, $"AMALOFinanzInstitutVertrag");
                                             #endregion
 
                                             #region AuszahlungsAuftrag
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOZahlungsAuftrag");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOZahlungsAuftrag");
                                             List<AMAMOLOZahlungsAuftrag> _listAZA = new(GalneLor.Datenbank.AMADBLOZahlungsAuftrag.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listAZA, $"AMALOZahlungsAuftrag");
                                             #endregion
 
                                             #region AuszahlungsAuftragStorno
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOZahlungsAuftragStorno");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOZahlungsAuftragStorno");
                                             List<AMAMOLOZahlungsAuftragStorno> _listAZS = new(GalneLor.Datenbank.AMADBLOAuszahlungStorno.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listAZS, $"AMALOZahlungsAuftragStorno");
                                             #endregion
 
                                             #region AMALOReport
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOReport");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOReport");
                                             List<AMAMOLOReport> _listReport = new(GalneLor.Datenbank.AMADBLOReport.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listReport, $"AMALOReport");
                                             #endregion
 
                                             #region Kalenderjahr
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOKalenderjahr");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOKalenderjahr");
                                             List<AMAMOLOKalenderjahr> _listKalenderjahr = new(GalneLor.Datenbank.AMADBLOKalenderjahr.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listKalenderjahr, $"AMALOKalenderjahr");
                                             #endregion
 
                                             #region AMALOAbrechnungsPeriode
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOAbrechnungsPeriode");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOAbrechnungsPeriode");
                                             List<AMAMOLOAbrechnungsPeriode> _listAbrechnungsPeriode = new(GalneLor.Datenbank.AMADBLOAbrechnungsPeriode.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listAbrechnungsPeriode, $"AMALOAbrechnungsPeriode");
                                             #endregion
 
                                             #region LOKontoplanDritte
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOKontoplanDritte");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOKontoplanDritte");
                                             List<AMAMOLOKontoplanDritte> _listLOKontoplanDritte = new(GalneLor.Datenbank.AMADBLOKontenplanDritte.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLOKontoplanDritte, $"AMALOKontoplanDritte");
                                             #endregion
 
                                             #region Aufgabe
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOAufgabe");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOAufgabe");
                                             List<AMAMOLOAufgabe> _listAufgabe = new(GalneLor.Datenbank.AMADBLOAufgabe.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listAufgabe, $"AMALOAufgabe");
                                             #endregion
 
                                             #region Lohnart
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohnart");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohnart");
                                             List<AMAMOLOLohnart> _listLohnart = new(GalneLor.Datenbank.AMADBLOLohnart.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohnart, $"AMALOLohnart");
                                             #endregion
 
                                             #region LohnartSprache
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohnartSprache");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohnartSprache");
                                             List<AMAMOLOLohnartSprache> _listLohnartSprache = new(GalneLor.Datenbank.AMADBLOLohnartSprache.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohnartSprache, $"AMALOLohnartSprache");
                                             #endregion
 
                                             #region MitarbeiterAbteilung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOAbteilung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOAbteilung");
                                             List<AMAMOLOAbteilung> _listMitarbeiterAbteilung = new(GalneLor.Datenbank.AMADBLOAbteilung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterAbteilung, $"AMALOAbteilung");
                                             #endregion
 
                                             #region MitarbeiterGruppe
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOGruppe");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOGruppe");
                                             List<AMAMOLOGruppe> _listMitarbeiterGruppe = new(GalneLor.Datenbank.AMADBLOGruppe.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterGruppe, $"AMALOGruppe");
                                             #endregion
 
                                             #region UmrechnungsKurs
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOUmrechnungsKurs");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOUmrechnungsKurs");
                                             List<AMAMOLOUmrechnungsKurs> _listUmrechnungsKurs = new(GalneLor.Datenbank.AMADBLOUmrechnungsKurs.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listUmrechnungsKurs, $"AMALOUmrechnungsKurs");
                                             #endregion
 
                                             #region MandantLohn
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMandantLohn");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMandantLohn");
                                             List<AMAMOLOMandantLohn> _listMandantLohn = new(GalneLor.Datenbank.AMADBLOMandantLohn.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMandantLohn, $"AMALOMandantLohn");
                                             #endregion
 
                                             #region MandantVorerfassungLA
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMandantVorerfassungLA");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMandantVorerfassungLA");
                                             List<AMAMOLOMandantVorerfassungLA> _listMandantVorerfassungLA = new(GalneLor.Datenbank.AMADBLOMandantVorerfassungLA.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMandantVorerfassungLA, $"AMALOMandantVorerfassungLA");
                                             #endregion
 
                                             #region MandantArbeitsstaette
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMandantArbeitsstaette");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMandantArbeitsstaette");
                                             List<AMAMOLOMandantArbeitsstaette> _listMandantArbeitsstaette = new(GalneLor.Datenbank.AMADBLOMandantArbeitsstaette.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMandantArbeitsstaette, $"AMALOMandantArbeitsstaette");
                                             #endregion
 
                                             #region MandantArbeitsstaetteDetail
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMandantArbeitsstaetteDetail");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMandantArbeitsstaetteDetail");
                                             List<AMAMOLOMandantArbeitsstaetteDetail> _listMandantArbeitsstaetteDetail = new(GalneLor.Datenbank.AMADBLOMandantArbeitsstaetteDetail.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMandantArbeitsstaetteDetail, $"AMALOMandantArbeitsstaetteDetail");
                                             #endregion
 
                                             #region MandantQST
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMandantQST");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMandantQST");
                                             List<AMAMOLOMandantQST> _listMandantQST = new(GalneLor.Datenbank.AMADBLOMandantQST.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMandantQST, $"AMALOMandantQST");
                                             #endregion
 
                                             #region Versicherung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOVersicherung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOVersicherung");
                                             List<AMAMOLOVersicherung> _listVersicherung = new(GalneLor.Datenbank.AMADBLOVersicherung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listVersicherung, $"AMALOVersicherung");
                                             #endregion
 
                                             #region VersicherungDetail
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOVersicherungDetail");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOVersicherungDetail");
                                             List<AMAMOLOVersicherungDetail> _listVersicherungDetail = new(GalneLor.Datenbank.AMADBLOVersicherungDetail.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listVersicherungDetail, $"AMALOVersicherungDetail");
                                             #endregion
 
                                             #region VersicherungDetailBVG
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOVersicherungDetailBVG");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOVersicherungDetailBVG");
                                             List<AMAMOLOVersicherungDetailBVG> _listVersicherungDetailBVG = new(GalneLor.Datenbank.AMADBLOVersicherungDetailBVG.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listVersicherungDetailBVG, $"AMALOVersicherungDetailBVG");
                                             #endregion
 
                                             #region VersicherungFAKAnsatz
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOVersicherungFAKAnsatz");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOVersicherungFAKAnsatz");
                                             List<AMAMOLOVersicherungFAKAnsatz> _listVersicherungFAKAnsatz = new(GalneLor.Datenbank.AMADBLOVersicherungFAKAnsatz.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listVersicherungFAKAnsatz, $"AMALOVersicherungFAKAnsatz");
                                             #endregion
 
                                             #region Mitarbeiter
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiter");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiter");
                                             List<AMAMOLOMitarbeiter> _listMitarbeiter = new(GalneLor.Datenbank.AMADBLOMitarbeiter.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiter, $"AMALOMitarbeiter");
                                             #endregion
 
                                             #region MitarbeiterLohnjahr
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterLohnjahr");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterLohnjahr");
                                             List<AMAMOLOMitarbeiterLohnjahr> _listMitarbeiterLohnjahr = new(GalneLor.Datenbank.AMADBLOMitarbeiterLohnjahr.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterLohnjahr, $"AMALOMitarbeiterLohnjahr");
                                             #endregion
 
                                             #region MitarbeiterLA
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterLA");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterLA");
                                             List<AMAMOLOMitarbeiterLA> _listMitarbeiterLA = new(GalneLor.Datenbank.AMADBLOMitarbeiterLA.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterLA, $"AMALOMitarbeiterLA");
                                             #endregion
 
                                             #region MitarbeiterKind
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterKind");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterKind");
                                             List<AMAMOLOMitarbeiterKind> _listMitarbeiterKind = new(GalneLor.Datenbank.AMADBLOMitarbeiterKind.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterKind, $"AMALOMitarbeiterKind");
                                             #endregion
 
                                             #region MitarbeiterQST
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiter");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiter");
                                             List<AMAMOLOMitarbeiterQST> _listMitarbeiterQST = new(GalneLor.Datenbank.AMADBLOMitarbeiterQST.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterQST, $"AMALOMitarbeiterQST");
                                             #endregion
 
                                             #region MitarbeiterQSTKind
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterQSTKind");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterQSTKind");
                                             List<AMAMOLOMitarbeiterQSTKind> _listMitarbeiterQSTKind = new(GalneLor.Datenbank.AMADBLOMitarbeiterQSTKind.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterQSTKind, $"AMALOMitarbeiterQSTKind");
                                             #endregion
 
                                             #region MitarbeiterEinAustritt
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterEinAustritt");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterEinAustritt");
                                             List<AMAMOLOMitarbeiterEinAustritt> _listMitarbeiterEinAustritt = new(GalneLor.Datenbank.AMADBLOMitarbeiterEinAustritt.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterEinAustritt, $"AMALOMitarbeiterEinAustritt");
                                             #endregion
 
                                             #region MitarbeiterVersicherung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterVersicherung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterVersicherung");
                                             List<AMAMOLOMitarbeiterVersicherung> _listMitarbeiterVersicherung = new(GalneLor.Datenbank.AMADBLOMitarbeiterVersicherung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterVersicherung, $"AMALOMitarbeiterVersicherung");
                                             #endregion
 
                                             #region MitarbeiterAuszahlung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterAuszahlung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterAuszahlung");
                                             List<AMAMOLOMitarbeiterAuszahlung> _listMitarbeiterAuszahlung = new(GalneLor.Datenbank.AMADBLOMitarbeiterAuszahlung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listMitarbeiterAuszahlung, $"AMALOMitarbeiterAuszahlung");
                                             #endregion
@@ -763,7 +763,7 @@ namespace GalneLor.Utilities
                                             // behaviour is the same either way.
                                             if (pBackgroundWorker is not null)
                                             {
-                                                SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOMitarbeiterVorschuss");
+                                                SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOMitarbeiterVorschuss");
                                             }
 
                                             List<AMAMOLOMitarbeiterVorschuss> _listMitarbeiterVorschuss = new(GalneLor.Datenbank.AMADBLOMitarbeiterVorschuss.SelectAll(_ctxMandantDB));
@@ -771,151 +771,151 @@ namespace GalneLor.Utilities
                                             #endregion
 
                                             #region VorerfassungLA
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOVorerfassungLA");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOVorerfassungLA");
                                             List<AMAMOLOVorerfassungLA> _listVorerfassungLA = new(GalneLor.Datenbank.AMADBLOVorerfassungLA.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listVorerfassungLA, $"AMALOVorerfassungLA");
                                             #endregion
 
                                             #region QSTKorrektur
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOQSTKorrektur");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOQSTKorrektur");
                                             List<AMAMOLOQSTKorrektur> _listQSTKorrektur = new(GalneLor.Datenbank.AMADBLOQSTKorrektur.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listQSTKorrektur, $"AMALOQSTKorrektur");
                                             #endregion
 
                                             #region QSTKorrekturDetail
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOQSTKorrekturDetail");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOQSTKorrekturDetail");
                                             List<AMAMOLOQSTKorrekturDetail> _listQSTKorrekturDetail = new(GalneLor.Datenbank.AMADBLOQSTKorrekturDetail.SelectAllForXML(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listQSTKorrekturDetail, $"AMALOQSTKorrekturDetail");
                                             #endregion
 
                                             #region LohndatenKopf
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenKopf");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenKopf");
                                             List<AMAMOLOLohndatenKopf> _listLohndatenKopf = new(GalneLor.Datenbank.AMADBLOLohndatenKopf.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenKopf, $"AMALOLohndatenKopf");
                                             #endregion
 
                                             #region LohndatenMitarbeiter
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenMitarbeiter");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenMitarbeiter");
                                             List<AMAMOLOLohndatenMitarbeiter> _listLohndatenMitarbeiter = new(GalneLor.Datenbank.AMADBLOLohndatenMitarbeiter.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenMitarbeiter, $"AMALOLohndatenMitarbeiter");
                                             #endregion
 
                                             #region LohndatenMitarbeiterVersicherung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenMitarbeiterVersicherung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenMitarbeiterVersicherung");
                                             List<AMAMOLOLohndatenMitarbeiterVersicherung> _listLohndatenMitarbeiterVersicherung = new(GalneLor.Datenbank.AMADBLOLohndatenMitarbeiterVersicherung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenMitarbeiterVersicherung, $"AMALOLohndatenMitarbeiterVersicherung");
                                             #endregion
 
                                             #region LohndatenLA
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenLA");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenLA");
                                             List<AMAMOLOLohndatenLA> _listLohndatenLA = new(GalneLor.Datenbank.AMADBLOLohndatenLA.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenLA, $"AMALOLohndatenLA");
                                             #endregion
 
                                             #region LohndatenQST
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenQST");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenQST");
                                             List<AMAMOLOLohndatenQST> _listLohndatenQST = new(GalneLor.Datenbank.AMADBLOLohndatenQST.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenQST, $"AMALOLohndatenQST");
                                             #endregion
 
                                             #region LohndatenLAKind
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenLAKind");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenLAKind");
                                             List<AMAMOLOLohndatenLAKind> _listLohndatenLAKind = new(GalneLor.Datenbank.AMADBLOLohndatenLAKind.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenLAKind, $"AMALOLohndatenLAKind");
                                             #endregion
 
                                             #region LohndatenLAVorschuss
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenLAVorschuss");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenLAVorschuss");
                                             List<AMAMOLOLohndatenLAVorschuss> _listLohndatenLAVorschuss = new(GalneLor.Datenbank.AMADBLOLohndatenLAVorschuss.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenLAVorschuss, $"AMALOLohndatenLAVorschuss");
                                             #endregion
 
                                             #region LohndatenBasen
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenBasen");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenBasen");
                                             List<AMAMOLOLohndatenBasen> _listLohndatenBasen = new(GalneLor.Datenbank.AMADBLOLohndatenBasen.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenBasen, $"AMALOLohndatenBasen");
                                             #endregion
 
                                             #region LohndatenBasenNachAustritt
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenBasenNachAustritt");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenBasenNachAustritt");
                                             List<AMAMOLOLohndatenBasenNachAustritt> _listLohndatenBasenNachAustritt = new(GalneLor.Datenbank.AMADBLOLohndatenBasenNachAustritt.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenBasenNachAustritt, $"AMALOLohndatenBasenNachAustritt");
                                             #endregion
 
                                             #region LohndatenBasenNachAustrittEroeffnung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenBasenNachAustrittEroeffnung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenBasenNachAustrittEroeffnung");
                                             List<AMAMOLOLohndatenBasenNachAustrittEroeffnung> _listLohndatenBasenNachAustrittEroeffnung = new(GalneLor.Datenbank.AMADBLOLohndatenBasenNachAustrittEroeffnung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenBasenNachAustrittEroeffnung, $"AMALOLohndatenBasenNachAustrittEroeffnung");
                                             #endregion
 
                                             #region LohndatenVersicherungHL
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenVersicherungHL");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenVersicherungHL");
                                             List<AMAMOLOLohndatenVersicherungHL> _listLohndatenVersicherungHL = new(GalneLor.Datenbank.AMADBLOLohndatenVersicherungHL.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenVersicherungHL, $"AMALOLohndatenVersicherungHL");
                                             #endregion
 
                                             #region LohndatenMitarbeiterAuszahlung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOLohndatenMitarbeiterAuszahlung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOLohndatenMitarbeiterAuszahlung");
                                             List<AMAMOLOLohndatenMitarbeiterAuszahlung> _listLohndatenMitarbeiterAuszahlung = new(GalneLor.Datenbank.AMADBLOLohndatenMitarbeiterAuszahlung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listLohndatenMitarbeiterAuszahlung, $"AMALOLohndatenMitarbeiterAuszahlung");
                                             #endregion
 
                                             #region Buchungsbeleg
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOBuchungsbeleg");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOBuchungsbeleg");
                                             List<AMAMOLOBuchungsbeleg> _listBuchungsbeleg = new(GalneLor.Datenbank.AMADBLOBuchungsbeleg.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listBuchungsbeleg, $"AMALOBuchungsbeleg");
                                             #endregion
 
                                             #region BuchungsbelegDetail
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOBuchungsbelegDetail");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOBuchungsbelegDetail");
                                             List<AMAMOLOBuchungsbelegDetail> _listBuchungsbelegDetail = new(GalneLor.Datenbank.AMADBLOBuchungsbelegDetail.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listBuchungsbelegDetail, $"AMALOBuchungsbelegDetail");
                                             #endregion
 
                                             #region TransmitterKonfiguration
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOTransmitterKonfiguration");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOTransmitterKonfiguration");
                                             List<AMAMOLOTransmitterKonfiguration> _listTransmitterKonfiguration = new(GalneLor.Datenbank.AMADBLOTransmitterKonfiguration.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listTransmitterKonfiguration, $"AMALOTransmitterKonfiguration");
                                             #endregion
 
                                             #region TransmitterJobKopf
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOTransmitterJobKopf");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOTransmitterJobKopf");
                                             List<AMAMOLOTransmitterJobKopf> _listTransmitterJobKopf = new(GalneLor.Datenbank.AMADBLOTransmitterJobKopf.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listTransmitterJobKopf, $"AMALOTransmitterJobKopf");
                                             #endregion
 
                                             #region TransmitterJobDetail
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOTransmitterJobDetail");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOTransmitterJobDetail");
                                             List<AMAMOLOTransmitterJobDetail> _listTransmitterJobDetail = new(GalneLor.Datenbank.AMADBLOTransmitterJobDetail.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listTransmitterJobDetail, $"AMALOTransmitterJobDetail");
                                             #endregion
 
                                             #region TransmitterJobInstitution
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOTransmitterJobInstitution");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOTransmitterJobInstitution");
                                             List<AMAMOLOTransmitterJobInstitution> _listTransmitterJobInstitution = new(GalneLor.Datenbank.AMADBLOTransmitterJobInstitution.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listTransmitterJobInstitution, $"AMALOTransmitterJobInstitution");
                                             #endregion
 
                                             #region TransmitterJobKopfMeldung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOTransmitterJobKopfMeldung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOTransmitterJobKopfMeldung");
                                             List<AMAMOLOTransmitterJobKopfMeldung> _listTransmitterJobKopfMeldung = new(GalneLor.Datenbank.AMADBLOTransmitterJobKopfMeldung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listTransmitterJobKopfMeldung, $"AMALOTransmitterJobKopfMeldung");
                                             #endregion
 
                                             #region TransmitterJobInstitutionMeldung
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOTransmitterJobInstitutionMeldung");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOTransmitterJobInstitutionMeldung");
                                             List<AMAMOLOTransmitterJobInstitutionMeldung> _listTransmitterJobInstitutionMeldung = new(GalneLor.Datenbank.AMADBLOTransmitterJobInstitutionMeldung.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listTransmitterJobInstitutionMeldung, $"AMALOTransmitterJobInstitutionMeldung");
                                             #endregion
 
                                             #region TransmitterJobInstQSTResultPers
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOTransmitterJobInstQSTResultPers");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOTransmitterJobInstQSTResultPers");
                                             List<AMAMOLOTransmitterJobInstQSTResultPers> _listTransmitterJobInstQSTResultPers = new(GalneLor.Datenbank.AMADBLOTransmitterJobInstQSTResultPers.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listTransmitterJobInstQSTResultPers, $"AMALOTransmitterJobInstQSTResultPers");
                                             #endregion
 
                                             #region ValidierungCancel
-                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahl2 += 1, $"AMALOValidierungCancel");
+                                            SetBackgroundWorkerAngaben(pBackgroundWorker, anzahlMandant += 1, $"AMALOValidierungCancel");
                                             List<AMAMOLOValidierungCancel> _listValidierungCancel = new(GalneLor.Datenbank.AMADBLOValidierungCancel.SelectAll(_ctxMandantDB));
                                             DataFromDBToXML(_xmlDoc, _xmlAllgemein, _listValidierungCancel, $"AMALOValidierungCancel");
                                             #endregion
@@ -1166,9 +1166,9 @@ namespace GalneLor.Utilities
 
                                 //Mandantdaten
                                 string _appDBVersion = AALVersion.GLProgrammDBVersionMandant.ToString();
-                                XmlElement xmlElementAppVersion2 = _xmlDoc.CreateElement("Datenbankversion");
-                                xmlElementAppVersion2.InnerText = _appDBVersion;
-                                xmlMandantNode.AppendChild(xmlElementAppVersion2);
+                                XmlElement xmlElementDatenbankVersion = _xmlDoc.CreateElement("Datenbankversion");
+                                xmlElementDatenbankVersion.InnerText = _appDBVersion;
+                                xmlMandantNode.AppendChild(xmlElementDatenbankVersion);
 
                                 XmlElement xmlElementMandantNr = _xmlDoc.CreateElement("MandantNr");
                                 xmlElementMandantNr.InnerText = _itemMandant.Mandant.AAPMAMandantID.ToString();

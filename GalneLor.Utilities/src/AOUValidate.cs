@@ -279,7 +279,7 @@ namespace GalneLor.Utilities
                             int pruefSumme = 0;
                             foreach (char c in strEHraNummer)
                             {
-                                pruefSumme = pruefTab[(pruefSumme + (int)(c - '0')) % 10]; // (int)(c - '0') ist die Ziffer
+                                pruefSumme = pruefTab[(pruefSumme + (c - '0')) % 10]; // (c - '0') ist die Ziffer
                             }
                             int pruefZiffer = (10 - pruefSumme) % 10;
 
