@@ -519,7 +519,7 @@ namespace GalneLor.Report
                                     XmlNode lNode = newXml.CreateElement("Lohn");
 
                                     //Datarecords setzen
-                                    setReport.Add((Model.AMAMOLOReport)selRep.Report);
+                                    setReport.Add(selRep.Report);
                                     // The record is written under the element name "AMALOReport".
                                     // Import reads the same name, so both must change together.
                                     AOUDatensicherung.DataFromDBToXML(newXml, lNode, setReport, "AMALOReport");

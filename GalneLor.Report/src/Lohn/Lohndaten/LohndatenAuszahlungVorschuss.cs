@@ -87,7 +87,7 @@ namespace GalneLor.Report.Lohn.Lohndaten
                                 {
                                     // Account type 2 is treated as a cash payout, as the inline
                                     // comment states; other account types keep the address text.
-                                    if (finanzInstitutKonto.AMAFIKArtFinanzInstitutKonto == 2)  // Barauszahlung
+                                    if (finanzInstitutKonto.AMAFIKArtFinanzInstitutKonto == (int)AMAMOLOFinanzInstitutKonto.AMAMOEnumArtFinanzInstitutKonto.Bar)  // Barauszahlung
                                     {
                                         // Text is built from resource strings and the account's
                                         // currency code, giving e.g. "in <cash> - CHF" for a Swiss

@@ -93,9 +93,9 @@ namespace GalneLor.Report.Lohn.Lohndaten
                         // Run type 10 takes its parent row from row type 10 and run type 20 from
                         // row type 30. For any other run type the parent row stays null and no
                         // rows are produced.
-                        if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             MutterZeile = localListLohndatenZeileQST.Where(w => w.AMALAZeilenTyp == 10).FirstOrDefault();
-                        else if (pLohndatenKopf.AMALKLohnlaufTyp == 20)
+                        else if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                             MutterZeile = localListLohndatenZeileQST.Where(w => w.AMALAZeilenTyp == 30).FirstOrDefault();
 
                         if (MutterZeile != null)
@@ -134,7 +134,7 @@ namespace GalneLor.Report.Lohn.Lohndaten
 
                             // Only run type 10 lists the periods owed and the amount already
                             // deducted. Run type 20 stops after the rate-determining wage.
-                            if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                            if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 foreach (AMAMOLOLohndatenQST localLohndatenZeile in localListLohndatenZeileQST)
                                 {

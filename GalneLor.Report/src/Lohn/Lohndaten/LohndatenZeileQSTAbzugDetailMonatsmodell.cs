@@ -72,9 +72,9 @@ namespace GalneLor.Report.Lohn.Lohndaten
 
                         // The parent row is chosen the same way as in the annual model: run type
                         // 10 uses row type 10 and run type 20 uses row type 30.
-                        if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             MutterZeile = localListLohndatenZeileQST.Where(w => w.AMALAZeilenTyp == 10).FirstOrDefault();
-                        else if (pLohndatenKopf.AMALKLohnlaufTyp == 20)
+                        else if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                             MutterZeile = localListLohndatenZeileQST.Where(w => w.AMALAZeilenTyp == 30).FirstOrDefault();
 
                         if (MutterZeile != null)
@@ -142,7 +142,7 @@ namespace GalneLor.Report.Lohn.Lohndaten
 
                             // The effective days, minimum tax, total owed and already-deducted
                             // rows apply only to run type 10.
-                            if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                            if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {          
                                 #region Effektive Arbeitstage
                                 // Any day field on the parent row turns on the check. The employee

@@ -65,7 +65,7 @@ namespace GalneLor.Report.Lohn.Lohndaten
 
                     foreach (AMAMOLOLohndatenLAVorschuss localLohndatenZeileVorschuss in localListLohndatenZeileVorschuss)
                     {
-                        LohndatenZeileVorschuss localLohndatenZeileVorschuss1 = new LohndatenZeileVorschuss();
+                        LohndatenZeileVorschuss localReportZeile = new LohndatenZeileVorschuss();
 
                         // A row is added even when no advance is linked. It then has an empty
                         // label and no amount.
@@ -74,19 +74,19 @@ namespace GalneLor.Report.Lohn.Lohndaten
                             // Advance type 2 is a regular repayment and type 3 an extraordinary
                             // one dated by its repayment date. Any other type keeps an empty label
                             // but still shows the amount.
-                            if (localLohndatenZeileVorschuss.Vorschuss.AMAMVVorschussTyp == 2)
+                            if (localLohndatenZeileVorschuss.Vorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung)
                             {
-                                localLohndatenZeileVorschuss1.Bezeichnung = AOResource.TXT_Rueckzahlung;
+                                localReportZeile.Bezeichnung = AOResource.TXT_Rueckzahlung;
                             }
-                            else if (localLohndatenZeileVorschuss.Vorschuss.AMAMVVorschussTyp == 3)
+                            else if (localLohndatenZeileVorschuss.Vorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.AusserordentlicheRueckzahlung)
                             {
                                 // A missing repayment date prints as 01.01.0001.
-                                localLohndatenZeileVorschuss1.Bezeichnung = string.Format(AOResource.TXT_Ausserordentliche_Rueckzahlung_am, (localLohndatenZeileVorschuss.Vorschuss.AMAMVAusRueckZahlungdatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy")));
+                                localReportZeile.Bezeichnung = string.Format(AOResource.TXT_Ausserordentliche_Rueckzahlung_am, (localLohndatenZeileVorschuss.Vorschuss.AMAMVAusRueckZahlungdatum.GetValueOrDefault().Date.ToString("dd.MM.yyyy")));
                             }
-                            localLohndatenZeileVorschuss1.Betrag = localLohndatenZeileVorschuss.AMALVBetrag;
+                            localReportZeile.Betrag = localLohndatenZeileVorschuss.AMALVBetrag;
                         }
 
-                        rlistLohndatenZeileVorschuss.Add(localLohndatenZeileVorschuss1);
+                        rlistLohndatenZeileVorschuss.Add(localReportZeile);
                     }
                 }
             }
