@@ -71,10 +71,9 @@ namespace GalneLor.Model
             this.AMAVEFKinderZulage1AlterVon = 0;
             this.AMAVEFKinderZulage1AlterBis = 0;
             this.AMAVEFKinderZulage1AnzahlBis = 0;
-            // The temporary only supplies decimal 0. The amount column itself is decimal(18,2), so
+            // The amount starts at decimal 0. The amount column itself is decimal(18,2), so
             // values round to two places when stored.
-            decimal x1  = default(decimal);
-            this.AMAVEFKinderZulage1Betrag = x1;
+            this.AMAVEFKinderZulage1Betrag = default(decimal);
             // Each amount links to its wage item number (LANr). Null means no wage item is
             // assigned yet.
             this.AMAVEFKinderZulage1LANr = null;
@@ -83,8 +82,7 @@ namespace GalneLor.Model
             this.AMAVEFKinderZulage2Aktiv = false;
             this.AMAVEFKinderZulage2AlterVon = 0;
             this.AMAVEFKinderZulage2AlterBis = 0;
-            decimal x2  = default(decimal);
-            this.AMAVEFKinderZulage2Betrag = x2;
+            this.AMAVEFKinderZulage2Betrag = default(decimal);
             this.AMAVEFKinderZulage2LANr = null;
             // Education allowances have the same layout as child allowances and also default to
             // age-based brackets (1).
@@ -93,14 +91,12 @@ namespace GalneLor.Model
             this.AMAVEFAusbildungsZulage1AlterVon = 0;
             this.AMAVEFAusbildungsZulage1AlterBis = 0;
             this.AMAVEFAusbildungsZulage1AnzahlBis = 0;
-            decimal x3  = default(decimal);
-            this.AMAVEFAusbildungsZulage1Betrag = x3;
+            this.AMAVEFAusbildungsZulage1Betrag = default(decimal);
             this.AMAVEFAusbildungsZulage1LANr = null;
             this.AMAVEFAusbildungsZulage2Aktiv = false;
             this.AMAVEFAusbildungsZulage2AlterVon = 0;
             this.AMAVEFAusbildungsZulage2AlterBis = 0;
-            decimal x4  = default(decimal);
-            this.AMAVEFAusbildungsZulage2Betrag = x4;
+            this.AMAVEFAusbildungsZulage2Betrag = default(decimal);
             this.AMAVEFAusbildungsZulage2LANr = null;
 
             // The audit fields start as empty strings rather than null. Their MaxLength of 20
