@@ -60,7 +60,7 @@ namespace GalneLor.Global
             ListAuszahlung = null;
             TextNachricht = string.Empty;
             // Matches the field default, so the setter returns without notifying.
-            VisibilityKnopfStatusZurueck = (System.Windows.Visibility)(System.Windows.Visibility.Visible);
+            VisibilityKnopfStatusZurueck = System.Windows.Visibility.Visible;
             VisibilityTextNachricht = (System.Windows.Visibility.Collapsed);
             ZahlungsAuftrag = null;
         }       
