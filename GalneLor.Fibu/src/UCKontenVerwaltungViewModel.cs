@@ -234,7 +234,7 @@ namespace GalneLor.Fibu
             }
             finally
             {
-                WeakReferenceMessenger.Default.Send<OpacityChangedUCMainModuleViewModelMessage>(new OpacityChangedUCMainModuleViewModelMessage((int)100));
+                WeakReferenceMessenger.Default.Send<OpacityChangedUCMainModuleViewModelMessage>(new OpacityChangedUCMainModuleViewModelMessage(100));
             }
         }
 
