@@ -1,4 +1,4 @@
-// Helper types of the V4 withholding-tax declaration (AOLOViewgen.12), written from their callers.
+// Helper types of the V4 withholding-tax declaration (AOLOViewgen.TaxAtSourceSalaris), written from their callers.
 namespace GalneLor.Lohn.ELM.V4
 {
     /// <summary>
