@@ -231,7 +231,7 @@ namespace GalneLor.Lohn.ELM.V4
 
                                 // Every child of the employee is checked against this period. A
                                 // child is kept only if allowances are booked for it.
-                                var mAKinder = new List<AMAMOLOMitarbeiterKind>(AMADBLOMitarbeiterKind.SelectAll(pContextMandantLohn, new AMAMOLOMitarbeiter() { AMAMIMitarbeiterID = pMitarbeiterID }, (AMAMOLOMitarbeiterQST)null));
+                                var mAKinder = new List<AMAMOLOMitarbeiterKind>(AMADBLOMitarbeiterKind.SelectAll(pContextMandantLohn, new AMAMOLOMitarbeiter() { AMAMIMitarbeiterID = pMitarbeiterID }, null));
                                 foreach (AMAMOLOMitarbeiterKind maKind in mAKinder)
                                 {
                                     flg_erstellDetail = false;

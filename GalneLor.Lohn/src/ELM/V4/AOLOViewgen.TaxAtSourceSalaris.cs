@@ -1209,7 +1209,7 @@ namespace GalneLor.Lohn.ELM.V4
 								if( _lohnabrechnungQSTKeinAbzug.MitarbeiterQST.AMAMQSTAustrittsGrund != 300 )
 								{
 									if( _lohnabrechnungQSTKeinAbzug.AMAAPPeriodeID > 1 )
-										abrechnenHistory = ( int )_lohnabrechnungQSTKeinAbzug.AMAAPPeriodeID - 1;
+										abrechnenHistory = _lohnabrechnungQSTKeinAbzug.AMAAPPeriodeID - 1;
 									else
 									{
 										abrechnenHistory = 1;
@@ -1888,8 +1888,8 @@ namespace GalneLor.Lohn.ELM.V4
 											// numbers, which are taken to be the same as the
 											// period IDs. For example, 2023-03-01 to 2023-07-31
 											// sums periods 3 to 7.
-											int	_periodeRekapVon = ( int )itemQSTHistrory2.Period.from.Month;
-											int _periodeRekapBis	= ( int )itemQSTHistrory2.Period.until.Month;
+											int	_periodeRekapVon = itemQSTHistrory2.Period.from.Month;
+											int _periodeRekapBis	= itemQSTHistrory2.Period.until.Month;
 											
 											itemQSTHistrory2.LastTax = Decimal.Parse( AOUTools.GetNullString() );
 											// The last rate comes from the newest run in the range

@@ -17,13 +17,13 @@ namespace GalneLor.Lohn.ELM.V4
         {
             // Stays null unless the employee and year are valid; after that an empty list means
             // valid input with no coverage.
-            List<UVGLAASalaryType> uvgLAASalaryTypeList = (List<UVGLAASalaryType>)null;
+            List<UVGLAASalaryType> uvgLAASalaryTypeList = null;
             try
             {
                 // A year or employee of zero or less returns null without querying the database.
                 if (pKalenderJahr > 0 && pMitarbeiterID > 0)
                 {
-                    List<AALStrukViewgenUVGNEU01> viewgenUvgneU01List = new List<AALStrukViewgenUVGNEU01>((IEnumerable<AALStrukViewgenUVGNEU01>)AMADBLOLohndatenMitarbeiterVersicherung.SelectAllUVGVersicherungumfang(pContextMandantLohn, pKalenderJahr, pMitarbeiterID));
+                    List<AALStrukViewgenUVGNEU01> viewgenUvgneU01List = new List<AALStrukViewgenUVGNEU01>(AMADBLOLohndatenMitarbeiterVersicherung.SelectAllUVGVersicherungumfang(pContextMandantLohn, pKalenderJahr, pMitarbeiterID));
                     if (viewgenUvgneU01List != null)
                     {
                         if (uvgLAASalaryTypeList == null)
@@ -115,13 +115,13 @@ namespace GalneLor.Lohn.ELM.V4
           int pKalenderJahr,
           int pMitarbeiterID)
         {
-            List<UVGZLAACSalaryType> uvgzlaacSalaryTypeList = (List<UVGZLAACSalaryType>)null;
+            List<UVGZLAACSalaryType> uvgzlaacSalaryTypeList = null;
             List<AALStrukViewgenUVGZKTG> strukViewgenUvgzktgList1 = new List<AALStrukViewgenUVGZKTG>();
             try
             {
                 if (pKalenderJahr > 0 && pMitarbeiterID > 0)
                 {
-                    List<AMAMOLOVersicherung> amamololoVersicherungList = new List<AMAMOLOVersicherung>((IEnumerable<AMAMOLOVersicherung>)AMADBLOLohndatenMitarbeiterVersicherung.SelectAllNEU(pContextMandantLohn, pKalenderJahr, pMitarbeiterID, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVGZ));
+                    List<AMAMOLOVersicherung> amamololoVersicherungList = new List<AMAMOLOVersicherung>(AMADBLOLohndatenMitarbeiterVersicherung.SelectAllNEU(pContextMandantLohn, pKalenderJahr, pMitarbeiterID, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVGZ));
                     if (amamololoVersicherungList != null)
                     {
                         uvgzlaacSalaryTypeList = new List<UVGZLAACSalaryType>();
@@ -130,7 +130,7 @@ namespace GalneLor.Lohn.ELM.V4
                             while (enumerator1.MoveNext())
                             {
                                 AMAMOLOVersicherung amamololoVersicherung = enumerator1.Current;
-                                List<AMAMOLOVersicherungDetail> versicherungDetailList1 = new List<AMAMOLOVersicherungDetail>((IEnumerable<AMAMOLOVersicherungDetail>)AMADBLOLohndatenMitarbeiterVersicherung.SelectAllDetailNEU(pContextMandantLohn, pKalenderJahr, pMitarbeiterID, amamololoVersicherung.AMAVEVersicherungID));
+                                List<AMAMOLOVersicherungDetail> versicherungDetailList1 = new List<AMAMOLOVersicherungDetail>(AMADBLOLohndatenMitarbeiterVersicherung.SelectAllDetailNEU(pContextMandantLohn, pKalenderJahr, pMitarbeiterID, amamololoVersicherung.AMAVEVersicherungID));
                                 if (versicherungDetailList1 != null)
                                 {
                                     using (List<AMAMOLOVersicherungDetail>.Enumerator enumerator2 = versicherungDetailList1.GetEnumerator())
@@ -138,14 +138,14 @@ namespace GalneLor.Lohn.ELM.V4
                                         while (enumerator2.MoveNext())
                                         {
                                             AMAMOLOVersicherungDetail current = enumerator2.Current;
-                                            List<AMAMOLOMitarbeiterEinAustritt> amamololoMitarbeiterEinAustrittList = new List<AMAMOLOMitarbeiterEinAustritt>((IEnumerable<AMAMOLOMitarbeiterEinAustritt>)AMADBLOMitarbeiterEinAustritt.SelectAll(pContextMandantLohn, new AMAMOLOMitarbeiter()
+                                            List<AMAMOLOMitarbeiterEinAustritt> amamololoMitarbeiterEinAustrittList = new List<AMAMOLOMitarbeiterEinAustritt>(AMADBLOMitarbeiterEinAustritt.SelectAll(pContextMandantLohn, new AMAMOLOMitarbeiter()
                                             {
                                                 AMAMIMitarbeiterID = pMitarbeiterID
                                             }));
                                             // Entry/exit periods are processed in ascending order
                                             // of entry date, with a missing entry date sorted as
                                             // the earliest.
-                                            IEnumerable<AMAMOLOMitarbeiterEinAustritt> amamololoMitarbeiterEinAustritts = amamololoMitarbeiterEinAustrittList != null ? Enumerable.OrderBy<AMAMOLOMitarbeiterEinAustritt, DateTime>((IEnumerable<AMAMOLOMitarbeiterEinAustritt>)amamololoMitarbeiterEinAustrittList, (Func<AMAMOLOMitarbeiterEinAustritt, DateTime>)(o => o.AMAAEDatumEintritt.GetValueOrDefault())) : (IEnumerable<AMAMOLOMitarbeiterEinAustritt>)null;
+                                            IEnumerable<AMAMOLOMitarbeiterEinAustritt> amamololoMitarbeiterEinAustritts = amamololoMitarbeiterEinAustrittList != null ? Enumerable.OrderBy<AMAMOLOMitarbeiterEinAustritt, DateTime>(amamololoMitarbeiterEinAustrittList, o => o.AMAAEDatumEintritt.GetValueOrDefault()) : (IEnumerable<AMAMOLOMitarbeiterEinAustritt>)null;
                                             if (amamololoMitarbeiterEinAustrittList != null)
                                             {
                                                 // Reset for every insurance detail, so change rows
@@ -156,7 +156,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                     while (enumerator3.MoveNext())
                                                     {
                                                         AMAMOLOMitarbeiterEinAustritt current1 = enumerator3.Current;
-                                                        List<AALStrukViewgenUVGZKTG> strukViewgenUvgzktgList2 = new List<AALStrukViewgenUVGZKTG>((IEnumerable<AALStrukViewgenUVGZKTG>)AMADBLOLohndatenBasen.SelectAllUVGZKTGWechsel(pContextMandantLohn, pKalenderJahr, amamololoVersicherung.AMAVEVersicherungID, current.AMAVEDVersicherungDetailID, current1.AMAAEEinAustrittID, pMitarbeiterID));
+                                                        List<AALStrukViewgenUVGZKTG> strukViewgenUvgzktgList2 = new List<AALStrukViewgenUVGZKTG>(AMADBLOLohndatenBasen.SelectAllUVGZKTGWechsel(pContextMandantLohn, pKalenderJahr, amamololoVersicherung.AMAVEVersicherungID, current.AMAVEDVersicherungDetailID, current1.AMAAEEinAustrittID, pMitarbeiterID));
                                                         // Only a result with exactly one change row is used;
                                                         // zero rows or several rows for one entry/exit
                                                         // period add nothing, so such periods are left out
@@ -206,7 +206,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                         }
                                                     }
                                                 }
-                                                List<AALStrukViewgenUVGZKTG> list = new List<AALStrukViewgenUVGZKTG>((IEnumerable<AALStrukViewgenUVGZKTG>)Enumerable.OrderBy<AALStrukViewgenUVGZKTG, DateTime>((IEnumerable<AALStrukViewgenUVGZKTG>)strukViewgenUvgzktgList1, (Func<AALStrukViewgenUVGZKTG, DateTime>)(o => o.EinAustritt.AMAAEDatumEintritt.GetValueOrDefault())));
+                                                List<AALStrukViewgenUVGZKTG> list = new List<AALStrukViewgenUVGZKTG>(Enumerable.OrderBy<AALStrukViewgenUVGZKTG, DateTime>(strukViewgenUvgzktgList1, o => o.EinAustritt.AMAAEDatumEintritt.GetValueOrDefault()));
                                                 // Groups the rows by entry/exit period so that the
                                                 // last row of each period can be found for the
                                                 // post-exit rule.
@@ -261,7 +261,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                                     // last row of an entry/exit period that ends in the
                                                                     // report year, so money paid after leaving is
                                                                     // counted once and not for every code segment.
-                                                                    if (arg == Enumerable.Last<AALStrukViewgenUVGZKTG>((IEnumerable<AALStrukViewgenUVGZKTG>)list1))
+                                                                    if (arg == Enumerable.Last<AALStrukViewgenUVGZKTG>(list1))
                                                                         lastAustritt = true;
                                                                 }
                                                                 else
@@ -335,7 +335,7 @@ namespace GalneLor.Lohn.ELM.V4
             // An empty result is turned into null so that callers see the same value as when
             // nothing applies. GetUVGSalaris, by contrast, returns an empty list.
             if (uvgzlaacSalaryTypeList != null && uvgzlaacSalaryTypeList.Count == 0)
-                uvgzlaacSalaryTypeList = (List<UVGZLAACSalaryType>)null;
+                uvgzlaacSalaryTypeList = null;
             return uvgzlaacSalaryTypeList;
         }
     }

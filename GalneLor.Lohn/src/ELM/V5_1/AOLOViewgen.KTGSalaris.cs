@@ -252,7 +252,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                                                 aALStrukViewgenKTGSalary.KTGSalary = ktg;
                                                 // Keeps the employment period ID so the reference
                                                 // salary pass can group and limit its sums by it.
-                                                aALStrukViewgenKTGSalary.EinAustrittID = (int)AALStrukViewgenKTG.EinAustritt.AMAAEEinAustrittID;
+                                                aALStrukViewgenKTGSalary.EinAustrittID = AALStrukViewgenKTG.EinAustritt.AMAAEEinAustrittID;
 
                                                 lAALStrukViewgenKTGSalary.Add(aALStrukViewgenKTGSalary);
 

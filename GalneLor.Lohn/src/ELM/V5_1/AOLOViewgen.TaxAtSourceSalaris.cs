@@ -273,7 +273,7 @@ public static partial class AOLOViewgen
                                     {
                                         if (lohndaten.AMALMOrdnungsNrPlz > 0)
                                         {
-                                            ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB((AOSystemContextCore)null, new ASYMOPlz() { ASYPZONrp = lohndaten.AMALMOrdnungsNrPlz.GetValueOrDefault() });
+                                            ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB(null, new ASYMOPlz() { ASYPZONrp = lohndaten.AMALMOrdnungsNrPlz.GetValueOrDefault() });
                                             if (plz != null)
                                             {
                                                 TaxAtSourceResidencePartnerType residence = new TaxAtSourceResidencePartnerType();
@@ -329,7 +329,7 @@ public static partial class AOLOViewgen
                                     {
                                         if (mitarbeiterQST.AMAMQSTPartnerOrdnungsNrPlz > 0)
                                         {
-                                            ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB((AOSystemContextCore)null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTPartnerOrdnungsNrPlz.GetValueOrDefault() });
+                                            ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB(null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTPartnerOrdnungsNrPlz.GetValueOrDefault() });
                                             if (plz != null)
                                             {
                                                 TaxAtSourceResidencePartnerType residence = new TaxAtSourceResidencePartnerType();
@@ -680,7 +680,7 @@ public static partial class AOLOViewgen
                                         // The weekly-stay ZIP code and city are taken only from
                                         // the postal-code lookup. With no order number or no hit,
                                         // both stay unset.
-                                        ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB((AOSystemContextCore)null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTWochenAufAdrOrdnungsNrPlz.GetValueOrDefault() });
+                                        ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB(null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTWochenAufAdrOrdnungsNrPlz.GetValueOrDefault() });
                                         if (plz != null)
                                         {
                                             wochenaufenthalt.ZIPCode = plz.ASYPZPlz.ToString();
@@ -1250,7 +1250,7 @@ public static partial class AOLOViewgen
                                 {
                                     if (transQST.Mitarbeiter.AMAMIOrdnungsNrPlz > 0)
                                     {
-                                        ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB((AOSystemContextCore)null, new ASYMOPlz() { ASYPZONrp = transQST.Mitarbeiter.AMAMIOrdnungsNrPlz.GetValueOrDefault() });
+                                        ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB(null, new ASYMOPlz() { ASYPZONrp = transQST.Mitarbeiter.AMAMIOrdnungsNrPlz.GetValueOrDefault() });
                                         if (plz != null)
                                         {
                                             TaxAtSourceResidencePartnerType residence = new TaxAtSourceResidencePartnerType();
@@ -1306,7 +1306,7 @@ public static partial class AOLOViewgen
                                 {
                                     if (mitarbeiterQST.AMAMQSTPartnerOrdnungsNrPlz > 0)
                                     {
-                                        ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB((AOSystemContextCore)null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTPartnerOrdnungsNrPlz.GetValueOrDefault() });
+                                        ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB(null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTPartnerOrdnungsNrPlz.GetValueOrDefault() });
                                         if (plz != null)
                                         {
                                             TaxAtSourceResidencePartnerType residence = new TaxAtSourceResidencePartnerType();
@@ -1534,7 +1534,7 @@ public static partial class AOLOViewgen
                                 }
                                 if (mitarbeiterQST.AMAMQSTWochenAufAdrOrdnungsNrPlz > 0)
                                 {
-                                    ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB((AOSystemContextCore)null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTWochenAufAdrOrdnungsNrPlz.GetValueOrDefault() });
+                                    ASYMOPlz plz = ASYDBPlz.SelectOneFromListOrDB(null, new ASYMOPlz() { ASYPZONrp = mitarbeiterQST.AMAMQSTWochenAufAdrOrdnungsNrPlz.GetValueOrDefault() });
                                     if (plz != null)
                                     {
                                         wochenaufenthalt.ZIPCode = plz.ASYPZPlz.ToString();

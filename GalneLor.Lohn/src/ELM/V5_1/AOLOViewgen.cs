@@ -91,7 +91,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                         ListELMAHV = null,
                         ListELMQST = null,
                         ViewgenAuswertungen = { Lohnausweis = true },
-                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten((AOMandantLohnContextCore)null, AALGlobal.GLLOKalenderJahr)
+                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
                     };
 
                     // Die Brirelio-XML für den konfigurierten Zeitraum aufbereiten
@@ -341,7 +341,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                         ListELMAHV = null,
                         ListELMQST = null,
                         ViewgenAuswertungen = { AHVLohnbescheinigung = true },
-                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten((AOMandantLohnContextCore)null, AALGlobal.GLLOKalenderJahr)
+                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
                     };
 
                     // Die Brirelio-XML für den konfigurierten Zeitraum aufbereiten
@@ -469,7 +469,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                         ListELMAHV = null,
                         ListELMQST = null,
                         ViewgenAuswertungen = { AHVFreiePersonen = true },
-                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten((AOMandantLohnContextCore)null, AALGlobal.GLLOKalenderJahr)
+                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
                     };
 
                     // Die Brirelio-XML für den konfigurierten Zeitraum aufbereiten
@@ -589,7 +589,7 @@ namespace GalneLor.Lohn.ELM.V5_1
                         ListInstitution = null,
                         ListELMAHV = null,
                         ViewgenAuswertungen = { UVGAbrechnung = true },
-                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten((AOMandantLohnContextCore)null, AALGlobal.GLLOKalenderJahr)
+                        ListMitarbeiter = GalneLor.Utilities.AOLOTools.GetMitarbeiterMitLohndaten(null, AALGlobal.GLLOKalenderJahr)
                     };
 
                     // Die Brirelio-XML für den konfigurierten Zeitraum aufbereiten
