@@ -89,10 +89,10 @@ namespace GalneLor.Lohn.ELM.V4
                                         // period; they differ only in the wage type number passed
                                         // in, which is the calculation basis here and the
                                         // calculation wage in the next call.
-                                        decimal num1 = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, pModel, versicherungDetail, current.UVGVersicherungsumfang, pKalenderJahr, current.PeriodeVon, current.PeriodeBis, amamololohnart2.AMALABerechnungsBasisLANr.GetValueOrDefault(), current.EinAustritt.AMAAEEinAustrittID, current.InklAuszahlungenNachAustritt);
-                                        uvglaaSalaryType.UVGLAABaseSalary = num1 == 0M ? Decimal.Parse(AOUTools.GetNullString()) : AOUTools.FormatDecimal2(new Decimal?(num1));
-                                        decimal num2 = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, pModel, versicherungDetail, current.UVGVersicherungsumfang, pKalenderJahr, current.PeriodeVon, current.PeriodeBis, amamololohnart2.AMALABerechnungsLohnLANr.GetValueOrDefault(), current.EinAustritt.AMAAEEinAustrittID, current.InklAuszahlungenNachAustritt);
-                                        uvglaaSalaryType.UVGLAAContributorySalary = num2 == 0M ? Decimal.Parse(AOUTools.GetNullString()) : AOUTools.FormatDecimal2(new Decimal?(num2));
+                                        decimal baseSalary = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, pModel, versicherungDetail, current.UVGVersicherungsumfang, pKalenderJahr, current.PeriodeVon, current.PeriodeBis, amamololohnart2.AMALABerechnungsBasisLANr.GetValueOrDefault(), current.EinAustritt.AMAAEEinAustrittID, current.InklAuszahlungenNachAustritt);
+                                        uvglaaSalaryType.UVGLAABaseSalary = baseSalary == 0M ? Decimal.Parse(AOUTools.GetNullString()) : AOUTools.FormatDecimal2(new Decimal?(baseSalary));
+                                        decimal contributorySalary = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, pModel, versicherungDetail, current.UVGVersicherungsumfang, pKalenderJahr, current.PeriodeVon, current.PeriodeBis, amamololohnart2.AMALABerechnungsLohnLANr.GetValueOrDefault(), current.EinAustritt.AMAAEEinAustrittID, current.InklAuszahlungenNachAustritt);
+                                        uvglaaSalaryType.UVGLAAContributorySalary = contributorySalary == 0M ? Decimal.Parse(AOUTools.GetNullString()) : AOUTools.FormatDecimal2(new Decimal?(contributorySalary));
                                     }
                                     uvgLAASalaryTypeList.Add(uvglaaSalaryType);
                                 }
@@ -125,19 +125,19 @@ namespace GalneLor.Lohn.ELM.V4
                     if (amamololoVersicherungList != null)
                     {
                         uvgzlaacSalaryTypeList = new List<UVGZLAACSalaryType>();
-                        using (List<AMAMOLOVersicherung>.Enumerator enumerator1 = amamololoVersicherungList.GetEnumerator())
+                        using (List<AMAMOLOVersicherung>.Enumerator versicherungEnumerator = amamololoVersicherungList.GetEnumerator())
                         {
-                            while (enumerator1.MoveNext())
+                            while (versicherungEnumerator.MoveNext())
                             {
-                                AMAMOLOVersicherung amamololoVersicherung = enumerator1.Current;
+                                AMAMOLOVersicherung amamololoVersicherung = versicherungEnumerator.Current;
                                 List<AMAMOLOVersicherungDetail> versicherungDetailList1 = new List<AMAMOLOVersicherungDetail>(AMADBLOLohndatenMitarbeiterVersicherung.SelectAllDetailNEU(pContextMandantLohn, pKalenderJahr, pMitarbeiterID, amamololoVersicherung.AMAVEVersicherungID));
                                 if (versicherungDetailList1 != null)
                                 {
-                                    using (List<AMAMOLOVersicherungDetail>.Enumerator enumerator2 = versicherungDetailList1.GetEnumerator())
+                                    using (List<AMAMOLOVersicherungDetail>.Enumerator detailEnumerator = versicherungDetailList1.GetEnumerator())
                                     {
-                                        while (enumerator2.MoveNext())
+                                        while (detailEnumerator.MoveNext())
                                         {
-                                            AMAMOLOVersicherungDetail current = enumerator2.Current;
+                                            AMAMOLOVersicherungDetail current = detailEnumerator.Current;
                                             List<AMAMOLOMitarbeiterEinAustritt> amamololoMitarbeiterEinAustrittList = new List<AMAMOLOMitarbeiterEinAustritt>(AMADBLOMitarbeiterEinAustritt.SelectAll(pContextMandantLohn, new AMAMOLOMitarbeiter()
                                             {
                                                 AMAMIMitarbeiterID = pMitarbeiterID
@@ -151,12 +151,12 @@ namespace GalneLor.Lohn.ELM.V4
                                                 // Reset for every insurance detail, so change rows
                                                 // never carry over from one detail to the next.
                                                 strukViewgenUvgzktgList1 = new List<AALStrukViewgenUVGZKTG>();
-                                                using (IEnumerator<AMAMOLOMitarbeiterEinAustritt> enumerator3 = amamololoMitarbeiterEinAustritts.GetEnumerator())
+                                                using (IEnumerator<AMAMOLOMitarbeiterEinAustritt> einAustrittEnumerator = amamololoMitarbeiterEinAustritts.GetEnumerator())
                                                 {
-                                                    while (enumerator3.MoveNext())
+                                                    while (einAustrittEnumerator.MoveNext())
                                                     {
-                                                        AMAMOLOMitarbeiterEinAustritt current1 = enumerator3.Current;
-                                                        List<AALStrukViewgenUVGZKTG> strukViewgenUvgzktgList2 = new List<AALStrukViewgenUVGZKTG>(AMADBLOLohndatenBasen.SelectAllUVGZKTGWechsel(pContextMandantLohn, pKalenderJahr, amamololoVersicherung.AMAVEVersicherungID, current.AMAVEDVersicherungDetailID, current1.AMAAEEinAustrittID, pMitarbeiterID));
+                                                        AMAMOLOMitarbeiterEinAustritt einAustritt = einAustrittEnumerator.Current;
+                                                        List<AALStrukViewgenUVGZKTG> strukViewgenUvgzktgList2 = new List<AALStrukViewgenUVGZKTG>(AMADBLOLohndatenBasen.SelectAllUVGZKTGWechsel(pContextMandantLohn, pKalenderJahr, amamololoVersicherung.AMAVEVersicherungID, current.AMAVEDVersicherungDetailID, einAustritt.AMAAEEinAustrittID, pMitarbeiterID));
                                                         // Only a result with exactly one change row is used;
                                                         // zero rows or several rows for one entry/exit
                                                         // period add nothing, so such periods are left out
@@ -164,31 +164,31 @@ namespace GalneLor.Lohn.ELM.V4
                                                         if (strukViewgenUvgzktgList2 != null && strukViewgenUvgzktgList2.Count == 1)
                                                         {
                                                             AALStrukViewgenUVGZKTG viewgenUvgzktg = new AALStrukViewgenUVGZKTG();
-                                                            viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt = current1.AMAAEDatumEintritt;
+                                                            viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt = einAustritt.AMAAEDatumEintritt;
                                                             // Looks for the last insurance-code change date in
                                                             // the month of the change row's entry date. If it
                                                             // lies after the employment entry and no later than
                                                             // the exit (or there is no exit), it becomes the new
                                                             // start of the period, so the reported period begins
                                                             // at the code change rather than at hiring.
-                                                            DateTime? nullable1 = AMADBLOLohndatenMitarbeiterVersicherung.GetLetzterVersicherungsCodeWechselDatum(pContextMandantLohn, pKalenderJahr, strukViewgenUvgzktgList2[0].EinAustritt.AMAAEDatumEintritt.Value.Month, pMitarbeiterID, current, 4);
-                                                            if (nullable1.HasValue)
+                                                            DateTime? letzterCodeWechselDatum = AMADBLOLohndatenMitarbeiterVersicherung.GetLetzterVersicherungsCodeWechselDatum(pContextMandantLohn, pKalenderJahr, strukViewgenUvgzktgList2[0].EinAustritt.AMAAEDatumEintritt.Value.Month, pMitarbeiterID, current, 4);
+                                                            if (letzterCodeWechselDatum.HasValue)
                                                             {
-                                                                DateTime? nullable3 = viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt;
-                                                                if (nullable3.HasValue && nullable3.GetValueOrDefault() < nullable1.GetValueOrDefault())
+                                                                DateTime? datumEintritt = viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt;
+                                                                if (datumEintritt.HasValue && datumEintritt.GetValueOrDefault() < letzterCodeWechselDatum.GetValueOrDefault())
                                                                 {
-                                                                    DateTime? amaaeDatumAustritt = current1.AMAAEDatumAustritt;
+                                                                    DateTime? amaaeDatumAustritt = einAustritt.AMAAEDatumAustritt;
                                                                     if (amaaeDatumAustritt.HasValue)
                                                                     {
-                                                                        if (amaaeDatumAustritt.GetValueOrDefault() >= nullable1.GetValueOrDefault())
-                                                                            viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt = nullable1;
+                                                                        if (amaaeDatumAustritt.GetValueOrDefault() >= letzterCodeWechselDatum.GetValueOrDefault())
+                                                                            viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt = letzterCodeWechselDatum;
                                                                     }
                                                                     else
-                                                                        viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt = nullable1;
+                                                                        viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt = letzterCodeWechselDatum;
                                                                 }
                                                             }
                                                             DateTime? eachDatumAustritt1 = strukViewgenUvgzktgList2[0].EinAustritt.AMAAEDatumAustritt;
-                                                            DateTime? amaaeDatumAustritt1 = current1.AMAAEDatumAustritt;
+                                                            DateTime? amaaeDatumAustritt1 = einAustritt.AMAAEDatumAustritt;
                                                             // Keeps the earlier of the two exit dates: when both
                                                             // are set and the change-row exit is later than the
                                                             // employment exit, the employment exit wins; if
@@ -196,11 +196,11 @@ namespace GalneLor.Lohn.ELM.V4
                                                             // stands, so an open-ended change row always leaves
                                                             // the period open.
                                                             if ((eachDatumAustritt1.HasValue & amaaeDatumAustritt1.HasValue ? (eachDatumAustritt1.GetValueOrDefault() > amaaeDatumAustritt1.GetValueOrDefault() ? 1 : 0) : 0) != 0)
-                                                                viewgenUvgzktg.EinAustritt.AMAAEDatumAustritt = current1.AMAAEDatumAustritt;
+                                                                viewgenUvgzktg.EinAustritt.AMAAEDatumAustritt = einAustritt.AMAAEDatumAustritt;
                                                             else
                                                                 viewgenUvgzktg.EinAustritt.AMAAEDatumAustritt = strukViewgenUvgzktgList2[0].EinAustritt.AMAAEDatumAustritt;
-                                                            viewgenUvgzktg.EinAustritt.AMAAEEinAustrittID = current1.AMAAEEinAustrittID;
-                                                            viewgenUvgzktg.EinAustritt.AMAMIMitarbeiterID = current1.AMAMIMitarbeiterID;
+                                                            viewgenUvgzktg.EinAustritt.AMAAEEinAustrittID = einAustritt.AMAAEEinAustrittID;
+                                                            viewgenUvgzktg.EinAustritt.AMAMIMitarbeiterID = einAustritt.AMAMIMitarbeiterID;
                                                             viewgenUvgzktg.VersicherungsDetailID = strukViewgenUvgzktgList2[0].VersicherungsDetailID;
                                                             strukViewgenUvgzktgList1.Add(viewgenUvgzktg);
                                                         }
@@ -210,13 +210,13 @@ namespace GalneLor.Lohn.ELM.V4
                                                 // Groups the rows by entry/exit period so that the
                                                 // last row of each period can be found for the
                                                 // post-exit rule.
-                                                using (var enumerator4 = list.GroupBy(g => g.EinAustritt.AMAAEEinAustrittID).Select(s => new { EinAustrittID = s.Key }).ToList().GetEnumerator())
+                                                using (var einAustrittIDEnumerator = list.GroupBy(g => g.EinAustritt.AMAAEEinAustrittID).Select(s => new { EinAustrittID = s.Key }).ToList().GetEnumerator())
                                                 {
-                                                    while (enumerator4.MoveNext())
+                                                    while (einAustrittIDEnumerator.MoveNext())
                                                     {
-                                                        var _einAustrittID = enumerator4.Current;
-                                                        List<AALStrukViewgenUVGZKTG> list1 = new List<AALStrukViewgenUVGZKTG>(list.Where(w => w.EinAustritt.AMAAEEinAustrittID == _einAustrittID.EinAustrittID));
-                                                        foreach (AALStrukViewgenUVGZKTG arg in list1)
+                                                        var _einAustrittID = einAustrittIDEnumerator.Current;
+                                                        List<AALStrukViewgenUVGZKTG> zeilenEinAustritt = new List<AALStrukViewgenUVGZKTG>(list.Where(w => w.EinAustritt.AMAAEEinAustrittID == _einAustrittID.EinAustrittID));
+                                                        foreach (AALStrukViewgenUVGZKTG arg in zeilenEinAustritt)
                                                         {
                                                             bool lastAustritt = false;
                                                             UVGZLAACSalaryType uvgzlaacSalaryType = new UVGZLAACSalaryType();
@@ -227,8 +227,8 @@ namespace GalneLor.Lohn.ELM.V4
                                                             // month when the exit does. Example: entry in April
                                                             // and exit in September of the report year gives
                                                             // months 4 to 9.
-                                                            int num2 = 1;
-                                                            int num3 = 12;
+                                                            int monatVon = 1;
+                                                            int monatBis = 12;
                                                             uvgzlaacSalaryType.AccountingTime = new TimePeriodType();
                                                             // An entry before the report year is clipped to 1
                                                             // January of that year. This line throws when the
@@ -249,19 +249,19 @@ namespace GalneLor.Lohn.ELM.V4
                                                                 if (arg.EinAustritt.AMAAEDatumEintritt.Value.Year != pKalenderJahr)
                                                                     break;
                                                                 uvgzlaacSalaryType.AccountingTime.from = arg.EinAustritt.AMAAEDatumEintritt.GetValueOrDefault();
-                                                                num2 = arg.EinAustritt.AMAAEDatumEintritt.Value.Month;
+                                                                monatVon = arg.EinAustritt.AMAAEDatumEintritt.Value.Month;
                                                             }
                                                             if (arg.EinAustritt.AMAAEDatumAustritt.HasValue && arg.EinAustritt.AMAAEDatumAustritt.Value.Year <= pKalenderJahr)
                                                             {
                                                                 if (arg.EinAustritt.AMAAEDatumAustritt.Value.Year == pKalenderJahr)
                                                                 {
                                                                     uvgzlaacSalaryType.AccountingTime.until = arg.EinAustritt.AMAAEDatumAustritt.GetValueOrDefault();
-                                                                    num3 = arg.EinAustritt.AMAAEDatumAustritt.Value.Month;
+                                                                    monatBis = arg.EinAustritt.AMAAEDatumAustritt.Value.Month;
                                                                     // Salaries after the exit are only included for the
                                                                     // last row of an entry/exit period that ends in the
                                                                     // report year, so money paid after leaving is
                                                                     // counted once and not for every code segment.
-                                                                    if (arg == Enumerable.Last<AALStrukViewgenUVGZKTG>(list1))
+                                                                    if (arg == Enumerable.Last<AALStrukViewgenUVGZKTG>(zeilenEinAustritt))
                                                                         lastAustritt = true;
                                                                 }
                                                                 else
@@ -273,13 +273,13 @@ namespace GalneLor.Lohn.ELM.V4
                                                                     // becomes January up to the default of 12. Example:
                                                                     // entry 2019-03-01, exit 2020-06-30 gives from
                                                                     // 2020-01-01, until 2020-06-30, months 1 to 12.
-                                                                    int year = arg.EinAustritt.AMAAEDatumEintritt.Value.Year;
-                                                                    int num4 = arg.EinAustritt.AMAAEDatumAustritt.Value.Year;
-                                                                    if (year < num4)
-                                                                        uvgzlaacSalaryType.AccountingTime.from = new DateTime(num4, 1, 1);
+                                                                    int eintrittsJahr = arg.EinAustritt.AMAAEDatumEintritt.Value.Year;
+                                                                    int austrittsJahr = arg.EinAustritt.AMAAEDatumAustritt.Value.Year;
+                                                                    if (eintrittsJahr < austrittsJahr)
+                                                                        uvgzlaacSalaryType.AccountingTime.from = new DateTime(austrittsJahr, 1, 1);
                                                                     else
                                                                         uvgzlaacSalaryType.AccountingTime.from = arg.EinAustritt.AMAAEDatumEintritt.GetValueOrDefault();
-                                                                    num2 = 1;
+                                                                    monatVon = 1;
                                                                     lastAustritt = true;
                                                                 }
                                                             }
@@ -309,9 +309,9 @@ namespace GalneLor.Lohn.ELM.V4
                                                                     // The coverage argument is passed empty here, unlike
                                                                     // the statutory insurance sum that passes the
                                                                     // coverage value.
-                                                                    decimal baseSalary = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, amamololoVersicherung, versicherungDetail, new int?(), pKalenderJahr, num2, num3, amamololohnart.AMALABerechnungsBasisLANr.GetValueOrDefault(), arg.EinAustritt.AMAAEEinAustrittID, lastAustritt);
+                                                                    decimal baseSalary = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, amamololoVersicherung, versicherungDetail, new int?(), pKalenderJahr, monatVon, monatBis, amamololohnart.AMALABerechnungsBasisLANr.GetValueOrDefault(), arg.EinAustritt.AMAAEEinAustrittID, lastAustritt);
                                                                     uvgzlaacSalaryType.UVGZLAACBaseSalary = baseSalary == 0M ? Decimal.Parse(AOUTools.GetNullString()) : AOUTools.FormatDecimal2(new Decimal?(baseSalary));
-                                                                    decimal contributorySalary = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, amamololoVersicherung, versicherungDetail, new int?(), pKalenderJahr, num2, num3, amamololohnart.AMALABerechnungsLohnLANr.GetValueOrDefault(), arg.EinAustritt.AMAAEEinAustrittID, lastAustritt);
+                                                                    decimal contributorySalary = AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, amamololoVersicherung, versicherungDetail, new int?(), pKalenderJahr, monatVon, monatBis, amamololohnart.AMALABerechnungsLohnLANr.GetValueOrDefault(), arg.EinAustritt.AMAAEEinAustrittID, lastAustritt);
                                                                     uvgzlaacSalaryType.UVGZLAACContributorySalary = contributorySalary == 0M ? Decimal.Parse(AOUTools.GetNullString()) : AOUTools.FormatDecimal2(new Decimal?(contributorySalary));
                                                                 }
                                                             }

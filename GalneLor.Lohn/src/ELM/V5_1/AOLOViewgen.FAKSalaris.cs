@@ -25,7 +25,7 @@ namespace GalneLor.Lohn.ELM.V5_1
         public static List<FAKCAFSalaryType> GetFAKSalaris(AOMandantLohnContextCore pContextMandantLohn, int pKalenderJahr, int pMitarbeiterID)
         {
             List<FAKCAFSalaryType> ret = null;
-            List<AALStrukViewgenFAKSalary> tmp = null;
+            List<AALStrukViewgenFAKSalary> liste_FAKSalary = null;
             try
             {
                 if (pKalenderJahr > 0 && pMitarbeiterID > 0)
@@ -45,12 +45,12 @@ namespace GalneLor.Lohn.ELM.V5_1
                             // unchanged as the period.
                             if (liste_FAK_Periode != null && liste_FAK_Periode.Count == 1)
                             {
-                                AALStrukViewgenFAK test = new AALStrukViewgenFAK();
-                                test.EinAustritt = item;
-                                test.ArbeitsstaetteID = liste_FAK_Periode[0].ArbeitsstaetteID;
-                                test.VersicherungsID = liste_FAK_Periode[0].VersicherungsID;
-                                test.FAKBefreitePerson = liste_FAK_Periode[0].FAKBefreitePerson;
-                                liste_FAK.Add(test);
+                                AALStrukViewgenFAK fakEintrag = new AALStrukViewgenFAK();
+                                fakEintrag.EinAustritt = item;
+                                fakEintrag.ArbeitsstaetteID = liste_FAK_Periode[0].ArbeitsstaetteID;
+                                fakEintrag.VersicherungsID = liste_FAK_Periode[0].VersicherungsID;
+                                fakEintrag.FAKBefreitePerson = liste_FAK_Periode[0].FAKBefreitePerson;
+                                liste_FAK.Add(fakEintrag);
                             }
                             // The employment has more than one fund assignment, so it is cut into
                             // consecutive sub-periods, one per assignment.
@@ -62,30 +62,30 @@ namespace GalneLor.Lohn.ELM.V5_1
                                 {
                                     if (liste_FAK.Count == basis)
                                     {
-                                        AALStrukViewgenFAK test = new AALStrukViewgenFAK();
+                                        AALStrukViewgenFAK fakEintrag = new AALStrukViewgenFAK();
                                         // The first split period starts at the employment's entry
                                         // date instead of the fund row's own start, so the whole
                                         // employment stays covered.
-                                        test.EinAustritt.AMAAEDatumEintritt = item.AMAAEDatumEintritt;
-                                        test.EinAustritt.AMAAEDatumAustritt = fakPeriode_Item.EinAustritt.AMAAEDatumAustritt;
-                                        test.EinAustritt.AMAAEEinAustrittID = item.AMAAEEinAustrittID;
-                                        test.EinAustritt.AMAMIMitarbeiterID = item.AMAMIMitarbeiterID;
-                                        test.ArbeitsstaetteID = fakPeriode_Item.ArbeitsstaetteID;
-                                        test.VersicherungsID = fakPeriode_Item.VersicherungsID;
-                                        test.FAKBefreitePerson = fakPeriode_Item.FAKBefreitePerson;
-                                        liste_FAK.Add(test);
+                                        fakEintrag.EinAustritt.AMAAEDatumEintritt = item.AMAAEDatumEintritt;
+                                        fakEintrag.EinAustritt.AMAAEDatumAustritt = fakPeriode_Item.EinAustritt.AMAAEDatumAustritt;
+                                        fakEintrag.EinAustritt.AMAAEEinAustrittID = item.AMAAEEinAustrittID;
+                                        fakEintrag.EinAustritt.AMAMIMitarbeiterID = item.AMAMIMitarbeiterID;
+                                        fakEintrag.ArbeitsstaetteID = fakPeriode_Item.ArbeitsstaetteID;
+                                        fakEintrag.VersicherungsID = fakPeriode_Item.VersicherungsID;
+                                        fakEintrag.FAKBefreitePerson = fakPeriode_Item.FAKBefreitePerson;
+                                        liste_FAK.Add(fakEintrag);
                                     }
                                     else
                                     {
-                                        AALStrukViewgenFAK test = new AALStrukViewgenFAK();
-                                        test.EinAustritt.AMAAEDatumEintritt = fakPeriode_Item.EinAustritt.AMAAEDatumEintritt;
-                                        test.EinAustritt.AMAAEDatumAustritt = fakPeriode_Item.EinAustritt.AMAAEDatumAustritt;
-                                        test.EinAustritt.AMAAEEinAustrittID = item.AMAAEEinAustrittID;
-                                        test.EinAustritt.AMAMIMitarbeiterID = item.AMAMIMitarbeiterID;
-                                        test.ArbeitsstaetteID = fakPeriode_Item.ArbeitsstaetteID;
-                                        test.VersicherungsID = fakPeriode_Item.VersicherungsID;
-                                        test.FAKBefreitePerson = fakPeriode_Item.FAKBefreitePerson;
-                                        liste_FAK.Add(test);
+                                        AALStrukViewgenFAK fakEintrag = new AALStrukViewgenFAK();
+                                        fakEintrag.EinAustritt.AMAAEDatumEintritt = fakPeriode_Item.EinAustritt.AMAAEDatumEintritt;
+                                        fakEintrag.EinAustritt.AMAAEDatumAustritt = fakPeriode_Item.EinAustritt.AMAAEDatumAustritt;
+                                        fakEintrag.EinAustritt.AMAAEEinAustrittID = item.AMAAEEinAustrittID;
+                                        fakEintrag.EinAustritt.AMAMIMitarbeiterID = item.AMAMIMitarbeiterID;
+                                        fakEintrag.ArbeitsstaetteID = fakPeriode_Item.ArbeitsstaetteID;
+                                        fakEintrag.VersicherungsID = fakPeriode_Item.VersicherungsID;
+                                        fakEintrag.FAKBefreitePerson = fakPeriode_Item.FAKBefreitePerson;
+                                        liste_FAK.Add(fakEintrag);
 
                                         i++;
                                         // This closes the period added just before on the day
@@ -391,8 +391,8 @@ namespace GalneLor.Lohn.ELM.V5_1
                                     tmpFAK.FAKCAFWorkplaceCanton = GetKantonOhneEX(arbeitsstaette.AMAASKantonCD);
                                 }
 
-                                if (tmp == null)
-                                    tmp = new List<AALStrukViewgenFAKSalary>();
+                                if (liste_FAKSalary == null)
+                                    liste_FAKSalary = new List<AALStrukViewgenFAKSalary>();
 
                                 AALStrukViewgenFAKSalary fakAC = new AALStrukViewgenFAKSalary();
                                 fakAC.FAKSalary = tmpFAK;
@@ -400,14 +400,14 @@ namespace GalneLor.Lohn.ELM.V5_1
                                 // sum bases for the matching employment.
                                 fakAC.EinAustrittID = itemFAKAustritte.EinAustritt.AMAAEEinAustrittID;
 
-                                tmp.Add(fakAC);
+                                liste_FAKSalary.Add(fakAC);
                             }
                         }
 
                     }
                 }
 
-                if (tmp != null && tmp.Count > 0)
+                if (liste_FAKSalary != null && liste_FAKSalary.Count > 0)
                 {
                     List<FAKCAFSalaryType> fakAusgleichsKasseSalary = new List<FAKCAFSalaryType>();
 
@@ -415,7 +415,7 @@ namespace GalneLor.Lohn.ELM.V5_1
 
                     // The second pass works in order of period start, so Last() below is the
                     // latest period.
-                    IEnumerable<AALStrukViewgenFAKSalary> zwischenSalary = tmp.OrderBy(o => o.FAKSalary.FAKCAFPeriod.from);
+                    IEnumerable<AALStrukViewgenFAKSalary> zwischenSalary = liste_FAKSalary.OrderBy(o => o.FAKSalary.FAKCAFPeriod.from);
                     liste_AC = new List<AALStrukViewgenFAKSalary>(zwischenSalary);
 
                     foreach (AALStrukViewgenFAKSalary fakAmountSalary in liste_AC)
