@@ -487,31 +487,31 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pZivilstand)
 				{
-					case 2:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Ledig:
 						lCivilStatusType = CivilStatusType.single;
 						break;
-					case 3:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Verheiratet:
 						lCivilStatusType = CivilStatusType.married;
 						break;
-					case 6:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Getrennt:
 						lCivilStatusType = CivilStatusType.separated;
 						break;
-					case 4:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Geschieden:
 						lCivilStatusType = CivilStatusType.divorced;
 						break;
-					case 9:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.DurchTodAufgeloestePartnerschaft:
 						lCivilStatusType = CivilStatusType.partnershipDissolvedByDeath;
 						break;
-					case 10:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.DurchVerschollenAufgeloestePartnerschaft:
 						lCivilStatusType = CivilStatusType.partnershipDissolvedByDeclarationOfLost;
 						break;
-					case 7:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.EingetragenePartnerschaft:
 						lCivilStatusType = CivilStatusType.registeredPartnership;
 						break;
-					case 8:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.GerichtlichAufgeloestePartnerschaft:
 						lCivilStatusType = CivilStatusType.partnershipDissolvedByLaw;
 						break;
-					case 5:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumZivilstand.Verwitwet:
 						lCivilStatusType = CivilStatusType.widowed;
 						break;
 					default:
@@ -588,37 +588,37 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pAufenthaltsKategorie)
 				{
-					case 7:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Andere:
 						lResidenceCategoryType = ResidenceCategoryType.othersNotSwiss;
 						break;
-					case 8:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.AufenthaltsbewilligungMitErwerbstaetigkeit_KatCi:
 						lResidenceCategoryType = ResidenceCategoryType.othersNotSwiss;
 						break;
-					case 9:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.VorlauufigAufgenommene_KatF:
 						lResidenceCategoryType = ResidenceCategoryType.othersNotSwiss;
 						break;
-					case 10:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.MeldeverfahrenKurzfristigeErwerbstaetigkeit_90Tage:
 						lResidenceCategoryType = ResidenceCategoryType.othersNotSwiss;
 						break;
-					case 11:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.MeldeverfahrenKurzfristigeErwerbstaetigkeit_120Tage:
 						lResidenceCategoryType = ResidenceCategoryType.othersNotSwiss;
 						break;
-					case 5:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Asylsuchender_KatN:
 						lResidenceCategoryType = ResidenceCategoryType.asylumSeekerN;
 						break;
-					case 4:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Grenzgaenger_KatG:
 						lResidenceCategoryType = ResidenceCategoryType.crossBorderG;
 						break;
-					case 2:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Jahresaufenthalter_KatB:
 						lResidenceCategoryType = ResidenceCategoryType.annualB;
 						break;
-					case 1:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Kurzaufenthalter_KatL:
 						lResidenceCategoryType = ResidenceCategoryType.shortTermL;
 						break;
-					case 3:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Niedergelassene_KatC:
 						lResidenceCategoryType = ResidenceCategoryType.settledC;
 						break;
-					case 6:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAufentshaltskategorie.Schutzbeduerftiger_KatS:
 						lResidenceCategoryType = ResidenceCategoryType.needForProtectionS;
 						break;
 					default:
@@ -647,28 +647,28 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pVerwandschaftsGrad)
 				{
-					case 7:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Adoptivkind:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.OwnerAdoptedChild;
 						break;
-					case 5:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Blutsverwandt:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.OwnerBloodRelation;
 						break;
-					case 3:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Ehefrau:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.OwnerWife;
 						break;
-					case 4:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Ehemann:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.OwnerHusband;
 						break;
-					case 6:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Geschwister:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.OwnerSiblings;
 						break;
-					case 2:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.NichtVerwandt:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.unrelated;
 						break;
-					case 8:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Pflegekind:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.OwnerFosterChild;
 						break;
-					case 1:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumVerwandschaftsgradZumInhaber.Unbekannt:
 						lDegreeOfRelationshipType = DegreeOfRelationshipType.unknown;
 						break;
 					default:
@@ -734,16 +734,16 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pLohnvereinbarung)
 				{
-					case 4:
+					case (int)AMAMOLOMandantLohn.AMAMOEnumLohnvereinbarung.Einzelvertraege:
 						lPayAgreementType = PayAgreementType.individualContract;
 						break;
-					case 2:
+					case (int)AMAMOLOMandantLohn.AMAMOEnumLohnvereinbarung.FirmenOderOeffentlicheVerwaltung:
 						lPayAgreementType = PayAgreementType.CLABusinessOrGovernment;
 						break;
-					case 3:
+					case (int)AMAMOLOMandantLohn.AMAMOEnumLohnvereinbarung.KollektiverLohnvereinbarung:
 						lPayAgreementType = PayAgreementType.collectiveContractOutsideCLA;
 						break;
-					case 1:
+					case (int)AMAMOLOMandantLohn.AMAMOEnumLohnvereinbarung.Verbandsvertrag:
 						lPayAgreementType = PayAgreementType.CLAAssociation;
 						break;
 					default:
@@ -773,37 +773,37 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pAusbildung)
 				{
-					case 11:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.ObligatorischeSchuleOhneBerufsausbildung:
 						lAusbildungType = EducationType.mandatorySchoolOnly;
 						break;
-					case 10:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.AusschliesslichUnternehmensintern:
 						lAusbildungType = EducationType.enterpriseEducation;
 						break;
-					case 9:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.AbgeschlosseneBerufsausbildung:
 						lAusbildungType = EducationType.vocEducationCompl;
 						break;
-					case 8:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.Matura:
 						lAusbildungType = EducationType.universityEntranceCertificate;
 						break;
-					case 7:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.Lehrerpatent:
 						lAusbildungType = EducationType.teacherCertificate;
 						break;
-					case 6:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.HoehereFachschule:
 						lAusbildungType = EducationType.higherVocEducation;
 						break;
-					case 5:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.FachhochschuleBachelor:
 						lAusbildungType = EducationType.higherEducationBachelor;
 						break;
-					case 4:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.FachhochschuleMaster:
 						lAusbildungType = EducationType.higherEducationMaster;
 						break;
-					case 3:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.UniETHBachelor:
 						lAusbildungType = EducationType.universityBachelor;
 						break;
-					case 2:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.UniETHMaster:
 						lAusbildungType = EducationType.universityMaster;
 						break;
-					case 1:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumAusbildung.Doktorat:
 						lAusbildungType = EducationType.doctorate;
 						break;
 					default:
@@ -832,19 +832,19 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pPosition)
 				{
-					case 5:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumBeruflicheStellung.OhneKaderFunktion:
 						lPositionType = PositionType.noCadre;
 						break;
-					case 4:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumBeruflicheStellung.UnterstesKader:
 						lPositionType = PositionType.lowestCadre;
 						break;
-					case 3:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumBeruflicheStellung.UnteresKader:
 						lPositionType = PositionType.lowerCadre;
 						break;
-					case 2:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumBeruflicheStellung.MittleresKader:
 						lPositionType = PositionType.middleCadre;
 						break;
-					case 1:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumBeruflicheStellung.OberesKader:
 						lPositionType = PositionType.highestCadre;
 						break;
 					default:
@@ -873,31 +873,31 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pArbeitsvertrag)
 				{
-					case 9:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.Praktikumsvertrag:
 						lEmploymentContractType = EmploymentContractType.internshipContract;
 						break;
-					case 8:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.Lehrvertrag:
 						lEmploymentContractType = EmploymentContractType.apprentice;
 						break;
-					case 7:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.BefristetPrivisionPauschalAkkord:
 						lEmploymentContractType = EmploymentContractType.fixedSalaryNoTimeConstraint;
 						break;
-					case 6:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.BefristetStundenlohn:
 						lEmploymentContractType = EmploymentContractType.fixedSalaryHrs;
 						break;
-					case 5:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.BefristetMonatslohn:
 						lEmploymentContractType = EmploymentContractType.fixedSalaryMth;
 						break;
-					case 4:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.UnbefristetPrivisionPauschalAkkord:
 						lEmploymentContractType = EmploymentContractType.indefiniteSalaryNoTimeConstraint;
 						break;
-					case 3:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.UnbefristetStundenlohn:
 						lEmploymentContractType = EmploymentContractType.indefiniteSalaryHrs;
 						break;
-					case 2:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.UnbefristetMonatslohnJahresarbeitszeit:
 						lEmploymentContractType = EmploymentContractType.indefiniteSalaryMthAWT;
 						break;
-					case 1:
+					case (int)AMAMOLOMitarbeiter.AMAMOEnumArbeitsvertrag.UnbefristetMonatslohn:
 						lEmploymentContractType = EmploymentContractType.indefiniteSalaryMth;
 						break;
 					default:
@@ -927,34 +927,34 @@ namespace GalneLor.Lohn.ELM.V4
 			{
 				switch (pFamilienstatus)
 				{
-					case 9:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Bruder:
 						lFamilyStatusType = FamilyStatusType.brother;
 						break;
-					case 5:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Grossmutter:
 						lFamilyStatusType = FamilyStatusType.grandmother;
 						break;
-					case 10:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Grossvater:
 						lFamilyStatusType = FamilyStatusType.grandfather;
 						break;
-					case 1:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Mutter:
 						lFamilyStatusType = FamilyStatusType.mother;
 						break;
-					case 3:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Pflegemutter:
 						lFamilyStatusType = FamilyStatusType.fosterMother;
 						break;
-					case 8:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Pflegevater:
 						lFamilyStatusType = FamilyStatusType.fosterFather;
 						break;
-					case 4:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Schwester:
 						lFamilyStatusType = FamilyStatusType.sister;
 						break;
-					case 2:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Stiefmutter:
 						lFamilyStatusType = FamilyStatusType.stepmother;
 						break;
-					case 7:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Stiefvater:
 						lFamilyStatusType = FamilyStatusType.stepfather;
 						break;
-					case 6:
+					case (int)AMAMOLOMitarbeiterKind.AMAMOEnumFamilienstatus.Vater:
 						lFamilyStatusType = FamilyStatusType.father;
 						break;
 					default:

@@ -171,7 +171,7 @@ namespace GalneLor.Lohn.ELM.V4
                                                             // the exit (or there is no exit), it becomes the new
                                                             // start of the period, so the reported period begins
                                                             // at the code change rather than at hiring.
-                                                            DateTime? letzterCodeWechselDatum = AMADBLOLohndatenMitarbeiterVersicherung.GetLetzterVersicherungsCodeWechselDatum(pContextMandantLohn, pKalenderJahr, strukViewgenUvgzktgList2[0].EinAustritt.AMAAEDatumEintritt.Value.Month, pMitarbeiterID, current, 4);
+                                                            DateTime? letzterCodeWechselDatum = AMADBLOLohndatenMitarbeiterVersicherung.GetLetzterVersicherungsCodeWechselDatum(pContextMandantLohn, pKalenderJahr, strukViewgenUvgzktgList2[0].EinAustritt.AMAAEDatumEintritt.Value.Month, pMitarbeiterID, current, (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.UVGZ);
                                                             if (letzterCodeWechselDatum.HasValue)
                                                             {
                                                                 DateTime? datumEintritt = viewgenUvgzktg.EinAustritt.AMAAEDatumEintritt;

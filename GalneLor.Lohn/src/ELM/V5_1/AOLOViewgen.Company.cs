@@ -31,7 +31,7 @@ namespace GalneLor.Lohn.ELM.V5_1
         /// pVersicherung is ignored. The first match wins. With no match, a null list or an
         /// exception, the result is false.
         /// </summary>
-        public static bool GetUbermittlungsFlag(List<AALStrukEmpfaengerInstitution> pListInstitution, AMAMOLOVersicherung pVersicherung, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt pVersicherungsArt = 0)
+        public static bool GetUbermittlungsFlag(List<AALStrukEmpfaengerInstitution> pListInstitution, AMAMOLOVersicherung pVersicherung, AMAMOLOVersicherung.AMAMOEnumVersicherungsArt pVersicherungsArt = AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.NichtDefiniert)
         {
             bool bolReturn = false;
 
