@@ -68,7 +68,7 @@ public class QstReportFacade : AbstractReportFacade
 
             var report = (QstReport)GetReport();
 
-            if ("".Equals(((QstOptions)options).Canton))
+            if ("".Equals(options.Canton))
             {
                 report.GenerateAsFile(vd, reportInfo);
                 return;
@@ -76,7 +76,7 @@ public class QstReportFacade : AbstractReportFacade
 
             // Canton codes are compared exactly against CantonID, so input is upper-cased first.
             // For example, "be" becomes "BE".
-            report.GenerateAsFile(vd, reportInfo, ((QstOptions)options).Canton.ToUpper());
+            report.GenerateAsFile(vd, reportInfo, options.Canton.ToUpper());
             return;
         }
 
