@@ -392,8 +392,7 @@ namespace Brirelio.Transmitter
             signedXml.KeyInfo.AddClause(keyInfoClause);
 
             Reference reference = new Reference();
-            Transform transform = new XmlDsigExcC14NTransform();
-            reference.AddTransform(transform);
+            reference.AddTransform(new XmlDsigExcC14NTransform());
             XmlAttributeCollection attributeCollection = message.GetElementsByTagName(
                 "Timestamp", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd").Item(0).Attributes;
             for (int i = 0; i < attributeCollection.Count; i++)
@@ -406,8 +405,7 @@ namespace Brirelio.Transmitter
             }
 
             Reference reference0 = new Reference();
-            Transform transform0 = new XmlDsigExcC14NTransform();
-            reference0.AddTransform(transform0);
+            reference0.AddTransform(new XmlDsigExcC14NTransform());
             XmlAttributeCollection attributeCollection0 = message.SoapBody.Attributes;
             for (int i0 = 0; i0 < attributeCollection0.Count; i0++)
             {

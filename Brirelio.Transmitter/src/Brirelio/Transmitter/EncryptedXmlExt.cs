@@ -144,8 +144,7 @@ namespace Brirelio.Transmitter
                 if (!(keyInfoEnum.Current is KeyInfoEncryptedKey kiEncryptedKey))
                     continue;
 
-                var ek2 = kiEncryptedKey.EncryptedKey;
-                var deref = DecryptEncryptedKey(ek2);
+                var deref = DecryptEncryptedKey(kiEncryptedKey.EncryptedKey);
                 if (deref == null)
                 {
                     continue;
