@@ -99,8 +99,7 @@ namespace GalneLor.Lohn // base of the Version_4 and the Version_5_1 schema type
                 stringReader = new StringReader(input);
                 // A null input makes the StringReader constructor throw ArgumentNullException,
                 // which only the bool-returning overloads catch.
-                T dummy = (T)SerializerXml.Deserialize(XmlReader.Create(stringReader));
-                return dummy;
+                return (T)SerializerXml.Deserialize(XmlReader.Create(stringReader));
             }
             finally
             {
