@@ -391,33 +391,33 @@ namespace Brirelio.Transmitter
             KeyInfoClause keyInfoClause = new KeyInfoNode(securityTokenReferenceElement);
             signedXml.KeyInfo.AddClause(keyInfoClause);
 
-            Reference reference = new Reference();
-            reference.AddTransform(new XmlDsigExcC14NTransform());
-            XmlAttributeCollection attributeCollection = message.GetElementsByTagName(
+            Reference timestampReference = new Reference();
+            timestampReference.AddTransform(new XmlDsigExcC14NTransform());
+            XmlAttributeCollection timestampAttributes = message.GetElementsByTagName(
                 "Timestamp", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd").Item(0).Attributes;
-            for (int i = 0; i < attributeCollection.Count; i++)
+            for (int i = 0; i < timestampAttributes.Count; i++)
             {
-                XmlAttribute attribute = attributeCollection[i];
-                if (attribute.LocalName.Equals("Id"))
+                XmlAttribute timestampAttribute = timestampAttributes[i];
+                if (timestampAttribute.LocalName.Equals("Id"))
                 {
-                    reference.Uri = "#" + attribute.Value;
+                    timestampReference.Uri = "#" + timestampAttribute.Value;
                 }
             }
 
-            Reference reference0 = new Reference();
-            reference0.AddTransform(new XmlDsigExcC14NTransform());
-            XmlAttributeCollection attributeCollection0 = message.SoapBody.Attributes;
-            for (int i0 = 0; i0 < attributeCollection0.Count; i0++)
+            Reference bodyReference = new Reference();
+            bodyReference.AddTransform(new XmlDsigExcC14NTransform());
+            XmlAttributeCollection bodyAttributes = message.SoapBody.Attributes;
+            for (int i = 0; i < bodyAttributes.Count; i++)
             {
-                XmlAttribute attribute0 = attributeCollection0[i0];
-                if (attribute0.LocalName.Equals("Id"))
+                XmlAttribute bodyAttribute = bodyAttributes[i];
+                if (bodyAttribute.LocalName.Equals("Id"))
                 {
-                    reference0.Uri = "#" + attribute0.Value;
+                    bodyReference.Uri = "#" + bodyAttribute.Value;
                 }
             }
 
-            signedXml.AddReference(reference);
-            signedXml.AddReference(reference0);
+            signedXml.AddReference(timestampReference);
+            signedXml.AddReference(bodyReference);
 
             signedXml.ComputeSignature();
 
@@ -659,17 +659,17 @@ namespace Brirelio.Transmitter
                             id = id.Substring(1);
                         }
 
-                        IEnumerator e = binarySecurityTokenElements.GetEnumerator();
-                        while (e.MoveNext())
+                        IEnumerator tokenEnumerator = binarySecurityTokenElements.GetEnumerator();
+                        while (tokenEnumerator.MoveNext())
                         {
-                            XmlElement enumeratorCurrent = e.Current as XmlElement;
-                            if (enumeratorCurrent != null)
+                            XmlElement tokenElement = tokenEnumerator.Current as XmlElement;
+                            if (tokenElement != null)
                             {
-                                string attributeId = enumeratorCurrent.GetAttribute(
+                                string attributeId = tokenElement.GetAttribute(
                                    "Id", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd");
                                 if (id.Equals(attributeId))
                                 {
-                                    signingCertificate = new X509Certificate2(Convert.FromBase64String(enumeratorCurrent.InnerText));
+                                    signingCertificate = new X509Certificate2(Convert.FromBase64String(tokenElement.InnerText));
 
                                     KeyInfoX509Data x509Data = new KeyInfoX509Data(signingCertificate);
                                     KeyInfo x509KeyInfo = new KeyInfo();
