@@ -127,7 +127,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 						verbose
 					);
 
-					byte[] ba;
+					byte[] compressedData;
 
 					using (MemoryStream ms = new MemoryStream())
 					{
@@ -135,21 +135,21 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 						ms.Flush();
 						// Images are built from compressed bytes, so the size limit below applies
 						// after compression.
-						ba = Utils.Compress(ms.ToArray(), 3);
+						compressedData = Utils.Compress(ms.ToArray(), 3);
 					}
 
-					if (ba == null || ba.Length == 0) { taxCounter++; barcodeImageInfos += "</BarcodeImageInfo>"; continue; }
+					if (compressedData == null || compressedData.Length == 0) { taxCounter++; barcodeImageInfos += "</BarcodeImageInfo>"; continue; }
 
 					// One ID is shared by all barcodes of this record so they can be matched up.
 					BarcodeID barcodeId = new BarcodeID();
 
 					// Fits in one barcode: the data goes in barcode 1 of 2, and a second image
 					// with an empty payload is still written as 2 of 2.
-					if (ba.Length <= MAX_BCD_LENGTH)
+					if (compressedData.Length <= MAX_BCD_LENGTH)
 					{
 						string outputFileName = $"{fileName}_b01.{imageFormat}";
 
-						CreateBarcodeImage(ba, 1, 2, barcodeId).Save(Path.Combine(outputDir ?? string.Empty, outputFileName), imageFormat);
+						CreateBarcodeImage(compressedData, 1, 2, barcodeId).Save(Path.Combine(outputDir ?? string.Empty, outputFileName), imageFormat);
 
 						barcodeImageInfos += "<Anzahl>2</Anzahl>";
 						
@@ -167,7 +167,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Barcode.sd20200220
 					{
 						// Example: 2500 bytes give chunks of 1000, 1000 and 500, so three images
 						// numbered 1 to 3.
-						System.Collections.ArrayList byteArrayList = SplitBarcodeData(ba);
+						System.Collections.ArrayList byteArrayList = SplitBarcodeData(compressedData);
 
 						int barCodeNr = 1;
 

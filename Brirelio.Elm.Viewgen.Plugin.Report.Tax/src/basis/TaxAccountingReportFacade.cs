@@ -124,13 +124,13 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Tax.basis
 	                        try
 	                        {
 	                            //try to get employee number
-	                            XmlNode n = Utils.GetNodeByNodeName(persons[i - 1], "EmployeeNumber");
-	                            if (n != null)
+	                            XmlNode employeeNumberNode = Utils.GetNodeByNodeName(persons[i - 1], "EmployeeNumber");
+	                            if (employeeNumberNode != null)
 	                            {
 	                                // Line breaks, punctuation, invalid file name characters and
 	                                // slashes are removed so the number can form part of a file
 	                                // name.
-	                                empNum = n.InnerText;
+	                                empNum = employeeNumberNode.InnerText;
 	                                //remove chars that are not allowed in filenames
                						empNum = Regex.Replace(empNum, @"[\n\r\f\t]", "");
                						empNum = Regex.Replace(empNum, @"[?+!*@&%'#,]", "");
