@@ -66,7 +66,7 @@ public static partial class AOLOLohndatenErstellen
                     // Only the first assignment with insurance type 1 is used. Any further type-1
                     // entries are ignored.
                     _lohndatenMitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung
-                        .Where(w => w.AMALVVersicherungsArt == 1)
+                        .Where(w => w.AMALVVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.AHVALV)
                         .FirstOrDefault();
                 }
 
@@ -101,7 +101,7 @@ public static partial class AOLOLohndatenErstellen
                         // empty list gives 0.
                         _mengeBasisLohnALV = Convert.ToDecimal(pListLohdatenLA
                             .Where(x => x.Lohnart != null 
-                                        && ((x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) 
+                                        && ((x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) 
                                             && x.Lohnart.AMALAAHVALVPflichtig == true)) 
                             .Sum(s => s.AMALLBetrag)); 
                         AALGlobalLog.Write(TraceLevel.Info, 
@@ -118,7 +118,7 @@ public static partial class AOLOLohndatenErstellen
                         // Run type 20 takes the bases frozen in the after-exit records instead of
                         // recomputing year-to-date sums. The ceiling is derived from that record's
                         // year, period and insured range.
-                        if (pLohndatenKopf.AMALKLohnlaufTyp == 20)
+                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                         {
                             _lohndatenBasisOhneAbmeldung = pListMitarbeiterLohndatenBasenNachAustritt
                                 .Where(w => w.AMALALohnartNr == (_ahvALVVersicherung.AMAVEALVLANr ?? 0) &&
@@ -177,7 +177,7 @@ public static partial class AOLOLohndatenErstellen
                         _betragBasisALV = _betragBasisALV + _mengeBasisLohnALV;
                         // Pay type 30 with partial exemption is pro-rated only when retirement
                         // starts in the run year after January.
-                        if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == 30 &&
+                        if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn &&
                             _strukAHVALVPflichtig.AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.Teilweisebefreit)
                         {
                             if (pLohndatenKopf.AMAKJJahr == _strukAHVALVPflichtig.AHVALVRenteAbDatum?.Year &&
@@ -273,7 +273,7 @@ public static partial class AOLOLohndatenErstellen
                                 // A partly exempt employee paid with type 30 keeps contributions
                                 // in the retirement year when retirement starts after January,
                                 // based on the pro-rated basis above. Otherwise the whole wage is non-liable.
-                                if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == 30 &&
+                                if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn &&
                                     pLohndatenKopf.AMAKJJahr == _strukAHVALVPflichtig.AHVALVRenteAbDatum?.Year &&
                                     _strukAHVALVPflichtig.AHVALVRenteAbDatum?.Month > 1)
                                 {

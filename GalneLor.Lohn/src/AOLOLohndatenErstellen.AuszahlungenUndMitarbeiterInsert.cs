@@ -89,7 +89,7 @@ namespace GalneLor.Lohn
                                     _lohndatenMitarbeiterAuszahlung.AMAAPPeriodeID = pLohndatenKopf.AMAAPPeriodeID;
                                     _lohndatenMitarbeiterAuszahlung.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                                     _lohndatenMitarbeiterAuszahlung.AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID;
-                                    _lohndatenMitarbeiterAuszahlung.AMALMATyp = 1;  //Typ Lohndatenkopf
+                                    _lohndatenMitarbeiterAuszahlung.AMALMATyp = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung;  //Typ Lohndatenkopf
                                     var _letztesAuszahlungsDatum = AMADBLOLohndatenMitarbeiterAuszahlung.GetLetztesAuszahlungsdatum(pContextMandantLohn, pLohndatenMitarbeiter);
                                     // Each new payout date must lie after the latest stored one;
                                     // if the employee's date is not later it is moved to one day
@@ -113,7 +113,7 @@ namespace GalneLor.Lohn
                                     {
                                         _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum = pLohndatenMitarbeiter.AMALMAuszahlungsdatum;
                                     }
-                                    _lohndatenMitarbeiterAuszahlung.AMALMAStatus = 10;  //01.02.2017
+                                    _lohndatenMitarbeiterAuszahlung.AMALMAStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolleAusstehend;  //01.02.2017
                                 }
                                 if (!_verlassen)
                                 {
@@ -250,7 +250,7 @@ namespace GalneLor.Lohn
                                 _lohndatenMitarbeiterAuszahlung.AMAAPPeriodeID = pLohndatenKopf.AMAAPPeriodeID;
                                 _lohndatenMitarbeiterAuszahlung.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                                 _lohndatenMitarbeiterAuszahlung.AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID;
-                                _lohndatenMitarbeiterAuszahlung.AMALMATyp = 1;  //Typ Lohndatenkopf
+                                _lohndatenMitarbeiterAuszahlung.AMALMATyp = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung;  //Typ Lohndatenkopf
                                 var _letztesAuszahlungsDatum = AMADBLOLohndatenMitarbeiterAuszahlung.GetLetztesAuszahlungsdatum(pContextMandantLohn, pLohndatenMitarbeiter);
                                 if (_letztesAuszahlungsDatum.HasValue)
                                 {
@@ -270,7 +270,7 @@ namespace GalneLor.Lohn
                                 {
                                     _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum = pLohndatenMitarbeiter.AMALMAuszahlungsdatum;
                                 }
-                                _lohndatenMitarbeiterAuszahlung.AMALMAStatus = 10;  //01.02.2017
+                                _lohndatenMitarbeiterAuszahlung.AMALMAStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolleAusstehend;  //01.02.2017
                                 _lohndatenMitarbeiterAuszahlung.AMAMAAuszahlungsID = null;
                                 _lohndatenMitarbeiterAuszahlung.AMAFIKID = null;
                                 _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetrag = _auszahlungsbetragRest;
@@ -306,14 +306,14 @@ namespace GalneLor.Lohn
                 {
                     foreach (var item in pMitarbeiterOffeneVorschuesse.ListAALStrukMitarbeiterOffeneVorschuesseDetail)
                     {
-                        if (item.MitarbeiterVorschuss != null && item.Selektiert && item.MitarbeiterVorschuss.AMAMVVorschussTyp == 1)  //Vorschüsse
+                        if (item.MitarbeiterVorschuss != null && item.Selektiert && item.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss)  //Vorschüsse
                         {
                             _lohndatenMitarbeiterAuszahlung = new AMAMOLOLohndatenMitarbeiterAuszahlung();
                             _lohndatenMitarbeiterAuszahlung.AMAKJJahr = pLohndatenKopf.AMAKJJahr;
                             _lohndatenMitarbeiterAuszahlung.AMAAPPeriodeID = pLohndatenKopf.AMAAPPeriodeID;
                             _lohndatenMitarbeiterAuszahlung.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                             _lohndatenMitarbeiterAuszahlung.AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID;
-                            _lohndatenMitarbeiterAuszahlung.AMALMATyp = 2;  //Typ Vorschuss
+                            _lohndatenMitarbeiterAuszahlung.AMALMATyp = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.Vorschuss;  //Typ Vorschuss
                             _lohndatenMitarbeiterAuszahlung.AMAMVVorschussID = item.MitarbeiterVorschuss.AMAMVVorschussID;
                             _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum = item.MitarbeiterVorschuss.AMAMVAusRueckZahlungdatum;
                             _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetrag = item.MitarbeiterVorschuss.AMAMVBetrag;
@@ -330,7 +330,7 @@ namespace GalneLor.Lohn
                             {
                                 _lohndatenMitarbeiterAuszahlung.AMAFIKID = item.MitarbeiterVorschuss.AMAFIKID;
                             }
-                            _lohndatenMitarbeiterAuszahlung.AMALMAStatus = 20;  //22.02.2017
+                            _lohndatenMitarbeiterAuszahlung.AMALMAStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolliertZahlungsfreigabe;  //22.02.2017
                             _lohndatenMitarbeiterAuszahlungen.Add(_lohndatenMitarbeiterAuszahlung);
 
                             //20.02.2017 - Status von Vorschuss aktualisieren und AMAKJJahr, AMAAPPeriodeID AMALKLaufNr aktualisieren

@@ -75,7 +75,7 @@ public static partial class AOLOLohndatenErstellen
                     // Wage type 30 takes its end date from the employee's exit within the calendar
                     // year and not from the end of the billing period. Other wage types stop at
                     // the period end, so they accumulate only up to the current period.
-                    if (pBVGGrenzwerteProRataIN.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 30)
+                    if (pBVGGrenzwerteProRataIN.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                     {
                         //Stundenlohn wird bis Ende Jahr gerechnet, auch wenn Austritt im Abrechnungsjahr stattfand!
 
@@ -159,7 +159,7 @@ public static partial class AOLOLohndatenErstellen
                     }
 
                     //Prüfung Austrittsdatum
-                    if (pBVGGrenzwerteProRataIN.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 30)
+                    if (pBVGGrenzwerteProRataIN.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                     {
                         //Stundenlohn wird bis Ende Jahr gerechnet, auch wenn Austritt im Abrechnungsjahr stattfand!
 

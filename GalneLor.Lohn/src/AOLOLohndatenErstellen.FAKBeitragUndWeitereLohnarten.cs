@@ -67,7 +67,7 @@ namespace GalneLor.Lohn
                         // Only the first insurance entry of type 2 is used. Any further entries of
                         // that type are ignored.
                         lohndatenMitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung!
-                                                                            .Where(w => w.AMALVVersicherungsArt == 2).FirstOrDefault();
+                                                                            .Where(w => w.AMALVVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK).FirstOrDefault();
                         if (lohndatenMitarbeiterVersicherung == null)
                             blnFALOSicherheit = true;
                     }
@@ -339,7 +339,7 @@ namespace GalneLor.Lohn
                         // Only detail entries of type 2 are summed, and within those only advances
                         // of type 2. The sum is negated, so advances of 300 and 200 give an amount
                         // of -500.
-                        if (item.DetailTyp == 2 && item.DetailObjekt != null)
+                        if (item.DetailTyp == (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Vorschuss && item.DetailObjekt != null)
                         {
                             // The cast assumes every type 2 detail holds an advance object. Any
                             // other object throws, is logged, and leaves the total at zero.

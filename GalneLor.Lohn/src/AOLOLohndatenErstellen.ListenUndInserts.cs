@@ -78,7 +78,7 @@ namespace GalneLor.Lohn
                                     // and advance details alike.
                                     if (l_ItemLADetail.Betrag != 0) //nur gültige Details jetzt speichern...
                                     {
-                                        if (l_ItemLADetail.DetailTyp == 1) //Kinderzulage als Details (AMAMOLOLohndatenLAKind)...
+                                        if (l_ItemLADetail.DetailTyp == (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Kind) //Kinderzulage als Details (AMAMOLOLohndatenLAKind)...
                                         {
                                             if (l_ItemLADetail.DetailObjekt != null)
                                             {
@@ -94,7 +94,7 @@ namespace GalneLor.Lohn
                                                 AMADBLOLohndatenLAKind.Insert(pContextMandantLohn, l_LohndatenLAKindItem);
                                             }
                                         }
-                                        else if (l_ItemLADetail.DetailTyp == 2) //Vorschuss/Spesen der Zwischenabrechnung als Details (AMAMOLOLohndatenLAVorschuss)...
+                                        else if (l_ItemLADetail.DetailTyp == (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Vorschuss) //Vorschuss/Spesen der Zwischenabrechnung als Details (AMAMOLOLohndatenLAVorschuss)...
                                         {
                                             if (l_ItemLADetail.DetailObjekt != null)
                                             {

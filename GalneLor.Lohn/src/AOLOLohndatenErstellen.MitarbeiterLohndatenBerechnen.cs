@@ -85,7 +85,7 @@ namespace GalneLor.Lohn
                         _allesOderBestimmteLuL = true;
                     }
                     // Eintritt und Austritt-Definieren
-                    if (pStructLohnabrechnungBerechnen.LohndatenKopf.AMALKLohnlaufTyp == 20) // nach Austritt
+                    if (pStructLohnabrechnungBerechnen.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt) // nach Austritt
                     {
                         // The bases stored after exit are read only for after-exit runs. In every
                         // other run they stay null. The same list goes to AHV, ALV, UVG, UVGZ, KTG
@@ -94,7 +94,7 @@ namespace GalneLor.Lohn
                     }
                     // Eintritt und Austritt-Definieren
                     AALGlobalLog.Write(System.Diagnostics.TraceLevel.Info, $"Mitarbeiter: {pStructLohnabrechnungBerechnen.LohndatenMitarbeiter.AMAMIMitarbeiterID.ToString()}   ==>  Start Mitarbeiter Ein/Austritt", false);
-                    if (pStructLohnabrechnungBerechnen.LohndatenKopf.AMALKLohnlaufTyp == 20) // nach Austritt
+                    if (pStructLohnabrechnungBerechnen.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt) // nach Austritt
                     {
                         // For a run after exit, the period runs from entry to exit. Entry is then
                         // moved forward to 1 January of the exit year, so only the exit year is
@@ -149,7 +149,7 @@ namespace GalneLor.Lohn
                     {
                         List<AMAMOLOLohndatenLA> _listTemp = new List<AMAMOLOLohndatenLA>(pStructLohnabrechnungBerechnen.ListMitarbeiterLohndatenLA);
                         // alle Einmalzulagen finden, welche zu Total 5 oder 6 gehören für zweiten Durchgang hinzufügen
-                        _listMitarbeiterLohndatenLA_EingefuegteLohnarten = new List<AMAMOLOLohndatenLA>(pStructLohnabrechnungBerechnen.ListMitarbeiterLohndatenLA.Where(w => w.Lohnart.AMALALohnartTyp == 30 && w.Lohnart.AMALABerechnungsTyp == 7));
+                        _listMitarbeiterLohndatenLA_EingefuegteLohnarten = new List<AMAMOLOLohndatenLA>(pStructLohnabrechnungBerechnen.ListMitarbeiterLohndatenLA.Where(w => w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen && w.Lohnart.AMALABerechnungsTyp == 7));
                         // Working on the copy in _listTemp keeps the caller's
                         // ListMitarbeiterLohndatenLA out of the removal.
                         _listMitarbeiterLohndatenLA = EingefuegteLohnartenEntfernen(_listTemp);
@@ -160,7 +160,7 @@ namespace GalneLor.Lohn
                     // nur beim ersten Lauf (nachher auch nichtmehr Nötig)
                     if (AALGlobal.GLMandantLohn.AMAMLQSTAktiv == true)
                     {
-                        if (pStructLohnabrechnungBerechnen.LohndatenKopf.AMALKLohnlaufTyp == 20) // nach Austritt
+                        if (pStructLohnabrechnungBerechnen.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt) // nach Austritt
                         {
                             if (pStructLohnabrechnungBerechnen.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10) // alle im Lohnlauf berechnen
                             {

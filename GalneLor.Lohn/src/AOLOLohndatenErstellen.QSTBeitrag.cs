@@ -101,7 +101,7 @@ namespace GalneLor.Lohn
                         {
                             // On run type 10 a category-300 employee is treated as an error, and
                             // no withholding lines are produced.
-                            if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                            if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 isError = true;
                             }
@@ -187,8 +187,8 @@ namespace GalneLor.Lohn
                     // The basis sum covers every withholding-liable line of type 10 or 30. The
                     // wage sum below also drops lines that are flagged as not part of the wage
                     // basis, so the two values can differ.
-                    betragLohnBasis = Convert.ToDecimal(pListLohdatenLA.Where(x => (x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && x.Lohnart.AMALAQSTPflichtig == true)).Sum(s => s.AMALLBetrag));
-                    qstBetragLohn = Convert.ToDecimal(pListLohdatenLA.Where(x => (x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && x.Lohnart.AMALAQSTPflichtig == true && x.Lohnart.AMALAQSTNichtInLohnbasis == false)).Sum(s => s.AMALLBetrag));
+                    betragLohnBasis = Convert.ToDecimal(pListLohdatenLA.Where(x => (x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALAQSTPflichtig == true)).Sum(s => s.AMALLBetrag));
+                    qstBetragLohn = Convert.ToDecimal(pListLohdatenLA.Where(x => (x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALAQSTPflichtig == true && x.Lohnart.AMALAQSTNichtInLohnbasis == false)).Sum(s => s.AMALLBetrag));
 
                     if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1) // Ordentlich
                     {
@@ -198,7 +198,7 @@ namespace GalneLor.Lohn
                         // pro-rata value on a payout run.
                         qstBetragBasis = qstBetragLohn.GetValueOrDefault();
 
-                        if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                         {
                             // On a payout run the basis is replaced by the pro-rata
                             // rate-determining income computed for this employee.
@@ -206,11 +206,11 @@ namespace GalneLor.Lohn
                             qstBetragBasis = CalcQSTProRata(pContextMandantLohn, qstProRataIN);
                         }
 
-                        if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 1) // Automatische Ermittlung
+                        if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle) // Automatische Ermittlung
                         {
                             qstBeitragZeileLohnartNr = tmpMandantQST.AMAMQAutoErmittlungLANr ?? 0;
                         }
-                        else if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 2) // Manuelle Erfassung
+                        else if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.ManuelleErfassung) // Manuelle Erfassung
                         {
                             qstBeitragZeileLohnartNr = tmpMandantQST.AMAMQManuelleErfassungLANr ?? 0;
                             if (pKorrektur) { isManuell = true; }
@@ -253,7 +253,7 @@ namespace GalneLor.Lohn
                     qstKorrekturLohnArtNr = tmpMandantQST.AMAMQKorrekturLANr ?? 0;
                     tmpLohnartKorektur = GetLohnart(pContextMandantLohn, pLohndatenKopf.AMAKJJahr, qstKorrekturLohnArtNr);
 
-                    if (pLohndatenKopf.AMALKLohnlaufTyp == 20) // Status-Report
+                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt) // Status-Report
                     {
                         betragLohn = 0;
                         betragLohnSatzBestimmend = 0;
@@ -262,7 +262,7 @@ namespace GalneLor.Lohn
                         lohndatenNachAustritt = pListMitarbeiterLohndatenBasenNachAustritt.Where(w => w.AMALALohnartNr == qstBeitragZeileLohnartNr).FirstOrDefault();
                         if (lohndatenNachAustritt == null)
                         {
-                            lohndatenNachAustritt = pListMitarbeiterLohndatenBasenNachAustritt.Where(w => (w.Lohnart.AMALALohnartTyp == 20 && (w.Lohnart.AMALABerechnungsTyp == 6 || w.Lohnart.AMALABerechnungsTyp == 12) && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 8)).FirstOrDefault();
+                            lohndatenNachAustritt = pListMitarbeiterLohndatenBasenNachAustritt.Where(w => (w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege && (w.Lohnart.AMALABerechnungsTyp == 6 || w.Lohnart.AMALABerechnungsTyp == 12) && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 8)).FirstOrDefault();
                         }
                         if (lohndatenNachAustritt != null)
                         {
@@ -293,7 +293,7 @@ namespace GalneLor.Lohn
 
                     if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1) // Ordentlich
                     {
-                        if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 1) // Automatische Ermittlung
+                        if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle) // Automatische Ermittlung
                         {
                             glaubergemeindeCode = pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTCode;
                             // The tariff is looked up with the current basis plus the cumulative
@@ -306,7 +306,7 @@ namespace GalneLor.Lohn
                                 cachBetragQST = qstTarifSatz.SteuerBetrag;
                             }
                         }
-                        else if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 2) // Manuelle Erfassung
+                        else if (pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.ManuelleErfassung) // Manuelle Erfassung
                         {
                             satzprozent = Convert.ToDecimal(pLohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzInProzent.GetValueOrDefault());
                         }
@@ -384,7 +384,7 @@ namespace GalneLor.Lohn
                             qstBetrag = cachBetragQST;
                         }
 
-                        if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                        if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                         {
                             #region Auszahlung
                             // Reads the withholding lines already booked in this period for this

@@ -50,7 +50,7 @@ namespace GalneLor.Lohn
                             bool boolLaufNachAustritt = false;
                             // Both the pay run type and the employee's post-exit entitlement type
                             // must be 20 to load the record for a run after exit.
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 &&
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt &&
                                 pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 20)
                             {
                                 boolLaufNachAustritt = true;
@@ -123,12 +123,12 @@ namespace GalneLor.Lohn
                 if (!boolFehler)
                 {
                     //Monatsmodell
-                    if (MandantQSTLa.AMAMQBerechnungsModellTyp == 10)
+                    if (MandantQSTLa.AMAMQBerechnungsModellTyp == (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Monatsmodell)
                     {
                         AALStrukLohndatenBerechnungOUT = LohndatenQSTBeitragBerechnenMonatsmodell(pContextMandantLohn, pStrukINQSTBetragBerechnung);
                     }
                     //Jahresmodell
-                    else if (MandantQSTLa.AMAMQBerechnungsModellTyp == 20)
+                    else if (MandantQSTLa.AMAMQBerechnungsModellTyp == (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell)
                     {
                         // Only model types 10 and 20 are handled; any other value leaves the empty
                         // result from the start.

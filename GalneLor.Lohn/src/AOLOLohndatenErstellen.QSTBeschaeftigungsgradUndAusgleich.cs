@@ -400,7 +400,7 @@ namespace GalneLor.Lohn
                                 // model and line type 20, whatever model the original payslips
                                 // used.
                                 loq.AMALAQSTBerechnungsModellTyp = (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell; //20 VarFakt
-                                loq.AMALAZeilenTyp = 20; //B-Zeilen in DAS90-13 Korrekturen
+                                loq.AMALAZeilenTyp = (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Augleich; //B-Zeilen in DAS90-13 Korrekturen
                                 loq.AMAMIMitarbeiterID = pStrukQSTBerechnungAusgleichIN.MitarbeiterID;
                                 loq.AMALAQSTDatumVon = strukMonatQSTCodeBereinigt.DatumVon;
                                 loq.AMALAQSTDatumBis = strukMonatQSTCodeBereinigt.DatumBis;

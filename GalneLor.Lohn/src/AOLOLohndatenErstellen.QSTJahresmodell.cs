@@ -1315,7 +1315,7 @@ namespace GalneLor.Lohn
                                 lcLohndatenQST.AMALKLaufNr = pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLaufNr;
                                 lcLohndatenQST.AMALAQSTBerechnungsModellTyp = lcLOMandantQST.AMAMQBerechnungsModellTyp;
                                 // Monthly runs write row type 10, carnet runs row type 30.
-                                lcLohndatenQST.AMALAZeilenTyp = 10;
+                                lcLohndatenQST.AMALAZeilenTyp = (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Normal;
                                 lcLohndatenQST.AMAMIMitarbeiterID = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID;
 
                                 if (lcListLohndatenQST == null || lcListLohndatenQST.Count == 0)

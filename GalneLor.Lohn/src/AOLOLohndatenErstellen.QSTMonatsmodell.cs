@@ -141,7 +141,7 @@ namespace GalneLor.Lohn
                         if (_abrechnungsPeriode_Tmp != null)
                         {
                             bool _aktuellenQSTSatzErmitteln = false;
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 20)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 20)
                                 _aktuellenQSTSatzErmitteln = true;
 
                             // For an exit run whose post-exit benefit type is 20, the current tax
@@ -157,7 +157,7 @@ namespace GalneLor.Lohn
                     {
                         // On a regular run, declaration category 300 only counts as valid when the
                         // exit reason is also 300. Every other combination stops the calculation.
-                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 300 && pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie == 300 && pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                         {
                             if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund == 300)
                                 _error = false;
@@ -218,17 +218,17 @@ namespace GalneLor.Lohn
                         // automatic rate setting uses the auto wage type and manual entry uses the
                         // manual one. For manual entry, a correction run marks the existing line
                         // for update instead of adding a new one.
-                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 1)
+                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle)
                             _qstBeitragZeileLohnartNr = _mandantQST.AMAMQAutoErmittlungLANr.GetValueOrDefault();
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 2)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.ManuelleErfassung)
                         {
                             _qstBeitragZeileLohnartNr = _mandantQST.AMAMQManuelleErfassungLANr.GetValueOrDefault();
                             if (pStrukINQSTBetragBerechnung.Korrektur == true)
                                 _beitragZeileKorr = true;
                         }
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                             _qstBeitragZeileLohnartNr = _mandantQST.AMAMQAutoErmittlungLANr.GetValueOrDefault();
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                         {
                             _qstBeitragZeileLohnartNr = _mandantQST.AMAMQManuelleErfassungLANr.GetValueOrDefault();
                             if (pStrukINQSTBetragBerechnung.Korrektur == true)
@@ -247,10 +247,10 @@ namespace GalneLor.Lohn
                     {
                         // 20 = Austrittsabrechnung
                         // 10 = Monatsabrechnung
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 )
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt )
                             _abrechnungsPeriode = GetAbrechnungsPeriode(pContextMandantLohn, pStrukINQSTBetragBerechnung.Austritt.GetValueOrDefault().Year, pStrukINQSTBetragBerechnung.Austritt.GetValueOrDefault().Month);
 
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10 )
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal )
                         {
                             // A regular run takes its start date from the period end. An exit run
                             // uses the end of the exit period instead, because the exit date
@@ -264,7 +264,7 @@ namespace GalneLor.Lohn
 
                         _anzSvTageMonat = AOLOTools.CalcSVTageMonat(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter, pStrukINQSTBetragBerechnung.LohndatenKopf.Periode.AMAAPDatumVon.GetValueOrDefault(), pStrukINQSTBetragBerechnung.LohndatenKopf.Periode.AMAAPDatumBis.GetValueOrDefault());
 
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 )
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt )
                         {
                             // The default of 30 days applies when no exit period is found, so the
                             // later division by exit days stays defined.
@@ -298,9 +298,9 @@ namespace GalneLor.Lohn
                     if (!_error)
                     {
                         _strQSTCode = string.Empty;
-                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1)
+                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             _strQSTCode = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTCode;
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                         {
                             // Procedure 2 builds the tax code from a category prefix and a
                             // denomination part. Category 1 leaves the code empty, which later
@@ -313,7 +313,7 @@ namespace GalneLor.Lohn
                             else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 1)
                                 _strQSTCode = string.Empty;
                         }
-                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3)
+                        else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                             _strQSTCode = string.Empty;
                     }
 
@@ -327,7 +327,7 @@ namespace GalneLor.Lohn
                             int _monatPeriode = _dtmDatumVonQSTBerechnung.Value.Month;
 
                             //Summe Bruttolohn Basis
-                            _qstBerechnungsBasis_OUT = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && x.Lohnart.AMALAQSTPflichtig == true).Sum(s => s.AMALLBetrag));
+                            _qstBerechnungsBasis_OUT = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALAQSTPflichtig == true).Sum(s => s.AMALLBetrag));
 
                             //LohnartNr vom Berechnungslohn
                             int _qstBetragLohnartNr = _qstBeitragZeileLohnart.AMALABerechnungsLohnLANr.GetValueOrDefault();
@@ -339,7 +339,7 @@ namespace GalneLor.Lohn
                                 _lqstBerechnungsBasis = AMADBLOLohndatenBasen.SumQSTBasen(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, _strKanton, _strQSTCode, _qstBetragLohnartNr);
 
                             //Anzahl Arbeitstage CH im Austritt
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 && _abrechnungsPeriode != null)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && _abrechnungsPeriode != null)
                             {
                                 AALStrukQSTKumuliertAnzahlArbeitstageCH _arbeitstageEffMax_Struk = AMADBLOLohndatenMitarbeiter.SumAnzahlEffArbeitstageCH(pContextMandantLohn, _abrechnungsPeriode.AMAKJJahr, _abrechnungsPeriode.AMAAPPeriodeID, _abrechnungsPeriode.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID);
                                 // On exit, the working days in Switzerland for the exit period are
@@ -369,7 +369,7 @@ namespace GalneLor.Lohn
                                 if (_anzahlTageMitarbeiter != null)
                                 {
                                     //Lohn aktueller Monat
-                                    _lohnAktuellerMonatCHTage = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 10)).Sum(s => s.AMALLBetrag));
+                                    _lohnAktuellerMonatCHTage = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 10)).Sum(s => s.AMALLBetrag));
 
                                     if (_anzahlTageMitarbeiter.AnzahlTageMax != null && _anzahlTageMitarbeiter.AnzahlEffektiveTage != null)
                                     {
@@ -387,19 +387,19 @@ namespace GalneLor.Lohn
                                             _lohnAktuellerMonatCHTage = _lohnAktuellerMonatCHTage / _aktuellerMonatMaxCHTage * _aktuellerMonatEffCHTage;
 
                                         //Lohn aktuelles Jahr
-                                        decimal? _betragAusscheidungJahr = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 20)).Sum(s => s.AMALLBetrag));
+                                        decimal? _betragAusscheidungJahr = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 20)).Sum(s => s.AMALLBetrag));
                                         _lohnAktuellesJahrCHTage = 0;
                                         _aktuellesJahrEffCHTage = 0;
                                         _aktuellesJahrMaxCHTage = 0;
 
                                         if (_betragAusscheidungJahr != 0)
                                         {
-                                            List<AMAMOLOLohndatenLA> _listTmp = new List<AMAMOLOLohndatenLA>(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 20)));
+                                            List<AMAMOLOLohndatenLA> _listTmp = new List<AMAMOLOLohndatenLA>(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 20)));
                                             if (_listTmp != null && _listTmp.Count > 0)
                                             {
                                                 AALStrukQSTKumuliertAnzahlArbeitstageCH _arbeitstageJahr_Struk = null;
 
-                                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                     _arbeitstageJahr_Struk = AMADBLOLohndatenMitarbeiter.SumAnzahlEffArbeitstageCH(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, _monatPeriode, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID);
                                                 else
                                                     _arbeitstageJahr_Struk = AMADBLOLohndatenMitarbeiter.SumAnzahlEffArbeitstageCH(pContextMandantLohn, _abrechnungsPeriode.AMAKJJahr, _monatPeriode, _abrechnungsPeriode.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID);
@@ -414,7 +414,7 @@ namespace GalneLor.Lohn
                                                     {
                                                         decimal _sumQSTBetrag = 0;
 
-                                                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                                                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                             _sumQSTBetrag = AMADBLOLohndatenLA.SumQSTBetrag(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, _monatPeriode, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
                                                         else
                                                             _sumQSTBetrag = AMADBLOLohndatenLA.SumQSTBetrag(pContextMandantLohn, _abrechnungsPeriode.AMAKJJahr, _monatPeriode, _abrechnungsPeriode.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
@@ -429,7 +429,7 @@ namespace GalneLor.Lohn
                                                         _betragAusscheidung = (_sumQSTBetrag + _l.AMALLBetrag) / _aktuellesJahrMaxCHTage * _aktuellesJahrEffCHTage;
 
                                                         decimal _sAus = 0;
-                                                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                                                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                                             _sAus = AMADBLOLohndatenLA.SumQSTAuscheidungAuslandtage(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, _monatPeriode, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
                                                         else
                                                             _sAus = AMADBLOLohndatenLA.SumQSTAuscheidungAuslandtage(pContextMandantLohn, _abrechnungsPeriode.AMAKJJahr, _monatPeriode, _abrechnungsPeriode.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
@@ -446,7 +446,7 @@ namespace GalneLor.Lohn
                                         }
 
                                         //Lohn Vorjahr
-                                        decimal? _betragAusscheidungVorjahr = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 30)).Sum(s => s.AMALLBetrag));
+                                        decimal? _betragAusscheidungVorjahr = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTAusscheidungAuslandtageTyp == 30)).Sum(s => s.AMALLBetrag));
                                         decimal _tmpBetragZulage = 0;
                                         // The allowance added here is always zero.
                                         _lohnVorjahrCHTage = _betragAusscheidungVorjahr.GetValueOrDefault() + _tmpBetragZulage;
@@ -455,7 +455,7 @@ namespace GalneLor.Lohn
 
                                         if (_lohnVorjahrCHTage != 0)
                                         {
-                                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                             {
                                                 int _vmonatJahr = pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr - 1;
                                                 int _vmonatPeriode = _dtmDatumVJahrAustrittQSTBerechnung.Value.Month;
@@ -507,13 +507,13 @@ namespace GalneLor.Lohn
                             _qstBerechnungssummeLohn = _qstBerechnungsBasis_OUT.GetValueOrDefault() + _lqstBerechnungsBasis.GetValueOrDefault();
 
                             // Nebeneinkuenfte
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 20)
-                                _betragErsatzeinkuenfte = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 100)).Sum(s => s.AMALLBetrag));
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 20)
+                                _betragErsatzeinkuenfte = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 100)).Sum(s => s.AMALLBetrag));
                             else
-                                _betragErsatzeinkuenfte = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 100 || x.Lohnart.AMALAQSTSatzbestimmungsTyp == 110)).Sum(s => s.AMALLBetrag));
+                                _betragErsatzeinkuenfte = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 100 || x.Lohnart.AMALAQSTSatzbestimmungsTyp == 110)).Sum(s => s.AMALLBetrag));
 
                             //SB period.
-                            if (((pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10) || pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 10)
+                            if (((pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10) || pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn)
                                 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereBeschaeftigungJN == true && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGArbeitspensumNichtBestimmbar == false)
                             {
                                 // When there is another employer with a known workload, the
@@ -528,10 +528,10 @@ namespace GalneLor.Lohn
                             }
 
                             //SB Lohn aperiodisch
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 20)
-                                _summeBerechnungsbasisVariable = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 300)).Sum(s => s.AMALLBetrag));
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 20)
+                                _summeBerechnungsbasisVariable = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 300)).Sum(s => s.AMALLBetrag));
                             else
-                                _summeBerechnungsbasisVariable = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 300 || x.Lohnart.AMALAQSTSatzbestimmungsTyp == 310)).Sum(s => s.AMALLBetrag));
+                                _summeBerechnungsbasisVariable = Convert.ToDecimal(pStrukINQSTBetragBerechnung.ListLohdatenLA.Where(x => (x.Lohnart != null) && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && (x.Lohnart.AMALAQSTPflichtig == true) && (x.Lohnart.AMALAQSTSatzbestimmungsTyp == 300 || x.Lohnart.AMALAQSTSatzbestimmungsTyp == 310)).Sum(s => s.AMALLBetrag));
 
                             int _lohnArtNrSBAperiodisch = _qstBeitragZeileLohnart.AMALABerechnungsQSTSBAperiodischLANr.GetValueOrDefault();
                             _qstVariableLohnKumAperiodischNorm = AMADBLOLohndatenBasen.SumQSTBasen(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, _strKanton, "", _lohnArtNrSBAperiodisch);
@@ -540,7 +540,7 @@ namespace GalneLor.Lohn
                             _qstVariableLohnKumAperiodischNorm = _qstVariableLohnKumAperiodischNorm.GetValueOrDefault() + _summeBerechnungsbasisVariable.GetValueOrDefault();
 
                             //Berechnung satzbestimmendes Einkommen
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 20)
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 20)
                             {
                                 // Hourly-wage path: the income is projected as average hourly rate
                                 // times 180 hours, plus the aperiodic amounts.
@@ -610,7 +610,7 @@ namespace GalneLor.Lohn
                                 {
                                     if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == 10)
                                     {
-                                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10)
+                                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10)
                                         {
                                             AALStrukOUTQSTBeschaegtigungsgrad _OUTQSTBeschaegtigungsgrad = LohndatenQSTEigenerBGBerechnen(pContextMandantLohn, _strKanton, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung, _anzSvTageMonat);
                                             if (_OUTQSTBeschaegtigungsgrad != null && _OUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden != null)
@@ -640,7 +640,7 @@ namespace GalneLor.Lohn
                                     }
                                     else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == 20)
                                     {
-                                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10)
+                                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10)
                                         {
                                             AALStrukOUTQSTBeschaegtigungsgrad _OUTQSTBeschaegtigungsgrad = LohndatenQSTEigenerBGBerechnen(pContextMandantLohn, _strKanton, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung, _anzSvTageMonat);
                                             if (_OUTQSTBeschaegtigungsgrad != null && _OUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden != null)
@@ -670,7 +670,7 @@ namespace GalneLor.Lohn
                                     }
                                     else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGErsatzeinkuenfteTyp == 30)
                                     {
-                                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10)
+                                        if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10)
                                         {
                                             AALStrukOUTQSTBeschaegtigungsgrad _OUTQSTBeschaegtigungsgrad = LohndatenQSTEigenerBGBerechnen(pContextMandantLohn, _strKanton, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung, _anzSvTageMonat);
                                             if (_OUTQSTBeschaegtigungsgrad != null && _OUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden != null)
@@ -708,13 +708,13 @@ namespace GalneLor.Lohn
 
                                 _betragErsatzeinkuenfte = AOUTools.Rundung(_betragErsatzeinkuenfte.GetValueOrDefault());
 
-                                if (((pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10) || pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == 10)
+                                if (((pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == 10) || pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn)
                                     && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereBeschaeftigungJN == true && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTWeitereAGArbeitspensumNichtBestimmbar == false)
                                     _qstSBLohnPeriodischKumNorm = _betragErsatzeinkuenfte.GetValueOrDefault();
                                 else
                                     _qstSBLohnPeriodischKumNorm = _qstSBLohnPeriodischKumNorm.GetValueOrDefault() + _betragErsatzeinkuenfte.GetValueOrDefault();
 
-                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 {
                                     // The periodic part is scaled to 30 days. Example: 3000 over
                                     // 15 days gives 6000, plus the aperiodic amounts. With zero
@@ -736,7 +736,7 @@ namespace GalneLor.Lohn
                                     AMAMOLOLohndatenBasenNachAustritt _lohndatenBasenNachAustritt = null;
                                     _lohndatenBasenNachAustritt = pStrukINQSTBetragBerechnung.ListMitarbeiterLohndatenBasenNachAustritt.Where(w => w.AMALALohnartNr == _qstBeitragZeileLohnartNr).FirstOrDefault();
                                     if (_lohndatenBasenNachAustritt == null)
-                                        _lohndatenBasenNachAustritt = pStrukINQSTBetragBerechnung.ListMitarbeiterLohndatenBasenNachAustritt.Where(w => w.Lohnart.AMALALohnartTyp == 20 && (w.Lohnart.AMALABerechnungsTyp == 6 || w.Lohnart.AMALABerechnungsTyp == 12) && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 8).FirstOrDefault();
+                                        _lohndatenBasenNachAustritt = pStrukINQSTBetragBerechnung.ListMitarbeiterLohndatenBasenNachAustritt.Where(w => w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege && (w.Lohnart.AMALABerechnungsTyp == 6 || w.Lohnart.AMALABerechnungsTyp == 12) && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 8).FirstOrDefault();
 
                                     if (_lohndatenBasenNachAustritt != null)
                                     {
@@ -776,7 +776,7 @@ namespace GalneLor.Lohn
                                 AALStrukQSTTarifErmittlung_IN _qstTarifErmittlung_IN = new AALStrukQSTTarifErmittlung_IN();
                                 // On exit with benefit type 10, the tariff year is that of the
                                 // last payroll in the exit period, if one is found.
-                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10)
+                                if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10)
                                 {
                                     // Austritt Abrechnung Tarif aufgrund Lohnabrechnung
                                     if (_lohndatenMitarbeiterLetzte != null)
@@ -818,9 +818,9 @@ namespace GalneLor.Lohn
                                 _qstTarifSatz_OUT = 0;
 
                             //Satz bei manueller Erfassung
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1)
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 2)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.ManuelleErfassung)
                                 {
                                     // On a correction, the rate already stored on the existing
                                     // deduction line is kept instead of the employee's manual
@@ -835,12 +835,12 @@ namespace GalneLor.Lohn
                                     }
                                 }
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                             {
                                 if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie == 1)
                                     _qstTarifSatz_OUT = 0;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                             {
                                 if (!_beitragZeileKorr)
                                     _qstTarifSatz_OUT = Convert.ToDecimal(pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzInProzent.GetValueOrDefault());
@@ -854,9 +854,9 @@ namespace GalneLor.Lohn
 
                             //Lohn kumuliert
                             _qstLohnKum = 0;
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 _qstLohnKum = _qstBerechnungssummeLohn;
-                            else if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                             {
                                 // Exit with benefit type 10 adds the wage already settled after
                                 // exit. Type 20 uses only the current basis without the period's
@@ -884,12 +884,12 @@ namespace GalneLor.Lohn
                             else
                             {
                                 _qstBetrag = _qstTarifMindestSteuer;
-                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == 1)
+                                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTSatzErmittlungsTyp == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTSatzErmittlungsTyp.AutomatischGemaessTarifTabelle)
                                     _qstMindestSteuersatzFestgelegt = true;
                             }
 
                             //Abzug abzüglich bereits abgezogener Beträge
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
                                 decimal? _qstAbzugKum = AMADBLOLohndatenLA.SumQSTAbzugKum(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _strKanton, _strQSTCode);
                                 decimal? _qstKorrekturKum = AMADBLOLohndatenLA.SumQSTKorrekturKum(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMEinAustrittID.GetValueOrDefault(), pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID);
@@ -900,7 +900,7 @@ namespace GalneLor.Lohn
                                 // withheld. Example: tax 500 with -300 booked gives 200.
                                 _qstAbzugBetrag_OUT = _qstBetrag - _qstAbzugKorrekturKum * (-1);
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                             {
                                 if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10)
                                     _qstAbzugBetrag_OUT = _qstBetrag - _nachAustrittQSTAbzug;
@@ -913,9 +913,9 @@ namespace GalneLor.Lohn
                             _lohndatenQSTNeu.AMAAPPeriodeID = pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID;
                             _lohndatenQSTNeu.AMALKLaufNr = pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLaufNr;
                             _lohndatenQSTNeu.AMALAQSTBerechnungsModellTyp = _mandantQST.AMAMQBerechnungsModellTyp;
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                             {
-                                _lohndatenQSTNeu.AMALAZeilenTyp = 10;
+                                _lohndatenQSTNeu.AMALAZeilenTyp = (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Normal;
                                 _lohndatenQSTNeu.AMALAQSTDatumVon = _dtmDatumVonQSTBerechnung;
                                 _lohndatenQSTNeu.AMALAQSTDatumBis = pStrukINQSTBetragBerechnung.LohndatenKopf.Periode.AMAAPDatumBis;
 
@@ -935,7 +935,7 @@ namespace GalneLor.Lohn
                             }
                             _lohndatenQSTNeu.AMAMIMitarbeiterID = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID;
 
-                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10)
+                            if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                 _lohndatenQSTNeu.AMALAQSTSVTage = _anzSvTageMonat;
                             else
                                 _lohndatenQSTNeu.AMALAQSTSVTage = 0;
@@ -994,7 +994,7 @@ namespace GalneLor.Lohn
                     if (_qstBeitragZeileLohnart != null && !_error)
                     {
                         //Lohnart Quellensteuer Abzug
-                        if (!(pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10))
+                        if (!(pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10))
                         {
                             if (_beitragZeileKorr == false)
                             {
@@ -1009,7 +1009,7 @@ namespace GalneLor.Lohn
                                 if (_lohndatenLANeu.Lohnart != null)
                                     _lohndatenLANeu.AMALALohnartTyp = _lohndatenLANeu.Lohnart.AMALALohnartTyp;
 
-                                if ((_lohndatenLANeu.Lohnart.AMALALohnartTyp == 20 && _lohndatenLANeu.Lohnart.AMALABerechnungsTyp == 6 && _lohndatenLANeu.Lohnart.AMALABerechnungsAutoGenSubTyp == 8 && pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 10) || _qstMindestSteuersatzFestgelegt)
+                                if ((_lohndatenLANeu.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege && _lohndatenLANeu.Lohnart.AMALABerechnungsTyp == 6 && _lohndatenLANeu.Lohnart.AMALABerechnungsAutoGenSubTyp == 8 && pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal) || _qstMindestSteuersatzFestgelegt)
                                 {
                                     //nur wenn kein kumulierter Lohn vorhanden
                                     if (!_qstMindestSteuersatzFestgelegt && _lqstBerechnungsBasis.GetValueOrDefault() == 0)
@@ -1137,7 +1137,7 @@ namespace GalneLor.Lohn
                     if (!_error)
                     {
                         //QST Korrektur Position im Austritt mit Leistungsanspruch
-                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == 20 && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10)
+                        if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMQSTLeistungsanspruchNachAustrittTyp == 10)
                         {
                             AALStrukQSTKorrektur _strukQSTKorrektur = new AALStrukQSTKorrektur();
                             _strukQSTKorrektur.Selektiert = true;
@@ -1177,21 +1177,21 @@ namespace GalneLor.Lohn
                                 _qstKorrektur.AMAAQQSTKantonCDAlt = _lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTKantonCD;
                                 _qstKorrektur.AMAQKQSTSteuersatzAlt = Convert.ToDouble(_lohndatenMitarbeiterLetzte.AMALMQSTLetzterSatzInProzent);
 
-                                if (_lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1)
+                                if (_lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                                 {
                                     _qstKorrektur.AMAQSQSTCodeKategorieTypAlt = 1;
                                     _qstKorrektur.AMAQKQSTCodeAlt = _lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTCode;
                                     _qstKorrektur.AMAQKQSTVordefinierteKategorieAlt = null;
                                     _qstKorrektur.AMAQKQSTOffeneKategorieAlt = string.Empty;
                                 }
-                                else if (_lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2)
+                                else if (_lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                                 {
                                     _qstKorrektur.AMAQSQSTCodeKategorieTypAlt = 2;
                                     _qstKorrektur.AMAQKQSTVordefinierteKategorieAlt = _lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTVordefinierteKategorie;
                                     _qstKorrektur.AMAQKQSTCodeAlt = string.Empty;
                                     _qstKorrektur.AMAQKQSTOffeneKategorieAlt = string.Empty;
                                 }
-                                else if (_lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3)
+                                else if (_lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                                 {
                                     _qstKorrektur.AMAQSQSTCodeKategorieTypAlt = 3;
                                     _qstKorrektur.AMAQKQSTOffeneKategorieAlt = _lohndatenMitarbeiterLetzte.MitarbeiterQST.AMAMQSTOffeneKategorie;
@@ -1203,21 +1203,21 @@ namespace GalneLor.Lohn
                             _qstKorrektur.AMAAQQSTKantonCDNeu = _strKanton;
                             _qstKorrektur.AMAQKQSTSteuersatzNeu = Convert.ToDouble(_qstTarifSatz_OUT);
 
-                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1)
+                            if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                             {
                                 _qstKorrektur.AMAQSQSTCodeKategorieTypNeu = 1;
                                 _qstKorrektur.AMAQKQSTCodeNeu = _strQSTCode;
                                 _qstKorrektur.AMAQKQSTVordefinierteKategorieNeu = null;
                                 _qstKorrektur.AMAQKQSTOffeneKategorieNeu = string.Empty;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                             {
                                 _qstKorrektur.AMAQSQSTCodeKategorieTypNeu = 2;
                                 _qstKorrektur.AMAQKQSTVordefinierteKategorieNeu = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTVordefinierteKategorie;
                                 _qstKorrektur.AMAQKQSTCodeNeu = string.Empty;
                                 _qstKorrektur.AMAQKQSTOffeneKategorieNeu = string.Empty;
                             }
-                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3)
+                            else if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                             {
                                 _qstKorrektur.AMAQSQSTCodeKategorieTypNeu = 3;
                                 _qstKorrektur.AMAQKQSTOffeneKategorieNeu = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTOffeneKategorie;

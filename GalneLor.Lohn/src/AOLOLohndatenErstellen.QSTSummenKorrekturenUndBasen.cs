@@ -281,11 +281,11 @@ namespace GalneLor.Lohn
                                 // Steady wage lines: wage type 10 or 30, subject to withholding
                                 // tax, counted in the wage base and not flagged as non-steady.
                                 // Only these are prorated.
-                                decimal decKorrekturen = Convert.ToDecimal(pQSTSatzbestimmendesEinkommenProRataIN.ListLohndatenLA.Where(x => x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && x.Lohnart.AMALAQSTPflichtig == true && x.Lohnart.AMALAQSTNichtInLohnbasis == false && x.Lohnart.AMALAQSTNichtStetigerLohnbestanteil == false).Sum(s => s.AMALLBetrag) ?? 0);
+                                decimal decKorrekturen = Convert.ToDecimal(pQSTSatzbestimmendesEinkommenProRataIN.ListLohndatenLA.Where(x => x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALAQSTPflichtig == true && x.Lohnart.AMALAQSTNichtInLohnbasis == false && x.Lohnart.AMALAQSTNichtStetigerLohnbestanteil == false).Sum(s => s.AMALLBetrag) ?? 0);
 
                                 // Non-steady lines pass the same filter with the opposite flag and
                                 // are added in full, never prorated.
-                                decimal decPerioden = Convert.ToDecimal(pQSTSatzbestimmendesEinkommenProRataIN.ListLohndatenLA.Where(x => x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == 10 || x.Lohnart.AMALALohnartTyp == 30) && x.Lohnart.AMALAQSTPflichtig == true && x.Lohnart.AMALAQSTNichtInLohnbasis == false && x.Lohnart.AMALAQSTNichtStetigerLohnbestanteil == true).Sum(s => s.AMALLBetrag) ?? 0);
+                                decimal decPerioden = Convert.ToDecimal(pQSTSatzbestimmendesEinkommenProRataIN.ListLohndatenLA.Where(x => x.Lohnart != null && (x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen) && x.Lohnart.AMALAQSTPflichtig == true && x.Lohnart.AMALAQSTNichtInLohnbasis == false && x.Lohnart.AMALAQSTNichtStetigerLohnbestanteil == true).Sum(s => s.AMALLBetrag) ?? 0);
 
                                 // Spreads the steady taxable amount over the counted days of the
                                 // stay and scales it to the month's payroll days, then adds the

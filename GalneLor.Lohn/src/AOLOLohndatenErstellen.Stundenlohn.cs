@@ -43,7 +43,7 @@ namespace GalneLor.Lohn
                     // Only lines whose wage type is type 10, with calculation type 2 and
                     // quantity-rate subtype 2, count as the base lines for the extras. Any other
                     // line in the input list gets no extras.
-                    _ArbeitsZeitLohnListTemp = pListLohdatenLA.Where(w => w.Lohnart.AMALALohnartTyp == 10 && w.Lohnart.AMALABerechnungsTyp == 2 && w.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == 2).ToList();
+                    _ArbeitsZeitLohnListTemp = pListLohdatenLA.Where(w => w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn && w.Lohnart.AMALABerechnungsTyp == 2 && w.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == 2).ToList();
                     if (_ArbeitsZeitLohnListTemp == null || _ArbeitsZeitLohnListTemp.Count == 0) pStundenLohn = true;
 
                     #region Berechung Stundenlohn

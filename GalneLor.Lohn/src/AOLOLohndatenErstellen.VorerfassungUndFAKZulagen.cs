@@ -220,7 +220,7 @@ namespace GalneLor.Lohn
                         {
                             // Only the first employee insurance with type 2 is used as the family
                             // allowance fund; further ones are ignored.
-                            _lohndatenMitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == 2).FirstOrDefault();
+                            _lohndatenMitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung.Where(w => w.AMALVVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK).FirstOrDefault();
 
                             if (_lohndatenMitarbeiterVersicherung == null)
                             {
@@ -463,7 +463,7 @@ namespace GalneLor.Lohn
                                     // In run type 10 the amount is zeroed only if this wage type
                                     // already exists for the employee in the period; in every
                                     // other run type the line is always written with amount zero.
-                                    if (pLohndatenKopf.AMALKLohnlaufTyp == 10)
+                                    if (pLohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
                                     {
                                         int _anzLohnart = AMADBLOLohndatenLA.CheckExist(pContextMandantLohn, pLohndatenKopf, pLohndatenMitarbeiter, pMitarbeiter.AMAMIMitarbeiterID, _lohnArtNr!.Value);
 
