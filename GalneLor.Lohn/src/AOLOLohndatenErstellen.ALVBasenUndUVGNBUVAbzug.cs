@@ -83,8 +83,8 @@ namespace GalneLor.Lohn
                                                                               int? pVersicherungsTage = null)
             {
             AALStrukHoechstlohnALVundALVZ _hoechstlohn = new AALStrukHoechstlohnALVundALVZ();
-            AALStrukHoechstlohnBerechnung _erg = new AALStrukHoechstlohnBerechnung();
-            AALStrukHoechstlohnBerechnung _ergZ = new AALStrukHoechstlohnBerechnung();
+            AALStrukHoechstlohnBerechnung _hoechstlohnBerechnungALV = new AALStrukHoechstlohnBerechnung();
+            AALStrukHoechstlohnBerechnung _hoechstlohnBerechnungALVZ = new AALStrukHoechstlohnBerechnung();
             try
                 {
                 // Without an insurance both caps, the period and the days keep their default
@@ -93,12 +93,12 @@ namespace GalneLor.Lohn
                     {
                     // The unemployment cap runs from the yearly lower to upper limit; both default
                     // to 0 when unset.
-                    _erg = CalcHoechstgrenzeKumuliert(pContextMandantLohn, pEintritt, pAustritt, pJahr, pPeriodeID, pArtDerLohnzahlung, pVersicherung.AMAVEALVHoechstLohnVonProJahr.GetValueOrDefault(), pVersicherung.AMAVEALVHoechstLohnBisProJahr.GetValueOrDefault(), pVersicherungsTage);
+                    _hoechstlohnBerechnungALV = CalcHoechstgrenzeKumuliert(pContextMandantLohn, pEintritt, pAustritt, pJahr, pPeriodeID, pArtDerLohnzahlung, pVersicherung.AMAVEALVHoechstLohnVonProJahr.GetValueOrDefault(), pVersicherung.AMAVEALVHoechstLohnBisProJahr.GetValueOrDefault(), pVersicherungsTage);
                     // The supplementary cap is only computed when its upper limit is active; it
                     // starts at 0 and runs to its own yearly limit. Otherwise it stays at the
                     // default of an empty result.
                     if (pVersicherung.AMAVEALVZObergrenzeAktiv == true)
-                        _ergZ = CalcHoechstgrenzeKumuliert(pContextMandantLohn, pEintritt, pAustritt, pJahr, pPeriodeID, pArtDerLohnzahlung, 0, pVersicherung.AMAVEALVZHoechstLohnBisProJahr.GetValueOrDefault(), pVersicherungsTage);
+                        _hoechstlohnBerechnungALVZ = CalcHoechstgrenzeKumuliert(pContextMandantLohn, pEintritt, pAustritt, pJahr, pPeriodeID, pArtDerLohnzahlung, 0, pVersicherung.AMAVEALVZHoechstLohnBisProJahr.GetValueOrDefault(), pVersicherungsTage);
                     }
                 }
             catch (Exception _ex)
@@ -107,11 +107,11 @@ namespace GalneLor.Lohn
                 // instead.
                 AALGlobalLog.Write(TraceLevel.Error, _ex.GetBaseException().ToString(), false);
                 }
-            _hoechstlohn.HoechstlohnALV = _erg.Hoechstlohn;
-            _hoechstlohn.HoechstlohnALVZ = _ergZ.Hoechstlohn;
-            _hoechstlohn.Eintritt = _erg.Eintritt;
-            _hoechstlohn.Austritt = _erg.Austritt;
-            _hoechstlohn.VersicherungsTage = _erg.VersicherungsTage;
+            _hoechstlohn.HoechstlohnALV = _hoechstlohnBerechnungALV.Hoechstlohn;
+            _hoechstlohn.HoechstlohnALVZ = _hoechstlohnBerechnungALVZ.Hoechstlohn;
+            _hoechstlohn.Eintritt = _hoechstlohnBerechnungALV.Eintritt;
+            _hoechstlohn.Austritt = _hoechstlohnBerechnungALV.Austritt;
+            _hoechstlohn.VersicherungsTage = _hoechstlohnBerechnungALV.VersicherungsTage;
             return _hoechstlohn;
             }
 

@@ -475,9 +475,9 @@ namespace GalneLor.Lohn
         /// </summary>
         private static void LohndatenMitarbeiterInsert(AALGlobalLohn.StructLohnlaufStart pStructLohnlaufStart, BackgroundWorker pBackgroundWorker)
         {
-            int _ii = 0;
-            AALStrukMitarbeiterLABasen _mitLA = null;
-            AALStrukMitarbeiterOffeneVorschuesse _mitVorg = null;
+            int _anzahlVerarbeiteteMitarbeiter = 0;
+            AALStrukMitarbeiterLABasen _mitarbeiterLABasen = null;
+            AALStrukMitarbeiterOffeneVorschuesse _mitarbeiterOffeneVorschuesse = null;
             AALStrukQSTNachAustritt _qstNachAustrittBerechnung = null;
             try
             {
@@ -494,17 +494,17 @@ namespace GalneLor.Lohn
                         AOMandantLohnContextCore.CheckDbConnectionOpen(_contextMandantLohn);
                         foreach (var _itemMitarbeiter in pStructLohnlaufStart.ListMitarbeiter)
                         {
-                            _ii = _ii + 1;
+                            _anzahlVerarbeiteteMitarbeiter = _anzahlVerarbeiteteMitarbeiter + 1;
                             // Progress is the count of employees processed so far, not a
                             // percentage.
-                            pBackgroundWorker?.ReportProgress(_ii);
-                            _mitLA = null;
+                            pBackgroundWorker?.ReportProgress(_anzahlVerarbeiteteMitarbeiter);
+                            _mitarbeiterLABasen = null;
                             // Wage type bases and withholding tax after exit are only taken for
                             // leaver runs; in other runs they stay null.
                             if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStructLohnlaufStart.ListMitarbeiterLABasenDetail != null
                                 && pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Count > 0)
                             {
-                                _mitLA = pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
+                                _mitarbeiterLABasen = pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
                             }
                             _qstNachAustrittBerechnung = null;
                             if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp != null
@@ -512,18 +512,18 @@ namespace GalneLor.Lohn
                             {
                                 _qstNachAustrittBerechnung = pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
                             }
-                            _mitVorg = null;
+                            _mitarbeiterOffeneVorschuesse = null;
                             if (pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss != null && pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss.Count > 0)
                             {
-                                _mitVorg = pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss
+                                _mitarbeiterOffeneVorschuesse = pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss
                                     .Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
                             }
                             AALGlobalLohn.StructLohnabrechnungErstellen _struct = new AALGlobalLohn.StructLohnabrechnungErstellen();
                             _struct.LohndatenKopf = pStructLohnlaufStart.LohndatenKopf;
                             _struct.LohnlaufNeu = pStructLohnlaufStart.LohnlaufNeu;
                             _struct.Mitarbeiter = _itemMitarbeiter;
-                            _struct.MitarbeiterLABasen = _mitLA;
-                            _struct.MitarbeiterOffeneVorschuss = _mitVorg;
+                            _struct.MitarbeiterLABasen = _mitarbeiterLABasen;
+                            _struct.MitarbeiterOffeneVorschuss = _mitarbeiterOffeneVorschuesse;
                             _struct.ListFremdwaehrungsKurs = pStructLohnlaufStart.ListFremdwaehrungsKurs;
                             _struct.ListQSTMitarbeiterAnzahlTage = pStructLohnlaufStart.ListQSTMitarbeiterAnzahlTage;
                             _struct.ListQSTKorrektur = pStructLohnlaufStart.ListQSTKorrektur;

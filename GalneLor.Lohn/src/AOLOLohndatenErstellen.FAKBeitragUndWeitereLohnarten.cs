@@ -331,7 +331,7 @@ namespace GalneLor.Lohn
             {
                 if (pLohzeileVorschuss != null && pLohzeileVorschuss.ListLADetail != null)
                 {
-                    decimal decHilfsvariable = 0;
+                    decimal decVorschussSumme = 0;
                     /// Betrag vom LohndetailVorschuss zusaemmenzaelen, falls in LohndetailVorschuss Negativ
                     /// Betrag Negativ ans hier aufrechnen.
                     foreach (AMAMOLohndatenLADetail item in pLohzeileVorschuss.ListLADetail)
@@ -345,10 +345,10 @@ namespace GalneLor.Lohn
                             // other object throws, is logged, and leaves the total at zero.
                             AMAMOLOLohndatenLAVorschuss vorschussDetail = (AMAMOLOLohndatenLAVorschuss)item.DetailObjekt;
                             if (vorschussDetail.Vorschuss.AMAMVVorschussTyp == 2)
-                                decHilfsvariable += vorschussDetail.Vorschuss.AMAMVBetrag ?? 0;
+                                decVorschussSumme += vorschussDetail.Vorschuss.AMAMVBetrag ?? 0;
                         }
                     }
-                    vorschussTotal = decHilfsvariable * -1;
+                    vorschussTotal = decVorschussSumme * -1;
                 }
             }
             catch (Exception e)

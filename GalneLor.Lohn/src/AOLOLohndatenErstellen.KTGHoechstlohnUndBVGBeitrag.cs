@@ -186,7 +186,7 @@ namespace GalneLor.Lohn
             var austritt = pAustritt;
             var listLohndatenLA = new List<AMAMOLOLohndatenLA>();
             var listLohndatenBasen = new List<AMAMOLOLohndatenBasen>();
-            var rlt = new AALStrukLohndatenBerechnung();
+            var result = new AALStrukLohndatenBerechnung();
             IEnumerable<AMAMOLOLohndatenMitarbeiterVersicherung> filteredLohndatenMitarbeiterVersicherung = null;
             AMAMOLOLohndatenBasen tempLohndatenBVGBasis = null;
             AMAMOLOLohndatenBasen tempLohndatenLohn = null;
@@ -593,12 +593,12 @@ namespace GalneLor.Lohn
 
                 if (listLohndatenLA != null)
                 {
-                    rlt.ListLohndatenLA = new List<AMAMOLOLohndatenLA>(listLohndatenLA);
+                    result.ListLohndatenLA = new List<AMAMOLOLohndatenLA>(listLohndatenLA);
                 }
 
                 if (listLohndatenBasen != null)
                 {
-                    rlt.ListLohndatenBasen = new List<AMAMOLOLohndatenBasen>(listLohndatenBasen);
+                    result.ListLohndatenBasen = new List<AMAMOLOLohndatenBasen>(listLohndatenBasen);
                 }
             }
             catch (Exception ex)
@@ -609,7 +609,7 @@ namespace GalneLor.Lohn
                 throw;
             }
 
-            return rlt;
+            return result;
         }
     }
 }

@@ -160,16 +160,16 @@ namespace GalneLor.Lohn
                         // The rate comes from the lowest-numbered matching hourly wage type that
                         // has a non-zero rate. The hour sum below also counts lines with a zero
                         // rate.
-                        AMAMOLOLohndatenLA loda = pStrukINQSTAnzahlStunden.ListLohdatenLA.Where(x => x.Lohnart != null &&
+                        AMAMOLOLohndatenLA lohnzeileStundenlohn = pStrukINQSTAnzahlStunden.ListLohdatenLA.Where(x => x.Lohnart != null &&
                                                                                                      x.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn &&
                                                                                                      x.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz &&
                                                                                                      x.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsMengeAnsatzSubTyp.Stundenlohn &&
                                                                                                      x.AMALLAnsatz != 0 &&
                                                                                                      x.Lohnart.AMALAQSTPflichtig == true)
                                                                                                      .OrderBy(o => o.AMALALohnartNr).FirstOrDefault();
-                        if (loda != null)
+                        if (lohnzeileStundenlohn != null)
                         {
-                            strukOUTQSTAnzahlStunden.Stundenansatz = loda.AMALLAnsatz;
+                            strukOUTQSTAnzahlStunden.Stundenansatz = lohnzeileStundenlohn.AMALLAnsatz;
                         }
                         else
                         {
@@ -392,43 +392,43 @@ namespace GalneLor.Lohn
                                     strukQSTBerechnungAusgleichOUT = new AALStrukQSTBerechnungAusgleichOUT();
                                     strukQSTBerechnungAusgleichOUT.ListLohndatenQST = new List<AMAMOLOLohndatenQST>();
                                 }
-                                AMAMOLOLohndatenQST loq = new AMAMOLOLohndatenQST();
-                                loq.AMAKJJahr = pStrukQSTBerechnungAusgleichIN.LohndatenKopf.AMAKJJahr;
-                                loq.AMAAPPeriodeID = pStrukQSTBerechnungAusgleichIN.LohndatenKopf.AMAAPPeriodeID;
-                                loq.AMALKLaufNr = pStrukQSTBerechnungAusgleichIN.LohndatenKopf.AMALKLaufNr;
+                                AMAMOLOLohndatenQST lohndatenQSTAusgleich = new AMAMOLOLohndatenQST();
+                                lohndatenQSTAusgleich.AMAKJJahr = pStrukQSTBerechnungAusgleichIN.LohndatenKopf.AMAKJJahr;
+                                lohndatenQSTAusgleich.AMAAPPeriodeID = pStrukQSTBerechnungAusgleichIN.LohndatenKopf.AMAAPPeriodeID;
+                                lohndatenQSTAusgleich.AMALKLaufNr = pStrukQSTBerechnungAusgleichIN.LohndatenKopf.AMALKLaufNr;
                                 // Compensation lines are always written with the variable-factor
                                 // model and line type 20, whatever model the original payslips
                                 // used.
-                                loq.AMALAQSTBerechnungsModellTyp = (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell; //20 VarFakt
-                                loq.AMALAZeilenTyp = (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Augleich; //B-Zeilen in DAS90-13 Korrekturen
-                                loq.AMAMIMitarbeiterID = pStrukQSTBerechnungAusgleichIN.MitarbeiterID;
-                                loq.AMALAQSTDatumVon = strukMonatQSTCodeBereinigt.DatumVon;
-                                loq.AMALAQSTDatumBis = strukMonatQSTCodeBereinigt.DatumBis;
-                                loq.AMALAQSTSVTage = null;
-                                loq.AMALAQSTSVTageJahr = svTageJahr;
-                                loq.AMALAQSTSVTageVorJahr = null;
-                                loq.AMALAQSTSVTageAustritt = null;
-                                loq.AMALAQSTKantonCD = null;
-                                loq.AMALAQSTCode = strukMonatQSTCodeBereinigt.QSTCode;
-                                loq.AMALAQSTBasis = qstBetragStandard; //Berechnete Basis wird in den Abrechnungen B-Zeile geschrieben später in die Summary C-Zeile
-                                loq.AMALAQSTLohnKum = qstBetragStandard; //Korrigierte Summe der Basisbeträge in der B-Zeile = Basis
-                                loq.AMALAQSTSBLohnPeriodischKum = null;
-                                loq.AMALAQSTSBLohnPeriodischVH = null;
-                                loq.AMALAQSTSBLohnPeriodischVHKum = null;
-                                loq.AMALAQSTSBLohnAperiodischKum = null;
-                                loq.AMALAQSTSBLohnJahr = null;
-                                loq.AMALAQSTSatz = qstBetragBerechnet;
-                                loq.AMALAQSTMindeststeuerBetrag = null;
+                                lohndatenQSTAusgleich.AMALAQSTBerechnungsModellTyp = (int)AMAMOLOMandantQST.AMAMOEnumQSTBerechnungsModellTyp.Jahresmodell; //20 VarFakt
+                                lohndatenQSTAusgleich.AMALAZeilenTyp = (int)AMAMOLOLohndatenQST.AMAMOEnumZeilenTyp.Augleich; //B-Zeilen in DAS90-13 Korrekturen
+                                lohndatenQSTAusgleich.AMAMIMitarbeiterID = pStrukQSTBerechnungAusgleichIN.MitarbeiterID;
+                                lohndatenQSTAusgleich.AMALAQSTDatumVon = strukMonatQSTCodeBereinigt.DatumVon;
+                                lohndatenQSTAusgleich.AMALAQSTDatumBis = strukMonatQSTCodeBereinigt.DatumBis;
+                                lohndatenQSTAusgleich.AMALAQSTSVTage = null;
+                                lohndatenQSTAusgleich.AMALAQSTSVTageJahr = svTageJahr;
+                                lohndatenQSTAusgleich.AMALAQSTSVTageVorJahr = null;
+                                lohndatenQSTAusgleich.AMALAQSTSVTageAustritt = null;
+                                lohndatenQSTAusgleich.AMALAQSTKantonCD = null;
+                                lohndatenQSTAusgleich.AMALAQSTCode = strukMonatQSTCodeBereinigt.QSTCode;
+                                lohndatenQSTAusgleich.AMALAQSTBasis = qstBetragStandard; //Berechnete Basis wird in den Abrechnungen B-Zeile geschrieben später in die Summary C-Zeile
+                                lohndatenQSTAusgleich.AMALAQSTLohnKum = qstBetragStandard; //Korrigierte Summe der Basisbeträge in der B-Zeile = Basis
+                                lohndatenQSTAusgleich.AMALAQSTSBLohnPeriodischKum = null;
+                                lohndatenQSTAusgleich.AMALAQSTSBLohnPeriodischVH = null;
+                                lohndatenQSTAusgleich.AMALAQSTSBLohnPeriodischVHKum = null;
+                                lohndatenQSTAusgleich.AMALAQSTSBLohnAperiodischKum = null;
+                                lohndatenQSTAusgleich.AMALAQSTSBLohnJahr = null;
+                                lohndatenQSTAusgleich.AMALAQSTSatz = qstBetragBerechnet;
+                                lohndatenQSTAusgleich.AMALAQSTMindeststeuerBetrag = null;
                                 if (bQSTBetragMindestsatz)
                                 {
                                     // The minimum amount is recorded only when it actually
                                     // replaced the percentage-based amount.
-                                    loq.AMALAQSTMindeststeuerBetrag = qstMindestBetrag;
+                                    lohndatenQSTAusgleich.AMALAQSTMindeststeuerBetrag = qstMindestBetrag;
                                 }
-                                loq.AMALAQSTBetrag = (QSTNeuberechnung * -1); //Mit der Basis berechneter Betrag in der B-Zeile
-                                loq.AMALAQSTBetragTotal = null;
-                                loq.AMALAQSTAusgleich = diffQSTBetrag; //Korrektur der bisher in den Summen berechneten QST wird in der B-Zeile geschrieben
-                                strukQSTBerechnungAusgleichOUT.ListLohndatenQST.Add(loq);
+                                lohndatenQSTAusgleich.AMALAQSTBetrag = (QSTNeuberechnung * -1); //Mit der Basis berechneter Betrag in der B-Zeile
+                                lohndatenQSTAusgleich.AMALAQSTBetragTotal = null;
+                                lohndatenQSTAusgleich.AMALAQSTAusgleich = diffQSTBetrag; //Korrektur der bisher in den Summen berechneten QST wird in der B-Zeile geschrieben
+                                strukQSTBerechnungAusgleichOUT.ListLohndatenQST.Add(lohndatenQSTAusgleich);
                             }
                         }
                     }

@@ -25,10 +25,10 @@ namespace GalneLor.Lohn
         {
             // Monthly working hours used as the standard month when the rate-determining income is
             // projected from an average hourly rate.
-            int _takst = 180;
+            int _qstNormMonatsstunden = 180;
             // The total employment level in percent, used when other employers or replacement
             // income make up the gap to a full workload.
-            int _tg = 100;
+            int _qstBeschaeftigungsgradTotal = 100;
 
             AALStrukLohndatenBerechnung _strukLohndatenBerechnung = new AALStrukLohndatenBerechnung();
 
@@ -428,13 +428,13 @@ namespace GalneLor.Lohn
                                                         // gets 1500.
                                                         _betragAusscheidung = (_sumQSTBetrag + _l.AMALLBetrag) / _aktuellesJahrMaxCHTage * _aktuellesJahrEffCHTage;
 
-                                                        decimal _sAus = 0;
+                                                        decimal _summeAusscheidungAuslandtage = 0;
                                                         if (pStrukINQSTBetragBerechnung.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal)
-                                                            _sAus = AMADBLOLohndatenLA.SumQSTAuscheidungAuslandtage(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, _monatPeriode, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
+                                                            _summeAusscheidungAuslandtage = AMADBLOLohndatenLA.SumQSTAuscheidungAuslandtage(pContextMandantLohn, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAKJJahr, _monatPeriode, pStrukINQSTBetragBerechnung.LohndatenKopf.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
                                                         else
-                                                            _sAus = AMADBLOLohndatenLA.SumQSTAuscheidungAuslandtage(pContextMandantLohn, _abrechnungsPeriode.AMAKJJahr, _monatPeriode, _abrechnungsPeriode.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
+                                                            _summeAusscheidungAuslandtage = AMADBLOLohndatenLA.SumQSTAuscheidungAuslandtage(pContextMandantLohn, _abrechnungsPeriode.AMAKJJahr, _monatPeriode, _abrechnungsPeriode.AMAAPPeriodeID, pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID, _l.AMALALohnartNr);
 
-                                                        _betragAusscheidung = _betragAusscheidung - _sAus;
+                                                        _betragAusscheidung = _betragAusscheidung - _summeAusscheidungAuslandtage;
                                                         // This writes back to the input line, so the
                                                         // caller's wage line carries the per-line exclusion
                                                         // amount.
@@ -544,7 +544,7 @@ namespace GalneLor.Lohn
                             {
                                 // Hourly-wage path: the income is projected as average hourly rate
                                 // times 180 hours, plus the aperiodic amounts.
-                                _qstMonatsArbeitszeit = _takst;
+                                _qstMonatsArbeitszeit = _qstNormMonatsstunden;
                                 _betragErsatzeinkuenfte = AOUTools.Rundung(_betragErsatzeinkuenfte.GetValueOrDefault());
                                 _qstSBLohnPeriodischKumNorm = _qstSBLohnPeriodischKumNorm.GetValueOrDefault() + _betragErsatzeinkuenfte.GetValueOrDefault();
 
@@ -630,7 +630,7 @@ namespace GalneLor.Lohn
                                         // cumulative gives 3000 / 60 * 100 = 5000.
                                         if (_qstBeschaeftigungsgrad > 0)
                                         {
-                                            _qstBeschaeftigungsgradRentnerIN = _tg;
+                                            _qstBeschaeftigungsgradRentnerIN = _qstBeschaeftigungsgradTotal;
                                             _qstBeschaeftigungsgradRentner = _qstBeschaeftigungsgradRentnerIN - _qstBeschaeftigungsgrad;
                                             _qstSBLohnPeriodischVH = _betragErsatzeinkuenfte;
                                             _qstSBLohnPeriodischVHKum = _qstSBLohnPeriodischKumNorm + _betragErsatzeinkuenfte;

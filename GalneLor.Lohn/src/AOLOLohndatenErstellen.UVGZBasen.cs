@@ -21,7 +21,7 @@ namespace GalneLor.Lohn
         {
             AALStrukSumBetragBasen lResult = new AALStrukSumBetragBasen();
 
-            AALStrukHoechstlohnKTGundUVGZ lData = new AALStrukHoechstlohnKTGundUVGZ();
+            AALStrukHoechstlohnKTGundUVGZ lHoechstlohnDaten = new AALStrukHoechstlohnKTGundUVGZ();
 
             DateTime? lEintritt = pEintritt;
             DateTime? lAustritt = pAustritt;
@@ -63,14 +63,14 @@ namespace GalneLor.Lohn
                     lEintritt = lCodeWechselDatum;
                 }
 
-                lData = GetUVGZHoechstlohn(pContextMandantLohn, pLohnlaufTyp, pJahr, pPeriodeID, pArtDerLohnzahlung,
+                lHoechstlohnDaten = GetUVGZHoechstlohn(pContextMandantLohn, pLohnlaufTyp, pJahr, pPeriodeID, pArtDerLohnzahlung,
                         pMitarbeiterID, pVersicherung, pVersicherungDetail, pBeitragZeileLohnart,
                         lEintritt, lAustritt);
-                lHoechstLohnAktiv = lData.HoechstLohnAktiv;
-                lVerterteKumuliertAktuell = lData.UntereGrenzeKumuliertAktuell;
-                lVerterteKumuliert = lData.UntereGrenzeKumuliert;
-                lHoechstlohnAktuell = lData.HoechstlohnAktuell;
-                lHoechstlohnKumuliert = lData.HoechstlohnKumuliert;
+                lHoechstLohnAktiv = lHoechstlohnDaten.HoechstLohnAktiv;
+                lVerterteKumuliertAktuell = lHoechstlohnDaten.UntereGrenzeKumuliertAktuell;
+                lVerterteKumuliert = lHoechstlohnDaten.UntereGrenzeKumuliert;
+                lHoechstlohnAktuell = lHoechstlohnDaten.HoechstlohnAktuell;
+                lHoechstlohnKumuliert = lHoechstlohnDaten.HoechstlohnKumuliert;
             }
             catch (Exception e)
             {
@@ -85,11 +85,11 @@ namespace GalneLor.Lohn
             lResult.HoechstlohnAktuell = lHoechstlohnAktuell;
             lResult.HoechstlohnKumuliert = lHoechstlohnKumuliert;
 
-            // These come from lData, so if the limit lookup failed they are the defaults of a new
+            // These come from lHoechstlohnDaten, so if the limit lookup failed they are the defaults of a new
             // AALStrukHoechstlohnKTGundUVGZ.
-            lResult.VersicherungsPeriodeVon = lData.Eintritt;
-            lResult.VersicherungsPeriodeBis = lData.Austritt;
-            lResult.VersicherungsTage = lData.VersicherungsTage;
+            lResult.VersicherungsPeriodeVon = lHoechstlohnDaten.Eintritt;
+            lResult.VersicherungsPeriodeBis = lHoechstlohnDaten.Austritt;
+            lResult.VersicherungsTage = lHoechstlohnDaten.VersicherungsTage;
 
             return lResult;
         }

@@ -602,11 +602,11 @@ namespace GalneLor.Lohn
                                     _itemKind = (AMAMOLOLohndatenLAKind)_listResult[j].ListLADetail![i].DetailObjekt!;
 
 
-                                    decimal? _FB = _itemKind.AMALKBetrag;
+                                    decimal? _betragKind = _itemKind.AMALKBetrag;
 
                                     // Each child amount is prorated and rounded on its own before
                                     // summing.
-                                    decimal _FAKErmitteltProRata = CalcFAKProRata(pContextMandantLohn, pLohndatenKopf, pLohndatenMitarbeiter, pMitarbeiter, _FB.GetValueOrDefault(), true);
+                                    decimal _FAKErmitteltProRata = CalcFAKProRata(pContextMandantLohn, pLohndatenKopf, pLohndatenMitarbeiter, pMitarbeiter, _betragKind.GetValueOrDefault(), true);
 
                                     _itemKind.AMALKBetrag = _FAKErmitteltProRata;
 
@@ -708,8 +708,8 @@ namespace GalneLor.Lohn
             AMAMOLOMitarbeiterEinAustritt? _einAustritt = null;
 
             DateTime _datum;
-            int _B = 0;
-            int _E = 0;
+            int _ersterTag = 0;
+            int _letzterTag = 0;
 
             // A zero amount is returned unchanged, apart from rounding, without loading the entry
             // and exit record.
@@ -734,13 +734,13 @@ namespace GalneLor.Lohn
                         _datum = pLohndatenKopf.Periode.AMAAPDatumVon.GetValueOrDefault();
                     }
 
-                    int _M = _datum.Month;
+                    int _monatErsterTag = _datum.Month;
 
-                    _B = _datum.Day;
+                    _ersterTag = _datum.Day;
 
                     // Day numbers go through SetDayTo30 so that every month counts as 30 days
                     // regardless of its real length.
-                    _B = AOUCalculateDate.SetDayTo30(_M, _B);
+                    _ersterTag = AOUCalculateDate.SetDayTo30(_monatErsterTag, _ersterTag);
 
 
                     // The earlier of exit date and period end is the last paid day; no exit date
@@ -755,15 +755,15 @@ namespace GalneLor.Lohn
                         _datum = pLohndatenKopf.Periode.AMAAPDatumBis.GetValueOrDefault();
                     }
 
-                    int _Y = _datum.Month;
+                    int _monatLetzterTag = _datum.Month;
 
-                    _E = _datum.Day;
+                    _letzterTag = _datum.Day;
 
-                    _E = AOUCalculateDate.SetDayTo30(_Y, _E);
+                    _letzterTag = AOUCalculateDate.SetDayTo30(_monatLetzterTag, _letzterTag);
 
                     // The division happens before the multiplication, so the unrounded result can
                     // carry decimal remainders that the rounding below removes.
-                    _AMAFBetrag = (_E - _B + 1) * (pBetrag / 30);               // Lohnmonat 30 Tage
+                    _AMAFBetrag = (_letzterTag - _ersterTag + 1) * (pBetrag / 30);               // Lohnmonat 30 Tage
                 }
             }
 
