@@ -41,8 +41,7 @@ namespace GalneLor.Lohn
                     }
                     else
                     {
-                        Decimal zDecimal = 0;
-                        zBeitragArbeitgeber = zDecimal;
+                        zBeitragArbeitgeber = 0;
                     }
                 }
             }
