@@ -86,7 +86,7 @@ public static partial class AOLOTools {
                                 // Wage type 40, and any wage type with
                                 // AMALAFibuKeineAuswirkungAktiv set, produce no lines at all,
                                 // including no employer line.
-                                if (lohndatenLA.Lohnart.AMALALohnartTyp == 40) {
+                                if (lohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Hilfszeilen) {
                                     lboFibuKeineAuswirkung = true;
                                 }
                                 else {
@@ -157,7 +157,7 @@ public static partial class AOLOTools {
                                     // steering value is neither 10 nor 20 and the type is 20, this
                                     // line gets no accounts at all.
                                     if (pBuchungsbeleg.AMABBBeitragsSteuerung == 10
-                                        || lohndatenLA.Lohnart.AMALALohnartTyp != 20) {
+                                        || lohndatenLA.Lohnart.AMALALohnartTyp != (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege) {
                                         #region Betrag kleiner Null 
 
                                         // For a negative amount, the clearing account is debited
@@ -389,7 +389,7 @@ public static partial class AOLOTools {
 
                                     // Typ 10 marks the main line. The employer line built below
                                     // uses Typ 20.
-                                    lostrcBuchungsbelegDetail.AMABBDTyp = 10;
+                                    lostrcBuchungsbelegDetail.AMABBDTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungArbeitnehmer;
 
                                     #endregion
 
@@ -509,7 +509,7 @@ public static partial class AOLOTools {
 
                                         #region AMALALohnartTyp
 
-                                        if (lohndatenLA.Lohnart.AMALALohnartTyp == 20) {
+                                        if (lohndatenLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege) {
                                             #region Betrag AG
 
                                             // A negative employer amount debits the AG account and
@@ -696,7 +696,7 @@ public static partial class AOLOTools {
 
                                         // Typ 20 distinguishes employer contribution lines from
                                         // main lines of the same wage type.
-                                        lostrcBuchungsbelegDetailAG.AMABBDTyp = 20;
+                                        lostrcBuchungsbelegDetailAG.AMABBDTyp = (int)AMAMOLOBuchungsbelegDetail.AMAMOEnumBuchungsbelegDetailTyp.LohnabrechnungArbeitgeber;
 
                                         #endregion
 
@@ -774,7 +774,7 @@ public static partial class AOLOTools {
 
                         #region AMAVerarbeitungsStatus
 
-                        pLohndatenKopf.AMALKVerarbeitungsStatus = 40;
+                        pLohndatenKopf.AMALKVerarbeitungsStatus = (int)AMAMOLOLohndatenKopf.AMAMOEnumVerarbeitungsStatus.Verbucht;
 
                         #endregion
 

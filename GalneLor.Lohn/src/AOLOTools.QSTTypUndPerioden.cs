@@ -108,15 +108,15 @@ namespace GalneLor.Lohn
                 {
                     // Settlement procedure 1 is the code, 2 is predefined categories and 3 is open
                     // categories. Any other value gives an empty string.
-                    if (pMitarbeiterQST.AMAMQSTAbrechnungsverfahren == 1)
+                    if (pMitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTCode)
                     {
                         vQSTTyp = GalneLor.Resources.Resources.AOResource.TXT_QSTCode;
                     }
-                    else if (pMitarbeiterQST.AMAMQSTAbrechnungsverfahren == 2)
+                    else if (pMitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTVordefinierteKategorie)
                     {
                         vQSTTyp = GalneLor.Resources.Resources.AOResource.TXT_QSTKategorien_Vordefiniert;
                     }
-                    else if (pMitarbeiterQST.AMAMQSTAbrechnungsverfahren == 3)
+                    else if (pMitarbeiterQST.AMAMQSTAbrechnungsverfahren == (int)AMAMOLOMitarbeiter.AMAMOEnumQSTAbrechungsverfahren.QSTOffeneKategorie)
                     {
                         vQSTTyp = GalneLor.Resources.Resources.AOResource.TXT_QSTKategorien_Offene;
                     }
