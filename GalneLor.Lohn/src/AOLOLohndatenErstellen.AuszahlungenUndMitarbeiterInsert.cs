@@ -89,7 +89,7 @@ namespace GalneLor.Lohn
                                     _lohndatenMitarbeiterAuszahlung.AMAAPPeriodeID = pLohndatenKopf.AMAAPPeriodeID;
                                     _lohndatenMitarbeiterAuszahlung.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                                     _lohndatenMitarbeiterAuszahlung.AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID;
-                                    _lohndatenMitarbeiterAuszahlung.AMALMATyp = 1;  //Typ Lohndatenkopf
+                                    _lohndatenMitarbeiterAuszahlung.AMALMATyp = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung;  //Typ Lohndatenkopf
                                     var _letztesAuszahlungsDatum = AMADBLOLohndatenMitarbeiterAuszahlung.GetLetztesAuszahlungsdatum(pContextMandantLohn, pLohndatenMitarbeiter);
                                     // Each new payout date must lie after the latest stored one;
                                     // if the employee's date is not later it is moved to one day
@@ -113,7 +113,7 @@ namespace GalneLor.Lohn
                                     {
                                         _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum = pLohndatenMitarbeiter.AMALMAuszahlungsdatum;
                                     }
-                                    _lohndatenMitarbeiterAuszahlung.AMALMAStatus = 10;  //01.02.2017
+                                    _lohndatenMitarbeiterAuszahlung.AMALMAStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolleAusstehend;  //01.02.2017
                                 }
                                 if (!_verlassen)
                                 {
@@ -250,7 +250,7 @@ namespace GalneLor.Lohn
                                 _lohndatenMitarbeiterAuszahlung.AMAAPPeriodeID = pLohndatenKopf.AMAAPPeriodeID;
                                 _lohndatenMitarbeiterAuszahlung.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                                 _lohndatenMitarbeiterAuszahlung.AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID;
-                                _lohndatenMitarbeiterAuszahlung.AMALMATyp = 1;  //Typ Lohndatenkopf
+                                _lohndatenMitarbeiterAuszahlung.AMALMATyp = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.NormaleAuszahlung;  //Typ Lohndatenkopf
                                 var _letztesAuszahlungsDatum = AMADBLOLohndatenMitarbeiterAuszahlung.GetLetztesAuszahlungsdatum(pContextMandantLohn, pLohndatenMitarbeiter);
                                 if (_letztesAuszahlungsDatum.HasValue)
                                 {
@@ -270,7 +270,7 @@ namespace GalneLor.Lohn
                                 {
                                     _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum = pLohndatenMitarbeiter.AMALMAuszahlungsdatum;
                                 }
-                                _lohndatenMitarbeiterAuszahlung.AMALMAStatus = 10;  //01.02.2017
+                                _lohndatenMitarbeiterAuszahlung.AMALMAStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolleAusstehend;  //01.02.2017
                                 _lohndatenMitarbeiterAuszahlung.AMAMAAuszahlungsID = null;
                                 _lohndatenMitarbeiterAuszahlung.AMAFIKID = null;
                                 _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetrag = _auszahlungsbetragRest;
@@ -306,14 +306,14 @@ namespace GalneLor.Lohn
                 {
                     foreach (var item in pMitarbeiterOffeneVorschuesse.ListAALStrukMitarbeiterOffeneVorschuesseDetail)
                     {
-                        if (item.MitarbeiterVorschuss != null && item.Selektiert && item.MitarbeiterVorschuss.AMAMVVorschussTyp == 1)  //Vorschüsse
+                        if (item.MitarbeiterVorschuss != null && item.Selektiert && item.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss)  //Vorschüsse
                         {
                             _lohndatenMitarbeiterAuszahlung = new AMAMOLOLohndatenMitarbeiterAuszahlung();
                             _lohndatenMitarbeiterAuszahlung.AMAKJJahr = pLohndatenKopf.AMAKJJahr;
                             _lohndatenMitarbeiterAuszahlung.AMAAPPeriodeID = pLohndatenKopf.AMAAPPeriodeID;
                             _lohndatenMitarbeiterAuszahlung.AMALKLaufNr = pLohndatenKopf.AMALKLaufNr;
                             _lohndatenMitarbeiterAuszahlung.AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID;
-                            _lohndatenMitarbeiterAuszahlung.AMALMATyp = 2;  //Typ Vorschuss
+                            _lohndatenMitarbeiterAuszahlung.AMALMATyp = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsTyp.Vorschuss;  //Typ Vorschuss
                             _lohndatenMitarbeiterAuszahlung.AMAMVVorschussID = item.MitarbeiterVorschuss.AMAMVVorschussID;
                             _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsDatum = item.MitarbeiterVorschuss.AMAMVAusRueckZahlungdatum;
                             _lohndatenMitarbeiterAuszahlung.AMALMAAuszahlungsBetrag = item.MitarbeiterVorschuss.AMAMVBetrag;
@@ -330,7 +330,7 @@ namespace GalneLor.Lohn
                             {
                                 _lohndatenMitarbeiterAuszahlung.AMAFIKID = item.MitarbeiterVorschuss.AMAFIKID;
                             }
-                            _lohndatenMitarbeiterAuszahlung.AMALMAStatus = 20;  //22.02.2017
+                            _lohndatenMitarbeiterAuszahlung.AMALMAStatus = (int)AMAMOLOLohndatenMitarbeiterAuszahlung.AMAMOEnumLohndatenMitarbeierAuszahlungsStatus.KontrolliertZahlungsfreigabe;  //22.02.2017
                             _lohndatenMitarbeiterAuszahlungen.Add(_lohndatenMitarbeiterAuszahlung);
 
                             //20.02.2017 - Status von Vorschuss aktualisieren und AMAKJJahr, AMAAPPeriodeID AMALKLaufNr aktualisieren
@@ -475,9 +475,9 @@ namespace GalneLor.Lohn
         /// </summary>
         private static void LohndatenMitarbeiterInsert(AALGlobalLohn.StructLohnlaufStart pStructLohnlaufStart, BackgroundWorker pBackgroundWorker)
         {
-            int _ii = 0;
-            AALStrukMitarbeiterLABasen _mitLA = null;
-            AALStrukMitarbeiterOffeneVorschuesse _mitVorg = null;
+            int _anzahlVerarbeiteteMitarbeiter = 0;
+            AALStrukMitarbeiterLABasen _mitarbeiterLABasen = null;
+            AALStrukMitarbeiterOffeneVorschuesse _mitarbeiterOffeneVorschuesse = null;
             AALStrukQSTNachAustritt _qstNachAustrittBerechnung = null;
             try
             {
@@ -494,17 +494,17 @@ namespace GalneLor.Lohn
                         AOMandantLohnContextCore.CheckDbConnectionOpen(_contextMandantLohn);
                         foreach (var _itemMitarbeiter in pStructLohnlaufStart.ListMitarbeiter)
                         {
-                            _ii = _ii + 1;
+                            _anzahlVerarbeiteteMitarbeiter = _anzahlVerarbeiteteMitarbeiter + 1;
                             // Progress is the count of employees processed so far, not a
                             // percentage.
-                            pBackgroundWorker?.ReportProgress(_ii);
-                            _mitLA = null;
+                            pBackgroundWorker?.ReportProgress(_anzahlVerarbeiteteMitarbeiter);
+                            _mitarbeiterLABasen = null;
                             // Wage type bases and withholding tax after exit are only taken for
                             // leaver runs; in other runs they stay null.
                             if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStructLohnlaufStart.ListMitarbeiterLABasenDetail != null
                                 && pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Count > 0)
                             {
-                                _mitLA = pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
+                                _mitarbeiterLABasen = pStructLohnlaufStart.ListMitarbeiterLABasenDetail.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
                             }
                             _qstNachAustrittBerechnung = null;
                             if (pStructLohnlaufStart.LohndatenKopf.AMALKLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt && pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp != null
@@ -512,18 +512,18 @@ namespace GalneLor.Lohn
                             {
                                 _qstNachAustrittBerechnung = pStructLohnlaufStart.ListQSTNachAustrittBerechnungTyp.Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
                             }
-                            _mitVorg = null;
+                            _mitarbeiterOffeneVorschuesse = null;
                             if (pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss != null && pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss.Count > 0)
                             {
-                                _mitVorg = pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss
+                                _mitarbeiterOffeneVorschuesse = pStructLohnlaufStart.ListMitarbeiterOffeneVorschuss
                                     .Where(w => w.Mitarbeiter.AMAMIMitarbeiterID == _itemMitarbeiter.AMAMIMitarbeiterID).FirstOrDefault();
                             }
                             AALGlobalLohn.StructLohnabrechnungErstellen _struct = new AALGlobalLohn.StructLohnabrechnungErstellen();
                             _struct.LohndatenKopf = pStructLohnlaufStart.LohndatenKopf;
                             _struct.LohnlaufNeu = pStructLohnlaufStart.LohnlaufNeu;
                             _struct.Mitarbeiter = _itemMitarbeiter;
-                            _struct.MitarbeiterLABasen = _mitLA;
-                            _struct.MitarbeiterOffeneVorschuss = _mitVorg;
+                            _struct.MitarbeiterLABasen = _mitarbeiterLABasen;
+                            _struct.MitarbeiterOffeneVorschuss = _mitarbeiterOffeneVorschuesse;
                             _struct.ListFremdwaehrungsKurs = pStructLohnlaufStart.ListFremdwaehrungsKurs;
                             _struct.ListQSTMitarbeiterAnzahlTage = pStructLohnlaufStart.ListQSTMitarbeiterAnzahlTage;
                             _struct.ListQSTKorrektur = pStructLohnlaufStart.ListQSTKorrektur;

@@ -67,7 +67,7 @@ namespace GalneLor.Lohn
                         // Only the first insurance entry of type 2 is used. Any further entries of
                         // that type are ignored.
                         lohndatenMitarbeiterVersicherung = pListLohndatenMitarbeiterVersicherung!
-                                                                            .Where(w => w.AMALVVersicherungsArt == 2).FirstOrDefault();
+                                                                            .Where(w => w.AMALVVersicherungsArt == (int)AMAMOLOVersicherung.AMAMOEnumVersicherungsArt.FAK).FirstOrDefault();
                         if (lohndatenMitarbeiterVersicherung == null)
                             blnFALOSicherheit = true;
                     }
@@ -331,7 +331,7 @@ namespace GalneLor.Lohn
             {
                 if (pLohzeileVorschuss != null && pLohzeileVorschuss.ListLADetail != null)
                 {
-                    decimal decHilfsvariable = 0;
+                    decimal decVorschussSumme = 0;
                     /// Betrag vom LohndetailVorschuss zusaemmenzaelen, falls in LohndetailVorschuss Negativ
                     /// Betrag Negativ ans hier aufrechnen.
                     foreach (AMAMOLohndatenLADetail item in pLohzeileVorschuss.ListLADetail)
@@ -339,16 +339,16 @@ namespace GalneLor.Lohn
                         // Only detail entries of type 2 are summed, and within those only advances
                         // of type 2. The sum is negated, so advances of 300 and 200 give an amount
                         // of -500.
-                        if (item.DetailTyp == 2 && item.DetailObjekt != null)
+                        if (item.DetailTyp == (int)AMAMOLohndatenLADetail.AMAMOEnumLohndatenLADetailTyp.Vorschuss && item.DetailObjekt != null)
                         {
                             // The cast assumes every type 2 detail holds an advance object. Any
                             // other object throws, is logged, and leaves the total at zero.
                             AMAMOLOLohndatenLAVorschuss vorschussDetail = (AMAMOLOLohndatenLAVorschuss)item.DetailObjekt;
                             if (vorschussDetail.Vorschuss.AMAMVVorschussTyp == 2)
-                                decHilfsvariable += vorschussDetail.Vorschuss.AMAMVBetrag ?? 0;
+                                decVorschussSumme += vorschussDetail.Vorschuss.AMAMVBetrag ?? 0;
                         }
                     }
-                    vorschussTotal = decHilfsvariable * -1;
+                    vorschussTotal = decVorschussSumme * -1;
                 }
             }
             catch (Exception e)
