@@ -50,7 +50,7 @@ namespace GalneLor.Tests
             try { Directory.Delete(mOrdner, true); } catch (IOException) { }
         }
 
-        // The employee dialog's save path for a new employee (WIMitarbeiterDetailNeuViewModel.12):
+        // The employee dialog's save path for a new employee (WIMitarbeiterDetailNeuViewModel.Speichern):
         // employee, wage year, entries/exits with the last exit, children, one SaveChanges.
         private static AMAMOLOMitarbeiter NeuenMitarbeiterSpeichern(AMAMOLOMitarbeiterEinAustritt pEintritt, AMAMOLOMitarbeiterKind pKind, AMAMOLOMitarbeiter pMitarbeiter = null)
         {
