@@ -281,7 +281,7 @@ namespace GalneLor.Datenbank
                                 // The tax code is added only for wage type 20 with calculation
                                 // type 6 and auto-gen sub-type 8, and only when the employee row
                                 // points to a positive QST ID.
-                                if (pInklQSTCodeInBezeichnung && oneLA.Lohnart.AMALALohnartTyp == 20 && oneLA.Lohnart.AMALABerechnungsTyp == 6)
+                                if (pInklQSTCodeInBezeichnung && oneLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege && oneLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST)
                                 {
                                     if (oneLA.Lohnart.AMALABerechnungsAutoGenSubTyp == 8)
                                     {
@@ -348,7 +348,7 @@ namespace GalneLor.Datenbank
                                 // Child detail rows appear only for calculation type 5 when the
                                 // wage type is set to carry child details. Type 5 without that
                                 // flag gets no detail list.
-                                if (oneLA.Lohnart.AMALABerechnungsTyp == 5)
+                                if (oneLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FAKZulage)
                                 {
                                     if (oneLA.Lohnart.AMALAFAKMitKindDetail == true)
                                     {
@@ -413,7 +413,7 @@ namespace GalneLor.Datenbank
 
                                 // If a wage type is both type 5 and type 8, this block would
                                 // replace the child details, because ListLADetail is rebuilt here.
-                                if (oneLA.Lohnart.AMALABerechnungsTyp == 8) // Vorschuss
+                                if (oneLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Vorschuss) // Vorschuss
                                 {
                                     _valsLohndatenLAVorschussAll = new List<AMAMOLOLohndatenLAVorschuss>(AMADBLOLohndatenLAVorschuss.SelectAll(pContextMandantLohn, oneLA));
                                     if (_valsLohndatenLAVorschussAll != null && _valsLohndatenLAVorschussAll.Count > 0)
@@ -449,7 +449,7 @@ namespace GalneLor.Datenbank
                                 //==========================================================================================================================
                                 // QST Korrektur als Zusatzinformation ergänzen.
                                 //==========================================================================================================================
-                                if (oneLA.Lohnart.AMALALohnartTyp == 20 && oneLA.Lohnart.AMALABerechnungsTyp == 13)
+                                if (oneLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege && oneLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.QSTKorrektur)
                                 {
                                     // Corrections are read for the whole payroll statement, not
                                     // for the single line item. Every matching line item in the
@@ -1100,8 +1100,8 @@ namespace GalneLor.Datenbank
                                                                                   && whereClause.AMAAPPeriodeID <= pBisPeriodeID
                                                                                   && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
                                                                                   && whereClause.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTKantonCD == pQSTKantonCD
-                                                                                  && whereClause.Lohnart.AMALALohnartTyp == 10
-                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == 2
+                                                                                  && whereClause.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn
+                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.MengeAnsatz
                                                                                   && whereClause.Lohnart.AMALABerechnungsMengeAnsatzSubTyp == 2
                                                                                   && whereClause.Lohnart.AMALAQSTPflichtig == true).Sum(s => s.AMALLMengeBasis);
                 }
@@ -1145,7 +1145,7 @@ namespace GalneLor.Datenbank
                                                                                   && whereClause.AMAAPPeriodeID <= pBisPeriodeID
                                                                                   && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
                                                                                   && whereClause.LohndatenMitarbeiter.MitarbeiterQST.AMAMQSTKantonCD == pQSTKantonCD
-                                                                                  && whereClause.Lohnart.AMALALohnartTyp == 20
+                                                                                  && whereClause.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
                                                                                   && (whereClause.Lohnart.AMALABerechnungsTyp == 6 || whereClause.Lohnart.AMALABerechnungsTyp == 12) // 6 Brutto / 12 Brutt+Steuerausscheidung
                                                                                   && whereClause.Lohnart.AMALABerechnungsAutoGenSubTyp == 8).Sum(s => s.AMALLBetrag);
                 }
@@ -1185,8 +1185,8 @@ namespace GalneLor.Datenbank
                                                                                   && whereClause.AMAAPPeriodeID == pPeriodeID
                                                                                   && whereClause.AMALKLaufNr < pLaufNr
                                                                                   && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
-                                                                                  && whereClause.Lohnart.AMALALohnartTyp == 20
-                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == 6
+                                                                                  && whereClause.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST
                                                                                   && whereClause.Lohnart.AMALABerechnungsAutoGenSubTyp == 8).Sum(s => s.AMALLBetrag);
                 }
                 return _ret.GetValueOrDefault();
@@ -1226,8 +1226,8 @@ namespace GalneLor.Datenbank
                                                                                   && whereClause.AMAAPPeriodeID >= pVonPeriodeID
                                                                                   && whereClause.AMAAPPeriodeID <= pBisPeriodeID
                                                                                   && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
-                                                                                  && whereClause.Lohnart.AMALALohnartTyp == 20
-                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == 13
+                                                                                  && whereClause.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.QSTKorrektur
                                                                                   && whereClause.Lohnart.AMALABerechnungsAutoGenSubTyp == 8).Sum(s => s.AMALLBetrag);
                 }
                 return _ret.GetValueOrDefault();
@@ -1315,8 +1315,8 @@ namespace GalneLor.Datenbank
                                                                                       && whereClause.AMAAPPeriodeID >= pVonPeriodeID
                                                                                       && whereClause.AMAAPPeriodeID <= pBisPeriodeID
                                                                                       && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
-                                                                                      && whereClause.Lohnart.AMALALohnartTyp == 20
-                                                                                      && whereClause.Lohnart.AMALABerechnungsTyp == 6
+                                                                                      && whereClause.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                                                                      && whereClause.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST
                                                                                       && whereClause.Lohnart.AMALABerechnungsAutoGenSubTyp == 6).Sum(s => s.AMALLBetrag);
                     }
                     else
@@ -1326,8 +1326,8 @@ namespace GalneLor.Datenbank
                                                                   && whereClause.AMAAPPeriodeID >= pVonPeriodeID
                                                                   && whereClause.AMAAPPeriodeID <= pBisPeriodeID
                                                                   && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
-                                                                  && whereClause.Lohnart.AMALALohnartTyp == 20
-                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == 6
+                                                                  && whereClause.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
+                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST
                                                                   && whereClause.Lohnart.AMALABerechnungsAutoGenSubTyp == 6).Sum(s => s.AMALLBetrag);
                     }
                 }
@@ -1609,7 +1609,7 @@ namespace GalneLor.Datenbank
                                                                                   && whereClause.AMAAPPeriodeID <= pBisPeriodeID
                                                                                   && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
                                                                                   && whereClause.Lohnart.AMALAFAKMitKindDetail == false
-                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == 5).Sum(s => s.AMALLBetrag);
+                                                                                  && whereClause.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FAKZulage).Sum(s => s.AMALLBetrag);
                 }
                 return _ret.GetValueOrDefault();
             }

@@ -193,7 +193,7 @@ namespace GalneLor.Datenbank
                             && whereClause.AMAMIMitarbeiterID == pMitarbeiterID
                             && whereClause.AMAMKKindID == pKindID
                             && whereClause.LohndatenLA.Lohnart.AMALAFAKMitKindDetail == true
-                            && whereClause.LohndatenLA.Lohnart.AMALABerechnungsTyp == 5
+                            && whereClause.LohndatenLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FAKZulage
                             && whereClause.LohndatenLA.Lohnart.AMALABerechnungsFAKZulageSubTyp == pBerechnungsFAKZulageSubTyp)
                             .Sum
                        (s => s.AMALKBetrag).GetValueOrDefault();
