@@ -533,7 +533,7 @@ namespace GalneLor.Datenbank
                         // an open period overlaps when it starts on or before bis, a closed one
                         // when it also ends on or after von. Employees without periods are always
                         // kept, and an unknown status or a missing date keeps everyone.
-                        if (pAuswahlStatus == 4 && pAuswahlVonDatum != null && pAuswahlBisDatum != null)
+                        if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktivenVovBis && pAuswahlVonDatum != null && pAuswahlBisDatum != null)
                         {
                             bool _gefunden = false;
                             if (_mitarbeiter.AMAMOListEinAustritt != null && _mitarbeiter.AMAMOListEinAustritt.Count > 0)
@@ -565,7 +565,7 @@ namespace GalneLor.Datenbank
                                 }
                             }
                         }
-                        else if (pAuswahlStatus == 2 && pAuswahlPerDatum != null)
+                        else if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven && pAuswahlPerDatum != null)
                         {
                             bool _gefunden = false;
                             if (_mitarbeiter.AMAMOListEinAustritt != null && _mitarbeiter.AMAMOListEinAustritt.Count > 0)
@@ -597,7 +597,7 @@ namespace GalneLor.Datenbank
                                 }
                             }
                         }
-                        else if (pAuswahlStatus == 3 && pAuswahlPerDatum != null)
+                        else if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.NurEhemalige && pAuswahlPerDatum != null)
                         {
                             bool _gefunden = false;
                             if (_mitarbeiter.AMAMOListEinAustritt != null && _mitarbeiter.AMAMOListEinAustritt.Count > 0)
@@ -738,7 +738,7 @@ namespace GalneLor.Datenbank
                     // This result is replaced in every branch below, so the repository query only
                     // determines nothing about the returned list.
                     _mitarbeiter = new AOMandantRepositoryCore(pContextMandantLohn).Select<AMAMOLOMitarbeiter>();
-                    if (pAuswahlStatus == 2 && pAuswahlDatumVon != null)
+                    if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven && pAuswahlDatumVon != null)
                     {
                         _mitarbeiter = pContextMandantLohn.AMAMOLOMitarbeiter
                                                                 .Include(h => h.AMAMOLOMandantArbeitsstaetteDetail)
@@ -749,7 +749,7 @@ namespace GalneLor.Datenbank
                                                                 .AsNoTracking().Where(i => i.AMAMILetzterAustritt == null ||
                                                                                            i.AMAMILetzterAustritt >= pAuswahlDatumVon).ToList();
                     }
-                    else if (pAuswahlStatus == 3 && pAuswahlDatumVon != null)
+                    else if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.NurEhemalige && pAuswahlDatumVon != null)
                     {
                         _mitarbeiter = pContextMandantLohn.AMAMOLOMitarbeiter
                                                             .Include(h => h.AMAMOLOMandantArbeitsstaetteDetail)
@@ -774,7 +774,7 @@ namespace GalneLor.Datenbank
                     {
                         SelectNachbearbeitungSystemtabellen(_mitarbeiterOne);
                         _eintritt = false;
-                        if (pAuswahlStatus == 2 && pAuswahlDatumVon != null &&
+                        if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven && pAuswahlDatumVon != null &&
                             _mitarbeiterOne.AMAMOListEinAustritt != null && _mitarbeiterOne.AMAMOListEinAustritt.Count > 0)
                         {
                             // Only periods that started by pAuswahlDatumBis are considered, newest
@@ -819,7 +819,7 @@ namespace GalneLor.Datenbank
                                 _mitarbeiterOne.EinAustrittID     = _listEinAustritt[0].AMAAEEinAustrittID;
                             }
                         }
-                        if (pAuswahlStatus == 3 && pAuswahlDatumVon != null &&
+                        if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.NurEhemalige && pAuswahlDatumVon != null &&
                             _mitarbeiterOne.AMAMOListEinAustritt != null && _mitarbeiterOne.AMAMOListEinAustritt.Count > 0)
                         {
                             // Status 3 keeps only employees with an exit inside [von, bis]; the
@@ -971,7 +971,7 @@ namespace GalneLor.Datenbank
                     {
                         SelectNachbearbeitungSystemtabellen(_mitarbeiter);
                         _ignorieren = false;
-                        if (pAuswahlStatus == 2 && pAuswahlPerDatum != null &&
+                        if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven && pAuswahlPerDatum != null &&
                         _mitarbeiter.AMAMOListEinAustritt != null && _mitarbeiter.AMAMOListEinAustritt.Count > 0)
                         {
                             bool _eintritt = false;
@@ -1010,7 +1010,7 @@ namespace GalneLor.Datenbank
                         // period that had started by then. Example: newest period open since
                         // 2020-01-01 with reference 2023-06-30 stops the walk and excludes the
                         // employee.
-                        if (pAuswahlStatus == 3 && pAuswahlPerDatum != null &&
+                        if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.NurEhemalige && pAuswahlPerDatum != null &&
                                 _mitarbeiter.AMAMOListEinAustritt != null && _mitarbeiter.AMAMOListEinAustritt.Count > 0)
                         {
                             bool _eintritt = false;

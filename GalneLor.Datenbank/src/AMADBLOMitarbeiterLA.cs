@@ -352,7 +352,7 @@ namespace GalneLor.Datenbank
                         // closed period counts only when the date lies between entry and exit
                         // inclusive. Example: entry 1 March, exit 30 June, date 15 May gives a
                         // match.
-                        if (pAuswahlStatus == 2 && pAuswahlPerDatum.HasValue)
+                        if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven && pAuswahlPerDatum.HasValue)
                         {
                             bFound = false;
                             // An employee with no recorded periods is never excluded here, because
@@ -397,7 +397,7 @@ namespace GalneLor.Datenbank
                         // search without a hit, which excludes the employee. A period whose exit
                         // lies before the date is a hit and keeps them. Example: exit 31 January
                         // with date 1 March keeps the row.
-                        if (pAuswahlStatus == 3 && pAuswahlPerDatum.HasValue)
+                        if (pAuswahlStatus == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.NurEhemalige && pAuswahlPerDatum.HasValue)
                         {
                             bool bFoundNotOk = false;
                             // As with status 2, an employee with no recorded periods is kept.
