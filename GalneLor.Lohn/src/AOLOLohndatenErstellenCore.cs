@@ -104,7 +104,7 @@ namespace GalneLor.Lohn
                             {
 
                                 //Berechnungsart Betrag
-                                if (MitarbeiterLA.Lohnart.AMALABerechnungsTyp == 1)
+                                if (MitarbeiterLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.FixerBetrag)
                                 {
                                     decimal? CalcBetrag = CalcLohnartProRata(pContextMandantLohn, pLohndatenKopf, pLohndatenMitarbeiter,
                                                                             MitarbeiterLA.AMAMLBetrag, MitarbeiterLA.Lohnart.AMALAProRataMethodeTyp);
@@ -347,14 +347,14 @@ namespace GalneLor.Lohn
             // subtype/contribution combinations, and type 30 with any calculation type except 7.
             // Items of any other wage type are dropped.
             List<AMAMOLOLohndatenLA> ListMitarbeiterLohndatenLA = new List<AMAMOLOLohndatenLA>(new List<AMAMOLOLohndatenLA>(pListMitarbeiterLohndatenLA).
-                Where(w => (w.Lohnart.AMALALohnartTyp == 10 && (w.Lohnart.AMALABerechnungsTyp != 4
-                                                                || w.Lohnart.AMALABerechnungsTyp == 4 && w.Lohnart.AMALABerechnungsAutomatischSubTyp == 3))
-                           || (w.Lohnart.AMALALohnartTyp == 20 && ((w.Lohnart.AMALABerechnungsTyp != 6 && w.Lohnart.AMALABerechnungsTyp != 14 && w.Lohnart.AMALABerechnungsTyp != 13)
-                                                                   || w.Lohnart.AMALABerechnungsTyp == 6 && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 7 && w.Lohnart.AMALABVGBeitragsArt == 1
-                                                                   || w.Lohnart.AMALABerechnungsTyp == 6 && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 6 && w.Lohnart.AMALABVGBeitragsArt == 3
-                                                                   || w.Lohnart.AMALABerechnungsTyp == 6 && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 5 && w.Lohnart.AMALABVGBeitragsArt == 3
-                                                                   || w.Lohnart.AMALABerechnungsTyp == 12 && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 8))
-                           || (w.Lohnart.AMALALohnartTyp == 30 && w.Lohnart.AMALABerechnungsTyp != 7)));
+                Where(w => (w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn && (w.Lohnart.AMALABerechnungsTyp != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutomatischHilfslohnart
+                                                                || w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutomatischHilfslohnart && w.Lohnart.AMALABerechnungsAutomatischSubTyp == 3))
+                           || (w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege && ((w.Lohnart.AMALABerechnungsTyp != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST && w.Lohnart.AMALABerechnungsTyp != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.QSTKirchensteuer && w.Lohnart.AMALABerechnungsTyp != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.QSTKorrektur)
+                                                                   || w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 7 && w.Lohnart.AMALABVGBeitragsArt == 1
+                                                                   || w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 6 && w.Lohnart.AMALABVGBeitragsArt == 3
+                                                                   || w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoGenVersicherungQST && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 5 && w.Lohnart.AMALABVGBeitragsArt == 3
+                                                                   || w.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.QSTManuell && w.Lohnart.AMALABerechnungsAutoGenSubTyp == 8))
+                           || (w.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen && w.Lohnart.AMALABerechnungsTyp != (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.AutoAusgleichGeldwerterLeistungen)));
 
             return ListMitarbeiterLohndatenLA;
         }

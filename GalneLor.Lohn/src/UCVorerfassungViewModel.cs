@@ -2130,11 +2130,11 @@ namespace GalneLor.Lohn
                     // their rate from GetMitarbeiterBeschaeftigungsgrad for the employee and
                     // period. So do type 20 wage types with AMALABerechnungsIndividuellSubTyp 3,
                     // AMALABerechIndivAnsatzTyp 3 and reference 10.
-                    if (((lVorerfassungLA.Lohnart.AMALALohnartTyp == 10 || lVorerfassungLA.Lohnart.AMALALohnartTyp == 30)
-                            && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == 3
+                    if (((lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
+                            && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent
                             && lVorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == 2
                             && lVorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == 10)
-                        || (lVorerfassungLA.Lohnart.AMALALohnartTyp == 20
+                        || (lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
                             && lVorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == 3
                             && lVorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == 3
                             && lVorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == 10))
@@ -2152,7 +2152,7 @@ namespace GalneLor.Lohn
                     // AMALABerechIndivAnsatzTyp 2 takes AMALABerechnungsProzentWert as a fixed
                     // rate. The two conditions exclude each other through
                     // AMALABerechIndivAnsatzTyp, so at most one of them sets the rate.
-                    if (lVorerfassungLA.Lohnart.AMALALohnartTyp == 20
+                    if (lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
                         && lVorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == 3
                         && lVorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == 2)
                     {
@@ -2620,8 +2620,8 @@ namespace GalneLor.Lohn
                     #region "Eventuell BG berechnen."
                     // Only the type 10 and 30 condition presets the rate here. A type 20 wage type
                     // gets no preset rate in this view.
-                    if ((lVorerfassungLA.Lohnart.AMALALohnartTyp == 10 || lVorerfassungLA.Lohnart.AMALALohnartTyp == 30)
-                        && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == 3
+                    if ((lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
+                        && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent
                         && lVorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == 2
                         && lVorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == 10)
                     {
