@@ -123,12 +123,12 @@ namespace GalneLor.Lohn
                     if (pLohnlaufTyp == (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt)
                     {
                         // 3 = left before the reference date
-                        lListe = [.. AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(lContext, 3, pPeriode.AMAAPDatumVon, null, null)];
+                        lListe = [.. AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(lContext, (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.NurEhemalige, pPeriode.AMAAPDatumVon, null, null)];
                     }
                     else
                     {
                         // 4 = employed at some time in the range
-                        lListe = [.. AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(lContext, 4, null, pPeriode.AMAAPDatumVon, pPeriode.AMAAPDatumBis)];
+                        lListe = [.. AMADBLOMitarbeiter.SelectAllMitAuswahlStatus(lContext, (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktivenVovBis, null, pPeriode.AMAAPDatumVon, pPeriode.AMAAPDatumBis)];
                     }
 
                     if (ParentViewModel.StartLohndatenKopf != null)

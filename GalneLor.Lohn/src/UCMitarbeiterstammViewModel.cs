@@ -486,7 +486,7 @@ namespace GalneLor.Lohn
                     // change would load the list several times.
                     MNeuLesen = false;
                     // ID 1 means no date filter, so all date inputs are cleared and hidden.
-                    if (_mitarbeiterAuswahlStatusSelectedItem.ID == 1) //Alle
+                    if (_mitarbeiterAuswahlStatusSelectedItem.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.Alle) //Alle
                     {
                         MitarbeiterAuswahlPerDatum = null;
                         MitarbeiterAuswahlVonDatum = null;
@@ -494,7 +494,7 @@ namespace GalneLor.Lohn
                         VisibilityAuswahlPerDatum = false;
                         VisibilityAuswahlVonBisDatum = false;
                     }
-                    else if (_mitarbeiterAuswahlStatusSelectedItem.ID == 4) //Von-Bis Datum
+                    else if (_mitarbeiterAuswahlStatusSelectedItem.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktivenVovBis) //Von-Bis Datum
                     {
                         // Existing from/to values are kept. Only missing ones get defaults: 1
                         // January of GLLOKalenderJahr and today.
@@ -1175,7 +1175,7 @@ namespace GalneLor.Lohn
                             lDatenNeuLesen = true;
                         }
                     }
-                    else if (MitarbeiterAuswahlStatusSelectedItem.ID == 4) //Von-Bis Datum
+                    else if (MitarbeiterAuswahlStatusSelectedItem.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktivenVovBis) //Von-Bis Datum
                     {
                         // ID 4 filters on a from/to range. The from date defaults to 1 January of
                         // GLLOKalenderJahr and the to date to today. Each assignment can reload

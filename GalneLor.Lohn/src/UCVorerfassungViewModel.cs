@@ -438,7 +438,7 @@ namespace GalneLor.Lohn
                 }
                 _selectedAbrechnungsPeriode = value;
                 OnPropertyChanged(SelectedAbrechnungsPeriodePropertyName);
-                if (SelectedAbrechnungsPeriode != null && MitarbeiterAuswahlStatusSelectedItem != null && MitarbeiterAuswahlStatusSelectedItem.ID != 1)
+                if (SelectedAbrechnungsPeriode != null && MitarbeiterAuswahlStatusSelectedItem != null && MitarbeiterAuswahlStatusSelectedItem.ID != (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.Alle)
                 {
                     MitarbeiterAuswahlPerDatum = SelectedAbrechnungsPeriode.AMAAPDatumBis;
                 }
@@ -1066,7 +1066,7 @@ namespace GalneLor.Lohn
                 AbrechnungsPeriodenLesen();
                 if (ListMitarbeiterAuswahlStatus != null)
                 {
-                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == 2);
+                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven);
                 }
                 if (ListVorerfassungAuswahlSicht != null)
                 {
@@ -1349,7 +1349,7 @@ namespace GalneLor.Lohn
                 // loaded, this assignment can start a nested reload through the date setter.
                 if (MitarbeiterAuswahlStatusSelectedItem == null && ListMitarbeiterAuswahlStatus != null)
                 {
-                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == 2);
+                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven);
                 }
 
                 if (SelectedAbrechnungsPeriode != null && MitarbeiterAuswahlStatusSelectedItem != null)
