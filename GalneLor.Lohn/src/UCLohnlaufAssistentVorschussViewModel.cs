@@ -420,7 +420,7 @@ using System.Windows.Threading;
                                     // Only type 2 entries can be ticked in or out; every other
                                     // type stays ticked and locked, so its amount always stays in
                                     // the new balance.
-                                    if (_mitarbeiterVorschuss.AMAMVVorschussTyp == 2)
+                                    if (_mitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung)
                                     {
                                         _aALStrukMitarbeiterOffeneVorschuesseDetail.IsEnabled = true;
                                     }
@@ -437,11 +437,11 @@ using System.Windows.Threading;
                                     // any other type is listed but leaves the balance untouched.
                                     // Example: type 1 of 300, type 2 of 100 and type 3 of 50 give
                                     // a running sum of 150.
-                                    if (_mitarbeiterVorschuss.AMAMVVorschussTyp == 1) // Vorschuss addieren
+                                    if (_mitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss) // Vorschuss addieren
                                     {
                                         _mitarbeiterSaldo = _mitarbeiterSaldo + (_mitarbeiterVorschuss.AMAMVBetrag ?? 0);
                                     }
-                                    else if (_mitarbeiterVorschuss.AMAMVVorschussTyp == 2) // Bezahlt subtrahieren
+                                    else if (_mitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Rueckzahlung) // Bezahlt subtrahieren
                                     {
                                         _mitarbeiterSaldo = _mitarbeiterSaldo - (_mitarbeiterVorschuss.AMAMVBetrag ?? 0);
                                     }

@@ -391,7 +391,7 @@ namespace GalneLor.Lohn
                 // Type 1 is titled as an advance, type 7 as a balance correction, and every other
                 // type falls through to the repayment titles. Throws if
                 // StartMitarbeiterVorschuss.MitarbeiterVorschuss is null.
-                if (StartMitarbeiterVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == 1)
+                if (StartMitarbeiterVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Vorschuss)
                 {
                     // NeuModus is checked first, so a new entry gets the "new" title whatever
                     // NurAnzeigen says.
@@ -408,7 +408,7 @@ namespace GalneLor.Lohn
                         Titel = AOResource.TXT_Vorschuss_Aendern;
                     }
                 }
-                else if (StartMitarbeiterVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == 7)
+                else if (StartMitarbeiterVorschuss.MitarbeiterVorschuss.AMAMVVorschussTyp == (int)AMAMOLOMitarbeiterVorschuss.AMAMOEnumVorschussTyp.Saldokorrektur)
                 {
                     if (StartMitarbeiterVorschussNeuModus == true)
                     {
