@@ -824,7 +824,7 @@ namespace GalneLor.Lohn
                         // always leaves SEPA false. The same rule is repeated for advances below,
                         // and both copies must stay in step so that wages and advances of one date
                         // fall into the same block.
-                        if (pAuszahlungXML.MitarbeiterAuszahlung != null && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == 2 && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 1 && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode == "EUR")
+                        if (pAuszahlungXML.MitarbeiterAuszahlung != null && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANAusland && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.Gebuehrenteilung && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode == "EUR")
                         {
                             pAuszahlungXML.SEPA = true;
                         }
@@ -877,7 +877,7 @@ namespace GalneLor.Lohn
                         // Same SEPA rule as for wage payouts. If these conditions differ from the
                         // ones above, a wage payout and an advance with identical bank data would
                         // be split into different blocks.
-                        if (pAuszahlungXML.MitarbeiterAuszahlung != null && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == 2 && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 1 && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode == "EUR")
+                        if (pAuszahlungXML.MitarbeiterAuszahlung != null && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.IBANAusland && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.Gebuehrenteilung && pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode == "EUR")
                         {
                             pAuszahlungXML.SEPA = true;
                         }
@@ -1179,17 +1179,17 @@ namespace GalneLor.Lohn
                     {
                         if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAWrgISOCode != "EUR") //Auslandswährung z.B. USD
                         {
-                            if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 1)
+                            if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.Gebuehrenteilung)
                             {
                                 pTest.ChargeBearer = ChargeBearerType1Code.SHAR;
                                 pTest.Verarbeitung.Abbruch = false;
                             }
-                            else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 2)
+                            else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.ZuLastenAuftraggeber)
                             {
                                 pTest.ChargeBearer = ChargeBearerType1Code.DEBT;
                                 pTest.Verarbeitung.Abbruch = false;
                             }
-                            else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 3)
+                            else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.ZuLastenBeguenstigter)
                             {
                                 pTest.ChargeBearer = ChargeBearerType1Code.CRED;
                                 pTest.Verarbeitung.Abbruch = false;
@@ -1198,17 +1198,17 @@ namespace GalneLor.Lohn
                     }
                     else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.SontigesAusland)
                     {
-                        if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 1)
+                        if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.Gebuehrenteilung)
                         {
                             pTest.ChargeBearer = ChargeBearerType1Code.SHAR;
                             pTest.Verarbeitung.Abbruch = false;
                         }
-                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 2)
+                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.ZuLastenAuftraggeber)
                         {
                             pTest.ChargeBearer = ChargeBearerType1Code.DEBT;
                             pTest.Verarbeitung.Abbruch = false;
                         }
-                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == 3)
+                        else if (pAuszahlungXML.MitarbeiterAuszahlung.AMAMAGebuehrenRegelung == (Int32?)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumGebuehrenregelung.ZuLastenBeguenstigter)
                         {
                             pTest.ChargeBearer = ChargeBearerType1Code.CRED;
                             pTest.Verarbeitung.Abbruch = false;
