@@ -438,7 +438,7 @@ namespace GalneLor.Lohn
                 }
                 _selectedAbrechnungsPeriode = value;
                 OnPropertyChanged(SelectedAbrechnungsPeriodePropertyName);
-                if (SelectedAbrechnungsPeriode != null && MitarbeiterAuswahlStatusSelectedItem != null && MitarbeiterAuswahlStatusSelectedItem.ID != 1)
+                if (SelectedAbrechnungsPeriode != null && MitarbeiterAuswahlStatusSelectedItem != null && MitarbeiterAuswahlStatusSelectedItem.ID != (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.Alle)
                 {
                     MitarbeiterAuswahlPerDatum = SelectedAbrechnungsPeriode.AMAAPDatumBis;
                 }
@@ -1066,7 +1066,7 @@ namespace GalneLor.Lohn
                 AbrechnungsPeriodenLesen();
                 if (ListMitarbeiterAuswahlStatus != null)
                 {
-                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == 2);
+                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven);
                 }
                 if (ListVorerfassungAuswahlSicht != null)
                 {
@@ -1349,7 +1349,7 @@ namespace GalneLor.Lohn
                 // loaded, this assignment can start a nested reload through the date setter.
                 if (MitarbeiterAuswahlStatusSelectedItem == null && ListMitarbeiterAuswahlStatus != null)
                 {
-                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == 2);
+                    MitarbeiterAuswahlStatusSelectedItem = ListMitarbeiterAuswahlStatus.Find(f => f.ID == (int)AMAMOLOMitarbeiter.AMAMOEnumMitarbeiterAuswahlStatus.AlleAktiven);
                 }
 
                 if (SelectedAbrechnungsPeriode != null && MitarbeiterAuswahlStatusSelectedItem != null)
@@ -2130,11 +2130,11 @@ namespace GalneLor.Lohn
                     // their rate from GetMitarbeiterBeschaeftigungsgrad for the employee and
                     // period. So do type 20 wage types with AMALABerechnungsIndividuellSubTyp 3,
                     // AMALABerechIndivAnsatzTyp 3 and reference 10.
-                    if (((lVorerfassungLA.Lohnart.AMALALohnartTyp == 10 || lVorerfassungLA.Lohnart.AMALALohnartTyp == 30)
-                            && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == 3
+                    if (((lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
+                            && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent
                             && lVorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == 2
                             && lVorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == 10)
-                        || (lVorerfassungLA.Lohnart.AMALALohnartTyp == 20
+                        || (lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
                             && lVorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == 3
                             && lVorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == 3
                             && lVorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == 10))
@@ -2152,7 +2152,7 @@ namespace GalneLor.Lohn
                     // AMALABerechIndivAnsatzTyp 2 takes AMALABerechnungsProzentWert as a fixed
                     // rate. The two conditions exclude each other through
                     // AMALABerechIndivAnsatzTyp, so at most one of them sets the rate.
-                    if (lVorerfassungLA.Lohnart.AMALALohnartTyp == 20
+                    if (lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Abzuege
                         && lVorerfassungLA.Lohnart.AMALABerechnungsIndividuellSubTyp == 3
                         && lVorerfassungLA.Lohnart.AMALABerechIndivAnsatzTyp == 2)
                     {
@@ -2620,8 +2620,8 @@ namespace GalneLor.Lohn
                     #region "Eventuell BG berechnen."
                     // Only the type 10 and 30 condition presets the rate here. A type 20 wage type
                     // gets no preset rate in this view.
-                    if ((lVorerfassungLA.Lohnart.AMALALohnartTyp == 10 || lVorerfassungLA.Lohnart.AMALALohnartTyp == 30)
-                        && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == 3
+                    if ((lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.Bruttolohn || lVorerfassungLA.Lohnart.AMALALohnartTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartTyp.SonstigeZulagen)
+                        && lVorerfassungLA.Lohnart.AMALABerechnungsTyp == (int)AMAMOLOLohnart.AMAMOEnumLohnartBerechnungsTyp.Prozent
                         && lVorerfassungLA.Lohnart.AMALABerechnungsProzentSubTyp == 2
                         && lVorerfassungLA.Lohnart.AMALABerechnungsProzentReferenz == 10)
                     {
