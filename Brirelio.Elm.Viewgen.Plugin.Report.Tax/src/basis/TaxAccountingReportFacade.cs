@@ -51,7 +51,7 @@ namespace Brirelio.Elm.Viewgen.Plugin.Report.Tax.basis
             reportinfo.Verbose = tacoptions.Verbose;
             reportinfo.Viewer = options.Viewer;
 
-            if (((TaxAccountingOptions)options as TaxAccountingOptions).Specimen == true)
+            if (((TaxAccountingOptions)options).Specimen == true)
             {
                 reportinfo.HasSpecimen = true;
             }
