@@ -452,7 +452,7 @@ public static partial class AOLOLohndatenErstellen
                         _lohndatenBasenAHV.AMALALohnartNr = _lohndatenLA.Lohnart.AMALABerechnungsBasisLANr.GetValueOrDefault();
                     }
 
-                    _lohndatenBasenAHV.AMAVEVersicherungID = (int)_ahvALVVersicherung.AMAVEVersicherungID;
+                    _lohndatenBasenAHV.AMAVEVersicherungID = _ahvALVVersicherung.AMAVEVersicherungID;
                     _lohndatenBasenAHV.AMAVEDVersicherungDetailID = null;
                     _lohndatenBasenAHV.AMALBUVGVersicherungsumfang = null;  // Nur bei UVG
                     _lohndatenBasenAHV.LohndatenMitarbeiter = pLohndatenMitarbeiter;
@@ -478,7 +478,7 @@ public static partial class AOLOLohndatenErstellen
                         _lohndatenBasenMonatslohnAHV.AMALALohnartNr = _lohndatenLA.Lohnart.AMALABerechnungsLohnLANr.GetValueOrDefault();
                     }
 
-                    _lohndatenBasenMonatslohnAHV.AMAVEVersicherungID = (int)_ahvALVVersicherung.AMAVEVersicherungID;
+                    _lohndatenBasenMonatslohnAHV.AMAVEVersicherungID = _ahvALVVersicherung.AMAVEVersicherungID;
                     _lohndatenBasenMonatslohnAHV.AMAVEDVersicherungDetailID = null;
                     _lohndatenBasenMonatslohnAHV.AMALBUVGVersicherungsumfang = null;  // Nur bei UVG
                     _lohndatenBasenMonatslohnAHV.LohndatenMitarbeiter = pLohndatenMitarbeiter;
@@ -508,7 +508,7 @@ public static partial class AOLOLohndatenErstellen
                         _lohndatenBasenStundenLohnAHV.AMALALohnartNr = _lohndatenLA.Lohnart.AMALABerechnungsNichtPflichtigLANr.GetValueOrDefault();
                     }
 
-                    _lohndatenBasenStundenLohnAHV.AMAVEVersicherungID = (int)_ahvALVVersicherung.AMAVEVersicherungID;
+                    _lohndatenBasenStundenLohnAHV.AMAVEVersicherungID = _ahvALVVersicherung.AMAVEVersicherungID;
                     _lohndatenBasenStundenLohnAHV.AMAVEDVersicherungDetailID = null;
                     _lohndatenBasenStundenLohnAHV.AMALBUVGVersicherungsumfang = null;  // Nur bei UVG
                     _lohndatenBasenStundenLohnAHV.LohndatenMitarbeiter = pLohndatenMitarbeiter;

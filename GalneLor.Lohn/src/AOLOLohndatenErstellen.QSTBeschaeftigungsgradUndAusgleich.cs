@@ -258,13 +258,13 @@ namespace GalneLor.Lohn
                         {
                             strukMonatQSTCode = listLohnabrechnung[i];
                             strukMonatQSTCode.DatumVon = new DateTime(listLohnabrechnung[i].Lohnjahr, pStrukQSTBerechnungAusgleichIN.VonPeriodeID, 1); ;
-                            int tage = DateTime.DaysInMonth((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID);
-                            strukMonatQSTCode.DatumBis = new DateTime((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID, tage);
+                            int tage = DateTime.DaysInMonth(listLohnabrechnung[i].Lohnjahr, listLohnabrechnung[i].PeriodeID);
+                            strukMonatQSTCode.DatumBis = new DateTime(listLohnabrechnung[i].Lohnjahr, listLohnabrechnung[i].PeriodeID, tage);
                         }
                         else if (strukMonatQSTCode.QSTCode == listLohnabrechnung[i].QSTCode.Trim())
                         {
-                            int tage = DateTime.DaysInMonth((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID);
-                            strukMonatQSTCode.DatumBis = new DateTime((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID, tage);
+                            int tage = DateTime.DaysInMonth(listLohnabrechnung[i].Lohnjahr, listLohnabrechnung[i].PeriodeID);
+                            strukMonatQSTCode.DatumBis = new DateTime(listLohnabrechnung[i].Lohnjahr, listLohnabrechnung[i].PeriodeID, tage);
                         }
                         else if (strukMonatQSTCode.QSTCode != listLohnabrechnung[i].QSTCode.Trim())
                         {
@@ -273,9 +273,9 @@ namespace GalneLor.Lohn
                             lohnabrechnungBereinigt.Add(strukMonatQSTCode);
                             strukMonatQSTCode = new AALStrukMonatQSTCode();
                             strukMonatQSTCode = listLohnabrechnung[i];
-                            strukMonatQSTCode.DatumVon = new DateTime((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID, 1);
-                            int tage = DateTime.DaysInMonth((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID);
-                            strukMonatQSTCode.DatumBis = new DateTime((int)listLohnabrechnung[i].Lohnjahr, (int)listLohnabrechnung[i].PeriodeID, tage);
+                            strukMonatQSTCode.DatumVon = new DateTime(listLohnabrechnung[i].Lohnjahr, listLohnabrechnung[i].PeriodeID, 1);
+                            int tage = DateTime.DaysInMonth(listLohnabrechnung[i].Lohnjahr, listLohnabrechnung[i].PeriodeID);
+                            strukMonatQSTCode.DatumBis = new DateTime(listLohnabrechnung[i].Lohnjahr, listLohnabrechnung[i].PeriodeID, tage);
                         }
                     }
                     // The last open block is added after the loop. A count of 1 means the code

@@ -144,7 +144,7 @@ namespace GalneLor.Lohn
                     // 120 give a line amount of 420 and a base of 180.
                     lSummeQST = (decimal)lListQSTKorrektur.Where(x => x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstBarBezahlt || x.QSTKorrektur.AMAQKKorrekturErstellTyp == (int)AMAMOLOQSTKorrektur.AMAMOEnumQSTKorrekturErstellTyp.IstAbLohnBezahlt).Sum(x => x.QSTKorrektur.AMAQKQSTBetragDifferenz);
 
-                    lSummeQST = (decimal)AOUTools.Rundung(lSummeQST);
+                    lSummeQST = AOUTools.Rundung(lSummeQST);
 
                     // A missing correction wage type number becomes 0, and GetLohnart then decides
                     // whether wage type 0 exists; a null wage type cancels the run.
@@ -174,7 +174,7 @@ namespace GalneLor.Lohn
                         lLohndatenLA.Lohnart = lLohnart;
                         if (lLohndatenLA.Lohnart != null)
                         {
-                            lLohndatenLA.AMALALohnartTyp = (int)lLohndatenLA.Lohnart.AMALALohnartTyp;
+                            lLohndatenLA.AMALALohnartTyp = lLohndatenLA.Lohnart.AMALALohnartTyp;
                         }
 
                         // Quantity and rate stay empty, so this line is booked as a plain amount.
@@ -193,7 +193,7 @@ namespace GalneLor.Lohn
                     // to zero, no base row is written.
                     decimal lSummeIstZuBezahltQSTKorrektur = lSummeIstBarBezahltQSTKorrektur - lSummeIstAbLohnBezahltQSTKorrektur;
 
-                    lSummeIstZuBezahltQSTKorrektur = (decimal)AOUTools.Rundung(lSummeIstZuBezahltQSTKorrektur);
+                    lSummeIstZuBezahltQSTKorrektur = AOUTools.Rundung(lSummeIstZuBezahltQSTKorrektur);
 
                     if (lSummeIstZuBezahltQSTKorrektur != 0)
                     {
@@ -293,7 +293,7 @@ namespace GalneLor.Lohn
                 if (lLohndatenLA.Lohnart != null)
                 {
                     lLohndatenLA.AMALALohnartNr = lLohndatenLA.Lohnart.AMALALohnartNr;
-                    lLohndatenLA.AMALALohnartTyp = (int)lLohndatenLA.Lohnart.AMALALohnartTyp;
+                    lLohndatenLA.AMALALohnartTyp = lLohndatenLA.Lohnart.AMALALohnartTyp;
                 }
 
                 lLohndatenLA.AMALLMengeBasis = null;

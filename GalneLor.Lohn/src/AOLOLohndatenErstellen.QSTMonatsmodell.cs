@@ -277,7 +277,7 @@ namespace GalneLor.Lohn
                             if (_abrechnungsPeriode != null)
                             {
                                 _lohndatenMitarbeiterLetzte = new AMAMOLOLohndatenMitarbeiter();
-                                _lohndatenMitarbeiterLetzte.AMAKJJahr = (int)_abrechnungsPeriode.AMAKJJahr;
+                                _lohndatenMitarbeiterLetzte.AMAKJJahr = _abrechnungsPeriode.AMAKJJahr;
                                 _lohndatenMitarbeiterLetzte.AMAAPPeriodeID = _abrechnungsPeriode.AMAAPPeriodeID;
                                 _lohndatenMitarbeiterLetzte.AMAMIMitarbeiterID = pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMAMIMitarbeiterID;
                                 _lohndatenMitarbeiterLetzte = AMADBLOLohndatenMitarbeiter.SelectNeusteLohnabrechnungInPeriode(pContextMandantLohn, _lohndatenMitarbeiterLetzte);

@@ -141,8 +141,8 @@ public static partial class AOLOLohndatenErstellen
                                 // The stored exit bases are matched on wage type number, insurance
                                 // and insurance detail. The first match is used.
                                 AMAMOLOLohndatenBasenNachAustritt lBasenNachAustritt = pListMitarbeiterLohndatenBasenNachAustritt.Where(w => w.AMALALohnartNr == (lUVGZVersicherungDetail.AMAVEDLANr ?? 0) &&
-                                                                                                                                            w.AMAVEVersicherungID == (int)lUVGZVersicherung.AMAVEVersicherungID &&
-                                                                                                                                            w.AMAVEDVersicherungDetailID == (int)lUVGZVersicherungDetail.AMAVEDVersicherungDetailID).FirstOrDefault();
+                                                                                                                                            w.AMAVEVersicherungID == lUVGZVersicherung.AMAVEVersicherungID &&
+                                                                                                                                            w.AMAVEDVersicherungDetailID == lUVGZVersicherungDetail.AMAVEDVersicherungDetailID).FirstOrDefault();
 
                                 lSumAlleMonatlichenBezuegeALV.BetragBasis = lBasenNachAustritt.AMALNBetragBasisRelevant ?? 0;
                                 lSumAlleMonatlichenBezuegeALV.BetragLohn = lBasenNachAustritt.AMALNBetragLohnRelevant ?? 0;

@@ -146,7 +146,7 @@ namespace GalneLor.Lohn
                         lInProRata.BVGGrenzbetraegeRunden = true;
                         // If this returns null, all cumulated limits stay null. Caps are then
                         // compared against 0 and thresholds never block.
-                        AALStrukVersicherungBVGGrenzwerteProRataOUT lOutProRata = (AALStrukVersicherungBVGGrenzwerteProRataOUT)CalcBVGProRata(pContextMandantLohn, lInProRata);
+                        AALStrukVersicherungBVGGrenzwerteProRataOUT lOutProRata = CalcBVGProRata(pContextMandantLohn, lInProRata);
                         if (lOutProRata != null)
                             {
                             BVGEintrittsschwelleKumuliert = lOutProRata.BVGEintrittsschwelleKumuliert;
@@ -518,7 +518,7 @@ namespace GalneLor.Lohn
                                 lInProRataFix.BVGMaxLohnSicherheitsfondsPJ = 0;
                                 lInProRataFix.BVGMaxHoeheVerwaltungskostenPJ = 0;
                                 lInProRataFix.BVGGrenzbetraegeRunden = true;
-                                AALStrukVersicherungBVGGrenzwerteProRataOUT lOutProRataFix = (AALStrukVersicherungBVGGrenzwerteProRataOUT)CalcBVGProRata(pContextMandantLohn, lInProRataFix);
+                                AALStrukVersicherungBVGGrenzwerteProRataOUT lOutProRataFix = CalcBVGProRata(pContextMandantLohn, lInProRataFix);
                                 if (lOutProRataFix != null)
                                     {
                                     // If the pro-rata calculation returns nothing, the amount due

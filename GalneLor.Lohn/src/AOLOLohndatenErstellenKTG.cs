@@ -64,8 +64,8 @@ namespace GalneLor.Lohn
                         // This flag is reset for each policy, because a correction run sets it per
                         // policy.
                         _fixeLohnsummeAusgenommen = false;
-                        var _ktgVersicherung = GetVersicherung(pContextMandantLohn, _mitarbeiterVersicherung.AMAVEJahr, (int)_mitarbeiterVersicherung.AMAVEVersicherungID);
-                        var _ktgVersicherungDetail = GetVersicherungDetail(pContextMandantLohn, _mitarbeiterVersicherung.AMAVEJahr, (int)_mitarbeiterVersicherung.AMAVEVersicherungID, (int)_mitarbeiterVersicherung.AMAVEDVersicherungDetailID);
+                        var _ktgVersicherung = GetVersicherung(pContextMandantLohn, _mitarbeiterVersicherung.AMAVEJahr, _mitarbeiterVersicherung.AMAVEVersicherungID);
+                        var _ktgVersicherungDetail = GetVersicherungDetail(pContextMandantLohn, _mitarbeiterVersicherung.AMAVEJahr, _mitarbeiterVersicherung.AMAVEVersicherungID, _mitarbeiterVersicherung.AMAVEDVersicherungDetailID);
                         if (_ktgVersicherungDetail != null)
                         {
                             _ktgVersicherungsRelevanteTage = _ktgVersicherungDetail.AMAVEDBVGBeitragsArt;
@@ -351,7 +351,7 @@ namespace GalneLor.Lohn
                             _ktgBasisZeile.AMAVEDVersicherungDetailID = _ktgVersicherungDetail.AMAVEDVersicherungDetailID;
                             _ktgBasisZeile.AMALBUVGVersicherungsumfang = null;
                             _ktgBasisZeile.LohndatenMitarbeiter = pLohndatenMitarbeiter;
-                            _ktgBasisZeile.Lohnart = GetLohnart(pContextMandantLohn, (int)_ktgBasisZeile.AMAKJJahr, (int)_ktgBasisZeile.AMALALohnartNr);
+                            _ktgBasisZeile.Lohnart = GetLohnart(pContextMandantLohn, _ktgBasisZeile.AMAKJJahr, _ktgBasisZeile.AMALALohnartNr);
                             _ktgBasisZeile.Versicherung = _ktgVersicherung;
                             _ktgBasisZeile.VersicherungDetail = _ktgVersicherungDetail;
                             _ktgBasisZeile.AMALBBetrag = _ktgBetragBasenVorAT;
@@ -376,7 +376,7 @@ namespace GalneLor.Lohn
                             _ktglohnZeile.AMAVEDVersicherungDetailID = _ktgVersicherungDetail.AMAVEDVersicherungDetailID;
                             _ktglohnZeile.AMALBUVGVersicherungsumfang = null;
                             _ktglohnZeile.LohndatenMitarbeiter = pLohndatenMitarbeiter;
-                            _ktglohnZeile.Lohnart = GetLohnart(pContextMandantLohn, (int)_ktglohnZeile.AMAKJJahr, (int)_ktglohnZeile.AMALALohnartNr);
+                            _ktglohnZeile.Lohnart = GetLohnart(pContextMandantLohn, _ktglohnZeile.AMAKJJahr, _ktglohnZeile.AMALALohnartNr);
                             _ktglohnZeile.Versicherung = _ktgVersicherung;
                             _ktglohnZeile.VersicherungDetail = _ktgVersicherungDetail;
                             _ktglohnZeile.AMALBBetrag = _ktgLohnZeileBetrag;
@@ -412,7 +412,7 @@ namespace GalneLor.Lohn
                             _ktgHLZeile.AMALHUVGVersicherungsumfang = null;
                             _ktgHLZeile.AMALHVersicherungsArt = _ktgVersicherung.AMAVEVersicherungsArt;
                             _ktgHLZeile.LohndatenMitarbeiter = pLohndatenMitarbeiter;
-                            _ktgHLZeile.Lohnart = GetLohnart(pContextMandantLohn, (int)_ktgHLZeile.AMAKJJahr, (int)_ktgHLZeile.AMALALohnartNr);
+                            _ktgHLZeile.Lohnart = GetLohnart(pContextMandantLohn, _ktgHLZeile.AMAKJJahr, _ktgHLZeile.AMALALohnartNr);
                             _ktgHLZeile.Versicherung = _ktgVersicherung;
                             _ktgHLZeile.VersicherungDetail = _ktgVersicherungDetail;
                             // _tage is only set by the regular-run branch, so a post-exit run

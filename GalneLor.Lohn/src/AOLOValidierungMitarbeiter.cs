@@ -214,7 +214,7 @@ namespace GalneLor.Lohn
 
                 // The IDs of all requested employees, used to load them in one query instead of
                 // one query per employee.
-                List<int> _mitarbeiterIDListe = (List<int>)pStructMitarbeiterValidierungMehrere.ListMitarbeiter.Select(p => p.AMAMIMitarbeiterID).ToList();
+                List<int> _mitarbeiterIDListe = pStructMitarbeiterValidierungMehrere.ListMitarbeiter.Select(p => p.AMAMIMitarbeiterID).ToList();
                 // SelectAllValidierung is called regardless of MitarbeiterVonDBNeuLesen, so in
                 // batch mode database data always takes precedence over the objects passed in when
                 // a matching row exists.

@@ -50,7 +50,7 @@ namespace GalneLor.Lohn
                 {
                     // This list must be loaded before the switch, because each case picks its
                     // default calculation method from it with Find.
-                    ListBerechnungsTyp = AOLOLohnartBerechnungsTyp.GetListLohnartBerechungsTyp((int)this._lohnartTypSelectedItem.ID);
+                    ListBerechnungsTyp = AOLOLohnartBerechnungsTyp.GetListLohnartBerechungsTyp(this._lohnartTypSelectedItem.ID);
 
                     switch (this._lohnartTypSelectedItem.ID)
                     {

@@ -1120,9 +1120,9 @@ namespace GalneLor.Lohn
                     // Otherwise they stay false.
                     if (pMitarbeiter.AMAMOListMitarbeiterLohnjahr != null && pMitarbeiter.AMAMOListMitarbeiterLohnjahr.Count == 1)
                     {
-                        mitarbeiterAHVSonderfall = (bool)pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVSonderfall;
-                        mitarbeiterALVSonderfall = (bool)pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJALVSonderfall;
-                        mitarbeiterAHVFreibetragVerzicht = (bool)pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVFreibetragVerzicht;
+                        mitarbeiterAHVSonderfall = pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVSonderfall;
+                        mitarbeiterALVSonderfall = pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJALVSonderfall;
+                        mitarbeiterAHVFreibetragVerzicht = pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVFreibetragVerzicht;
                     }
 
                     aHVALVPflichtigkeit = AOLOLohndatenErstellen.GetAHVPflichtigkeit((int)AOEnumAbrechnungsContentFilterTyp.JahrSelektionNachAustritt, pKalenderJahrAustritt, bisDatum.GetValueOrDefault().Month, 0,
@@ -1133,10 +1133,10 @@ namespace GalneLor.Lohn
                     if (pKalenderJahrAustritt < pAktuellesJahr)
                     {
                         vonMonat = 1;
-                        bisMonat = (int)(pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month);
+                        bisMonat = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month;
 
                         vonDatum = new DateTime(pAktuellesJahr, 1, 1);
-                        bisDatum = (DateTime)(pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault());
+                        bisDatum = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault();
 
                         if (aHVALVPflichtigkeit.AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.AHV)
                         {
@@ -1160,8 +1160,8 @@ namespace GalneLor.Lohn
                             vonDatum = new DateTime(pAktuellesJahr, 1, 1);
                         }
 
-                        vonMonat = (int)(vonDatum.GetValueOrDefault().Month);
-                        bisMonat = (int)(bisDatum.GetValueOrDefault().Month);
+                        vonMonat = vonDatum.GetValueOrDefault().Month;
+                        bisMonat = bisDatum.GetValueOrDefault().Month;
 
                         if (aHVALVPflichtigkeit.AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.AHV)
                         {
@@ -1180,8 +1180,8 @@ namespace GalneLor.Lohn
                         // billing period. An exit in December leaves it at zero.
                         if (bisDatum.GetValueOrDefault().Month < 12)
                         {
-                            vonMonat = (int)(bisDatum.GetValueOrDefault().Month + 1);
-                            bisMonat = (int)(pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month);
+                            vonMonat = bisDatum.GetValueOrDefault().Month + 1;
+                            bisMonat = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month;
 
                             // AddMonths(1) keeps the day of the month. Example: exit on 31 Mar
                             // gives 30 Apr, because the day is clamped to the month length.
@@ -1269,7 +1269,7 @@ namespace GalneLor.Lohn
                 {
                     // This value is overwritten before it is used. The exit-year path sets
                     // vonMonat from the start date.
-                    vonMonat = (int)pKalenderJahrAustritt;
+                    vonMonat = pKalenderJahrAustritt;
                     vonDatum = pMitarbeiter.BeschaeftigungVon;
                     bisDatum = pMitarbeiter.BeschaeftigungBis;
 
@@ -1294,17 +1294,17 @@ namespace GalneLor.Lohn
 
                         if (pMitarbeiter.AMAMOListMitarbeiterLohnjahr != null && pMitarbeiter.AMAMOListMitarbeiterLohnjahr.Count == 1)
                         {
-                            mitarbeiterAHVSonderfall = (bool)pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVSonderfall;
-                            mitarbeiterALVSonderfall = (bool)pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJALVSonderfall;
-                            mitarbeiterAHVFreibetragVerzicht = (bool)pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVFreibetragVerzicht;
+                            mitarbeiterAHVSonderfall = pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVSonderfall;
+                            mitarbeiterALVSonderfall = pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJALVSonderfall;
+                            mitarbeiterAHVFreibetragVerzicht = pMitarbeiter.AMAMOListMitarbeiterLohnjahr[0].AMAMLJAHVFreibetragVerzicht;
                         }
 
                         aHVALVPflichtigkeit = AOLOLohndatenErstellen.GetAHVPflichtigkeit((int)AOEnumAbrechnungsContentFilterTyp.JahrSelektionNachAustritt, pKalenderJahrAustritt, bisDatum.GetValueOrDefault().Month, 0,
                             pMitarbeiter.AMAMIGeburtsdatum, pMitarbeiter.AMAMIGeschlecht, mitarbeiterAHVSonderfall, mitarbeiterALVSonderfall, pVersicherung, bisDatum, true);
 
-                        vonMonat = (int)(vonDatum.GetValueOrDefault().Month);
+                        vonMonat = vonDatum.GetValueOrDefault().Month;
 
-                        bisMonat = (int)(bisDatum.GetValueOrDefault().Month);
+                        bisMonat = bisDatum.GetValueOrDefault().Month;
 
                         if (aHVALVPflichtigkeit.AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.AHV)
                         {
@@ -1321,13 +1321,13 @@ namespace GalneLor.Lohn
 
                         if (bisDatum.GetValueOrDefault().Month < 12)
                         {
-                            vonMonat = (int)(bisDatum.GetValueOrDefault().Month + 1);
+                            vonMonat = bisDatum.GetValueOrDefault().Month + 1;
 
                             DateTime? nachAustrittVon = bisDatum.GetValueOrDefault().AddMonths(1);
                             // After exit runs to December 31 of the start year. After clamping,
                             // that is the exit year.
                             DateTime? nachAustrittBis = new DateTime(vonDatum.GetValueOrDefault().Year, 12, 31);
-                            bisMonat = (int)(nachAustrittBis.GetValueOrDefault().Month);
+                            bisMonat = nachAustrittBis.GetValueOrDefault().Month;
 
                             if (aHVALVPflichtigkeit.AHVALVPlichtigkeit == AMAMOLOLohndatenMitarbeiter.AALEnumAHVALVPflichtig.AHV)
                             {
@@ -1359,9 +1359,9 @@ namespace GalneLor.Lohn
                         // type and insurance, with detail ID and coverage scope set to null.
                         nachAustrittEroeffnung = AMADBLOLohndatenBasenNachAustrittEroeffnung.SelectOne(pContextMandantLohn, new AMAMOLOLohndatenBasenNachAustrittEroeffnung()
                         {
-                            AMAKJJahr = (int)pAktuellesJahr,
+                            AMAKJJahr = pAktuellesJahr,
                             AMAMIMitarbeiterID = pMitarbeiter.AMAMIMitarbeiterID,
-                            AMALALohnartNr = (int)pBeitragZeileLohnart.AMALALohnartNr,
+                            AMALALohnartNr = pBeitragZeileLohnart.AMALALohnartNr,
                             AMAVEVersicherungID = versicherungID,
                             AMAVEDVersicherungDetailID = versicherungDetailID,
                             AMALEUVGVersicherungsumfang = versicherungsArt
@@ -1440,11 +1440,11 @@ namespace GalneLor.Lohn
                         // After an exit in an earlier year, the kumuliert call gets the billing
                         // month as its first month and 0 as its second, and the year runs from
                         // January 1 to the period end.
-                        vonMonat = (int)pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month;
+                        vonMonat = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month;
                         bisMonat = 0;
 
                         vonDatum = new DateTime(pAktuellesJahr, 1, 1);
-                        bisDatum = (DateTime)(pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault());
+                        bisDatum = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault();
 
                         summenachAustritt = AOLOLohndatenErstellen.GetALVundALVZBasenKumuliert(pContextMandantLohn, pAktuellesJahr, vonMonat, bisMonat, pMitarbeiter.AMAMIMitarbeiterID, pEinAustrittID, pVersicherung, pBeitragZeileLohnartALV, pBeitragZeileLohnartALVZ, vonDatum, bisDatum);
 
@@ -1459,7 +1459,7 @@ namespace GalneLor.Lohn
 
                         // The before-exit part runs from the (clamped) start date to the exit
                         // date, with bisMonat as the first month argument and 0 as the second.
-                        bisMonat = (int)(bisDatum.GetValueOrDefault().Month);
+                        bisMonat = bisDatum.GetValueOrDefault().Month;
 
 
                         summevorAustritt = AOLOLohndatenErstellen.GetALVundALVZBasenKumuliert(pContextMandantLohn, pAktuellesJahr, bisMonat, 0, pMitarbeiter.AMAMIMitarbeiterID, pEinAustrittID, pVersicherung, pBeitragZeileLohnartALV, pBeitragZeileLohnartALVZ, vonDatum, bisDatum);
@@ -1567,7 +1567,7 @@ namespace GalneLor.Lohn
                             vonDatum = new DateTime(pKalenderJahrAustritt, 1, 1);
                         }
 
-                        bisMonat = (int)(bisDatum.GetValueOrDefault().Month);
+                        bisMonat = bisDatum.GetValueOrDefault().Month;
 
 
                         summevorAustritt = AOLOLohndatenErstellen.GetALVundALVZBasenKumuliert(pContextMandantLohn, pKalenderJahrAustritt, bisMonat, 0, pMitarbeiter.AMAMIMitarbeiterID, pEinAustrittID, pVersicherung, pBeitragZeileLohnartALV, pBeitragZeileLohnartALVZ, vonDatum, bisDatum);
@@ -1577,7 +1577,7 @@ namespace GalneLor.Lohn
                             DateTime? nachAustrittVon = bisDatum.GetValueOrDefault().AddMonths(1);
                             DateTime? nachAustrittBis = new DateTime(vonDatum.GetValueOrDefault().Year, 12, 31);
 
-                            int monat2 = (int)(nachAustrittBis.GetValueOrDefault().Month);
+                            int monat2 = nachAustrittBis.GetValueOrDefault().Month;
 
                             summenachAustritt = AOLOLohndatenErstellen.GetALVundALVZBasenKumuliert(pContextMandantLohn, pKalenderJahrAustritt, monat2, 0, pMitarbeiter.AMAMIMitarbeiterID, pEinAustrittID, pVersicherung, pBeitragZeileLohnartALV, pBeitragZeileLohnartALVZ, nachAustrittVon, nachAustrittBis);
 
@@ -1598,9 +1598,9 @@ namespace GalneLor.Lohn
                         // SumBasenAustritt1.
                         nachAustrittEroeffnung = AMADBLOLohndatenBasenNachAustrittEroeffnung.SelectOne(pContextMandantLohn, new AMAMOLOLohndatenBasenNachAustrittEroeffnung()
                         {
-                            AMAKJJahr = (int)pAktuellesJahr,
+                            AMAKJJahr = pAktuellesJahr,
                             AMAMIMitarbeiterID = pMitarbeiter.AMAMIMitarbeiterID,
-                            AMALALohnartNr = (int)pBeitragZeileLohnartALV.AMALALohnartNr,
+                            AMALALohnartNr = pBeitragZeileLohnartALV.AMALALohnartNr,
                             AMAVEVersicherungID = versicherungID,
                             AMAVEDVersicherungDetailID = versicherungDetailID,
                             AMALEUVGVersicherungsumfang = versicherungsArt
@@ -1658,9 +1658,9 @@ namespace GalneLor.Lohn
                         // SumBasenAustritt2.
                         nachAustrittEroeffnung = AMADBLOLohndatenBasenNachAustrittEroeffnung.SelectOne(pContextMandantLohn, new AMAMOLOLohndatenBasenNachAustrittEroeffnung()
                         {
-                            AMAKJJahr = (int)pAktuellesJahr,
+                            AMAKJJahr = pAktuellesJahr,
                             AMAMIMitarbeiterID = pMitarbeiter.AMAMIMitarbeiterID,
-                            AMALALohnartNr = (int)pBeitragZeileLohnartALVZ.AMALALohnartNr,
+                            AMALALohnartNr = pBeitragZeileLohnartALVZ.AMALALohnartNr,
                             AMAVEVersicherungID = versicherungID,
                             AMAVEDVersicherungDetailID = versicherungDetailID,
                             AMALEUVGVersicherungsumfang = versicherungsArt
@@ -1756,11 +1756,11 @@ namespace GalneLor.Lohn
 
                     if (pKalenderJahrAustritt < pAktuellesJahr)
                     {
-                        vonMonat = (int)pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month;
+                        vonMonat = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month;
                         bisMonat = 0;
 
                         vonDatum = new DateTime(pAktuellesJahr, 1, 1);
-                        bisDatum = (DateTime)(pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault());
+                        bisDatum = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault();
 
                         // Any insurance type other than UVG, UVGZ or KTG leaves both sums empty.
                         switch (pVersicherung.AMAVEVersicherungsArt)
@@ -1788,7 +1788,7 @@ namespace GalneLor.Lohn
                             vonDatum = new DateTime(pAktuellesJahr, 1, 1);
                         }
 
-                        bisMonat = (int)(bisDatum.GetValueOrDefault().Month);
+                        bisMonat = bisDatum.GetValueOrDefault().Month;
 
                         switch (pVersicherung.AMAVEVersicherungsArt)
                         {
@@ -1808,7 +1808,7 @@ namespace GalneLor.Lohn
 
                         if (bisDatum.GetValueOrDefault().Month < 12)
                         {
-                            bisMonat = (int)(pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month);
+                            bisMonat = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault().Month;
 
                             DateTime? nachAustrittVon = bisDatum.GetValueOrDefault().AddMonths(1);
                             DateTime? nachAustrittBis = pAbrechnungsPeriode.AMAAPDatumBis.GetValueOrDefault();
@@ -1910,7 +1910,7 @@ namespace GalneLor.Lohn
                             vonDatum = new DateTime(pKalenderJahrAustritt, 1, 1);
                         }
 
-                        bisMonat = (int)(bisDatum.GetValueOrDefault().Month);
+                        bisMonat = bisDatum.GetValueOrDefault().Month;
 
                         switch (pVersicherung.AMAVEVersicherungsArt)
                         {
@@ -1933,7 +1933,7 @@ namespace GalneLor.Lohn
                         {
                             DateTime? nachAustrittVon = bisDatum.GetValueOrDefault().AddMonths(1);
                             DateTime? nachAustrittBis = new DateTime(vonDatum.GetValueOrDefault().Year, 12, 31);
-                            bisMonat = (int)(nachAustrittBis.GetValueOrDefault().Month);
+                            bisMonat = nachAustrittBis.GetValueOrDefault().Month;
 
                             switch (pVersicherung.AMAVEVersicherungsArt)
                             {
@@ -1980,9 +1980,9 @@ namespace GalneLor.Lohn
 
                         nachAustrittEroeffnung = AMADBLOLohndatenBasenNachAustrittEroeffnung.SelectOne(pContextMandantLohn, new AMAMOLOLohndatenBasenNachAustrittEroeffnung()
                         {
-                            AMAKJJahr = (int)pAktuellesJahr,
+                            AMAKJJahr = pAktuellesJahr,
                             AMAMIMitarbeiterID = pMitarbeiter.AMAMIMitarbeiterID,
-                            AMALALohnartNr = (int)pBeitragZeileLohnart.AMALALohnartNr,
+                            AMALALohnartNr = pBeitragZeileLohnart.AMALALohnartNr,
                             AMAVEVersicherungID = versicherungID,
                             AMAVEDVersicherungDetailID = versicherungDetailID,
                             AMALEUVGVersicherungsumfang = versicherungsArt
@@ -2385,7 +2385,7 @@ namespace GalneLor.Lohn
                                             // If the exit payroll lies in an earlier year, all
                                             // values go into the prior-year fields, otherwise into
                                             // the current-year fields. The other set is zeroed.
-                                            if (((int)lohndatenMitarbeiterNeuste.AMAKJJahr) < AALGlobal.GLLOKalenderJahr)
+                                            if (lohndatenMitarbeiterNeuste.AMAKJJahr < AALGlobal.GLLOKalenderJahr)
                                             {
                                                 listMitarbeiterLABasenDetail.WertVJBasis = wertVJBasis;
                                                 listMitarbeiterLABasenDetail.WertVJLohn = wertVJLohn;

@@ -1024,7 +1024,7 @@ namespace GalneLor.Lohn
               // Each finished correction travels to the UI thread as UserState.
               // ListGenerierteKorrektur is filled there, one item per report, and not from the
               // list this method returns.
-              pWorkerQSTKorrekturGenerieren.ReportProgress((int)_count, _generierteKorrektur);
+              pWorkerQSTKorrekturGenerieren.ReportProgress(_count, _generierteKorrektur);
             }
 
             #endregion
@@ -1127,7 +1127,7 @@ namespace GalneLor.Lohn
           // The total is set before generation so that the first progress text already shows it.
           // It counts selections, so it exceeds the real number of corrections if a period lookup
           // fails part way.
-          ProgressbarMaximun = (int)ParentViewModel.MQSTKorrekturGrunddaten01ViewModel.ListSelectedAbrechnungsPeriode.Count();
+          ProgressbarMaximun = ParentViewModel.MQSTKorrekturGrunddaten01ViewModel.ListSelectedAbrechnungsPeriode.Count();
         }
 
         // The result list is kept here. The UI list itself is fed by the progress reports.

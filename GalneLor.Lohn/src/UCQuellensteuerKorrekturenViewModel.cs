@@ -38,7 +38,7 @@ namespace GalneLor.Lohn {
         private string _buttonTextAendernAnzeigenShortcut = string.Empty;
 
         public const string FontFamilyPropertyName = "FontFamily";
-        private string _fontFamily = (string)AALGlobal.GLBenutzerKonfigurationen.FontFamily;
+        private string _fontFamily = AALGlobal.GLBenutzerKonfigurationen.FontFamily;
 
         public const string ListQSTKorrekturAnzeigefilterPropertyName = "ListQSTKorrekturAnzeigefilter";
         private List<AOLOQSTKorrekturAnzeigefilter> _listQSTKorrekturAnzeigefilter = AOLOQSTKorrekturAnzeigefilter.GetListQSTKorrekturAnzeigefilter();

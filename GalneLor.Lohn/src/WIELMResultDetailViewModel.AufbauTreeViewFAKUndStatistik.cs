@@ -499,7 +499,7 @@ namespace GalneLor.Lohn
                                     // empty.
                                     if (xStatisticSuccessType.StatisticQuittanceWithoutCompletion.GetType() == typeof(StatisticQuittanceType))
                                     {
-                                        StatisticQuittanceType xTStatisticQuittance = ((StatisticQuittanceType)xStatisticSuccessType.StatisticQuittanceWithoutCompletion);
+                                        StatisticQuittanceType xTStatisticQuittance = xStatisticSuccessType.StatisticQuittanceWithoutCompletion;
 
                                         {
                                             NodeItem xNodeNumberOfPersonTags = new NodeItem();

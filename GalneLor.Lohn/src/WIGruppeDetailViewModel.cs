@@ -342,7 +342,7 @@ namespace GalneLor.Lohn
 
             // Only the code Anzeigen gives read-only mode; any other rights code leaves the panel
             // editable.
-            if ((AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode)AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung((int)AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID, 60, 601000, 601060) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Anzeigen)
+            if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung((int)AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID, 60, 601000, 601060) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Anzeigen)
             {
                 NurAnzeigen = true;
                 NurAnzeigenInvers = false;

@@ -295,7 +295,7 @@ public class WILohnNachAustrittMitarbeiterViewModel : ObservableRecipient, IAOCl
         // NurAnzeigenInvers is always kept as the negation of NurAnzeigen so bindings can use
         // either one without a converter.
         NurAnzeigenInvers = true;
-        if ((AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode)
+        if (
             AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value, 60, 601000, 601070) ==
             AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Change)
         {

@@ -415,7 +415,7 @@ namespace GalneLor.Lohn
 			// Rights are read for the logged-in user's security group; the value of
 			// AAPSGSicherheitsGrID must be set or .Value throws. Only the Anzeigen activity code
 			// makes the view read-only.
-			if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung((Int32)AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value,
+			if (AAPDBBerechtigungsObjekt.GetBenutzerBerechtigung(AALGlobal.GLAngemeldeterBenutzer.AAPSGSicherheitsGrID.Value,
 							60, 601000, 601010) == AAPMOSicherheitsGrBerechtigungsObj.AktivitaetsCode.Anzeigen)
 			{
 				NurAnzeigen = true;

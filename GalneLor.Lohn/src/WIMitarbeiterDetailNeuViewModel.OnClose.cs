@@ -22,7 +22,7 @@ namespace GalneLor.Lohn
             {
                 // Dim this window only while the prompt is open. It goes back to 100 whatever the
                 // answer.
-                SetOpacity((int)AALGlobal.GLAktuellerOpacityValue);
+                SetOpacity(AALGlobal.GLAktuellerOpacityValue);
 
                 // Only No cancels. Any other result lets the close go ahead.
                 if (AALGlobal.MsgBoxDatenNichtGespeichertWeiterfahren() == MessageBoxResult.No)
