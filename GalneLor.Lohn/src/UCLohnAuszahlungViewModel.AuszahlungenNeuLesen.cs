@@ -542,7 +542,7 @@ namespace GalneLor.Lohn
 
                             if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung is not null)
                             {
-                                string _text1 = string.Empty;
+                                string _beguenstigterKonto = string.Empty;
 
                                 //Begünstigter Adresse
                                 if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAdresseVonMitarbeiter)
@@ -559,13 +559,13 @@ namespace GalneLor.Lohn
                                 {
                                     if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMABankName is not null)
                                     {
-                                        _text1 = _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMABankName;
+                                        _beguenstigterKonto = _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMABankName;
                                     }
 
                                     // When no bank name is present, the text starts with the line
                                     // break and the IBAN line stands alone.
-                                    _text1 = _text1 + System.Environment.NewLine + AOResource.TXT_IBAN + ": " + _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAIBAN;
-                                    _Auszahlung.AuszahlungsDetail.BeguenstigterKonto = _text1;
+                                    _beguenstigterKonto = _beguenstigterKonto + System.Environment.NewLine + AOResource.TXT_IBAN + ": " + _itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAIBAN;
+                                    _Auszahlung.AuszahlungsDetail.BeguenstigterKonto = _beguenstigterKonto;
                                 }
                                 else if (_itemLohndatenMitarbeiterAuszahlung.MitarbeiterAuszahlung.AMAMAAuszahlungsTyp == (int)AMAMOLOMitarbeiterAuszahlung.AMAMOEnumAuszahlungsTyp.Konto_mit_SWIFT_IBAN_USA)
                                 {
