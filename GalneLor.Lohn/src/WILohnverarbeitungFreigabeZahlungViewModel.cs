@@ -579,14 +579,14 @@ public class WILohnverarbeitungFreigabeZahlungViewModel : ObservableRecipient, I
     #region Methoden AbbruchCommand
 
     /// <summary>
-    /// Clears Result and closes the dialog. The close action sent is OK, the same value OKExecute
-    /// sends, so a receiver cannot tell cancel from confirm by the action alone.
+    /// Clears Result and closes the dialog with the close action Abbruch, so a receiver can tell
+    /// cancel from the OK that OKExecute sends.
     /// </summary>
     private void AbbruchExecute()
     {
         Result = null;
 
-        Messenger.Send(new CloseWILohnverarbeitungFreigabeZahlungViewMessage(MessageEnumCloseAction.OK));
+        Messenger.Send(new CloseWILohnverarbeitungFreigabeZahlungViewMessage(MessageEnumCloseAction.Abbruch));
     }
     #endregion
 
