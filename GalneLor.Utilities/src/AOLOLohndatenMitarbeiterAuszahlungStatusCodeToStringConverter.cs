@@ -9,8 +9,7 @@ using System.Windows.Data;
 namespace GalneLor.Utilities
 {
     /// <summary>
-    /// Maps a stored payout-status code to its display text by position: code n shows the nth entry
-    /// of the status list.
+    /// Maps a stored payout-status code to its display text by the status ID (10, 20 or 40).
     /// </summary>
     public class AOLOLohndatenMitarbeiterAuszahlungStatusCodeToStringConverter : IValueConverter
     {
@@ -26,14 +25,12 @@ namespace GalneLor.Utilities
             string MstrRetVal = " ";
             try
             {
-                // Accepts only codes from 1 to the list size; 0, negative, null and non-numeric
-                // values fall through to the blank text.
-                if (value != null && value.IsNumeric() && MListLohndatenMitarbeiterAuszahlungStatus.Count > 0 && System.Convert.ToInt32(value) > 0 && System.Convert.ToInt32(value) <= MListLohndatenMitarbeiterAuszahlungStatus.Count)
+                // Unknown codes, null and non-numeric values fall through to the blank text.
+                if (value != null && value.IsNumeric() && MListLohndatenMitarbeiterAuszahlungStatus.Count > 0)
                 {
                     int code = (int)value;
-                    // Codes are 1-based and the list is 0-based: code 3 reads index 2, so the list
-                    // order must match the code values.
-                    AOLOLohndatenMitarbeiterAuszahlungStatus? _myAOLOLohndatenMitarbeiterAuszahlungStatus = MListLohndatenMitarbeiterAuszahlungStatus.ElementAtOrDefault(code - 1);
+                    // The code is the status ID, not a position in the list.
+                    AOLOLohndatenMitarbeiterAuszahlungStatus? _myAOLOLohndatenMitarbeiterAuszahlungStatus = MListLohndatenMitarbeiterAuszahlungStatus.FirstOrDefault(w => w.ID == code);
                     if (_myAOLOLohndatenMitarbeiterAuszahlungStatus != null)
                     {
                         MstrRetVal = _myAOLOLohndatenMitarbeiterAuszahlungStatus.Bezeichnung;
