@@ -25,8 +25,8 @@ namespace GalneLor.Utilities
         private BackgroundWorker? MWorkerMandatenDBUpgrade;
 
         /// <summary>
-        /// Receives the result of the background work. It is only handed to Result on completion,
-        /// so a failed run passes on whatever value the field held before.
+        /// Receives the result of the background work, or the error of a run that threw. It is only
+        /// handed to Result on completion.
         /// </summary>
         private AALStrukError MWorkerMandatenDBUpgradeTest = new AALStrukError();
 
@@ -457,8 +457,8 @@ namespace GalneLor.Utilities
         }
 
         /// <summary>
-        /// Runs on a pool thread. Exceptions are logged and swallowed, so the completion handler
-        /// still runs and still closes the window.
+        /// Runs on a pool thread. Exceptions are logged and handed on in the error structure, so the
+        /// completion handler still runs and still closes the window.
         /// </summary>
         private void worker_DoWork(object? sender, DoWorkEventArgs e)
         {
@@ -473,6 +473,8 @@ namespace GalneLor.Utilities
             }
             catch (Exception ex)
             {
+                MWorkerMandatenDBUpgradeTest.Error = true;
+                MWorkerMandatenDBUpgradeTest.Message = ex.GetBaseException().ToString();
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false);
             }
         }
