@@ -136,10 +136,9 @@ namespace GalneLor.Lohn
                 InCodeCheck1 = true;
                 if ((CurrentIsChecked1Column.GetValue(IsChecked1ColumnProperty) as bool?) == true)
                 {
-                    // The count is set to every visible row even though rows with mailing disabled
-                    // are skipped below. Example: 10 rows, 3 disabled and unticked give a count of
-                    // 10 against 7 ticked rows.
-                    TrueCount1 = Grid1.VisibleRowCount;
+                    // Only the rows ticked here are counted; rows with mailing disabled are skipped
+                    // and stay unticked.
+                    TrueCount1 = 0;
                     for (int i = 0; i < Grid1.VisibleRowCount; i++)
                     {
                         // Every visible row must be an AALStrukMitarbeiterLohnabrechnungDruckMail,
@@ -148,6 +147,7 @@ namespace GalneLor.Lohn
                         if (iItem != null && iItem.IsEnabledMailAktiv == true)
                         {
                             Grid1.SetCellValue(i, CurrentIsChecked1Column, true);
+                            TrueCount1++;
                         }
                     }
                 }
