@@ -367,6 +367,12 @@ namespace GalneLor.Lohn
 
         private void GetMitarbeiterBasen()
         {
+            // The employees and the period come from the wizard; without it nothing can be read.
+            if (ParentViewModel?.MLohnlaufAssistentGrundlagenViewModel == null)
+            {
+                return;
+            }
+
             ListMitarbeiterBasen = new DataTable();
             DataTable dt = null;
             AALStrukMitarbeiterBasen mitarbeiterBasen = new AALStrukMitarbeiterBasen();
