@@ -338,9 +338,7 @@ namespace GalneLor.Datenbank
         /// <returns>IEnumerable von Tpye TItem</returns>
         public IEnumerable<TItem> Select<TItem>(System.Linq.Expressions.Expression<Func<TItem, bool>> whereClause, System.Linq.Expressions.Expression<Func<TItem, object>> orderBy, int skip = 0, int top = 0) where TItem : class, new()
         {
-            // Skip and Take are applied before OrderBy, so paging works on the unsorted filtered
-            // rows and only the chosen page is sorted.
-            var items = context.Set<TItem>().AsNoTracking().Where(whereClause);
+            IQueryable<TItem> items = context.Set<TItem>().AsNoTracking().Where(whereClause).OrderBy(orderBy);
 
             // Zero or negative values for skip and top mean no limit.
             if (skip > 0)
@@ -352,8 +350,6 @@ namespace GalneLor.Datenbank
             {
                 items = items.Take(top);
             }
-
-            items = items.OrderBy(orderBy);
 
             foreach (var item in items)
             {

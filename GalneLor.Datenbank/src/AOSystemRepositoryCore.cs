@@ -273,7 +273,7 @@ namespace GalneLor.Datenbank
         /// </summary>
         public IEnumerable<TItem> Select<TItem>(Expression<Func<TItem, bool>> whereClause, Expression<Func<TItem, object>> orderBy, int skip = 0, int top = 0) where TItem : class, new()
         {
-            IQueryable<TItem> items = context!.Set<TItem>().AsNoTracking().Where(whereClause);
+            IQueryable<TItem> items = context!.Set<TItem>().AsNoTracking().Where(whereClause).OrderBy(orderBy);
             if (skip > 0)
             {
                 items = items.Skip(skip);
@@ -282,7 +282,6 @@ namespace GalneLor.Datenbank
             {
                 items = items.Take(top);
             }
-            items = items.OrderBy(orderBy);
 
             foreach (TItem item in items)
             {

@@ -447,6 +447,50 @@ namespace GalneLor.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// The paged Select of the application and system repositories sorts before it skips and
+        /// takes: page 2 of two rows, by name, holds the third and fourth names.
+        /// </summary>
+        [Fact]
+        public void Repositories_SelectSeite_SortiertVorDemBlaettern()
+        {
+            string lCS = ConnectionString("ApplikationSeite");
+            using (AOApplikationRepositoryCore lRepository = new AOApplikationRepositoryCore(lCS))
+            {
+                lRepository.DatabaseCreate();
+            }
+            using (AOApplikationContextCore lContext = new AOApplikationContextCore(lCS))
+            {
+                AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 1, AAPMAName = "Delta AG" });
+                AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 2, AAPMAName = "Alpha AG" });
+                AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 3, AAPMAName = "Gamma AG" });
+                AAPDBMandant.Insert(lContext, new AAPMOMandant { AAPMAMandantID = 4, AAPMAName = "Beta AG" });
+                lContext.SaveChanges();
+            }
+            using (AOApplikationContextCore lContext = new AOApplikationContextCore(lCS))
+            {
+                Assert.Equal(new[] { "Delta AG", "Gamma AG" }, new AOApplikationRepositoryCore(lContext).Select<AAPMOMandant>(w => true, o => o.AAPMAName, 2, 2).Select(s => s.AAPMAName));
+            }
+
+            lCS = ConnectionString("SystemSeite");
+            using (AOSystemRepositoryCore lRepository = new AOSystemRepositoryCore(lCS))
+            {
+                lRepository.DatabaseCreate();
+            }
+            using (AOSystemContextCore lContext = new AOSystemContextCore(lCS))
+            {
+                ASYDBKantone.Insert(lContext, new ASYMOKantone { ASYKAKantonCode = "SG", ASYKABezeichnungDE = "St. Gallen" });
+                ASYDBKantone.Insert(lContext, new ASYMOKantone { ASYKAKantonCode = "SH", ASYKABezeichnungDE = "Schaffhausen" });
+                ASYDBKantone.Insert(lContext, new ASYMOKantone { ASYKAKantonCode = "SO", ASYKABezeichnungDE = "Solothurn" });
+                ASYDBKantone.Insert(lContext, new ASYMOKantone { ASYKAKantonCode = "SZ", ASYKABezeichnungDE = "Schwyz" });
+                lContext.SaveChanges();
+            }
+            using (AOSystemContextCore lContext = new AOSystemContextCore(lCS))
+            {
+                Assert.Equal(new[] { "SO", "SG" }, new AOSystemRepositoryCore(lContext).Select<ASYMOKantone>(w => true, o => o.ASYKABezeichnungDE, 2, 2).Select(s => s.ASYKAKantonCode));
+            }
+        }
     }
 
     /// <summary>A test that needs the MariaDB server that .ci/run starts; skipped without it.</summary>
