@@ -417,11 +417,10 @@ namespace GalneLor.Datenbank
 						}
 						catch (Exception ex)
 						{
-							// A failure inside the transaction is logged and rolled back but not
-							// rethrown, so the caller gets the unchanged result with Flag false
-							// rather than an exception.
+							// A failure inside the transaction is rolled back, logged and rethrown.
 							transaction?.Rollback();
 							AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true);
+							throw;
 						}
 					}
 				}
@@ -432,7 +431,7 @@ namespace GalneLor.Datenbank
                 throw;
             }
 			// The result is returned with Flag true after a successful delete and with Flag false
-			// after a rollback or a skipped delete; Count stays null and Message stays empty.
+			// after a skipped delete; Count stays null and Message stays empty.
 			return aALStrukTest;
         }
 

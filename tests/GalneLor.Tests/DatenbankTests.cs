@@ -491,6 +491,32 @@ namespace GalneLor.Tests
                 Assert.Equal(new[] { "SO", "SG" }, new AOSystemRepositoryCore(lContext).Select<ASYMOKantone>(w => true, o => o.ASYKABezeichnungDE, 2, 2).Select(s => s.ASYKAKantonCode));
             }
         }
+
+        /// <summary>
+        /// A created voucher is deleted; deleting it a second time fails on save, and that failure
+        /// reaches the caller instead of being swallowed.
+        /// </summary>
+        [Fact]
+        public void Buchungsbeleg_Loeschen_FehlerErreichtAufrufer()
+        {
+            string lCS = MandantDatenbank();
+            AMAMOLOBuchungsbeleg lBeleg = new AMAMOLOBuchungsbeleg { AMABBBelegID = 1, AMABBStatus = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegStatus.Erstellt };
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                new AOMandantRepositoryCore(lContext).Insert(lBeleg.Clone<AMAMOLOBuchungsbeleg>());
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.True(AMADBLOBuchungsbeleg.Loeschen(lContext, lBeleg.Clone<AMAMOLOBuchungsbeleg>()).Flag);
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(lCS))
+            {
+                Assert.ThrowsAny<Microsoft.EntityFrameworkCore.DbUpdateException>(() => AMADBLOBuchungsbeleg.Loeschen(lContext, lBeleg.Clone<AMAMOLOBuchungsbeleg>()));
+            }
+        }
     }
 
     /// <summary>A test that needs the MariaDB server that .ci/run starts; skipped without it.</summary>
