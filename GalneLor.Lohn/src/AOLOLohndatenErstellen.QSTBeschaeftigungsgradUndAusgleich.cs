@@ -15,8 +15,8 @@ namespace GalneLor.Lohn
         #region "QST Berechnung des Korrekturfaktors"
 
         /// <summary>
-        /// Works out the current employment rate for withholding tax. The rate is cumulative hours
-        /// times 100, divided by the standard monthly working time. It is computed only for
+        /// Works out the current employment rate for withholding tax. The rate is the current
+        /// payslip's hours times 100, divided by the standard monthly working time. It is computed only for
         /// employees on a monthly wage who are paid net. In every other case the result keeps its
         /// defaults. Any exception is logged, and whatever has been filled in so far is returned.
         /// </summary>
@@ -60,10 +60,8 @@ namespace GalneLor.Lohn
                             strukOUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden.Stundenansatz = strAnzahlStundenAktuelleLohnabrechnung.Stundenansatz;
                             strukOUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden.AnzahlStundenAktuelleLohnabrechnung = strAnzahlStundenAktuelleLohnabrechnung.AnzahlStundenAktuelleLohnabrechnung;
                             strukOUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden.AnzahlStundenKum = strAnzahlStundenAktuelleLohnabrechnung.AnzahlStundenKum;
-                            // Example: 91 cumulative hours against 182 monthly hours gives 50.
-                            // Because the hours are cumulative, the result grows with the number
-                            // of periods counted from pVonPeriode.
-                            strukOUTQSTBeschaegtigungsgrad.BeschaeftigungsGradAktuell = strukOUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden.AnzahlStundenKum.GetValueOrDefault() * 100 / QSTMonatsArbeitszeit;
+                            // Example: 91 hours in this payslip against 182 monthly hours gives 50.
+                            strukOUTQSTBeschaegtigungsgrad.BeschaeftigungsGradAktuell = strukOUTQSTBeschaegtigungsgrad.StrukOUTQSTAnzahlStunden.AnzahlStundenAktuelleLohnabrechnung.GetValueOrDefault() * 100 / QSTMonatsArbeitszeit;
                         }
                     }
                 }

@@ -397,6 +397,39 @@ namespace GalneLor.Tests
             Assert.Equal(1500m, Zeilen(lPruef, 2)[1010].AMALLBetrag);
         }
 
+        // The own QST employment rate of a monthly paid employee is this month's hours against the monthly working
+        // time (42 h a week: 182 h): 91 h give 50, though 91 h were also paid in January, counted from January
+        // (the cumulative 182 h gave 100).
+        [Fact]
+        public void QSTBeschaeftigungsgrad_StundenMehrererPerioden_NurAktuelleAbrechnung()
+        {
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+            AMAMOLOLohnart lStundenlohn = Lohnart(1010, "Stundenlohn", 10, 2, l => { l.AMALABerechnungsMengeAnsatzSubTyp = 2; l.AMALAQSTPflichtig = true; });
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+            lRepo.Insert(lStundenlohn);
+            lRepo.Insert(new AMAMOLOLohndatenLA { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = lKopf.AMALKLaufNr, AMAMIMitarbeiterID = 1, AMALALohnartNr = 1010, AMALALohnartTyp = 10, AMALLMengeBasis = 91, AMALLAnsatz = 30, AMALLBetrag = 2730 });
+            lContext.SaveChanges();
+
+            AALStrukINQSTBetragBerechnung lIN = new AALStrukINQSTBetragBerechnung
+            {
+                LohndatenKopf = new AMAMOLOLohndatenKopf { AMAKJJahr = JAHR, AMAAPPeriodeID = 2 },
+                LohndatenMitarbeiter = new AMAMOLOLohndatenMitarbeiter
+                {
+                    AMAKJJahr = JAHR, AMAAPPeriodeID = 2, AMAMIMitarbeiterID = 1, AMALMArtDerLohnzahlung = 10, AMALMArtDerAuszahlung = 10,
+                    MitarbeiterQST = new AMAMOLOMitarbeiterQST { AMAMIMitarbeiterID = 1, AMAMQSTKantonCD = "ZH", AMAMQSTIndivArbeitsZeitProWoche = 42, AMAMQBeschaeftigungsGrad = 100 },
+                },
+                ListLohdatenLA = new List<AMAMOLOLohndatenLA> { new AMAMOLOLohndatenLA { AMAKJJahr = JAHR, AMAAPPeriodeID = 2, AMAMIMitarbeiterID = 1, AMALALohnartNr = 1010, Lohnart = lStundenlohn, AMALLMengeBasis = 91, AMALLAnsatz = 30 } },
+            };
+            AALStrukOUTQSTBeschaegtigungsgrad lOUT = (AALStrukOUTQSTBeschaegtigungsgrad)typeof(AOLOLohndatenErstellen)
+                .GetMethod("LohndatenQSTEigenerBGBerechnen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { lContext, "ZH", 1, lIN, 30 });
+
+            Assert.Equal(182m, decimal.Round(lOUT.MonatsArbeitszeit.Value, 2));
+            Assert.Equal(182m, lOUT.StrukOUTQSTAnzahlStunden.AnzahlStundenKum);
+            Assert.Equal(50m, decimal.Round(lOUT.BeschaeftigungsGradAktuell.Value, 2));
+        }
+
         private static void LohnlaufMaerz(List<AMAMOLOMitarbeiter> pMitarbeiter)
         {
             AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
