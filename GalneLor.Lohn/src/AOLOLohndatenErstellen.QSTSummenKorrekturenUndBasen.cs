@@ -168,10 +168,8 @@ namespace GalneLor.Lohn
                 {
                     decBetragLohn = AMADBLOLohndatenBasen.SumQST(pContextMandantLohn, pMitarbeiterID, pEInAustrittID, pQSTKantonCD, pJahr, pPeriodeID, pPeriodeID, pBeitragZeileLohnart.AMALABerechnungsLohnLANr ?? 0 );
                     decBetragSatzbestimmendesEinkommen = AMADBLOLohndatenBasen.SumQSTSatzbestimmenderLohn(pContextMandantLohn, pMitarbeiterID, pEInAustrittID, pQSTKantonCD, pJahr, pPeriodeID, pPeriodeID, pBeitragZeileLohnart.AMALABerechnungsQSTSatzEinkommenLANr ?? 0);
-                    // The periodic and aperiodic parts are both read from the basis wage type
-                    // number, so the two values are always equal.
-                    decBetragSatzbestimmendesEinkommenPeriodisch = AMADBLOLohndatenBasen.SumQST(pContextMandantLohn, pMitarbeiterID, pEInAustrittID, pQSTKantonCD, pJahr, pPeriodeID, pPeriodeID, pBeitragZeileLohnart.AMALABerechnungsBasisLANr ?? 0);
-                    decBetragSatzbestimmendesEinkommenAperiodisch = AMADBLOLohndatenBasen.SumQST(pContextMandantLohn, pMitarbeiterID, pEInAustrittID, pQSTKantonCD, pJahr, pPeriodeID, pPeriodeID, pBeitragZeileLohnart.AMALABerechnungsBasisLANr ?? 0);
+                    decBetragSatzbestimmendesEinkommenPeriodisch = AMADBLOLohndatenBasen.SumQST(pContextMandantLohn, pMitarbeiterID, pEInAustrittID, pQSTKantonCD, pJahr, pPeriodeID, pPeriodeID, pBeitragZeileLohnart.AMALABerechnungsQSTSBPeriodischLANr ?? 0);
+                    decBetragSatzbestimmendesEinkommenAperiodisch = AMADBLOLohndatenBasen.SumQST(pContextMandantLohn, pMitarbeiterID, pEInAustrittID, pQSTKantonCD, pJahr, pPeriodeID, pPeriodeID, pBeitragZeileLohnart.AMALABerechnungsQSTSBAperiodischLANr ?? 0);
                 }
                 if (pKorrekturZeileLohnart != null)
                 {

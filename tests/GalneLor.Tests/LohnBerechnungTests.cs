@@ -430,6 +430,23 @@ namespace GalneLor.Tests
             Assert.Equal(50m, decimal.Round(lOUT.BeschaeftigungsGradAktuell.Value, 2));
         }
 
+        // The QST bases of a period split the rate-determining income into the periodic (9044: the run's 6000) and
+        // aperiodic (9045: a bonus of 500) part the QST wage type names (both were read from its basis 9040, so equal).
+        [Fact]
+        public void QSTBasenKumuliertNeu_PeriodischUndAperiodischGetrennt()
+        {
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOLohndatenBasen { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = lKopf.AMALKLaufNr, AMAMIMitarbeiterID = 1, AMALBBasenLaufNr = 901, AMALALohnartNr = 9045, AMALQSTKantonCD = "ZH", AMALBBetrag = 500m });
+            lContext.SaveChanges();
+            AMAMOLOLohnart lQST = AMADBLOLohnart.SelectOneNEU(lContext, new AMAMOLOLohnart { AMAKJJahr = JAHR, AMALALohnartNr = LA_QST });
+
+            AALStrukSumBetragBasenQSTNeu lBasen = AOLOLohndatenErstellen.GetQSTBasenKumuliertNeu(lContext, JAHR, 1, 1, 1, "ZH", lQST, null, null, null);
+
+            Assert.Equal(6000m, lBasen.BetragSatzbestimmendesEinkommenPeriodisch);
+            Assert.Equal(500m, lBasen.BetragSatzbestimmendesEinkommenAperiodisch);
+        }
+
         private static void LohnlaufMaerz(List<AMAMOLOMitarbeiter> pMitarbeiter)
         {
             AOLOLohndatenErstellen.LohnlaufStart(new AALGlobalLohn.StructLohnlaufStart
