@@ -203,7 +203,7 @@ namespace GalneLor.Lohn
                                 else if (_lohndatenMitarbeiter.MitarbeiterQST.AMAMQSTDeklarationsKategorie ==
                                          (int)AALGlobal.AALEnumQSTDeklarationsKategorie.AustritteDuringJahr &&
                                          _lohndatenMitarbeiter.MitarbeiterQST.AMAMQSTAustrittsGrund
-                                         != (int)AALGlobal.AALEnumQSTDeklarationsKategorie.AustritteDuringJahr)
+                                         != (int)AMAMOLOQSTKorrekturDetail.AMAMOEnumQSTAustrittsGrund.AustrittUnternehmen)
                                 {
                                     _result.QSTLohnabrechungVorhandenOhneQSTAbzug = true;
                                 }
