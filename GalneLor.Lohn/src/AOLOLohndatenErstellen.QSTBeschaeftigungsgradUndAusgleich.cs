@@ -17,7 +17,7 @@ namespace GalneLor.Lohn
         /// <summary>
         /// Works out the current employment rate for withholding tax. The rate is the current
         /// payslip's hours times 100, divided by the standard monthly working time. It is computed only for
-        /// employees on a monthly wage who are paid net. In every other case the result keeps its
+        /// employees on an hourly wage who are paid net, as its callers ask for. In every other case the result keeps its
         /// defaults. Any exception is logged, and whatever has been filled in so far is returned.
         /// </summary>
         private static AALStrukOUTQSTBeschaegtigungsgrad LohndatenQSTEigenerBGBerechnen(AOMandantLohnContextCore pContextMandantLohn, string pKantonCD, int pVonPeriode, AALStrukINQSTBetragBerechnung pStrukINQSTBetragBerechnung, int pAnzahlSVTageMonat)
@@ -30,7 +30,7 @@ namespace GalneLor.Lohn
             try
             {
                 //Nur bei QST MA die im Netto bezahlt werden
-                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (short)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn &&
+                if (pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerLohnzahlung == (short)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Stundenlohn &&
                     pStrukINQSTBetragBerechnung.LohndatenMitarbeiter.AMALMArtDerAuszahlung == (short)AMAMOLOMitarbeiter.AMAMOEnumArtDerAuszahlung.Regelmaessig)
                 {
                     // Zero means no weekly hours could be found. In that case no rate is computed,

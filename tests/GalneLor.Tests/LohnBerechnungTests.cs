@@ -397,7 +397,7 @@ namespace GalneLor.Tests
             Assert.Equal(1500m, Zeilen(lPruef, 2)[1010].AMALLBetrag);
         }
 
-        // The own QST employment rate of a monthly paid employee is this month's hours against the monthly working
+        // The own QST employment rate of an hourly paid employee is this month's hours against the monthly working
         // time (42 h a week: 182 h): 91 h give 50, though 91 h were also paid in January, counted from January
         // (the cumulative 182 h gave 100).
         [Fact]
@@ -416,7 +416,7 @@ namespace GalneLor.Tests
                 LohndatenKopf = new AMAMOLOLohndatenKopf { AMAKJJahr = JAHR, AMAAPPeriodeID = 2 },
                 LohndatenMitarbeiter = new AMAMOLOLohndatenMitarbeiter
                 {
-                    AMAKJJahr = JAHR, AMAAPPeriodeID = 2, AMAMIMitarbeiterID = 1, AMALMArtDerLohnzahlung = 10, AMALMArtDerAuszahlung = 10,
+                    AMAKJJahr = JAHR, AMAAPPeriodeID = 2, AMAMIMitarbeiterID = 1, AMALMArtDerLohnzahlung = 20, AMALMArtDerAuszahlung = 10,
                     MitarbeiterQST = new AMAMOLOMitarbeiterQST { AMAMIMitarbeiterID = 1, AMAMQSTKantonCD = "ZH", AMAMQSTIndivArbeitsZeitProWoche = 42, AMAMQBeschaeftigungsGrad = 100 },
                 },
                 ListLohdatenLA = new List<AMAMOLOLohndatenLA> { new AMAMOLOLohndatenLA { AMAKJJahr = JAHR, AMAAPPeriodeID = 2, AMAMIMitarbeiterID = 1, AMALALohnartNr = 1010, Lohnart = lStundenlohn, AMALLMengeBasis = 91, AMALLAnsatz = 30 } },
