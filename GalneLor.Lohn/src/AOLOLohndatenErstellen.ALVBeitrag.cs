@@ -126,25 +126,30 @@ public static partial class AOLOLohndatenErstellen
                             // The basis, the ALV wage already charged and the ALVZ wage already
                             // charged are matched by wage-type number and insurance ID. The ALVZ
                             // amount uses the ALVZ wage-type number.
-                            _betragBasisALV = _lohndatenBasisOhneAbmeldung.AMALNBetragBasisRelevant ?? 0;
-                            _betragLohnALV = _lohndatenBasisOhneAbmeldung.AMALNBetragLohnRelevant ?? 0;
+                            _betragBasisALV = _lohndatenBasisOhneAbmeldung?.AMALNBetragBasisRelevant ?? 0;
+                            _betragLohnALV = _lohndatenBasisOhneAbmeldung?.AMALNBetragLohnRelevant ?? 0;
                             _betragLohnALVZ = pListMitarbeiterLohndatenBasenNachAustritt
                                 .Where(w => w.AMALALohnartNr == (_ahvALVVersicherung.AMAVEALVZLANr ?? 0) &&
                                             w.AMAVEVersicherungID == _ahvALVVersicherung.AMAVEVersicherungID).FirstOrDefault()?.AMALNBetragLohnRelevant ?? 0;
-                            // An insured-day count is passed on only when the after-exit record
-                            // marks an exception. Otherwise the ceiling call gets null.
-                            if (_lohndatenBasisOhneAbmeldung.AMALNVersicherungsTageAusnahme == true)
+                            // Without a matching after-exit record, the basis and the wage already
+                            // charged are 0 and the ceilings stay at 0.
+                            if (_lohndatenBasisOhneAbmeldung != null)
                             {
-                                _versicherungstageNachAbmeldung =  _lohndatenBasisOhneAbmeldung.AMALNVersicherungsPeriodeTage;
+                                // An insured-day count is passed on only when the after-exit record
+                                // marks an exception. Otherwise the ceiling call gets null.
+                                if (_lohndatenBasisOhneAbmeldung.AMALNVersicherungsTageAusnahme == true)
+                                {
+                                    _versicherungstageNachAbmeldung =  _lohndatenBasisOhneAbmeldung.AMALNVersicherungsPeriodeTage;
+                                }
+                                _strukHoechstlohnALVundALVZ = GetALVundALVZHoechstlohn(pContextMandantLohn,
+                                    _lohndatenBasisOhneAbmeldung.AMAKJJahr, _lohndatenBasisOhneAbmeldung.AMAAPPeriodeID,
+                                    0, _ahvALVVersicherung,
+                                    _lohndatenBasisOhneAbmeldung.AMALNVersicherungsPeriodeVon,
+                                    _lohndatenBasisOhneAbmeldung.AMALNVersicherungsPeriodeBis,
+                                    _versicherungstageNachAbmeldung);
+                                _hoechstlohnALV = _strukHoechstlohnALVundALVZ.HoechstlohnALV;
+                                _hoechstlohnALVZ = _strukHoechstlohnALVundALVZ.HoechstlohnALVZ;
                             }
-                            _strukHoechstlohnALVundALVZ = GetALVundALVZHoechstlohn(pContextMandantLohn,
-                                _lohndatenBasisOhneAbmeldung.AMAKJJahr, _lohndatenBasisOhneAbmeldung.AMAAPPeriodeID,
-                                0, _ahvALVVersicherung,
-                                _lohndatenBasisOhneAbmeldung.AMALNVersicherungsPeriodeVon,
-                                _lohndatenBasisOhneAbmeldung.AMALNVersicherungsPeriodeBis,
-                                _versicherungstageNachAbmeldung);
-                            _hoechstlohnALV = _strukHoechstlohnALVundALVZ.HoechstlohnALV;
-                            _hoechstlohnALVZ = _strukHoechstlohnALVundALVZ.HoechstlohnALVZ;
                         }
                         else
                         {
