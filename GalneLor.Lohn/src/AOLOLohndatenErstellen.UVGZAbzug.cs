@@ -144,31 +144,44 @@ public static partial class AOLOLohndatenErstellen
                                                                                                                                             w.AMAVEVersicherungID == lUVGZVersicherung.AMAVEVersicherungID &&
                                                                                                                                             w.AMAVEDVersicherungDetailID == lUVGZVersicherungDetail.AMAVEDVersicherungDetailID).FirstOrDefault();
 
-                                lSumAlleMonatlichenBezuegeALV.BetragBasis = lBasenNachAustritt.AMALNBetragBasisRelevant ?? 0;
-                                lSumAlleMonatlichenBezuegeALV.BetragLohn = lBasenNachAustritt.AMALNBetragLohnRelevant ?? 0;
+                                lSumAlleMonatlichenBezuegeALV.BetragBasis = lBasenNachAustritt?.AMALNBetragBasisRelevant ?? 0;
+                                lSumAlleMonatlichenBezuegeALV.BetragLohn = lBasenNachAustritt?.AMALNBetragLohnRelevant ?? 0;
 
-                                // The stored period length replaces the default only when the
-                                // exception flag is set. Otherwise it stays null.
-                                if (lBasenNachAustritt.AMALNVersicherungsTageAusnahme)
-                                    lVersicherungsPeriodeTage = lBasenNachAustritt.AMALNVersicherungsPeriodeTage;
+                                // Without a matching record, the basis and the wage already recorded are 0
+                                // and no limits apply.
+                                if (lBasenNachAustritt != null)
+                                {
+                                    // The stored period length replaces the default only when the
+                                    // exception flag is set. Otherwise it stays null.
+                                    if (lBasenNachAustritt.AMALNVersicherungsTageAusnahme)
+                                        lVersicherungsPeriodeTage = lBasenNachAustritt.AMALNVersicherungsPeriodeTage;
 
-                                AALStrukHoechstlohnKTGundUVGZ lUHGHoechstlohn = GetUVGZHoechstlohn(pContextMandantLohn,
-                                                                                                   pLohndatenKopf.AMALKLohnlaufTyp ?? 0,
-                                                                                                   lBasenNachAustritt.AMAKJJahr,
-                                                                                                   lBasenNachAustritt.AMAAPPeriodeID,
-                                                                                                   0,
-                                                                                                   lBasenNachAustritt.AMAMIMitarbeiterID,
-                                                                                                   lUVGZVersicherung,
-                                                                                                   lUVGZVersicherungDetail,
-                                                                                                   lLOKTGAbzugLP,
-                                                                                                   lBasenNachAustritt.AMALNVersicherungsPeriodeVon,
-                                                                                                   lBasenNachAustritt.AMALNVersicherungsPeriodeBis,
-                                                                                                   lVersicherungsPeriodeTage);
-                                lNoHl = lUHGHoechstlohn.HoechstLohnAktiv;
-                                lUHGUntereGrenzeAktuell = lUHGHoechstlohn.UntereGrenzeKumuliertAktuell;
-                                lUHGUntereGrenzeKumuliert = lUHGHoechstlohn.UntereGrenzeKumuliert;
-                                lUHGHoechstlohnAktuell = lUHGHoechstlohn.HoechstlohnAktuell;
-                                lUHGHoechstlohnKumuliert = lUHGHoechstlohn.HoechstlohnKumuliert;
+                                    AALStrukHoechstlohnKTGundUVGZ lUHGHoechstlohn = GetUVGZHoechstlohn(pContextMandantLohn,
+                                                                                                       pLohndatenKopf.AMALKLohnlaufTyp ?? 0,
+                                                                                                       lBasenNachAustritt.AMAKJJahr,
+                                                                                                       lBasenNachAustritt.AMAAPPeriodeID,
+                                                                                                       0,
+                                                                                                       lBasenNachAustritt.AMAMIMitarbeiterID,
+                                                                                                       lUVGZVersicherung,
+                                                                                                       lUVGZVersicherungDetail,
+                                                                                                       lLOKTGAbzugLP,
+                                                                                                       lBasenNachAustritt.AMALNVersicherungsPeriodeVon,
+                                                                                                       lBasenNachAustritt.AMALNVersicherungsPeriodeBis,
+                                                                                                       lVersicherungsPeriodeTage);
+                                    lNoHl = lUHGHoechstlohn.HoechstLohnAktiv;
+                                    lUHGUntereGrenzeAktuell = lUHGHoechstlohn.UntereGrenzeKumuliertAktuell;
+                                    lUHGUntereGrenzeKumuliert = lUHGHoechstlohn.UntereGrenzeKumuliert;
+                                    lUHGHoechstlohnAktuell = lUHGHoechstlohn.HoechstlohnAktuell;
+                                    lUHGHoechstlohnKumuliert = lUHGHoechstlohn.HoechstlohnKumuliert;
+                                }
+                                else
+                                {
+                                    lNoHl = false;
+                                    lUHGUntereGrenzeAktuell = 0;
+                                    lUHGUntereGrenzeKumuliert = 0;
+                                    lUHGHoechstlohnAktuell = 0;
+                                    lUHGHoechstlohnKumuliert = 0;
+                                }
                             }
                         }
                         else

@@ -112,35 +112,48 @@ namespace GalneLor.Lohn
                                             && w.AMAVEVersicherungID == _ktgVersicherung.AMAVEVersicherungID
                                             && w.AMAVEDVersicherungDetailID == _ktgVersicherungDetail.AMAVEDVersicherungDetailID).FirstOrDefault();
 
-                                    _ktgBasis = _bvgAusstieg.AMALNBetragBasisRelevant ?? 0;
-                                    _ktgLohn = _bvgAusstieg.AMALNBetragLohnRelevant ?? 0;
+                                    _ktgBasis = _bvgAusstieg?.AMALNBetragBasisRelevant ?? 0;
+                                    _ktgLohn = _bvgAusstieg?.AMALNBetragLohnRelevant ?? 0;
 
-                                    // Only when the stored record flags a day exception are its
-                                    // period days passed on. Otherwise _tageNachAustritt keeps
-                                    // whatever value it already had.
-                                    if (_bvgAusstieg.AMALNVersicherungsTageAusnahme)
+                                    // Without a matching record, the basis and the wage already recorded are 0
+                                    // and no limits apply.
+                                    if (_bvgAusstieg != null)
                                     {
-                                        _tageNachAustritt = _bvgAusstieg.AMALNVersicherungsPeriodeTage;
-                                    }
+                                        // Only when the stored record flags a day exception are its
+                                        // period days passed on. Otherwise _tageNachAustritt keeps
+                                        // whatever value it already had.
+                                        if (_bvgAusstieg.AMALNVersicherungsTageAusnahme)
+                                        {
+                                            _tageNachAustritt = _bvgAusstieg.AMALNVersicherungsPeriodeTage;
+                                        }
 
-                                    var _hoechstlohnKTGundUVGZ = GetKTGHoechstlohn(
-                                        pContextMandantLohn,
-                                        pLohndatenKopf.AMALKLohnlaufTyp.GetValueOrDefault(),
-                                        _bvgAusstieg.AMAKJJahr,
-                                        _bvgAusstieg.AMAAPPeriodeID,
-                                        0,
-                                        _bvgAusstieg.AMAMIMitarbeiterID,
-                                        _ktgVersicherung,
-                                        _ktgVersicherungDetail,
-                                        _lohnartKTG,
-                                        _bvgAusstieg.AMALNVersicherungsPeriodeVon,
-                                        _bvgAusstieg.AMALNVersicherungsPeriodeBis,
-                                        _tageNachAustritt);
-                                    _hoechstLohnAktiv = _hoechstlohnKTGundUVGZ.HoechstLohnAktiv;
-                                    _untereGrenzeKumuliertAktuell = _hoechstlohnKTGundUVGZ.UntereGrenzeKumuliertAktuell;
-                                    _untereGrenzeKumuliert = _hoechstlohnKTGundUVGZ.UntereGrenzeKumuliert;
-                                    _hoechstlohnAktuell = _hoechstlohnKTGundUVGZ.HoechstlohnAktuell;
-                                    _hoechstlohnKumuliert = _hoechstlohnKTGundUVGZ.HoechstlohnKumuliert;
+                                        var _hoechstlohnKTGundUVGZ = GetKTGHoechstlohn(
+                                            pContextMandantLohn,
+                                            pLohndatenKopf.AMALKLohnlaufTyp.GetValueOrDefault(),
+                                            _bvgAusstieg.AMAKJJahr,
+                                            _bvgAusstieg.AMAAPPeriodeID,
+                                            0,
+                                            _bvgAusstieg.AMAMIMitarbeiterID,
+                                            _ktgVersicherung,
+                                            _ktgVersicherungDetail,
+                                            _lohnartKTG,
+                                            _bvgAusstieg.AMALNVersicherungsPeriodeVon,
+                                            _bvgAusstieg.AMALNVersicherungsPeriodeBis,
+                                            _tageNachAustritt);
+                                        _hoechstLohnAktiv = _hoechstlohnKTGundUVGZ.HoechstLohnAktiv;
+                                        _untereGrenzeKumuliertAktuell = _hoechstlohnKTGundUVGZ.UntereGrenzeKumuliertAktuell;
+                                        _untereGrenzeKumuliert = _hoechstlohnKTGundUVGZ.UntereGrenzeKumuliert;
+                                        _hoechstlohnAktuell = _hoechstlohnKTGundUVGZ.HoechstlohnAktuell;
+                                        _hoechstlohnKumuliert = _hoechstlohnKTGundUVGZ.HoechstlohnKumuliert;
+                                    }
+                                    else
+                                    {
+                                        _hoechstLohnAktiv = false;
+                                        _untereGrenzeKumuliertAktuell = 0;
+                                        _untereGrenzeKumuliert = 0;
+                                        _hoechstlohnAktuell = 0;
+                                        _hoechstlohnKumuliert = 0;
+                                    }
                                 }
                             }
                             else

@@ -204,6 +204,60 @@ namespace GalneLor.Tests
             Assert.Equal(4000m, lNeu[LA_BRUTTO].AMALLBetrag);
         }
 
+        // A payslip of a run after exit, recalculated when no bases were saved at exit: ALV, UVGZ and KTG start
+        // from zero bases. The run's 5000 goes to the ALV basis; UVGZ (0.5 %) and KTG (0.75 %) are charged on it.
+        // (The missing saved record threw, and each of the three steps dropped all its lines.)
+        [Fact]
+        public void LohnNachAustritt_OhneGespeicherteBasen_ALVUVGZUndKTGBerechnet()
+        {
+            const int LA_UVGZ = 5060, LA_KTG = 5070;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                AMAMOLOLohnart lMonatslohn = lRepo.Select<AMAMOLOLohnart>(l => l.AMALALohnartNr == LA_MONATSLOHN).Single();
+                lMonatslohn.AMALAUVGZPflichtig = true;
+                lMonatslohn.AMALAKTGPflichtig = true;
+                lContext.Update(lMonatslohn);
+                lRepo.Insert(Abzug(LA_UVGZ, "UVGZ", 5));
+                lRepo.Insert(Abzug(LA_KTG, "KTG", 6));
+                for (int lNr = 9060; lNr <= 9072; lNr++)
+                    lRepo.Insert(Lohnart(lNr, "Basis " + lNr, 40, 10));
+                foreach ((int lID, int lArt, int lLANr, double lAnsatz) in new[] { (5, 4, LA_UVGZ, 0.5), (6, 5, LA_KTG, 0.75) })
+                {
+                    lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = lID, AMAVEVersicherungsArt = lArt, AMAVEName = "Versicherung " + lID });
+                    lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = lID, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "C" + lID, AMAVEDLANr = lLANr,
+                        AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn,
+                        AMAVEDBeitragANMann = lAnsatz, AMAVEDBeitragANFrau = lAnsatz, AMAVEDBeitragAGMann = lAnsatz, AMAVEDBeitragAGFrau = lAnsatz });
+                    lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 2, AMAVEVersicherungID = lID, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = lArt });
+                }
+                lContext.SaveChanges();
+            }
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+            lKopf.AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.LohnzahlungNachAustritt;
+
+            AALStrukLohndatenBerechnung lErgebnis;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AMAMOLOLohndatenMitarbeiter lLohndatenMitarbeiter = new AOMandantRepositoryCore(lContext).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR && m.AMAMIMitarbeiterID == 2).Single();
+                lLohndatenMitarbeiter.AMALMAustritt = new DateTime(JAHR, 1, 31);
+                List<AMAMOLOLohndatenLA> lZeilen = AMADBLOLohndatenLA.SelectAll(lContext, lLohndatenMitarbeiter, false, false, false).ToList();
+                AOLOLohndatenErstellen.LohndatenLoeschen(lContext, lLohndatenMitarbeiter);
+                lContext.SaveChanges();
+                lErgebnis = AOLOLohndatenErstellen.MitarbeiterLohndatenBerechnen(lContext, new AALGlobalLohn.StructLohnabrechnungBerechnen
+                {
+                    LohndatenKopf = lKopf,
+                    LohndatenMitarbeiter = lLohndatenMitarbeiter,
+                    Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }),
+                    ListMitarbeiterLohndatenLA = new System.Collections.ObjectModel.ObservableCollection<AMAMOLOLohndatenLA>(lZeilen),
+                    ListFremdwaehrungsKurs = new System.Collections.ObjectModel.ObservableCollection<AALStrukKursFW>(),
+                });
+            }
+
+            Assert.Equal(5000m, lErgebnis.ListLohndatenBasen.Single(b => b.AMALALohnartNr == 9010).AMALBBetrag);
+            Assert.Equal(-25m, lErgebnis.ListLohndatenLA.Single(z => z.AMALALohnartNr == LA_UVGZ).AMALLBetrag);
+            Assert.Equal(-37.50m, lErgebnis.ListLohndatenLA.Single(z => z.AMALALohnartNr == LA_KTG).AMALLBetrag);
+        }
+
         private const int STD_AHV = 5000, STD_ALV = 5010, STD_NBU = 5030, STD_BVG = 5060, STD_QST = 5070, STD_NETTO = 9500;
 
         /// <summary>
