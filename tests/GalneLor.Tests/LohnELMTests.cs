@@ -352,5 +352,35 @@ namespace GalneLor.Tests
             lListener.Stop();
             return lPort;
         }
+
+        // KTG salaries (ELM 4.0 and 5.0) of an employee with one KTG insurance and two AHV insurances in the year: one
+        // KTG entry for the employment, its AHV reference salary summed over both AHV insurances (V4 added the entry
+        // once per AHV insurance).
+        [Fact]
+        public void KTGSalaris_ZweiAHVVersicherungen_EinEintragMitSummeAHV()
+        {
+            MandantMitMitarbeitern();
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEVersicherungsArt = 5, AMAVEName = "Taggeld" });
+                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "K1" });
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 7, AMAVEVersicherungsArt = 1, AMAVEName = "Zweite Ausgleichskasse", AMAVEAHVLANr = LA_AHV });
+                lRepo.Insert(new AMAMOLOLohndatenMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMAVEJahr = JAHR, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1, AMALVVersicherungsArt = 5 });
+                lRepo.Insert(new AMAMOLOLohndatenMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMAVEJahr = JAHR, AMAVEVersicherungID = 7, AMALVVersicherungsArt = 1 });
+                lRepo.Insert(new AMAMOLOLohndatenBasen { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMALBBasenLaufNr = 2, AMALALohnartNr = 9001, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1, AMALBBetrag = 6000m });
+                lRepo.Insert(new AMAMOLOLohndatenBasen { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMALBBasenLaufNr = 3, AMALALohnartNr = 9000, AMAVEVersicherungID = 1, AMALBBetrag = 5000m });
+                lRepo.Insert(new AMAMOLOLohndatenBasen { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMALBBasenLaufNr = 4, AMALALohnartNr = 9000, AMAVEVersicherungID = 7, AMALBBetrag = 1000m });
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                V4.KTGAMCSalaryType lV4 = Assert.Single(GalneLor.Lohn.ELM.V4.AOLOViewgen.GetKTGSalaris(lContext, JAHR, 1));
+                Assert.Equal(6000m, lV4.ReferenceAHVAVSSalary);
+                V5.KTGAMCSalaryType lV5 = Assert.Single(GalneLor.Lohn.ELM.V5_1.AOLOViewgen.GetKTGSalaris(lContext, JAHR, 1));
+                Assert.Equal(6000m, lV5.ReferenceAHVAVSSalary);
+            }
+        }
     }
 }

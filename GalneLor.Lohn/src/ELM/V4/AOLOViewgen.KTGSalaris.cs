@@ -225,17 +225,17 @@ namespace GalneLor.Lohn.ELM.V4
                                         lSumAhv += AMADBLOLohndatenBasen.SumSalaryViewGenKTGUVGUVGZ(pContextMandantLohn, pMitarbeiterID, lAhv,
                                             null, null, pKalenderJahr, lMonatVon, lMonatBis, lLohnart.AMALABerechnungsBasisLANr.GetValueOrDefault(), lKTG.EinAustrittID, lIsLast);
                                     }
-                                    if (lSumAhv == 0)
-                                    {
-                                        lKTG.KTGSalary.ReferenceAHVAVSSalary = decimal.Parse(AOUTools.GetNullString());
-                                    }
-                                    else
-                                    {
-                                        lKTG.KTGSalary.ReferenceAHVAVSSalary
-                                            = AOUTools.FormatDecimal2(lSumAhv);
-                                    }
-                                    lKTGAMCSalaryTypeList.Add(lKTG.KTGSalary);
                                 }
+                                if (lSumAhv == 0)
+                                {
+                                    lKTG.KTGSalary.ReferenceAHVAVSSalary = decimal.Parse(AOUTools.GetNullString());
+                                }
+                                else
+                                {
+                                    lKTG.KTGSalary.ReferenceAHVAVSSalary
+                                        = AOUTools.FormatDecimal2(lSumAhv);
+                                }
+                                lKTGAMCSalaryTypeList.Add(lKTG.KTGSalary);
                             }
                             else
                             {
