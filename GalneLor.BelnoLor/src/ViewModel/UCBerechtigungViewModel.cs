@@ -256,10 +256,9 @@ namespace GalneLor.BelnoLor.ViewModel
                             
                             if (berechtigen)
                             {
-                                // Only rows that already have an access level above 0 are
-                                // overwritten. Rows still at 0, with no level yet, stay unchanged
-                                // by the inheritance step.
-                                if (ListBerechtigung[i].AktivitaetsCodeID > 0)
+                                // Only object rows are overwritten, also those with no stored
+                                // level yet; heading rows have BerechtigungsObjektID 0.
+                                if (ListBerechtigung[i].BerechtigungsObjektID > 0)
                                 {
                                     ListBerechtigung[i].AktivitaetsCodeID = AktivitaetsCodeID;
 
