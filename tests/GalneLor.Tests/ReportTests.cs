@@ -6,6 +6,7 @@ using GalneLor.Report;
 using GalneLor.Report.Lohn.Auswertungen.Lohnart;
 using GalneLor.Utilities;
 using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
 using System.Xml;
 using Xunit;
 
@@ -215,6 +216,23 @@ namespace GalneLor.Tests
                 lTyp = lTyp.IsGenericType ? lTyp.GetGenericArguments().Single() : lTyp;
             }
             Assert.Equal(typeof(GalneLor.Report.Lohn.Transmitter.Person), lTyp);
+        }
+
+        /// <summary>
+        /// The rows of a payment order are read from its payouts and advances; when the advances
+        /// can no longer be read (their table is gone), the error reaches the caller instead of a
+        /// list that looks complete. (Orders without rows: building a row needs WPF converters.)
+        /// </summary>
+        [Fact]
+        public void Auszahlungen_FehlerBeimLesenDerVorschuesse_ErreichtDenAufrufer()
+        {
+            using AOMandantLohnContextCore lContext = Mandant();
+            AMAMOLOZahlungsAuftrag lAuftrag = AMADBLOZahlungsAuftrag.Insert(lContext, new AMAMOLOZahlungsAuftrag { AMAZABezeichnung = "Januar", AMAZAStatus = (int)AMAMOLOZahlungsAuftrag.AMAMOEnumZahlungsAuftragStatus.Bereit });
+            lContext.SaveChanges();
+            Assert.Empty(GalneLor.Report.Lohn.Auszahlung.Auszahlung.GetDatenAuszahlungen(lContext, lAuftrag));
+
+            lContext.Database.ExecuteSqlRaw("DROP TABLE AMALOMitarbeiterVorschuss");
+            Assert.ThrowsAny<Exception>(() => GalneLor.Report.Lohn.Auszahlung.Auszahlung.GetDatenAuszahlungen(lContext, lAuftrag));
         }
     }
 }

@@ -47,8 +47,8 @@ namespace GalneLor.Report.Lohn.Auszahlung
         #region Public Methods
         /// <summary>
         /// Wage payouts come first, then advances, each in the order the database returns them. Any
-        /// exception is logged and the rows built so far are still returned, so a failure part-way
-        /// yields a short list, not an error.
+        /// exception is logged and passed on to the caller, so a failure part-way never yields a
+        /// short list.
         /// </summary>
         public static List<Auszahlung> GetDatenAuszahlungen(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOZahlungsAuftrag pZahlungsAuftrag)
         {
@@ -195,6 +195,7 @@ namespace GalneLor.Report.Lohn.Auszahlung
             catch (Exception oError)
             {
                 AALGlobalLog.Write(TraceLevel.Error, oError.GetBaseException().ToString());               
+                throw;
             }
 
             return lAuszahlungen;

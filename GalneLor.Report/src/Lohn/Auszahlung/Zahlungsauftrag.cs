@@ -51,8 +51,7 @@ namespace GalneLor.Report.Lohn.Auszahlung
         #region Static Methods
         /// <summary>
         /// A null order, or one not found again with its details, gives an object holding only the
-        /// constructor defaults. Errors are logged and whatever was filled in up to that point is
-        /// returned.
+        /// constructor defaults. Errors are logged and passed on to the caller.
         /// </summary>
         public static Zahlungsauftrag GetDatenZahlungsauftrag(AOMandantLohnContextCore pContextMandantLohn, AMAMOLOZahlungsAuftrag? pZahlungsauftrag)
         {
@@ -112,6 +111,7 @@ namespace GalneLor.Report.Lohn.Auszahlung
             catch (Exception oError)
             {
                 AALGlobalLog.Write(TraceLevel.Error, oError.GetBaseException().ToString());
+                throw;
             }
 
             return oZahlungsauftrag;
