@@ -182,14 +182,7 @@ namespace GalneLor.Tests
                 lZeilen.Single(z => z.AMALALohnartNr == LA_MONATSLOHN).AMALLBetrag = 4000m;
                 AOLOLohndatenErstellen.LohndatenLoeschen(lContext, lLohndatenMitarbeiter);
                 lContext.SaveChanges();
-                lErgebnis = AOLOLohndatenErstellen.MitarbeiterLohndatenBerechnen(lContext, new AALGlobalLohn.StructLohnabrechnungBerechnen
-                {
-                    LohndatenKopf = lKopf,
-                    LohndatenMitarbeiter = lLohndatenMitarbeiter,
-                    Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }),
-                    ListMitarbeiterLohndatenLA = new System.Collections.ObjectModel.ObservableCollection<AMAMOLOLohndatenLA>(lZeilen),
-                    ListFremdwaehrungsKurs = new System.Collections.ObjectModel.ObservableCollection<AALStrukKursFW>(),
-                });
+                lErgebnis = NeuBerechnen(lContext, lKopf, lLohndatenMitarbeiter, lZeilen);
                 lContext.SaveChanges();
             }
 
@@ -243,14 +236,7 @@ namespace GalneLor.Tests
                 List<AMAMOLOLohndatenLA> lZeilen = AMADBLOLohndatenLA.SelectAll(lContext, lLohndatenMitarbeiter, false, false, false).ToList();
                 AOLOLohndatenErstellen.LohndatenLoeschen(lContext, lLohndatenMitarbeiter);
                 lContext.SaveChanges();
-                lErgebnis = AOLOLohndatenErstellen.MitarbeiterLohndatenBerechnen(lContext, new AALGlobalLohn.StructLohnabrechnungBerechnen
-                {
-                    LohndatenKopf = lKopf,
-                    LohndatenMitarbeiter = lLohndatenMitarbeiter,
-                    Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }),
-                    ListMitarbeiterLohndatenLA = new System.Collections.ObjectModel.ObservableCollection<AMAMOLOLohndatenLA>(lZeilen),
-                    ListFremdwaehrungsKurs = new System.Collections.ObjectModel.ObservableCollection<AALStrukKursFW>(),
-                });
+                lErgebnis = NeuBerechnen(lContext, lKopf, lLohndatenMitarbeiter, lZeilen);
             }
 
             Assert.Equal(5000m, lErgebnis.ListLohndatenBasen.Single(b => b.AMALALohnartNr == 9010).AMALBBetrag);
@@ -499,6 +485,19 @@ namespace GalneLor.Tests
 
             Assert.Equal(6000m, lBasen.BetragSatzbestimmendesEinkommenPeriodisch);
             Assert.Equal(500m, lBasen.BetragSatzbestimmendesEinkommenAperiodisch);
+        }
+
+        // As the payslip screen does: the employee (ID 2) is calculated again from the given lines.
+        private static AALStrukLohndatenBerechnung NeuBerechnen(AOMandantLohnContextCore pContext, AMAMOLOLohndatenKopf pKopf, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter, List<AMAMOLOLohndatenLA> pZeilen)
+        {
+            return AOLOLohndatenErstellen.MitarbeiterLohndatenBerechnen(pContext, new AALGlobalLohn.StructLohnabrechnungBerechnen
+            {
+                LohndatenKopf = pKopf,
+                LohndatenMitarbeiter = pLohndatenMitarbeiter,
+                Mitarbeiter = AMADBLOMitarbeiter.SelectOne(pContext, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 2 }),
+                ListMitarbeiterLohndatenLA = new System.Collections.ObjectModel.ObservableCollection<AMAMOLOLohndatenLA>(pZeilen),
+                ListFremdwaehrungsKurs = new System.Collections.ObjectModel.ObservableCollection<AALStrukKursFW>(),
+            });
         }
 
         private static void LohnlaufMaerz(List<AMAMOLOMitarbeiter> pMitarbeiter)
