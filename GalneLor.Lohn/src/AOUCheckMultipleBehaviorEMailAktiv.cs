@@ -82,6 +82,7 @@ namespace GalneLor.Lohn
         {
             // Hooked on Loaded because View1 and Grid1 exist only once the column sits in a loaded
             // grid.
+            DependencyPropertyDescriptor.FromProperty(IsChecked1ColumnProperty, typeof(AOUCheckMultipleBehaviorEMailAktiv)).RemoveValueChanged(CurrentIsChecked1Column, IsChecked1Column_Chenged);
             DependencyPropertyDescriptor.FromProperty(IsChecked1ColumnProperty, typeof(AOUCheckMultipleBehaviorEMailAktiv)).AddValueChanged(CurrentIsChecked1Column, IsChecked1Column_Chenged);
 
             View1 = CurrentIsChecked1Column.View as TableView;
@@ -96,10 +97,12 @@ namespace GalneLor.Lohn
                 {
                     if (NewItem is INotifyPropertyChanged iItem)
                     {
+                        iItem.PropertyChanged -= iItem_PropertyChanged1;
                         iItem.PropertyChanged += iItem_PropertyChanged1;
                     }
                 }          
 
+                TrueCount1 = 0;
                 for (int i = 0; i < Grid1.VisibleRowCount; i++)
                 {
                     // Every visible cell of this column must be a bool; a null value throws here.
@@ -111,8 +114,11 @@ namespace GalneLor.Lohn
 
                 GeneralCheckBoxSetter1();
 
+                (Collection1 as INotifyCollectionChanged).CollectionChanged -= iCollection_CollectionChanged1;
                 (Collection1 as INotifyCollectionChanged).CollectionChanged += iCollection_CollectionChanged1;
+                View1.CellValueChanging -= View_CellValueChanging1;
                 View1.CellValueChanging += View_CellValueChanging1;
+                Grid1.ItemsSourceChanged -= Grid_ItemsSourceChanged1;
                 Grid1.ItemsSourceChanged += Grid_ItemsSourceChanged1;
             }
         }
@@ -173,6 +179,7 @@ namespace GalneLor.Lohn
         {
             string FeldName = CurrentIsChecked1Column.FieldName;
             object NewFeldName = null;
+            object OldFeldName = null;
 
             if (e.NewItems != null)
             {
@@ -191,8 +198,8 @@ namespace GalneLor.Lohn
             {
                 object OldItem = e.OldItems[0];
 
-                // On Replace the removed item's value wins over the added item's.
-                NewFeldName = TypeDescriptor.GetProperties(OldItem)[FeldName].GetValue(OldItem);
+                // The removed item's value is kept apart from the added item's value.
+                OldFeldName = TypeDescriptor.GetProperties(OldItem)[FeldName].GetValue(OldItem);
 
                 if (OldItem is INotifyPropertyChanged iItem)
                 {
@@ -200,18 +207,15 @@ namespace GalneLor.Lohn
                 }
             }
 
-            // Add raises the count; any other action with a ticked item, including Replace and
-            // Move, lowers it.
+            // A ticked added item raises the count and a ticked removed item lowers it, so Replace
+            // counts both and Move leaves the count unchanged.
             if (NewFeldName != null && (bool)NewFeldName == true)
             {
-                if (e.Action == NotifyCollectionChangedAction.Add)
-                {
-                    TrueCount1++;
-                }
-                else
-                {
-                    TrueCount1--;
-                }
+                TrueCount1++;
+            }
+            if (OldFeldName != null && (bool)OldFeldName == true)
+            {
+                TrueCount1--;
             }
 
             GeneralCheckBoxSetter1();

@@ -2167,13 +2167,13 @@ namespace GalneLor.Lohn
                     lVorerfassungZeile.Lohnart = item;
                     lVorerfassungZeile.Mitarbeiter = SelectedMitarbeiter;
 
-                    ListVorerfassungLA.Add(lVorerfassungZeile);
                     using (AOMandantLohnContextCore lAoMandantLohnContextCore = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(lAoMandantLohnContextCore);
                         AMADBLOVorerfassungLA.Insert(lAoMandantLohnContextCore, lVorerfassungLA.Clone<AMAMOLOVorerfassungLA>());
                         lAoMandantLohnContextCore.SaveChanges();
                     }
+                    ListVorerfassungLA.Add(lVorerfassungZeile);
                     ListLohnart.Remove(item);
                 }
             }
@@ -2639,13 +2639,13 @@ namespace GalneLor.Lohn
                     lVorerfassungZeile.BildTextTooltip = AOResource.TXT_Lohnzeile_Text_neu;
                     lVorerfassungZeile.Lohnart = SelectedLohnart;
                     lVorerfassungZeile.Mitarbeiter = item;
-                    ListVorerfassungMitarbeiter.Add(lVorerfassungZeile);
                     using (AOMandantLohnContextCore lAoMandantLohnContextCore = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
                     {
                         AOMandantLohnContextCore.CheckDbConnectionOpen(lAoMandantLohnContextCore);
                         AMADBLOVorerfassungLA.Insert(lAoMandantLohnContextCore, lVorerfassungLA.Clone<AMAMOLOVorerfassungLA>());
                         lAoMandantLohnContextCore.SaveChanges();
                     }
+                    ListVorerfassungMitarbeiter.Add(lVorerfassungZeile);
                     ListMitarbeiterZuteilung.Remove(item);
                 }
             }
