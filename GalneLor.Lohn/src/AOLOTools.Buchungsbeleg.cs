@@ -442,8 +442,8 @@ namespace GalneLor.Lohn
                             }
                         }
                         // A single save commits every status and document ID change above
-                        // together. An exception before this point only gets logged and leaves
-                        // those changes unsaved.
+                        // together. An exception before this point leaves those changes unsaved
+                        // and is logged and passed on to the caller.
                         cntMan.SaveChanges();
                     }
                 }
@@ -452,6 +452,7 @@ namespace GalneLor.Lohn
             {
                 // Fehlermeldung in die Log-Datei schreiben
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                throw;
             }
         }
     }

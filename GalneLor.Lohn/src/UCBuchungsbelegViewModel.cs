@@ -710,9 +710,17 @@ namespace GalneLor.Lohn
                     bbe.ListSelektAuszahlungen = new List<AALStrukBuchenAuszahlung>(la);
                 }
                 bbe.BuchungsbelegTyp = (int)AMAMOLOBuchungsbeleg.AMAMOEnumBuchungsbelegTyp.Anderweitig;
-                // AOLOTools creates the voucher. All three lists are then reread, because the used
-                // runs and payouts should no longer be offered for booking.
-                AOLOTools.BuchungsbelegErstellen(bbe);
+                // AOLOTools creates the voucher; a failure is logged. All three lists are then
+                // reread, because the used runs and payouts should no longer be offered for
+                // booking, and after a failure the runs and payouts show their stored state again.
+                try
+                {
+                    AOLOTools.BuchungsbelegErstellen(bbe);
+                }
+                catch (Exception ex)
+                {
+                    AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, string.Empty);
+                }
                 AlleDatenLesen();
                 MAlleDatenNeuLesen = true;
                 BuchungsbelegErstellenCommand.NotifyCanExecuteChanged();

@@ -519,7 +519,7 @@ namespace GalneLor.Report
         public UCReportDetailViewModel()
         {
             LoadedCommand = new RelayCommand(OnLoaded);
-            SpeichernCommand = new RelayCommand(SpeichernExecute, SpeichernCanExecute);
+            SpeichernCommand = new RelayCommand(() => SpeichernExecute(), SpeichernCanExecute);
             WeiterCommand = new RelayCommand(WeiterExecute, WeiterCanExecute);
 
             AbbruchCommand = new RelayCommand(AbbruchExecute);
@@ -572,10 +572,12 @@ namespace GalneLor.Report
         /// The field values are copied back onto Report, then the report is inserted or updated
         /// according to MNeuModus. Template and default flags are adjusted in the same context, so
         /// one SaveChanges commits both. The close message is sent outside the try block, so the
-        /// dialog closes even when saving fails and only logs the error.
+        /// dialog closes even when saving fails and only logs the error. It returns whether the
+        /// report was saved.
         /// </summary>
-        private void SpeichernExecute()
+        private bool SpeichernExecute()
         {
+            bool gespeichert = false;
             AALGlobal.SetMouseCursorToWait();
             try
             {
@@ -605,6 +607,7 @@ namespace GalneLor.Report
 
                     dbContext.SaveChanges();
                 }
+                gespeichert = true;
 
                 MDataChanged = false;
 
@@ -630,6 +633,7 @@ namespace GalneLor.Report
             }
 
             Messenger.Send(new CloseWIReportDetailViewMessage(MessageEnumCloseAction.Close));
+            return gespeichert;
         }
 
         /// <summary>
@@ -669,7 +673,8 @@ namespace GalneLor.Report
         }
 
         /// <summary>
-        /// Weiter saves through SpeichernExecute and then opens the designer on the saved Report.
+        /// Weiter saves through SpeichernExecute and then opens the designer on the saved Report;
+        /// when the save fails, the designer is not opened.
         /// SpeichernExecute resets the cursor in its finally block, so the cursor is set to wait
         /// again before the designer starts.
         /// </summary>
@@ -678,7 +683,10 @@ namespace GalneLor.Report
             AALGlobal.SetMouseCursorToWait();
             try
             {
-                SpeichernExecute();
+                if (!SpeichernExecute())
+                {
+                    return;
+                }
                 AALGlobal.SetMouseCursorToWait();
                 UCReportsVerwaltungViewModel WeitereReportsVerwaltungViewModel = new();
                 AOREReportTool ReportTool = new();
