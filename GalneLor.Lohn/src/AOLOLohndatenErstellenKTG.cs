@@ -241,10 +241,12 @@ namespace GalneLor.Lohn
                                             AMAVEDVersicherungDetailID = _mitarbeiterVersicherung.AMAVEDVersicherungDetailID,
                                         });
 
+                                        // Without a policy record the fixed sum is zero.
+                                        _ktgLohnZeileBetrag = 0;
                                         if (_ktgMitarbeiterversicherung != null)
                                         {
                                             decimal _ktgFixerBasisBetrag = _ktgMitarbeiterversicherung.AMAMVFixeLohnsummePJ.GetValueOrDefault();
-                                            // A monthly-paid employee gets the annual sum passed
+                                            // An annually paid employee gets the annual sum passed
                                             // unchanged. Everyone else gets the monthly share. The
                                             // pro-rata routine applies only to the employee side,
                                             // since BeitragAG is zero.
@@ -258,7 +260,7 @@ namespace GalneLor.Lohn
                                                 AMAMIMitarbeiterID = pLohndatenMitarbeiter.AMAMIMitarbeiterID
                                             };
                                             _ktgStrukVersFixBetragProRata.VersicherungDetail = _ktgVersicherungDetail;
-                                            if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Monatslohn)
+                                            if (pLohndatenMitarbeiter.AMALMArtDerLohnzahlung == (int)AMAMOLOMitarbeiter.AMAMOEnumArtDerLohnzahlung.Jahreslohn)
                                             {
                                                 _ktgStrukVersFixBetragProRata.BeitragAN = _ktgFixerBasisBetrag;
                                             }
@@ -270,8 +272,7 @@ namespace GalneLor.Lohn
                                             AALStrukVersicherungFixerBetragProRataOUT _ktgFixerBetragOUT = CalcFixerBetragProRata(pContextMandantLohn, _ktgStrukVersFixBetragProRata);
                                             if (_ktgFixerBetragOUT != null)
                                             {
-                                                // Without a pro-rata result the amount keeps its
-                                                // value from the previous policy in the loop.
+                                                // Without a pro-rata result the amount stays zero.
                                                 _ktgLohnZeileBetrag = AOUTools.Rundung(_ktgFixerBetragOUT.BeitragAN.GetValueOrDefault());
                                             }
                                         }

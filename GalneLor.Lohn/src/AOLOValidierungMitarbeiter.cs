@@ -1718,15 +1718,15 @@ namespace GalneLor.Lohn
                             // Normal payroll only: if the record's year and period are before the
                             // entry year and month, it belongs to an earlier employment. Example:
                             // entry 03.2024 with a record for 2023 or for period 1 of 2024 gives
-                            // 10306 and skips all later checks. This reads _einaustritt without a
-                            // null check.
-                            if (_einaustritt!.AMAAEDatumEintritt.GetValueOrDefault().Year > _mitarbeiterQST.AMAMQJJahr)
+                            // 10306 and skips all later checks. Without an entry/exit record
+                            // this comparison is skipped.
+                            if (_einaustritt?.AMAAEDatumEintritt.GetValueOrDefault().Year > _mitarbeiterQST.AMAMQJJahr)
                             {
                                 _quellenSteuerVorhanden = 1;
                             }
-                            else if (_einaustritt!.AMAAEDatumEintritt.GetValueOrDefault().Year == _mitarbeiterQST.AMAMQJJahr)
+                            else if (_einaustritt?.AMAAEDatumEintritt.GetValueOrDefault().Year == _mitarbeiterQST.AMAMQJJahr)
                             {
-                                if (_einaustritt!.AMAAEDatumEintritt.GetValueOrDefault().Month > _mitarbeiterQST.AMAMQPeriodeID)
+                                if (_einaustritt?.AMAAEDatumEintritt.GetValueOrDefault().Month > _mitarbeiterQST.AMAMQPeriodeID)
                                 {
                                     _quellenSteuerVorhanden = 2;
                                 }

@@ -487,6 +487,33 @@ namespace GalneLor.Tests
             Assert.Equal(500m, lBasen.BetragSatzbestimmendesEinkommenAperiodisch);
         }
 
+        // KTG with a fixed annual sum of 12000 (1 %): the monthly paid employee is charged on the monthly share, 1000
+        // (the annual 12000 was charged each month).
+        [Fact]
+        public void KTGFixeLohnsumme_Monatslohn_MonatsanteilBerechnet()
+        {
+            const int LA_KTG = 5070;
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(Abzug(LA_KTG, "KTG", 6));
+                for (int lNr = 9070; lNr <= 9072; lNr++)
+                    lRepo.Insert(Lohnart(lNr, "Basis " + lNr, 40, 10));
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEVersicherungsArt = 5, AMAVEName = "Krankentaggeld" });
+                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "K1", AMAVEDLANr = LA_KTG,
+                    AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.FixeLohnsumme, AMAVEDBeitragANMann = 1, AMAVEDBeitragANFrau = 1 });
+                lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 2, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 5, AMAMVFixeLohnsummePJ = 12000 });
+                lContext.SaveChanges();
+            }
+
+            LohnlaufStarten();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOLohndatenLA lKtg = Zeilen(lPruef, 2)[LA_KTG];
+            Assert.Equal(1000m, lKtg.AMALLMengeBasis);
+            Assert.Equal(-10m, lKtg.AMALLBetrag);
+        }
+
         // As the payslip screen does: the employee (ID 2) is calculated again from the given lines.
         private static AALStrukLohndatenBerechnung NeuBerechnen(AOMandantLohnContextCore pContext, AMAMOLOLohndatenKopf pKopf, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter, List<AMAMOLOLohndatenLA> pZeilen)
         {
