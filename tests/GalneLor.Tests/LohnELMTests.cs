@@ -12,6 +12,7 @@ using GalneLor.Lohn.ELM.V4;
 using GalneLor.Lohn.ELM.V5_1;
 using GalneLor.Model;
 using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
 using Xunit;
 using V4 = GalneLor.Lohn.Version_4;
 using V5 = GalneLor.Lohn.Version_5_1;
@@ -380,6 +381,62 @@ namespace GalneLor.Tests
                 Assert.Equal(6000m, lV4.ReferenceAHVAVSSalary);
                 V5.KTGAMCSalaryType lV5 = Assert.Single(GalneLor.Lohn.ELM.V5_1.AOLOViewgen.GetKTGSalaris(lContext, JAHR, 1));
                 Assert.Equal(6000m, lV5.ReferenceAHVAVSSalary);
+            }
+        }
+
+        // FAK salaries (ELM 5.0) of an employee with one FAK fund and two AHV compensation offices (state FAK) in the
+        // year: one FAK entry for the employment, its contributory salary summed over both offices (it was added once
+        // per office); ELM 4.0 gives the same.
+        [Fact]
+        public void FAKSalaris_ZweiAHVVersicherungen_EinEintragMitSummeAHV()
+        {
+            MandantMitMitarbeitern();
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 8, AMAVEVersicherungsArt = 2, AMAVEName = "Familienausgleichskasse" });
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 7, AMAVEVersicherungsArt = 1, AMAVEName = "Zweite Ausgleichskasse", AMAVEAHVLANr = LA_AHV });
+                lRepo.Insert(new AMAMOLOLohndatenMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMAVEJahr = JAHR, AMAVEVersicherungID = 8, AMALVVersicherungsArt = 2 });
+                lRepo.Insert(new AMAMOLOLohndatenMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMAVEJahr = JAHR, AMAVEVersicherungID = 7, AMALVVersicherungsArt = 1 });
+                lRepo.Insert(new AMAMOLOLohndatenBasen { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMAMIMitarbeiterID = 1, AMALBBasenLaufNr = 2, AMALALohnartNr = 9001, AMAVEVersicherungID = 7, AMALBBetrag = 1000m });
+                lContext.SaveChanges();
+            }
+
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                V5.FAKCAFSalaryType lV5 = Assert.Single(GalneLor.Lohn.ELM.V5_1.AOLOViewgen.GetFAKSalaris(lContext, JAHR, 1));
+                Assert.Equal(7000m, lV5.FAKCAFContributorySalary);
+                V4.FAKCAFSalaryType lV4 = Assert.Single(GalneLor.Lohn.ELM.V4.AOLOViewgen.GetFAKSalaris(lContext, JAHR, 1));
+                Assert.Equal(7000m, lV4.FAKCAFContributorySalary);
+            }
+        }
+
+        // Tax-at-source salaries of a withholding-tax employee with a January payslip: one entry for the canton, in ELM
+        // 4.0 and in ELM 5.0 also as the QST evaluation asks it (no period, no list of ELM QST records; it got none).
+        // When a record the build reads can no longer be read (the children's table is gone), the error reaches the
+        // caller, whose handler marks the declaration as aborted, instead of a partial list or null.
+        [Fact]
+        public void TaxAtSourceSalaris_FehlerBeimAufbau_ErreichtDenAufrufer()
+        {
+            MandantMitMitarbeitern();
+            using AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            new AOMandantRepositoryCore(lContext).Insert(new AMAMOLOMitarbeiterQST { AMAMIMitarbeiterID = 1, AMAMQQSTID = 1, AMAMQJJahr = JAHR, AMAMQPeriodeID = 1, AMAMQSTAbrechnungsverfahren = 1, AMAMQSTCode = "A0N", AMAMQSTKantonCD = "ZH", AMAMQSTGemeindeNr = 261 });
+            lContext.SaveChanges();
+            lContext.Database.ExecuteSqlRaw("UPDATE AMALOLohndatenMitarbeiter SET AMALMQSTPlichtig = 1, AMAMQQSTID = 1 WHERE AMAMIMitarbeiterID = 1");
+            List<ASYMOStrukGemeinde> lAlteGemeinden = AALGlobal.GLListGemeinden;
+            AALGlobal.GLListGemeinden = new List<ASYMOStrukGemeinde> { new ASYMOStrukGemeinde { GemeindeNr = 261, KantonCD = "ZH" } };
+            try
+            {
+                Assert.Single(GalneLor.Lohn.ELM.V4.AOLOViewgen.GetTaxAtSourceSalaris(lContext, new List<AALStrukTransELMQST>(), new List<AMAMOLOMandantQST>(), 1, JAHR, 1));
+                Assert.Single(GalneLor.Lohn.ELM.V5_1.AOLOViewgen.GetTaxAtSourceSalaris(lContext, null, new List<AMAMOLOMandantQST>(), 1, JAHR, 0));
+
+                lContext.Database.ExecuteSqlRaw("DROP TABLE AMALOMitarbeiterKind");
+                Assert.ThrowsAny<Exception>(() => GalneLor.Lohn.ELM.V4.AOLOViewgen.GetTaxAtSourceSalaris(lContext, new List<AALStrukTransELMQST>(), new List<AMAMOLOMandantQST>(), 1, JAHR, 1));
+                Assert.ThrowsAny<Exception>(() => GalneLor.Lohn.ELM.V5_1.AOLOViewgen.GetTaxAtSourceSalaris(lContext, null, new List<AMAMOLOMandantQST>(), 1, JAHR, 0));
+            }
+            finally
+            {
+                AALGlobal.GLListGemeinden = lAlteGemeinden;
             }
         }
     }

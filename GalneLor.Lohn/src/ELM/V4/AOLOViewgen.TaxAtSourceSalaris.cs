@@ -16,7 +16,8 @@ namespace GalneLor.Lohn.ELM.V4
 	{
 		/// <summary>
 		/// Returns one tax-at-source entry per canton for the employee and period, or null when no
-		/// entry applies, when the year or employee ID is not positive, or when the build fails.
+		/// entry applies or when the year or employee ID is not positive. A failure of the build is
+		/// logged and thrown on.
 		/// </summary>
 		public static List<GalneLor.Lohn.Version_4.TaxAtSourceSalaryType> GetTaxAtSourceSalaris( AOMandantLohnContextCore pContextMandantLohn, List<AALStrukTransELMQST> pListEMAQST, List<AMAMOLOMandantQST> pListMandantQST, int pMitarbeiterID, int pKalenderJahr, int pPeriodeID )
 		{
@@ -2834,9 +2835,10 @@ namespace GalneLor.Lohn.ELM.V4
 			}
 			catch( Exception ex )
 			{
-				// Any failure is logged and ends the whole build. The entries built so far are
-				// still returned, or null when none were built.
+				// Any failure is logged and passed on to the caller, so no partial list is
+				// reported as the employee's declaration.
 				AALGlobalLog.Write( TraceLevel.Error, ex.GetBaseException().ToString(), false, String.Empty );
+				throw;
 			}
 			// The result is null, not an empty list, when no canton entry was produced.
 			return listSalaris;

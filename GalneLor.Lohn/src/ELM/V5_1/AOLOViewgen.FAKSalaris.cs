@@ -19,8 +19,7 @@ namespace GalneLor.Lohn.ELM.V5_1
         /// <summary>
         /// Builds the family-allowance fund salary entries for one employee and calendar year. It
         /// returns null when the year or employee ID is not positive, when no period is reported,
-        /// or when an exception is logged. Otherwise it returns one entry per reported period, or
-        /// per state FAK insurance within a period.
+        /// or when an exception is logged. Otherwise it returns one entry per reported period.
         /// </summary>
         public static List<FAKCAFSalaryType> GetFAKSalaris(AOMandantLohnContextCore pContextMandantLohn, int pKalenderJahr, int pMitarbeiterID)
         {
@@ -454,21 +453,20 @@ namespace GalneLor.Lohn.ELM.V5_1
                                 AMAMOLOLohnart zwischenLA = AMADBLOLohnart.SelectOne(pContextMandantLohn, new AMAMOLOLohnart() { AMAKJJahr = item.AMAKJJahr, AMALALohnartNr = item.AMAVEAHVLANr.GetValueOrDefault() });
                                 if (zwischenLA != null)
                                     fakAHVLohnarten += AMADBLOLohndatenBasen.SumFAK(pContextMandantLohn, pMitarbeiterID, fakAmountSalary.EinAustrittID, item, pKalenderJahr, monat_von_Periode, monat_bis_Periode, zwischenLA.AMALABerechnungsLohnLANr.GetValueOrDefault());
-
-                                // The total builds up across the insurances. Each pass overwrites
-                                // the salary with the total so far and adds the same entry object
-                                // to the result again.
-                                if (fakAHVLohnarten == 0)
-                                {
-                                    fakAmountSalary.FAKSalary.FAKCAFContributorySalary = decimal.Parse(AOUTools.GetNullString());
-                                }
-                                else
-                                {
-                                    fakAmountSalary.FAKSalary.FAKCAFContributorySalary = AOUTools.FormatDecimal2(fakAHVLohnarten);
-                                }
-
-                                fakAusgleichsKasseSalary.Add(fakAmountSalary.FAKSalary);
                             }
+
+                            // The salary is the total over all insurances, and each period is
+                            // added once.
+                            if (fakAHVLohnarten == 0)
+                            {
+                                fakAmountSalary.FAKSalary.FAKCAFContributorySalary = decimal.Parse(AOUTools.GetNullString());
+                            }
+                            else
+                            {
+                                fakAmountSalary.FAKSalary.FAKCAFContributorySalary = AOUTools.FormatDecimal2(fakAHVLohnarten);
+                            }
+
+                            fakAusgleichsKasseSalary.Add(fakAmountSalary.FAKSalary);
                         }
                         else
                         {

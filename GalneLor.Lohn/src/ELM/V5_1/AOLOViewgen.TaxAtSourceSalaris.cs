@@ -15,10 +15,9 @@ public static partial class AOLOViewgen
 {
     /// <summary>
     /// Builds one withholding-tax salary section per tax canton for the given employee and period.
-    /// It returns null when no section is built: for a zero or negative year or employee ID, when
-    /// no payroll data and no matching transaction exist, or when an exception is thrown. Any
-    /// exception is logged and swallowed, so callers get whatever list was built up to that point,
-    /// or null.
+    /// It returns null when no section is built: for a zero or negative year or employee ID, or when
+    /// no payroll data and no matching transaction exist. Any exception is logged and thrown on, so
+    /// callers never get a partly built list.
     /// </summary>
     public static List<TaxAtSourceSalaryType> GetTaxAtSourceSalaris(AOMandantLohnContextCore pContextMandantLohn, List<AALStrukTransELMQST> pListEMAQST, List<AMAMOLOMandantQST> pListMandantQST, int pMitarbeiterID, int pKalenderJahr, int pPeriodeID)
     {
@@ -31,6 +30,11 @@ public static partial class AOLOViewgen
         {
             if (pKalenderJahr > 0 && pMitarbeiterID > 0)
             {
+                // An evaluation passes no period (0): the year is taken up to the employee's newest
+                // run in it.
+                if (pPeriodeID == 0)
+                    pPeriodeID = AMADBLOLohndatenMitarbeiter.SelectNeusteLohnabrechnungMitarbeierImLohnjahr(pContextMandantLohn, pKalenderJahr, pMitarbeiterID)?.AMAAPPeriodeID ?? 0;
+
                 List<AMAMOLOLohndatenMitarbeiter> listLohndaten = AMADBLOLohndatenMitarbeiter.SelectAlleNeustenLohnabrechnungProPeriode(pContextMandantLohn, pMitarbeiterID, pKalenderJahr, pPeriodeID);
 
                 if (listLohndaten != null && listLohndaten.Count == 1)
@@ -38,7 +42,7 @@ public static partial class AOLOViewgen
                     // This extra December lookup runs only when exactly one current-period payroll
                     // record exists and the employee's transaction carries exit reason 320. With
                     // any other count, the list is left as loaded.
-                    AALStrukTransELMQST transQST = pListEMAQST.FirstOrDefault(w => w.Mitarbeiter.AMAMIMitarbeiterID == pMitarbeiterID);
+                    AALStrukTransELMQST transQST = pListEMAQST?.FirstOrDefault(w => w.Mitarbeiter.AMAMIMitarbeiterID == pMitarbeiterID);
                     if (transQST != null && transQST.MitarbeiterQST != null && transQST.MitarbeiterQST.AMAMQSTAustrittsGrund == 320)
                     {
                         List<AMAMOLOLohndatenMitarbeiter> listVorjahr = AMADBLOLohndatenMitarbeiter.SelectAlleNeustenLohnabrechnungProPeriode(pContextMandantLohn, pMitarbeiterID, pKalenderJahr - 1, 12);
@@ -63,7 +67,7 @@ public static partial class AOLOViewgen
                 // two paths never both add December data.
                 if (listLohndaten == null || listLohndaten.Count == 0)
                 {
-                    AALStrukTransELMQST transQST = pListEMAQST.FirstOrDefault(w => w.Mitarbeiter.AMAMIMitarbeiterID == pMitarbeiterID);
+                    AALStrukTransELMQST transQST = pListEMAQST?.FirstOrDefault(w => w.Mitarbeiter.AMAMIMitarbeiterID == pMitarbeiterID);
                     if (transQST != null && transQST.MitarbeiterQST != null && transQST.MitarbeiterQST.AMAMQSTAustrittsGrund != 320)
                     {
                         listLohndaten = AMADBLOLohndatenMitarbeiter.SelectAlleNeustenLohnabrechnungProPeriode(pContextMandantLohn, pMitarbeiterID, pKalenderJahr - 1, 12);
@@ -1601,8 +1605,9 @@ public static partial class AOLOViewgen
         }
         catch (Exception ex)
         {
-            // Only the innermost exception is logged.
+            // Only the innermost exception is logged; the failure is passed on to the caller.
             AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+            throw;
         }
 
         return listTaxAtSource;
