@@ -26,8 +26,8 @@ public static partial class AOLOLohndatenErstellen
         List<AMAMOLOLohndatenLA> _listLohndatenLA = new List<AMAMOLOLohndatenLA>();
         List<AMAMOLOLohndatenBasen> _listLohndatenBasen = new List<AMAMOLOLohndatenBasen>();
         List<AMAMOLOLohndatenVersicherungHL> _listLohndatenVersicherungHL = new List<AMAMOLOLohndatenVersicherungHL>();
-        // The result is always returned, even when no unemployment insurance applies or an
-        // exception is caught. The caller then gets empty lists and unset ALV/ALVZ wages.
+        // The result is returned even when no unemployment insurance applies. The caller then
+        // gets empty lists and unset ALV/ALVZ wages. An exception is passed on instead.
         AALStrukLohndatenBerechnung  _strukLohndatenBerechnung = new AALStrukLohndatenBerechnung();
         AMAMOLOLohndatenLA? _lohndatenLA = null;
         AMAMOLOLohndatenBasen? _lohndatenBasenLohn = null;
@@ -559,9 +559,10 @@ public static partial class AOLOLohndatenErstellen
         }
         catch (Exception e)
         {
-            // Any exception is only logged. Lists already assigned to the result are kept, but no
-            // partial lists are copied, since the copy steps come after the calculation.
+            // Any exception is logged and passed on, so the caller never continues with a result
+            // missing the ALV/ALVZ lines.
             AALGlobalLog.Write(TraceLevel.Error, e.GetBaseException().ToString(), false, "");
+            throw;
         }
         AALGlobalLog.Write(TraceLevel.Info, 
             $"Start Mitarbeiter-ALV/ALVZ 11", false, "");

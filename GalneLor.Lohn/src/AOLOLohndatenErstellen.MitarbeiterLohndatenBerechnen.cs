@@ -19,8 +19,8 @@ namespace GalneLor.Lohn
         /// lines, bases, insurance ceilings and payouts. It has two modes. If the caller passes no
         /// wage lines, the lines are collected from the database. If the caller does pass lines, as
         /// in a correction or second pass, those lines are used instead. Any exception is logged
-        /// and swallowed, and the struct is returned as far as it was filled. Rows already inserted
-        /// or updated before the failure stay written.
+        /// and rethrown, and the changes not yet saved are discarded. What was saved before the
+        /// failure (the deleted QST corrections, the rows saved with the payouts) stays saved.
         /// </summary>
         public static AALStrukLohndatenBerechnung MitarbeiterLohndatenBerechnen(AOMandantLohnContextCore pContextMandantLohn, StructLohnabrechnungBerechnen pStructLohnabrechnungBerechnen)
         {
@@ -593,9 +593,13 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                // The exception is not rethrown, so callers only see it in the log and in a partly
-                // filled result.
+                // The exception is logged and passed on to the caller, which then skips its save.
+                // What this calculation added to the context and not yet saved is discarded, so a
+                // context the caller saves later (the run's, for the next employee) does not write
+                // it.
                 AALGlobalLog.Write(System.Diagnostics.TraceLevel.Error, ex.GetBaseException().ToString(), false);
+                pContextMandantLohn.ChangeTracker.Clear();
+                throw;
             }
             return _structLohndatenBerechnung;
         }

@@ -12,8 +12,8 @@ namespace GalneLor.Lohn
     public static partial class AOLOLohndatenErstellen
     {
         /// <summary>
-        /// Returns an empty result, never null and never an exception, when input, tax record,
-        /// canton or canton settings are missing, or when anything throws.
+        /// Returns an empty result, never null, when input, tax record, canton or canton settings
+        /// are missing; an exception is logged and passed on.
         /// </summary>
         private static AALStrukLohndatenBerechnung LohndatenQSTBeitragBerechnenNeu(
             AOMandantLohnContextCore pContextMandantLohn,
@@ -139,9 +139,10 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                // Errors are only logged; the caller still gets the default result and cannot tell
-                // it from a run where no tax was due.
+                // Errors are logged and passed on, so the caller never takes a failed calculation
+                // for a run where no tax was due.
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+                throw;
             }
 
 

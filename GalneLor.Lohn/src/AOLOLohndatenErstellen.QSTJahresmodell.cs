@@ -1937,13 +1937,14 @@ namespace GalneLor.Lohn
             }
             catch (Exception ex)
             {
-                // Every exception is only logged, so callers get back whatever lcResult holds at
-                // that point, usually empty lists, and never an exception.
+                // Every exception is logged and passed on, so callers never take a failed
+                // calculation for one without withholding tax.
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+                throw;
             }
 
-            // On an abort or an exception the result keeps its null lists, so callers must treat a
-            // null list as "nothing produced".
+            // On an abort the result keeps its null lists, so callers must treat a null list as
+            // "nothing produced".
             return lcResult;
         }
     }

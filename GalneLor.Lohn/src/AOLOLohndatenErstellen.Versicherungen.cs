@@ -599,13 +599,14 @@ namespace GalneLor.Lohn
                 }
             catch (Exception ex)
                 {
-                // Exceptions are logged and swallowed. The caller receives whatever had been
-                // assigned to the result up to the failure.
+                // Exceptions are logged and passed on, so the caller never receives a partly
+                // filled result.
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), false, "");
+                throw;
                 }
 
-            // The same result instance is returned on every path. Fields not set above keep their
-            // defaults.
+            // The same result instance is returned on every path without an exception. Fields not
+            // set above keep their defaults.
             return lOut;
             }
         #endregion

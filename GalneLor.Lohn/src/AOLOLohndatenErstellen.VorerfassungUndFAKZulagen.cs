@@ -624,9 +624,10 @@ namespace GalneLor.Lohn
             }
             catch (Exception _err)
             {
-                // Failures are logged and the lines built so far are returned, which may leave
-                // allowances missing without an error for the caller.
+                // Failures are logged and passed on, so no allowance goes missing without an
+                // error for the caller.
                 AALGlobalLog.Write(TraceLevel.Error, _err.GetBaseException().ToString(),false,"");
+                throw;
             }
 
             return _listResult;

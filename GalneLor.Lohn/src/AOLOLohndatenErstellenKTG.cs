@@ -470,6 +470,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                throw;
             }
 
             return _lohndatenBerechnung;
@@ -537,6 +538,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                throw;
             }
             _sumBetragBasen.BetragBasis = _ktgBasis;
             _sumBetragBasen.BetragLohn = _ktgLohn;

@@ -140,7 +140,8 @@ namespace GalneLor.Lohn
                         catch (Exception ex)
                         {
                             // Any failure is only logged; the grid may then already be missing the
-                            // removed row while the database still holds the earlier state.
+                            // removed row. A failed recalculation saves nothing, so the data deleted
+                            // and saved before it stay deleted.
                             AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString(), true, "");
                         }
                         finally

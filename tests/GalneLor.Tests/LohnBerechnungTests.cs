@@ -487,6 +487,92 @@ namespace GalneLor.Tests
             Assert.Equal(500m, lBasen.BetragSatzbestimmendesEinkommenAperiodisch);
         }
 
+        // A failing step of an employee's calculation reaches its caller. The QST employee (ID 1) has a child and
+        // a FAK fund, but the QST record names no workplace, so the allowance can't be worked out: the run saves
+        // no lines for that payslip and still calculates the next employee, and a new calculation of the employee
+        // throws. (The allowance step and the calculation only logged it, and the payslip was saved without the
+        // allowance as if complete.)
+        [Fact]
+        public void MitarbeiterBerechnen_FAKZulageOhneArbeitsstaette_FehlerErreichtAufrufer()
+        {
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 4, AMAVEVersicherungsArt = 2, AMAVEName = "Familienausgleichskasse" });
+                lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 1, AMAVEVersicherungID = 4, AMAVEDVersicherungDetailID = 0, AMAMVVersicherungsArt = 2 });
+                lRepo.Insert(new AMAMOLOMitarbeiterKind { AMAMIMitarbeiterID = 1, AMAMKKindID = 1, AMAMKGeburtsdatum = new DateTime(2015, 5, 1), AMAMKKinderZulagenStart = new DateTime(2015, 5, 1), AMAMKKinderZulagenEnde = new DateTime(2031, 5, 31) });
+                lContext.SaveChanges();
+            }
+
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            Assert.Empty(Zeilen(lPruef, 1));
+            Assert.Equal(5000m - 265m - 55m - 75m - 250m, Zeilen(lPruef, 2)[LA_NETTO].AMALLBetrag);
+            AMAMOLOLohndatenMitarbeiter lLohndatenMitarbeiter = new AOMandantRepositoryCore(lPruef).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR && m.AMAMIMitarbeiterID == 1).Single();
+            Assert.Throws<InvalidOperationException>(() => AOLOLohndatenErstellen.MitarbeiterLohndatenBerechnen(lPruef, new AALGlobalLohn.StructLohnabrechnungBerechnen
+            {
+                LohndatenKopf = lKopf,
+                LohndatenMitarbeiter = lLohndatenMitarbeiter,
+                Mitarbeiter = AMADBLOMitarbeiter.SelectOne(lPruef, new AMAMOLOMitarbeiter { AMAMIMitarbeiterID = 1 }),
+                ListFremdwaehrungsKurs = new System.Collections.ObjectModel.ObservableCollection<AALStrukKursFW>(),
+            }));
+        }
+
+        // A KTG policy whose detail names a wage type the year doesn't have: the recalculation of the payslip
+        // throws. (Its cumulative bases came back as zeros, the KTG step only logged the failure and the payslip
+        // was recalculated without the KTG deduction.)
+        [Fact]
+        public void MitarbeiterNeuBerechnen_KTGLohnartFehlt_FehlerErreichtAufrufer()
+        {
+            using (AOMandantLohnContextCore lContext = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString))
+            {
+                AOMandantRepositoryCore lRepo = new AOMandantRepositoryCore(lContext);
+                lRepo.Insert(new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEVersicherungsArt = 5, AMAVEName = "Krankentaggeld" });
+                lRepo.Insert(new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1, AMAVEDCode = "K1", AMAVEDLANr = 5070,
+                    AMAVEDBVGBeitragsArt = (int)AMAMOLOVersicherungDetail.AMAMOEnumUVGZKTGBeitragsArt.AbgerechneterLohn, AMAVEDBeitragANMann = 0.75, AMAVEDBeitragANFrau = 0.75 });
+                lRepo.Insert(new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 2, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1, AMAMVVersicherungsArt = 5 });
+                lContext.SaveChanges();
+            }
+            AMAMOLOLohndatenKopf lKopf = LohnlaufStarten();
+
+            using AOMandantLohnContextCore lPruef = new AOMandantLohnContextCore(AALGlobal.GLDatenbankMandantConnectionString);
+            AMAMOLOLohndatenMitarbeiter lLohndatenMitarbeiter = new AOMandantRepositoryCore(lPruef).Select<AMAMOLOLohndatenMitarbeiter>(m => m.AMAKJJahr == JAHR && m.AMAMIMitarbeiterID == 2).Single();
+            List<AMAMOLOLohndatenLA> lZeilen = new List<AMAMOLOLohndatenLA> { new AMAMOLOLohndatenLA { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = lKopf.AMALKLaufNr, AMAMIMitarbeiterID = 2, AMALALohnartNr = LA_MONATSLOHN, AMALLBetrag = 5000m,
+                Lohnart = AMADBLOLohnart.SelectOneNEU(lPruef, new AMAMOLOLohnart { AMAKJJahr = JAHR, AMALALohnartNr = LA_MONATSLOHN }) } };
+
+            Assert.Throws<NullReferenceException>(() => NeuBerechnen(lPruef, lKopf, lLohndatenMitarbeiter, lZeilen));
+        }
+
+        // Lookups on a client database that fails (here one without its tables) are passed on: the KTG cumulative
+        // bases and limits, the BVG contribution by tariff and the annual-model QST (through its dispatcher too).
+        // (They returned zeros, an empty BVG result and no QST as if nothing were due.)
+        [Fact]
+        public void Berechnungsschritte_DatenbankFehler_WerdenWeitergegeben()
+        {
+            using AOMandantLohnContextCore lLeer = new AOMandantLohnContextCore(new SqliteConnectionStringBuilder { DataSource = Path.Combine(mOrdner, "Leer.sqlite") }.ToString());
+            AMAMOLOVersicherung lVersicherung = new AMAMOLOVersicherung { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEVersicherungsArt = 5 };
+            AMAMOLOVersicherungDetail lDetail = new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 6, AMAVEDVersicherungDetailID = 1 };
+            AMAMOLOLohndatenKopf lKopf = new AMAMOLOLohndatenKopf { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMALKLaufNr = 1, AMALKLohnlaufTyp = (int)AMAMOLOLohndatenKopf.AMAMOEnumLohnlaufTyp.Normal };
+            AMAMOLOLohndatenMitarbeiter lLohndatenMitarbeiter = new AMAMOLOLohndatenMitarbeiter { AMAKJJahr = JAHR, AMAAPPeriodeID = 1, AMAMIMitarbeiterID = 1, AMALMGeburtsdatum = new DateTime(1985, 5, 10),
+                MitarbeiterQST = new AMAMOLOMitarbeiterQST { AMAMIMitarbeiterID = 1, AMAMQSTKantonCD = "ZH", AMAMQSTGemeindeNr = 261, AMAMQSTDeklarationsKategorie = 100 } };
+
+            Assert.ThrowsAny<SqliteException>(() => AOLOLohndatenErstellen.GetKTGBasenKumuliert(lLeer, lKopf.AMALKLohnlaufTyp.Value, JAHR, 1, 10, 1, 1, lVersicherung, lDetail,
+                Abzug(5070, "KTG", 6), new DateTime(JAHR, 1, 1), new DateTime(JAHR, 12, 31)));
+            Assert.ThrowsAny<SqliteException>(() => AOLOLohndatenErstellen.CalcBVGBeitragArbeitnehmerAnhandTarifMitJahresAusgleich(lLeer, new AALStrukVersicherungBVGBerechnungGemaessTarifIN
+            {
+                LohndatenKopf = lKopf, LohndatenMitarbeiter = lLohndatenMitarbeiter, MitarbeiterVersicherung = new AMAMOLOMitarbeiterVersicherung { AMAKJJahr = JAHR, AMAMIMitarbeiterID = 1, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1 },
+                VersicherungDetail = new AMAMOLOVersicherungDetail { AMAKJJahr = JAHR, AMAVEVersicherungID = 3, AMAVEDVersicherungDetailID = 1 }, Lohnart = Abzug(LA_BVG, "BVG", 7),
+            }));
+            foreach (string lSchritt in new[] { "LohndatenQSTBeitragBerechnenJahresmodell", "LohndatenQSTBeitragBerechnenNeu" })
+            {
+                System.Reflection.TargetInvocationException lFehler = Assert.Throws<System.Reflection.TargetInvocationException>(() => typeof(AOLOLohndatenErstellen)
+                    .GetMethod(lSchritt, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                    .Invoke(null, new object[] { lLeer, new AALStrukINQSTBetragBerechnung { LohndatenKopf = lKopf, LohndatenMitarbeiter = lLohndatenMitarbeiter, ListLohdatenLA = new List<AMAMOLOLohndatenLA>() } }));
+                Assert.IsAssignableFrom<SqliteException>(lFehler.InnerException);
+            }
+        }
+
         // As the payslip screen does: the employee (ID 2) is calculated again from the given lines.
         private static AALStrukLohndatenBerechnung NeuBerechnen(AOMandantLohnContextCore pContext, AMAMOLOLohndatenKopf pKopf, AMAMOLOLohndatenMitarbeiter pLohndatenMitarbeiter, List<AMAMOLOLohndatenLA> pZeilen)
         {
