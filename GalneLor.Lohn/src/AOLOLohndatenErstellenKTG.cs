@@ -471,6 +471,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                throw;
             }
 
             return _lohndatenBerechnung;
@@ -538,6 +539,7 @@ namespace GalneLor.Lohn
             catch (Exception ex)
             {
                 AALGlobalLog.Write(TraceLevel.Error, ex.GetBaseException().ToString());
+                throw;
             }
             _sumBetragBasen.BetragBasis = _ktgBasis;
             _sumBetragBasen.BetragLohn = _ktgLohn;
